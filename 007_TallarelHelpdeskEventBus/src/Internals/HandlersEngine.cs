@@ -1,0 +1,129 @@
+namespace Tallarel.Helpdesk.EventBus.Internals
+{
+    using Tallarel.Helpdesk.EventBus.Entities;
+    using Tallarel.Helpdesk.EventBus.Serialization;
+    using System;
+    using System.Diagnostics;
+    using DomainCore.Logging;
+    using System.Linq;
+
+    /// <summary>
+    /// Runs the two bus stages one item per call: fanning a bus event out into handler events, and
+    /// running one handler event.
+    /// </summary>
+    internal class HandlersEngine : IHandlersEngine
+    {
+        private readonly IBootstrapper _bootstrapper;
+        private readonly ILogger _logger;
+        private readonly IDomainEventSerializer _serializer;
+
+        internal HandlersEngine(IBootstrapper bootstrapper, ILogger logger, IDomainEventSerializer serializer)
+        {
+            _bootstrapper = bootstrapper;
+            _logger = logger;
+            _serializer = serializer;
+        }
+
+        /// <summary>
+        /// Attempts to convert one bus event into several handler events.
+        /// </summary>
+        public bool TryProcessEvent(IEventsPersistenceContext context)
+        {
+            // The oldest unhandled bus event is taken first, so events fan out in creation order.
+            var evnt = context.Events
+                .Where(e => !e.Handled)
+                .OrderBy(e => e.CreationDate)
+                .FirstOrDefault();
+
+            if (evnt == null)
+            {
+                return false;
+            }
+
+            // Throws if the stored type name no longer resolves. Nothing is saved then, and the
+            // same event is picked again on the next call.
+            var eventType = Type.GetType(evnt.DomainEventType, throwOnError: true);
+
+            var handlerInterfaceType = typeof(IHandle<>).MakeGenericType(eventType);
+
+            var handlers = _bootstrapper.HandlersRegistrations
+                .Where(registration => handlerInterfaceType.IsAssignableFrom(registration.HandlerType))
+                .Select(registration => registration.HandlerType);
+
+            // An event with no matching handler creates no handler events but is still marked
+            // handled.
+            foreach (var handlerType in handlers)
+            {
+                var handlerEvent = new HandlerEvent(evnt, handlerType.AssemblyQualifiedName);
+                context.HandlerEvents.Add(handlerEvent);
+            }
+
+            // The new handler events and the handled flag go into one SaveChanges, so they are
+            // stored together.
+            evnt.Handled = true;
+            evnt.HandleTimestamp = DateTime.UtcNow;
+            context.SaveChanges();
+
+            return true;
+        }
+
+        /// <summary>
+        /// Attempts to handle one handler event.
+        /// </summary>
+        public bool TryProcessHandlerEvent(IEventsPersistenceContext context)
+        {
+            // Id breaks ties on CreationDate so the order is stable.
+            var handlerEvent = context.HandlerEvents
+                .Where(evnt => evnt.Handled == false)
+                .OrderBy(evnt => evnt.CreationDate)
+                .ThenBy(evnt => evnt.Id)
+                .FirstOrDefault();
+
+            if (handlerEvent == null)
+            {
+                return false;
+            }
+
+            using (_bootstrapper.BeginScope())
+            {
+                var handlerType = Type.GetType(handlerEvent.HandlerType);
+                var handler = _bootstrapper.ResolveHandler(handlerType);
+
+                var sw = new Stopwatch();
+                var handleMethod = handlerType.GetMethod("Handle");
+                IDomainEvent domainEvent;
+
+                sw.Start();
+                // Deserialization runs outside the try. If it throws, the handler event stays
+                // unhandled and is picked again.
+                domainEvent = _serializer.Deserialize(handlerEvent);
+                sw.Stop();
+                handlerEvent.DeserializationDuration = sw.Elapsed;
+                handlerEvent.StartTimestamp = DateTime.UtcNow;
+                sw.Restart();
+
+                // Handler failures are stored on the event, which is still marked handled and not
+                // run again. Invoke wraps them in TargetInvocationException, and ToString keeps
+                // the inner exception.
+                try
+                {
+                    handleMethod.Invoke(handler, new object[] { domainEvent });
+                }
+                catch (Exception ex)
+                {
+                    handlerEvent.Exception = ex.ToString();
+                    _logger.Error(ex);
+                }
+
+                sw.Stop();
+                handlerEvent.HandlingDuration = sw.Elapsed;
+                handlerEvent.Handled = true;
+                handlerEvent.HandleTimestamp = DateTime.UtcNow;
+            }
+
+            context.SaveChanges();
+
+            return true;
+        }
+    }
+}

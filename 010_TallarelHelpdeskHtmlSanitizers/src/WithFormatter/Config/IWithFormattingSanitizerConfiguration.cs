@@ -1,0 +1,8 @@
+namespace Tallarel.Helpdesk.HtmlSanitizers.WithFormatter.Config
+{
+    public interface IWithFormattingSanitizerConfiguration
+    {
+        void Configure(WithFormattingSanitizer sanitizer);
+
+    }
+}

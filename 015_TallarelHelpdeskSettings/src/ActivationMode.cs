@@ -1,0 +1,12 @@
+namespace Tallarel.Helpdesk.Settings
+{
+    /// <summary>
+    /// How a newly registered account becomes active.
+    /// </summary>
+    public enum ActivationMode
+    {
+        Auto,
+        ActivationToken,
+        Administrator
+    }
+}

@@ -1,0 +1,26 @@
+using Tallarel.nVisionDotNet.Reporting.Contracts.Common;
+using AppApplicationRuleException = Tallarel.nVisionDotNet.Common.App.Exceptions.ApplicationRuleException;
+
+namespace Tallarel.nVisionDotNet.Reporting.App.Common.Exceptions
+{
+    /// <summary>
+    /// Thrown when an application rule is broken; carries a reporting ErrorCode.
+    /// </summary>
+    public class ApplicationRuleException : AppApplicationRuleException<ErrorCode>
+    {
+        public ApplicationRuleException(ErrorCode errorCode,
+            string message)
+            : base(errorCode, message)
+        {
+        }
+        /// <summary>
+        /// The additionalData argument adds extra details to the error.
+        /// </summary>
+        public ApplicationRuleException(ErrorCode errorCode,
+            object additionalData,
+            string message)
+            : base(errorCode, additionalData, message)
+        {
+        }
+    }
+}

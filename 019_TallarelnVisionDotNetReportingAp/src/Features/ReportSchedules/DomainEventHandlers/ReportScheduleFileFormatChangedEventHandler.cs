@@ -1,0 +1,20 @@
+using Tallarel.nVisionDotNet.Common.App.DomainEvents;
+using Tallarel.nVisionDotNet.Domain.ReportSchedules.Events;
+using Tallarel.nVisionDotNet.Reporting.App.Services.EventLogs;
+
+namespace Tallarel.nVisionDotNet.Reporting.App.Features.ReportSchedules.DomainEventHandlers;
+
+public class ReportScheduleFileFormatChangedEventHandler(
+    IEventLogService eventLogService
+) : IDomainEventHandler<ReportScheduleFileFormatChangedEvent>
+{
+    private readonly IEventLogService _eventLogService = eventLogService;
+
+    /// <summary>
+    /// Each file format change is written to the event log as received.
+    /// </summary>
+    public async Task Handle(ReportScheduleFileFormatChangedEvent notification, CancellationToken cancellationToken)
+    {
+        await _eventLogService.AddAsync(notification, cancellationToken);
+    }
+}

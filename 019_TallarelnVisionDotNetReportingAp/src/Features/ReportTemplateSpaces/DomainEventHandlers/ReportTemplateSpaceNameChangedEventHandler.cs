@@ -1,0 +1,23 @@
+using Tallarel.nVisionDotNet.Reporting.App.Services.EventLogs;
+using Tallarel.nVisionDotNet.Domain.ReportTemplateSpaces.Events;
+
+namespace Tallarel.nVisionDotNet.Reporting.App.Features.ReportTemplateSpaces.DomainEventHandlers;
+
+/// <summary>
+/// Writes an event-log entry when a report template space is renamed.
+/// </summary>
+public class ReportTemplateSpaceNameChangedEventHandler : IDomainEventHandler<ReportTemplateSpaceNameChangedEvent>
+{
+    private readonly IEventLogService _eventLogService;
+
+    public ReportTemplateSpaceNameChangedEventHandler(IEventLogService eventLogService)
+    {
+        _eventLogService = eventLogService;
+    }
+
+    public async Task Handle(ReportTemplateSpaceNameChangedEvent notification, CancellationToken cancellationToken)
+    {
+        // The event goes to the log exactly as raised, with nothing added to it.
+        await _eventLogService.AddAsync(notification, cancellationToken);
+    }
+}

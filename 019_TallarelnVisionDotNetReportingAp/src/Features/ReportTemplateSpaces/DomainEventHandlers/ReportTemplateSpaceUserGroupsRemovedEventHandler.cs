@@ -1,0 +1,36 @@
+using Tallarel.nVisionDotNet.Domain.ReportTemplateSpaces.Events;
+using Tallarel.nVisionDotNet.Reporting.App.Common;
+using Tallarel.nVisionDotNet.Reporting.App.Services.EventLogs;
+using Microsoft.EntityFrameworkCore;
+
+namespace Tallarel.nVisionDotNet.Reporting.App.Features.ReportTemplateSpaces.DomainEventHandlers;
+
+/// <summary>
+/// Writes an event-log entry when user groups are removed from a space, naming the groups as well
+/// as giving their ids.
+/// </summary>
+public class ReportTemplateSpaceUserGroupsRemovedEventHandler : IDomainEventHandler<ReportTemplateSpaceUserGroupsRemovedEvent>
+{
+    private readonly IEventLogService _eventLogService;
+    private readonly INVisionDbContext _dbContext;
+
+    public ReportTemplateSpaceUserGroupsRemovedEventHandler(IEventLogService eventLogService, INVisionDbContext dbContext)
+    {
+        _eventLogService = eventLogService;
+        _dbContext = dbContext;
+    }
+
+    public async Task Handle(ReportTemplateSpaceUserGroupsRemovedEvent notification, CancellationToken cancellationToken)
+    {
+        // Resolve user group names for the event log
+        var userGroupNames = await _dbContext.UserGroups
+            .Where(x => notification.UserGroupIds.Contains(x.Id))
+            .Select(x => x.Name)
+            .ToListAsync(cancellationToken);
+
+        // The names must be set before the event is logged, so that the log entry includes them.
+        notification.UserGroupNames = string.Join(", ", userGroupNames);
+
+        await _eventLogService.AddAsync(notification, cancellationToken);
+    }
+}

@@ -1,0 +1,59 @@
+using Tallarel.nVisionDotNet.Common.App.Queries;
+using Tallarel.nVisionDotNet.Common.Contracts.Context;
+using Tallarel.nVisionDotNet.Reporting.App.Common;
+using Tallarel.nVisionDotNet.Reporting.App.Common.Constants;
+using Tallarel.nVisionDotNet.Reporting.App.Services;
+using Tallarel.nVisionDotNet.Reporting.Contracts.ReportTemplateSpaces;
+using Microsoft.EntityFrameworkCore;
+using Mapster;
+using MapsterMapper;
+
+namespace Tallarel.nVisionDotNet.Reporting.App.Features.ReportTemplateSpaces.Queries.GetReportTemplateSpaces;
+
+public sealed class GetReportTemplateSpacesQueryHandler : IQueryHandler<GetReportTemplateSpacesQuery,
+    IReadOnlyCollection<ReportTemplateSpaceSimpleDto>>
+{
+    private INVisionDbContext dbContext;
+    private IMapper mapper;
+    private CallContext callContext;
+    private IUserPermissionService userPermissionService;
+
+    public GetReportTemplateSpacesQueryHandler(
+        INVisionDbContext dbContext,
+        IMapper mapper,
+        CallContext callContext,
+        IUserPermissionService userPermissionService)
+    {
+        this.dbContext = dbContext;
+        this.mapper = mapper;
+        this.callContext = callContext;
+        this.userPermissionService = userPermissionService;
+    }
+
+    public async Task<IReadOnlyCollection<ReportTemplateSpaceSimpleDto>> Handle(GetReportTemplateSpacesQuery request,
+        CancellationToken cancellationToken)
+    {
+        // Groups are loaded once up front so the query can test membership with a plain list in
+        // the filter.
+        var operatorGroupIds = await userPermissionService.GetUserGroupsAsync(cancellationToken);
+        
+        var spaces = await dbContext.ReportTemplateSpaces
+            .Where(x => string.IsNullOrEmpty(request.Name) 
+                        || EF.Functions.Like(x.Name, $"%{request.Name}%"))
+            .Where(x => userPermissionService.CanAccessReports() && userPermissionService.UserHasPredefinedSpaceReadPermission(false)
+                || x.UserGroups.Any(y => operatorGroupIds.Contains(y.UserGroupId)))
+            .ProjectToType<ReportTemplateSpaceSimpleDto>()
+            .ToListAsync(cancellationToken);
+
+        // Flags are set per space in memory after the list is loaded, since the mapping ignores
+        // them.
+        foreach (var space in spaces)
+        {
+            space.CanEdit = userPermissionService.CanEditReportTemplateSpace(space.Id);
+            space.CanDelete = userPermissionService.CanDeleteReportTemplateSpace(space.Id);
+            space.CanEditAccess = userPermissionService.CanEditAccessInReportTemplateSpace(space.Id);
+        }
+        
+        return spaces;
+    }
+}

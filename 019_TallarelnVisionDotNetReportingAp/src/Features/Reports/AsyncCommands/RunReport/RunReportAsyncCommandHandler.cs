@@ -1,0 +1,122 @@
+using Tallarel.nVisionDotNet.Common.App;
+using Tallarel.nVisionDotNet.Common.App.Commands;
+using Tallarel.nVisionDotNet.Common.App.DataAccess;
+using Tallarel.nVisionDotNet.Common.App.IO;
+using Tallarel.nVisionDotNet.Common.App.Messaging;
+using Tallarel.nVisionDotNet.Common.App.Settings;
+using Tallarel.nVisionDotNet.Domain.Reports;
+using Tallarel.nVisionDotNet.Reporting.App.Extensions;
+using Tallarel.nVisionDotNet.Reporting.App.Features.Reports.AsyncCommands.DeliverReport;
+using Tallarel.nVisionDotNet.Reporting.App.Features.Reports.Reports;
+using Tallarel.nVisionDotNet.Reporting.App.Features.Reports.Repositories;
+using Tallarel.nVisionDotNet.Reporting.App.Services;
+using Tallarel.nVisionDotNet.Reporting.Contracts.ReportSchedules;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Logging;
+
+namespace Tallarel.nVisionDotNet.Reporting.App.Features.Reports.AsyncCommands.RunReport;
+
+public sealed class RunReportAsyncCommandHandler(
+    IReportRepository reportRepository,
+    ILayoutService layoutService,
+    ICommandScheduler commandScheduler,
+    [FromKeyedServices("Reporting")] IUnitOfWork unitOfWork,
+    IHostApplicationLifetime applicationLifetime,
+    ILogger<RunReportAsyncCommandHandler> logger) : ICommandHandler<RunReportAsyncCommand>
+{
+    public async Task Handle(RunReportAsyncCommand request, CancellationToken cancellationToken)
+    {
+        var report = await reportRepository.GetByIdAsync(request.ReportId, cancellationToken);
+        if (report is null)
+        {
+            logger.LogError("Report {ReportId} was not found.", request.ReportId);
+            return;
+        }
+
+        // Generation commits part-way through, so it needs an ambient transaction owned by the
+        // caller; without one the handler logs and stops.
+        if (!unitOfWork.IsInTransaction)
+        {
+            logger.LogError("Report {ReportId} was not expected to be run outside database transaction.", report.Id);
+            return;
+        }
+
+        try
+        {
+            var stream = await layoutService.GenerateReportAsync(report.Template,
+                report.TemplateVersion,
+                report.Period.Start,
+                report.Period.End,
+                report.FileFormat,
+                cancellationToken);
+
+            // Queue and commit happen before the stream is read, so the queued state is saved even
+            // if conversion to bytes fails later.
+            report.Queue(reportRepository);
+            await unitOfWork.CommitAsync(cancellationToken);
+
+            var data = await stream.ToByteArrayAsync(cancellationToken);
+
+            report.Complete(reportRepository, data);
+        }
+        catch (Exception exception)
+        {
+            var message =
+                GetLimitErrorMessage(exception) ??
+                "Report generation failed. Check service logs for details.";
+            logger.LogError(exception, "Failed to run report {ReportId}.", request.ReportId);
+            report.Fail(reportRepository, message);
+        }
+
+        // Delivery is scheduled whether generation succeeded or failed. The delivery handler skips
+        // reports that are not Completed.
+        try
+        {
+            await commandScheduler.ScheduleAsync(new DeliverReportAsyncCommand
+            {
+                ReportId = report.Id
+            }, null, null, $"report_delivery_{report.Id:N}");
+        }
+        catch (Exception exception)
+        {
+            logger.LogError(exception, "Failed to run report {ReportId}.", request.ReportId);
+        }
+    }
+    private static string? GetLimitErrorMessage(Exception exception)
+    {
+        var exceptions = Flatten(exception).ToList();
+
+        if (exceptions.Any(x => x is StreamSizeLimitExceededException))
+        {
+            return "Generated report exceeded the maximum allowed size.";
+        }
+
+        if (exceptions.Any(x => x is OutOfMemoryException))
+        {
+            return "Report generation exceeded the memory limit.";
+        }
+
+        return null;
+    }
+
+    /// <summary>
+    /// Walks the InnerException chain and recurses into each AggregateException branch, so a limit
+    /// exception nested at any depth is found.
+    /// </summary>
+    private static IEnumerable<Exception> Flatten(Exception exception)
+    {
+        for (Exception? current = exception; current is not null; current = current.InnerException)
+        {
+            yield return current;
+
+            if (current is AggregateException aggregate)
+            {
+                foreach (var inner in aggregate.InnerExceptions.SelectMany(Flatten))
+                {
+                    yield return inner;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using System.Text.Json;
+using Tallarel.nVisionDotNet.Domain.Reports;
+using Tallarel.nVisionDotNet.Reporting.App.Extensions;
+using Tallarel.nVisionDotNet.Reporting.Contracts.Reports;
+using Tallarel.nVisionDotNet.Reporting.Contracts.ReportSchedules;
+using Mapster;
+
+namespace Tallarel.nVisionDotNet.Reporting.App.Features.Reports;
+
+public class ReportMappingConfig : IRegister
+{
+    /// <summary>
+    /// Matches exact delivery error texts; any change to their wording falls through to None, not
+    /// null. Null means no error message at all.
+    /// </summary>
+    public static ReportDeliveryErrorCode? MapDeliveryErrorCode(string? deliveryErrorMessage)
+    {
+        if (deliveryErrorMessage == null)
+        {
+            return null;
+        }
+
+        if (deliveryErrorMessage == "Outgoing notifications disabled")
+        {
+            return ReportDeliveryErrorCode.OutgoingNotificationsDisabled;
+        }
+
+        if (deliveryErrorMessage == "Mailbox is configured to not send e-mails.")
+        {
+            return ReportDeliveryErrorCode.MailboxDoesNotSendEmails;
+        }
+
+        if (deliveryErrorMessage == "E-mail sending configuration is incomplete.")
+        {
+            return ReportDeliveryErrorCode.EmailServerConfigurationIncomplete;
+        }
+
+        if (deliveryErrorMessage == "No recipient address could be read from the To field.")
+        {
+            return ReportDeliveryErrorCode.NoRecipientAddress;
+        }
+
+        if (deliveryErrorMessage == "E-mail sending failed.")
+        {
+            return ReportDeliveryErrorCode.EmailSendingFailed;
+        }
+
+        // A result lost on restart and one never received within 24 hours both leave the outcome
+        // unknown, so they share one code.
+        if (deliveryErrorMessage == "E-mail delivery result was lost when the nVision service restarted." ||
+            deliveryErrorMessage == "No e-mail delivery result was received within 24 hours.")
+        {
+            return ReportDeliveryErrorCode.DeliveryResultUnknown;
+        }
+
+        return ReportDeliveryErrorCode.None;
+    }
+
+    public static void DeserializeEmailAddresses(ReportListItemDto dto, ReportRecipientDto? scheduleRecipient)
+    {
+        dto.EmailAddresses = ResolveEmailAddresses(dto.EmailAddressesJson, dto.DeliveryStatus, scheduleRecipient);
+    }
+
+    public static void DeserializeEmailAddresses(ReportDto dto, ReportRecipientDto? scheduleRecipient)
+    {
+        dto.EmailAddresses = ResolveEmailAddresses(dto.EmailAddressesJson, dto.DeliveryStatus, scheduleRecipient);
+    }
+
+    private static IReadOnlyCollection<string> ResolveEmailAddresses(
+        string? emailAddressesJson,
+        ReportDeliveryStatus? deliveryStatus,
+        ReportRecipientDto? scheduleRecipient)
+    {
+        var emailAddresses = emailAddressesJson.DeserializeEmailAddresses();
+
+        // Despite its name, true means keep the stored addresses. The schedule's recipients are
+        // used only when none were stored, a schedule recipient exists and the report was
+        // Delivered or Sent.
+        var shouldUseScheduleFallback = emailAddresses.Count > 0 ||
+            scheduleRecipient == null ||
+            deliveryStatus is not (
+                ReportDeliveryStatus.Delivered or
+                ReportDeliveryStatus.Sent);
+
+        if (shouldUseScheduleFallback)
+        {
+            return emailAddresses;
+        }
+
+        return scheduleRecipient.EmailAddresses
+            .Concat(scheduleRecipient.Users.Select(user => user.Email))
+            .Where(emailAddress => !string.IsNullOrWhiteSpace(emailAddress))
+            .Distinct(StringComparer.OrdinalIgnoreCase)
+            .ToArray();
+    }
+}

@@ -1,0 +1,13 @@
+using Tallarel.nVisionDotNet.Common.App.Repositories.Filter;
+using Tallarel.nVisionDotNet.Domain.Reports;
+using System.Linq.Expressions;
+
+namespace Tallarel.nVisionDotNet.Reporting.App.Features.Reports.Specifications.Filters;
+
+public sealed class CreatedDateToReportFilter(DateTime createdDateTo) : IFilter<Report>
+{
+    /// <summary>
+    /// Inclusive upper bound on the creation date.
+    /// </summary>
+    public Expression<Func<Report, bool>> Filter => r => r.CreatedDate <= createdDateTo;
+}

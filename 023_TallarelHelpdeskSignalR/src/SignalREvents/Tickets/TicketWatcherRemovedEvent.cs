@@ -1,0 +1,19 @@
+using System;
+using Tallarel.Helpdesk.DomainModel.DomainEvents;
+
+namespace Tallarel.Helpdesk.SignalR.SignalREvents.Tickets
+{
+	public class TicketWatcherRemovedEvent : ASignalREvent
+	{
+		public readonly Guid TicketId;
+		public TicketWatcherRemovedEvent(OriginSnapshot origin, Guid ticketId, Guid eventId)
+		{
+			Origin = origin;
+			TicketId = ticketId;
+			EventId = eventId;
+		}
+		public Guid EventId { get; set; }
+		public override EventType EventType => EventType.TicketWatchersRemoved;
+		public override string SubscriptionGroupName => $"{EventType}{TicketId}";
+	}
+}

@@ -1,0 +1,51 @@
+using System.Threading.Tasks;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
+using Tallarel.Helpdesk.SignalR.Extensions;
+using Tallarel.nVision.Web.SignalR;
+using Microsoft.AspNet.SignalR;
+
+namespace Tallarel.Helpdesk.SignalR
+{
+	public class SignalRHub : Hub
+	{
+		public static ISignalRConnectionsLogger SignalRConnectionsLogger;
+
+		public override Task OnConnected()
+		{
+			SignalRConnectionsLogger.Connected(Context.ConnectionId);
+			return base.OnConnected();
+		}
+
+		public override Task OnDisconnected(bool stopCalled)
+		{
+			SignalRConnectionsLogger.Disconnected(Context.ConnectionId);
+
+			return base.OnDisconnected(stopCalled);
+		}
+
+		public void Subscribe(string subscriptionGroupName)
+		{
+			Groups.Add(Context.ConnectionId, MapContextSubscriptionGroupName(subscriptionGroupName, Context.Request.GetUserRole()));
+		}
+
+		public void Unsubscribe(string subscriptionGroupName)
+		{
+			Groups.Remove(Context.ConnectionId, MapContextSubscriptionGroupName(subscriptionGroupName, Context.Request.GetUserRole()));
+		}
+
+		public static string MapContextSubscriptionGroupName(string subscriptionGroupName, UserRoleHd userRole)
+		{
+			if (subscriptionGroupName.StartsWith("TicketUpdated"))
+			{
+				if (userRole == UserRoleHd.ADMINISTRATOR || userRole == UserRoleHd.TECHNICIAN)
+				{
+					return subscriptionGroupName;
+				}
+
+				return "EndUser" + subscriptionGroupName;
+			}
+
+			return subscriptionGroupName;
+		}
+	}
+}

@@ -1,0 +1,50 @@
+namespace Tallarel.nVisionDotNet.Domain.EventLogs;
+
+/// <summary>
+/// Event names identifying audit log entries; members carry implicit integer values in declaration
+/// order, so inserting or reordering shifts any stored numeric value.
+/// </summary>
+public enum EventName
+{
+    ReportTemplateCreated,
+    ReportTemplateDeleted,
+    ReportTemplateDescriptionChanged,
+    ReportTemplateExported,
+    ReportTemplateGenerated,
+    ReportTemplateDataFetched,
+    ReportTemplateLayoutChanged,
+    ReportTemplateMoved,
+    ReportTemplateNameChanged,
+    ReportTemplateRestored,
+    ReportTemplateSpaceCreated,
+    ReportTemplateSpaceDeleted,
+    ReportTemplateSpaceNameChanged,
+    ReportTemplateSpaceDescriptionChanged,
+    ReportTemplateSpaceUserGroupsAdded,
+    ReportTemplateSpaceUserGroupsRemoved,
+    ReportTemplateSpaceVisibilityChanged,
+    ReportTemplateFolderCreated,
+    ReportTemplateFolderDeleted,
+    ReportTemplateFolderMoved,
+    ReportTemplateFolderNameChanged,
+    ReportParameterSetCreated,
+    ReportParameterSetNameChanged,
+    ReportParameterSetParametersChanged,
+    ReportParameterSetDeleted,
+    ReportScheduleCreated,
+    ReportScheduleNameChanged,
+    ReportScheduleDescriptionChanged,
+    ReportScheduleParameterChanged,
+    ReportScheduleDeleted,
+    ReportScheduleFileFormatChanged,
+    ReportScheduleFrequencyChanged,
+    ReportScheduleRecipientsAdded,
+    ReportScheduleRecipientsRemoved,
+    ReportCreated,
+    ReportGenerationStarted,
+    ReportGenerationSucceeded,
+    ReportGenerationFailed,
+    ReportDeliverySucceeded,
+    ReportDeliveryFailed,
+    ReportFileDownloaded,
+}

@@ -1,0 +1,12 @@
+using Tallarel.Helpdesk.DomainModel.Automations;
+
+namespace Tallarel.Helpdesk.Automations.Base
+{
+  /// <summary>
+  /// Runs one kind of action on a target and returns the caller's chosen result.
+  /// </summary>
+  public interface IActionExecutor<TTarget, TResult> : IActionExecutor
+  {
+    TResult Execute(AutomationAction action, TTarget target);
+  }
+}

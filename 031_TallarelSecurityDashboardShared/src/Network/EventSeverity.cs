@@ -1,0 +1,13 @@
+namespace Tallarel.SecurityDashboard.Shared.Network
+{
+    /// <summary>
+    /// Critical is zero, so unparsable text becomes the most urgent level.
+    /// </summary>
+    public enum EventSeverity
+    {
+        Critical,
+        Important,
+        Moderate,
+        Low,
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Tallarel.Helpdesk.DomainCore.Attributes
+{
+    /// <summary>
+    /// Marks a member with no behaviour here; any effect comes from code that reads the attribute
+    /// by reflection.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
+    public class NonPublicColumnAttribute : Attribute { }
+}

@@ -1,0 +1,7 @@
+namespace Tallarel.Helpdesk.DomainCore
+{
+    public interface IExecutable
+    {
+        void Execute();
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Linq.Expressions;
+
+namespace Tallarel.Helpdesk.DomainCore
+{
+    public interface IFilter<T>
+    {
+        /// <summary>
+        /// An expression tree rather than a delegate, so a LINQ provider can translate it into a
+        /// query.
+        /// </summary>
+        Expression<Func<T, bool>> Filter { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Tallarel.Helpdesk.DomainCore
+{
+    public interface IOrdering<TEntity>
+    {
+        /// <summary>
+        /// Turns an ordering choice into the order object that repositories apply.
+        /// </summary>
+        IOrder<TEntity> AsOrder { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Tallarel.Helpdesk.DomainCore.Repository
+{
+	/// <summary>
+	/// Removes every entity the repository holds.
+	/// </summary>
+	public interface IRemovingAllRepository
+	{
+		void DeleteAll();
+	}
+}

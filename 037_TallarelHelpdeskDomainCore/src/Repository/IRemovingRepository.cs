@@ -1,0 +1,10 @@
+namespace Tallarel.Helpdesk.DomainCore.Repository
+{
+    public interface IRemovingRepository<TPKey>
+    {
+        /// <summary>
+        /// Deletion needs only the key, so the entity type is not part of this contract.
+        /// </summary>
+        void Delete(TPKey pkey);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Tallarel.SecurityDashboard.DomainModel.Filters.Dashboards
+{
+    public class DashboardTextSearchSpecification
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Tallarel.SecurityDashboard.DomainModel
+{
+    /// <summary>
+    /// Values follow declaration order from 0; User is the default for an unset value.
+    /// </summary>
+    public enum OriginType
+    {
+        User,
+        NVision,
+        SharedDashboardLink,
+        Job
+    }
+}

@@ -1,0 +1,9 @@
+using Tallarel.nVision.Web.DomainCore;
+
+namespace Tallarel.SecurityDashboard.DomainModel.nVision
+{
+    public class ApplicationGroup : IEntity<string>
+    {
+        public string Id { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using Tallarel.Helpdesk.Chat.Filters;
+using Tallarel.Helpdesk.Chat.Ordering;
+using Tallarel.Core.Domain.Model.Rest;
+
+namespace Tallarel.Helpdesk.RestApi.Models
+{
+    public class GetRoomEventCollectionQueryParams :
+        GetCollectionQueryParams<RoomEventFilterParams, RoomEventOrderParams>
+    {
+        public Guid Id { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Tallarel.Helpdesk.RestApi.Models.Settings
+{
+    public class InstallationDateModel
+    {
+        [Required]
+        public DateTime Date { get; set; }
+    }
+}

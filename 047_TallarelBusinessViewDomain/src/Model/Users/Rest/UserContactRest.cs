@@ -1,0 +1,84 @@
+using System.ComponentModel.DataAnnotations;
+using System.Linq;
+using Tallarel.BusinessView.DomainModel.DTO.Users;
+using Tallarel.BusinessView.Domain.Model.Users;
+using Tallarel.Core.Domain.Model.Users;
+using Tallarel.Core.Domain.Model.Users.BusinessView;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
+using Tallarel.nVision.Web.DomainCore.CoreModels;
+using Tallarel.BusinessView.DomainModel.Users;
+
+namespace Tallarel.BusinessView.Domain.Model.Users.Rest
+{
+    public class UserContactRest : SimpleUser
+    {
+        [Required] public string Email { get; set; }
+        [Required] public string[] Emails { get; set; }
+        [Required] public string JobTitle { get; set; }
+        public string MobilePhone { get; set; }
+        public string PhoneNumber { get; set; }
+        [Required] public bool IsChatAvailable { get; set; }
+        [Required] public bool Activated { get; set; }
+        [Required] public bool Enabled { get; set; }
+    }
+
+
+    public static class UserContactRestExtensions
+    {
+        /// <summary>
+        /// Contact card for the logged-in user. isChatAvailable acts as an outer switch that can
+        /// only turn chat off, never on.
+        /// </summary>
+        public static UserContactRest ToContactRest(this UserWithSupervisorDetails presentable,
+            User loggedInUser, bool isChatAvailable)
+        {
+            if (presentable == null)
+                return null;
+
+            return new UserContactRest
+            {
+                Id = presentable.Id,
+                FullName = presentable.FullName,
+                Email = presentable.Email,
+                Emails = presentable.ListAdditionalEmails().ToArray(),
+                UserName = presentable.UserName,
+                JobTitle = presentable.JobTitle,
+                PhoneNumber = presentable.PhoneNumber,
+                MobilePhone = presentable.MobilePhone,
+                ThumbnailPhotoHash = presentable.ThumbnailPhotoHash,
+                IsChatAvailable =  isChatAvailable && presentable.IsChatAvailable(loggedInUser),
+                Enabled = presentable.Enabled,
+                Activated = presentable.Activated
+            };
+        }
+        
+        /// <summary>
+        /// Chat is possible when neither side is Disabled and the two sides have a common role:
+        /// both Advanced, or one side Limited while the other is a helpdesk Administrator or
+        /// HelpdeskTechnician.
+        /// </summary>
+        private static bool IsChatAvailable(
+            this UserWithSupervisorDetails presentable, User loggedInUser)
+        {
+            // A Disabled setting on either side always blocks chat, whatever the roles.
+            if (loggedInUser.ChatPermission == ChatPermission.Disabled)
+                return false;
+            if (presentable.ChatPermission == ChatPermission.Disabled)
+                return false;
+            bool haveCommonRole = loggedInUser.ChatPermission == ChatPermission.Advanced &&
+                                  presentable.ChatPermission == ChatPermission.Advanced;
+            // A Limited user may chat only with helpdesk staff. Example: Limited talking to a
+            // Technician with Advanced is allowed; Limited talking to a non-staff Advanced user is
+            // not.
+            if (!haveCommonRole && loggedInUser.ChatPermission == ChatPermission.Limited)
+                haveCommonRole = presentable.UserRoleHd == UserRoleHd.Administrator ||
+                                 presentable.UserRoleHd == UserRoleHd.HelpdeskTechnician;
+            // Same rule checked from the other side, so the result does not depend on which user
+            // is logged in.
+            if (!haveCommonRole && presentable.ChatPermission == ChatPermission.Limited)
+                haveCommonRole = loggedInUser.UserRoleHd == UserRoleHd.Administrator ||
+                                 loggedInUser.UserRoleHd == UserRoleHd.HelpdeskTechnician;
+            return haveCommonRole;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
+using Tallarel.Helpdesk.DomainModel.Automations;
+using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Conditions;
+using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Conditions.Operators;
+using System;
+
+namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
+{
+    /// <summary>
+    /// Valid only for the Update trigger. The argument names an optional UserRoleHd.
+    /// </summary>
+    public class InternalCommentAddedConditionFactory : ISingleConditionFactory<string>
+    {
+        public AutomationCondition Create(AutomationTrigger trigger, string @operator, string argument)
+        {
+            switch (trigger)
+            {
+                case AutomationTrigger.Update:
+                    return new InternalCommentAddedCondition((AddedOperator)Enum.Parse(typeof(AddedOperator), @operator, true),
+                        argument != null ? (UserRoleHd?)Enum.Parse(typeof(UserRoleHd), argument, true) : null);
+                case AutomationTrigger.Creation:
+                case AutomationTrigger.Schedule:
+                default:
+                    throw new NotSupportedException();
+            }
+        }
+    }
+}

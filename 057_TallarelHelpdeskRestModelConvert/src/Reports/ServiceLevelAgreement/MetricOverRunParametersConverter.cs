@@ -1,0 +1,30 @@
+using Tallarel.Helpdesk.DomainModel.Reports;
+using Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports;
+using Tallarel.Helpdesk.RestModels.Resources.Reports.ServiceLevelAgreement;
+using Tallarel.Helpdesk.ServiceLevelAgreements;
+using Tallarel.Helpdesk.ServiceLevelAgreements.Configuration;
+using Tallarel.Helpdesk.Users;
+
+namespace Tallarel.Helpdesk.RestModelConverters.Reports.ServiceLevelAgreement
+{
+	/// <summary>
+	/// Accepts only the by-day and by-week overrun report types.
+	/// </summary>
+	internal class MetricOverRunParametersConverter : ServiceLevelAgreementParametersConverter, IRestModelConverter<MetricsOverRunReportParameters, Parameters>
+	{
+		
+		public MetricOverRunParametersConverter(IMetricRepository metricRepository, IServiceLevelAgreementReportsConfig config, IUserService userService) : base (metricRepository, config, userService)
+		{
+		}
+
+		protected override ReportType[] PossibleTypes => new[] {ReportType.SLAMetricOverruns_ByDay, ReportType.SLAMetricOverruns_ByWeek};
+
+		/// <summary>
+		/// Delegates entirely to the shared base conversion.
+		/// </summary>
+		public Parameters Convert(MetricsOverRunReportParameters restModel)
+		{
+			return Convert((ServiceLevelAgreementReportParameters)restModel);
+		}
+	}
+}

@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements.Condition;
+using Tallarel.Helpdesk.RestModels.Interfaces.ServiceLevelAgreements;
+
+namespace Tallarel.Helpdesk.RestModelConverters.ServiceLevelAgreements
+{
+	internal class MetricAllConditionsValidator : IMetricAllConditionValidator
+	{
+		public bool AreConditionsValid(IEnumerable<MetricCondition> metricConditions)
+		{
+			// An empty sequence yields no groups, so it counts as valid.
+			return metricConditions.GroupBy(c => c.ConditionType)
+				.All(group => IsConditionGroupValid(group.ToList()));
+		}
+
+		private bool AreConditionsExcludingItSelf<TArgument>(IEnumerable<IMetricMultipleCondition<TArgument, EqualConditionOperator>> conditions)
+		{
+			var withShowEqualsOperator = conditions.FirstOrDefault(c => c.Operator == EqualConditionOperator.Equals);
+			var withNotEqualOperator = conditions.FirstOrDefault(c => c.Operator == EqualConditionOperator.NotEquals);
+
+			// Without both an "is" and an "is not" condition, nothing can contradict, so the group
+			// does not exclude itself.
+			if (withNotEqualOperator == null || withShowEqualsOperator == null)
+			{
+				return false;
+			}
+
+			// Only the first Equals and the first NotEquals condition are compared. Any later
+			// conditions with the same operator are ignored.
+			return withShowEqualsOperator.Values.Any(id => withNotEqualOperator.Values.Contains(id));
+		}
+
+		private bool AreConditionsExcludingItSelf<TArgument>(IEnumerable<IMetricMultipleCondition<TArgument, GroupConditionOperator>> conditions)
+		{
+			var withShowEqualsOperator = conditions.FirstOrDefault(c => c.Operator == GroupConditionOperator.IsInGroup);
+			var isNotInGroup = conditions.FirstOrDefault(c => c.Operator == GroupConditionOperator.IsNotInGroup);
+			
+			// Without both an in-group and a not-in-group condition, no value can be both included
+			// and excluded.
+			if (isNotInGroup == null || withShowEqualsOperator == null)
+			{
+				return false;
+			}
+
+			return withShowEqualsOperator.Values.Any(id => isNotInGroup.Values.Contains(id));
+		}
+
+		private bool AreMultipleSameOperatorConditions<TArgument, TOperator>(IEnumerable<IMetricMultipleCondition<TArgument, TOperator>> conditions)
+		{
+			// Returns true only when every operator occurs more than once. For example, Equals,
+			// Equals, NotEquals gives false, because NotEquals occurs once. An empty sequence
+			// gives true.
+			return conditions.GroupBy(c => c.Operator).All(gr => gr.Count() > 1);
+		}
+
+		private bool IsConditionGroupValid(IList<MetricCondition> conditionGroup)
+		{
+			// First() cannot fail here, because GroupBy never yields an empty group.
+			switch (conditionGroup.First().ConditionType)
+			{
+				case MetricConditionType.PriorityCondition:
+					// Cast throws InvalidCastException if a condition's runtime type does not
+					// match its ConditionType.
+					var priorityCondition = conditionGroup.Cast<PriorityMetricCondition>();
+					return !AreMultipleSameOperatorConditions(priorityCondition) 
+						&& !AreConditionsExcludingItSelf(priorityCondition);
+
+				case MetricConditionType.CategoryCondition:
+					var categoryCondition = conditionGroup.Cast<CategoryMetricCondition>();
+					return !AreMultipleSameOperatorConditions(categoryCondition) 
+						&& !AreConditionsExcludingItSelf(categoryCondition);
+
+				case MetricConditionType.RequestorCondition:
+					var requestorCondition = conditionGroup.Cast<RequestorMetricCondition>();
+					return !AreMultipleSameOperatorConditions(requestorCondition) 
+						&& !AreConditionsExcludingItSelf(requestorCondition);
+
+				case MetricConditionType.AssigneeCondition:
+					var assigneeCondition = conditionGroup.Cast<AssigneeMetricCondition>();
+					return !AreMultipleSameOperatorConditions(assigneeCondition) 
+						&& !AreConditionsExcludingItSelf(assigneeCondition);
+
+				case MetricConditionType.SourceCondition:
+					var sourceCondition = conditionGroup.Cast<SourceMetricCondition>();
+					// Source conditions are checked only for repeated operators, not for values
+					// that exclude each other.
+					return !sourceCondition.GroupBy(c => c.Operator).All(gr => gr.Count() > 1);
+
+				case MetricConditionType.RequestorGroupCondition:
+					var requestorGroupCondition = conditionGroup.Cast<RequestorGroupMetricCondition>();
+					return !AreMultipleSameOperatorConditions(requestorGroupCondition) 
+						&& !AreConditionsExcludingItSelf(requestorGroupCondition);
+
+				case MetricConditionType.AssigneeGroupCondition:
+					var assigneeGroupCondition = conditionGroup.Cast<AssigneeGroupMetricCondition>();
+					return !AreMultipleSameOperatorConditions(assigneeGroupCondition)
+						&& !AreConditionsExcludingItSelf(assigneeGroupCondition);
+
+				default:
+					// Thrown for any condition type that has no case above, rather than letting it
+					// pass unchecked.
+					throw new ArgumentOutOfRangeException();
+			}
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using MapsterMapper;
+using Tallarel.nVisionDotNet.Common.Infrastructure.DataAccess.Repositories;
+using Tallarel.nVisionDotNet.FixedAssets.App.Repositories;
+using Tallarel.nVisionDotNet.FixedAssets.Domain.Models;
+
+namespace Tallarel.nVisionDotNet.FixedAssets.Infrastructure.DataAccess.Repositories;
+
+/// <summary>
+/// Status repository keyed by int; behaviour comes entirely from GenericRepository.
+/// </summary>
+public sealed class FixedAssetStatusRepository(IMapper mapper, FixedAssetDbContext dbContext)
+    : GenericRepository<FixedAssetStatus, int, FixedAssetDbContext>(mapper, dbContext),
+        IFixedAssetStatusRepository
+{
+}

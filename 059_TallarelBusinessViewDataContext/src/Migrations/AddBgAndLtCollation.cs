@@ -1,0 +1,86 @@
+namespace Tallarel.BusinessView.DataContext.Migrations
+{
+    using Tallarel.nVision.Web.DomainCore;
+    using System.CodeDom.Compiler;
+    using System.Collections.Generic;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed class AddBgAndLtCollation : DbMigration, IMigrationMetadata
+    {
+        private readonly string _collationInsertQuery = @"
+            DO
+            $do$
+            BEGIN
+            IF NOT EXISTS (SELECT * FROM pg_collation where collname = '{1}') THEN
+                CREATE COLLATION ""{0}"".""{1}"" (LOCALE='{2}');
+            END IF;
+            END;
+            $do$"; 
+
+        private readonly string _collationDropQuery = @"
+            DO
+            $do$
+            BEGIN
+            IF EXISTS (SELECT * FROM pg_collation where collname = '{1}') THEN
+                DROP COLLATION ""{0}"".""{1}"";
+            END IF;
+            END;
+            $do$"; 
+
+        private readonly Dictionary<Culture, string> _culturePgNameMapping = new Dictionary<Culture, string>
+        {
+            {Culture.BgBg, "Bulgarian_Bulgaria"},
+            {Culture.LtLt, "Lithuanian_Lithuania"},
+            {Culture.PlPl, "Polish_Poland"},
+            {Culture.EnUs, "English_United States"},
+            {Culture.PtBr, "Portuguese_Brazil" }
+        };
+
+        public override void Up()
+        {
+            foreach (var culture in GetAllCultures())
+            {
+                var postgresCode = _culturePgNameMapping[culture];
+                var sqlQuery = string.Format(_collationInsertQuery, Config.DefaultSchema, culture, postgresCode);
+                Sql(sqlQuery);
+            }
+        }
+
+        public override void Down()
+        {
+            foreach (var culture in GetAllCultures())
+            {
+                var sqlQuery = string.Format(_collationDropQuery, Config.DefaultSchema, culture);
+                Sql(sqlQuery);
+            }
+        }
+
+        private IEnumerable<Culture> GetAllCultures()
+        {
+            yield return Culture.BgBg;
+            yield return Culture.LtLt;
+            yield return Culture.EnUs;
+            yield return Culture.PlPl;
+            yield return Culture.PtBr;
+        }
+
+        string IMigrationMetadata.Id
+        {
+            get { return "202001141412598_AddBgAndLtCollation"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+        
+        private readonly global::System.Resources.ResourceManager Resources = new global::System.Resources.ResourceManager(typeof(AddBgAndLtCollation));
+    }
+}

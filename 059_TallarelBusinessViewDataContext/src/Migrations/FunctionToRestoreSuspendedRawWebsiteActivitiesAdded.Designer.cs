@@ -1,0 +1,27 @@
+namespace Tallarel.BusinessView.DataContext.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class FunctionToRestoreSuspendedRawWebsiteActivitiesAdded : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(FunctionToRestoreSuspendedRawWebsiteActivitiesAdded));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201910110604218_FunctionToRestoreSuspendedRawWebsiteActivitiesAdded"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,192 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+using Tallarel.Helpdesk.JsonSerialization;
+using Tallarel.Helpdesk.Reports.ActivitiesReport;
+using Tallarel.Helpdesk.Reports.ClosedTicketsReport;
+using Tallarel.Helpdesk.Reports.CurrentTicketReport;
+using Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports;
+
+namespace Tallarel.Helpdesk.Reports
+{
+    /// <summary>
+    /// Maps a report request to a SHA-512 hex string so that requests differing only in ignored
+    /// fields or in id order share one checksum and so one stored report.
+    /// </summary>
+    public class ReportCheckSumProvider : IReportCheckSumProvider
+    {
+        private readonly IJsonObjectSerializer _jsonObjectSerializer;
+
+        public ReportCheckSumProvider(IJsonObjectSerializer jsonObjectSerializer)
+        {
+            _jsonObjectSerializer = jsonObjectSerializer;
+        }
+
+        /// <summary>
+        /// Throws ArgumentOutOfRangeException for any report type not listed below, so a new report
+        /// type must be added to one of these groups before it can be requested.
+        /// </summary>
+        public string CalculateCheckSum(Helpdesk.DomainModel.Reports.ReportType reportType, string requestJson)
+        {
+            object obj;
+            switch (reportType)
+            {
+                case Helpdesk.DomainModel.Reports.ReportType.SolvedCreationDate:
+                case Helpdesk.DomainModel.Reports.ReportType.SolvedModificationDate:
+                case Helpdesk.DomainModel.Reports.ReportType.ClosedCreationDate:
+                case Helpdesk.DomainModel.Reports.ReportType.ClosedModificationDate:
+                case Helpdesk.DomainModel.Reports.ReportType.SolvedClosedCreationDate:
+                case Helpdesk.DomainModel.Reports.ReportType.SolvedClosedModificationDate:
+                case Helpdesk.DomainModel.Reports.ReportType.TicketResults:
+                    // Each group deserializes the request into its own Parameters type; fields
+                    // absent from that type are dropped before hashing.
+                    var parameters1 = _jsonObjectSerializer.Deserialize<Reports.ClosedTicketsReport.Parameters>(requestJson);
+                    obj = SpecifyParameters(parameters1);
+                    break;
+
+                case Helpdesk.DomainModel.Reports.ReportType.Created:
+                case Helpdesk.DomainModel.Reports.ReportType.Solved:
+                case Helpdesk.DomainModel.Reports.ReportType.Closed:
+                case Helpdesk.DomainModel.Reports.ReportType.Updated:
+                case Helpdesk.DomainModel.Reports.ReportType.AssigneeChanged:
+                case Helpdesk.DomainModel.Reports.ReportType.UserActivity:
+                    var parameters2 = _jsonObjectSerializer.Deserialize<Reports.ActivitiesReport.Parameters>(requestJson);
+                    obj = SpecifyParameters(parameters2);
+                    break;
+
+                case Helpdesk.DomainModel.Reports.ReportType.CurrentCreated:
+                case Helpdesk.DomainModel.Reports.ReportType.CurrentSolved:
+                case Helpdesk.DomainModel.Reports.ReportType.CurrentClosed:
+                case Helpdesk.DomainModel.Reports.ReportType.CurrentInProgress:
+                case Helpdesk.DomainModel.Reports.ReportType.CurrentPendingUser:
+                    var parameters3 = _jsonObjectSerializer.Deserialize<Reports.CurrentTicketReport.Parameters>(requestJson);
+                    obj = SpecifyParameters(parameters3);
+                    break;
+
+                case Helpdesk.DomainModel.Reports.ReportType.LevelCompliance:
+                case Helpdesk.DomainModel.Reports.ReportType.CurrentMetricStatus:
+                case Helpdesk.DomainModel.Reports.ReportType.MetricOverruns:
+                case Helpdesk.DomainModel.Reports.ReportType.ServiceLevelAgreementTickets:
+                case Helpdesk.DomainModel.Reports.ReportType.CreatedTickets:
+                case Helpdesk.DomainModel.Reports.ReportType.ClosedTickets:
+                case Helpdesk.DomainModel.Reports.ReportType.ChangedTickets:
+                case Helpdesk.DomainModel.Reports.ReportType.EnteredTickets:
+                case Helpdesk.DomainModel.Reports.ReportType.TicketsTimeRemaining:
+                case Helpdesk.DomainModel.Reports.ReportType.WaitingTickets:
+                case Helpdesk.DomainModel.Reports.ReportType.UserResponses:
+                case Helpdesk.DomainModel.Reports.ReportType.AgentResponses:
+                case Helpdesk.DomainModel.Reports.ReportType.LevelComplianceIndividualTickets:
+                case Helpdesk.DomainModel.Reports.ReportType.MetricOverrunsIndividualTickets:
+                case Helpdesk.DomainModel.Reports.ReportType.CurrentMetricStatusIndividualTickets:
+                case Helpdesk.DomainModel.Reports.ReportType.TransferToLevel2IndividualTickets:
+                    var parameters4 = _jsonObjectSerializer.Deserialize<Reports.ServiceLevelAgreementReports.Parameters>(requestJson);
+                    obj = SpecifyParameters(parameters4);
+                    break;
+
+                default:
+                    throw new ArgumentOutOfRangeException();
+            }
+            // Hashing the reduced object rather than the raw request keeps field order, whitespace
+            // and extra fields in the incoming JSON from producing different checksums.
+            return CheckSum(_jsonObjectSerializer.SerializeClean(obj));
+        }
+
+        /// <summary>
+        /// Returns 128 lowercase hex characters, two per byte of the 64-byte SHA-512 hash.
+        /// </summary>
+        private string CheckSum(string requestJson)
+        {
+            var bytes = Encoding.UTF8.GetBytes(requestJson);
+            using (var sha512 = SHA512.Create())
+            {
+                byte[] hash = sha512.ComputeHash(bytes);
+                var result = new StringBuilder();
+                foreach (var t in hash)
+                {
+                    // "x2" pads each byte to two digits, so byte 10 becomes "0a" rather than "a"
+                    // and the output length stays fixed.
+                    var hex = t.ToString("x2");
+                    result.Append(hex);
+                }
+                return result.ToString();
+            }
+        }
+
+        private object SpecifyParameters(Helpdesk.Reports.ServiceLevelAgreementReports.Parameters parameters)
+        {
+            // Sorting in place mutates the deserialized parameters; without it, ids [3,1] and
+            // [1,3] would give different checksums for the same report. Array.Sort throws on a
+            // null array, so AssigneeIds must be present in the request.
+            Array.Sort(parameters.AssigneeIds);
+            // Only these properties take part in the checksum; a field added to Parameters but not
+            // listed here will not separate two reports.
+            return new
+            {
+                parameters.ReportType,
+                parameters.StartDate,
+                parameters.EndDate,
+                parameters.TimeZoneInfo,
+                parameters.AssigneeIds,
+                parameters.MetricId,
+                parameters.AllAssignees,
+                parameters.Unassigned
+            };
+        }
+
+        private object SpecifyParameters(Helpdesk.Reports.ClosedTicketsReport.Parameters parameters)
+        {
+            // All four id arrays must be non-null, since Array.Sort throws ArgumentNullException
+            // on null.
+            Array.Sort(parameters.AssigneeIds);
+            Array.Sort(parameters.PriorityIds);
+            Array.Sort(parameters.CategoryIds);
+            Array.Sort(parameters.DepartmentIds);
+            return new
+            {
+                parameters.ReportType,
+                parameters.StartDate,
+                parameters.EndDate,
+                parameters.TimeZoneInfo,
+                parameters.AssigneeIds,
+                parameters.Unassigned,
+                parameters.PriorityIds,
+                parameters.CategoryIds,
+                parameters.DepartmentIds,
+                parameters.NoDepartments
+            };
+        }
+
+        private object SpecifyParameters(Helpdesk.Reports.ActivitiesReport.Parameters parameters)
+        {
+            Array.Sort(parameters.UserIds);
+            return new
+            {
+                parameters.ReportType,
+                parameters.StartDate,
+                parameters.EndDate,
+                parameters.TimeZoneInfo,
+                parameters.UserIds
+            };
+        }
+
+        private object SpecifyParameters(Helpdesk.Reports.CurrentTicketReport.Parameters parameters)
+        {
+            Array.Sort(parameters.AssigneeIds);
+            Array.Sort(parameters.PriorityIds);
+            Array.Sort(parameters.CategoryIds);
+            Array.Sort(parameters.DepartmentIds);
+            // No dates or time zone here, so current-ticket requests differing only in those
+            // fields share one report.
+            return new
+            {
+                parameters.ReportType,
+                parameters.AssigneeIds,
+                parameters.Unassigned,
+                parameters.PriorityIds,
+                parameters.CategoryIds,
+                parameters.DepartmentIds,
+                parameters.NoDepartments
+            };
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Tallarel.nVisionDotNet.Interoperability.nVisionProxy.Abstractions.Users.Models.Enums;
+
+/// <summary>
+/// Errors for ValidatePasswordResetTokenAsync. There is no TokenExpired member here, unlike
+/// SetNewPasswordError.
+/// </summary>
+public enum ValidatePasswordResetTokenError
+{
+    InvalidToken,
+    UserDisabled
+}

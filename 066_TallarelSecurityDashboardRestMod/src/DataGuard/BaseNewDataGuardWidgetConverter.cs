@@ -1,0 +1,4 @@
+namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.DataGuard {
+	public class BaseNewDataGuardWidgetConverter {
+	}
+}

@@ -1,0 +1,12 @@
+namespace Tallarel.Helpdesk.DomainModel.Automations.Tickets.Conditions.Operators
+{
+    /// <summary>
+    /// IsToAddress additionally matches the receiving mailbox address.
+    /// </summary>
+    public enum TicketFromMailSourceOperator
+    {
+        Is,
+        IsNot,
+        IsToAddress
+    }
+}

@@ -1,0 +1,11 @@
+namespace Tallarel.Helpdesk.DomainModel.CustomFiltering.FilterTypes
+{
+    public enum ArticleFilterType
+    {
+        /// <summary>
+        /// Article lists can be filtered by status or category.
+        /// </summary>
+        Status,
+        Category
+    }
+}

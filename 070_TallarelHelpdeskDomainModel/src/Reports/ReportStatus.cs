@@ -1,0 +1,10 @@
+namespace Tallarel.Helpdesk.DomainModel.Reports
+{
+    public enum ReportStatus
+    {
+        ToDo,
+        InProgress,
+        Finished,
+        Failed
+    }
+}

@@ -1,0 +1,22 @@
+namespace Tallarel.Helpdesk.DataContext.Migrations {
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+
+    [GeneratedCode("EntityFramework.Migrations", "6.4.4")]
+    public sealed partial class AddTicketPublicComment : IMigrationMetadata {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(AddTicketPublicComment));
+
+        string IMigrationMetadata.Id {
+            get { return "202307211638441_AddTicketPublicComment"; }
+        }
+
+        string IMigrationMetadata.Source {
+            get { return null; }
+        }
+
+        string IMigrationMetadata.Target {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace Tallarel.Helpdesk.DataContext.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class RefactorOfTicketMetricEventOrigin : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(RefactorOfTicketMetricEventOrigin));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201707101042164_RefactorOfTicketMetricEventOrigin"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System.CodeDom.Compiler;
+using System.Data.Entity.Migrations.Infrastructure;
+using System.Resources;
+
+namespace Tallarel.Helpdesk.DataContext.Migrations
+{
+	[GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+	public sealed partial class RemoveSoftDeleteFromFile : IMigrationMetadata
+	{
+		
+		string IMigrationMetadata.Id
+		{
+			get { return "201801290842331_RemoveSoftDeleteFromFile"; }
+		}
+		
+		string IMigrationMetadata.Source
+		{
+			get { return null; }
+		}
+		
+		string IMigrationMetadata.Target
+		{
+			get 
+			{
+				
+				return Resources.GetString("Target");
+			}
+		}
+
+		private readonly ResourceManager Resources = new ResourceManager(typeof(RemoveSoftDeleteFromFile));
+	}
+}

@@ -1,0 +1,28 @@
+namespace Tallarel.Helpdesk.DataContext.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.4.4")]
+    public sealed partial class UsersDataMappedToInteroperabilitySchema : DbMigration, IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(UsersDataMappedToInteroperabilitySchema));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "202007200346111_UsersDataMappedToInteroperabilitySchema"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

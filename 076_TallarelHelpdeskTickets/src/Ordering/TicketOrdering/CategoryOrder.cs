@@ -1,0 +1,21 @@
+using System;
+using System.Linq.Expressions;
+using Tallarel.Helpdesk.DomainCore;
+using Tallarel.Helpdesk.DomainModel.Tickets;
+
+namespace Tallarel.Helpdesk.Tickets.Ordering.TicketOrdering
+{
+    /// <summary>
+    /// Orders tickets by category name through the Category navigation; ascending unless false is
+    /// passed to the constructor.
+    /// </summary>
+    public class CategoryOrder: AOrder<Ticket, string>
+    {
+        public CategoryOrder(bool asc = true)
+            : base(asc)
+        {
+        }
+
+        public override Expression<Func<Ticket, string>> OrderFunc => ticket => ticket.Category.Name;
+    }
+}

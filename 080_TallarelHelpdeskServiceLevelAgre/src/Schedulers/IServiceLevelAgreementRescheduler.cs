@@ -1,0 +1,10 @@
+namespace Tallarel.Helpdesk.ServiceLevelAgreements.Schedulers
+{
+    /// <summary>
+    /// Reschedules agreement triggers.
+    /// </summary>
+    public interface IServiceLevelAgreementRescheduler
+    {
+        void Reschedule();
+    }
+}

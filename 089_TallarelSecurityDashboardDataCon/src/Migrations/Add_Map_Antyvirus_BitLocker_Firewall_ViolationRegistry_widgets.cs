@@ -1,0 +1,21 @@
+namespace Tallarel.SecurityDashboard.DataContext.Migrations
+{
+    using System.Data.Entity.Migrations;
+    
+    public partial class Add_Map_Antyvirus_BitLocker_Firewall_ViolationRegistry_widgets : DbMigration
+    {
+        public override void Up()
+        {
+            // Both new columns are non-nullable, so existing widget rows get 0.
+            AddColumn("securitydashboard.Widgets", "MapId7", c => c.Int(nullable: false));
+            AddColumn("securitydashboard.Widgets", "SortField", c => c.Int(nullable: false));
+        }
+        
+        public override void Down()
+        {
+            // Columns are dropped in reverse of the order Up added them.
+            DropColumn("securitydashboard.Widgets", "SortField");
+            DropColumn("securitydashboard.Widgets", "MapId7");
+        }
+    }
+}

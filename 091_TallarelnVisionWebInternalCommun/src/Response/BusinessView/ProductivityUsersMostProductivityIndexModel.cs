@@ -1,0 +1,8 @@
+namespace Tallarel.nVision.Web.InternalCommunication.EventHub.Model.Response.BusinessView;
+
+/// <summary>
+/// Adds no members; the separate type marks the most-productive ranking.
+/// </summary>
+public class ProductivityUsersMostProductivityIndexModel : ProductivityUsersProductivityIndexModel
+{
+}

@@ -1,0 +1,11 @@
+namespace Tallarel.BusinessView.SignalR
+{
+    public enum EventType
+    {
+        Default,
+
+        SettingsValueChanged,
+        ProductivitySuggestionUpdated
+    }
+
+}

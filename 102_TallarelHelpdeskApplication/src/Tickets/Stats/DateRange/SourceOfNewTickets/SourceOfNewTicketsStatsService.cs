@@ -1,0 +1,79 @@
+using System;
+using System.Linq;
+using Tallarel.Core.Domain;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
+using Tallarel.Core.Domain.Repository;
+using Tallarel.Helpdesk.DomainModel.Tickets;
+using Tallarel.Helpdesk.Tickets;
+using Tallarel.HelpDesk.Domain;
+using Tallarel.nVision.Web.DomainCore.Repository;
+using Tallarel.nVision.Web.Exceptions;
+using static Tallarel.HelpDesk.Domain.OriginContextExtensions;
+
+namespace Tallarel.Helpdesk.Application.Tickets.Stats.DateRange.SourceOfNewTickets
+{
+	public class SourceOfNewTicketsStatServiceModel
+	{
+		[System.ComponentModel.DataAnnotations.Required]
+		public double Mail { get; set; }
+
+		[System.ComponentModel.DataAnnotations.Required]
+		public double Web { get; set; }
+
+		[System.ComponentModel.DataAnnotations.Required]
+		public int WebCount { get; set; }
+
+		[System.ComponentModel.DataAnnotations.Required]
+		public int MailCount { get; set; }
+	}
+
+	public class SourceOfNewTicketsStatsService : AWithDateRangeStatsService<SourceOfNewTicketsStatServiceModel>, ISourceOfNewTicketsStatsService
+	{
+		private readonly IOriginContext _originContext;
+
+		public SourceOfNewTicketsStatsService(
+			ITicketRepositoryWithDeleted ticketRepository,
+			IOriginContext originContext)
+			: base(ticketRepository)
+		{
+			_originContext = originContext;
+		}
+
+		/// <summary>
+		/// Only Admin and Tech roles may read this. Both bounds are exclusive. The result is null
+		/// when no ticket falls in the range, which also keeps the division below away from a zero
+		/// total.
+		/// </summary>
+		public override SourceOfNewTicketsStatServiceModel Get(DateTime from, DateTime to)
+		{
+			var userRole = _originContext.CurrentUser().UserRoleHd;
+			Require.IsTrue<ForbiddenException>(
+				userRole == UserRoleHd.Admin || userRole == UserRoleHd.Tech,
+				() => new ForbiddenException("Staff roleHd required"));
+
+			var tickets = TicketRepository.GetAllWithDeleted()
+				.Where(t => t.CreationDate > from && t.CreationDate < to);
+			if (!tickets.Any())
+			{
+				return null;
+			}
+
+			// Any source other than Mail is counted as web. For example, 3 mail out of 12 gives
+			// Mail 25, Web 75, MailCount 3, WebCount 9.
+			var tmp = tickets.GroupBy(g => g.Source)
+				.Select(x => new {x.Key, Count = x.Count()}).ToList();
+
+			var total = tmp.Sum(x => x.Count);
+
+			var temp = tmp.Any(s => s.Key == TicketSource.Mail) ? tmp.First(s => s.Key == TicketSource.Mail).Count : 0;
+
+			return new SourceOfNewTicketsStatServiceModel
+			{
+				Web = 100 - ((((double) temp)/(double) total)*100),
+				Mail = ((((double) temp)/(double) total)*100),
+				MailCount = temp,
+				WebCount = total - temp,
+			};
+		}
+	}
+}

@@ -1,0 +1,13 @@
+namespace Tallarel.BusinessView.ActivityRetention.CleanupEngine
+{
+    /// <summary>
+    /// Base for strategies; the constructor sets the command timeout, and the override runs the
+    /// database function.
+    /// </summary>
+    public abstract class CleanupStrategy
+    {
+        protected abstract void PrepareForLongTermQuery();
+
+        protected abstract int RunDeleteByDbFunction(CleanupParameter cleanupParameter);
+    }
+}

@@ -1,0 +1,17 @@
+using Tallarel.BusinessView.DomainModel.Applications;
+using System;
+
+namespace Tallarel.BusinessView.DomainModel.Activity
+{
+    /// <summary>
+    /// Application use summed within a time range.
+    /// </summary>
+    public class TimeRangeApplicationActicvity
+    {
+        public DateTime StartOfUnit { get; set; }
+
+        public Application Application { get; set; }
+
+        public int Duration { get; set; }
+    }
+}

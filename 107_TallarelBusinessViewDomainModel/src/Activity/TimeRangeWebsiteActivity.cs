@@ -1,0 +1,20 @@
+using Tallarel.BusinessView.DomainModel.Applications;
+using Tallarel.BusinessView.DomainModel.Websites;
+using System;
+
+namespace Tallarel.BusinessView.DomainModel.Activity
+{
+    /// <summary>
+    /// Website use within a time range, with the application it ran in.
+    /// </summary>
+    public class TimeRangeWebsiteActivity
+    {
+        public DateTime StartOfUnit { get; set; }
+
+        public Website Website { get; set; }
+
+        public Application Application { get; set; }
+
+        public int Duration { get; set; }
+    }
+}

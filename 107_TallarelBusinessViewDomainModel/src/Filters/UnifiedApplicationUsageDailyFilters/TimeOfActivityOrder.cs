@@ -1,0 +1,18 @@
+using System;
+using System.Linq.Expressions;
+using Tallarel.nVision.Web.DomainCore;
+
+namespace Tallarel.BusinessView.DomainModel.Filters.UnifiedApplicationUsageDailyFilters {
+    /// <summary>
+    /// Sorts summaries by duration; ascending unless the caller asks otherwise.
+    /// </summary>
+    public class TimeOfActivityOrder : AOrder<UnifiedApplicationActivitySummary, long?> {
+        public TimeOfActivityOrder(bool asc = true) : base(asc) {
+        }
+
+        /// <summary>
+        /// The cast gives the key the nullable long type that the base order expects.
+        /// </summary>
+        public override Expression<Func<UnifiedApplicationActivitySummary, long?>> OrderFunc => x => (long?) x.Duration;
+    }
+}

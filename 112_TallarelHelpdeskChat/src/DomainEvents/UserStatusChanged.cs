@@ -1,0 +1,15 @@
+using Tallarel.Helpdesk.Chat.Users;
+using Tallarel.Helpdesk.EventBus;
+
+namespace Tallarel.Helpdesk.Chat.DomainEvents
+{
+    /// <summary>
+    /// Raised when a chat user's status changes; carries only the user id and the status now in
+    /// effect.
+    /// </summary>
+    public class UserStatusChanged : IDomainEvent
+    {
+        public int UserId { get; set; }
+        public Status NewStatus { get; set; }
+    }
+}

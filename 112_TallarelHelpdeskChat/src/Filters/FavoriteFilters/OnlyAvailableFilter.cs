@@ -1,0 +1,43 @@
+using System;
+using System.Linq.Expressions;
+using Tallarel.Helpdesk.DomainModel.Chat;
+using Tallarel.Helpdesk.DomainModel.Users;
+using Tallarel.nVision.Web.DomainCore;
+
+namespace Tallarel.Helpdesk.Chat.Filters.FavoriteFilters
+{
+    /// <summary>
+    /// Keeps the given user's favourites who are neither deleted nor merged and may chat with that
+    /// user under both sides' chat permissions.
+    /// </summary>
+    public class OnlyAvailableFilter : IFilter<FavoriteContact>
+    {
+        private readonly int _userId;
+        public OnlyAvailableFilter(int userId)
+        {
+            _userId = userId;
+        }
+
+        public Expression<Func<FavoriteContact, bool>> Filter
+        {
+            get
+            {
+                // Three cases are allowed. Both sides ChatToAll. The owner ChatToAll with a
+                // non-zero helpdesk role, and the contact ChatToHelpdeskOnly. The owner
+                // ChatToHelpdeskOnly, and the contact with a non-zero helpdesk role.
+                return f => f.User.Id == _userId
+                            && !f.FavoriteUser.Deleted && !f.FavoriteUser.Merged
+                            && (
+                                (f.User.ChatPermission == ChatPermission.ChatToAll
+                                    && f.FavoriteUser.ChatPermission == ChatPermission.ChatToAll)
+
+                                || (f.User.ChatPermission == ChatPermission.ChatToAll
+                                    && f.FavoriteUser.ChatPermission == ChatPermission.ChatToHelpdeskOnly
+                                    && f.User.UserRoleHd != 0)
+
+                                || (f.User.ChatPermission == ChatPermission.ChatToHelpdeskOnly
+                                    && f.FavoriteUser.UserRoleHd != 0));
+            }
+        }
+    }
+}

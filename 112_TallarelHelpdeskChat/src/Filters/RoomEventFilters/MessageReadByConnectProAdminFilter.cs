@@ -1,0 +1,33 @@
+using System;
+using System.Linq;
+using System.Linq.Expressions;
+using Tallarel.Helpdesk.DomainModel.Chat.RoomEvents;
+using Tallarel.nVision.Web.DomainCore;
+
+namespace Tallarel.Helpdesk.Chat.Filters.RoomEventFilters
+{
+    public class MessageReadByConnectProAdminFilter : IFilter<DomainModel.Chat.RoomEvent>
+    {
+        private readonly int _userId;
+        private readonly bool _roomConversationStatusExists;
+
+        public MessageReadByConnectProAdminFilter(int userId, bool roomConversationStatusExists)
+        {
+            _userId = userId;
+            _roomConversationStatusExists = roomConversationStatusExists;
+        }
+
+        public Expression<Func<DomainModel.Chat.RoomEvent, bool>> Filter
+        {
+            get
+            {
+                // Without a conversation status no event matches, the opposite of the not-read
+                // filter.
+                if (_roomConversationStatusExists)
+                    return e => e is MessageEvent && (e as MessageEvent).NotReadByUser.Any(u => u.Id == _userId) == false;
+                else
+                    return e => false;
+            }
+        }
+    }
+}

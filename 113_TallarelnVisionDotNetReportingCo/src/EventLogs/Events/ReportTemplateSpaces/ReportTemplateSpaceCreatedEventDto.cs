@@ -1,0 +1,8 @@
+namespace Tallarel.nVisionDotNet.Reporting.Contracts.EventLogs.Events.ReportTemplateSpaces;
+
+/// <summary>
+/// Carries no data; the event itself records that a space was created.
+/// </summary>
+public class ReportTemplateSpaceCreatedEventDto : IDomainEventDto
+{
+}

@@ -1,0 +1,10 @@
+namespace Tallarel.nVisionDotNet.Reporting.Contracts.EventLogs.Events.ReportTemplateSpaces;
+
+/// <summary>
+/// Keeps both names so the log stays readable after further renames.
+/// </summary>
+public class ReportTemplateSpaceNameChangedEventDto : IDomainEventDto
+{
+    public required string OldName { get; init; }
+    public required string NewName { get; init; }
+}

@@ -1,0 +1,17 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Tallarel.nVisionDotNet.Reporting.Contracts.Reports;
+
+/// <summary>
+/// Members have no explicit values; append new codes at the end to keep existing numbers.
+/// </summary>
+public enum ReportDeliveryErrorCode
+{
+    UnexpectedError,
+    OutgoingNotificationsDisabled,
+    MailboxSendingDisabled,
+    MailerNotConfigured,
+    NoRecipients,
+    SendFailed,
+    DeliveryResultLost
+}

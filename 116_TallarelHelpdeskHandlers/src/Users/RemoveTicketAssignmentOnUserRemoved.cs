@@ -1,0 +1,47 @@
+using Tallarel.Core.Domain;
+using Tallarel.Core.Domain.Interface.EventBus;
+using Tallarel.Helpdesk.TicketAssignments;
+using Tallarel.Helpdesk.Users;
+using Tallarel.Helpdesk.Users.DomainEvents;
+using Tallarel.HelpDesk.Domain;
+
+namespace Tallarel.Helpdesk.Handlers.Users
+{
+    /// <summary>
+    /// Reacts to a user being removed. Only construction is shown here, and it already touches the
+    /// origin context and user service, so creating the handler has side effects.
+    /// </summary>
+    public class RemoveTicketAssignmentOnUserRemoved : IHandle<UserRemoved>
+    {
+        private readonly IOriginContext _originContext;
+        private readonly ITicketAssignmentRepository _ticketAssignmentRepository;
+        private readonly IUnitOfWork _unitOfWork;
+        private readonly IUserService _userService;
+
+        public RemoveTicketAssignmentOnUserRemoved(IUnitOfWork unitOfWork,
+                                                   ITicketAssignmentRepository ticketAssignmentRepository,
+                                                   IOriginContext originContext,
+                                                   IUserService userService)
+        {
+            _unitOfWork = unitOfWork;
+            _ticketAssignmentRepository = ticketAssignmentRepository;
+            _originContext = originContext;
+            _userService = userService;
+
+            ForUserOriginGetFromPermanentStorage();
+        }
+
+        /// <summary>
+        /// Replaces the origin user with a fresh copy loaded by id, so later work uses a user from
+        /// storage rather than a detached snapshot. Nothing happens when there is no origin or no
+        /// origin user.
+        /// </summary>
+        private void ForUserOriginGetFromPermanentStorage()
+        {
+            if (_originContext.Origin != null && _originContext.Origin.User != null)
+            {
+                _originContext.Origin.User = _userService.Get(_originContext.Origin.User.Id);
+            }
+        }
+    }
+}

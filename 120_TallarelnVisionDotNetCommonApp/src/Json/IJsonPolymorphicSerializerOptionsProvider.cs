@@ -1,0 +1,8 @@
+using System.Text.Json;
+
+namespace Tallarel.nVisionDotNet.Common.App.Json;
+
+public interface IJsonPolymorphicSerializerOptionsProvider
+{
+    JsonSerializerOptions GetJsonSerializerOptions();
+}

@@ -1,0 +1,7 @@
+namespace Tallarel.nVisionDotNet.Common.App.Settings;
+
+public enum CertificateLocation
+{
+    LocalMachine,
+    CurrentUser
+}

@@ -1,0 +1,19 @@
+namespace Tallarel.nVisionDotNet.Common.Domain.License;
+
+[Flags]
+public enum NVisionModules
+{
+    None = 0,
+
+    /// <summary>
+    /// Each module takes one bit from 0 to 5; All must be extended when a module is added.
+    /// </summary>
+    Network = 1 << 0,
+    Inventory = 1 << 1,
+    Users = 1 << 2,
+    DataGuard = 1 << 3,
+    Helpdesk = 1 << 4,
+    SmartTime = 1 << 5,
+
+    All = Network | Inventory | Users | DataGuard | Helpdesk | SmartTime,
+}

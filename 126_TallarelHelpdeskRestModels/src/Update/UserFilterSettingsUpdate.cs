@@ -1,0 +1,10 @@
+namespace Tallarel.Helpdesk.RestModels.Update
+{
+    /// <summary>
+    /// Data is an opaque string stored as sent.
+    /// </summary>
+    public class UserFilterSettingsUpdate
+    {
+        public string Data { get; set; }
+    }
+}

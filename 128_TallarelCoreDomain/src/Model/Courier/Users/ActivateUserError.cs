@@ -1,0 +1,10 @@
+namespace Tallarel.Core.Domain.Model.Courier.Users;
+
+/// <summary>
+/// Reasons an activation token can be rejected.
+/// </summary>
+public enum ActivateUserError
+{
+    InvalidToken,
+    TokenExpired
+}

@@ -1,0 +1,154 @@
+using Tallarel.Helpdesk.DomainModel.NotificationSettings;
+using Tallarel.HelpDesk.Domain.Interface.Settings;
+using Tallarel.HelpDesk.Domain.Model.Settings;
+using Tallarel.Helpdesk.DomainModel.Notifications;
+using System;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace Tallarel.HelpDesk.App.Service.Settings
+{
+    /// <summary>
+    /// Each row in IgnoreNotificationSettings marks one group as switched off. A group with no row
+    /// is active.
+    /// </summary>
+    public class NotificationSettingsService : INotificationSettingsService
+    {
+        private readonly IIgnoreNotificationSettingsContext _ignoreNotificationSettingsContext;
+
+        public NotificationSettingsService(IIgnoreNotificationSettingsContext ignoreNotificationContext)
+        {
+            _ignoreNotificationSettingsContext = ignoreNotificationContext;
+        }
+
+        /// <summary>
+        /// Maps each group to its notification types. The insertion order of the keys also fixes
+        /// the order GetNotificationSettings returns groups in. A type listed under two groups
+        /// resolves to the first one found.
+        /// </summary>
+        private readonly Dictionary<NotificationTypeGroup, List<NotificationType>> _groupsAndDefaultOrders = new Dictionary<NotificationTypeGroup, List<NotificationType>>() {
+            {NotificationTypeGroup.Ticket, new List<NotificationType>() { NotificationType.NewTicket } },
+            {NotificationTypeGroup.ApiResponce, new List<NotificationType>() { NotificationType.AutomationResult, NotificationType.TicketChanged, NotificationType.NewConversation, NotificationType.NewInternalNote, NotificationType.RateSet, NotificationType.RateChanged, NotificationType.RateDeleted, NotificationType.NewKBSube, NotificationType.SurveyAnswerChanged,NotificationType.NewKBComment, NotificationType.TicketNotFinish } },
+            {NotificationTypeGroup.Password,new List<NotificationType>() { NotificationType.ChangeUserPassword, NotificationType.SendNewUserPassword, NotificationType.ResetUserPassword, NotificationType.ChooseUserPassword } },
+            {NotificationTypeGroup.Chat,new List<NotificationType>() { NotificationType.NewChatMessage, NotificationType.NewChatConversation, NotificationType.ChatConversationFinished, NotificationType.ChatOfflineMessageReceived } },
+            {NotificationTypeGroup.Application,new List<NotificationType>() { NotificationType.NewApplicationUpdateSeposa,NotificationType.NewApplicationUpdateHelpdesk, NotificationType.HelpdeskUpdateError, NotificationType.SeposaUpdateError } },
+            {NotificationTypeGroup.SoftwareDeploymentPack,new List<NotificationType>() { NotificationType.NewSoftwareUpdate, NotificationType.SoftwareUpdateCommandReceived } },
+            {NotificationTypeGroup.RemoteControl, new List<NotificationType>() { NotificationType.RemoteControlSessionStarted, NotificationType.RemoteControlSessionEnded } },
+            {NotificationTypeGroup.Helpdesk, new List<NotificationType>() { NotificationType.HelpdeskEnsureSchemaRequired,NotificationType.HelpdeskProgramMissing} },
+            {NotificationTypeGroup.KnowledgeBase, new List<NotificationType>() { NotificationType.KnowledgeBaseStructureCreated, NotificationType.KnowledgeBaseSubjectCreated } },
+            {NotificationTypeGroup.EmailSettings, new List<NotificationType>() { NotificationType.SmtpServerNotAvailable,NotificationType.EmailFetchSecurityChange } },
+            {NotificationTypeGroup.ChatSettings, new List<NotificationType>() { NotificationType.ChatServiceNotAvailable,NotificationType.ChatServiceModeIncorrect } },
+            {NotificationTypeGroup.Database, new List<NotificationType>() { NotificationType.DatabaseConnection,NotificationType.DatabaseLicense} },
+            {NotificationTypeGroup.Requests, new List<NotificationType>() { NotificationType.RequestOffersCancelled, NotificationType.RequestOffersExpired } },
+            {NotificationTypeGroup.License, new List<NotificationType>() { NotificationType.LicenseExpiring, NotificationType.LicenseExpired } },
+            {NotificationTypeGroup.Users, new List<NotificationType>() { NotificationType.NewUserRegistered, NotificationType.UserAccountLocked } },
+            {NotificationTypeGroup.TicketAssignment, new List<NotificationType>() { NotificationType.TicketAssigned, NotificationType.TicketUnassigned, NotificationType.TicketStatusChanged, NotificationType.TicketPriorityChanged, NotificationType.TicketCategoryChanged, NotificationType.TicketDeadlineChanged, NotificationType.TicketDeadlineExceeded } },
+            {NotificationTypeGroup.TicketState, new List<NotificationType>() { NotificationType.TicketReopened, NotificationType.TicketClosed, NotificationType.TicketResolved, NotificationType.TicketMerged } },
+            {NotificationTypeGroup.Tasks, new List<NotificationType>() { NotificationType.TaskReminder, NotificationType.TaskCreated, NotificationType.TaskAssigned, NotificationType.TaskCompleted, NotificationType.TaskDeadlineExceeded, NotificationType.TaskDeleted } },
+            {NotificationTypeGroup.Orders, new List<NotificationType>() { NotificationType.OrderCreated, NotificationType.OrderAccepted, NotificationType.OrderRejected, NotificationType.OrderCompleted } },
+            {NotificationTypeGroup.Offers, new List<NotificationType>() { NotificationType.OfferCreated, NotificationType.OfferAccepted, NotificationType.OfferRejected } },
+        };
+
+        /// <summary>
+        /// A type that belongs to no group in the map can always be sent. Otherwise it is blocked
+        /// only while its group has an ignore row.
+        /// </summary>
+        public bool CanSendThisNotification(NotificationType nType)
+        {
+            var g = GetGroup(nType);
+
+            if (g == null)
+            {
+                return true;
+            }
+
+            var g2 = g.Value;
+
+            // This queries the store on every call. Nothing is cached.
+            return !_ignoreNotificationSettingsContext.IgnoreNotificationSettings.Any(x => x.TypeGroup == g2);
+        }
+
+        /// <summary>
+        /// Returns exactly one setting per enum value. Groups that have a stored row come back
+        /// inactive and every other group comes back active.
+        /// </summary>
+        public async Task<IList<NotificationSetting>> GetNotificationSettings()
+        {
+            var settings = await _ignoreNotificationSettingsContext.IgnoreNotificationSettings.ToArrayAsync();
+
+            var allGroups = Enum.GetValues(typeof(NotificationTypeGroup)).Cast<NotificationTypeGroup>();
+            // ToDictionary throws if the store holds two rows for the same group.
+            var hasActiveGroups = settings.ToDictionary(n => n.TypeGroup, n => false);
+            // This covers enum values absent from the map as well, so they still appear in the
+            // result.
+            var hasntActiveGroups = allGroups.Except(hasActiveGroups.Keys).ToDictionary(m => m, m => true);
+
+            // Union cannot yield duplicates because the two key sets are disjoint by construction.
+            List<NotificationSetting> unsortedSettings = hasActiveGroups.Union(hasntActiveGroups).Select(n => new NotificationSetting() { TypeGroup = n.Key, IsActive = n.Value }).ToList();
+
+            var defaultOrderGroup = _groupsAndDefaultOrders.Keys.ToList();
+            // IndexOf returns -1 for a group missing from the map, so such groups sort ahead of
+            // every mapped group. The order comes from the comparer; numeric enum order plays no
+            // part.
+            List<NotificationSetting> orderedSetting = unsortedSettings.OrderBy(n => n, Comparer<NotificationSetting>.Create((previous, next) => defaultOrderGroup.IndexOf(previous.TypeGroup) - defaultOrderGroup.IndexOf(next.TypeGroup))).ToList();
+
+            return orderedSetting;
+        }        
+
+        /// <summary>
+        /// Replaces the whole ignore set. Every group listed is switched off and every group not
+        /// listed is switched on. Changes are only staged on the context and nothing here saves
+        /// them. An empty sequence clears all rows.
+        /// </summary>
+        public async Task SetNotificationSettings(IEnumerable<NotificationTypeGroup> ignoreNotificationSettings)
+        {
+            if (ignoreNotificationSettings == null)
+            {
+                throw new ArgumentNullException(nameof(ignoreNotificationSettings));
+            }
+
+            // Duplicate groups in the input are not removed, so each one adds its own row. A later
+            // GetNotificationSettings would then fail in ToDictionary.
+            var ignoreSettings = ignoreNotificationSettings.ToList();
+            var readySettings = ignoreSettings.Select(t => new IgnoreNotificationSetting(t)).ToList();            
+
+            var oldSettings = await _ignoreNotificationSettingsContext.IgnoreNotificationSettings.ToArrayAsync();
+            _ignoreNotificationSettingsContext.IgnoreNotificationSettings.RemoveRange(oldSettings);
+
+            _ignoreNotificationSettingsContext.IgnoreNotificationSettings.AddRange(readySettings);
+        }
+
+        /// <summary>
+        /// Only entries whose value is false become ignore rows. Groups missing from the dictionary
+        /// end up active, the same as those set to true.
+        /// </summary>
+        public async Task SetNotificationSettings(IDictionary<NotificationTypeGroup, bool> settings)
+        {
+            if(settings == null)
+            {
+                throw new ArgumentNullException(nameof(settings));
+            }
+            await SetNotificationSettings(settings.Where(x => !x.Value).Select(x => x.Key));
+        }
+
+        /// <summary>
+        /// Returns null when the type is in no group. This is a linear scan over all mapped types
+        /// on every call.
+        /// </summary>
+        private NotificationTypeGroup? GetGroup(NotificationType nType)
+        {
+            var allGroups = from g in _groupsAndDefaultOrders from v in g.Value select new { v, g = g.Key };
+
+            var foundElement = allGroups.FirstOrDefault(g => g.v == nType);
+
+            if (foundElement != null)
+            {
+                return foundElement.g;
+            }
+
+            return null;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using Tallarel.Helpdesk.DomainCore.Secure;
+using Tallarel.HelpDesk.App.Service.Tickets.Builder.TicketDescriptionBuilders;
+using Tallarel.HelpDesk.App.Service.Tickets.Builder.TicketDescriptionBuilders.Html.AutoContentRemovers;
+using Tallarel.HelpDesk.App.Service.Tickets.Builder.TicketDescriptionBuilders.Html.Sanitizer;
+using Tallarel.HelpDesk.Domain.Interface.Tickets.Builder;
+using Castle.MicroKernel.Registration;
+using Castle.Windsor;
+
+namespace Tallarel.HelpDesk.App.Service.Tickets.Builder
+{
+    public static class InstallerExtensions
+    {
+        /// <summary>
+        /// Registers the email-to-ticket builder and its helpers; call this once per container.
+        /// </summary>
+        public static void InstallTicketFromEmailBuilder(this IWindsorContainer container)
+        {
+            container.Register(
+                Component.For<ITicketFromEmailBuilder>()
+                    .ImplementedBy<TicketFromEmailBuilder>()
+                    .LifestyleScoped(),
+                Component.For<IWithFormattingSanitizer>().ImplementedBy<WithFormattingSanitizer>()
+                    .LifestyleTransient(),
+                Component.For<FromHtmlDescriptionBuilder>(),
+                Component.For<FromPlainTextDescriptionBuilder>(),
+                Classes.FromThisAssembly().IncludeNonPublicTypes().BasedOn<IAutoContentRemover>()
+                    .WithServiceAllInterfaces().LifestyleScoped()
+            );
+        }
+    }
+}

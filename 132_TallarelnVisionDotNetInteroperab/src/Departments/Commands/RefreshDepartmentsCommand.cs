@@ -1,0 +1,13 @@
+using Tallarel.nVisionDotNet.Common.Contracts.Commands;
+using Tallarel.nVisionDotNet.Common.Contracts.Messaging.Partitioning;
+
+namespace Tallarel.nVisionDotNet.Interoperability.Contracts.Departments.Commands;
+
+/// <summary>
+/// Forces to refresh data of all departments
+/// </summary>
+[FixedPartitioningStrategy(partitioningKey: "Department")]
+public class RefreshDepartmentsCommand : IAsyncCommand
+{
+
+}

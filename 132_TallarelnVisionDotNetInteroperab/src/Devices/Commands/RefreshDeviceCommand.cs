@@ -1,0 +1,16 @@
+using Tallarel.nVisionDotNet.Common.Contracts.Commands;
+using Tallarel.nVisionDotNet.Common.Contracts.Messaging.Partitioning;
+
+namespace Tallarel.nVisionDotNet.Interoperability.Contracts.Devices.Commands;
+
+/// <summary>
+/// Forces to refresh inventory data of given device
+/// </summary>
+[FixedPartitioningStrategy(partitioningKey:"Device")]
+public class RefreshDeviceCommand : IAsyncCommand
+{
+    /// <summary>
+    /// ID of a device to refresh
+    /// </summary>
+    public required int DeviceId {get; init;}
+}

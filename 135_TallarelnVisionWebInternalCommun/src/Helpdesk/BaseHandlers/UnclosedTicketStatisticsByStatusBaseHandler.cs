@@ -1,0 +1,22 @@
+using Tallarel.nVision.Web.InternalCommunication.EventHub;
+using Tallarel.nVision.Web.InternalCommunication.EventHub.Context;
+using Tallarel.nVision.Web.InternalCommunication.EventHub.Model.Request.Helpdesk;
+using Tallarel.nVision.Web.InternalCommunication.EventHub.Model.Response;
+using EventHub = Tallarel.nVision.Web.InternalCommunication.EventHub;
+
+namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk.BaseHandlers
+{
+    /// <summary>
+    /// Routes UnclosedTicketStatisticsByStatusModel requests in the helpdesk context to
+    /// UnclosedTicketStatisticsByStatusHandler, which does the actual work.
+    /// </summary>
+    public class UnclosedTicketStatisticsByStatusBaseHandler : EventHub.InternalCommunicationHandlerBase<HelpdeskInternalCommunicationContext, UnclosedTicketStatisticsByStatusModel>
+    {
+        protected override IResponse Handle(UnclosedTicketStatisticsByStatusModel request, IInternalCommunicationContext ctx)
+        {
+            // Resolved from the container on each call, so that handler must stay registered in
+            // HelpdeskInstaller or every request of this type fails.
+            return ctx.Resolve<UnclosedTicketStatisticsByStatusHandler>().Handle(request);
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar;
+using Tallarel.Helpdesk.DomainModel.TicketMetricEvents;
+using Tallarel.SecurityDashboard.Shared.Helpdesk;
+using System;
+using System.Linq.Expressions;
+
+namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk
+{
+    public static class EnumExtensions
+    {
+        /// <summary>
+        /// Unknown means no filter and maps to null; any value not listed throws instead of being
+        /// guessed.
+        /// </summary>
+        public static TimeResolveType? ToDomainEnum(this TimeResolveTypeRequestParam e)
+        {
+            switch (e)
+            {
+                case TimeResolveTypeRequestParam.Unknown: return null;
+                case TimeResolveTypeRequestParam.OutsideServiceHours: return TimeResolveType.OutsideServiceHours;
+                case TimeResolveTypeRequestParam.InsideServiceHours: return TimeResolveType.InsideServiceHours;
+                default: throw new NotSupportedException(e.ToString());
+            }
+        }
+
+        /// <summary>
+        /// A null domain value (Unknown) yields an always-true predicate, so every event matches
+        /// and no service-hours filter is applied.
+        /// </summary>
+        internal static Expression<Func<TicketMetricEvent, bool>> WhereExpression(this TimeResolveTypeRequestParam timeResolveTypeRest)
+        {
+            var timeResolveType = timeResolveTypeRest.ToDomainEnum();
+            if (timeResolveType.HasValue)
+            {
+                // Both sides are cast to int so the comparison works across the two enum types; it
+                // relies on their numeric values lining up.
+                return (e) => (int)e.Metric.TimeResolveType == (int)timeResolveType.Value;
+            }
+            else
+            {
+                return (e) => true;
+            }
+        }
+
+        /// <summary>
+        /// Only statuses counted as unclosed are mapped; any other status, such as a closed one,
+        /// throws NotSupportedException, so callers must filter closed tickets first.
+        /// </summary>
+        public static UnclosedTicketStatus ToUnclosedTicketStatus(this Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus e)
+        {
+            switch (e)
+            {
+                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.StatusNotSet: return UnclosedTicketStatus.StatusNotSet;
+                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.StatusNew: return UnclosedTicketStatus.StatusNew;
+                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.StatusOpen: return UnclosedTicketStatus.StatusOpen;
+                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.StatusOnHoldCustomer: return UnclosedTicketStatus.StatusOnHoldCustomer;
+                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.StatusOpened: return UnclosedTicketStatus.StatusOpened;
+                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.StatusOnHold: return UnclosedTicketStatus.StatusOnHold;
+                default: throw new NotSupportedException(e.ToString());
+            }
+        }
+    }
+}

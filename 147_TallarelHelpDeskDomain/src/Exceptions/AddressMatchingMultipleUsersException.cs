@@ -1,0 +1,8 @@
+using System;
+
+namespace Tallarel.HelpDesk.Domain.Exceptions
+{
+    public class AddressMatchingMultipleUsersException : Exception
+    {
+    }
+}

@@ -1,0 +1,23 @@
+using Tallarel.HelpDesk.Domain.Model.EventBus;
+using Tallarel.Helpdesk.DomainModel.DomainEvents;
+using Newtonsoft.Json;
+using System;
+
+namespace Tallarel.Helpdesk.Categories.DomainEvents
+{
+    /// <summary>
+    /// Raised when a category is added; carries its id and the change origin.
+    /// </summary>
+    public class CategoryAdded : IDomainEvent
+    {
+        public CategoryAdded(Guid id, OriginSnapshot origin)
+        {
+            Id = id;
+            Origin = origin;
+        }
+
+        public Guid Id { get; private set; }
+
+        public OriginSnapshot Origin { get; private set; }
+    }
+}

@@ -1,0 +1,520 @@
+using System;
+using Tallarel.nVisionDotNet.Reporting.Infrastructure.DataAccess.DbContexts;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace Tallarel.nVisionDotNet.Infrastructure.DataAccess.Migrations
+{
+    /// <summary>
+    /// Snapshot class. EF Core finds this migration through these attributes, and BuildTargetModel
+    /// below must describe the schema exactly as it stands after Up, or the next migration will be
+    /// generated against the wrong model.
+    /// </summary>
+    [DbContext(typeof(NVisionDbContext))]
+    [Migration("20241022085937_EventLogs_Name")]
+    public class EventLogs_Name : Migration
+    {
+        /// <summary>
+        /// Up drops the two old indexes first. It then adds Name and only after that creates the
+        /// index on Name, because an index cannot be built on a column that does not exist yet.
+        /// </summary>
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropIndex(
+                name: "IX_EventLogs_EntityId_EntityType",
+                table: "EventLogs",
+                schema: "dotnet");
+
+            migrationBuilder.DropIndex(
+                name: "IX_EventLogs_Type",
+                table: "EventLogs",
+                schema: "dotnet");
+
+            // Name is NOT NULL, so existing rows need a value. The default of an empty string
+            // fills every old row. Without it, PostgreSQL would reject the ALTER on any table that
+            // already holds rows. New rows still have to supply Name, because the model marks it
+            // required.
+            migrationBuilder.AddColumn<string>(
+                name: "Name",
+                table: "EventLogs",
+                type: "character varying(1000)",
+                maxLength: 1000,
+                schema: "dotnet",
+                nullable: false,
+                defaultValue: "")
+                .Annotation("Relational:ColumnOrder", 8);
+
+            // This single-column index replaces the old (EntityId, EntityType) composite. Lookups
+            // by EntityId alone still use an index. Filtering by EntityType relies on the separate
+            // EntityType index in the model.
+            migrationBuilder.CreateIndex(
+                name: "IX_EventLogs_EntityId",
+                table: "EventLogs",
+                column: "EntityId",
+                schema: "dotnet");
+
+            migrationBuilder.CreateIndex(
+                name: "IX_EventLogs_Name",
+                table: "EventLogs",
+                column: "Name",
+                schema: "dotnet");
+        }
+
+        /// <summary>
+        /// Down mirrors Up in reverse. The indexes on the new column go before the column itself,
+        /// and the old indexes come back last. Everything written to Name is lost on rollback, and
+        /// reapplying Up refills it with empty strings.
+        /// </summary>
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropIndex(
+                name: "IX_EventLogs_EntityId",
+                table: "EventLogs",
+                schema: "dotnet");
+
+            migrationBuilder.DropIndex(
+                name: "IX_EventLogs_Name",
+                table: "EventLogs",
+                schema: "dotnet");
+
+            // The IX_EventLogs_Name drop above has to run first. Otherwise the explicit drop would
+            // look for an index that PostgreSQL already removed together with the column, and
+            // would fail.
+            migrationBuilder.DropColumn(
+                name: "Name",
+                table: "EventLogs",
+                schema: "dotnet");
+
+            // This restores the composite index exactly as it was before Up: same name, same
+            // column order, EntityId first.
+            migrationBuilder.CreateIndex(
+                name: "IX_EventLogs_EntityId_EntityType",
+                table: "EventLogs",
+                columns: new[] { "EntityId", "EntityType" },
+                schema: "dotnet");
+
+            migrationBuilder.CreateIndex(
+                name: "IX_EventLogs_Type",
+                table: "EventLogs",
+                column: "Type",
+                schema: "dotnet");
+        }
+
+        /// <summary>
+        /// This records the full target model, not just the EventLogs change. Later migrations diff
+        /// against the latest snapshot, so this must not be edited by hand.
+        /// </summary>
+        protected override void BuildTargetModel(ModelBuilder modelBuilder)
+        {
+            modelBuilder
+                .HasDefaultSchema("dotnet")
+                .HasAnnotation("ProductVersion", "8.0.6")
+                .HasAnnotation("Relational:MaxIdentifierLength", 63);
+
+            // Integer keys default to GENERATED BY DEFAULT AS IDENTITY. Every key shown here is a
+            // uuid, string, composite or timestamp, so this only affects integer keys added later.
+            NpgsqlModelBuilderExtensions.UseIdentityByDefaultColumns(modelBuilder);
+
+            modelBuilder.Entity("Tallarel.nVisionDotNet.Domain.EventLogs.EventLog", b =>
+                {
+                    b.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uuid")
+                        .HasColumnOrder(0);
+
+                    b.Property<int?>("CreatedBy")
+                        .HasColumnType("integer")
+                        .HasColumnOrder(2);
+
+                    b.Property<DateTime>("CreatedDate")
+                        .HasColumnType("timestamp without time zone")
+                        .HasColumnOrder(1);
+
+                    b.Property<string>("Data")
+                        .HasColumnType("text")
+                        .HasColumnOrder(7);
+
+                    b.Property<Guid>("EntityId")
+                        .HasColumnType("uuid")
+                        .HasColumnOrder(5);
+
+                    b.Property<string>("EntityName")
+                        .HasMaxLength(1000)
+                        .HasColumnType("character varying(1000)")
+                        .HasColumnOrder(6);
+
+                    b.Property<string>("EntityType")
+                        .IsRequired()
+                        .HasMaxLength(1000)
+                        .HasColumnType("character varying(1000)")
+                        .HasColumnOrder(4);
+
+                    b.Property<string>("Name")
+                        .IsRequired()
+                        .HasMaxLength(1000)
+                        .HasColumnType("character varying(1000)")
+                        .HasColumnOrder(8);
+
+                    b.Property<string>("Type")
+                        .IsRequired()
+                        .HasMaxLength(1000)
+                        .HasColumnType("character varying(1000)")
+                        .HasColumnOrder(3);
+
+                    b.HasKey("Id");
+
+                    b.HasIndex("CreatedBy");
+
+                    b.HasIndex("CreatedDate");
+
+                    b.HasIndex("EntityId");
+
+                    b.HasIndex("EntityType");
+
+                    b.HasIndex("Name");
+
+                    b.ToTable("EventLogs", "dotnet");
+                });
+
+            modelBuilder.Entity("Tallarel.nVisionDotNet.Domain.ReportTemplateFolders.ReportTemplateFolder", b =>
+                {
+                    b.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uuid")
+                        .HasColumnOrder(0);
+
+                    b.Property<int?>("CreatedBy")
+                        .HasColumnType("integer")
+                        .HasColumnOrder(2);
+
+                    b.Property<DateTime>("CreatedDate")
+                        .HasColumnType("timestamp without time zone")
+                        .HasColumnOrder(1);
+
+                    b.Property<string>("Name")
+                        .IsRequired()
+                        .HasMaxLength(100)
+                        .HasColumnType("character varying(100)")
+                        .HasColumnOrder(5);
+
+                    b.Property<Guid?>("ParentId")
+                        .HasColumnType("uuid")
+                        .HasColumnOrder(7);
+
+                    b.Property<bool>("SoftDeleted")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("boolean")
+                        .HasDefaultValue(false)
+                        .HasColumnOrder(8);
+
+                    b.Property<Guid>("SpaceId")
+                        .HasColumnType("uuid")
+                        .HasColumnOrder(6);
+
+                    b.Property<int?>("UpdatedBy")
+                        .HasColumnType("integer")
+                        .HasColumnOrder(4);
+
+                    b.Property<DateTime?>("UpdatedDate")
+                        .HasColumnType("timestamp without time zone")
+                        .HasColumnOrder(3);
+
+                    b.HasKey("Id");
+
+                    b.HasIndex("ParentId");
+
+                    b.HasIndex("SpaceId");
+
+                    // Uniqueness is enforced only among rows where SoftDeleted is false. A
+                    // soft-deleted folder therefore does not block a new folder with the same
+                    // name, space and parent.
+                    b.HasIndex("Name", "SpaceId", "ParentId")
+                        .IsUnique()
+                        .HasFilter("\"SoftDeleted\" = False");
+
+                    b.ToTable("ReportTemplateFolders", "dotnet");
+                });
+
+            modelBuilder.Entity("Tallarel.nVisionDotNet.Domain.ReportTemplateSpaces.ReportTemplateSpace", b =>
+                {
+                    b.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uuid")
+                        .HasColumnOrder(0);
+
+                    b.Property<int?>("CreatedBy")
+                        .HasColumnType("integer")
+                        .HasColumnOrder(2);
+
+                    b.Property<DateTime>("CreatedDate")
+                        .HasColumnType("timestamp without time zone")
+                        .HasColumnOrder(1);
+
+                    b.Property<string>("Name")
+                        .IsRequired()
+                        .HasMaxLength(100)
+                        .HasColumnType("character varying(100)")
+                        .HasColumnOrder(5);
+
+                    b.Property<bool>("SoftDeleted")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("boolean")
+                        .HasDefaultValue(false)
+                        .HasColumnOrder(7);
+
+                    b.Property<int?>("UpdatedBy")
+                        .HasColumnType("integer")
+                        .HasColumnOrder(4);
+
+                    b.Property<DateTime?>("UpdatedDate")
+                        .HasColumnType("timestamp without time zone")
+                        .HasColumnOrder(3);
+
+                    b.Property<string>("Visibility")
+                        .IsRequired()
+                        .HasMaxLength(20)
+                        .HasColumnType("character varying(20)")
+                        .HasColumnOrder(6);
+
+                    b.HasKey("Id");
+
+                    // Space names are unique among live rows only. A soft-deleted space frees its
+                    // name for reuse.
+                    b.HasIndex("Name")
+                        .IsUnique()
+                        .HasFilter("\"SoftDeleted\" = False");
+
+                    b.ToTable("ReportTemplateSpaces", "dotnet");
+                });
+
+            modelBuilder.Entity("Tallarel.nVisionDotNet.Domain.ReportTemplateSpaces.ReportTemplateSpaceUserGroup", b =>
+                {
+                    b.Property<Guid>("ReportTemplateSpaceId")
+                        .HasColumnType("uuid")
+                        .HasColumnOrder(0);
+
+                    b.Property<int>("UserGroupId")
+                        .HasColumnType("integer")
+                        .HasColumnOrder(1);
+
+                    b.HasKey("ReportTemplateSpaceId", "UserGroupId");
+
+                    b.ToTable("ReportTemplateSpaceUserGroups", "dotnet");
+                });
+
+            modelBuilder.Entity("Tallarel.nVisionDotNet.Domain.ReportTemplates.ReportTemplate", b =>
+                {
+                    b.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uuid")
+                        .HasColumnOrder(0);
+
+                    b.Property<int?>("CreatedBy")
+                        .HasColumnType("integer")
+                        .HasColumnOrder(2);
+
+                    b.Property<DateTime>("CreatedDate")
+                        .HasColumnType("timestamp without time zone")
+                        .HasColumnOrder(1);
+
+                    b.Property<string>("Description")
+                        .HasMaxLength(1000)
+                        .HasColumnType("character varying(1000)")
+                        .HasColumnOrder(10);
+
+                    b.Property<Guid>("FolderId")
+                        .HasColumnType("uuid")
+                        .HasColumnOrder(8);
+
+                    b.Property<bool>("IsPredefined")
+                        .HasColumnType("boolean")
+                        .HasColumnOrder(9);
+
+                    b.Property<byte[]>("LayoutData")
+                        .IsRequired()
+                        .HasColumnType("bytea")
+                        .HasColumnOrder(7);
+
+                    b.Property<string>("Name")
+                        .IsRequired()
+                        .HasMaxLength(100)
+                        .HasColumnType("character varying(100)")
+                        .HasColumnOrder(6);
+
+                    b.Property<bool>("SoftDeleted")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("boolean")
+                        .HasDefaultValue(false)
+                        .HasColumnOrder(11);
+
+                    b.Property<int?>("UpdatedBy")
+                        .HasColumnType("integer")
+                        .HasColumnOrder(4);
+
+                    b.Property<DateTime?>("UpdatedDate")
+                        .HasColumnType("timestamp without time zone")
+                        .HasColumnOrder(3);
+
+                    b.Property<string>("Url")
+                        .IsRequired()
+                        .HasMaxLength(50)
+                        .HasColumnType("character varying(50)")
+                        .HasColumnOrder(5);
+
+                    b.HasKey("Id");
+
+                    b.HasIndex("FolderId");
+
+                    // Url is unique across all rows, deleted or not. A soft-deleted template keeps
+                    // its Url reserved.
+                    b.HasIndex("Url")
+                        .IsUnique();
+
+                    b.ToTable("ReportTemplates", "dotnet");
+                });
+
+            modelBuilder.Entity("Tallarel.nVisionDotNet.Domain.ReportTemplates.ReportTemplateVersion", b =>
+                {
+                    // Unlike the other Guid keys, this one has no ValueGeneratedOnAdd. Code
+                    // creating a version has to assign Id itself.
+                    b.Property<Guid>("Id")
+                        .HasColumnType("uuid")
+                        .HasColumnOrder(0);
+
+                    b.Property<int?>("CreatedBy")
+                        .HasColumnType("integer")
+                        .HasColumnOrder(2);
+
+                    b.Property<DateTime>("CreatedDate")
+                        .HasColumnType("timestamp without time zone")
+                        .HasColumnOrder(1);
+
+                    b.Property<byte[]>("LayoutData")
+                        .IsRequired()
+                        .HasColumnType("bytea")
+                        .HasColumnOrder(5);
+
+                    b.Property<int>("Number")
+                        .HasColumnType("integer")
+                        .HasColumnOrder(4);
+
+                    b.Property<Guid>("ReportTemplateId")
+                        .HasColumnType("uuid")
+                        .HasColumnOrder(3);
+
+                    b.HasKey("Id");
+
+                    // At most one row exists per (ReportTemplateId, Number). Saving a duplicate
+                    // number for the same template fails with a unique violation.
+                    b.HasIndex("ReportTemplateId", "Number")
+                        .IsUnique();
+
+                    b.ToTable("ReportTemplateVersions", "dotnet");
+                });
+
+            modelBuilder.Entity("Tallarel.nVisionDotNet.Infrastructure.DataAccess.Reporting.ViewsMigrationsHistory", b =>
+                {
+                    // The key is a timestamp, so two entries with the same Version value cannot
+                    // both be recorded.
+                    b.Property<DateTime>("Version")
+                        .HasColumnType("timestamp without time zone")
+                        .HasColumnOrder(0);
+
+                    b.Property<DateTime>("MigrationDate")
+                        .HasColumnType("timestamp without time zone")
+                        .HasColumnOrder(1);
+
+                    b.HasKey("Version");
+
+                    b.ToTable("ViewsMigrationsHistory", "dotnet");
+                });
+
+            modelBuilder.Entity("Tallarel.nVisionDotNet.Services.Seeds.Common.SeedsHistory", b =>
+                {
+                    // SeedId is both the key and capped at 200 characters. Re-recording the same
+                    // seed fails on the key.
+                    b.Property<string>("SeedId")
+                        .HasMaxLength(200)
+                        .HasColumnType("character varying(200)")
+                        .HasColumnOrder(0);
+
+                    b.Property<DateTime>("SeedDate")
+                        .HasColumnType("timestamp without time zone")
+                        .HasColumnOrder(1);
+
+                    b.HasKey("SeedId");
+
+                    b.ToTable("SeedsHistory", "dotnet");
+                });
+
+            modelBuilder.Entity("Tallarel.nVisionDotNet.Domain.ReportTemplateFolders.ReportTemplateFolder", b =>
+                {
+                    // Restrict on the self-reference means a folder that still has child folders
+                    // cannot be deleted. Children must be removed or moved first. ParentId is
+                    // nullable, and a null value marks a top-level folder.
+                    b.HasOne("Tallarel.nVisionDotNet.Domain.ReportTemplateFolders.ReportTemplateFolder", null)
+                        .WithMany()
+                        .HasForeignKey("ParentId")
+                        .OnDelete(DeleteBehavior.Restrict);
+
+                    // A space that still owns folders cannot be deleted. Restrict blocks the
+                    // delete rather than cascading it.
+                    b.HasOne("Tallarel.nVisionDotNet.Domain.ReportTemplateSpaces.ReportTemplateSpace", null)
+                        .WithMany()
+                        .HasForeignKey("SpaceId")
+                        .OnDelete(DeleteBehavior.Restrict)
+                        .IsRequired();
+                });
+
+            modelBuilder.Entity("Tallarel.nVisionDotNet.Domain.ReportTemplateSpaces.ReportTemplateSpaceUserGroup", b =>
+                {
+                    // Deleting a space removes its user-group rows with it. The composite key
+                    // stops the same group from being linked to one space twice.
+                    b.HasOne("Tallarel.nVisionDotNet.Domain.ReportTemplateSpaces.ReportTemplateSpace", null)
+                        .WithMany("UserGroups")
+                        .HasForeignKey("ReportTemplateSpaceId")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+                });
+
+            modelBuilder.Entity("Tallarel.nVisionDotNet.Domain.ReportTemplates.ReportTemplate", b =>
+                {
+                    // A folder holding any template, including soft-deleted ones, cannot be
+                    // hard-deleted.
+                    b.HasOne("Tallarel.nVisionDotNet.Domain.ReportTemplateFolders.ReportTemplateFolder", null)
+                        .WithMany()
+                        .HasForeignKey("FolderId")
+                        .OnDelete(DeleteBehavior.Restrict)
+                        .IsRequired();
+                });
+
+            modelBuilder.Entity("Tallarel.nVisionDotNet.Domain.ReportTemplates.ReportTemplateVersion", b =>
+                {
+                    // Deleting a template removes all of its version rows through the cascade.
+                    b.HasOne("Tallarel.nVisionDotNet.Domain.ReportTemplates.ReportTemplate", null)
+                        .WithMany("Versions")
+                        .HasForeignKey("ReportTemplateId")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+                });
+
+            modelBuilder.Entity("Tallarel.nVisionDotNet.Domain.ReportTemplateSpaces.ReportTemplateSpace", b =>
+                {
+                    // UserGroups is the collection navigation on the space that the cascade
+                    // relationship above is bound to.
+                    b.Navigation("UserGroups");
+                });
+
+            modelBuilder.Entity("Tallarel.nVisionDotNet.Domain.ReportTemplates.ReportTemplate", b =>
+                {
+                    // Versions is the collection navigation on the template paired with the
+                    // ReportTemplateVersion relationship.
+                    b.Navigation("Versions");
+                });
+#pragma warning restore 612, 618
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Tallarel.SecurityDashboard.RestModels.Widget.Helpdesk
+{
+    /// <summary>
+    /// Create form with no settings of its own.
+    /// </summary>
+    public class NewOldestTicketsWidget : NewWidget
+    {
+        public override string Type => "OldestTicketsWidget";
+    }
+}
