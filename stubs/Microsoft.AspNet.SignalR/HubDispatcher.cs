@@ -27,13 +27,12 @@ namespace Microsoft.AspNet.SignalR
 
         private static HubPipeline Pipeline => (HubPipeline)GlobalHost.HubPipeline;
 
-        /// <summary>Authorizes the request for each hub named in its connectionData and opens the
-        /// connection; null when a hub is unknown, authorization refuses or the id is taken.</summary>
-        public async Task<ClientConnection> Connect(string connectionId, IDictionary<string, object> environment, Func<string, Task> send)
+        /// <summary>Asks the pipeline whether the request may connect to each hub named in its
+        /// connectionData; null when a hub is unknown or authorization refuses.</summary>
+        public IDictionary<HubDescriptor, IRequest> Authorize(IDictionary<string, object> environment)
         {
-            var hubNames = ParseHubNames(new ServerRequest(environment).QueryString["connectionData"]);
             var hubs = new Dictionary<HubDescriptor, IRequest>();
-            foreach (var hub in hubNames.Select(FindHub))
+            foreach (var hub in ParseHubNames(new ServerRequest(environment).QueryString["connectionData"]).Select(FindHub))
             {
                 // Each hub gets its own view of the request, so what one authorization stores in
                 // its Environment does not collide with another's.
@@ -46,18 +45,32 @@ namespace Microsoft.AspNet.SignalR
                 hubs.Add(hub, request);
             }
 
+            return hubs.Count == 0 ? null : hubs;
+        }
+
+        /// <summary>Opens the connection and runs its hubs' OnConnected; null when the id is taken.</summary>
+        public async Task<ClientConnection> Open(string connectionId, IDictionary<HubDescriptor, IRequest> hubs, Func<string, Task> send)
+        {
             var connection = new ClientConnection(connectionId, hubs, send);
-            if (hubs.Count == 0 || !GlobalHost.Connected.TryAdd(connection))
+            if (!GlobalHost.Connected.TryAdd(connection))
             {
                 return null;
             }
 
-            foreach (var hub in hubs.Keys)
+            try
             {
-                using (var instance = Create(hub, connection))
+                foreach (var hub in hubs.Keys)
                 {
-                    await instance.OnConnected().ConfigureAwait(false);
+                    using (var instance = Create(hub, connection))
+                    {
+                        await instance.OnConnected().ConfigureAwait(false);
+                    }
                 }
+            }
+            catch
+            {
+                GlobalHost.Connected.Remove(connectionId);
+                throw;
             }
 
             return connection;
