@@ -97,7 +97,7 @@ namespace Tallarel.nVision.Web.Configuration
         {
             get
             {
-                var typeAsString = ConfigurationManager.AppSettings["Diagnostics_SignalRConnectionsLoggerType"] ?? SignalRConnectionsLoggerType.None.ToString();
+                var typeAsString = ConfigurationManager.AppSettings["Diagnostics_SignalRConnectionsLoggerType"] ?? SignalRConnectionsLoggerType.NullConnectionsLogger.ToString();
 
                 // Case-insensitive parse; an unknown name throws ArgumentException.
                 return (SignalRConnectionsLoggerType)Enum.Parse(typeof(SignalRConnectionsLoggerType), typeAsString, true);
