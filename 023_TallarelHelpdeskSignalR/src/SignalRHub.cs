@@ -25,12 +25,16 @@ namespace Tallarel.Helpdesk.SignalR
 
 		public void Subscribe(string subscriptionGroupName)
 		{
-			Groups.Add(Context.ConnectionId, MapContextSubscriptionGroupName(subscriptionGroupName, Context.Request.GetUserRole()));
+			var groupName = MapContextSubscriptionGroupName(subscriptionGroupName, Context.Request.GetUserRole());
+			Groups.Add(Context.ConnectionId, groupName);
+			SignalRConnectionsLogger.Subscribed(Context.ConnectionId, groupName);
 		}
 
 		public void Unsubscribe(string subscriptionGroupName)
 		{
-			Groups.Remove(Context.ConnectionId, MapContextSubscriptionGroupName(subscriptionGroupName, Context.Request.GetUserRole()));
+			var groupName = MapContextSubscriptionGroupName(subscriptionGroupName, Context.Request.GetUserRole());
+			Groups.Remove(Context.ConnectionId, groupName);
+			SignalRConnectionsLogger.Unsubscribed(Context.ConnectionId, groupName);
 		}
 
 		public static string MapContextSubscriptionGroupName(string subscriptionGroupName, UserRoleHd userRole)

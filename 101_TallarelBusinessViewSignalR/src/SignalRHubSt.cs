@@ -23,11 +23,13 @@ namespace Tallarel.BusinessView.SignalR
         public void Subscribe(string subscriptionGroupName)
         {
             Groups.Add(Context.ConnectionId, subscriptionGroupName);
+            SignalRConnectionsLogger.Subscribed(Context.ConnectionId, subscriptionGroupName);
         }
 
         public void Unsubscribe(string subscriptionGroupName)
         {
             Groups.Remove(Context.ConnectionId, subscriptionGroupName);
+            SignalRConnectionsLogger.Unsubscribed(Context.ConnectionId, subscriptionGroupName);
         }
     }
 }
