@@ -109,7 +109,7 @@ namespace Microsoft.AspNet.SignalR
             var connection = await _dispatcher.Open(connectionId, hubs, socket.SendText).ConfigureAwait(false);
             if (connection == null)
             {
-                await socket.Close(1008, "Connection id in use").ConfigureAwait(false);
+                await socket.Close(WebSocketCloseStatus.PolicyViolation, "Connection id in use").ConfigureAwait(false);
                 return;
             }
 
@@ -122,11 +122,11 @@ namespace Microsoft.AspNet.SignalR
                     await connection.Send(await _dispatcher.Invoke(connection, text).ConfigureAwait(false)).ConfigureAwait(false);
                 }
 
-                await socket.Close(1000, string.Empty).ConfigureAwait(false);
+                await socket.Close(WebSocketCloseStatus.NormalClosure, string.Empty).ConfigureAwait(false);
             }
-            catch (Exception exception) when (exception is WebSocketException || exception is IOException || exception is ObjectDisposedException)
+            catch (Exception exception) when (exception is WebSocketException || exception is IOException || exception is ObjectDisposedException || exception is JsonException)
             {
-                // The client went away without closing; the connection ends below all the same.
+                // The client went away without closing, or sent what is no hub call: the connection ends.
             }
             finally
             {
@@ -151,25 +151,23 @@ namespace Microsoft.AspNet.SignalR
             environment.TryGetValue(key, out var value) ? value as T : null;
     }
 
-    /// <summary>Text messages over the OWIN WebSocket functions (websocket.SendAsync, ReceiveAsync, CloseAsync).</summary>
+    /// <summary>Text messages over the WebSocket that the host accepted (its WebSocketContext).</summary>
     internal class WebSocketChannel
     {
-        private const int Text = 1;
-        private const int CloseMessage = 8;
-        private readonly Func<ArraySegment<byte>, int, bool, CancellationToken, Task> _send;
-        private readonly Func<ArraySegment<byte>, CancellationToken, Task<Tuple<int, bool, int>>> _receive;
-        private readonly Func<int, string, CancellationToken, Task> _close;
+        private readonly WebSocket _socket;
 
         public WebSocketChannel(IDictionary<string, object> socket)
         {
-            _send = (Func<ArraySegment<byte>, int, bool, CancellationToken, Task>)socket["websocket.SendAsync"];
-            _receive = (Func<ArraySegment<byte>, CancellationToken, Task<Tuple<int, bool, int>>>)socket["websocket.ReceiveAsync"];
-            _close = (Func<int, string, CancellationToken, Task>)socket["websocket.CloseAsync"];
+            _socket = ((WebSocketContext)socket[typeof(WebSocketContext).FullName]).WebSocket;
         }
 
-        public Task SendText(string text) => _send(new ArraySegment<byte>(Encoding.UTF8.GetBytes(text)), Text, true, CancellationToken.None);
+        public Task SendText(string text) =>
+            _socket.SendAsync(new ArraySegment<byte>(Encoding.UTF8.GetBytes(text)), WebSocketMessageType.Text, true, CancellationToken.None);
 
-        public Task Close(int status, string description) => _close(status, description, CancellationToken.None);
+        public Task Close(WebSocketCloseStatus status, string description) =>
+            _socket.State == WebSocketState.Open || _socket.State == WebSocketState.CloseReceived
+                ? _socket.CloseOutputAsync(status, description, CancellationToken.None)
+                : Task.FromResult(0);
 
         /// <summary>The next whole text message, or null once the client closes.</summary>
         public async Task<string> ReceiveText()
@@ -177,18 +175,18 @@ namespace Microsoft.AspNet.SignalR
             var buffer = new byte[8192];
             using (var message = new MemoryStream())
             {
-                Tuple<int, bool, int> result;
+                WebSocketReceiveResult result;
                 do
                 {
-                    result = await _receive(new ArraySegment<byte>(buffer), CancellationToken.None).ConfigureAwait(false);
-                    if (result.Item1 == CloseMessage)
+                    result = await _socket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None).ConfigureAwait(false);
+                    if (result.MessageType == WebSocketMessageType.Close)
                     {
                         return null;
                     }
 
-                    message.Write(buffer, 0, result.Item3);
+                    message.Write(buffer, 0, result.Count);
                 }
-                while (!result.Item2);
+                while (!result.EndOfMessage);
 
                 return Encoding.UTF8.GetString(message.ToArray());
             }
