@@ -1,6 +1,6 @@
 using Castle.Windsor;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using System;
 using System.Collections.Generic;
