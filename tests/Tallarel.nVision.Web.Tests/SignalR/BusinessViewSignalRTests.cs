@@ -1,0 +1,65 @@
+using System;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using Tallarel.BusinessView.SignalR;
+using Tallarel.BusinessView.SignalR.SignalREvents.ProductivitySuggestions;
+using Tallarel.BusinessView.SignalR.SignalREvents.Settings;
+using Tallarel.nVision.Web.Diagnostics;
+using Xunit;
+
+namespace Tallarel.nVision.Web.Tests.SignalR
+{
+    /// <summary>BusinessView's hub (SignalRHubSt) and SignalRContext, reached over /signalr.</summary>
+    public class BusinessViewSignalRTests : IDisposable
+    {
+        private readonly IDisposable _host;
+        private readonly string _address;
+
+        public BusinessViewSignalRTests()
+        {
+            SignalRHubSt.SignalRConnectionsLogger = new NullSignalRConnectionsLogger();
+            _host = SignalRClient.StartHost(out _address);
+        }
+
+        public void Dispose() => _host.Dispose();
+
+        [Fact]
+        public async Task A_client_subscribed_through_the_hub_receives_the_event_that_SignalRContext_triggers()
+        {
+            using (var client = await SignalRClient.Connect(_address, string.Empty, nameof(SignalRHubSt)))
+            {
+                await client.Invoke(nameof(SignalRHubSt), nameof(SignalRHubSt.Subscribe), "SettingsValueChanged");
+
+                new SignalRContext().TrigerEvent(new OnSettingsChangedEvent(1, "on"));
+
+                var call = (await client.Receive())["M"][0];
+                Assert.Equal(nameof(SignalRHubSt), (string)call["H"]);
+                Assert.Equal("handleEvent", (string)call["M"]);
+                var signalREvent = JObject.Parse((string)call["A"][0]);
+                Assert.Equal("SettingsValueChanged", (string)signalREvent["EventType"]);
+                Assert.Equal("on", (string)signalREvent["NewValue"]);
+            }
+        }
+
+        [Fact]
+        public async Task Events_reach_only_the_connections_still_subscribed_to_their_group()
+        {
+            using (var subscribed = await SignalRClient.Connect(_address, string.Empty, nameof(SignalRHubSt)))
+            using (var unsubscribed = await SignalRClient.Connect(_address, string.Empty, nameof(SignalRHubSt)))
+            {
+                await subscribed.Invoke(nameof(SignalRHubSt), nameof(SignalRHubSt.Subscribe), "ProductivitySuggestionUpdated");
+                await unsubscribed.Invoke(nameof(SignalRHubSt), nameof(SignalRHubSt.Subscribe), "ProductivitySuggestionUpdated");
+                await unsubscribed.Invoke(nameof(SignalRHubSt), nameof(SignalRHubSt.Unsubscribe), "ProductivitySuggestionUpdated");
+
+                new SignalRContext().TrigerEvent(new OnSettingsChangedEvent(2, "other group"));
+                new SignalRContext().TrigerEvent(new OnProductivitySuggestionUpdatedEvent(Guid.NewGuid()));
+
+                var received = JObject.Parse((string)(await subscribed.Receive())["M"][0]["A"][0]);
+                Assert.Equal("ProductivitySuggestionUpdated", (string)received["EventType"]);
+                // The next thing the unsubscribed client hears is the answer to its own call.
+                var answer = await unsubscribed.Invoke(nameof(SignalRHubSt), nameof(SignalRHubSt.Unsubscribe), "SettingsValueChanged");
+                Assert.Null(answer["E"]);
+            }
+        }
+    }
+}
