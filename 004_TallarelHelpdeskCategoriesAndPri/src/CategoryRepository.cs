@@ -5,6 +5,7 @@ using Tallarel.Conditionals;
 using Tallarel.Helpdesk.CategoriesAndPriorities.DomainEvents;
 using Tallarel.Helpdesk.CategoriesAndPriorities.Exceptions;
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 using Tallarel.Helpdesk.DomainCore.OriginContext;
 using Tallarel.Helpdesk.DomainCore.Repository;
 using Tallarel.Helpdesk.DomainModel;

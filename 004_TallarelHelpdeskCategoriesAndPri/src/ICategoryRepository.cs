@@ -1,5 +1,6 @@
 using Tallarel.Helpdesk.DomainCore;
 using Tallarel.Helpdesk.DomainCore.Repository;
+using Tallarel.nVision.Web.DomainCore.Repository;
 using Tallarel.Helpdesk.DomainModel;
 using System;
 

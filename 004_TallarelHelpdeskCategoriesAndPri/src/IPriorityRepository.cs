@@ -1,6 +1,7 @@
 using System;
 using Tallarel.Helpdesk.DomainCore;
 using Tallarel.Helpdesk.DomainCore.Repository;
+using Tallarel.nVision.Web.DomainCore.Repository;
 using Tallarel.Helpdesk.DomainModel;
 
 namespace Tallarel.Helpdesk.CategoriesAndPriorities

@@ -1,5 +1,6 @@
 using System;
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 using Tallarel.Helpdesk.DomainModel;
 using Tallarel.Helpdesk.PropertyUpdater;
 

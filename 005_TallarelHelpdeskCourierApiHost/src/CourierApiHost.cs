@@ -9,7 +9,7 @@ using Tallarel.Courier.Transport.Fleck;
 using Tallarel.Courier.Transport.WsSharp;
 using Tallarel.Helpdesk.Courier.DomainEvents;
 using Tallarel.Helpdesk.Diagnostics;
-using Tallarel.Helpdesk.DomainCore.Logging;
+using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.Helpdesk.EventBus;
 using Tallarel.Helpdesk.Exceptions;
 using Tallarel.Helpdesk.UnitOfWork;

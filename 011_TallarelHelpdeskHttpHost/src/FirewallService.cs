@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Security.Principal;
-using Tallarel.Helpdesk.DomainCore.Logging;
+using Tallarel.nVision.Web.DomainCore.Logging;
 
 namespace Tallarel.Helpdesk.HttpHost
 {

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using Tallarel.Helpdesk.DomainCore.Logging;
+using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.Helpdesk.RestApiHost;
 using Tallarel.Helpdesk.SignalR;
 using Tallarel.Helpdesk.Users;

@@ -1,6 +1,6 @@
 using System;
 
-namespace Tallarel.Helpdesk.DomainCore
+namespace Tallarel.nVision.Web.DomainCore
 {
     /// <summary>
     /// Members take 0 to 3, not powers of two, so combining them with | gives wrong results: Pl is

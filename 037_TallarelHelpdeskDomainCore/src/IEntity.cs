@@ -1,4 +1,4 @@
-namespace Tallarel.Helpdesk.DomainCore
+namespace Tallarel.nVision.Web.DomainCore
 {
     /// <summary>
     /// This non-generic marker lets constraints accept entities without naming their key type.

@@ -1,4 +1,4 @@
-namespace Tallarel.Helpdesk.DomainCore
+namespace Tallarel.nVision.Web.DomainCore
 {
     /// <summary>
     /// The updater carries the key of the entity it changes, and TEntity pins it to one entity

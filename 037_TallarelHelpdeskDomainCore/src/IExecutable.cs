@@ -1,4 +1,4 @@
-namespace Tallarel.Helpdesk.DomainCore
+namespace Tallarel.nVision.Web.DomainCore
 {
     public interface IExecutable
     {

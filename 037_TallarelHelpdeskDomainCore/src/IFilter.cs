@@ -1,7 +1,7 @@
 using System;
 using System.Linq.Expressions;
 
-namespace Tallarel.Helpdesk.DomainCore
+namespace Tallarel.nVision.Web.DomainCore
 {
     public interface IFilter<T>
     {

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Linq.Expressions;
 
-namespace Tallarel.Helpdesk.DomainCore
+namespace Tallarel.nVision.Web.DomainCore
 {
     public interface IOrder<TEntity>
     {

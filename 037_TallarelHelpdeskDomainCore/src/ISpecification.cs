@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Tallarel.Helpdesk.DomainCore
+namespace Tallarel.nVision.Web.DomainCore
 {
     public interface ISpecification<TEntity>
     {

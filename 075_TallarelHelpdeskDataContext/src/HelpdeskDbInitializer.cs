@@ -9,7 +9,7 @@ using Tallarel.Helpdesk.DomainModel.Automations;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.DomainModel.TicketAssignments;
-using Tallarel.Helpdesk.DomainCore.Logging;
+using Tallarel.nVision.Web.DomainCore.Logging;
 
 namespace Tallarel.Helpdesk.DataContext
 {

@@ -1,6 +1,6 @@
 using Tallarel.Helpdesk.DataContext.Cache;
 using Tallarel.Helpdesk.DomainCore;
-using Tallarel.Helpdesk.DomainCore.CultureContext;
+using Tallarel.nVision.Web.DomainCore.CultureContext;
 using Castle.MicroKernel.Registration;
 using Castle.MicroKernel.SubSystems.Configuration;
 using Castle.Windsor;

@@ -1,6 +1,6 @@
 using System.Diagnostics;
 using System.Linq;
-using Tallarel.Helpdesk.DomainCore.Logging;
+using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;
 using Tallarel.Helpdesk.KnowledgeBase;
 using Tallarel.Helpdesk.Search.Models;

@@ -1,6 +1,6 @@
-using Tallarel.Helpdesk.DomainCore.Logging;
+using Tallarel.nVision.Web.DomainCore.Logging;
 using System;
-using ILogger = Tallarel.Helpdesk.DomainCore.Logging.ILogger;
+using ILogger = Tallarel.nVision.Web.DomainCore.Logging.ILogger;
 
 namespace Tallarel.Helpdesk.Logging
 {

@@ -1,4 +1,5 @@
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 
 namespace Tallarel.Helpdesk.Settings.Regions
 {

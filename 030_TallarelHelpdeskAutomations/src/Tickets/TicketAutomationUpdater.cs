@@ -1,4 +1,5 @@
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 using Tallarel.Helpdesk.DomainModel.Automations;
 using Tallarel.Helpdesk.PropertyUpdater;
 using System;

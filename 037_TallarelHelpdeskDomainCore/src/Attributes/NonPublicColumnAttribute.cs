@@ -1,6 +1,6 @@
 using System;
 
-namespace Tallarel.Helpdesk.DomainCore.Attributes
+namespace Tallarel.nVision.Web.DomainCore.Attributes
 {
     /// <summary>
     /// Marks a member with no behaviour here; any effect comes from code that reads the attribute

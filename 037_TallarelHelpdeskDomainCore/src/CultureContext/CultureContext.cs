@@ -1,4 +1,4 @@
-namespace Tallarel.Helpdesk.DomainCore.CultureContext
+namespace Tallarel.nVision.Web.DomainCore.CultureContext
 {
     public class CultureContext : ICultureContext
     {

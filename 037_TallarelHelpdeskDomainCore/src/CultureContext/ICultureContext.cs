@@ -1,4 +1,4 @@
-namespace Tallarel.Helpdesk.DomainCore.CultureContext
+namespace Tallarel.nVision.Web.DomainCore.CultureContext
 {
     /// <summary>
     /// Holds the language for the current request; null leaves the choice to the consumer.

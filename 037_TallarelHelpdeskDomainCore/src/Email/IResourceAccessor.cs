@@ -1,3 +1,5 @@
+using Tallarel.nVision.Web.DomainCore;
+
 namespace Tallarel.Helpdesk.DomainCore.Email
 {
     public interface IResourceAccessor

@@ -1,6 +1,6 @@
 using System;
 
-namespace Tallarel.Helpdesk.DomainCore.Logging
+namespace Tallarel.nVision.Web.DomainCore.Logging
 {
     public interface ILogger
     {

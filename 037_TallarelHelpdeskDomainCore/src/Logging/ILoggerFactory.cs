@@ -1,4 +1,4 @@
-namespace Tallarel.Helpdesk.DomainCore.Logging
+namespace Tallarel.nVision.Web.DomainCore.Logging
 {
     public interface ILoggerFactory
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace Tallarel.Helpdesk.DomainCore.Logging
+namespace Tallarel.nVision.Web.DomainCore.Logging
 {
     /// <summary>
     /// The single-argument overloads forward to ILogger and pass null for the missing part, so

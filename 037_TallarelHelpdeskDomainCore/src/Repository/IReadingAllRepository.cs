@@ -1,6 +1,6 @@
 using System.Linq;
 
-namespace Tallarel.Helpdesk.DomainCore.Repository
+namespace Tallarel.nVision.Web.DomainCore.Repository
 {
     public interface IReadingAllRepository<TPKey, TEntity> where TEntity : class, IEntity<TPKey>
     {

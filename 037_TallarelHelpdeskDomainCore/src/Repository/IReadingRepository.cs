@@ -1,4 +1,4 @@
-namespace Tallarel.Helpdesk.DomainCore.Repository
+namespace Tallarel.nVision.Web.DomainCore.Repository
 {
     public interface IReadingRepository<TPKey, TEntity> where TEntity : class, IEntity<TPKey>
     {

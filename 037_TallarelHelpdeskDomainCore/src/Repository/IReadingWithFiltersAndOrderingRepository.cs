@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Tallarel.Helpdesk.DomainCore.Repository
+namespace Tallarel.nVision.Web.DomainCore.Repository
 {
     public interface IReadingWithFiltersAndOrderingRepository<TPKey, TEntity> where TEntity : class, IEntity<TPKey>
     {

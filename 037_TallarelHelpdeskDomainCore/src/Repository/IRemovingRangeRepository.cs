@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Tallarel.nVision.Web.DomainCore;
 
-namespace Tallarel.Helpdesk.DomainCore.Repository
+namespace Tallarel.nVision.Web.DomainCore.Repository
 {
 	/// <summary>
 	/// Removes the given entities as one batch.

@@ -1,4 +1,4 @@
-namespace Tallarel.Helpdesk.DomainCore.Repository
+namespace Tallarel.nVision.Web.DomainCore.Repository
 {
     public interface IUpdatingRepository<TPKey, TEntity, TUpdater> where TEntity : class, IEntity<TPKey> where TUpdater : class, IEntityUpdater<TPKey, TEntity>
     {

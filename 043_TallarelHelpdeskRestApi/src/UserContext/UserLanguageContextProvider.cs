@@ -2,7 +2,8 @@ using System;
 using System.Linq;
 
 using Tallarel.Helpdesk.DomainCore;
-using Tallarel.Helpdesk.DomainCore.CultureContext;
+using Tallarel.nVision.Web.DomainCore;
+using Tallarel.nVision.Web.DomainCore.CultureContext;
 
 using Nancy;
 using Nancy.Bootstrapper;

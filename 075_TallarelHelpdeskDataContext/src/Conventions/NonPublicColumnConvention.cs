@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Data.Entity.ModelConfiguration.Conventions;
 using System.Linq;
 using System.Reflection;
-using Tallarel.Helpdesk.DomainCore.Attributes;
+using Tallarel.nVision.Web.DomainCore.Attributes;
 
 namespace Tallarel.Helpdesk.DataContext.Conventions
 {

@@ -5,6 +5,7 @@ namespace Tallarel.Helpdesk.Users.LocalUserCache
   using System.Linq;
 
   using Tallarel.Helpdesk.DomainCore.Repository;
+  using Tallarel.nVision.Web.DomainCore.Repository;
 
   /// <summary>
   /// Internal to this assembly; updates take a UserUpdater, so only the changed fields are written.

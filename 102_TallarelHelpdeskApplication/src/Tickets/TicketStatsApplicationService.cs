@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Tallarel.Conditionals;
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;
 using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.Email.Filters;

@@ -1,6 +1,7 @@
 using Tallarel.Helpdesk.Chat.Filters.ChatUserFilters;
 using Tallarel.Helpdesk.Chat.Users;
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 using System;
 using System.Collections.Generic;
 

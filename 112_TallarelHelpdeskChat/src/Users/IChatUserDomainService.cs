@@ -1,4 +1,5 @@
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 using System.Collections.Generic;
 
 namespace Tallarel.Helpdesk.Chat.Users

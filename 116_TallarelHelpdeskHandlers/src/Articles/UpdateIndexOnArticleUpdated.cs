@@ -1,5 +1,5 @@
 using System;
-using Tallarel.Helpdesk.DomainCore.Logging;
+using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.Helpdesk.EventBus;
 using Tallarel.Helpdesk.Exceptions;
 using Tallarel.Helpdesk.KnowledgeBase;

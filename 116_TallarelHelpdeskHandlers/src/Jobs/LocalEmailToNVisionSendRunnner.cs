@@ -1,4 +1,5 @@
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 using Tallarel.Helpdesk.Email;
 using Tallarel.Helpdesk.Email.LocalEmail;
 using Tallarel.Helpdesk.Email.Remote;

@@ -1,4 +1,5 @@
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 using Tallarel.Helpdesk.Users.LocalUserCache;
 
 namespace Tallarel.Helpdesk.Handlers.Jobs

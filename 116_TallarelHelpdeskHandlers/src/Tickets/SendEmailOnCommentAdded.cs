@@ -1,4 +1,4 @@
-using Tallarel.Helpdesk.DomainCore.Logging;
+using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.Helpdesk.EventBus;
 using Tallarel.Helpdesk.Email;
 using Tallarel.Helpdesk.Email.Persistence;

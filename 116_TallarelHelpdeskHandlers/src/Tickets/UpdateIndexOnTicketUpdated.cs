@@ -1,4 +1,4 @@
-using Tallarel.Helpdesk.DomainCore.Logging;
+using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.Helpdesk.EventBus;
 using Tallarel.Helpdesk.Exceptions;
 using Tallarel.Helpdesk.DomainModel.Tickets;

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Tallarel.Helpdesk.DomainCore.Email.Message;
-using Tallarel.Helpdesk.DomainCore.Logging;
+using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.Helpdesk.DomainModel.Categories;
 using Tallarel.Helpdesk.DomainModel.Email;
 using Tallarel.Helpdesk.DomainModel.Tickets;

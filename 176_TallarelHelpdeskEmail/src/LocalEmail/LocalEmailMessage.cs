@@ -3,6 +3,7 @@ namespace Tallarel.Helpdesk.Email.LocalEmail
     using System;
 
     using Tallarel.Helpdesk.DomainCore;
+    using Tallarel.nVision.Web.DomainCore;
 
     /// <summary>
     /// One queued outgoing message, kept as serialized JSON with its UTC creation time.

@@ -6,7 +6,7 @@ namespace Tallarel.Helpdesk.Email.LocalEmail
     using System.Linq;
     using Tallarel.Helpdesk.DomainCore.Email;
     using Tallarel.Helpdesk.DomainCore.Email.Message;
-    using Tallarel.Helpdesk.DomainCore.Logging;
+    using Tallarel.nVision.Web.DomainCore.Logging;
     using Tallarel.Helpdesk.Email.LocalEmail.Serialization;
 
     /// <summary>

@@ -5,6 +5,7 @@ using System.Linq;
 using Tallarel.Helpdesk.Exceptions;
 using Tallarel.Conditionals;
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 using Tallarel.Helpdesk.DomainCore.Repository;
 using Tallarel.Helpdesk.DomainModel.Email;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;

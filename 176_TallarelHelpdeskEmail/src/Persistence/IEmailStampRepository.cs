@@ -1,4 +1,5 @@
 using Tallarel.Helpdesk.DomainCore.Repository;
+using Tallarel.nVision.Web.DomainCore.Repository;
 using Tallarel.Helpdesk.DomainModel.Email;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using System;

@@ -1,4 +1,5 @@
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 using Tallarel.Helpdesk.DomainCore.Email;
 using Tallarel.Helpdesk.DomainCore.Email.Message;
 using Tallarel.Helpdesk.Settings;

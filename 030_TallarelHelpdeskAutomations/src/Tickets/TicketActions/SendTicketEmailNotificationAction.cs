@@ -1,4 +1,4 @@
-using Tallarel.Helpdesk.DomainCore.Attributes;
+using Tallarel.nVision.Web.DomainCore.Attributes;
 using Tallarel.Helpdesk.DomainModel.Automations;
 using System.Collections.Generic;
 using System.Linq;

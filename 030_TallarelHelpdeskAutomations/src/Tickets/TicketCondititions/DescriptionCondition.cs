@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Tallarel.Helpdesk.DomainCore;
-using Tallarel.Helpdesk.DomainCore.Attributes;
+using Tallarel.nVision.Web.DomainCore.Attributes;
 using Tallarel.Helpdesk.DomainModel.Automations;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 

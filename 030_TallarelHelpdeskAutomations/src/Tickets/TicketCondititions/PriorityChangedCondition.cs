@@ -4,6 +4,7 @@ using Tallarel.Conditionals;
 using Tallarel.Helpdesk.Automations.Base;
 using Tallarel.Helpdesk.CategoriesAndPriorities;
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 using Tallarel.Helpdesk.DomainModel;
 using Tallarel.Helpdesk.DomainModel.Automations;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;

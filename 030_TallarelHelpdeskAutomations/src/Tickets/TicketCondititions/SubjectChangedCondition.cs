@@ -1,5 +1,6 @@
 using Tallarel.Helpdesk.DomainCore;
-using Tallarel.Helpdesk.DomainCore.Attributes;
+using Tallarel.nVision.Web.DomainCore;
+using Tallarel.nVision.Web.DomainCore.Attributes;
 using Tallarel.Helpdesk.DomainModel.Automations;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;
 using System;

@@ -1,7 +1,8 @@
 using System;
 using Tallarel.Helpdesk.Automations.Base;
 using Tallarel.Helpdesk.DomainCore;
-using Tallarel.Helpdesk.DomainCore.Attributes;
+using Tallarel.nVision.Web.DomainCore;
+using Tallarel.nVision.Web.DomainCore.Attributes;
 using Tallarel.Helpdesk.DomainModel.Automations;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;
 using Tallarel.Helpdesk.DomainModel.Users;

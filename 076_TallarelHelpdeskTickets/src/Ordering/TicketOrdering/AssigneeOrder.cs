@@ -1,6 +1,7 @@
 using System;
 using System.Linq.Expressions;
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 
 namespace Tallarel.Helpdesk.Tickets.Ordering.TicketOrdering

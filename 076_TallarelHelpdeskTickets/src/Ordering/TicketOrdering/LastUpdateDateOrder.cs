@@ -2,6 +2,7 @@ using Tallarel.Helpdesk.DomainModel.Tickets;
 using System.Linq;
 using System.Linq.Expressions;
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 
 namespace Tallarel.Helpdesk.Tickets.Ordering.TicketOrdering
 {

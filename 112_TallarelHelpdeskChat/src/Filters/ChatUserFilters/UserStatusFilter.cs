@@ -1,5 +1,6 @@
 using Tallarel.Helpdesk.Chat.Users;
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 using System;
 using System.Linq.Expressions;
 

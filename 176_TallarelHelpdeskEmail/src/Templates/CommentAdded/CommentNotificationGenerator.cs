@@ -4,7 +4,7 @@ using System.Linq;
 using System.Net.Mail;
 using Tallarel.Helpdesk.DomainCore.Email;
 using Tallarel.Helpdesk.DomainCore.Email.Message;
-using Tallarel.Helpdesk.DomainCore.Logging;
+using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.Helpdesk.DomainCore.Security;
 using Tallarel.Helpdesk.DomainModel.Files;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;

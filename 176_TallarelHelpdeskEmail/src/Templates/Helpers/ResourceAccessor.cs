@@ -1,5 +1,6 @@
 using System.IO;
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 using Tallarel.Helpdesk.DomainCore.Email;
 using Tallarel.Helpdesk.Email.Configuration;
 

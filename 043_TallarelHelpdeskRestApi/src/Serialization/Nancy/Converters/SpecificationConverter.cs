@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 using Newtonsoft.Json;
 using Nancy.ModelBinding;
 

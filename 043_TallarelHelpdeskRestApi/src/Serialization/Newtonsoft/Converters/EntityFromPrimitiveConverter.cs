@@ -1,5 +1,6 @@
 using System;
 using Tallarel.Helpdesk.DomainCore;
+using Tallarel.nVision.Web.DomainCore;
 using Tallarel.Helpdesk.RestApi.Serialization.ToEntityConverters;
 using Newtonsoft.Json;
 

@@ -1,0 +1,26 @@
+using System;
+
+namespace Tallarel.nVision.Web.DateAndTime
+{
+    /// <summary>
+    /// Converts between UTC, as stored, and the wall-clock time of a report's time zone.
+    /// </summary>
+    public class DateTimeZones
+    {
+        /// <summary>
+        /// The date is read as wall-clock time in timeZone, whatever its Kind says.
+        /// </summary>
+        public DateTime ConvertToUTC(DateTime localDate, TimeZoneInfo timeZone)
+        {
+            return TimeZoneInfo.ConvertTimeToUtc(DateTime.SpecifyKind(localDate, DateTimeKind.Unspecified), timeZone);
+        }
+
+        /// <summary>
+        /// The date is read as UTC, whatever its Kind says.
+        /// </summary>
+        public DateTime ConvertFromUTC(DateTime utcDate, TimeZoneInfo timeZone)
+        {
+            return TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind(utcDate, DateTimeKind.Utc), timeZone);
+        }
+    }
+}
