@@ -41,7 +41,7 @@ namespace Tallarel.Helpdesk.SignalR
 		{
 			if (subscriptionGroupName.StartsWith("TicketUpdated"))
 			{
-				if (userRole == UserRoleHd.ADMINISTRATOR || userRole == UserRoleHd.TECHNICIAN)
+				if (userRole == UserRoleHd.Admin || userRole == UserRoleHd.Agent)
 				{
 					return subscriptionGroupName;
 				}

@@ -4,12 +4,8 @@ using Tallarel.BusinessView.SignalR;
 using Microsoft.AspNet.SignalR.Hubs;
 using Microsoft.AspNet.SignalR;
 using Tallarel.Helpdesk.SignalR.Extensions;
-using Tallarel.HelpDesk.Domain.Interface.Users;
 using Castle.Windsor;
-using Tallarel.Core.HttpFramework.Domain.Model.Helpers.Session;
-using Tallarel.HelpDesk.Domain.Model.Helpers.Navigation;
 using Tallarel.Helpdesk.DomainModel.Users;
-using Tallarel.Helpdesk.DomainCore.Services;
 
 
 namespace Tallarel.nVision.Web.HttpHost
