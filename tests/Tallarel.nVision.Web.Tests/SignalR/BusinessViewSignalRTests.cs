@@ -4,29 +4,26 @@ using Newtonsoft.Json.Linq;
 using Tallarel.BusinessView.SignalR;
 using Tallarel.BusinessView.SignalR.SignalREvents.ProductivitySuggestions;
 using Tallarel.BusinessView.SignalR.SignalREvents.Settings;
-using Tallarel.nVision.Web.Diagnostics;
 using Xunit;
 
 namespace Tallarel.nVision.Web.Tests.SignalR
 {
     /// <summary>BusinessView's hub (SignalRHubSt) and SignalRContext, reached over /signalr.</summary>
-    public class BusinessViewSignalRTests : IDisposable
+    [Collection(nameof(SignalRHostFixture))]
+    public class BusinessViewSignalRTests
     {
-        private readonly IDisposable _host;
+        private const string SmartTimeUser = "authenticationToken=token&smartTime=true";
         private readonly string _address;
 
-        public BusinessViewSignalRTests()
+        public BusinessViewSignalRTests(SignalRHostFixture host)
         {
-            SignalRHubSt.SignalRConnectionsLogger = new NullSignalRConnectionsLogger();
-            _host = SignalRClient.StartHost(out _address);
+            _address = host.Address;
         }
-
-        public void Dispose() => _host.Dispose();
 
         [Fact]
         public async Task A_client_subscribed_through_the_hub_receives_the_event_that_SignalRContext_triggers()
         {
-            using (var client = await SignalRClient.Connect(_address, string.Empty, nameof(SignalRHubSt)))
+            using (var client = await SignalRClient.Connect(_address, SmartTimeUser, nameof(SignalRHubSt)))
             {
                 await client.Invoke(nameof(SignalRHubSt), nameof(SignalRHubSt.Subscribe), "SettingsValueChanged");
 
@@ -44,8 +41,8 @@ namespace Tallarel.nVision.Web.Tests.SignalR
         [Fact]
         public async Task Events_reach_only_the_connections_still_subscribed_to_their_group()
         {
-            using (var subscribed = await SignalRClient.Connect(_address, string.Empty, nameof(SignalRHubSt)))
-            using (var unsubscribed = await SignalRClient.Connect(_address, string.Empty, nameof(SignalRHubSt)))
+            using (var subscribed = await SignalRClient.Connect(_address, SmartTimeUser, nameof(SignalRHubSt)))
+            using (var unsubscribed = await SignalRClient.Connect(_address, SmartTimeUser, nameof(SignalRHubSt)))
             {
                 await subscribed.Invoke(nameof(SignalRHubSt), nameof(SignalRHubSt.Subscribe), "ProductivitySuggestionUpdated");
                 await unsubscribed.Invoke(nameof(SignalRHubSt), nameof(SignalRHubSt.Subscribe), "ProductivitySuggestionUpdated");
@@ -59,6 +56,17 @@ namespace Tallarel.nVision.Web.Tests.SignalR
                 // The next thing the unsubscribed client hears is the answer to its own call.
                 var answer = await unsubscribed.Invoke(nameof(SignalRHubSt), nameof(SignalRHubSt.Unsubscribe), "SettingsValueChanged");
                 Assert.Null(answer["E"]);
+            }
+        }
+
+        [Fact]
+        public async Task Users_without_access_to_SmartTime_may_not_call_its_hub()
+        {
+            using (var client = await SignalRClient.Connect(_address, "authenticationToken=token&smartTime=false", nameof(SignalRHubSt)))
+            {
+                var answer = await client.Invoke(nameof(SignalRHubSt), nameof(SignalRHubSt.Subscribe), "SettingsValueChanged");
+
+                Assert.Contains("not authorized", (string)answer["E"]);
             }
         }
     }

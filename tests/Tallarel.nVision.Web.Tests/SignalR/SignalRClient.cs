@@ -20,16 +20,6 @@ namespace Tallarel.nVision.Web.Tests.SignalR
         private readonly ClientWebSocket _socket = new ClientWebSocket();
         private int _invocationId;
 
-        public static IDisposable StartHost(out string address)
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            address = "localhost:" + port;
-            return WebApp.Start("http://localhost:" + port + "/", app => app.MapSignalR(new HubConfiguration { EnableJSONP = true, EnableDetailedErrors = true }));
-        }
-
         /// <summary>Connects to the hubs and waits for the server's init message.</summary>
         public static async Task<SignalRClient> Connect(string address, string query, params string[] hubs)
         {
