@@ -13,13 +13,13 @@ namespace Tallarel.Core.Infra.Helper
     public abstract class TaskHostDisposableWithGlobalSignal : TaskHostDisposable
     {
         private readonly CancellationTokenSource _cancellationTokenSource = new();
-        private readonly EventWaitHandle _signalEvent;
+        private readonly GlobalSignalEvent _signalEvent;
 
         protected TaskHostDisposableWithGlobalSignal(string signalEventName)
         {
             // Starts signaled, so the first wait returns at once. AutoReset lets one waiter
             // through per Set, and several Sets before a wait count as one.
-            _signalEvent = new EventWaitHandle(true, EventResetMode.AutoReset, @"Global\" + signalEventName);
+            _signalEvent = new GlobalSignalEvent(true, signalEventName);
         }
 
         public abstract TimeSpan WaitTimeout { get; }

@@ -3,7 +3,6 @@ using Tallarel.Core.Domain.Model.Users.BusinessView;
 using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Core.Domain.Model.Users.Report;
 using Tallarel.Core.Domain.Model.Users.SecurityDashboard;
-using NVisionCommon.Common.User;
 using System.Collections.Generic;
 
 namespace Tallarel.Core.Domain.Model.Users

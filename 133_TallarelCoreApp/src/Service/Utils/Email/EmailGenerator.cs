@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Tallarel.Core.App.Service.Utils.Email.PostProcessor;
 using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Interface.Settings;
@@ -41,6 +42,43 @@ namespace Tallarel.Core.App.Service.Utils.Email
         /// </summary>
         protected virtual void PrepareInput(TTemplateData input)
         {
+        }
+
+        /// <summary>
+        /// Renders the TTemplate among Templates for the input, in the template's fixed culture or
+        /// else the appearance culture, runs the post-processors and queues the mail. A template
+        /// that gives no metadata or no addressee sends nothing.
+        /// </summary>
+        public void Process<TTemplate>(TTemplateData input)
+            where TTemplate : IEmailTemplate<TTemplateData>
+        {
+            var template = Templates.OfType<TTemplate>().First();
+
+            PrepareInput(input);
+            var metadata = template.Process(input);
+            if (metadata?.Addressee == null)
+            {
+                return;
+            }
+
+            var culture = template.FixedCulture ?? _nVisionSettings.Appearance.Culture;
+            var message = new OutgoingEmailMessage
+            {
+                Content = _templateProcessor.Produce(culture, template.TemplateName, input),
+                To = metadata.Addressee.ToString(),
+                AutoSubmitted = metadata.AutoSubmitted,
+                Attachments = metadata.Attachments,
+                InReplyTo = metadata.InReplyTo,
+                MessageId = metadata.MessageId,
+                References = metadata.References
+            };
+
+            foreach (var postProcessor in MailPostProcessors.Where(p => p.CanProcess()))
+            {
+                postProcessor.Process(message);
+            }
+
+            _emailRepository.Add(message, metadata);
         }
     }
 }
