@@ -1,7 +1,6 @@
 using Castle.MicroKernel.Registration;
 using Castle.Windsor;
 using Tallarel.Core.App.CommandExecutor;
-using Tallarel.Core.Domain.Interface.Courier;
 
 namespace Tallarel.Core.App
 {
@@ -19,16 +18,6 @@ namespace Tallarel.Core.App
             }
 
             container.Resolve<HandlerContainer>().RegisterAssembly<TAssembly>();
-        }
-
-        /// <summary>
-        /// Registers TModule as a proxy with no implementation: every call goes through the
-        /// ICourierApiInterceptor to the connected nVision server.
-        /// </summary>
-        public static void RegisterCourierModule<TModule>(this IWindsorContainer container)
-            where TModule : class
-        {
-            container.Register(Component.For<TModule>().Interceptors<ICourierApiInterceptor>().LifestyleTransient());
         }
 
         public static void Scope<TService, TImplementation>(this IWindsorContainer container)
