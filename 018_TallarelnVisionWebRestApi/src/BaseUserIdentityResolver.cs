@@ -5,7 +5,7 @@ namespace Tallarel.nVision.Web.RestApi
 {
     public abstract class BaseUserIdentityResolver : IUserIdentityResolver
     {
-        protected abstract Task<IUserIdentity> Resolve(string authenticationToken);
+        public abstract Task<IUserIdentity> Resolve(string authenticationToken);
 
         public Task<IUserIdentity> ResolveFromAuthorizationHeader(string authorizationHeader)
         {

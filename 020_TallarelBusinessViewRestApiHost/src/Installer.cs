@@ -26,7 +26,7 @@ namespace Tallarel.BusinessView.RestApiHost
                     .LifestyleScoped()
             );
 
-            var presenterType = typeof(IPresenter<,>);
+            var presenterType = typeof(RestApi.Presentation.Presenters.IPresenter<,>);
 
             // Every class in the IPresenter<,> assembly that implements it is registered under all
             // of its interfaces, one instance per scope.

@@ -118,6 +118,37 @@ namespace Tallarel.nVision.Web.RestApiHost
         }
 
         private bool IsEntity(Type t) => EntityFromPrimitiveConverter.IsEntity(t);
+
+        /// <summary>
+        /// An entity property, or the items of a collection of entities, may come as the entity's
+        /// id: the converter then asks the container for IEntityFromPrimitiveConverter of the type.
+        /// </summary>
+        private void AllowIdInseadOfEntity(JsonObjectContract contract)
+        {
+            if (contract == null)
+            {
+                return;
+            }
+
+            foreach (var property in contract.Properties)
+            {
+                var type = property.PropertyType;
+                if (property.Converter == null && IsEntity(type))
+                {
+                    property.Converter = new EntityFromPrimitiveConverter(ResolveConverter);
+                }
+                else if (property.ItemConverter == null && (type.IsArray || type.GetGenericArguments().Length == 1)
+                         && IsCollectionOfEntities(type))
+                {
+                    property.ItemConverter = new EntityFromPrimitiveConverter(ResolveConverter);
+                }
+            }
+        }
+
+        private object ResolveConverter(Type converterType)
+        {
+            return _container.Kernel.HasComponent(converterType) ? _container.Resolve(converterType) : null;
+        }
     }
 
 }

@@ -6,10 +6,8 @@ using Tallarel.Helpdesk.DevicesAndDepartments.Filtering;
 using Tallarel.Helpdesk.RestApi.Attributes;
 using Tallarel.HelpDesk.Domain.Model.Departments.Rest;
 using Tallarel.Core.Domain.Model.Users.Helpdesk;
-using Tallarel.nVision.Web.RestApi.Attributes;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
 using NSwag.Annotations;
-using GetCollectionQueryParam = Tallarel.nVision.Web.RestApi.Attributes.GetCollectionQueryParam;
 
 namespace Tallarel.Helpdesk.RestApi.Controllers
 {

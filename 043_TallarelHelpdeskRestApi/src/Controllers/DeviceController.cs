@@ -14,11 +14,9 @@ using Tallarel.HelpDesk.Domain.Model.Vnc;
 using Tallarel.Helpdesk.RestModels.Resources.Vncs;
 using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.nVision.Web.Exceptions;
-using Tallarel.nVision.Web.RestApi.Attributes;
 using Tallarel.nVision.Web.RestApi.Binders;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
 using NSwag.Annotations;
-using GetCollectionQueryParam = Tallarel.nVision.Web.RestApi.Attributes.GetCollectionQueryParam;
 
 namespace Tallarel.Helpdesk.RestApi.Controllers
 {

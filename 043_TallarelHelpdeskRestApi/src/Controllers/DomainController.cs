@@ -11,7 +11,6 @@ using Tallarel.Helpdesk.Users;
 using Tallarel.Helpdesk.Users.UserRoleMappings;
 using Tallarel.Helpdesk.RestApi.Auth;
 using Tallarel.nVision.Web.Exceptions;
-using Tallarel.nVision.Web.RestApi.Attributes;
 using NSwag.Annotations;
 
 namespace Tallarel.Helpdesk.RestApi.Controllers

@@ -14,7 +14,6 @@ using Tallarel.BusinessView.Domain;
 using SmartTimeLicenseInfo = Tallarel.BusinessView.Domain.Model.Settings.SmartTimeLicenseInfo;
 using SettingsEntry = Tallarel.BusinessView.Settings.SettingsEntry;
 using Tallarel.BusinessView.RestModels.Resources.Update;
-using Tallarel.nVision.Web.RestApi.Attributes;
 
 namespace Tallarel.BusinessView.RestApi.Controllers
 {

@@ -6,8 +6,6 @@ using Castle.Windsor;
 using Tallarel.nVision.Web.Domain;
 using Tallarel.nVision.Web.Diagnostics;
 using Tallarel.nVision.Web.RestApiHost;
-using Tallarel.nVision.Web.RestApiHost.Auth;
-using Tallarel.nVision.Web.RestApiHost.CastleWindsor.Resolvers;
 using Tallarel.nVision.Web.RestApi;
 using Tallarel.nVision.Web.RestApi.Converters;
 using Tallarel.SecurityDashboard.RestApi.Controllers;
@@ -22,8 +20,6 @@ using Tallarel.SecurityDashboard.RestApi;
 using Tallarel.SecurityDashboard.Users;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
-using Tallarel.nVision.Web.Bootstrapper.Extensions;
-using Tallarel.nVision.Web.RestApi.Validation;
 using Tallarel.SecurityDashboard.RestApi.Presentation.Converters;
 using System;
 using System.Reflection;
@@ -55,7 +51,7 @@ namespace Tallarel.SecurityDashboard.RestApiHost.CastleWindsor
                 .ImplementedBy<SharedDashboardIdentityResolver>()
                 .LifestyleScoped());
 
-            var presenterType = typeof(IPresenter<,>);
+            var presenterType = typeof(RestApi.Presentation.Presenters.IPresenter<,>);
 
             // Every type in the IPresenter assembly implementing it is exposed under all its
             // interfaces, one instance per request.

@@ -1,7 +1,4 @@
-using Tallarel.nVision.Web.RestApiHost.Middleware.Extensions;
 using Tallarel.nVision.Web.RestApiHost.Middleware;
-using Tallarel.nVision.Web.RestApi.Identity;
-using Tallarel.nVision.Web.RestApi.Middleware;
 using Tallarel.SecurityDashboard.Domain;
 using Tallarel.SecurityDashboard.DomainModel;
 using Tallarel.SecurityDashboard.DomainModel.Users;

@@ -20,7 +20,6 @@ using Tallarel.Helpdesk.Notifications;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.Helpdesk.Tickets.DomainEvents;
 using Tallarel.nVision.Web.Exceptions;
-using Tallarel.nVision.Web.RestApi.DataManagement.Query;
 using System;
 using System.Collections.Generic;
 using System.Linq;

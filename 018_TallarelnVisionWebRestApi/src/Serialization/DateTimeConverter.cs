@@ -4,7 +4,7 @@ using Tallarel.DateTimeEx;
 
 using Newtonsoft.Json;
 
-namespace Tallarel.Helpdesk.RestApiHost
+namespace Tallarel.nVision.Web.RestApi.Serialization
 {
     public class DateTimeConverter : JsonConverter
     {

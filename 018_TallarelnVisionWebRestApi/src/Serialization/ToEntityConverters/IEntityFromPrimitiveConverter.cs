@@ -1,4 +1,4 @@
-namespace Tallarel.Helpdesk.RestApi.Serialization.ToEntityConverters
+namespace Tallarel.nVision.Web.RestApi.Serialization.ToEntityConverters
 {
     using Newtonsoft.Json;
 
@@ -8,8 +8,8 @@ namespace Tallarel.Helpdesk.RestApi.Serialization.ToEntityConverters
     /// </summary>
     public interface IEntityFromPrimitiveConverter
     {
-        object ConverToObject(JsonReader reader, JsonSerializer serializer);
-        object ConverToObject(string input);
+        object ConvertToObject(JsonReader reader, JsonSerializer serializer);
+        object ConvertToObject(string input);
     }
     /// <summary>
     /// Covariant in TTo, so a converter for a derived entity can stand where one for a base entity

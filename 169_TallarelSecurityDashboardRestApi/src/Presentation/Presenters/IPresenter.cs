@@ -1,0 +1,10 @@
+namespace Tallarel.SecurityDashboard.RestApi.Presentation.Presenters
+{
+    /// <summary>
+    /// The SecurityDashboard presenters' name for the shared IPresenter: a SecurityDashboard
+    /// presenter is also an nVision IPresenter, which the module's IPresenterFacade resolves.
+    /// </summary>
+    public interface IPresenter<in TPresentable, out TDto> : Tallarel.nVision.Web.RestApi.Presentation.Presenters.IPresenter<TPresentable, TDto>
+    {
+    }
+}
