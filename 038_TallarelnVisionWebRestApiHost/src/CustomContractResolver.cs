@@ -5,7 +5,6 @@ using Tallarel.nVision.Web.DomainCore;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using System.Linq;
-using Tallarel.nVision.Web.DomainCore.Security.DataScope;
 using Castle.Windsor;
 
 namespace Tallarel.nVision.Web.RestApiHost
