@@ -10,26 +10,8 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
     using System.Resources;
     using System.Text;
     
-    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
-    public sealed partial class InitialCreation : DbMigration, IMigrationMetadata
+    public sealed partial class InitialCreation
     {
-        private readonly ResourceManager Resources = new ResourceManager(typeof(InitialCreation));
-        
-        string IMigrationMetadata.Id
-        {
-            get { return "202109201430433_InitialCreation"; }
-        }
-        
-        string IMigrationMetadata.Source
-        {
-            get { return null; }
-        }
-        
-        string IMigrationMetadata.Target
-        {
-            get { return Resources.GetString("Target"); }
-        }
-        
         public override void Up()
         {
             CreateTable(
@@ -472,81 +454,6 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
                 .ForeignKey("helpdesk.Departments", t => t.Department_Id, cascadeDelete: true)
                 .Index(t => t.TicketAssignment_Id)
                 .Index(t => t.Department_Id);
-        }
-        
-        public override void Down()
-        {
-            DropForeignKey("helpdesk.TicketAssignmentDepartments", "Department_Id", "helpdesk.Departments");
-            DropForeignKey("helpdesk.TicketAssignmentCategories", "Category_Id", "helpdesk.Categories");
-            DropForeignKey("helpdesk.TicketAssignmentCategories", "TicketAssignment_Id", "helpdesk.TicketAssignments");
-            DropForeignKey("helpdesk.TicketAssignments", "User_Id", "helpdesk.Users");
-            DropForeignKey("helpdesk.PrivateMessages", "Sender_Id", "helpdesk.Users");
-            DropForeignKey("helpdesk.PrivateMessages", "Receiver_Id", "helpdesk.Users");
-            DropForeignKey("helpdesk.CommentArticleLinks", "CommentId", "helpdesk.TicketEvents");
-            DropForeignKey("helpdesk.Articles", "LastUpdateUser_Id", "helpdesk.Users");
-            DropForeignKey("helpdesk.TicketEvents", "Ticket_Id", "helpdesk.Tickets");
-            DropForeignKey("helpdesk.Tickets", "Priority_Id", "helpdesk.Priorities");
-            DropForeignKey("helpdesk.Tickets", "CreatorUser_Id", "helpdesk.Users");
-            DropForeignKey("helpdesk.Tickets", "Assignee_Id", "helpdesk.Users");
-            DropForeignKey("helpdesk.Tickets", "Category_Id", "helpdesk.Categories");
-            DropForeignKey("helpdesk.Articles", "File_Id", "helpdesk.Files");
-            DropForeignKey("helpdesk.MessageStamps", "Ticket_Id", "helpdesk.Tickets");
-            DropForeignKey("helpdesk.MessageStamps", "Comment_Id", "helpdesk.TicketEvents");
-            DropForeignKey("helpdesk.Files", "Ticket_Id", "helpdesk.Tickets");
-            DropForeignKey("helpdesk.Files", "TicketCommentAddedEvent_Id", "helpdesk.TicketEvents");
-            DropForeignKey("helpdesk.Files", "Article_Id", "helpdesk.Articles");
-            DropForeignKey("helpdesk.FavoriteContacts", "User_Id", "helpdesk.Users");
-            DropForeignKey("helpdesk.FavoriteContacts", "FavoriteUser_Id", "helpdesk.Users");
-            DropForeignKey("helpdesk.Conditions", "Automation_Id", "helpdesk.Automations");
-            DropForeignKey("helpdesk.Articles", "Category_Id", "helpdesk.Categories");
-            DropForeignKey("helpdesk.Thumbnails", "OriginalFile_Id", "helpdesk.Files");
-            DropIndex("helpdesk.TicketAssignmentDepartments", new[] { "Department_Id" });
-            DropIndex("helpdesk.TicketAssignmentDepartments", new[] { "TicketAssignment_Id" });
-            DropIndex("helpdesk.TicketAssignmentCategories", new[] { "Category_Id" });
-            DropIndex("helpdesk.TicketAssignmentCategories", new[] { "TicketAssignment_Id" });
-            DropIndex("helpdesk.TicketAssignments", new[] { "User_Id" });
-            DropIndex("helpdesk.PrivateMessages", new[] { "Sender_Id" });
-            DropIndex("helpdesk.PrivateMessages", new[] { "Receiver_Id" });
-            DropIndex("helpdesk.CommentArticleLinks", new[] { "CommentId" });
-            DropIndex("helpdesk.Tickets", new[] { "Priority_Id" });
-            DropIndex("helpdesk.Tickets", new[] { "CreatorUser_Id" });
-            DropIndex("helpdesk.Tickets", new[] { "Category_Id" });
-            DropIndex("helpdesk.Tickets", new[] { "Assignee_Id" });
-            DropIndex("helpdesk.TicketEvents", new[] { "Ticket_Id" });
-            DropIndex("helpdesk.MessageStamps", new[] { "Ticket_Id" });
-            DropIndex("helpdesk.MessageStamps", new[] { "Comment_Id" });
-            DropIndex("helpdesk.FavoriteContacts", new[] { "User_Id" });
-            DropIndex("helpdesk.FavoriteContacts", new[] { "FavoriteUser_Id" });
-            DropIndex("helpdesk.BusEvents", "IX_Handled");
-            DropIndex("helpdesk.Conditions", new[] { "Automation_Id" });
-            DropIndex("helpdesk.Thumbnails", new[] { "OriginalFile_Id" });
-            DropIndex("helpdesk.Files", new[] { "Ticket_Id" });
-            DropIndex("helpdesk.Files", new[] { "TicketCommentAddedEvent_Id" });
-            DropIndex("helpdesk.Files", new[] { "Article_Id" });
-            DropIndex("helpdesk.Articles", new[] { "LastUpdateUser_Id" });
-            DropIndex("helpdesk.Articles", new[] { "File_Id" });
-            DropIndex("helpdesk.Articles", new[] { "Category_Id" });
-            DropTable("helpdesk.TicketAssignmentDepartments");
-            DropTable("helpdesk.TicketAssignmentCategories");
-            DropTable("helpdesk.TicketAssignments");
-            DropTable("helpdesk.PrivateMessages");
-            DropTable("helpdesk.Priorities");
-            DropTable("helpdesk.CommentArticleLinks");
-            DropTable("helpdesk.Tickets");
-            DropTable("helpdesk.TicketEvents");
-            DropTable("helpdesk.MessageStamps");
-            DropTable("helpdesk.HandlerEvents");
-            DropTable("helpdesk.FavoriteContacts");
-            DropTable("helpdesk.BusEvents");
-            DropTable("helpdesk.Departments");
-            DropTable("helpdesk.Conditions");
-            DropTable("helpdesk.Automations");
-            DropTable("helpdesk.AutomationRuns");
-            DropTable("helpdesk.Users");
-            DropTable("helpdesk.Thumbnails");
-            DropTable("helpdesk.Files");
-            DropTable("helpdesk.Categories");
-            DropTable("helpdesk.Articles");
         }
     }
 }

@@ -2,7 +2,6 @@
 using System.Data.Entity.Migrations;
 using System.Data.Entity.Migrations.Infrastructure;
 using System.Resources;
-using Tallarel.Helpdesk.DataContext.Migrations.Extensions;
 
 namespace Tallarel.Helpdesk.DataContext.Migrations
 {
