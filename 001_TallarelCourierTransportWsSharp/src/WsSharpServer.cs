@@ -15,7 +15,7 @@ namespace Tallarel.Courier.Transport.WsSharp
     public class WsSharpServer : ITransportServer
     {
         /// <inheritdoc />
-        public event EventHandler<ConnectingEventArgs>? Connecting;
+        public event EventHandler<NewConnectionEventArgs>? NewConnection;
 
         /// <inheritdoc />
         public event EventHandler<DisconnectedEventArgs>? Disconnected;
@@ -46,7 +46,7 @@ namespace Tallarel.Courier.Transport.WsSharp
             _wsServer = new WebSocketServer(_config.Endpoint);
             if (certificate != null)
             {
-                _wsServer.SslConfiguration = new ServerSslConfiguration(certificate);
+                _wsServer.SslConfiguration.ServerCertificate = certificate;
                 _logger.Info($"Server using cert: [{certificate.FriendlyName}]");
             }
             // websocket-sharp calls this factory once per incoming session on the root path. Each
@@ -64,7 +64,7 @@ namespace Tallarel.Courier.Transport.WsSharp
                  }
 
                  // Raised outside the lock, so handler code does not run while the lock is held.
-                 Connecting?.Raise(this, new ConnectingEventArgs
+                 NewConnection?.Raise(this, new NewConnectionEventArgs
                  {
                      TransportConnection = connection
                  });

@@ -9,11 +9,13 @@ namespace Tallarel.Courier.Bootstraper
 {
     internal class AssemblyTypeScanner
     {
+        private static readonly string CourierAssemblyName = typeof(AssemblyTypeScanner).Assembly.GetName().Name;
+
         /// <summary>
-        /// Keeps only assemblies that reference an assembly whose name starts with
-        /// "Tallarel.Courier", compared without regard to case.
+        /// Keeps this library's own assembly and the assemblies that reference it, or reference an
+        /// assembly whose name starts with "Tallarel.Courier", compared without regard to case.
         /// </summary>
-        private static Func<Assembly, bool> CourierReferenceAssemblyFilter => (Assembly a) => a.GetReferencedAssemblies().Any(r => r.Name.StartsWith("Tallarel.Courier", StringComparison.OrdinalIgnoreCase));
+        private static Func<Assembly, bool> CourierReferenceAssemblyFilter => (Assembly a) => a.GetName().Name == CourierAssemblyName || a.GetReferencedAssemblies().Any(r => r.Name == CourierAssemblyName || r.Name.StartsWith("Tallarel.Courier", StringComparison.OrdinalIgnoreCase));
 
         /// <summary>
         /// Returns concrete types assignable to baseType from every loaded assembly that references

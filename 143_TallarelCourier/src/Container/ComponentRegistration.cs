@@ -14,7 +14,8 @@ namespace Tallarel.Courier.Container
             container.Register<IContainer>(x => container)
                 .Register<ICourierLogger, NullCourierLogger>()
                 .Register<IMethodInvoker, MethodInvoker>()
-                .Register<ICourierClientConfig, DefaultCourierClientConfig>();
+                .Register<ICourierClientConfig, DefaultCourierClientConfig>()
+                .Register<Client, Client>();
         }
 
         public static void RegisterDefaultServerServices(IContainer container)

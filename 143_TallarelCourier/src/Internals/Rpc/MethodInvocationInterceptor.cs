@@ -14,15 +14,16 @@ namespace Tallarel.Courier.Internals.Rpc
         public void Intercept(IInvocation invocation)
         {
             // The remote call finishes before the return type is checked, so void methods still
-            // block on the round trip and any failure it raises.
-            var result = _owner.Call(invocation.Method.Name, invocation.Arguments);
+            // block on the round trip and any failure it raises. The peer finds the method by the
+            // full name of its interface and its own name.
+            var result = _owner.Call(invocation.Method.DeclaringType.FullName + "." + invocation.Method.Name, invocation.Arguments);
             if (invocation.Method.ReturnType == typeof(void))
             {
                 return;
             }
             // The result comes back untyped and is converted here to the intercepted method's
             // declared return type.
-            var serializer = new Messages.JsonMessageSerializer();
+            var serializer = new JsonMessageSerializer();
             invocation.ReturnValue = serializer.DeserializeResult(result, invocation.Method.ReturnType);
         }
     }
