@@ -3,12 +3,19 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using Castle.DynamicProxy;
+using Castle.MicroKernel.Registration;
+using Castle.Windsor;
+using Tallarel.Core.App;
+using Tallarel.Core.App.Service.Utils.Log;
+using Tallarel.Core.Domain.Interface.Courier;
 using Tallarel.Courier;
+using Tallarel.Courier.Container;
 using Tallarel.Courier.Exceptions;
-using Tallarel.Courier.Transport.Fleck;
 using Tallarel.Courier.Transport.WsSharp;
 using Tallarel.Courier.Transports;
+using Tallarel.nVision.Web.CourierApiHost;
+using Tallarel.nVision.Web.Diagnostics;
+using Tallarel.nVision.Web.DomainCore.Logging;
 using Xunit;
 
 namespace Tallarel.nVision.Web.Tests.Courier
@@ -42,8 +49,9 @@ namespace Tallarel.nVision.Web.Tests.Courier
     }
 
     /// <summary>
-    /// A Courier server on the Fleck transport and a Courier client on the WebSocketSharp
-    /// transport, connected over loopback.
+    /// The service's Courier host (156) in a Windsor container, with a remote module registered as
+    /// the service registers them, and a Courier client on the WebSocketSharp transport connected to
+    /// it over loopback.
     /// </summary>
     public sealed class CourierLoopback : IDisposable
     {
@@ -53,38 +61,52 @@ namespace Tallarel.nVision.Web.Tests.Courier
             listener.Start();
             var endpoint = $"ws://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}/";
             listener.Stop();
-
             var config = new Config { Endpoint = endpoint };
-            Server = CourierHub.CreateServer(x => x
-                .Register<ITransportServer, FleckServer>()
-                .Register<ICourierServerConfig>(_ => config));
-            Server.Listen();
 
+            Container = new WindsorContainer();
+            Container.Register(
+                Component.For<IWindsorContainer>().Instance(Container),
+                Component.For<ICourierApiHostConfig>().Instance(config),
+                Component.For<ICourierInterceptorLogger>().ImplementedBy<NullCourierInterceptorLogger>(),
+                Component.For<ILoggerFactory>().ImplementedBy<NLogLoggerFactory>());
+            Container.Install(new Installer());
+            Container.RegisterCourierModule<IClientSideModule>();
+            Host = Container.Resolve<ICourierApiInterceptor>();
+            Host.Start();
+
+            CourierHub.SetContainerFactory(() => new DefaultServiceProvider());
             Client = CourierHub.CreateClient(x => x
                 .Register<ITransportClientConnection, WsSharpClient>()
                 .Register<ICourierClientConfig>(_ => config));
             Client.Connect();
         }
 
-        public Server Server { get; }
+        public WindsorContainer Container { get; }
+
+        public ICourierApiInterceptor Host { get; }
 
         public Client Client { get; }
 
         public void Dispose()
         {
             Client.Dispose();
-            Server.Dispose();
+            Host.Stop();
+            Container.Dispose();
         }
 
-        private class Config : ICourierServerConfig, ICourierClientConfig
+        private class Config : ICourierApiHostConfig, ICourierClientConfig
         {
             public string Endpoint { get; set; }
 
+            public string CourierApiEndpoint => Endpoint;
+
+            public int CourierApiPingInterval => 200;
+
+            public int CourierApiPingTimeout => 5000;
+
+            public int CourierApiRpcTimeout => RpcTimeout;
+
             public int RpcTimeout => 1000;
-
-            public int PingInterval => 200;
-
-            public int PingTimeout => 5000;
 
             public int ConnectionTimeout => 5000;
         }
@@ -106,12 +128,9 @@ namespace Tallarel.nVision.Web.Tests.Courier
         }
 
         [Fact]
-        public void ServerCallsTheConnectedClientsModuleThroughItsInterceptor()
+        public void ServiceCallsTheConnectedClientsModuleThroughTheCourierHost()
         {
-            var remoteClient = Assert.Single(_loopback.Server.Clients);
-            Assert.Equal(ConnectionState.Connected, remoteClient.State);
-
-            var module = new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IClientSideModule>(remoteClient.AsInterceptor);
+            var module = _loopback.Container.Resolve<IClientSideModule>();
 
             Assert.Equal("Hello nVision", module.Greet("nVision"));
         }
