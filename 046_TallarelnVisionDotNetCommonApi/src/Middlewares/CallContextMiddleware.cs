@@ -42,7 +42,7 @@ internal class CallContextMiddleware: IMiddleware {
         _callContext.SessionToken = identity.GetSessionToken();
         _callContext.Roles = identity.GetRoles();
         _callContext.Language = ExtractLanguage(context);
-        _callContext.ExecutionContextType = ExecutionContextType.Http;
+        _callContext.ExecutionContextType = ExecutionContextType.Request;
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
-using Tallarel.nVisionDotNet.Common.Contracts.Extensions;
 using System.Threading;
 
 namespace Tallarel.nVisionDotNet.Common.App.Context;

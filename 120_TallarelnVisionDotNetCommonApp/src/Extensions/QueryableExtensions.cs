@@ -52,7 +52,7 @@ public static class QueryableExtensions
 
             // An unknown property name is reported as a bad request carrying the offending name.
             if (propertyInfo == null)
-                throw new ApplicationRuleException(CommonErrorCode.BAD_REQUEST,
+                throw new ApplicationRuleException(CommonErrorCode.IncorrectSorting,
                     new { sort = propertyName }, $"Incorrect sorting. Property '{propertyName}' does not exist.");
 
             var methodName = isDescending ? "OrderByDescending" : "OrderBy";

@@ -7,7 +7,7 @@ using Tallarel.nVisionDotNet.Common.Domain.Aggregates;
 namespace Tallarel.nVisionDotNet.Common.App.Repositories;
 
 public sealed class Specification<TEntity, TKey>(IOrder<TEntity> order, params IFilter<TEntity>[] filters)
-    : ISpecification<TEntity, TKey> where TEntity : class, IEntity<TKey>
+    : ISpecification<TEntity> where TEntity : class, IEntity<TKey>
 {
     private readonly IOrder<TEntity> _order = order;
 

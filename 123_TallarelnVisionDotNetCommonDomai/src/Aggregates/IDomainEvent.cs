@@ -3,9 +3,12 @@ using MediatR;
 namespace Tallarel.nVisionDotNet.Common.Domain.Aggregates;
 
 /// <summary>
-/// The non-generic IDomainEvent base, taken from the MediatR namespace, is what IAggregateRoot
-/// stores.
+/// The non-generic base is what IAggregateRoot stores; MediatR publishes it as a notification.
 /// </summary>
+public interface IDomainEvent : INotification
+{
+}
+
 public interface IDomainEvent<TId> : IDomainEvent
 {
     TId EntityId { get; set; }

@@ -7,3 +7,10 @@ public interface IEntity<out TId> : IEntity
 {
     TId Id { get; }
 }
+
+/// <summary>
+/// Marks a class as an entity, whatever its key type.
+/// </summary>
+public interface IEntity
+{
+}

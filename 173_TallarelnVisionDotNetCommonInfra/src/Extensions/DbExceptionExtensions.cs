@@ -12,7 +12,7 @@ public static class DbExceptionExtensions
     /// </summary>
     private static readonly HashSet<string> TransientSqlStates =
     [
-        PostgresErrorCodes.UniqueConstraintViolation
+        PostgresErrorCodes.UniqueViolation
     ];
 
     public static bool IsTransientDbException(this DbException dbException)

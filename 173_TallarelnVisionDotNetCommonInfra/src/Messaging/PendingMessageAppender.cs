@@ -1,3 +1,4 @@
+using Tallarel.nVisionDotNet.Common.Contracts.Commands;
 using Tallarel.nVisionDotNet.Common.Infrastructure.Messaging.Commands;
 using Tallarel.nVisionDotNet.Common.Infrastructure.Messaging.InMemoryCommands;
 

@@ -4,8 +4,8 @@ using Tallarel.nVisionDotNet.Common.Api.Localizations;
 using Tallarel.nVisionDotNet.Common.Api.Middlewares;
 using Tallarel.nVisionDotNet.Common.Api.Modules;
 using Tallarel.nVisionDotNet.Common.Api.Swagger.OperationFilters;
+using Tallarel.nVisionDotNet.Common.Api.Swagger.Extensions.DependencyInjection;
 using Tallarel.nVisionDotNet.Common.App.Extensions.DependencyInjection;
-using Tallarel.nVisionDotNet.Common.App.Localization;
 using Tallarel.nVisionDotNet.Common.App.Modules;
 using Tallarel.nVisionDotNet.Common.App.Settings;
 using Tallarel.nVisionDotNet.Common.Infrastructure.Authorization.Extensions.DependencyInjection;
@@ -16,7 +16,6 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using SignalRSwaggerGen;
 using Swashbuckle.AspNetCore.SwaggerGen;
-using IHttpContextAccessor = Tallarel.nVisionDotNet.Common.App.CallContext.IHttpContextAccessor;
 
 namespace Tallarel.nVisionDotNet.Common.Api.Extensions.DependencyInjection;
 

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Tallarel.nVisionDotNet.Common.App.Repositories.Include;
 
-public abstract class IncludeTreeExpression<T>:IIncludeTreeNodeExpression
+public abstract partial class IncludeTreeExpression<T>:IIncludeTreeNodeExpression
     where T : class
 {
     private List<IIncludeTreeNodeExpression> _childNodes;

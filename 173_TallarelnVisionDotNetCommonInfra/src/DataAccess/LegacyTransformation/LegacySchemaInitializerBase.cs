@@ -29,12 +29,12 @@ public abstract class LegacySchemaInitializerBase<TDbContext>(TDbContext dbConte
     public async Task InitializeAsync(CancellationToken cancellationToken)
     {
         // Determine whether the legacy schema is still present or already cut over to the modern product schema.
-        bool databaseExists = await _dbContext.Database.DatabaseExistsAsync(cancellationToken);
+        bool databaseExists = await MigrationExtensions.DatabaseExistsAsync(_dbContext.Database, cancellationToken);
 
         // The && short-circuits so the schema query only runs against a database that exists; each
         // later check likewise depends on the one before it.
         bool schemaExists = databaseExists &&
-                          await _dbContext.Database.SchemaExistsAsync(DbSchema, cancellationToken);
+                          await MigrationExtensions.SchemaExistsAsync(_dbContext.Database, DbSchema, cancellationToken);
 
         bool legacyMigrationHistoryTableExists = schemaExists &&
                            await _dbContext.Database.LegacyMigrationTableExistsAsync(DbSchema, cancellationToken);

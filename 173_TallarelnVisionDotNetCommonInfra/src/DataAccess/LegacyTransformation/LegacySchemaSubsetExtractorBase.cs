@@ -25,7 +25,7 @@ public abstract class LegacySchemaSubsetExtractorBase<TDbContext>(TDbContext dbC
     public async Task InitializeAsync(CancellationToken cancellationToken)
     {
         // Determine whether the legacy schema is still present or already cut over to the modern product schema.
-        var schemaObjectsMissing = !await _dbContext.Database.DatabaseExistsAsync(cancellationToken) || !await _dbContext.Database.SchemaExistsAsync(LegacyDbSchema, cancellationToken);
+        var schemaObjectsMissing = !await MigrationExtensions.DatabaseExistsAsync(_dbContext.Database, cancellationToken) || !await MigrationExtensions.SchemaExistsAsync(_dbContext.Database, LegacyDbSchema, cancellationToken);
 
         // Each query runs only if the previous check succeeded, so a missing database is never
         // queried for tables.

@@ -150,7 +150,7 @@ public class GenericRepository<T, TKey, TDbContext>
     public async Task<PageResultV2<TDto>> GetAsync<TDto>(ISpecification<T, TDto> specification,
         CancellationToken cancellationToken)
     {
-        var collection = DbSet.ApplyFilters(specification, withOrderingAndPaging: true);
+        var collection = DbSet.ApplyFilters(specification, true);
         long? overallCount = null;
         if (specification.Take.HasValue ||
             specification.Skip.HasValue)
@@ -170,7 +170,7 @@ public class GenericRepository<T, TKey, TDbContext>
     public async Task<PageResultV2<TDto>> GetDistinctAsync<TDto>(IDistinctSpecification<T, TDto> specification,
         CancellationToken cancellationToken)
     {
-        var collection = DbSet.ApplyFilters(specification, withOrderingAndPaging: true);
+        var collection = DbSet.ApplyFilters(specification, true);
         long? overallCount = null;
         if (specification.Take.HasValue ||
             specification.Skip.HasValue)
@@ -197,7 +197,7 @@ public class GenericRepository<T, TKey, TDbContext>
     public async Task<PageResultV2<TDto>> GetAsync<TDto, TGroupKey>(ISpecification<T, TDto, TGroupKey> specification,
         CancellationToken cancellationToken)
     {
-        var collection = DbSet.ApplyFilters(specification, withOrderingAndPaging: true);
+        var collection = DbSet.ApplyFilters(specification, true);
         long? overallCount = null;
         if (specification.Take.HasValue ||
             specification.Skip.HasValue)
@@ -224,7 +224,7 @@ public class GenericRepository<T, TKey, TDbContext>
     {
         // Global query filters are turned off here as well, so only the specification decides
         // which rows match, deleted ones included.
-        var collection = DbSet.IgnoreQueryFilters().ApplyFilters(specification, withOrderingAndPaging: true);
+        var collection = DbSet.IgnoreQueryFilters().ApplyFilters(specification, true);
         long? overallCount = null;
         if (specification.Take.HasValue ||
             specification.Skip.HasValue)

@@ -33,7 +33,7 @@ public class ApplicationCommandManager : IApplicationCommandManager, IDisposable
     /// <summary>
     ///     Waiting consumers in FIFO order
     /// </summary>
-    private readonly ConcurrentLinkedList<WaitingConsumerAsyncOperation> _waitingConsumers = [];
+    private readonly ConcurrentLinkedList<WaitingConsumerAsyncOperation> _waitingConsumers = new();
 
     /// <summary>
     /// Keyed by partition key; an entry exists from hand-out until

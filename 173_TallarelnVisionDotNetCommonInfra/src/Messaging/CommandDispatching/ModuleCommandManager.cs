@@ -192,7 +192,7 @@ public class ModuleCommandManager<TDbContext>
         var schema = dbContext.Model.GetDefaultSchema() ?? throw new InvalidOperationException("The database schema is not configured.");
         var tableName = "CommandOutbox";
 
-        var pendingStatus = (int)MessageStatus.Pending;
+        var pendingStatus = (int)MessageStatus.Enqueued;
         var reservedStatus = (int)MessageStatus.Reserved;
         var perPartitionLimit = CommandManagerSettings.PerPartitionLimit;
         var pullBatchSize = CommandManagerSettings.PullBatchSize;

@@ -86,6 +86,11 @@ public class CommandRow
     public string Payload { get; private set; }
 
     /// <summary>
+    ///     JSON of the handler's response, kept with the row while it is processed (not stored)
+    /// </summary>
+    public string? ResponseJson { get; internal set; }
+
+    /// <summary>
     /// Only a row still in Pending can be enqueued; calling this twice throws because the second
     /// call finds it already Enqueued.
     /// </summary>

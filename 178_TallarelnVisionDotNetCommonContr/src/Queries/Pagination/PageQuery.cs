@@ -2,7 +2,7 @@ using MediatR;
 
 namespace Tallarel.nVisionDotNet.Common.Contracts.Queries.Pagination;
 
-public abstract record PageQuery<T>: Messaging.IQuery<PageResult<T>>, IPageQuery
+public abstract record PageQuery<T>: IQuery<PageResult<T>>, IPageQuery
 {
     /// <summary>
     /// Defaults apply when the caller omits them: first page, ten items.

@@ -2,7 +2,7 @@ using MediatR;
 
 namespace Tallarel.nVisionDotNet.Common.Contracts.Queries.Pagination;
 
-public abstract record PageQueryV2<T>: Messaging.IQuery<PageResultV2<T>>
+public abstract record PageQueryV2<T>: IQuery<PageResultV2<T>>
 {
     /// <summary>
     /// Limit defaults to 10; setting it to null is allowed and is carried into the result as-is.
