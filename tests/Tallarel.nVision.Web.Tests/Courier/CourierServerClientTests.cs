@@ -69,7 +69,7 @@ namespace Tallarel.nVision.Web.Tests.Courier
                 Component.For<ICourierApiHostConfig>().Instance(config),
                 Component.For<ICourierInterceptorLogger>().ImplementedBy<NullCourierInterceptorLogger>(),
                 Component.For<ILoggerFactory>().ImplementedBy<NLogLoggerFactory>());
-            Container.Install(new Installer());
+            Container.Install(new Tallarel.nVision.Web.CourierApiHost.Installer());
             Container.RegisterCourierModule<IClientSideModule>();
             Host = Container.Resolve<ICourierApiInterceptor>();
             Host.Start();
