@@ -12,7 +12,6 @@ using Tallarel.nVision.Web.Diagnostics;
 using Tallarel.nVision.Web.Exceptions;
 using Microsoft.Owin;
 using NLog;
-using LogLevel = Tallarel.nVision.Web.Diagnostics.LogLevel;
 
 namespace Tallarel.nVision.Web.RestApiHost.Exceptions
 {
