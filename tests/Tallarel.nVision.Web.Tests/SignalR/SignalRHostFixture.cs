@@ -11,6 +11,7 @@ using Tallarel.Helpdesk.SignalR;
 using Tallarel.Helpdesk.SignalR.Extensions;
 using Tallarel.nVision.Web.Diagnostics;
 using Tallarel.nVision.Web.HttpHost;
+using Tallarel.nVision.Web.SignalR;
 using Xunit;
 
 namespace Tallarel.nVision.Web.Tests.SignalR
@@ -27,8 +28,8 @@ namespace Tallarel.nVision.Web.Tests.SignalR
 
         public SignalRHostFixture()
         {
-            SignalRHub.SignalRConnectionsLogger = new NullSignalRConnectionsLogger();
-            SignalRHubSt.SignalRConnectionsLogger = SignalRHub.SignalRConnectionsLogger;
+            SignalRHub.SignalRConnectionsLogger = Logger;
+            SignalRHubSt.SignalRConnectionsLogger = Logger;
             GlobalHost.HubPipeline.AddModule(new AuthorizeModule(new QueryStringAuthorization(), new AuthorizeHubMethodInvocation()));
             GlobalHost.DependencyResolver.Register(typeof(IAssemblyLocator), () => new SignalRAssemblyLocator());
 
@@ -41,6 +42,9 @@ namespace Tallarel.nVision.Web.Tests.SignalR
         }
 
         public string Address { get; }
+
+        /// <summary>The connections logger both hubs report to, as 137's installer registers it.</summary>
+        internal ISignalRConnectionsLogger Logger { get; } = new MetricsSignalRConnectionsLogger();
 
         public void Dispose() => _host.Dispose();
 
