@@ -132,7 +132,7 @@ namespace Microsoft.AspNet.SignalR
                     if (result is Task task)
                     {
                         await task.ConfigureAwait(false);
-                        result = task.GetType().IsGenericType ? task.GetType().GetProperty("Result").GetValue(task) : null;
+                        result = method.ReturnType.IsGenericType ? method.ReturnType.GetProperty("Result").GetValue(task) : null;
                     }
 
                     if (method.ReturnType != typeof(void) && method.ReturnType != typeof(Task))
