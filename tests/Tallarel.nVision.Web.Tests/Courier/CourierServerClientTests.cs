@@ -17,6 +17,7 @@ using Tallarel.nVision.Web.CourierApiHost;
 using Tallarel.nVision.Web.Diagnostics;
 using Tallarel.nVision.Web.DomainCore.Logging;
 using Xunit;
+using CourierApiHostInstaller = Tallarel.nVision.Web.CourierApiHost.Installer;
 
 namespace Tallarel.nVision.Web.Tests.Courier
 {
@@ -69,7 +70,7 @@ namespace Tallarel.nVision.Web.Tests.Courier
                 Component.For<ICourierApiHostConfig>().Instance(config),
                 Component.For<ICourierInterceptorLogger>().ImplementedBy<NullCourierInterceptorLogger>(),
                 Component.For<ILoggerFactory>().ImplementedBy<NLogLoggerFactory>());
-            Container.Install(new Installer());
+            Container.Install(new CourierApiHostInstaller());
             Container.RegisterCourierModule<IClientSideModule>();
             Host = Container.Resolve<ICourierApiInterceptor>();
             Host.Start();
