@@ -76,17 +76,26 @@ namespace Tallarel.nVision.Web.Tests.Courier
             Host.Start();
 
             CourierHub.SetContainerFactory(() => new DefaultServiceProvider());
-            Client = CourierHub.CreateClient(x => x
-                .Register<ITransportClientConnection, WsSharpClient>()
-                .Register<ICourierClientConfig>(_ => config));
-            Client.Connect();
+            _config = config;
+            Client = ConnectClient();
         }
+
+        private readonly Config _config;
 
         public WindsorContainer Container { get; }
 
         public ICourierApiInterceptor Host { get; }
 
         public Client Client { get; }
+
+        public Client ConnectClient()
+        {
+            var client = CourierHub.CreateClient(x => x
+                .Register<ITransportClientConnection, WsSharpClient>()
+                .Register<ICourierClientConfig>(_ => _config));
+            client.Connect();
+            return client;
+        }
 
         public void Dispose()
         {
@@ -134,6 +143,17 @@ namespace Tallarel.nVision.Web.Tests.Courier
             var module = _loopback.Container.Resolve<IClientSideModule>();
 
             Assert.Equal("Hello nVision", module.Greet("nVision"));
+        }
+
+        [Fact]
+        public void HostClosesASecondClientAndKeepsServingTheFirst()
+        {
+            using (var second = _loopback.ConnectClient())
+            {
+                Assert.True(SpinWait.SpinUntil(() => second.State == ConnectionState.Disconnected, 5000));
+            }
+
+            Assert.Equal("Hello again", _loopback.Container.Resolve<IClientSideModule>().Greet("again"));
         }
 
         [Fact]
