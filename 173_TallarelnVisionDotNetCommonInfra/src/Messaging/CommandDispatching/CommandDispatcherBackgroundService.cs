@@ -72,12 +72,17 @@ public class CommandDispatcherBackgroundService : BackgroundService
                     {
                         // A command's own exception is logged and swallowed so that one failure
                         // does not end ForEachAsync for all the others.
+                        await commandTask.ProcessCommandAsync();
                         await commandProcessor.ProcessAsync(commandTask, token);
                     }
                     catch (Exception ex)
                     {
                         _logger.LogError(ex, "Unhandled exception while processing command {CommandId}.",
                             commandTask.CommandId);
+                    }
+                    finally
+                    {
+                        commandTask.NotifyProcessingCompleted();
                     }
                 });
         }

@@ -89,8 +89,8 @@ public sealed class SyncReportScheduleOccurrenceAsyncCommandHandler(
         // Runs on every path that gets this far, including when nothing changed.
         await commandScheduler.ScheduleAsync(
           new WakeJobRunnerCommand(),
-          scheduledOn: null,
-          queue: null,
-          groupKey: null);
+          scheduledSendTime: null,
+          recipientModule: null,
+          partitionKey: null);
     }
 }

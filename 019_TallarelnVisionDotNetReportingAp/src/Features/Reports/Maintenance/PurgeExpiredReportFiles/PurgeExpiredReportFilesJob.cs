@@ -53,6 +53,6 @@ public sealed class PurgeExpiredReportFilesJob(
             "Marked {Count} expired reports as soft-deleted (retention {Days} days, cutoff {Cutoff:u}).",
             affected, settings.RetentionDays, cutoff);
 
-        return JobResult.Success;
+        return JobResult.Completed;
     }
 }

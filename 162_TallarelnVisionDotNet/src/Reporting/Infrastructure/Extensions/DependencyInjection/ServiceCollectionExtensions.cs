@@ -34,12 +34,10 @@ public static class ServiceCollectionExtensions
         services.AddBackgroundModuleInitializer<MarkLostDeliveriesInitializer>();
         services.AddBackgroundModuleInitializer<ReportScheduleOccurrencesInitializer>();
         services.AddJobFactory<ReportOccurrenceJobFactory>();
-        // Runs daily at 03:00; a firing missed by up to 30 minutes still runs, later misses are
-        // skipped.
+        // Runs daily at 03:00.
         services.AddCronJob<PurgeExpiredReportFilesJob>(
             name: "purge-expired-report-files",
-            cronExpression: "0 3 * * *",
-            misfireThreshold: TimeSpan.FromMinutes(30));
+            defaultCron: "0 3 * * *");
 
         services.AddScoped<IViewsManager, ViewsManager>();
         services.AddNVisionDbContext();

@@ -1,0 +1,64 @@
+using FluentValidation;
+using MediatR;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
+using Tallarel.nVisionDotNet.Common.App.Extensions;
+using Tallarel.nVisionDotNet.Common.Contracts.Context;
+using Tallarel.nVisionDotNet.Common.Infrastructure.Messaging;
+using Tallarel.nVisionDotNet.Common.Infrastructure.Messaging.Commands;
+using Xunit;
+
+namespace Tallarel.nVisionDotNet.WebApi.Tests.Common.Messaging;
+
+public class CommandPipelineTests(NotesHost host) : IClassFixture<NotesHost>
+{
+    private static readonly CallContext User7 = new(7, false, "session", [], "en", ExecutionContextType.Request);
+
+    private async Task<T> SendAsync<T>(IRequest<T> request)
+    {
+        await using var scope = host.App.Services.CreateAsyncScopeWithCallContext(User7);
+        return await scope.ServiceProvider.GetRequiredService<IMediator>().Send(request);
+    }
+
+    [Fact]
+    public async Task Command_is_handled_and_saved_by_the_unit_of_work_then_read_by_a_query()
+    {
+        var id = await SendAsync(new AddNoteCommand("hello"));
+
+        Assert.Equal("hello", await SendAsync(new GetNoteTextQuery(id)));
+    }
+
+    [Fact]
+    public async Task Invalid_command_is_logged_and_refused_before_its_handler_and_nothing_is_saved()
+    {
+        await Assert.ThrowsAsync<ValidationException>(() => SendAsync(new AddNoteCommand("")));
+
+        lock (host.Logs)
+            Assert.Contains(host.Logs, x => x.StartsWith("An exception occurred in request AddNoteCommand"));
+        await using var scope = host.App.Services.CreateAsyncScope();
+        Assert.False(await scope.ServiceProvider.GetRequiredService<NotesDbContext>().Notes.AnyAsync(x => x.Text == ""));
+    }
+
+    [Fact]
+    public async Task Async_command_scheduled_by_a_domain_event_goes_through_the_outbox_and_runs_as_the_caller()
+    {
+        var id = await SendAsync(new AddNoteCommand("outbox"));
+
+        int? processedBy = null;
+        CommandRow? row = null;
+        for (var i = 0; i < 200 && row?.CommandStatus != MessageStatus.Completed; i++)
+        {
+            await Task.Delay(100);
+            await using var scope = host.App.Services.CreateAsyncScope();
+            var dbContext = scope.ServiceProvider.GetRequiredService<NotesDbContext>();
+            processedBy = await dbContext.Notes.Where(x => x.Id == id).Select(x => x.ProcessedBy).SingleAsync();
+            row = await dbContext.Set<CommandRow>().AsNoTracking()
+                .SingleOrDefaultAsync(x => x.Payload.Contains(id.ToString()));
+        }
+
+        Assert.Equal(MessageStatus.Completed, row?.CommandStatus);
+        Assert.EndsWith(nameof(ProcessNoteAsyncCommand), row!.CommandType);
+        Assert.Equal(7, row.UserId);
+        Assert.Equal(7, processedBy);
+    }
+}
