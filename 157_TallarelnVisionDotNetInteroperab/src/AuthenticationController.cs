@@ -1,7 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
 using Tallarel.nVisionDotNet.Common.Api.Authentication;
-using Tallarel.nVisionDotNet.Common.Api.Controllers;
 using Tallarel.nVisionDotNet.Common.Contracts;
 using Tallarel.nVisionDotNet.Common.Infrastructure.Authorization.Services;
 using Tallarel.nVisionDotNet.Interoperability.App.Authentication.Services;

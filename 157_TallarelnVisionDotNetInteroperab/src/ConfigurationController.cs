@@ -1,4 +1,3 @@
-using Tallarel.nVisionDotNet.Common.Api.Controllers;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.System.Models;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.System.Queries;
 using MediatR;

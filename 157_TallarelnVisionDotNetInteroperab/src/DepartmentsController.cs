@@ -1,4 +1,3 @@
-using Tallarel.nVisionDotNet.Common.Api.Controllers;
 using Tallarel.nVisionDotNet.Common.Contracts.Queries.Pagination;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.Departments.Commands;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.Departments.Models;

@@ -3,7 +3,6 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
 using Tallarel.nVisionDotNet.Common.Infrastructure.DataAccess.DbContexts;
-using Tallarel.nVisionDotNet.Common.Infrastructure.DataAccess.SoftDeletes;
 using Tallarel.nVisionDotNet.FixedAssets.Domain.Models;
 using Tallarel.nVisionDotNet.FixedAssets.Domain.Models.Interoperability;
 using Device = Tallarel.nVisionDotNet.FixedAssets.Domain.Models.Interoperability.Device;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Tallarel.nVisionDotNet.Common.Domain;
 using Tallarel.nVisionDotNet.Common.Domain.Aggregates;
 using Tallarel.nVisionDotNet.Common.Domain.License;
 using Tallarel.nVisionDotNet.Common.Domain.Updates;

@@ -6,7 +6,6 @@ using Tallarel.nVisionDotNet.Scripts.Domain.Models.Executions;
 using Tallarel.nVisionDotNet.Scripts.Domain.Models.Interoperability;
 using Tallarel.nVisionDotNet.Scripts.Domain.Models.Versions;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
-using Tallarel.nVisionDotNet.Common.Infrastructure.DataAccess.Base;
 using Tallarel.nVisionDotNet.Common.Infrastructure.DataAccess.DbContexts;
 using Microsoft.EntityFrameworkCore;
 

@@ -1,4 +1,3 @@
-using Tallarel.nVisionDotNet.Common.Runtime.Models;
 
 namespace Tallarel.nVisionDotNet.Interoperability.Contracts.Users;
 

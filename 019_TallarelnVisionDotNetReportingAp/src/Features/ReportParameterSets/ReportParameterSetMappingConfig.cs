@@ -1,5 +1,4 @@
 using System.Collections.Immutable;
-using Tallarel.nVisionDotNet.Common.App.Pipeline;
 using Tallarel.nVisionDotNet.Domain.ReportParameterSets;
 using Tallarel.nVisionDotNet.Reporting.Contracts.ReportParameterSets;
 using Tallarel.nVisionDotNet.Reporting.Contracts.ReportTemplates.Parameters;

@@ -1,6 +1,5 @@
 using Tallarel.nVisionDotNet.Common.App.Repositories.Include;
 using Tallarel.nVisionDotNet.Common.Contracts.Queries.Pagination;
-using Tallarel.nVisionDotNet.Common.Extensions;
 using Tallarel.nVisionDotNet.Interoperability.App.UserGroups.Repositories;
 using Tallarel.nVisionDotNet.Interoperability.App.UserGroups.Specifications;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.UserGroups.Models;

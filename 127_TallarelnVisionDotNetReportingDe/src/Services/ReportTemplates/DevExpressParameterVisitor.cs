@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Tallarel.nVisionDotNet.Common.Contracts.Auth.Users.GetCurrentUser;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
-using Tallarel.nVisionDotNet.Common.Contracts.Options;
 using Tallarel.nVisionDotNet.Reporting.App.Services;
 using Tallarel.nVisionDotNet.Reporting.Contracts.ReportParameterSets.SavedValues;
 using Tallarel.nVisionDotNet.Reporting.DevExpress.Extensions;

@@ -6,7 +6,7 @@ namespace Tallarel.nVisionDotNet.Interoperability.Contracts.Departments.Commands
 /// <summary>
 /// Forces to refresh inventory data of given department
 /// </summary>
-[FixedPartitioningStrategy(partitioningKey: "Department")]
+[FixedPartitioningStrategy(partitionKey: "Department")]
 public class RefreshDepartmentCommand : IAsyncCommand
 {
     /// <summary>

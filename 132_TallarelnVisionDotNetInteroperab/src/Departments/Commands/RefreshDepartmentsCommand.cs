@@ -6,7 +6,7 @@ namespace Tallarel.nVisionDotNet.Interoperability.Contracts.Departments.Commands
 /// <summary>
 /// Forces to refresh data of all departments
 /// </summary>
-[FixedPartitioningStrategy(partitioningKey: "Department")]
+[FixedPartitioningStrategy(partitionKey: "Department")]
 public class RefreshDepartmentsCommand : IAsyncCommand
 {
 

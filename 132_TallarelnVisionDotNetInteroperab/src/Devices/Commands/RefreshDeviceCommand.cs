@@ -6,7 +6,7 @@ namespace Tallarel.nVisionDotNet.Interoperability.Contracts.Devices.Commands;
 /// <summary>
 /// Forces to refresh inventory data of given device
 /// </summary>
-[FixedPartitioningStrategy(partitioningKey:"Device")]
+[FixedPartitioningStrategy(partitionKey:"Device")]
 public class RefreshDeviceCommand : IAsyncCommand
 {
     /// <summary>

@@ -6,7 +6,7 @@ namespace Tallarel.nVisionDotNet.Interoperability.Contracts.Devices.Commands;
 /// <summary>
 /// Forces to refresh data of all devices
 /// </summary>
-[FixedPartitioningStrategy(partitioningKey:"Device")]
+[FixedPartitioningStrategy(partitionKey:"Device")]
 public class RefreshDevicesCommand : IAsyncCommand
 {
 

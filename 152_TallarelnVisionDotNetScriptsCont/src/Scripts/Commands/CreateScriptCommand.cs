@@ -1,5 +1,4 @@
 using Tallarel.nVisionDotNet.Common.Contracts.Commands;
-using Tallarel.nVisionDotNet.Common.Contracts.Types;
 using Tallarel.nVisionDotNet.Scripts.Contracts.Scripts.Models;
 
 namespace Tallarel.nVisionDotNet.Scripts.Contracts.Scripts.Commands;

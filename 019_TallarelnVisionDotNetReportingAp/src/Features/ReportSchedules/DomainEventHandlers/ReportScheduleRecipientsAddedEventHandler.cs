@@ -1,6 +1,5 @@
 using Tallarel.nVisionDotNet.Common.App.DomainEvents;
 using Tallarel.nVisionDotNet.Common.App.Messaging;
-using Tallarel.nVisionDotNet.Common.Contracts.Users;
 using Tallarel.nVisionDotNet.Domain.ReportSchedules.Events;
 using Tallarel.nVisionDotNet.Domain.Users.Enums;
 using Tallarel.nVisionDotNet.Reporting.App.Services.EventLogs;

@@ -2,7 +2,6 @@
 
 using Tallarel.nVisionDotNet.Common.App.Commands;
 using Tallarel.nVisionDotNet.Common.App.DataAccess;
-using Tallarel.nVisionDotNet.Common.App.Exceptions.Handlers;
 using Tallarel.nVisionDotNet.Common.App.Extensions;
 using Tallarel.nVisionDotNet.Common.App.Repositories.Include;
 using Tallarel.nVisionDotNet.Interoperability.App.UserGroups.Repositories;

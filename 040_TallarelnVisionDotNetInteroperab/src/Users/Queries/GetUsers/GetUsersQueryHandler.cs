@@ -1,7 +1,6 @@
 using Tallarel.nVisionDotNet.Common.App.Repositories.Filter;
 using Tallarel.nVisionDotNet.Common.App.Repositories.Order;
 using Tallarel.nVisionDotNet.Common.Contracts.Queries.Pagination;
-using Tallarel.nVisionDotNet.Common.Domain.Enums;
 using Tallarel.nVisionDotNet.Interoperability.App.Users.Repositories;
 using Tallarel.nVisionDotNet.Interoperability.App.Users.Specifications.Filter;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.Users.Models;

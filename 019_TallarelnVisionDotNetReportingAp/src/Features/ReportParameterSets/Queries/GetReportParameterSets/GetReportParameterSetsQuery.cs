@@ -1,4 +1,3 @@
-using Tallarel.nVisionDotNet.Common.App.Querying;
 using Tallarel.nVisionDotNet.Common.Contracts.Queries;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
 using Tallarel.nVisionDotNet.Reporting.Contracts.ReportParameterSets;

@@ -6,7 +6,7 @@ namespace Tallarel.nVisionDotNet.Reporting.App.Features.ReportSchedules.AsyncCom
 /// <summary>
 /// Uses one fixed partitioning key with partitions disabled.
 /// </summary>
-[FixedPartitioningStrategy("SyncReportScheduleOccurrenceAsyncCommand", usePartitions: false)]
+[FixedPartitioningStrategy("SyncReportScheduleOccurrenceAsyncCommand", allowOverride: false)]
 public sealed class SyncReportScheduleOccurrenceAsyncCommand : IAsyncCommand
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
-using Tallarel.nVisionDotNet.Common.Domain.Entities;
 using Tallarel.nVisionDotNet.Common.Infrastructure.DataAccess.DbContexts;
 using Tallarel.nVisionDotNet.Domain.EventLogs;
 using Tallarel.nVisionDotNet.Domain.FavoriteReports;
