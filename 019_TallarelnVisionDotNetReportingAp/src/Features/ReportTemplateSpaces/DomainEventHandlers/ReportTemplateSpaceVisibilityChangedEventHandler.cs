@@ -1,3 +1,4 @@
+using Tallarel.nVisionDotNet.Common.App.DomainEvents;
 using Tallarel.nVisionDotNet.Reporting.App.Services.EventLogs;
 using Tallarel.nVisionDotNet.Domain.ReportTemplateSpaces.Events;
 

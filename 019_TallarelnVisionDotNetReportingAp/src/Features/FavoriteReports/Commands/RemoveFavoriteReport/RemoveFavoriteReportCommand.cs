@@ -1,3 +1,4 @@
+using Tallarel.nVisionDotNet.Common.Contracts.Commands;
 namespace Tallarel.nVisionDotNet.Reporting.App.Features.FavoriteReports.Commands.RemoveFavoriteReport;
 
 using Tallarel.nVisionDotNet.Reporting.App.Common;

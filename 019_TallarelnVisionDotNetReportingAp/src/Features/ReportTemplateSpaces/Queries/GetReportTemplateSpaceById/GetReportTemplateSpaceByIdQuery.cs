@@ -1,3 +1,4 @@
+using Tallarel.nVisionDotNet.Common.Contracts.Queries;
 using Tallarel.nVisionDotNet.Reporting.Contracts.ReportTemplateSpaces;
 
 namespace Tallarel.nVisionDotNet.Reporting.App.Features.ReportTemplateSpaces.Queries.GetReportTemplateSpaceById;

@@ -1,3 +1,4 @@
+using Tallarel.nVisionDotNet.Common.App.Queries;
 using MapsterMapper;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
 using Tallarel.nVisionDotNet.Reporting.App.Common.Exceptions;
