@@ -7,7 +7,7 @@ namespace Tallarel.Core.Domain.Interface.Users;
 /// <summary>
 /// Full create, read, update and remove repository for user groups.
 /// </summary>
-public interface ILocalUserGroupRepository<TGroup, TKey, in TUpdater>
+public interface ILocalUserGroupRepository<TGroup, TKey, TUpdater>
     : IAddingRepository<TKey, TGroup>,
         IReadingRepository<TKey, TGroup>,
         IReadingAllRepository<TKey, TGroup>,

@@ -8,7 +8,7 @@ namespace Tallarel.Core.Domain.Interface.Users;
 /// <summary>
 /// Repository for users that can also filter them by a role type.
 /// </summary>
-public interface ILocalUserRepository<TUser, in TUserRole, TKey, in TUpdater>
+public interface ILocalUserRepository<TUser, in TUserRole, TKey, TUpdater>
     : ISimpleLocalUserRepository<TUser, TKey, TUpdater>,
         IAddingRepository<TKey, TUser>,
         IReadingRepository<TKey, TUser>,
