@@ -82,7 +82,7 @@ namespace Tallarel.Helpdesk.CategoriesAndPriorities
 
         public IQueryable<Priority> Get(ISpecification<Priority> specification)
         {
-            return Get(specification.AsEnumerableFilters);
+            return Get(specification.AsEnumerableFilters());
         }
 
         public IOrderedQueryable<Priority> GetAll()

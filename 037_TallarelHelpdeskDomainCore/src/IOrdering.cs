@@ -5,6 +5,6 @@ namespace Tallarel.nVision.Web.DomainCore
         /// <summary>
         /// Turns an ordering choice into the order object that repositories apply.
         /// </summary>
-        IOrder<TEntity> AsOrder { get; }
+        IOrder<TEntity> AsOrder();
     }
 }

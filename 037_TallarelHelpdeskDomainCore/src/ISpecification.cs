@@ -7,6 +7,6 @@ namespace Tallarel.nVision.Web.DomainCore
         /// <summary>
         /// Repositories take filters as a sequence, and an empty one applies no filtering.
         /// </summary>
-        IEnumerable<IFilter<TEntity>> AsEnumerableFilters { get; }
+        IEnumerable<IFilter<TEntity>> AsEnumerableFilters();
     }
 }

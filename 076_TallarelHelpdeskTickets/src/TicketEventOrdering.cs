@@ -15,26 +15,23 @@ namespace Tallarel.Helpdesk.Tickets
         public OrderDirection TicketSubject { get; set; }
         public OrderDirection UserFullName { get; set; }
 
-        public IOrder<TicketEvent> AsOrder
+        public IOrder<TicketEvent> AsOrder()
         {
-            get
+            if (CreationDate != OrderDirection.None)
             {
-                if (CreationDate != OrderDirection.No)
-                {
-                    return new CreationDateOrder(CreationDate == OrderDirection.Asc);
-                }
-                if (TicketSubject != OrderDirection.No)
-                {
-                    return new TicketSubjectOrder(TicketSubject == OrderDirection.Asc);
-                }
-                if (UserFullName != OrderDirection.No)
-                {
-                    return new UserFullNameOrder(UserFullName == OrderDirection.Asc);
-                }
-                // With no criterion set, the default is newest first, unlike the explicit
-                // CreationDate default of ascending.
-                return new CreationDateOrder(false);
+                return new CreationDateOrder(CreationDate == OrderDirection.Asc);
             }
+            if (TicketSubject != OrderDirection.None)
+            {
+                return new TicketSubjectOrder(TicketSubject == OrderDirection.Asc);
+            }
+            if (UserFullName != OrderDirection.None)
+            {
+                return new UserFullNameOrder(UserFullName == OrderDirection.Asc);
+            }
+            // With no criterion set, the default is newest first, unlike the explicit
+            // CreationDate default of ascending.
+            return new CreationDateOrder(false);
         }
     }
 }

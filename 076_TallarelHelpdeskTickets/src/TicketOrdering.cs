@@ -29,49 +29,46 @@ namespace Tallarel.Helpdesk.Tickets
         public OrderDirection Requester { get; set; }
 
 
-        public IOrder<Ticket> AsOrder
+        public IOrder<Ticket> AsOrder()
         {
-            get
+            if (DisplayId != OrderDirection.None)
             {
-                if (DisplayId != OrderDirection.No)
-                {
-                    return new DisplayIdOrder(DisplayId == OrderDirection.Asc);
-                }
-                if (Status != OrderDirection.No)
-                {
-                    return new StatusOrder(Status == OrderDirection.Asc);
-                }
-                if (Subject != OrderDirection.No)
-                {
-                    return new SubjectOrder(Subject == OrderDirection.Asc);
-                }
-                if (CreationDate != OrderDirection.No)
-                {
-                    return new CreationDateOrder(CreationDate == OrderDirection.Asc);
-                }
-                if (LastUpdateDate != OrderDirection.No)
-                {
-                    return new LastUpdateDateOrder(LastUpdateDate == OrderDirection.Asc, LastUpdateDateForEndUser );
-                }
-                if (Category != OrderDirection.No)
-                {
-                    return new CategoryOrder(Category == OrderDirection.Asc);
-                }
-                if (Priority != OrderDirection.No)
-                {
-                    return new PriorityOrder(Priority == OrderDirection.Asc);
-                }
-                if (Assignee != OrderDirection.No)
-                {
-                    return new AssigneeOrder(Assignee == OrderDirection.Asc);
-                }
-                if (Requester != OrderDirection.No)
-                {
-                    return new RequesterOrder(Requester == OrderDirection.Asc);
-                }
-                // With nothing set, tickets are sorted by DisplayId in ascending order.
-                return new DisplayIdOrder();
+                return new DisplayIdOrder(DisplayId == OrderDirection.Asc);
             }
+            if (Status != OrderDirection.None)
+            {
+                return new StatusOrder(Status == OrderDirection.Asc);
+            }
+            if (Subject != OrderDirection.None)
+            {
+                return new SubjectOrder(Subject == OrderDirection.Asc);
+            }
+            if (CreationDate != OrderDirection.None)
+            {
+                return new CreationDateOrder(CreationDate == OrderDirection.Asc);
+            }
+            if (LastUpdateDate != OrderDirection.None)
+            {
+                return new LastUpdateDateOrder(LastUpdateDate == OrderDirection.Asc, LastUpdateDateForEndUser );
+            }
+            if (Category != OrderDirection.None)
+            {
+                return new CategoryOrder(Category == OrderDirection.Asc);
+            }
+            if (Priority != OrderDirection.None)
+            {
+                return new PriorityOrder(Priority == OrderDirection.Asc);
+            }
+            if (Assignee != OrderDirection.None)
+            {
+                return new AssigneeOrder(Assignee == OrderDirection.Asc);
+            }
+            if (Requester != OrderDirection.None)
+            {
+                return new RequesterOrder(Requester == OrderDirection.Asc);
+            }
+            // With nothing set, tickets are sorted by DisplayId in ascending order.
+            return new DisplayIdOrder();
         }
     }
 }

@@ -14,6 +14,7 @@ namespace Tallarel.Helpdesk.Tickets
     using Tallarel.Helpdesk.DomainCore;
     using Tallarel.Helpdesk.DomainModel.Tickets;
     using Tallarel.Helpdesk.Tickets.DomainEvents;
+    using Tallarel.Helpdesk.DomainCore.Repository;
     using Tallarel.nVision.Web.DomainCore.Repository;
     using Tallarel.nVision.Web.Exceptions;
     using HelpDesk.Domain;

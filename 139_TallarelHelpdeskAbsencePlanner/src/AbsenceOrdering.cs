@@ -22,22 +22,22 @@ namespace Tallarel.Helpdesk.AbsencePlanner
         {
             if (AbsentUser != OrderDirection.None)
             {
-                return new AbsentUserOrder(AbsentUser == OrderDirection.Ascending);
+                return new AbsentUserOrder(AbsentUser == OrderDirection.Asc);
             }
 
             if (StartDate != OrderDirection.None)
             {
-                return new StartDateOrder(StartDate == OrderDirection.Ascending);
+                return new StartDateOrder(StartDate == OrderDirection.Asc);
             }
 
             if (EndDate != OrderDirection.None)
             {
-                return new EndDateOrder(EndDate == OrderDirection.Ascending);
+                return new EndDateOrder(EndDate == OrderDirection.Asc);
             }
 
             if (ReplacementUser != OrderDirection.None)
             {
-                return new ReplacementUserOrder(ReplacementUser == OrderDirection.Ascending);
+                return new ReplacementUserOrder(ReplacementUser == OrderDirection.Asc);
             }
 
             return new StartDateOrder(true);

@@ -5,8 +5,9 @@ namespace Tallarel.nVision.Web.DomainCore.Repository
     public interface IReadingAllRepository<TPKey, TEntity> where TEntity : class, IEntity<TPKey>
     {
         /// <summary>
-        /// The result is already ordered, so callers adding a sort should use ThenBy to keep it.
+        /// The result is a query over the store, so filtering and paging added by the caller run
+        /// there.
         /// </summary>
-        IOrderedQueryable<TEntity> GetAll();
+        IQueryable<TEntity> GetAll();
     }
 }

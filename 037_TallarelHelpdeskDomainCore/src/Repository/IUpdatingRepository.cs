@@ -1,6 +1,6 @@
 namespace Tallarel.nVision.Web.DomainCore.Repository
 {
-    public interface IUpdatingRepository<TPKey, TEntity, TUpdater> where TEntity : class, IEntity<TPKey> where TUpdater : class, IEntityUpdater<TPKey, TEntity>
+    public interface IUpdatingRepository<TPKey, TEntity, in TUpdater> where TEntity : class, IEntity<TPKey> where TUpdater : class, IEntityUpdater<TPKey, TEntity>
     {
         /// <summary>
         /// Changes go through an updater object rather than a whole entity.

@@ -76,7 +76,7 @@ namespace Tallarel.Helpdesk.Tickets.Stats
             {
                 AssigneeId = userId
             };
-            var tickets = _ticketEventRepository.Get(specification.AsEnumerableFilters, new IdOrder());
+            var tickets = _ticketEventRepository.Get(specification.AsEnumerableFilters(), new IdOrder());
             return tickets;
         }
 
@@ -86,7 +86,7 @@ namespace Tallarel.Helpdesk.Tickets.Stats
             {
                 From = from
             };
-            var tickets = _ticketEventRepository.Get(specification.AsEnumerableFilters, new IdOrder());
+            var tickets = _ticketEventRepository.Get(specification.AsEnumerableFilters(), new IdOrder());
             return tickets;
         }
 

@@ -14,8 +14,8 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions.Ordering
         {
             // NotSet falls through to the default, so the list is always ordered by full name
             // ascending.
-            if (FullName != OrderDirection.NotSet)
-                return new UserTicketVisibilitySettingsUserNameOrder(FullName == OrderDirection.Ascending);
+            if (FullName != OrderDirection.None)
+                return new UserTicketVisibilitySettingsUserNameOrder(FullName == OrderDirection.Asc);
             return new UserTicketVisibilitySettingsUserNameOrder();
         }
     }

@@ -178,7 +178,7 @@ namespace Tallarel.Helpdesk.Application.Tickets
 
 		private object GetSourceOfNewTicket(IEnumerable<IFilter<Ticket>> filters, DateTime from, DateTime to)
 		{
-			var allTicketsGuids = _ticketRepository.Get(filters, new TicketOrdering().AsOrder)
+			var allTicketsGuids = _ticketRepository.Get(filters, new TicketOrdering().AsOrder())
 				.Where(t => t.CreationDate > from && t.CreationDate < to)
 				.Select(t => t.Id)
 				.ToArray();
@@ -202,7 +202,7 @@ namespace Tallarel.Helpdesk.Application.Tickets
 		{
 			// Group keys become strings through ToString, so enum statuses appear by name and ids
 			// appear as text.
-			return _ticketRepository.Get(filters, new TicketOrdering().AsOrder)
+			return _ticketRepository.Get(filters, new TicketOrdering().AsOrder())
 				.GroupBy(expr)
 				.ToDictionary(
 						ticketStatsKey => ticketStatsKey.Key.ToString(), 

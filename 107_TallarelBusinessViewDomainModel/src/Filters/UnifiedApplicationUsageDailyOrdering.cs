@@ -20,17 +20,17 @@ namespace Tallarel.BusinessView.DomainModel.Filters
         public IOrder<UnifiedApplicationActivitySummary> AsOrder()
         {
 
-            if (Name != OrderDirection.NONE)
+            if (Name != OrderDirection.None)
             {
-                return new UnifiedApplicationUsageDailyFilters.NameOrder(Name == OrderDirection.ASC);
+                return new UnifiedApplicationUsageDailyFilters.NameOrder(Name == OrderDirection.Asc);
             }
-            else if (TimeOfActivity != OrderDirection.NONE)
+            else if (TimeOfActivity != OrderDirection.None)
             {
-                return new UnifiedApplicationUsageDailyFilters.TimeOfActivityOrder(TimeOfActivity == OrderDirection.ASC);
+                return new UnifiedApplicationUsageDailyFilters.TimeOfActivityOrder(TimeOfActivity == OrderDirection.Asc);
             }
-            else if (CategoryName != OrderDirection.NONE)
+            else if (CategoryName != OrderDirection.None)
             {
-                return new UnifiedApplicationUsageDailyFilters.CategoryNameOrder(CategoryName == OrderDirection.ASC);
+                return new UnifiedApplicationUsageDailyFilters.CategoryNameOrder(CategoryName == OrderDirection.Asc);
             }
 
             return new UnifiedApplicationUsageDailyFilters.TimeOfActivityOrder(true);
@@ -41,17 +41,17 @@ namespace Tallarel.BusinessView.DomainModel.Filters
         /// </summary>
         public IOrder<UnifiedApplicationUsageGroupDaily> GetOrder()
         {
-            if (Name != OrderDirection.NONE)
+            if (Name != OrderDirection.None)
             {
-                return new UnifiedApplicationUsageDailyFilters.Group.NameOrder(Name == OrderDirection.ASC);
+                return new UnifiedApplicationUsageDailyFilters.Group.NameOrder(Name == OrderDirection.Asc);
             }
-            else if (TimeOfActivity != OrderDirection.NONE)
+            else if (TimeOfActivity != OrderDirection.None)
             {
-                return new UnifiedApplicationUsageDailyFilters.Group.TimeOfActivityOrder(TimeOfActivity == OrderDirection.ASC);
+                return new UnifiedApplicationUsageDailyFilters.Group.TimeOfActivityOrder(TimeOfActivity == OrderDirection.Asc);
             }
-            else if (CategoryName != OrderDirection.NONE)
+            else if (CategoryName != OrderDirection.None)
             {
-                return new UnifiedApplicationUsageDailyFilters.Group.CategoryNameOrder(CategoryName == OrderDirection.ASC);
+                return new UnifiedApplicationUsageDailyFilters.Group.CategoryNameOrder(CategoryName == OrderDirection.Asc);
             }
 
             return new UnifiedApplicationUsageDailyFilters.Group.TimeOfActivityOrder(true);
@@ -62,21 +62,21 @@ namespace Tallarel.BusinessView.DomainModel.Filters
         /// </summary>
         public IOrder<UnifiedApplicationUsageWithExceptionsDetails> GetUnifiedApplicationUsageOrder()
         {
-            if (Name != OrderDirection.NONE)
+            if (Name != OrderDirection.None)
             {
-                return new UnifiedApplicationUsageDailyFilters.User.NameOrder(Name == OrderDirection.ASC);
+                return new UnifiedApplicationUsageDailyFilters.User.NameOrder(Name == OrderDirection.Asc);
             }
-            else if (TimeOfActivity != OrderDirection.NONE)
+            else if (TimeOfActivity != OrderDirection.None)
             {
-                return new UnifiedApplicationUsageDailyFilters.User.TimeOfActivityOrder(TimeOfActivity == OrderDirection.ASC);
+                return new UnifiedApplicationUsageDailyFilters.User.TimeOfActivityOrder(TimeOfActivity == OrderDirection.Asc);
             }
-            else if (CategoryName != OrderDirection.NONE)
+            else if (CategoryName != OrderDirection.None)
             {
-                return new UnifiedApplicationUsageDailyFilters.User.CategoryNameOrder(CategoryName == OrderDirection.ASC);
+                return new UnifiedApplicationUsageDailyFilters.User.CategoryNameOrder(CategoryName == OrderDirection.Asc);
             }
-            else if (ActivityException != OrderDirection.NONE)
+            else if (ActivityException != OrderDirection.None)
             {
-                return new UnifiedApplicationUsageDailyFilters.User.ActivityExceptionOrder(ActivityException == OrderDirection.ASC);
+                return new UnifiedApplicationUsageDailyFilters.User.ActivityExceptionOrder(ActivityException == OrderDirection.Asc);
             }
 
             // The default is ascending time of activity, matching the other two methods.

@@ -17,26 +17,23 @@ namespace Tallarel.Helpdesk.Chat.Filters
         /// Builds a new list on every read; filters are meant to be combined, so both set means
         /// both must hold.
         /// </summary>
-        public IEnumerable<IFilter<ChatUser>> AsEnumerableFilters
+        public IEnumerable<IFilter<ChatUser>> AsEnumerableFilters()
         {
-            get
+            var result = new List<IFilter<ChatUser>>();
+
+            // Each criterion left null adds no filter; with both null the list is empty, so
+            // nothing is filtered out.
+            if (UpdateDateTimeBefore is DateTime time)
             {
-                var result = new List<IFilter<ChatUser>>();
-
-                // Each criterion left null adds no filter; with both null the list is empty, so
-                // nothing is filtered out.
-                if (UpdateDateTimeBefore is DateTime time)
-                {
-                    result.Add(new UpdateDateTimeBeforeFilter(time));
-                }
-
-                if (UserStatus is Status status)
-                {
-                    result.Add(new UserStatusFilter(status));
-                }
-
-                return result;
+                result.Add(new UpdateDateTimeBeforeFilter(time));
             }
+
+            if (UserStatus is Status status)
+            {
+                result.Add(new UserStatusFilter(status));
+            }
+
+            return result;
         }
 
     }

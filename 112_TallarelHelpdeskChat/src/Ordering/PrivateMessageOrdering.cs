@@ -12,8 +12,8 @@ namespace Tallarel.Helpdesk.Chat.Ordering
 		/// </summary>
 		public IOrder<PrivateMessage> AsOrder()
 		{
-			return CreationDate != OrderDirection.Undefined
-				? new MessageOrder(CreationDate == OrderDirection.Ascending)
+			return CreationDate != OrderDirection.None
+				? new MessageOrder(CreationDate == OrderDirection.Asc)
 				: (IOrder<PrivateMessage>) new MessageOrder();
 		}
 	}

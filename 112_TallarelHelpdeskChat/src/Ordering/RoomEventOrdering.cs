@@ -13,7 +13,7 @@ namespace Tallarel.Helpdesk.Chat.Ordering
 		/// </summary>
 		public RoomEventOrdering(RoomEventOrderParams orderParams = null)
 		{
-			CreationDate = orderParams?.CreationDate ?? OrderDirection.Undefined;
+			CreationDate = orderParams?.CreationDate ?? OrderDirection.None;
 		}
 
 		public OrderDirection CreationDate { get; set; }
@@ -22,8 +22,8 @@ namespace Tallarel.Helpdesk.Chat.Ordering
 		{
 			// Undefined uses the room event default, which sorts oldest first, unlike private
 			// messages.
-			return CreationDate != OrderDirection.Undefined
-				? new RoomEvents.CreationDateOrder(CreationDate == OrderDirection.Ascending)
+			return CreationDate != OrderDirection.None
+				? new RoomEvents.CreationDateOrder(CreationDate == OrderDirection.Asc)
 				: (IOrder<RoomEvent>) new RoomEvents.CreationDateOrder();
 		}
 	}

@@ -14,8 +14,8 @@ namespace Tallarel.Helpdesk.Chat.Ordering
 		/// </summary>
 		public IOrder<Ticket> AsOrder()
 		{
-			return DisplayIdOrder != OrderDirection.Undefined
-				? new RoomIssueOrder(DisplayIdOrder == OrderDirection.Ascending)
+			return DisplayIdOrder != OrderDirection.None
+				? new RoomIssueOrder(DisplayIdOrder == OrderDirection.Asc)
 				: (IOrder<Ticket>) new RoomIssueOrder(true);
 		}
 	}

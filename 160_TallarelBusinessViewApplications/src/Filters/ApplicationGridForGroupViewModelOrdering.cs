@@ -21,22 +21,22 @@ namespace Tallarel.BusinessView.Applications.Filters
         {
             if (Name != OrderDirection.None)
             {
-                return new ApplicationGridByGroupViewModel.NameOrder(Name == OrderDirection.Ascending);
+                return new ApplicationGridByGroupViewModel.NameOrder(Name == OrderDirection.Asc);
             }
 
             if (TimeOfActivity != OrderDirection.None)
             {
-                return new ApplicationGridByGroupViewModel.TimeOfActivityOrder(TimeOfActivity == OrderDirection.Ascending);
+                return new ApplicationGridByGroupViewModel.TimeOfActivityOrder(TimeOfActivity == OrderDirection.Asc);
             }
 
             if (CategoryName != OrderDirection.None)
             {
-                return new ApplicationGridByGroupViewModel.CategoryNameOrder(CategoryName == OrderDirection.Ascending);
+                return new ApplicationGridByGroupViewModel.CategoryNameOrder(CategoryName == OrderDirection.Asc);
             }
 
             if (ActivityException != OrderDirection.None)
             {
-                return new ApplicationGridByGroupViewModel.ActivityExceptionOrder(ActivityException == OrderDirection.Ascending);
+                return new ApplicationGridByGroupViewModel.ActivityExceptionOrder(ActivityException == OrderDirection.Asc);
             }
 
             // When no direction is set, rows are sorted by time of activity, longest first.

@@ -18,17 +18,17 @@ namespace Tallarel.BusinessView.Applications.Filters
         {
             if (Name != OrderDirection.None)
             {
-                return new ApplicationGridView.NameOrder(Name == OrderDirection.Ascending);
+                return new ApplicationGridView.NameOrder(Name == OrderDirection.Asc);
             }
 
             if (TimeOfActivity != OrderDirection.None)
             {
-                return new ApplicationGridView.TimeOfActivityOrder(TimeOfActivity == OrderDirection.Ascending);
+                return new ApplicationGridView.TimeOfActivityOrder(TimeOfActivity == OrderDirection.Asc);
             }
 
             if (CategoryName != OrderDirection.None)
             {
-                return new ApplicationGridView.CategoryNameOrder(CategoryName == OrderDirection.Ascending);
+                return new ApplicationGridView.CategoryNameOrder(CategoryName == OrderDirection.Asc);
             }
 
             // The default sorts by time of activity ascending, the opposite of the group view's

@@ -13,7 +13,7 @@ namespace Tallarel.SecurityDashboard.DomainModel.Ordering.Dashboards
         {
             // None falls back to ascending name order, so a sort is always applied.
             return Name != OrderDirection.None 
-                ? new DashboardNameOrder(Name == OrderDirection.Ascending)
+                ? new DashboardNameOrder(Name == OrderDirection.Asc)
                 : new DashboardNameOrder();
         }
     }

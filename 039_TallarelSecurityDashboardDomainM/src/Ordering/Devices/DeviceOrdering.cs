@@ -15,7 +15,7 @@ namespace Tallarel.SecurityDashboard.DomainModel.Ordering.Devices
             // None still sorts by display name, ascending, so results always come back in a
             // defined order.
             return DisplayName != OrderDirection.None 
-                ? new DeviceDisplayNameOrder(DisplayName == OrderDirection.Ascending)
+                ? new DeviceDisplayNameOrder(DisplayName == OrderDirection.Asc)
                 : new DeviceDisplayNameOrder();
         }
     }

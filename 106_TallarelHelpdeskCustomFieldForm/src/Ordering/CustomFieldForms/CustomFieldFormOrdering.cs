@@ -16,11 +16,11 @@ namespace Tallarel.Helpdesk.CustomFieldForm.Ordering.CustomFieldForms
         {
             // Priority is Name, then Author, then LastUpdate; the first set flag wins and the rest
             // are ignored.
-            if (Name != OrderDirection.Unknown)
+            if (Name != OrderDirection.None)
                 return new NameOrder(Name == OrderDirection.Asc);
-            if (Author != OrderDirection.Unknown)
+            if (Author != OrderDirection.None)
                 return new AuthorOrder(Author == OrderDirection.Asc);
-            if (LastUpdate != OrderDirection.Unknown)
+            if (LastUpdate != OrderDirection.None)
                 return new LastUpdateOrder(LastUpdate == OrderDirection.Asc);
 
             // With all flags Unknown, Name is Unknown here, so this sorts by name descending.

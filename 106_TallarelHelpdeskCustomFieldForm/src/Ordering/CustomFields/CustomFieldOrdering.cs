@@ -15,11 +15,11 @@ namespace Tallarel.Helpdesk.CustomFieldForm.Ordering.CustomFields
         public IOrder<CustomField> AsOrder()
         {
             // Name beats Author, which beats LastUpdate; later set flags are ignored.
-            if (Name != OrderDirection.Unknown)
+            if (Name != OrderDirection.None)
                 return new NameOrder(Name == OrderDirection.Asc);
-            if (Author != OrderDirection.Unknown)
+            if (Author != OrderDirection.None)
                 return new AuthorOrder(Author == OrderDirection.Asc);
-            if (LastUpdate != OrderDirection.Unknown)
+            if (LastUpdate != OrderDirection.None)
                 return new LastUpdateOrder(LastUpdate == OrderDirection.Asc);
 
             // Reached only when every flag is Unknown, so the result is a name sort, descending.

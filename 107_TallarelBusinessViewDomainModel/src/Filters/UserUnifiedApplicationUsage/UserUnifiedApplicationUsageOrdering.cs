@@ -45,13 +45,13 @@ namespace Tallarel.BusinessView.DomainModel.Filters.UserUnifiedApplicationUsage
 
         public IOrder<Tallarel.BusinessView.DomainModel.UserUnifiedApplicationUsage> AsOrder()
         {
-            if (UserName != OrderDirection.NONE)
+            if (UserName != OrderDirection.None)
             {
-                return new UserNameOrder(UserName == OrderDirection.ASC);
+                return new UserNameOrder(UserName == OrderDirection.Asc);
             }
-            else if (Duration != OrderDirection.NONE)
+            else if (Duration != OrderDirection.None)
             {
-                return new TimeOfActivityOrder(Duration == OrderDirection.ASC);
+                return new TimeOfActivityOrder(Duration == OrderDirection.Asc);
             }
 
             // With no column chosen, the longest durations come first, unlike the daily ordering's

@@ -40,7 +40,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketEventPresenter
             var ticketEvents = _ticketEventRepository.Get(new TicketEventSpecification
             {
                 TicketId = e.Ticket.Id
-            }.AsEnumerableFilters, new TicketEventOrdering.IdOrder(true)).Select(ev => ev.Id);
+            }.AsEnumerableFilters(), new TicketEventOrdering.IdOrder(true)).Select(ev => ev.Id);
             // Action runs with no ticket event are dropped, so an action that produced no event
             // appears in neither list.
             var actionEventIds = _automationRunRepository.GetActionRuns()

@@ -51,7 +51,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketEventPresenter
             {
                 Id = commentArticleLinks.Select(commentArticleLink => commentArticleLink.ArticleId).ToArray()
             };
-            HashSet<Guid> existingArticles = new HashSet<Guid>(_articleRepository.Get(by.AsEnumerableFilters)
+            HashSet<Guid> existingArticles = new HashSet<Guid>(_articleRepository.Get(by.AsEnumerableFilters())
                 .Select(a => a.Id)
                 .ToList());
 
