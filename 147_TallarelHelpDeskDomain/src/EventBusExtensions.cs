@@ -14,6 +14,6 @@ public static class EventBusExtensions
     public static void Trigger<TDomainEvent>(this IEventBus bus, params TDomainEvent[] domainEvent)
         where TDomainEvent : class, IDomainEvent
     {
-        _ = bus.Trigger(domainEvent);
+        bus.Trigger(domainEvent);
     }
 }

@@ -14,7 +14,7 @@ public class OriginContext : OriginContext<Origin, User>, IOriginContext
     /// </summary>
     public override void SetJob()
     {
-        Origin = new Origin(OriginType.Background);
+        Origin = new Origin(OriginType.Job);
     }
 
     /// <summary>

@@ -32,7 +32,7 @@ public static class OriginContextExtensions
     {
         return originContext is not null &&
                originContext.Origin is not null &&
-               originContext.Origin.Type == OriginType.Authorized &&
+               originContext.Origin.Type == OriginType.User &&
                originContext.Origin.User is not null;
     }
 

@@ -36,18 +36,11 @@ namespace Tallarel.Helpdesk.DomainModel.Approvals
     /// <summary>
     /// One approver slot in a template, ordered by Order.
     /// </summary>
-    public class ApprovalTemplatePosition
+    public class ApprovalTemplatePosition : ApprovalTemplatePositionBase
     {
         public Guid ApprovalTemplateId { get; set; }
         public virtual ApprovalTemplate ApprovalTemplate { get; set; }
         public string Hint { get; set; }
-        public int Order { get; set; }
-        /// <summary>
-        /// Null when the slot names a User; otherwise says how an empty slot is filled.
-        /// </summary>
-        public PositionEmptyUserTypeEnum? EmptyUserType { get; set; }
-        public virtual User User { get; set; }
-
     }
 
     public enum ApprovalPathTypeEnum : byte

@@ -7,7 +7,7 @@ namespace Tallarel.Helpdesk.DomainModel.Approvals
         public int Order { get; set; }
 
         /// <summary>
-        /// Nullable, so a position may carry no rule for a missing user.
+        /// Null when the slot names a User; otherwise says how an empty slot is filled.
         /// </summary>
         public PositionEmptyUserTypeEnum? EmptyUserType { get; set; }
 

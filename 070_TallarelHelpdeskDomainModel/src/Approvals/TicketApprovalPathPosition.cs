@@ -7,7 +7,7 @@ namespace Tallarel.Helpdesk.DomainModel.Approvals
     /// <summary>
     /// One approver slot copied onto a ticket, with its decision and send state.
     /// </summary>
-    public class TicketApprovalPathPosition
+    public class TicketApprovalPathPosition : ApprovalTemplatePositionBase
     {
         /// <summary>
         /// Upper bound on the number of positions in a ticket's approval path.
@@ -24,9 +24,6 @@ namespace Tallarel.Helpdesk.DomainModel.Approvals
         public string RowVersion { get; private set; }
 
         public string Hint { get; set; }
-        public int Order { get; set; }
-        public PositionEmptyUserTypeEnum? EmptyUserType { get; set; }
-        public virtual User User { get; set; }
     }
 
     /// <summary>

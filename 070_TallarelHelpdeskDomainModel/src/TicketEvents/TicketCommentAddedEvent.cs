@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Helpdesk.DomainModel.Articles;
 using Tallarel.Helpdesk.DomainModel.Files;
 using Tallarel.Helpdesk.DomainModel.Tickets;

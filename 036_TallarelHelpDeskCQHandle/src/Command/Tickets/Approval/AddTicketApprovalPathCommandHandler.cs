@@ -215,7 +215,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
                     var userId = newPos.UserId;
                     // A senior-technician slot with no user given falls back to the requester's
                     // supervisor. It stays empty if there is no requester or no supervisor.
-                    if (!userId.HasValue && type == PositionEmptyUserTypeEnum.TheRequestedUserSeniorTechnician)
+                    if (!userId.HasValue && type == PositionEmptyUserTypeEnum.AutoAssignSupervisor)
                     {
                         userId = ticket.Requester?.IdSupervisor;
                     }

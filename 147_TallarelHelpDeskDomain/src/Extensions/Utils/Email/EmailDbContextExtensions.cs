@@ -33,7 +33,7 @@ namespace Tallarel.HelpDesk.Domain.Extensions.Utils.Email
             Guid absenceId, User receiver)
         {
             return ctx.EmailStamps.OfType<AbsenceEmailStamp>()
-                .Where(s => s.Direction == EmailDirection.Outgoing)
+                .Where(s => s.Direction == EmailStampDirection.Outgoing)
                 .Where(s => s.AbsenceId == absenceId)
                 .Where(s => s.To.Id == receiver.Id)
                 .OrderBy(s => s.CreationDate)
@@ -49,7 +49,7 @@ namespace Tallarel.HelpDesk.Domain.Extensions.Utils.Email
             Guid ticketId, User receiver)
         {
             return ctx.EmailStamps.OfType<TicketEmailStamp>()
-                .Where(s => s.Direction == EmailDirection.Outgoing)
+                .Where(s => s.Direction == EmailStampDirection.Outgoing)
                 .Where(s => s.TicketEvent.Ticket.Id == ticketId)
                 .Where(s => s.To.Id == receiver.Id)
                 .OrderBy(s => s.CreationDate)

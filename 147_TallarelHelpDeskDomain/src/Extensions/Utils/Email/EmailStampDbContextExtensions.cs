@@ -119,7 +119,7 @@ namespace Tallarel.HelpDesk.Domain.Extensions.Utils.Email
         {
             return !string.IsNullOrWhiteSpace(message.MessageId) &&
                    emailDbContext.EmailStamps.OfType<TicketEmailStamp>().Any(x =>
-                       x.MessageId == message.MessageId && x.Direction == EmailDirection.Incoming);
+                       x.MessageId == message.MessageId && x.Direction == EmailStampDirection.Incoming);
         }
     }
 }

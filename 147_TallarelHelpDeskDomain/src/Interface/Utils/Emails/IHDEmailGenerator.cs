@@ -1,6 +1,7 @@
 using Tallarel.Core.Domain.Model.Utils.Email.Template;
 using Tallarel.Helpdesk.DomainModel.Notifications;
 using Tallarel.HelpDesk.Domain.Model.Utils.Email;
+using ATemplateData = Tallarel.HelpDesk.Domain.Model.Utils.Email.ATemplateData;
 
 namespace Tallarel.HelpDesk.Domain.Interface.Utils.Emails
 {

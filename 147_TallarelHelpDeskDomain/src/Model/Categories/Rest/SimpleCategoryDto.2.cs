@@ -4,11 +4,8 @@ using Tallarel.Helpdesk.DomainModel;
 
 namespace Tallarel.HelpDesk.Domain.Model.Categories.Rest
 {
-    public class SimpleCategoryDto
+    public partial class SimpleCategoryDto
     {
-        public Guid Id { get; set; }
-
-        public string Name { get; set; }
     }
 
     public static class SimpleCategoryDtoExtensions

@@ -6,7 +6,7 @@ namespace Tallarel.HelpDesk.Domain.Model.Categories.Rest;
 /// <summary>
 /// Category id and name only.
 /// </summary>
-public class SimpleCategoryDto
+public partial class SimpleCategoryDto
 {
     [Required]
     public Guid Id { get; set; }

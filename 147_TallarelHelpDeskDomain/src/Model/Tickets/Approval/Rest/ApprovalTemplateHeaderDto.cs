@@ -115,10 +115,12 @@ namespace Tallarel.HelpDesk.Domain.Model.Tickets.Approval.Rest
             if (e != null)
                 switch (e.Value)
                 {
-                    case PositionEmptyUserTypeEnum.ToSetOnCreateTask:
+                    case PositionEmptyUserTypeEnum.User:
                         return ApprovalTemplatePositionDtoMode.UserToSetOnCreateTicket;
-                    case PositionEmptyUserTypeEnum.ToSet:
+                    case PositionEmptyUserTypeEnum.Support:
                         return ApprovalTemplatePositionDtoMode.UserToSet;
+                    case PositionEmptyUserTypeEnum.AutoAssignSupervisor:
+                        return ApprovalTemplatePositionDtoMode.AutoAssignSupervisor;
                     default:
                         throw new ArgumentOutOfRangeException();
                 }
@@ -134,9 +136,11 @@ namespace Tallarel.HelpDesk.Domain.Model.Tickets.Approval.Rest
             switch (e)
             {
                 case ApprovalTemplatePositionDtoMode.UserToSet:
-                        return PositionEmptyUserTypeEnum.ToSet;
+                        return PositionEmptyUserTypeEnum.Support;
                 case ApprovalTemplatePositionDtoMode.UserToSetOnCreateTicket:
-                        return PositionEmptyUserTypeEnum.ToSetOnCreateTask;
+                        return PositionEmptyUserTypeEnum.User;
+                case ApprovalTemplatePositionDtoMode.AutoAssignSupervisor:
+                        return PositionEmptyUserTypeEnum.AutoAssignSupervisor;
                 case ApprovalTemplatePositionDtoMode.UserIsSet:
                         return null;
                 default:
