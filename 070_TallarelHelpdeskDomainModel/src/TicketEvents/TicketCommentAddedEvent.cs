@@ -41,7 +41,7 @@ namespace Tallarel.Helpdesk.DomainModel.TicketEvents
             IsInternal = isInternal;
             // True for any user whose help desk role is not plain User; an origin without a user
             // counts as false.
-            ByAdminOrAgent = origin.User != null && origin.User.UserRoleHd != UserRoleHd.User;
+            ByAdminOrAgent = origin.User != null && origin.User.UserRoleHd != UserRoleHd.EndUser;
         }
         protected TicketCommentAddedEvent() { }
 
