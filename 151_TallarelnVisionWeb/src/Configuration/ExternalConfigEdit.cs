@@ -134,11 +134,16 @@ namespace Tallarel.nVision.Web.Configuration
             // strings in place.
             if (removeConnectionString)
             {
-                var connectionStrings = (ConnectionStringsSection)configuration.GetSection("connectionStrings");
-                if (connectionStrings.ConnectionStrings.Count > 0)
+                // Emptied in the XML like the settings above: Mono cannot Save a configuration
+                // whose appSettings are kept in a file of their own.
+                var connectionStrings = globalConfig.SelectNodes("/configuration/connectionStrings/add");
+                if (connectionStrings.Count > 0)
                 {
-                    connectionStrings.ConnectionStrings.Clear();
-                    configuration.Save();
+                    foreach (XmlNode connectionString in connectionStrings)
+                    {
+                        connectionString.ParentNode.RemoveChild(connectionString);
+                    }
+                    SaveConfig(globalConfig, configuration.FilePath);
                 }
             }
         }
@@ -203,6 +208,8 @@ namespace Tallarel.nVision.Web.Configuration
         /// </summary>
         private void SaveConfig(XmlDocument externalConfig, string configFilePath)
         {
+            // A relative path is the one LoadXml read, beside the exe, whatever the working folder.
+            configFilePath = Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetEntryAssembly().CodeBase).LocalPath), configFilePath);
             string newFilePath = configFilePath + ".new";
 
             using (var newFileStream = new FileStream(newFilePath, FileMode.Create))
