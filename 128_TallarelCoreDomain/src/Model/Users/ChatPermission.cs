@@ -7,5 +7,5 @@ public enum ChatPermission
 {
     Full,
     OnlySupport,
-    Denied
+    Denied, AnyUser
 }

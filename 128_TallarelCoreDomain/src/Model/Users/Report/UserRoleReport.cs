@@ -7,5 +7,5 @@ public enum UserRoleReport
 {
     Admin,
     Operator,
-    NoAccess
+    NoAccess, SpecificUsers
 }
