@@ -67,6 +67,7 @@ namespace Tallarel.Interoperability.DataContext.Migrations
                         EventDate = c.DateTime(nullable: false),
                         DispatcherTimestamp = c.Time(nullable: false, precision: 6),
                         HandlerTimestamp = c.Time(nullable: false, precision: 6),
+                        EventId = c.Int(nullable: false),
                         BusEvent_Id = c.Int(),
                     })
                 .PrimaryKey(t => t.Id)
