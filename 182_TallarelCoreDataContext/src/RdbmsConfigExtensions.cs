@@ -45,7 +45,7 @@ namespace Tallarel.Core.DataContext
             builder.MinPoolSize = minSize;
             builder.MaxPoolSize = maxSize;
             builder.Timeout = Math.Min(timeout, 1024);
-            builder.ConnectionLifeTime = lifetime;
+            builder.ConnectionIdleLifetime = lifetime;
             builder.CommandTimeout = (int)commandTimeout.TotalSeconds;
         }
     }

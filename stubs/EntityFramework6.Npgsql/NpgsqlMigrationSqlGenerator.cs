@@ -23,9 +23,26 @@ namespace Npgsql
         {
             _statements = new List<MigrationStatement>();
             _schemas = new HashSet<string>();
-            foreach (var operation in migrationOperations)
+            var operations = migrationOperations.ToList();
+            DistinguishCutNames(operations.OfType<AddForeignKeyOperation>());
+            foreach (var operation in operations)
                 Generate(operation);
             return _statements;
+        }
+
+        /// <summary>
+        /// Two foreign keys of one table whose names differ only past the 63rd byte would meet in
+        /// one name once cut; the later ones are cut shorter and numbered ("..._2"), as the given
+        /// migrations name such keys by hand.
+        /// </summary>
+        private static void DistinguishCutNames(IEnumerable<AddForeignKeyOperation> foreignKeys)
+        {
+            foreach (var group in foreignKeys.GroupBy(fk => fk.DependentTable + "|" + Cut(fk.Name)))
+            {
+                var number = 1;
+                foreach (var fk in group.Skip(1))
+                    fk.Name = Cut(fk.Name.Substring(0, 61)) + "_" + (++number).ToString(CultureInfo.InvariantCulture);
+            }
         }
 
         protected virtual void Generate(MigrationOperation operation)
