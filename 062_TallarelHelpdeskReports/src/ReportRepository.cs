@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Model.Utils.Time;
 using Tallarel.Helpdesk.DomainModel.Reports;
-using Tallarel.nVision.Web.DomainCore.Extensions;
 using Tallarel.nVision.Web.DomainCore.Repository;
 using Tallarel.nVision.Web.Exceptions;
 using ArgumentException = Tallarel.nVision.Web.Exceptions.ArgumentException;

@@ -7,7 +7,6 @@ using Tallarel.BusinessView.Productivity.Helper;
 using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Async;
 using Tallarel.Core.Extension;
-using Tallarel.nVision.Web.DomainCore.Repositories;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

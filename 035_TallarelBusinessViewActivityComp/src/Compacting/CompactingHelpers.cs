@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Tallarel.BusinessView.ActivityCompactingHost.Compacting;
-using Tallarel.nVision.Web.DomainCore.Extensions;
 
 namespace Tallarel.BusinessView.ActivityCompactingHost.Compacting
 {

@@ -9,7 +9,6 @@ using Tallarel.Helpdesk.DomainModel.Errors;
 using Tallarel.Helpdesk.RestModelConverters;
 using Tallarel.Helpdesk.RestModels.New;
 using Tallarel.Helpdesk.RestModels.Update;
-using Tallarel.nVision.Web.DomainCore.Repository.UniqueRepository;
 using Tallarel.nVision.Web.Exceptions;
 using Tallarel.nVision.Web.RestApi.Binders;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;

@@ -17,7 +17,6 @@ using Tallarel.Core.Domain.Model.Utils.Settings;
 using Tallarel.nVision.Web.Exceptions;
 using Tallarel.HelpDesk.Domain;
 using Tallarel.nVision.Web.DomainCore;
-using Tallarel.nVision.Web.DomainCore.QueryableFilters;
 
 namespace Tallarel.Helpdesk.Application.Chat
 {

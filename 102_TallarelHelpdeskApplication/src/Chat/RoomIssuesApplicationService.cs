@@ -13,7 +13,6 @@ using Tallarel.Helpdesk.Files.Models;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.nVision.Web.Exceptions;
 using Tallarel.HelpDesk.Domain;
-using Tallarel.nVision.Web.DomainCore.QueryableFilters;
 
 namespace Tallarel.Helpdesk.Application.Chat
 {

@@ -4,7 +4,6 @@ using Tallarel.Core.Domain.Model.Utils.Email.Template;
 using System;
 using System.Linq;
 using Tallarel.nVision.Web.DomainCore;
-using Tallarel.nVision.Web.DomainCore.Translate;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Tallarel.SecurityDashboard.Email.Templates

@@ -18,7 +18,6 @@ using Tallarel.Helpdesk.Tickets.DomainEvents;
 using Tallarel.Helpdesk.Users;
 using Tallarel.HelpDesk.Domain.Interface.Utils.Emails;
 using Tallarel.HelpDesk.Domain.Query.TicketVisibilitySettings;
-using Tallarel.nVision.Web.DomainCore.Query;
 using Tallarel.nVision.Web.Exceptions;
 using Require = Tallarel.Core.Domain.Require;
 

@@ -15,7 +15,6 @@ using Tallarel.Helpdesk.Tickets;
 using Tallarel.Helpdesk.Tickets.DomainEvents;
 using Tallarel.HelpDesk.Domain.Interface.Utils.Emails;
 using Tallarel.HelpDesk.Domain.Query.TicketVisibilitySettings;
-using Tallarel.nVision.Web.DomainCore.Query;
 using Tallarel.nVision.Web.Exceptions;
 using System.Linq;
 using Require = Tallarel.Core.Domain.Require;

@@ -19,7 +19,6 @@ using Tallarel.Helpdesk.Tickets;
 using Tallarel.Helpdesk.Tickets.DomainEvents;
 using Tallarel.Helpdesk.Users;
 using Tallarel.nVision.Web.DomainCore.Repository;
-using Tallarel.nVision.Web.DomainCore.Utils;
 
 namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 {

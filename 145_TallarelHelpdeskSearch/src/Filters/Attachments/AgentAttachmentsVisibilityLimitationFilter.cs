@@ -8,7 +8,6 @@ using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.Helpdesk.TicketVisibilityConditions.Filters;
 using Tallarel.nVision.Web.DomainCore;
-using Tallarel.nVision.Web.DomainCore.Extensions.Linq;
 using Tallarel.nVision.Web.Exceptions;
 
 namespace Tallarel.Helpdesk.Search.Filters.Attachments

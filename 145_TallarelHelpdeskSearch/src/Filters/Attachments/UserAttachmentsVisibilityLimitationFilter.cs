@@ -10,7 +10,6 @@ using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.nVision.Web.DomainCore;
-using Tallarel.nVision.Web.DomainCore.Extensions.Linq;
 using Tallarel.nVision.Web.Exceptions;
 
 namespace Tallarel.Helpdesk.Search.Filters.Attachments

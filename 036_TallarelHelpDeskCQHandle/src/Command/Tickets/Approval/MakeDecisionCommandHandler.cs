@@ -22,10 +22,6 @@ using Tallarel.nVision.Web.Exceptions;
 using Tallarel.Helpdesk.Tickets.DomainEvents;
 using Tallarel.Helpdesk.Tickets.Extensions;
 using Tallarel.nVision.Web.DomainCore.CoreModels;
-using Tallarel.nVision.Web.DomainCore.CoreModels.Enum;
-using Tallarel.nVision.Web.DomainCore.CoreModels.Request;
-using Tallarel.nVision.Web.DomainCore.CoreModels.Request.Enum;
-using Tallarel.nVision.Web.DomainCore.CoreModels.Time.Local;
 using Tallarel.Core.Domain.Model.Utils.Time;
 
 namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval

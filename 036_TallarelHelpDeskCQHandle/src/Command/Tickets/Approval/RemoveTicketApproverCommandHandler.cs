@@ -19,7 +19,6 @@ using Tallarel.nVision.Web.Exceptions;
 using Tallarel.Helpdesk.Tickets.DomainEvents;
 using Tallarel.HelpDesk.App.Extensions.Tickets;
 using Tallarel.HelpDesk.App.Extensions.Tickets.Approval;
-using Tallarel.nVision.Web.DomainCore.CoreModels.Request;
 
 namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
 {

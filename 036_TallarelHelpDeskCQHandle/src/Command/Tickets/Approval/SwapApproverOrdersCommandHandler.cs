@@ -20,7 +20,6 @@ using Tallarel.HelpDesk.Domain.Requests;
 using Tallarel.HelpDesk.Domain.Response;
 using Tallarel.nVision.Web.Exceptions;
 using Tallarel.Helpdesk.Tickets.DomainEvents;
-using Tallarel.nVision.Web.DomainCore.CoreModels.Request;
 
 namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
 {
