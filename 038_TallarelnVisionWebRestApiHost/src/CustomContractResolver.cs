@@ -120,7 +120,10 @@ namespace Tallarel.nVision.Web.RestApiHost
 
         /// <summary>
         /// An entity property, or the items of a collection of entities, may come as the entity's
-        /// id: the converter then asks the container for IEntityFromPrimitiveConverter of the type.
+        /// id: the converter then asks this resolver's container for IEntityFromPrimitiveConverter
+        /// of the type. The camel-case base shares its contracts between all instances, so the
+        /// converter is set again on every resolve, for the container of the resolver in use; a
+        /// converter the property declares itself is kept.
         /// </summary>
         private void AllowIdInseadOfEntity(JsonObjectContract contract)
         {
@@ -132,12 +135,12 @@ namespace Tallarel.nVision.Web.RestApiHost
             foreach (var property in contract.Properties)
             {
                 var type = property.PropertyType;
-                if (property.Converter == null && IsEntity(type))
+                if (IsEntity(type) && (property.Converter == null || property.Converter is EntityFromPrimitiveConverter))
                 {
                     property.Converter = new EntityFromPrimitiveConverter(ResolveConverter);
                 }
-                else if (property.ItemConverter == null && (type.IsArray || type.GetGenericArguments().Length == 1)
-                         && IsCollectionOfEntities(type))
+                else if ((type.IsArray || type.GetGenericArguments().Length == 1) && IsCollectionOfEntities(type)
+                         && (property.ItemConverter == null || property.ItemConverter is EntityFromPrimitiveConverter))
                 {
                     property.ItemConverter = new EntityFromPrimitiveConverter(ResolveConverter);
                 }
