@@ -10,11 +10,11 @@ namespace Tallarel.Helpdesk.InitialMigration.ModelMappings
     {
         // Adds a mapping between a priority's ID in MSSQL and a Priority entity in Postgre.
 
-        public void AddMapping(int priorityId, Priority entity)
+        public void AddMapping(int key, Priority entity)
         {
             // Dictionary.Add throws on a duplicate MSSQL id, so each old priority must be mapped
             // only once.
-            _mappings.Add(priorityId, entity);
+            _mappings.Add(key, entity);
 
             if (entity.Default)
             {

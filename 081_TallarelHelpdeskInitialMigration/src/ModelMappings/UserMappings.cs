@@ -11,9 +11,9 @@ namespace Tallarel.Helpdesk.InitialMigration.ModelMappings
     {
         // Adds a mapping between a user's ID in MSSQL and a User entity in Postgre.
 
-        public void AddMapping(int userId, User entity)
+        public void AddMapping(int key, User entity)
         {
-            _mappings.Add(userId, entity);
+            _mappings.Add(key, entity);
 
             // A user named "Administrator" always becomes the default, replacing any admin chosen
             // earlier.

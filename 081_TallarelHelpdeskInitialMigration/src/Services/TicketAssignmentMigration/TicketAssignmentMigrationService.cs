@@ -3,7 +3,6 @@ using Tallarel.Helpdesk.InitialMigration.JsonParse.UserAccessRights;
 using Tallarel.Helpdesk.InitialMigration.ModelMappings;
 using Tallarel.Helpdesk.InitialMigration.ReadModel;
 using Tallarel.Helpdesk.InitialMigration.WriteModel;
-using Tallarel.HelpDesk.App.Admin.Models;
 using NLog;
 using System;
 using System.Collections.Generic;
@@ -219,7 +218,7 @@ namespace Tallarel.Helpdesk.InitialMigration.Services.TicketAssignmentMigration
             // Keeps only staff roles that are not deleted and that have a new user id; bool.Parse
             // throws on any text other than true or false.
             var users = faUserList
-                .Where(u => UserMigrationService.MapRole(u.Role) != TechnicianRole.User
+                .Where(u => UserMigrationService.MapRole(u.Role) != UserRole.EndUser
                     && bool.Parse(u.IsDeleted) == false
                     && userMappings.IsMapped(u.Id));
             var userAssignmentList = new List<UserAssignment>();

@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using Tallarel.Helpdesk.InitialMigration.DataAccess;
-using Tallarel.Helpdesk.InitialMigration.DataAccess.WriteModelMapping;
 using Tallarel.Helpdesk.InitialMigration.JsonParse.TicketActivityLog;
 using Tallarel.Helpdesk.InitialMigration.Language;
 using Tallarel.Helpdesk.InitialMigration.ModelMappings;

@@ -15,7 +15,7 @@ namespace Tallarel.Core.App.Helper.Utils
         /// Attribute names win, case-insensitively; otherwise falls back to the plain member name
         /// or a numeric string. Blank input returns false with result left at default.
         /// </summary>
-        public static bool TryParseFromEnumMember<T>(string value, out T result)
+        public static bool TryParseFromEnumMember<T>(this string value, out T result)
             where T : struct
         {
             result = default(T);
