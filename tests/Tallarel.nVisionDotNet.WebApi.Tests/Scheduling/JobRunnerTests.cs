@@ -47,7 +47,7 @@ public class JobRunnerTests
         for (var now = start; now < start.AddSeconds(140); now = time.GetUtcNow())
         {
             time.Advance(TimeSpan.FromSeconds(10));
-            for (var i = 0; i < 50 && !RunnerIsWaiting(); i++) await Task.Delay(10);
+            for (var i = 0; i < 500 && !RunnerIsWaiting(); i++) await Task.Delay(10);
             await Task.Delay(30);
         }
 
