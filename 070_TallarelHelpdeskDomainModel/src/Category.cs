@@ -20,7 +20,7 @@ namespace Tallarel.Helpdesk.DomainModel
         /// A null id gets a fresh Guid, so two calls without an id never share an identity. Order
         /// always starts at 0 here.
         /// </summary>
-        public Category(string name, Guid? id = null, bool isDefault = false, Label label = null, CustomFieldForm customFieldForm = null,
+        public Category(string name, Guid? id = null, bool isDefault = false, Label label = null, CustomFieldForms.CustomFieldForm customFieldForm = null,
             CategoryFolder.CategoryFolder categoryFolder = null, bool restrictedVisibilityForTickets = false, bool restrictedVisibilityForArticles =false)
         {
             Name = name;
@@ -44,7 +44,7 @@ namespace Tallarel.Helpdesk.DomainModel
 
         public virtual CategoryFolder.CategoryFolder CategoryFolder { get; set; }
 
-        public virtual CustomFieldForm CustomFieldForm { get; internal set; }
+        public virtual CustomFieldForms.CustomFieldForm CustomFieldForm { get; internal set; }
 
         public bool Default { get; internal set; }
 
