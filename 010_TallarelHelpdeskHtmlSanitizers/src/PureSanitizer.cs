@@ -3,7 +3,7 @@ using Tallarel.Helpdesk.DomainCore.Security;
 
 namespace Tallarel.Helpdesk.HtmlSanitizers
 {
-    internal class PureSanitizer : IPureSanitizer
+    internal class PureSanitizer : IInputSanitizer
     {
         public string Sanitize(string input)
         {

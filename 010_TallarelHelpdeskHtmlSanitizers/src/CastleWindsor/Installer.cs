@@ -1,3 +1,4 @@
+using Tallarel.Helpdesk.DomainCore.Secure;
 using Tallarel.Helpdesk.DomainCore.Security;
 using Tallarel.Helpdesk.HtmlSanitizers.WithFormatter.Config;
 using Castle.MicroKernel;
@@ -11,7 +12,7 @@ namespace Tallarel.Helpdesk.HtmlSanitizers.CastleWindsor
     {
         public void Install(IWindsorContainer container, IConfigurationStore store)
         {
-            container.Register(Component.For<IPureSanitizer>().ImplementedBy<PureSanitizer>().LifestyleScoped(),
+            container.Register(Component.For<IInputSanitizer>().ImplementedBy<PureSanitizer>().LifestyleScoped(),
                                Component.For<IWithFormattingSanitizerConfiguration>().ImplementedBy<DefaultConfiguration>().LifestyleScoped(),
                                Component.For<IWithFormattingSanitizer>()
                                         .UsingFactoryMethod<IWithFormattingSanitizer>(CreateWithFormattingSanitizer)

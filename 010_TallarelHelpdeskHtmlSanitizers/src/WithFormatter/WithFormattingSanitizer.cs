@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Tallarel.Helpdesk.DomainCore.Security;
+using Tallarel.Helpdesk.DomainCore.Secure;
 using HtmlAgilityPack;
 
 namespace Tallarel.Helpdesk.HtmlSanitizers.WithFormatter

@@ -1,0 +1,17 @@
+using Castle.MicroKernel.Registration;
+using Castle.MicroKernel.SubSystems.Configuration;
+using Castle.Windsor;
+
+namespace Tallarel.HelpDesk.Statistics.CastleWindsor
+{
+    public class Installer : IWindsorInstaller
+    {
+        public void Install(IWindsorContainer container, IConfigurationStore store)
+        {
+            container.Register(
+                Component.For<IStatisticsRepository, IGetStatisticsData>()
+                    .ImplementedBy<StatisticsRepository>()
+                    .LifestyleTransient());
+        }
+    }
+}

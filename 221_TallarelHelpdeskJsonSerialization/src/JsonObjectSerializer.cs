@@ -1,0 +1,49 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+
+namespace Tallarel.Helpdesk.JsonSerialization
+{
+    public class JsonObjectSerializer : IJsonObjectSerializer
+    {
+        private static readonly JsonSerializerSettings WithTypes = new JsonSerializerSettings
+        {
+            TypeNameHandling = TypeNameHandling.Objects
+        };
+
+        private static readonly JsonSerializerSettings Reading = new JsonSerializerSettings
+        {
+            TypeNameHandling = TypeNameHandling.Auto
+        };
+
+        private static readonly JsonSerializerSettings Clean = new JsonSerializerSettings
+        {
+            ContractResolver = new CamelCasePropertyNamesContractResolver()
+        };
+
+        private static readonly JsonSerializerSettings CleanWithoutNulls = new JsonSerializerSettings
+        {
+            ContractResolver = new CamelCasePropertyNamesContractResolver(),
+            NullValueHandling = NullValueHandling.Ignore
+        };
+
+        public string SerializeWithTypes(object value)
+        {
+            return JsonConvert.SerializeObject(value, WithTypes);
+        }
+
+        public T Deserialize<T>(string json)
+        {
+            return JsonConvert.DeserializeObject<T>(json, Reading);
+        }
+
+        public string SerializeClean(object value)
+        {
+            return JsonConvert.SerializeObject(value, Clean);
+        }
+
+        public string SerializeCleanWithoutIgnoredProperties(object value)
+        {
+            return JsonConvert.SerializeObject(value, CleanWithoutNulls);
+        }
+    }
+}
