@@ -1,0 +1,9 @@
+// Namespaces that the service's files import without using any type from them; declared here so
+// that those using lines resolve.
+namespace Tallarel.HelpDesk.CQHandle.Extension.Extensions
+{
+}
+
+namespace Tallarel.HelpDesk.CQHandle.Result
+{
+}
