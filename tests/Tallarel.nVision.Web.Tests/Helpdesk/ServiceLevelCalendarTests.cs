@@ -1,0 +1,41 @@
+using System;
+using Tallarel.Core.Domain.Model.Utils.Time;
+using Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar;
+using Xunit;
+
+namespace Tallarel.nVision.Web.Tests.Helpdesk
+{
+    /// <summary>
+    /// Working hours of an SLA are kept as UTC weekday and time, and compared in calendar order.
+    /// </summary>
+    public class ServiceLevelCalendarTests : IDisposable
+    {
+        public void Dispose() => SystemTime.ResetNowToUtcDate();
+
+        [Fact]
+        public void LocalWorkingHours_AreStoredInUtc_RollingTheWeekdayAcrossMidnight()
+        {
+            SystemTime.UtcOffSet = TimeSpan.FromHours(2);
+            var monday = new WeekDayWorkHours(DayOfWeek.Monday, TimeSpan.FromHours(1), TimeSpan.FromHours(17));
+            Assert.Equal((DayOfWeek.Sunday, TimeSpan.FromHours(23)), (monday.DayOfStart, monday.Start));
+            Assert.Equal((DayOfWeek.Monday, TimeSpan.FromHours(15)), (monday.DayOfEnd, monday.End));
+
+            SystemTime.UtcOffSet = TimeSpan.FromHours(-3);
+            var sunday = new WeekDayWorkHours(DayOfWeek.Sunday, TimeSpan.FromHours(22), TimeSpan.FromHours(23));
+            Assert.Equal((DayOfWeek.Monday, TimeSpan.FromHours(1)), (sunday.DayOfStart, sunday.Start));
+        }
+
+        [Fact]
+        public void WorkingDayHours_AreOrderedMondayFirst_ThenByTime()
+        {
+            var sundayMorning = new WorkingDayHour { Day = DayOfWeek.Sunday, Time = TimeSpan.FromHours(8) };
+            var saturdayEvening = new WorkingDayHour { Day = DayOfWeek.Saturday, Time = TimeSpan.FromHours(20) };
+            var mondayNoon = new WorkingDayHour { Day = DayOfWeek.Monday, Time = TimeSpan.FromHours(12) };
+            var mondayMorning = new WorkingDayHour { Day = DayOfWeek.Monday, Time = TimeSpan.FromHours(8) };
+
+            Assert.True(sundayMorning > saturdayEvening);
+            Assert.True(mondayMorning < mondayNoon);
+            Assert.True(mondayNoon < saturdayEvening);
+        }
+    }
+}
