@@ -5,7 +5,6 @@ using Tallarel.nVisionDotNet.Common.Contracts;
 using Tallarel.nVisionDotNet.Common.Infrastructure.Authorization.Services;
 using Tallarel.nVisionDotNet.Interoperability.App.Authentication.Services;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.Authentication;
-using Tallarel.nVisionDotNet.Interoperability.Contracts.Authentication.Exceptions;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
 using Tallarel.nVisionDotNet.Common.Contracts.Responses;
 using Microsoft.AspNetCore.Authorization;

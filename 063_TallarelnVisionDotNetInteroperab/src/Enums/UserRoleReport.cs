@@ -8,5 +8,6 @@ namespace Tallarel.nVisionDotNet.Interoperability.Domain.Enums
         Admin,
         Operator,
         NoAccess,
+        Reserved1,
     }
 }

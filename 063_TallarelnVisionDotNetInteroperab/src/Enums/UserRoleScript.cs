@@ -8,5 +8,13 @@ namespace Tallarel.nVisionDotNet.Interoperability.Domain.Enums
         Admin,
         Operator,
         NoAccess,
+        Reserved1,
+        EditScript,
+        ScriptAdmin = Admin,
+        ScriptOperator = Operator,
+        ManageScript = Admin,
+        RunScript = Operator,
+        User = Operator,
+        None = NoAccess,
     }
 }

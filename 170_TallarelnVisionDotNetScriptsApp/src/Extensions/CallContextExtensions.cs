@@ -1,5 +1,4 @@
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
-using Tallarel.nVisionDotNet.Interoperability.Domain.Extensions;
 
 using Tallarel.nVisionDotNet.Interoperability.Domain.Enums;
 

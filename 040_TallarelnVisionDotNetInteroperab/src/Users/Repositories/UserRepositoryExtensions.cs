@@ -3,7 +3,6 @@ using Tallarel.nVisionDotNet.Interoperability.Domain.Users;
 using Tallarel.nVisionDotNet.Common.App.Repositories;
 using Tallarel.nVisionDotNet.Common.App.Repositories.Include;
 using Tallarel.nVisionDotNet.Interoperability.App.Users.Specifications.Filter;
-using Tallarel.nVisionDotNet.Interoperability.Contracts.Users.Models.Enums;
 
 namespace Tallarel.nVisionDotNet.Interoperability.App.Users.Repositories;
 

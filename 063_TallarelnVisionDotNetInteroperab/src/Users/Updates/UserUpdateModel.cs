@@ -9,6 +9,7 @@ namespace Tallarel.nVisionDotNet.Interoperability.Domain.Users.Updates
     /// </summary>
     public struct UserUpdateModel
     {
+        public UserUpdateModel() { }
 
         public string? UserName { get; init; }
         public string? Email { get; init; }

@@ -1,4 +1,3 @@
-using Tallarel.nVisionDotNet.Interoperability.App.Hosting;
 using Tallarel.nVisionDotNet.WebApi.StartupFilters;
 using Yarp.ReverseProxy.Transforms;
 

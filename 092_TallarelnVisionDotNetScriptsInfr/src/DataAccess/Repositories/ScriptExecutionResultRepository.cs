@@ -1,5 +1,5 @@
 using Tallarel.nVisionDotNet.Scripts.App.Repositories;
-using Tallarel.nVisionDotNet.Scripts.Domain.Enums;
+using Tallarel.nVisionDotNet.Scripts.Domain.Models.Executions;
 using Tallarel.nVisionDotNet.Scripts.Domain.Models.Executions;
 using Tallarel.nVisionDotNet.Common.Infrastructure.DataAccess.Repositories;
 using MapsterMapper;
@@ -24,7 +24,7 @@ public sealed class ScriptExecutionResultRepository : GenericRepository<ScriptEx
     {
         return await _dbContext.Set<ScriptExecutionResult>()
             .Include(e => e.NVisionLog)
-            .Where(e => e.Status == ExecutionStatus.Pending || e.Status == ExecutionStatus.Sent)
+            .Where(e => e.Status == ScriptExecutionStatus.Pending || e.Status == ScriptExecutionStatus.Running)
             .ToListAsync(cancellationToken);
     }
 }

@@ -18,7 +18,7 @@ public sealed class ScriptRepository(IMapper mapper, ScriptDbContext dbContext) 
     /// Loads a script and one of its versions regardless of soft deletion, so history of deleted
     /// scripts stays readable.
     /// </summary>
-    public async Task<(Script? script, ScriptVersion? version)> GetByIdEvenIfDeletedAsync(Guid id, int versionNumber, CancellationToken cancellationToken)
+    public async Task<(Script? Script, ScriptVersion? ScriptVersion)> GetByIdEvenIfDeletedAsync(Guid id, int versionNumber, CancellationToken cancellationToken)
     {
         var script = await _dbContext.Scripts.IgnoreQueryFilters()
             .Include(x => x.Category)

@@ -9,6 +9,7 @@ using Tallarel.nVisionDotNet.Interoperability.Domain.Users;
 using Tallarel.nVisionDotNet.Interoperability.Infrastructure.DataAccess.Mappings;
 using Tallarel.nVisionDotNet.Interoperability.nVisionProxy.NVisionPublic;
 using Tallarel.nVisionDotNet.nVisionDataContext.Models;
+using Host = Tallarel.nVisionDotNet.nVisionDataContext.Models.Host;
 using Tallarel.nVisionDotNet.nVisionWebProxy.Abstractions.Models;
 using Tallarel.nVisionDotNet.nVisionWebProxy.Abstractions.Persistence;
 using Microsoft.EntityFrameworkCore;

@@ -9,7 +9,6 @@ using Tallarel.nVisionDotNet.Interoperability.App.UserGroups.Services;
 using Tallarel.nVisionDotNet.Interoperability.App.Users.Repositories;
 using Tallarel.nVisionDotNet.Interoperability.App.Users.Services;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.Authentication;
-using Tallarel.nVisionDotNet.Interoperability.Contracts.Authorization;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.Common;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.Users;
 using Tallarel.nVisionDotNet.Interoperability.Infrastructure.Authorization.Devices;

@@ -6,6 +6,7 @@ using Tallarel.nVisionDotNet.Interoperability.App.UserGroups.Specifications.Filt
 using Tallarel.nVisionDotNet.Interoperability.Contracts.UserGroups.Commands;
 using Tallarel.nVisionDotNet.Interoperability.nVisionProxy.Abstractions.UserGroups;
 using Mapster;
+using MapsterMapper;
 using System.Diagnostics.CodeAnalysis;
 using Tallarel.nVisionDotNet.Common.App.DataAccess;
 using Tallarel.nVisionDotNet.Common.App.Repositories;

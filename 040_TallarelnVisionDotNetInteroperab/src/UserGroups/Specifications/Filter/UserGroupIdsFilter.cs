@@ -17,5 +17,7 @@ namespace Tallarel.nVisionDotNet.Interoperability.App.UserGroups.Specifications.
         {
             _ids = ids;
         }
+
+        public Expression<Func<UserGroup, bool>> Filter => x => _ids.Contains(x.Id);
     }
 }

@@ -1,5 +1,6 @@
 using Tallarel.nVisionDotNet.Interoperability.Domain.Devices;
 using Tallarel.nVisionDotNet.nVisionDataContext.Models;
+using Host = Tallarel.nVisionDotNet.nVisionDataContext.Models.Host;
 using Microsoft.EntityFrameworkCore;
 
 namespace Tallarel.nVisionDotNet.Interoperability.nVisionProxy.NVisionPublic;
