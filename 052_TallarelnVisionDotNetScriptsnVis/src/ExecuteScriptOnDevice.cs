@@ -62,7 +62,9 @@ public interface IScriptExecutionNotificationService
 public enum RunScriptStatus
 {
     Running = 0,
-    Error = 1
+    Error = 1,
+    Failed,
+    Done,
 }
 
 public enum RunScriptErrorCode
@@ -71,5 +73,10 @@ public enum RunScriptErrorCode
     DbConnectionProblem = 1,
     AgentSystemProblem = 2,
     AgentConnectionProblem = 3,
-    OsNoSupported = 4
+    OsNoSupported = 4,
+    NoError,
+    ScriptNotFound,
+    ScriptExecutionError,
+    AllRunsFailed,
+    UnknownError,
 }

@@ -7,5 +7,11 @@ public enum ScriptSource
 {
     Builtin = 0,
     Community = 1,
-    Own = 2
+    Own = 2,
+    Demo = 3,
+    BuiltIn = Builtin,
+    User = Own,
+    Custom = Own,
+    Predefined = Builtin,
+    Tallarel = Builtin,
 }

@@ -13,5 +13,7 @@ public enum OriginType
     Notification,
     UserMerging,
     Anonymous,
-    ApprovalFlow
+    ApprovalFlow,
+    Web,
+    Interoperability,
 }

@@ -10,5 +10,6 @@ public enum OriginType
     NVision,
     DataRetentionClean,
     UserMerging,
-    Job
+    Job,
+    Web,
 }

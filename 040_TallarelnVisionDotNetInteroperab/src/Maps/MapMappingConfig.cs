@@ -11,7 +11,7 @@ internal sealed class MapMappingConfig : IRegister
 {
     public void Register(TypeAdapterConfig config)
     {
-        config.ForType<GetMapTreeQuery, GetMapTreeRequest>()
+        config.ForType<Common.Contracts.Messaging.IMessage, GetMapTreeRequest>()
             .Map(dst => dst.SessionToken, SessionTokenValueProvider.Resolve);
 
         config.ForType<MapTreeResponse, MapTreeDto>();

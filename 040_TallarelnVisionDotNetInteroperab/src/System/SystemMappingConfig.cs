@@ -36,7 +36,7 @@ internal sealed class SystemMappingConfig : IRegister
 
         // The session token is not on the query itself; it is filled in by
         // SessionTokenValueProvider when mapping.
-        config.ForType<GetConsoleNotificationsQuery, GetConsoleNotificationsRequest>()
+        config.ForType<Common.Contracts.Messaging.IMessage, GetConsoleNotificationsRequest>()
             .Map(dst => dst.SessionToken, SessionTokenValueProvider.Resolve);
 
         // The notification types are registered one by one so each proxy type has a matching

@@ -8,7 +8,7 @@ using System.Runtime.Loader;
 namespace Tallarel.nVisionDotNet.Common.Api.Modules;
 
 /// <summary>
-/// Finds at most one IModule implementation per referenced application part assembly and creates
+/// Finds the IModule implementations of each referenced application part assembly and creates
 /// instances only for enabled modules.
 /// </summary>
 internal static class ModuleLoader
@@ -50,15 +50,18 @@ internal static class ModuleLoader
     {
         // Enabled assemblies are loaded again here into the default context, so the live module
         // instances come from types that will not be unloaded.
-        var types = moduleInfos
-            .Where(moduleInfo => moduleInfo.IsEnabled)
+        var enabled = moduleInfos.Where(moduleInfo => moduleInfo.IsEnabled).ToArray();
+        var types = enabled
             .Select(moduleInfo => Assembly.Load(moduleInfo.AssemblyName))
+            .Distinct()
             .SelectMany(assembly => assembly.GetTypes())
             .Where(IsModuleType);
 
-        // Each module type needs a public parameterless constructor, or Activator throws.
+        // Each module type needs a public parameterless constructor, or Activator throws. An
+        // assembly may hold several modules, so only the enabled ones by name are kept.
         return types
             .Select(type => (IModule)Activator.CreateInstance(type)!)
+            .Where(module => enabled.Any(moduleInfo => moduleInfo.Name == module.Name))
             .ToArray();
     }
 
@@ -73,29 +76,22 @@ internal static class ModuleLoader
             .Where(IsModuleType)
             .ToArray();
 
-        // An assembly may define zero or one module; two or more is a configuration error.
-        switch (moduleTypes.Length)
+        // The program joins its modules into one assembly or several: each module type found
+        // gives its own module info.
+        foreach (var moduleType in moduleTypes)
         {
-            case 0:
-                yield break;
-            case 1:
-                var moduleType = moduleTypes[0];
-                var module = (IModule)Activator.CreateInstance(moduleType)!;
-                // Copying the strings means nothing retained references objects from the load
-                // context that is about to be unloaded.
-                var moduleName = new string(module.Name.AsSpan());
-                var isEnabled = module.IsEnabled(moduleSettings, configuration);
-                var apis = module.ApiAssemblies.Select(x => new string(x.GetName().Name!.AsSpan())).ToArray();
-                yield return new ModuleInfo(moduleName, assemblyName, isEnabled, apis);
-                yield break;
-            default:
-                throw new InvalidOperationException($"Multiple types implementing {ModuleType.FullName} found in assembly: {assemblyName}");
+            var module = (IModule)Activator.CreateInstance(moduleType)!;
+            // Copying the strings means nothing retained references objects from the load
+            // context that is about to be unloaded.
+            var moduleName = new string(module.Name.AsSpan());
+            var isEnabled = module.IsEnabled(moduleSettings, configuration);
+            var apis = module.ApiAssemblies.Select(x => new string(x.GetName().Name!.AsSpan())).ToArray();
+            yield return new ModuleInfo(moduleName, assemblyName, isEnabled, apis);
         }
     }
 
     /// <summary>
-    /// Any concrete class assignable to IModule counts, so a second concrete implementation in the
-    /// same assembly triggers the multiple-module error.
+    /// Any concrete class assignable to IModule counts.
     /// </summary>
     private static bool IsModuleType(Type type) => ModuleType.IsAssignableFrom(type) && type is { IsInterface: false, IsAbstract: false };
 }

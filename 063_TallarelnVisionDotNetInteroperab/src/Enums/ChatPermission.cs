@@ -8,5 +8,10 @@ namespace Tallarel.nVisionDotNet.Interoperability.Domain.Enums
         Full,
         OnlySupport,
         Denied,
+        Deny,
+        Admin,
+        Read,
+        ChatUsersWithRoles,
+        ChatAllUsers,
     }
 }

@@ -8,5 +8,10 @@ namespace Tallarel.nVisionDotNet.Interoperability.Domain.Enums
         EndUser,
         Agent,
         Admin,
+        NoAccess,
+        Hidden,
+        Deny,
+        HdStaff = Agent,
+        HdAdmin = Admin,
     }
 }

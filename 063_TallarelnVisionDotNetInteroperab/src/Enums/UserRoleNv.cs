@@ -8,4 +8,9 @@ public enum UserRoleNv
     User,
     Operator,
     Admin,
+    Manager,
+    UserDeny,
+    Sd,
+    FullAdmin,
+    GroupServiceDeskModerator,
 }

@@ -9,5 +9,10 @@ namespace Tallarel.nVisionDotNet.Interoperability.Domain.Enums
         Operator,
         NoAccess,
         Reserved1,
+        Deny,
+        Viewer,
+        NotSet,
+        ReportAdmin = Admin,
+        ReportOperator = Operator,
     }
 }

@@ -6,5 +6,7 @@ namespace Tallarel.nVisionDotNet.Interoperability.Domain.Enums
     public enum UserRoleSd
     {
         Admin,
+        NoAccess,
+        NotSet,
     }
 }

@@ -7,5 +7,8 @@ namespace Tallarel.nVisionDotNet.Interoperability.Domain.Enums
     {
 		EndUser,
         Admin,
+        Janitor,
+        Manager,
+        StAdmin = Admin,
     }
 }

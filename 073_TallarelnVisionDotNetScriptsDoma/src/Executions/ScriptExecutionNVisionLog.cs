@@ -34,5 +34,9 @@ public enum NVisionLogResultStatus
 
     Cancelled,
 
-    TimedOut
+    TimedOut,
+    NoResult,
+    Completed,
+    ExecutionError,
+    UnknownError,
 }

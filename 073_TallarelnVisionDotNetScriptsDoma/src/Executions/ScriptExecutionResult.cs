@@ -145,7 +145,10 @@ public enum ScriptExecutionStatus
     Succeeded,
     Failed,
     Cancelled,
-    Timeout
+    Timeout,
+    Queued,
+    Completed,
+    Success,
 }
 
 public enum ScriptResultExecutionStatus
@@ -153,7 +156,11 @@ public enum ScriptResultExecutionStatus
     Succeeded,
     Failed,
     Cancelled,
-    TimedOut
+    TimedOut,
+    Finished,
+    Success,
+    ExecutionError,
+    UnknownError,
 }
 
 public enum ScriptExecutionErrorCode
@@ -161,5 +168,9 @@ public enum ScriptExecutionErrorCode
     DbConnectionProblem,
     AgentSystemProblem,
     AgentConnectionProblem,
-    OsNoSupported
+    OsNoSupported,
+    ScriptNotFound,
+    ScriptExecutionError,
+    AllRunsFailed,
+    UnknownError,
 }

@@ -14,6 +14,15 @@ public enum NVisionModules
     DataGuard = 1 << 3,
     Helpdesk = 1 << 4,
     SmartTime = 1 << 5,
+    CounterControl = 1 << 6,
+    NVision = 1 << 7,
+    NetworkMonitoring = 1 << 8,
+    UserMonitoring = 1 << 9,
+    ServiceDesk = 1 << 10,
+    AssetLifecycleManagement = 1 << 11,
+    SoftwareTickets = 1 << 12,
+    HelpDesk = Helpdesk,
 
-    All = Network | Inventory | Users | DataGuard | Helpdesk | SmartTime,
+    All = Network | Inventory | Users | DataGuard | Helpdesk | SmartTime | CounterControl | NVision | NetworkMonitoring
+        | UserMonitoring | ServiceDesk | AssetLifecycleManagement | SoftwareTickets,
 }

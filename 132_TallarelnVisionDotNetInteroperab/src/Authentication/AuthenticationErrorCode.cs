@@ -18,5 +18,8 @@ public enum AuthenticationErrorCode
     /// <summary>
     /// Operation forbidden
     /// </summary>
-    Forbidden
+    Forbidden,
+    UsernameNotFound,
+    IncorrectPassword,
+    InactiveAccount,
 }

@@ -8,5 +8,6 @@ public enum ErrorCode
     /// <summary>
     /// Device identified by given identifier not found in database
     /// </summary>
-    DeviceNotFound
+    DeviceNotFound,
+    DeviceIdsMustBeUnique,
 }

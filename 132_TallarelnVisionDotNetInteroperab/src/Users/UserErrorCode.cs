@@ -38,5 +38,14 @@ public enum UserErrorCode
     /// <summary>
     /// User is not in Active state 
     /// </summary>
-    UserNotActive
+    UserNotActive,
+    AlreadyExists,
+    InsufficientRights,
+    InvalidCurrentPassword,
+    WeakPassword,
+    InvalidToken,
+    TooManyPasswordResetTokenRequestsInLastHours,
+    UserIsAdmin,
+    UserIsNotComplementable,
+    FullNameAlreadyExists,
 }

@@ -16,5 +16,16 @@ public enum ErrorCode
     ScriptVersionNotDraft,
     ConcurrencyConflict,
     ScriptExecutionNotFound,
-    ScriptExecutionFinish
+    ScriptExecutionFinish,
+    CategoryAlreadyExists,
+    CategoryHasActiveScripts,
+    CannotUnsetDefaultFlagOnDefaultCategory,
+    Conflict,
+    scriptExecutionNotFound,
+    NotFound,
+    ScriptVersionIsNotDraft,
+    ScriptVersionConflict,
+    ScriptConcurrencyToken,
+    ScriptNotDraft,
+    ScriptPublishedVersionNotFound,
 }

@@ -10,5 +10,5 @@ public interface IUserGroupMembershipRefreshService
     /// </summary>
     /// <param name="userId">Optional user identifier to target specific user's memberships</param>
     /// <param name="groupId">Optional group identifier to target specific group's memberships</param>
-    Task SyncUserGroupMembershipsAsync(int? userId, int? groupId);
+    Task SyncUserGroupMembershipsAsync(int? userId = null, int? groupId = null);
 }

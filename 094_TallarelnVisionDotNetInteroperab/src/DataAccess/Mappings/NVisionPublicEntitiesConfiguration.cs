@@ -1,4 +1,5 @@
 using Tallarel.nVisionDotNet.nVisionDataContext.Models;
+using Host = Tallarel.nVisionDotNet.nVisionDataContext.Models.Host;
 using Microsoft.EntityFrameworkCore;
 
 namespace Tallarel.nVisionDotNet.Interoperability.Infrastructure.DataAccess.Mappings;

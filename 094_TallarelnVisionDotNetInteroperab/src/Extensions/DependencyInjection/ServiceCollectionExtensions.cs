@@ -44,7 +44,7 @@ public static class ServiceCollectionExtensions
         // Runs in the background, so startup does not wait for the data refresh to finish.
         services.AddBackgroundModuleInitializer<RefreshInteroperabilityDataInitializer>();
 
-        services.AddTransient<IUserService, UserService>();
+        services.AddTransient<Services.Users.IUserService, Services.Users.UserService>();
         services.AddTransient<IUserThumbnail, UserThumbnail>();
         services.AddTransient<IUserGroupMembershipRefreshService, UserGroupMembershipRefreshService>();
 

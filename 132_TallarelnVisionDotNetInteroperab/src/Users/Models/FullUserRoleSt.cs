@@ -21,5 +21,8 @@ public enum FullUserRoleSt
     /// <summary>
     /// NoAccess
     /// </summary>
-    NoAccess
+    NoAccess,
+    None,
+    Janitor,
+    Manager,
 }

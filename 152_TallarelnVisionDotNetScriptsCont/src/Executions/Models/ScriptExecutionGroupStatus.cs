@@ -7,5 +7,11 @@ public enum ScriptExecutionGroupStatus
     /// </summary>
     Pending,
     Completed,
-    CompletedWithErrors
+    CompletedWithErrors,
+    InProgress,
+    Finished,
+    New,
+    Error,
+    Success,
+    Running,
 }

@@ -7,6 +7,7 @@ using Tallarel.nVisionDotNet.Interoperability.Domain.Departments.Updates;
 using Tallarel.nVisionDotNet.Interoperability.nVisionProxy.Abstractions.Departments;
 using Tallarel.nVisionDotNet.Interoperability.nVisionProxy.Abstractions.Departments.Models.Responses;
 using MapsterMapper;
+using Department = Tallarel.nVisionDotNet.Interoperability.Domain.Departments.Department;
 
 namespace Tallarel.nVisionDotNet.Interoperability.App.Departments.Commands.RefreshDepartment;
 

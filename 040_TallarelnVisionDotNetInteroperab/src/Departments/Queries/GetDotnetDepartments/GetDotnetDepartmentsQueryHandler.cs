@@ -2,6 +2,7 @@ using Tallarel.nVisionDotNet.Common.Contracts.Queries.Pagination;
 using Tallarel.nVisionDotNet.Interoperability.App.Departments.Repositories;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.Departments.Models;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.Departments.Queries;
+using Tallarel.nVisionDotNet.Interoperability.App.Departments.Specifications;
 using MapsterMapper;
 using MediatR;
 
@@ -18,12 +19,13 @@ public sealed class GetDotnetDepartmentsQueryHandler(
     /// </summary>
     public async Task<PageResultV2<DotnetDepartmentDto>> Handle(GetDotnetDepartmentsQuery request, CancellationToken cancellationToken)
     {
-        var departments = await departmentRepository.GetAllAsync(cancellationToken);
+        var departments = await departmentRepository.GetAsync(
+            new DepartmentSpecification { Skip = request.Offset, Take = request.Limit }, cancellationToken);
 
-        return new PageResultV2<DotnetDepartmentDto>
-        {
-            Items = mapper.Map<IReadOnlyCollection<DotnetDepartmentDto>>(departments.Items),
-            Pagination = departments.Pagination
-        };
+        return new PageResultV2<DotnetDepartmentDto>(
+            mapper.Map<IReadOnlyCollection<DotnetDepartmentDto>>(departments.Items),
+            departments.Total,
+            departments.Offset,
+            departments.Limit);
     }
 }

@@ -10,7 +10,7 @@ public sealed class ShutdownDevicesCommandValidator : AbstractValidator<Shutdown
     public ShutdownDevicesCommandValidator()
     {
         RuleFor(x => x.DeviceIds)
-            .MustBeUnique(ErrorCode.DeviceIdsMustBeUnique);
+            .MustBeUnique();
 
         RuleFor(x => x.DeviceIds)
             .NotEmpty();

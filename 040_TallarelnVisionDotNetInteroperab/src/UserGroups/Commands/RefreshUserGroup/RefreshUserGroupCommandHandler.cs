@@ -20,8 +20,7 @@ public sealed class RefreshUserGroupCommandHandler(IMapper mapper, IUserGroupCon
     public async Task Handle(RefreshUserGroupCommand request, CancellationToken cancellationToken)
     {
         // MemberOf must be loaded here, because RestoreGroups diffs against it.
-        var userGroup = await userGroupRepository.GetByIdAsync(request.UserGroupId, IncludeList.For<UserGroup>()
-            .Add(IncludeDepth.D0, x => x.MemberOf), cancellationToken);
+        var userGroup = await userGroupRepository.GetByIdAsync(request.UserGroupId, [new IncludeMany<UserGroup, UserGroup>(x => x.MemberOf)], cancellationToken);
 
         var remoteGroup = await userGroupConnector.GetUserGroupByIdAsync(request.UserGroupId, cancellationToken);
 

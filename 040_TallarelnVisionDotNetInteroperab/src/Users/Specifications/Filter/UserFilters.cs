@@ -96,7 +96,7 @@ public sealed class UserChatPermissionFilter : IFilter<User>
 
     /// <inheritdoc />
     public Expression<Func<User, bool>> Filter =>
-        _hasChatPermission ? u => u.ChatPermission != UserPermission.Deny : u => u.ChatPermission == UserPermission.Deny;
+        _hasChatPermission ? u => u.ChatPermission != ChatPermission.Deny : u => u.ChatPermission == ChatPermission.Deny;
 }
 
 /// <summary>

@@ -9,5 +9,9 @@ public enum LoginUserError
     InvalidCredentials,
     UserNotActive,
     UserDisabled,
-    Forbidden
+    Forbidden,
+    MissingEmailOrUsername,
+    UsernameNotFound,
+    IncorrectPassword,
+    InactiveAccount,
 }

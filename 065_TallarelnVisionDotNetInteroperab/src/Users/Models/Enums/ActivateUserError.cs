@@ -6,5 +6,7 @@ namespace Tallarel.nVisionDotNet.Interoperability.nVisionProxy.Abstractions.User
 public enum ActivateUserError
 {
     InvalidToken,
-    TokenExpired
+    TokenExpired,
+    InvalidArgument,
+    OperatorNotFound,
 }

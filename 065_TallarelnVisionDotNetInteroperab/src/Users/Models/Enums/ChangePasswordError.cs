@@ -10,5 +10,11 @@ public enum ChangePasswordError
     UserNotActive,
     InvalidPassword,
     InvalidNewPasswordRequirements,
-    ActiveDirectoryAccount
+    ActiveDirectoryAccount,
+    NotAuthenticated,
+    InsufficientRights,
+    InvalidCurrentPassword,
+    WeakPassword,
+    InvalidArgument,
+    NotWinAuthUser,
 }

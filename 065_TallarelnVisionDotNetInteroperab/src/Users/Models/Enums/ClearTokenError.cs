@@ -6,5 +6,6 @@ namespace Tallarel.nVisionDotNet.Interoperability.nVisionProxy.Abstractions.User
 public enum ClearTokenError
 {
     InvalidToken,
-    TokenNotFound
+    TokenNotFound,
+    InvalidArgument,
 }

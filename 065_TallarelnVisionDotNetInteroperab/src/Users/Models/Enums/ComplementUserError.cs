@@ -10,5 +10,10 @@ public enum ComplementUserError
     UserDisabled,
     UserComplemented,
     ActiveDirectoryAccount,
-    EmailAlreadyExists
+    EmailAlreadyExists,
+    FullNameRequired,
+    UserAlreadyComplemented,
+    UserIsNotComplementable,
+    UserIsAdmin,
+    FullNameAlreadyExists,
 }

@@ -8,5 +8,8 @@ public enum ResetPasswordError
     UserNotFound,
     UserDisabled,
     UserNotActive,
-    ActiveDirectoryAccount
+    ActiveDirectoryAccount,
+    UserNameOrEmailRequired,
+    TooManyPasswordResetTokenRequestsInLastHours,
+    AdminUserIsNotAllowedToResetPassword,
 }

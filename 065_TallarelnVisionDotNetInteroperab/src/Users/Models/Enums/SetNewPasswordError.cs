@@ -8,5 +8,9 @@ public enum SetNewPasswordError
     InvalidToken,
     TokenExpired,
     InvalidPassword,
-    UserDisabled
+    UserDisabled,
+    NewPasswordRequired,
+    NewPasswordLengthSmallerThanMinCharacterCount,
+    NewPasswordLengthGreaterThanMaxCharacterCount,
+    PasswordResetTokenHasExpired,
 }

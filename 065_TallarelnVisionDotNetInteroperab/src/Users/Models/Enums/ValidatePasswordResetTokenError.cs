@@ -7,5 +7,7 @@ namespace Tallarel.nVisionDotNet.Interoperability.nVisionProxy.Abstractions.User
 public enum ValidatePasswordResetTokenError
 {
     InvalidToken,
-    UserDisabled
+    UserDisabled,
+    PasswordResetTokenRequired,
+    PasswordResetTokenHasExpired,
 }

@@ -18,7 +18,7 @@ public static class ScriptMappings
     public static readonly Expression<Func<Script, ScriptListDto>> MapToListDtoExpression = x => new ScriptListDto
     {
         Id = x.Id,
-        Category = new ScriptCategorySimpleDto { Id = x.Category.Id, Name = x.Category.Name, IsDefault = x.Category.IsDefault },
+        Category = new ScriptCategorySimpleDto { Id = x.Category.Id, Name = x.Category.Name, IsDefault = x.Category.IsDefault, Deleted = x.Category.SoftDeleted },
         Name = x.Name,
         Description = x.Description ?? string.Empty,
         Source = x.Source,
@@ -39,7 +39,7 @@ public static class ScriptMappings
     public static readonly Expression<Func<Script, ScriptListDto>> MapToListDtoWithDraftExpression = x => new ScriptListDto
     {
         Id = x.Id,
-        Category = new ScriptCategorySimpleDto { Id = x.Category.Id, Name = x.Category.Name, IsDefault = x.Category.IsDefault },
+        Category = new ScriptCategorySimpleDto { Id = x.Category.Id, Name = x.Category.Name, IsDefault = x.Category.IsDefault, Deleted = x.Category.SoftDeleted },
         Name = x.Name,
         Description = x.Description ?? string.Empty,
         Source = x.Source,
@@ -138,7 +138,7 @@ public static class ScriptMappings
     };
 
     private static ScriptCategorySimpleDto MapToSimpleDto(this Domain.Models.Categories.ScriptCategory category)
-        => new() { Id = category.Id, Name = category.Name, IsDefault = category.IsDefault };
+        => new() { Id = category.Id, Name = category.Name, IsDefault = category.IsDefault, Deleted = category.SoftDeleted };
 
     private static UserDto MapToDto(this User? user)
         => user is null ? null! : new UserDto { Id = user.Id, Name = user.FullName ?? user.UserName, Deleted = user.Deleted };
