@@ -41,7 +41,7 @@ namespace Tallarel.nVisionDotNet.FixedAssets.Infrastructure.DataAccess
             builder.HasDefaultSchema(DefaultSchema);
             // Every entity configuration in this assembly is applied; a new one only needs to live
             // here.
-            builder.ApplyConfigurationsFromAssembly(typeof(FixedAssetDbContext).Assembly);
+            builder.ApplyConfigurationsFromAssembly(typeof(FixedAssetDbContext).Assembly, t => t.Namespace?.StartsWith("Tallarel.nVisionDotNet.FixedAssets.") == true);
         }
     }
 }

@@ -40,6 +40,6 @@ public class ScriptDbContext(DbContextOptions<ScriptDbContext> options, CallCont
 
         // Entity configurations are picked up from this assembly; a configuration placed elsewhere
         // is silently not applied.
-        builder.ApplyConfigurationsFromAssembly(typeof(ScriptDbContext).Assembly);
+        builder.ApplyConfigurationsFromAssembly(typeof(ScriptDbContext).Assembly, t => t.Namespace?.StartsWith("Tallarel.nVisionDotNet.Scripts.") == true);
     }
 }

@@ -46,6 +46,8 @@ namespace Tallarel.nVisionDotNet.FixedAssets.Infrastructure.Extensions.Dependenc
                 {
                     var connectionStringProvider = provider.GetRequiredService<IPostgreSqlConnectionStringProvider>();
                     var connectionString = connectionStringProvider.NVisionDotNetConnectionString;
+                    // The model snapshot was written by an older EF Core, which only logged pending model changes.
+                    builder.ConfigureWarnings(w => w.Ignore(Microsoft.EntityFrameworkCore.Diagnostics.RelationalEventId.PendingModelChangesWarning));
                     builder.UseNpgsql(connectionString, options =>
                     {
                         // Migrations are looked up in this assembly, next to the context.

@@ -95,7 +95,7 @@ public class InteroperabilityDbContext(
                            $"{DefaultSchema}.Pl", "Polish_Poland,Polish_Poland,libc,True");
         // Picks up every IEntityTypeConfiguration in this assembly, including the user mappings,
         // so new mappings need no registration here.
-        builder.ApplyConfigurationsFromAssembly(typeof(InteroperabilityDbContext).Assembly);
+        builder.ApplyConfigurationsFromAssembly(typeof(InteroperabilityDbContext).Assembly, t => t.Namespace?.StartsWith("Tallarel.nVisionDotNet.Interoperability.") == true);
         // Each call maps one named BusEvent set to its module; the second argument must equal the
         // name used by the property above.
         EventConfiguration.ConfigureBusEventsForWebModule(builder, "AdminCenterBusEvents", "securitydashboard");

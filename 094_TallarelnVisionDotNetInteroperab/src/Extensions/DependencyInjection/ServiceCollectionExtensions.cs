@@ -25,6 +25,12 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using DI = Microsoft.Extensions.DependencyInjection;
+using Tallarel.nVisionDotNet.FixedAssets.App.Extensions.DependencyInjection;
+using Tallarel.nVisionDotNet.FixedAssets.Infrastructure.Extensions.DependencyInjection;
+using Tallarel.nVisionDotNet.nVisionWebProxy.App.Extensions.DependencyInjection;
+using Tallarel.nVisionDotNet.nVisionWebProxy.Infrastructure.Extensions.DependencyInjection;
+using Tallarel.nVisionDotNet.RemoteAccess.App.Extensions.DependencyInjection;
+using Tallarel.nVisionDotNet.RemoteAccess.nVisionProxy.Extensions.DependencyInjection;
 
 namespace Tallarel.nVisionDotNet.Interoperability.Infrastructure.Extensions.DependencyInjection;
 
@@ -59,6 +65,15 @@ public static class ServiceCollectionExtensions
 
         services.AddInteroperabilityAuthorizationHandlers();
 
+        // FixedAssets, RemoteAccess and the nVision Web event bus have no module of their own: their
+        // handlers answer this module's domain events and commands, so their services join here.
+        services.AddNVisionWebProxyAppServices()
+            .AddNVisionWebProxyInfrastructureServices();
+        services.AddFixedAssetsApplicationServices(configuration)
+            .AddFixedAssetsInfrastructureServices(configuration);
+        services.AddRemoteAccessAppServices(configuration)
+            .AddRemoteAccessNVisionProxyServices();
+
         return services;
     }
     
@@ -72,6 +87,8 @@ public static class ServiceCollectionExtensions
         services.AddDbContext<InteroperabilityDbContext>((provider, builder) =>
         {
             var cs = provider.GetRequiredService<Common.Infrastructure.DataAccess.IPostgreSqlConnectionStringProvider>().NVisionDotNetConnectionString;
+            // The model snapshot was written by an older EF Core, which only logged pending model changes.
+            builder.ConfigureWarnings(w => w.Ignore(Microsoft.EntityFrameworkCore.Diagnostics.RelationalEventId.PendingModelChangesWarning));
             builder.UseNpgsql(cs, options =>
             {
                 // Migrations are looked up in the assembly that defines the context, whatever the
