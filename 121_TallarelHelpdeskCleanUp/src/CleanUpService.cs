@@ -71,7 +71,7 @@ namespace Tallarel.Helpdesk.CleanUp
             _logger.Info($"Initial cleanup chat. Days: {numberOfDays}, Start date: { startDate.ToString() }");
 
             _logger.Info($"Deleting private messages");            
-            int deletedPrivateMessages = _bulkSqlRepository.BulkDeleteParticion(startDate, "PrivateMessages", "CreationDate", "Discriminator", new List<string>(), chunkSize: 1000);
+            int deletedPrivateMessages = _bulkSqlRepository.BulkDeleteParticion(startDate, "PrivateMessages", "CreationDate", "Discriminator", new List<string>(), selectRowsLimit: 1000);
             _logger.Info($"Done. Deleted private messages: {deletedPrivateMessages}");
 
             // Unless in ConnectPro mode, message and title-change room events are passed to the
@@ -81,7 +81,7 @@ namespace Tallarel.Helpdesk.CleanUp
                 new List<string>() { typeof(MessageEvent).Name, typeof(TitleChangedEvent).Name};
 
             _logger.Info($"Deleting group messages");
-            int deletedRoomEvents = _bulkSqlRepository.BulkDeleteParticion(startDate, "RoomEvents", "CreationDate", "Discriminator", discriminatorsToExcude, chunkSize: 1000);
+            int deletedRoomEvents = _bulkSqlRepository.BulkDeleteParticion(startDate, "RoomEvents", "CreationDate", "Discriminator", discriminatorsToExcude, selectRowsLimit: 1000);
             _logger.Info($"Done. Deleted group messages: {deletedRoomEvents}");
 
             //delete private status events
@@ -118,7 +118,7 @@ WHERE r.""Deleted"" = True AND re.""Id"" IS NULL)");
                 typeof(UserStatusUpdated).FullName,
             };
 
-            int deletedBusEvents = _bulkSqlRepository.BulkDeleteParticion(startDate, "BusEvents", "CreationDate", "DomainEventType", chatEventsTypes, chunkSize: 1000);
+            int deletedBusEvents = _bulkSqlRepository.BulkDeleteParticion(startDate, "BusEvents", "CreationDate", "DomainEventType", chatEventsTypes, selectRowsLimit: 1000);
             _logger.Info($"Done. Deleted events: {deletedBusEvents}");
 
             return 0;
