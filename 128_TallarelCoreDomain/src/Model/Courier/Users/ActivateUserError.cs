@@ -6,5 +6,6 @@ namespace Tallarel.Core.Domain.Model.Courier.Users;
 public enum ActivateUserError
 {
     InvalidToken,
-    TokenExpired
+    TokenExpired,
+    TokenNotFound
 }

@@ -10,5 +10,11 @@ public enum ChangePasswordError
     UserNotActive,
     InvalidPassword,
     InvalidNewPasswordRequirements,
-    ActiveDirectoryAccount
+    ActiveDirectoryAccount,
+    SessionCookieExpired,
+    Unauthorized,
+    IncorrectOldPassword,
+    PasswordNonCompliant,
+    NotUniqueUserName,
+    NotUniqueEmail
 }

@@ -8,5 +8,9 @@ public enum CreateEndUserError
     UserAlreadyExists,
     InvalidPassword,
     InvalidEmail,
-    RegisteringUsersDisabled
+    RegisteringUsersDisabled,
+    TokenNotFound,
+    InvalidToken,
+    NotUniqueEmail,
+    ForbiddenCreateEndUser
 }

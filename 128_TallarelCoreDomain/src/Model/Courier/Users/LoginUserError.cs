@@ -8,5 +8,9 @@ public enum LoginUserError
     InvalidCredentials,
     UserNotActive,
     UserDisabled,
-    Forbidden
+    Forbidden,
+    IncorrectUserOrPassword,
+    BlockingIp,
+    RemoteDesktopNotAllowed,
+    CanNotLoginMultipleSessions
 }

@@ -8,5 +8,7 @@ public enum ResetPasswordError
     UserNotFound,
     UserDisabled,
     UserNotActive,
-    ActiveDirectoryAccount
+    ActiveDirectoryAccount,
+    NotToBeReset,
+    Unavailable
 }

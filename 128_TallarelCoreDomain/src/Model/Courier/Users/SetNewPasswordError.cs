@@ -8,5 +8,9 @@ public enum SetNewPasswordError
     InvalidToken,
     TokenExpired,
     InvalidPassword,
-    UserDisabled
+    UserDisabled,
+    NotFound,
+    WrongNotification,
+    Changed,
+    Expired
 }

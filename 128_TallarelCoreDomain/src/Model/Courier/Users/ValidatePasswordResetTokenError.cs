@@ -6,5 +6,7 @@ namespace Tallarel.Core.Domain.Model.Courier.Users;
 public enum ValidatePasswordResetTokenError
 {
     InvalidToken,
-    UserDisabled
+    UserDisabled,
+    TokenDoesNotExists,
+    Expired
 }

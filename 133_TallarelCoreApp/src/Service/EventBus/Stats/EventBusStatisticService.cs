@@ -104,24 +104,24 @@ namespace Tallarel.Core.App.Service.EventBus.Stats
         {
             // Both ends are truncated to the interval so they line up with the date_trunc buckets
             // in the query. Otherwise generate_series moments would not match the grouped moments
-            // and the joins would find nothing. For example, 10:37:12 with Hours becomes 10:00:00.
+            // and the joins would find nothing. For example, 10:37:12 with Hour becomes 10:00:00.
             switch (interval)
             {
-                case Interval.Seconds:
+                case Interval.Second:
                     // Only this branch marks the result as Utc. Its "O" text then ends in Z, which
                     // the ::timestamp cast drops.
                     start = new DateTime(start.Year, start.Month, start.Day, start.Hour, start.Minute, start.Second, DateTimeKind.Utc);
                     stop = new DateTime(stop.Year, stop.Month, stop.Day, stop.Hour, stop.Minute, stop.Second, DateTimeKind.Utc);
                     break;
-                case Interval.Minutes:
+                case Interval.Minute:
                     start = new DateTime(start.Year, start.Month, start.Day, start.Hour, start.Minute, 0);
                     stop = new DateTime(stop.Year, stop.Month, stop.Day, stop.Hour, stop.Minute, 0);
                     break;
-                case Interval.Hours:
+                case Interval.Hour:
                     start = new DateTime(start.Year, start.Month, start.Day, start.Hour, 0, 0);
                     stop = new DateTime(stop.Year, stop.Month, stop.Day, stop.Hour, 0, 0);
                     break;
-                case Interval.Days:
+                case Interval.Day:
                     start = new DateTime(start.Year, start.Month, start.Day, 0, 0, 0);
                     stop = new DateTime(stop.Year, stop.Month, stop.Day, 0, 0, 0);
                     break;

@@ -8,6 +8,7 @@ namespace Tallarel.Core.Domain.Model.Courier.Settings.License;
 [Flags]
 public enum NVisionModules
 {
+    None = 0,
     Network = 1,
     Inventory = 2,
     Users = 4,
