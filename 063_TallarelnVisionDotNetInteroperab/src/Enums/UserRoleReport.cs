@@ -8,5 +8,11 @@ namespace Tallarel.nVisionDotNet.Interoperability.Domain.Enums
         Admin,
         Operator,
         NoAccess,
+        Reserved1,
+        Deny,
+        Viewer,
+        NotSet,
+        ReportAdmin = Admin,
+        ReportOperator = Operator,
     }
 }

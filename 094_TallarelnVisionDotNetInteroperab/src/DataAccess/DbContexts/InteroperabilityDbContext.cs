@@ -9,6 +9,7 @@ using Tallarel.nVisionDotNet.Interoperability.Domain.Users;
 using Tallarel.nVisionDotNet.Interoperability.Infrastructure.DataAccess.Mappings;
 using Tallarel.nVisionDotNet.Interoperability.nVisionProxy.NVisionPublic;
 using Tallarel.nVisionDotNet.nVisionDataContext.Models;
+using Host = Tallarel.nVisionDotNet.nVisionDataContext.Models.Host;
 using Tallarel.nVisionDotNet.nVisionWebProxy.Abstractions.Models;
 using Tallarel.nVisionDotNet.nVisionWebProxy.Abstractions.Persistence;
 using Microsoft.EntityFrameworkCore;
@@ -94,7 +95,7 @@ public class InteroperabilityDbContext(
                            $"{DefaultSchema}.Pl", "Polish_Poland,Polish_Poland,libc,True");
         // Picks up every IEntityTypeConfiguration in this assembly, including the user mappings,
         // so new mappings need no registration here.
-        builder.ApplyConfigurationsFromAssembly(typeof(InteroperabilityDbContext).Assembly);
+        builder.ApplyConfigurationsFromAssembly(typeof(InteroperabilityDbContext).Assembly, t => t.Namespace?.StartsWith("Tallarel.nVisionDotNet.Interoperability.") == true);
         // Each call maps one named BusEvent set to its module; the second argument must equal the
         // name used by the property above.
         EventConfiguration.ConfigureBusEventsForWebModule(builder, "AdminCenterBusEvents", "securitydashboard");
