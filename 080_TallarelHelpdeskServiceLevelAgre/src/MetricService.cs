@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Tallarel.Core.Domain.Model.Utils.Time;
-using Tallarel.Core.Domain.Require;
+using Require = Tallarel.Core.Domain.Require;
 using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements;
 using Tallarel.Helpdesk.ServiceLevelAgreements.DomainEvents;
 using Tallarel.HelpDesk.Domain;

@@ -1,5 +1,5 @@
 using Tallarel.Core.App.Helper.Utils;
-using Tallarel.Core.Domain.Require;
+using Require = Tallarel.Core.Domain.Require;
 using Tallarel.Helpdesk.ServiceLevelAgreements.FreeWorkDays;
 using Tallarel.nVision.Web.Exceptions;
 using System;

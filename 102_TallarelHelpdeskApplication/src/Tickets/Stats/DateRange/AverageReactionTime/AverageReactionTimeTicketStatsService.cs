@@ -1,5 +1,5 @@
 using Tallarel.Core.Domain.Model.Users.Helpdesk;
-using Tallarel.Core.Domain.Require;
+using Require = Tallarel.Core.Domain.Require;
 using Tallarel.Helpdesk.DomainCore.Repository;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;
 using Tallarel.Helpdesk.DomainModel.Tickets;
