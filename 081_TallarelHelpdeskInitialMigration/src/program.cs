@@ -96,19 +96,19 @@ namespace Tallarel.Helpdesk.InitialMigration
 		}
 
 		/// <summary>
-		/// An unknown culture falls back to en_US, as does a culture that has no translations.
+		/// An unknown culture falls back to English (En), as does a culture that has no translations.
 		/// </summary>
 		public LanguageData GetLanguageData(LanguageName name)
 		{
 			if (!EnumExtensions.TryParseFromEnumMember<Culture>(EnumExtensions.ToEnumMemberString(name), out var culture))
-				culture = Culture.en_US;
+				culture = Culture.En;
 
 			var translationServiceProvider = new TranslationServiceProvider(_translationConfig);
 			var translationService = translationServiceProvider.GetTranslationService(culture);
 
 			if (!translationService.HasTranslations())
 			{
-				translationService = translationServiceProvider.GetTranslationService(Culture.en_US);
+				translationService = translationServiceProvider.GetTranslationService(Culture.En);
 			}
 
 			return new LanguageData(name, translationService);
