@@ -9,7 +9,6 @@ using Tallarel.nVisionDotNet.Interoperability.App.UserGroups.Services;
 using Tallarel.nVisionDotNet.Interoperability.App.Users.Repositories;
 using Tallarel.nVisionDotNet.Interoperability.App.Users.Services;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.Authentication;
-using Tallarel.nVisionDotNet.Interoperability.Contracts.Authorization;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.Common;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.Users;
 using Tallarel.nVisionDotNet.Interoperability.Infrastructure.Authorization.Devices;
@@ -45,7 +44,7 @@ public static class ServiceCollectionExtensions
         // Runs in the background, so startup does not wait for the data refresh to finish.
         services.AddBackgroundModuleInitializer<RefreshInteroperabilityDataInitializer>();
 
-        services.AddTransient<IUserService, UserService>();
+        services.AddTransient<Services.Users.IUserService, Services.Users.UserService>();
         services.AddTransient<IUserThumbnail, UserThumbnail>();
         services.AddTransient<IUserGroupMembershipRefreshService, UserGroupMembershipRefreshService>();
 
