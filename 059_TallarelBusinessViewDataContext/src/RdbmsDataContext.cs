@@ -47,6 +47,7 @@ using Tallarel.Core.Domain.Interface.EventBus;
 
 namespace Tallarel.BusinessView.DataContext
 {
+    using Application = Tallarel.BusinessView.DomainModel.Applications.Application;
     /// <summary>
     /// Ties this context to RdbmsConfiguration, which Entity Framework reads through the attribute
     /// when the context type is first used.

@@ -15,6 +15,7 @@ using Tallarel.nVision.Web.Exceptions;
 
 namespace Tallarel.BusinessView.Applications
 {
+    using Application = Tallarel.BusinessView.DomainModel.Applications.Application;
     /// <summary>
     /// Reads and changes applications through the context; nothing here saves changes, so
     /// persisting them is left to the caller.

@@ -9,7 +9,6 @@ using Tallarel.BusinessView.Domain;
 using Tallarel.Core.Domain.Interface.Utils;
 using Tallarel.Core.Domain.Interface.Utils.Email;
 using Tallarel.Core.Domain.Model.Utils.Email;
-using Castle.MicroKernel.LifestyleManagers;
 using Castle.MicroKernel.SubSystems.Configuration;
 using Castle.Windsor;
 using Tallarel.BusinessView.Email;

@@ -4,6 +4,7 @@ using Tallarel.nVision.Web.DomainCore.Helpers;
 
 namespace Tallarel.BusinessView.ActivityCompactingHost.Compacting
 {
+    using Application = Tallarel.BusinessView.DomainModel.Applications.Application;
     /// <summary>
     /// Writes one activity into per-slot application units using the injected window config.
     /// Merging into existing units is left to the repository Compact call.

@@ -5,6 +5,7 @@ using Tallarel.BusinessView.DomainModel.Applications;
 
 namespace Tallarel.BusinessView.ActivityCompactingHost.Compacting
 {
+    using Application = Tallarel.BusinessView.DomainModel.Applications.Application;
     /// <summary>
     /// Runs each raw record through the preprocessor. Only records that pass are used.
     /// </summary>

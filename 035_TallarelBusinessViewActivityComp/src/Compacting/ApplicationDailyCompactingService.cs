@@ -6,6 +6,7 @@ using Tallarel.nVision.Web.DomainCore.Service;
 
 namespace Tallarel.BusinessView.ActivityCompactingHost.Compacting
 {
+    using Application = Tallarel.BusinessView.DomainModel.Applications.Application;
     /// <summary>
     /// Whole-day version of compacting. It always uses a one-day window built here rather than an
     /// injected one.

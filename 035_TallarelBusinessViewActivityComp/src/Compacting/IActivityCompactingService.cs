@@ -5,6 +5,7 @@ using Tallarel.BusinessView.DomainModel.Websites;
 
 namespace Tallarel.BusinessView.ActivityCompactingHost.Compacting
 {
+    using Application = Tallarel.BusinessView.DomainModel.Applications.Application;
     /// <summary>
     /// Returns flags, and may change the activity's UserId.
     /// </summary>

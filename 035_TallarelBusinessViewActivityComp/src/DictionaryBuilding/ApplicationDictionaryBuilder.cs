@@ -11,6 +11,7 @@ using IPatternService = Tallarel.BusinessView.Patterns.Service.IPatternService;
 using Tallarel.BusinessView.Patterns.Service;
 
 namespace Tallarel.BusinessView.ActivityCompactingHost.DictionaryBuilding;
+using Application = Tallarel.BusinessView.DomainModel.Applications.Application;
 
 public class ApplicationDictionaryBuilder : IApplicationDictionaryBuilder
 {
@@ -31,7 +32,7 @@ public class ApplicationDictionaryBuilder : IApplicationDictionaryBuilder
         _applicationCache = new Dictionary<ApplicationCacheKey, Application>();
     }
 
-    public (IList<ApplicationActivitiesResult<RawFullApplicationActivity>>, IList<RawWebsiteActivity> rawWebsiteActivitySuspended)
+    public (IList<ApplicationActivitiesResult<RawFullApplicationActivity>> CompactedApplicationActivities, IList<RawWebsiteActivity> WebsiteActivities)
         GetApplications(IList<RawApplicationActivity> activities)
     {
         List<ApplicationActivitiesResult<RawFullApplicationActivity>> items = [];

@@ -4,6 +4,7 @@ using Tallarel.BusinessView.DomainModel.Applications;
 
 namespace Tallarel.BusinessView.DataContext.Configurations
 {
+    using Application = Tallarel.BusinessView.DomainModel.Applications.Application;
     public class ApplicationConfiguration : EntityTypeConfiguration<Application>
     {
         public ApplicationConfiguration()

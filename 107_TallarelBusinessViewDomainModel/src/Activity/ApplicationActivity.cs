@@ -6,6 +6,7 @@ using Tallarel.BusinessView.DomainModel.Applications;
 
 namespace Tallarel.BusinessView.DomainModel.Activity
 {
+    using Application = Tallarel.BusinessView.DomainModel.Applications.Application;
     /// <summary>
     /// Application use in one unit, with first and last usage times.
     /// </summary>

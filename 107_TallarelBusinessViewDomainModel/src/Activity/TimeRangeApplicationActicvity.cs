@@ -3,6 +3,7 @@ using System;
 
 namespace Tallarel.BusinessView.DomainModel.Activity
 {
+    using Application = Tallarel.BusinessView.DomainModel.Applications.Application;
     /// <summary>
     /// Application use summed within a time range.
     /// </summary>

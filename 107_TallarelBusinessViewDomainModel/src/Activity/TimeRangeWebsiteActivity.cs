@@ -4,6 +4,7 @@ using System;
 
 namespace Tallarel.BusinessView.DomainModel.Activity
 {
+    using Application = Tallarel.BusinessView.DomainModel.Applications.Application;
     /// <summary>
     /// Website use within a time range, with the application it ran in.
     /// </summary>

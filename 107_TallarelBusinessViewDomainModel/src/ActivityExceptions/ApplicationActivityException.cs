@@ -4,6 +4,7 @@ using System.ComponentModel.DataAnnotations;
 
 namespace Tallarel.BusinessView.DomainModel.ActivityExceptions
 {
+    using Application = Tallarel.BusinessView.DomainModel.Applications.Application;
     /// <summary>
     /// Overrides the rating of one application for a group.
     /// </summary>

@@ -7,6 +7,7 @@ using Tallarel.BusinessView.Patterns.Repository;
 
 namespace Tallarel.BusinessView.Patterns.Service
 {
+    using Application = Tallarel.BusinessView.DomainModel.Applications.Application;
     public static class PatternServiceExtensions
     {
         /// <summary>

@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using Tallarel.BusinessView.DomainModel.DTO.Roles;
 using Tallarel.BusinessView.DomainModel.Users;
 
 namespace Tallarel.BusinessView.DomainModel.DTO.Users

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Tallarel.BusinessView.Domain;
-using Tallarel.BusinessView.Domain.Model.Activity;
 using Tallarel.BusinessView.DomainModel.Applications;
 using Tallarel.BusinessView.DomainModel.Websites;
 

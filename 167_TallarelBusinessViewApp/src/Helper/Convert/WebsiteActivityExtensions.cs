@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Tallarel.BusinessView.Domain;
-using Tallarel.BusinessView.Domain.Model.Activity;
 using Tallarel.BusinessView.DomainModel.Applications;
 using Tallarel.BusinessView.DomainModel.Websites;
 

@@ -4,6 +4,7 @@ using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
 
 namespace Tallarel.BusinessView.RestApi.Presentation.Presenters.Applications
 {
+    using Application = Tallarel.BusinessView.RestModels.Resources.Applications.Application;
     /// <summary>
     /// Converts a domain application to the REST model. Productivity level and application type go
     /// through the injected presenters.

@@ -4,10 +4,10 @@ using Tallarel.BusinessView.DomainModel.DTO.ProductivitySuggestions;
 using Tallarel.BusinessView.RestModels.Resources;
 using Tallarel.BusinessView.RestModels.Resources.ProductivitySuggestions;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
-using Application = Tallarel.BusinessView.RestModels.Resources.Applications.Application;
 
 namespace Tallarel.BusinessView.RestApi.Presentation.Presenters.ProductivitySuggestion
 {
+    using Application = Tallarel.BusinessView.RestModels.Resources.Applications.Application;
     /// <summary>
     /// Builds the merged view of several suggestions for one application. Each contained suggestion
     /// uses the simple presenter, which leaves out comments and the processing user.

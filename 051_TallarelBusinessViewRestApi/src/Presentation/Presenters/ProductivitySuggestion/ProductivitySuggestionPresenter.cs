@@ -4,10 +4,10 @@ using Tallarel.BusinessView.DomainModel.DTO.ProductivitySuggestions;
 using Tallarel.BusinessView.DomainModel.DTO.Users;
 using Tallarel.BusinessView.RestModels.Resources;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
-using Application = Tallarel.BusinessView.RestModels.Resources.Applications.Application;
 
 namespace Tallarel.BusinessView.RestApi.Presentation.Presenters.ProductivitySuggestion
 {
+    using Application = Tallarel.BusinessView.RestModels.Resources.Applications.Application;
     /// <summary>
     /// Full suggestion view: it adds the requester's comment, the processing user and that user's
     /// comment to the fields of the simple view.

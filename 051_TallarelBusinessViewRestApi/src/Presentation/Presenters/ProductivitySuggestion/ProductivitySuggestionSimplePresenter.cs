@@ -4,10 +4,10 @@ using Tallarel.BusinessView.DomainModel.DTO.ProductivitySuggestions;
 using Tallarel.BusinessView.DomainModel.DTO.Users;
 using Tallarel.BusinessView.RestModels.Resources;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
-using Application = Tallarel.BusinessView.RestModels.Resources.Applications.Application;
 
 namespace Tallarel.BusinessView.RestApi.Presentation.Presenters.ProductivitySuggestion
 {
+    using Application = Tallarel.BusinessView.RestModels.Resources.Applications.Application;
     /// <summary>
     /// Reduced suggestion view used inside merged suggestions. Keep its fields a subset of the full
     /// ProductivitySuggestion presenter's fields.

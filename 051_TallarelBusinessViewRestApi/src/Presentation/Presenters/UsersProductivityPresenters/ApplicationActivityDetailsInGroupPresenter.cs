@@ -4,6 +4,7 @@ using Tallarel.BusinessView.RestModels.Resources.Productivity;
 
 namespace Tallarel.BusinessView.RestApi.Presentation.Presenters.UsersProductivityPresenters
 {
+    using Application = Tallarel.BusinessView.RestModels.Resources.Applications.Application;
     /// <summary>
     /// Application usage in one group, with flags telling whether it is an exception for this user,
     /// for other members, or for the group.

@@ -4,6 +4,7 @@ using Tallarel.BusinessView.RestModels.Resources.Productivity;
 
 namespace Tallarel.BusinessView.RestApi.Presentation.Presenters.UsersProductivityPresenters
 {
+    using Application = Tallarel.BusinessView.RestModels.Resources.Applications.Application;
     /// <summary>
     /// Basic usage entry: the application, its duration and whether it is an exception.
     /// </summary>

@@ -4,6 +4,7 @@ using Tallarel.BusinessView.RestModels.Resources.Productivity;
 
 namespace Tallarel.BusinessView.RestApi.Presentation.Presenters.UsersProductivityPresenters
 {
+    using Application = Tallarel.BusinessView.RestModels.Resources.Applications.Application;
     /// <summary>
     /// Fills only the application, exception flag and time; ExceptionGroups is left unset here.
     /// </summary>

@@ -6,6 +6,7 @@ using System.Linq;
 
 namespace Tallarel.BusinessView.RestApi.Presentation.Presenters.UsersProductivityPresenters
 {
+    using Application = Tallarel.BusinessView.RestModels.Resources.Applications.Application;
     /// <summary>
     /// Summary response holding only index, productive, total, away and work time; the usage
     /// conversion helpers below are not called by Present.

@@ -7,6 +7,7 @@ using System.Linq;
 
 namespace Tallarel.BusinessView.RestApi.Presentation.Presenters.UsersProductivityPresenters
 {
+    using Application = Tallarel.BusinessView.RestModels.Resources.Applications.Application;
     /// <summary>
     /// Usage entry with the groups that hold exceptions for the application, sorted by group name.
     /// </summary>

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 
 namespace Tallarel.BusinessView.App.Service.Utils.Email
 {
+    using ATemplateData = Tallarel.BusinessView.Domain.Model.Utils.Email.ATemplateData;
     /// <summary>
     /// Module email generator; the template set comes from the container as every registered
     /// IEmailTemplate for the template data type.
