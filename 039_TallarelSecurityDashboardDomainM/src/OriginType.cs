@@ -8,6 +8,13 @@ namespace Tallarel.SecurityDashboard.DomainModel
         User,
         NVision,
         SharedDashboardLink,
-        Job
+        Job,
+        /// <summary>
+        /// Where a connection comes from, as the data context's origin extension reads it.
+        /// </summary>
+        All,
+        Undefined,
+        Internal,
+        Wan
     }
 }

@@ -8,5 +8,11 @@ namespace Tallarel.Interoperability.DomainModel
         NVision = 0,
         UserMerging = 1,
         Job = 2,
+        /// <summary>
+        /// Where a connection comes from, as the data context's origin extension reads it.
+        /// </summary>
+        Local = 3,
+        Remote = 4,
+        Web = 5,
     }
 }

@@ -14,10 +14,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard.SmartTime;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.Users;
 using DataGuard = Tallarel.SecurityDashboard.Shared.DataGuard;
 using Helpdesk = Tallarel.SecurityDashboard.Shared.Helpdesk;
-using MapType = Tallarel.SecurityDashboard.Shared.Inventory.MapType;
 using Network = Tallarel.SecurityDashboard.Shared.Network;
-using ReportShared = Tallarel.SecurityDashboard.Shared.Reports;
-using Software = Tallarel.SecurityDashboard.Shared.Inventory.Software;
 
 namespace Tallarel.SecurityDashboard.Dashboard
 {
@@ -126,6 +123,47 @@ namespace Tallarel.SecurityDashboard.Dashboard
                 () => new ArgumentException<Widget>("Can't add widget to taken cell  dashboard!"));
 
             // The timestamp is set only after every check has passed.
+            widget.LastUpdateDateTime = DateTime.UtcNow;
+        }
+
+        /// <summary>
+        /// Applies a tile's label and the settings of its type through the per-type overloads
+        /// below.
+        /// </summary>
+        public void Update(BaseWidgetUpdater updater)
+        {
+            var widget = Get(updater.Id);
+
+            if (updater.Label.NeedsUpdate)
+            {
+                widget.Label = updater.Label.NewValue;
+            }
+
+            switch (updater)
+            {
+                case EventsViewerWidgetUpdater u: Update((DomainModel.Dashboard.Network.EventsViewerWidget) widget, u); break;
+                case RecentlyDetectedDevicesWidgetUpdater u: Update((RecentlyDetectedDevicesWidget) widget, u); break;
+                case CounterWidgetUpdater u: Update((DomainModel.Dashboard.Network.CounterWidget) widget, u); break;
+                case ServiceResponseTimeWidgetUpdater u: Update((ServiceResponseTimeWidget) widget, u); break;
+                case MapWidgetUpdater u: Update((MapWidget) widget, u); break;
+                case ViolationRegistryWidgetUpdater u: Update((ViolationRegistryWidget) widget, u); break;
+                case HardwareConfigurationChangesWidgetUpdater u: Update((HardwareConfigurationChangesWidget) widget, u); break;
+                case SoftwareConfigurationChangesWidgetUpdater u: Update((SoftwareConfigurationChangesWidget) widget, u); break;
+                case ResourcesChangesWidgetUpdater u: Update((ResourcesChangesWidget) widget, u); break;
+                case WebsitesRankingWidgetUpdater u: Update((WebsitesVisitsRankingWidget) widget, u); break;
+                case ApplicationsUsageByActivityTimeRankingWidgetUpdater u: Update((ApplicationsUsageByActivityTimeRankingWidget) widget, u); break;
+                case ApplicationsUsageByTotalTimeRankingWidgetUpdater u: Update((ApplicationsUsageByTotalTimeRankingWidget) widget, u); break;
+                case PrintingRankingWidgetUpdater u: Update((PrintingRankingWidget) widget, u); break;
+                case NetworkUsageRankingWidgetUpdater u: Update((NetworkUsageRankingWidget) widget, u); break;
+                case UpdateUnclosedTicketsStatisticsWidgetUpdater u: Update((UnclosedTicketsStatisticsWidget) widget, u); break;
+                case BaseDataGuardWidgetUpdater u: Update((BaseDataGuardWidget) widget, u); break;
+                case RecentFileOperationsWidgetUpdater u: Update((RecentFileOperationsWidget) widget, u); break;
+                case RecentlyConnectedDevicesWidgetUpdater u: Update((RecentlyConnectedDevicesWidget) widget, u); break;
+                case UnproductiveTimeRankingWidgetUpdater u: Update((UnproductiveTimeRankingWidget) widget, u); break;
+                case ProductivityRankingWidgetUpdater u: Update((ProductivityRankingWidget) widget, u); break;
+                case SlaWidgetUpdater u: Update((BaseSlaWidget) widget, u); break;
+            }
+
             widget.LastUpdateDateTime = DateTime.UtcNow;
         }
 
@@ -333,9 +371,9 @@ namespace Tallarel.SecurityDashboard.Dashboard
             {
                 widget.CategoryFilter = updater.CategoryFilter;
             }
-            // Category filtering applies only to CategoryAges. Any other statistic type clears the
+            // Category filtering applies only to the Category statistic. Any other statistic type clears the
             // included categories, whether or not new ones were sent.
-            if (widget.StatisticType == DomainModel.Dashboard.Helpdesk.UnclosedTicketsStatisticType.CategoryAges)
+            if (widget.StatisticType == DomainModel.Dashboard.Helpdesk.UnclosedTicketsStatisticType.Category)
             {
                 if (updater.CategoryIds.NeedsUpdate)
                 {
@@ -387,9 +425,9 @@ namespace Tallarel.SecurityDashboard.Dashboard
                 widget.GroupId = string.Empty;
             }
 
-            // The map id is kept only under the Maps filter and is set to null for any other
+            // The map id is kept only under the Map filter and is set to null for any other
             // filter type.
-            if (widget.FilterType == DomainModel.Dashboard.DataGuard.FilterType.Maps)
+            if (widget.FilterType == DomainModel.Dashboard.DataGuard.FilterType.Map)
             {
                 if (updater.MapId.NeedsUpdate)
                 {
@@ -424,7 +462,7 @@ namespace Tallarel.SecurityDashboard.Dashboard
             }
 
             // Same rules as RecentFileOperationsWidget. Group settings survive only under the
-            // Group filter, and the map id only under the Maps filter.
+            // Group filter, and the map id only under the Map filter.
             if (widget.FilterType == DomainModel.Dashboard.DataGuard.FilterType.Group)
             {
                 if (updater.GroupType.NeedsUpdate)
@@ -442,7 +480,7 @@ namespace Tallarel.SecurityDashboard.Dashboard
                 widget.GroupId = string.Empty;
             }
 
-            if (widget.FilterType == DomainModel.Dashboard.DataGuard.FilterType.Maps)
+            if (widget.FilterType == DomainModel.Dashboard.DataGuard.FilterType.Map)
             {
                 if (updater.MapId.NeedsUpdate)
                 {

@@ -3,6 +3,7 @@ using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.DataGuard;
 using Tallarel.SecurityDashboard.nVision.Proxy.Data;
 using Tallarel.SecurityDashboard.RestModels.Widget.DataGuard;
+using AntivirusWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.DataGuard.AntivirusWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.DataGuard
 {

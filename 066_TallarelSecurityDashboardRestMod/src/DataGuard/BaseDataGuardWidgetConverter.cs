@@ -9,6 +9,7 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.DataGuard
     using Tallarel.SecurityDashboard.nVision.Proxy.Data;
     using Tallarel.SecurityDashboard.RestModels.Widget.DataGuard;
     using Vision.Web.PropertyUpdater;
+    using BaseDataGuardWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.DataGuard.BaseDataGuardWidget;
     /// <summary>
     /// Shared update logic for device-protection widgets: checks the map, then fills only the
     /// changed map and sort settings.

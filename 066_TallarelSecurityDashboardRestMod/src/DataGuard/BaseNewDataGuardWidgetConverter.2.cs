@@ -7,6 +7,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard.DataGuard;
 using Tallarel.SecurityDashboard.nVision.Proxy.Data;
 using Tallarel.SecurityDashboard.RestModels.Widget.DataGuard;
 using Tallarel.SecurityDashboard.Widgets;
+using BaseDataGuardWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.DataGuard.BaseDataGuardWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.DataGuard;
 

@@ -4,6 +4,7 @@ using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.DataGuard;
 using Tallarel.SecurityDashboard.nVision.Proxy.Data;
 using Tallarel.SecurityDashboard.RestModels.Widget.DataGuard;
+using FirewallWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.DataGuard.FirewallWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.DataGuard;
 

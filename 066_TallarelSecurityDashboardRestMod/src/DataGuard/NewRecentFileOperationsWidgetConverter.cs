@@ -9,6 +9,7 @@ using Tallarel.SecurityDashboard.RestModels.Widget.DataGuard;
 using Tallarel.SecurityDashboard.Widgets;
 
 using FilterType = Tallarel.SecurityDashboard.DomainModel.Dashboard.DataGuard.FilterType;
+using RecentFileOperationsWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.DataGuard.RecentFileOperationsWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.DataGuard
 {

@@ -7,6 +7,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard.DataGuard;
 using Tallarel.SecurityDashboard.nVision.Proxy.Data;
 using Tallarel.SecurityDashboard.RestModels.Widget.DataGuard;
 using Tallarel.SecurityDashboard.Widgets;
+using RecentlyConnectedDevicesWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.DataGuard.RecentlyConnectedDevicesWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.DataGuard
 {

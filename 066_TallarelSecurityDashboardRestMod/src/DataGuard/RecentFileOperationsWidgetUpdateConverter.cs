@@ -33,7 +33,7 @@ internal class RecentFileOperationsWidgetUpdateConverter : IRestUpdateModelConve
     {
         // A map is checked only in atlas filter mode and only when given, so a null map id passes
         // here.
-        if (restModel.FilterType == DomainModel.Dashboard.DataGuard.FilterType.Atlas)
+        if (restModel.FilterType == DomainModel.Dashboard.DataGuard.FilterType.Map)
         {
             if (restModel.MapId != null)
             {
@@ -44,7 +44,7 @@ internal class RecentFileOperationsWidgetUpdateConverter : IRestUpdateModelConve
 
         // A group is looked up only in groups mode with a non-empty group type; a null or empty
         // type skips the check.
-        if (restModel.FilterType == DomainModel.Dashboard.DataGuard.FilterType.Groups 
+        if (restModel.FilterType == DomainModel.Dashboard.DataGuard.FilterType.Group 
             && (restModel.GroupType?.Length > 0))
         {
             Require.IsTrue(_nVisionGroupsService.GetGroup(restModel.GroupType, restModel.GroupId)

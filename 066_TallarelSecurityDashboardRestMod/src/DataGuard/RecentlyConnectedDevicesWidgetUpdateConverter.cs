@@ -32,7 +32,7 @@ internal class RecentlyConnectedDevicesWidgetUpdateConverter : IRestUpdateModelC
     public BaseWidgetUpdater Convert(Guid pkey, UpdateRecentlyConnectedDevicesWidget restModel)
     {
         // A map is checked only in atlas mode and only when a map id is given.
-        if (restModel.FilterType == DomainModel.Dashboard.DataGuard.FilterType.Atlas)
+        if (restModel.FilterType == DomainModel.Dashboard.DataGuard.FilterType.Map)
         {
             if (restModel.MapId != null)
             {
@@ -42,7 +42,7 @@ internal class RecentlyConnectedDevicesWidgetUpdateConverter : IRestUpdateModelC
         }
 
         // The group lookup runs only in groups mode with a non-empty group type.
-        if (restModel.FilterType == DomainModel.Dashboard.DataGuard.FilterType.Groups 
+        if (restModel.FilterType == DomainModel.Dashboard.DataGuard.FilterType.Group 
             && (restModel.GroupType?.Length > 0))
         {
             Require.IsTrue(_nVisionGroupsService.GetGroup(restModel.GroupType, restModel.GroupId)

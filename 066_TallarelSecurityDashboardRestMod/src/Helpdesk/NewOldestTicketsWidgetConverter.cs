@@ -3,6 +3,7 @@ using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.Helpdesk;
 using Tallarel.SecurityDashboard.RestModels.Widget.Helpdesk;
 using Tallarel.SecurityDashboard.Widgets;
+using OldestTicketsWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Helpdesk.OldestTicketsWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Helpdesk
 {

@@ -5,6 +5,7 @@ using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.Helpdesk;
 using Tallarel.SecurityDashboard.RestModels.Widget.Helpdesk;
 using Tallarel.SecurityDashboard.Widgets;
+using UnclosedTicketsStatisticsWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Helpdesk.UnclosedTicketsStatisticsWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Helpdesk
 {
@@ -23,7 +24,7 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Helpdesk
         {
             // Category limits apply only to the by-category type; other types skip both checks and
             // get no category settings.
-            if (restModel.StatisticType == UnclosedTicketsStatisticType.ByCategory) {
+            if (restModel.StatisticType == UnclosedTicketsStatisticType.Category) {
                 // A null CategoryIds gives a null length, which compares false, so null fails here
                 // unless the filter is All.
                 Require.IsTrue(restModel.CategoryFilter == CategoryFilter.All || restModel.CategoryIds?.Length > 0,
@@ -42,9 +43,9 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Helpdesk
                 Row = restModel.Row,
                 StatisticType = restModel.StatisticType,
                 Dashboard = _dashboardRepository.Get(restModel.DashboardId),
-                CategoryFilter = restModel.StatisticType == UnclosedTicketsStatisticType.ByCategory ? restModel.CategoryFilter : CategoryFilter.All,
-                IncludedCategories = restModel.StatisticType == UnclosedTicketsStatisticType.ByCategory &&
-                                     restModel.CategoryFilter == CategoryFilter.Included
+                CategoryFilter = restModel.StatisticType == UnclosedTicketsStatisticType.Category ? restModel.CategoryFilter : CategoryFilter.All,
+                IncludedCategories = restModel.StatisticType == UnclosedTicketsStatisticType.Category &&
+                                     restModel.CategoryFilter == CategoryFilter.Selected
                     ? restModel.CategoryIds
                     : null
             };

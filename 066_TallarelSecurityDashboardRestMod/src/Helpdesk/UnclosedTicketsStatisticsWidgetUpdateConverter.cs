@@ -42,7 +42,7 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Helpdesk
 
             // The requested type and filter decide this, not the stored ones, so switching either
             // in the same request takes effect.
-            if (restModel.StatisticType == UnclosedTicketsStatisticType.ByCategory && restModel.CategoryFilter == CategoryFilter.Include)
+            if (restModel.StatisticType == UnclosedTicketsStatisticType.Category && restModel.CategoryFilter == CategoryFilter.Selected)
             {
 
                 // The comparison ignores order. For example, stored {A,B} against requested {B,A}

@@ -8,6 +8,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard.Inventory;
 using Tallarel.SecurityDashboard.nVision.Proxy.Data;
 using Tallarel.SecurityDashboard.RestModels.Widget.Inventory;
 using Tallarel.SecurityDashboard.Widgets;
+using HardwareConfigurationChangesWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Inventory.HardwareConfigurationChangesWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Inventory
 {

@@ -7,6 +7,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard.Inventory;
 using Tallarel.SecurityDashboard.nVision.Proxy.Data;
 using Tallarel.SecurityDashboard.RestModels.Widget.Inventory;
 using Tallarel.SecurityDashboard.Widgets;
+using SoftwareConfigurationChangesWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Inventory.SoftwareConfigurationChangesWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Inventory
 {

@@ -7,6 +7,7 @@ using Tallarel.SecurityDashboard.nVision.Proxy.Views;
 using Tallarel.SecurityDashboard.RestModels.Widget.Network;
 using System.Linq;
 using Tallarel.SecurityDashboard.Widgets;
+using CounterWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Network.CounterWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
 {

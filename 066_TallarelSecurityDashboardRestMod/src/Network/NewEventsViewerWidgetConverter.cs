@@ -8,6 +8,7 @@ using Tallarel.SecurityDashboard.nVision.Proxy.Views;
 using Tallarel.SecurityDashboard.RestModels.Widget.Network;
 using Tallarel.SecurityDashboard.Widgets;
 using System.Linq;
+using EventsViewerWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Network.EventsViewerWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
 {

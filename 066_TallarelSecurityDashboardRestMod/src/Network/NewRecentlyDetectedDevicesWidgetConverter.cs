@@ -6,6 +6,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard.Network;
 using Tallarel.SecurityDashboard.nVision.Proxy.Data;
 using Tallarel.SecurityDashboard.RestModels.Widget.Network;
 using Tallarel.SecurityDashboard.Widgets;
+using RecentlyDetectedDevicesWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Network.RecentlyDetectedDevicesWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
 {

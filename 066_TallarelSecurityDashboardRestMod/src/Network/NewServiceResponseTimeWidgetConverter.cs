@@ -7,6 +7,7 @@ using Tallarel.SecurityDashboard.nVision.Proxy.Views;
 using Tallarel.SecurityDashboard.RestModels.Widget.Network;
 using Tallarel.SecurityDashboard.Widgets;
 using System.Linq;
+using ServiceResponseTimeWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Network.ServiceResponseTimeWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
 {

@@ -11,6 +11,7 @@ using Tallarel.SecurityDashboard.RestModels.Widget;
 using Tallarel.SecurityDashboard.RestModels.Widget.SmartTime;
 using Tallarel.SecurityDashboard.Users.Groups;
 using Tallarel.SecurityDashboard.Widgets;
+using ProductivityRankingWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.SmartTime.ProductivityRankingWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.SmartTime
 {

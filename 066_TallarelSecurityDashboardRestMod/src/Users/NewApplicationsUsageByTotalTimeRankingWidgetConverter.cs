@@ -7,6 +7,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard.Users;
 using Tallarel.nVision.Web.RestApi.Converters;
 using Tallarel.SecurityDashboard.RestModels.Widget.Users;
 using Tallarel.SecurityDashboard.Widgets;
+using ApplicationsUsageByTotalTimeRankingWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Users.ApplicationsUsageByTotalTimeRankingWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Users
 {

@@ -7,6 +7,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard.Users;
 using Tallarel.nVision.Web.RestApi.Converters;
 using Tallarel.SecurityDashboard.RestModels.Widget.Users;
 using Tallarel.SecurityDashboard.Widgets;
+using ApplicationsUsageByActivityTimeRankingWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Users.ApplicationsUsageByActivityTimeRankingWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Users
 {

@@ -7,6 +7,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard.Users;
 using Tallarel.SecurityDashboard.nVision.Proxy.Data;
 using Tallarel.SecurityDashboard.RestModels.Widget.Users;
 using Tallarel.SecurityDashboard.Widgets;
+using NetworkUsageRankingWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Users.NetworkUsageRankingWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Users
 {

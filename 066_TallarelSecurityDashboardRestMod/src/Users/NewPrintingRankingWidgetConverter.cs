@@ -10,6 +10,7 @@ using Tallarel.SecurityDashboard.nVision.Proxy.Data;
 using Tallarel.SecurityDashboard.RestModels.Widget;
 using Tallarel.SecurityDashboard.RestModels.Widget.Users;
 using Tallarel.SecurityDashboard.Widgets;
+using PrintingRankingWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Users.PrintingRankingWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Users
 {

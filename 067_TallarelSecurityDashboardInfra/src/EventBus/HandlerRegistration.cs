@@ -9,9 +9,9 @@ namespace Tallarel.SecurityDashboard.Infra.EventBus
     public class HandlerRegistration : HandlerRegistration<HandlerGroup>
     {
         /// <summary>
-        /// Handlers registered without an explicit group land in the Domain group.
+        /// Handlers registered without an explicit group land in the Default group.
         /// </summary>
-        public HandlerRegistration(Type handlerType, HandlerGroup group = HandlerGroup.Domain) : base(handlerType, group)
+        public HandlerRegistration(Type handlerType, HandlerGroup group = HandlerGroup.Default) : base(handlerType, group)
         {
         }
     }
@@ -24,7 +24,7 @@ namespace Tallarel.SecurityDashboard.Infra.EventBus
         where THandler : IHandle<TDomainEvent>
         where TDomainEvent : class, IDomainEvent
     {
-        public HandlerRegistration(HandlerGroup group = HandlerGroup.Domain) : base(typeof(THandler), group)
+        public HandlerRegistration(HandlerGroup group = HandlerGroup.Default) : base(typeof(THandler), group)
         {
         }
     }

@@ -16,12 +16,12 @@ internal static class DeviceTypeMappingHelper
     public static Dictionary<DgDeviceType, string[]> DeviceTypeMapping = new()
     {
         { DgDeviceType.HardDisk, new[] { "hardDisk" } },
-        { DgDeviceType.RemovableDrive, new[] { "usbStorage" } },
-        { DgDeviceType.DataStorage, new[] { "storage" } },
-        { DgDeviceType.VirtualDrive, new[] { "virtualVolume" } },
-        { DgDeviceType.FloppyDrive, new[] { "floppy" } },
+        { DgDeviceType.UsbStorage, new[] { "usbStorage" } },
+        { DgDeviceType.Storage, new[] { "storage" } },
+        { DgDeviceType.VirtualVolume, new[] { "virtualVolume" } },
+        { DgDeviceType.Floppy, new[] { "floppy" } },
         { DgDeviceType.OpticalDrive, new[] { "opticalDrive" } },
-        { DgDeviceType.MemoryCard, new[] { "secureDigital" } },
+        { DgDeviceType.SecureDigital, new[] { "secureDigital" } },
         {
             DgDeviceType.Other, new[]
             {

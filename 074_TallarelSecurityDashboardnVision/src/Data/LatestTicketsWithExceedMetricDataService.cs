@@ -29,8 +29,8 @@ public class LatestTicketsWithExceedMetricDataService : IWidgetDataService<Lates
         Require.IsTrue(
             _activeModulesConfig.NVisionActiveModules.HasValue &&
             _activeModulesConfig.NVisionActiveModules.Value.IsModuleActiveInApp(
-                NVisionActiveModules.HelpDesk),
-            () => new ModuleDisabledException(NVisionModules.HelpDesk));
+                NVisionActiveModules.Helpdesk),
+            () => new ModuleDisabledException(NVisionModules.Helpdesk));
 
         // The ordering argument is ignored. Only the widget's resolve-time setting is passed to
         // the hub request.

@@ -34,7 +34,7 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
             // disabled.
             Require.IsTrue(
                 _activeModulesConfig.NVisionActiveModules.HasValue &&
-                _activeModulesConfig.NVisionActiveModules.Value.IsModuleActiveInApp(NVisionActiveModules.SmartTime),
+                _activeModulesConfig.NVisionActiveModules.Value.IsModuleActiveInApp(NVisionActiveModules.BusinessView),
                 () => new ModuleDisabledException(NVisionModules.SmartTime));
 
             // The group is looked up in the local repository, not in the nVision groups used by
@@ -43,9 +43,11 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
                 () => new GroupNotFoundException(widget.GroupId));
             // The window is local midnight today to midnight tomorrow, for example 00:00 on the
             // 5th to 00:00 on the 6th.
+            // Ascending order lists the least productive users first, descending the most
+            // productive.
             switch (widget.ProductivitySorting)
             {
-                case ProductivitySortingOrder.UnProductive:
+                case ProductivitySortingOrder.Asc:
                     var productivityUserMostUnProductiveModel = new ProductivityUsersMostUnProductiveModel
                     {
                         GroupId = widget.GroupId,
@@ -53,7 +55,7 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
                         To = DateTime.Today.AddDays(1)
                     };
                     return HubProvider.Get(productivityUserMostUnProductiveModel);
-                case ProductivitySortingOrder.Productive:
+                case ProductivitySortingOrder.Desc:
                     var productivityUserMostProductiveModel = new ProductivityUsersMostProductiveModel
                     {
                         GroupId = widget.GroupId,

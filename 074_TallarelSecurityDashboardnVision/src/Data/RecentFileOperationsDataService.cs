@@ -30,11 +30,11 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
 		/// </summary>
 		private readonly Dictionary<FileOperation, string[]> _fileOperationsMapping = new Dictionary<FileOperation, string[]>
 		{
-			{FileOperation.Create, new[] {"created"}},
+			{FileOperation.Created, new[] {"created"}},
 			{FileOperation.Modified, new[] {"modified"}},
-			{FileOperation.Delete, new[] {"deleted"}},
-			{FileOperation.Move, new[] {"moved"}},
-			{FileOperation.Rename, new[] {"renamed"}}
+			{FileOperation.Deleted, new[] {"deleted"}},
+			{FileOperation.Moved, new[] {"moved"}},
+			{FileOperation.Renamed, new[] {"renamed"}}
 		};
 
 		public RecentFileOperationsDataService(INVisionUsersInGroupService nVisionUsersInGroupService,
@@ -90,8 +90,8 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
 
 			query = query.Where(d => includedOperations.Contains(d.Action));
 
-			// The map filter applies only to Range filtering; a null map id leaves every map in.
-			if (widget.FilterType == FilterType.Range)
+			// The map filter applies only to Map filtering; a null map id leaves every map in.
+			if (widget.FilterType == FilterType.Map)
 			{
 				if (widget.MapId != null)
 				{

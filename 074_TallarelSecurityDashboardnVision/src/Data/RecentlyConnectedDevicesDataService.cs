@@ -82,8 +82,8 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
 				includedDeviceTypes.AddRange(DeviceTypeMappingHelper.DeviceTypeMapping[dgDeviceTypeItem]);
 			}
 			query = query.Where(d => includedDeviceTypes.Contains(d.DgDevice.Type));
-			// The map narrows results only for Range filtering and only when a map id is set.
-			if (widget.FilterType == FilterType.Range)
+			// The map narrows results only for Map filtering and only when a map id is set.
+			if (widget.FilterType == FilterType.Map)
 			{
 				if (widget.MapId != null)
 				{

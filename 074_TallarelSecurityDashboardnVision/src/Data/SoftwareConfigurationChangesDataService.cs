@@ -42,7 +42,7 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
             string wType;
             switch (widget.SoftwareEvent)
             {
-                case SoftwareEvent.Both:
+                case SoftwareEvent.All:
                     wType = "all";
                     break;
                 case SoftwareEvent.Installed:

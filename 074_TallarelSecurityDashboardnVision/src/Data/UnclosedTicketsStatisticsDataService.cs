@@ -35,12 +35,12 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
                 () => new ModuleDisabledException(NVisionModules.Helpdesk));
             switch (widget.StatisticType)
             {
-                case UnclosedTicketsStatisticType.ByPriority:
+                case UnclosedTicketsStatisticType.Priority:
                     return HubProvider.Get(new UnclosedTicketStatisticsByPriorityModel());
-                case UnclosedTicketsStatisticType.ByStatus:
+                case UnclosedTicketsStatisticType.Status:
                     return
                         HubProvider.Get(new UnclosedTicketStatisticsByStatusModel());
-                case UnclosedTicketsStatisticType.ByCategory:
+                case UnclosedTicketsStatisticType.Category:
                     // With CategoryFilter.All an empty id array is sent; otherwise the widget's
                     // chosen categories are sent.
                     return HubProvider.Get(new UnclosedTicketStatisticsByCategoryModel

@@ -34,8 +34,8 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
 
             // A null module set counts as disabled; the SmartTime monitor module must be active.
             Require.IsTrue<ModuleDisabledException>(_activeModulesConfig.NVisionActiveModules.HasValue &&
-                                                    _activeModulesConfig.NVisionActiveModules.Value.IsModuleActiveInApp(NVisionActiveModules.SmartTimeMonitor),
-                () => new ModuleDisabledException(NVisionModules.SmartTimemonitor));
+                                                    _activeModulesConfig.NVisionActiveModules.Value.IsModuleActiveInApp(NVisionActiveModules.BusinessView),
+                () => new ModuleDisabledException(NVisionModules.SmartTime));
 
             Require.IsTrue<GroupNotFoundException>(
                 _localUserGroupRepository.GetAll().Any(g => g.Id == widget.GroupId),

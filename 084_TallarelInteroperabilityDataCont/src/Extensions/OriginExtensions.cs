@@ -21,11 +21,18 @@ namespace Tallarel.Interoperability.DataContext.Extensions
             {
                 case OriginType.Local:
                     return ConnectionOriginType.Datacenter;
-                // Remote and Web origins both count as Web; any other origin type throws
+                // Remote and Web origins both count as Web; an origin type not listed throws
                 // ArgumentOutOfRangeException.
                 case OriginType.Remote:
                 case OriginType.Web:
                     return ConnectionOriginType.Web;
+                // The origins the service sets itself: nVision's calls come over Courier, jobs
+                // and user merging are background work.
+                case OriginType.NVision:
+                    return ConnectionOriginType.Courier;
+                case OriginType.UserMerging:
+                case OriginType.Job:
+                    return ConnectionOriginType.Background;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(origin.Type), origin.Type, null);
             }

@@ -5,7 +5,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard;
 
 namespace Tallarel.SecurityDashboard.DataContext.Configurations
 {
-    public class DashboardConfiguration : EntityTypeConfiguration<Dashboard>
+    public class DashboardConfiguration : EntityTypeConfiguration<DomainModel.Dashboard.Dashboard>
     {
         public DashboardConfiguration()
         {

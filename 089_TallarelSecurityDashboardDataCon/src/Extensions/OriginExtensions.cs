@@ -25,6 +25,16 @@ namespace Tallarel.SecurityDashboard.DataContext.Extensions
                     return ConnectionOriginType.Local;
                 case OriginType.Wan:
                     return ConnectionOriginType.Remote;
+                // The origins the dashboards set themselves: users and shared-link viewers come
+                // over REST, nVision's calls over Courier, and the handler jobs run in the
+                // background.
+                case OriginType.User:
+                case OriginType.SharedDashboardLink:
+                    return ConnectionOriginType.User;
+                case OriginType.NVision:
+                    return ConnectionOriginType.Courier;
+                case OriginType.Job:
+                    return ConnectionOriginType.Background;
                 default:
                     // New origin types must be mapped here or calls throw.
                     throw new ArgumentOutOfRangeException(nameof(origin.Type), origin.Type, null);

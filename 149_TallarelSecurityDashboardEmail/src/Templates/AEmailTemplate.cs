@@ -1,4 +1,5 @@
 using Tallarel.SecurityDashboard.Domain.Model.Utils.Email;
+using ATemplateData = Tallarel.SecurityDashboard.Domain.Model.Utils.Email.ATemplateData;
 using Tallarel.Core.Domain.Model.Utils.Email;
 using Tallarel.Core.Domain.Model.Utils.Email.Template;
 using System;

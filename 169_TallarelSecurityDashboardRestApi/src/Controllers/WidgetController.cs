@@ -132,7 +132,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
 
         [HttpPut]
         [Route("{id:guid}")]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult UpdateWidget([FromUri] Guid id, [FromBody][SwaggerPolymorphicRequest] UpdateWidget updateWidget)
         {
             this.RequireAuthentication();
@@ -151,7 +151,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
 
         [HttpPatch]
         [Route("{id:guid}")]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult MoveWidget([FromUri] Guid id, [FromBody] WidgetMoveModel updateWidget)
         {
             this.RequireAuthentication();
@@ -183,7 +183,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
 
         [HttpPost]
         [Route("{id:guid}/position")]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult UpdatePosition([FromUri] Guid id, [FromBody] WidgetPosition update)
         {
             this.RequireAuthentication();
@@ -205,7 +205,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
         /// </summary>
         [HttpDelete]
         [Route("{widgetId}")]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult Delete(Guid widgetId)
         {
             this.RequireAuthentication();
@@ -412,8 +412,8 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
         [HttpGet]
         [Route("devices")]
         [SwaggerResponse(HttpStatusCode.OK, typeof(Device), Description = "Device")]
-        [SwaggerDefaultValue(paramName: "offset", defaultValue: "0")]
-        [SwaggerDefaultValue(paramName: "limit", defaultValue: "10")]
+        [SwaggerDefaultValue("offset", "0")]
+        [SwaggerDefaultValue("limit", "10")]
         public IHttpActionResult GetDevicesOnMap([FromUri] DeviceOnMapSpecyficationQueryParams queryParams)
         {
             this.RequireAuthentication();

@@ -2,7 +2,6 @@ using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.DomainEvents;
-using Tallarel.SecurityDashboard.DomainModel.SecurityDashboards;
 
 namespace Tallarel.SecurityDashboard.Handlers.SecurityDashboards
 {

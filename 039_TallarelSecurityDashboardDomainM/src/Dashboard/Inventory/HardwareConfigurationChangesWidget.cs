@@ -45,7 +45,7 @@ namespace Tallarel.SecurityDashboard.DomainModel.Dashboard.Inventory
         /// </summary>
         public int? MapId { get; set; }
         
-        public override NVisionModules NVisionModule { get { return NVisionModules.Security; } }
+        public override NVisionModules NVisionModule { get { return NVisionModules.Inventory; } }
 
         public override int Height { get { return 2; } }
 

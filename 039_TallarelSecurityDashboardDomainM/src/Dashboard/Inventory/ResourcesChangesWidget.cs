@@ -8,7 +8,7 @@ namespace Tallarel.SecurityDashboard.DomainModel.Dashboard.Inventory
     public class ResourcesChangesWidget : Widget
     {
         public int? MapId { get; set; }
-        public override NVisionModules NVisionModule { get { return NVisionModules.Security; } }
+        public override NVisionModules NVisionModule { get { return NVisionModules.Inventory; } }
 
         public override int Height { get { return 2; } }
 

@@ -7,7 +7,7 @@ namespace Tallarel.SecurityDashboard.DomainModel.Dashboard.Inventory
     public class SoftwareConfigurationChangesWidget: Widget
     {
         public int? MapId { get; set; }
-        public override NVisionModules NVisionModule { get { return NVisionModules.Security; } }
+        public override NVisionModules NVisionModule { get { return NVisionModules.Inventory; } }
 
         public SoftwareAuditStatus SoftwareAuditStatus { get; set; }
 

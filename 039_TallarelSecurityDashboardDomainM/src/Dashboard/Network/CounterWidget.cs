@@ -17,7 +17,7 @@ namespace Tallarel.SecurityDashboard.DomainModel.Dashboard.Network
         /// The range unit is not fixed in this class; the value is only stored.
         /// </summary>
         public int DisplayRange { get; set; }
-        public override NVisionModules NVisionModule => NVisionModules.NetworkDiscovery;
+        public override NVisionModules NVisionModule => NVisionModules.Network;
         public override int Height => 1;
         public override int Width => 1;
         #endregion

@@ -63,7 +63,7 @@ namespace Tallarel.SecurityDashboard.DomainModel.Dashboard.Network
         }
 
         public int? MapId { get; set; }
-        public override NVisionModules NVisionModule => NVisionModules.NetworkDiscovery;
+        public override NVisionModules NVisionModule => NVisionModules.Network;
         public override int Height => 2;
         public override int Width => 2;
         #endregion

@@ -12,7 +12,7 @@ namespace Tallarel.SecurityDashboard.DomainModel.Dashboard.Network
         /// Nullable, so the widget can exist with no map selected.
         /// </summary>
         public int? MapId { get; set; }
-        public override NVisionModules NVisionModule => NVisionModules.NetworkDiscovery;
+        public override NVisionModules NVisionModule => NVisionModules.Network;
         public override int Height => 1;
         public override int Width => 2;
         #endregion

@@ -13,7 +13,7 @@ namespace Tallarel.SecurityDashboard.DomainModel.Dashboard.Network
         /// </summary>
         public int DeviceId { get; set; }
         public int DisplayRange { get; set; }
-        public override NVisionModules NVisionModule => NVisionModules.NetworkDiscovery;
+        public override NVisionModules NVisionModule => NVisionModules.Network;
         public int ServiceId { get; set; }
         public override int Height => 1;
         public override int Width => 1;

@@ -10,7 +10,7 @@ namespace Tallarel.SecurityDashboard.DomainModel.Dashboard.Users
         public string GroupId { get; set; }
 
         public string GroupType { get; set; }
-        public override NVisionModules NVisionModule { get { return NVisionModules.Monitoring; } }
+        public override NVisionModules NVisionModule { get { return NVisionModules.Users; } }
 
         /// <summary>
         /// Shows the top 10 entries unless this is set otherwise.

@@ -5,6 +5,7 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Helpdesk.Latest
     using DomainModel.Dashboard.Helpdesk;
     using RestModels.Widget.Helpdesk.LatestTicketsWithExceedMetric;
     using Tallarel.SecurityDashboard.Widgets;
+    using LatestTicketsWithExceedMetricWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Helpdesk.LatestTicketsWithExceedMetricWidget;
 
     /// <summary>
     /// Builds a new latest-tickets widget, copying the time resolve type and date-time column mode

@@ -5,6 +5,7 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Helpdesk.Latest
     using DomainModel.Dashboard.Helpdesk;
     using RestModels.Widget.Helpdesk.UpcomingSLAMetricWarningsWidget;
     using Tallarel.SecurityDashboard.Widgets;
+    using UpcomingSLAMetricWarningsWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Helpdesk.UpcomingSLAMetricWarningsWidget;
 
     /// <summary>
     /// Builds a new upcoming SLA warnings widget with the same fields as the latest-tickets widget.

@@ -1,5 +1,6 @@
 using Tallarel.nVision.Web.InternalCommunication.EventHub.Context;
 using Tallarel.nVision.Web.InternalCommunication.EventHub.Model;
+using Tallarel.nVision.Web.InternalCommunication.EventHub.Model.Response;
 using Tallarel.nVision.Web.InternalCommunication.EventHub.Model.Request.SecurityDashboard;
 using Tallarel.nVision.Web.InternalCommunication.Handlers.BusinessView;
 

@@ -10,7 +10,7 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk.BaseHandl
     /// Routes CategoriesTreeModel requests in the helpdesk context to CategoriesTreeHandler, which
     /// does the actual work.
     /// </summary>
-    public class CategoriesTreeBaseHandler : EventHub.InternalCommunicationHandlerBase<HelpdeskInternalCommunicationContext, CategoriesTreeModel>
+    public class CategoriesTreeBaseHandler : InternalCommunicationHandlerBase<HelpdeskInternalCommunicationContext, CategoriesTreeModel>
     {
         protected override IResponse Handle(CategoriesTreeModel request, IInternalCommunicationContext ctx)
         {

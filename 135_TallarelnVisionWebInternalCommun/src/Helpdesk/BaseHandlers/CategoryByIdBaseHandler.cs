@@ -10,7 +10,7 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk.BaseHandl
     /// Routes CategoryById requests in the helpdesk context to CategoryByIdHandler, which does the
     /// actual work.
     /// </summary>
-    public class CategoryByIdBaseHandler : EventHub.InternalCommunicationHandlerBase<HelpdeskInternalCommunicationContext, CategoryById>
+    public class CategoryByIdBaseHandler : InternalCommunicationHandlerBase<HelpdeskInternalCommunicationContext, CategoryById>
     {
         protected override IResponse Handle(CategoryById request, IInternalCommunicationContext ctx)
         {

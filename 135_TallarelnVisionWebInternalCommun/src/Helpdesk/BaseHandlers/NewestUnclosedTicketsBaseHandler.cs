@@ -11,7 +11,7 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk.BaseHandl
     /// Routes NewestUnclosedTicketsModel requests in the helpdesk context to
     /// NewestUnclosedTicketsHandler, which does the actual work.
     /// </summary>
-    public class NewestUnclosedTicketsBaseHandler : EventHub.InternalCommunicationHandlerBase<HelpdeskInternalCommunicationContext, NewestUnclosedTicketsModel>
+    public class NewestUnclosedTicketsBaseHandler : InternalCommunicationHandlerBase<HelpdeskInternalCommunicationContext, NewestUnclosedTicketsModel>
     {
         protected override IResponse Handle(NewestUnclosedTicketsModel request, IInternalCommunicationContext ctx)
         {

@@ -11,7 +11,7 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk.BaseHandl
     /// Routes OldestUnclosedTicketsModel requests in the helpdesk context to
     /// OldestUnclosedTicketsHandler, which does the actual work.
     /// </summary>
-    public class OldestUnclosedTicketsBaseHandler : EventHub.InternalCommunicationHandlerBase<HelpdeskInternalCommunicationContext, OldestUnclosedTicketsModel>
+    public class OldestUnclosedTicketsBaseHandler : InternalCommunicationHandlerBase<HelpdeskInternalCommunicationContext, OldestUnclosedTicketsModel>
     {
         protected override IResponse Handle(OldestUnclosedTicketsModel request, IInternalCommunicationContext ctx)
         {

@@ -10,7 +10,7 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk.BaseHandl
     /// Routes UnclosedTicketStatisticsByCategoryModel requests in the helpdesk context to
     /// UnclosedTicketStatisticsByCategoryHandler, which does the actual work.
     /// </summary>
-    public class UnclosedTicketStatisticsByCategoryBaseHandler : EventHub.InternalCommunicationHandlerBase<HelpdeskInternalCommunicationContext, UnclosedTicketStatisticsByCategoryModel>
+    public class UnclosedTicketStatisticsByCategoryBaseHandler : InternalCommunicationHandlerBase<HelpdeskInternalCommunicationContext, UnclosedTicketStatisticsByCategoryModel>
     {
         protected override IResponse Handle(UnclosedTicketStatisticsByCategoryModel request, IInternalCommunicationContext ctx)
         {

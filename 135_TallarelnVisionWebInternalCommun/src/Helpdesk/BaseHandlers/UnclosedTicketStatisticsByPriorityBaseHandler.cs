@@ -11,7 +11,7 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk.BaseHandl
     /// Routes UnclosedTicketStatisticsByPriorityModel requests in the helpdesk context to
     /// UnclosedTicketStatisticsByPriorityHandler, which does the actual work.
     /// </summary>
-    public class UnclosedTicketStatisticsByPriorityBaseHandler : EventHub.InternalCommunicationHandlerBase<HelpdeskInternalCommunicationContext, UnclosedTicketStatisticsByPriorityModel>
+    public class UnclosedTicketStatisticsByPriorityBaseHandler : InternalCommunicationHandlerBase<HelpdeskInternalCommunicationContext, UnclosedTicketStatisticsByPriorityModel>
     {
         protected override IResponse Handle(UnclosedTicketStatisticsByPriorityModel request, IInternalCommunicationContext ctx)
         {

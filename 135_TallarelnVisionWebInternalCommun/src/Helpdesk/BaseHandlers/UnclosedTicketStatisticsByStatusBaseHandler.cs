@@ -10,7 +10,7 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk.BaseHandl
     /// Routes UnclosedTicketStatisticsByStatusModel requests in the helpdesk context to
     /// UnclosedTicketStatisticsByStatusHandler, which does the actual work.
     /// </summary>
-    public class UnclosedTicketStatisticsByStatusBaseHandler : EventHub.InternalCommunicationHandlerBase<HelpdeskInternalCommunicationContext, UnclosedTicketStatisticsByStatusModel>
+    public class UnclosedTicketStatisticsByStatusBaseHandler : InternalCommunicationHandlerBase<HelpdeskInternalCommunicationContext, UnclosedTicketStatisticsByStatusModel>
     {
         protected override IResponse Handle(UnclosedTicketStatisticsByStatusModel request, IInternalCommunicationContext ctx)
         {

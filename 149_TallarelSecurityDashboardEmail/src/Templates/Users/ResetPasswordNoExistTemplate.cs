@@ -1,5 +1,4 @@
 using Tallarel.Core.Domain.Model.Utils.Email;
-using Tallarel.SecurityDashboard.DomainModel.Cards;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.Email;
 using Tallarel.SecurityDashboard.DomainModel.Users;
 using Tallarel.SecurityDashboard.Domain.Model.Utils.Email;

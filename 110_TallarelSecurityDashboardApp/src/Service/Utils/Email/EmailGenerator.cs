@@ -4,6 +4,7 @@ using Tallarel.Core.Domain.Interface.Utils.Email;
 using Tallarel.Core.Domain.Model.Utils.Email.Template;
 using Tallarel.Core.App.Service.Utils.Email.PostProcessor;
 using Tallarel.SecurityDashboard.Domain.Model.Utils.Email;
+using ATemplateData = Tallarel.SecurityDashboard.Domain.Model.Utils.Email.ATemplateData;
 
 namespace Tallarel.SecurityDashboard.App.Service.Utils.Email
 {

@@ -30,7 +30,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Presentation.Presenters.Widgets.Hel
             // other combination, such as an Excluded filter, leaves the ids null and skips the
             // data service entirely.
             var includedCategoryIds = presentable.StatisticType == UnclosedTicketsStatisticType.Category &&
-                presentable.CategoryFilter == CategoryFilter.Included
+                presentable.CategoryFilter == CategoryFilter.Selected
                 ? presentable.IncludedCategories.ToArray()
                 : null;
 

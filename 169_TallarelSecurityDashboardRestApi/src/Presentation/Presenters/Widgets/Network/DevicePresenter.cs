@@ -3,6 +3,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard.Network;
 using Tallarel.SecurityDashboard.DomainModel.nVision;
 using Tallarel.SecurityDashboard.RestModels.Widget.Network;
 using Tallarel.SecurityDashboard.nVision.Proxy.Data;
+using DeviceModel = Tallarel.SecurityDashboard.RestModels.Widget.Network.DeviceModel;
 using DomainDevice = Tallarel.SecurityDashboard.DomainModel.nVision.Device;
 
 namespace Tallarel.SecurityDashboard.RestApi.Presentation.Presenters.Widgets.Network

@@ -1,0 +1,14 @@
+using Castle.MicroKernel.Registration;
+using Castle.MicroKernel.SubSystems.Configuration;
+using Castle.Windsor;
+
+namespace Tallarel.SecurityDashboard.Cryptography.CastleWindsor
+{
+    public class Installer : IWindsorInstaller
+    {
+        public void Install(IWindsorContainer container, IConfigurationStore store)
+        {
+            container.Register(Component.For<ITokenService>().ImplementedBy<TokenService>().LifestyleSingleton());
+        }
+    }
+}
