@@ -9,7 +9,6 @@ using Tallarel.nVisionDotNet.Interoperability.App.UserGroups.Services;
 using Tallarel.nVisionDotNet.Interoperability.App.Users.Repositories;
 using Tallarel.nVisionDotNet.Interoperability.App.Users.Services;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.Authentication;
-using Tallarel.nVisionDotNet.Interoperability.Contracts.Authorization;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.Common;
 using Tallarel.nVisionDotNet.Interoperability.Contracts.Users;
 using Tallarel.nVisionDotNet.Interoperability.Infrastructure.Authorization.Devices;
@@ -26,6 +25,12 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using DI = Microsoft.Extensions.DependencyInjection;
+using Tallarel.nVisionDotNet.FixedAssets.App.Extensions.DependencyInjection;
+using Tallarel.nVisionDotNet.FixedAssets.Infrastructure.Extensions.DependencyInjection;
+using Tallarel.nVisionDotNet.nVisionWebProxy.App.Extensions.DependencyInjection;
+using Tallarel.nVisionDotNet.nVisionWebProxy.Infrastructure.Extensions.DependencyInjection;
+using Tallarel.nVisionDotNet.RemoteAccess.App.Extensions.DependencyInjection;
+using Tallarel.nVisionDotNet.RemoteAccess.nVisionProxy.Extensions.DependencyInjection;
 
 namespace Tallarel.nVisionDotNet.Interoperability.Infrastructure.Extensions.DependencyInjection;
 
@@ -45,7 +50,7 @@ public static class ServiceCollectionExtensions
         // Runs in the background, so startup does not wait for the data refresh to finish.
         services.AddBackgroundModuleInitializer<RefreshInteroperabilityDataInitializer>();
 
-        services.AddTransient<IUserService, UserService>();
+        services.AddTransient<Services.Users.IUserService, Services.Users.UserService>();
         services.AddTransient<IUserThumbnail, UserThumbnail>();
         services.AddTransient<IUserGroupMembershipRefreshService, UserGroupMembershipRefreshService>();
 
@@ -60,6 +65,15 @@ public static class ServiceCollectionExtensions
 
         services.AddInteroperabilityAuthorizationHandlers();
 
+        // FixedAssets, RemoteAccess and the nVision Web event bus have no module of their own: their
+        // handlers answer this module's domain events and commands, so their services join here.
+        services.AddNVisionWebProxyAppServices()
+            .AddNVisionWebProxyInfrastructureServices();
+        services.AddFixedAssetsApplicationServices(configuration)
+            .AddFixedAssetsInfrastructureServices(configuration);
+        services.AddRemoteAccessAppServices(configuration)
+            .AddRemoteAccessNVisionProxyServices();
+
         return services;
     }
     
@@ -73,6 +87,8 @@ public static class ServiceCollectionExtensions
         services.AddDbContext<InteroperabilityDbContext>((provider, builder) =>
         {
             var cs = provider.GetRequiredService<Common.Infrastructure.DataAccess.IPostgreSqlConnectionStringProvider>().NVisionDotNetConnectionString;
+            // The model snapshot was written by an older EF Core, which only logged pending model changes.
+            builder.ConfigureWarnings(w => w.Ignore(Microsoft.EntityFrameworkCore.Diagnostics.RelationalEventId.PendingModelChangesWarning));
             builder.UseNpgsql(cs, options =>
             {
                 // Migrations are looked up in the assembly that defines the context, whatever the
