@@ -10,6 +10,6 @@ namespace Tallarel.nVisionDotNet.Reporting.App.Services
         /// <summary>
         /// The display values. Key is parameter name, value is display value.
         /// </summary>
-        IReadOnlyDictionary<string, (string paramName, string displayValue)> Values { get; }
+        IReadOnlyDictionary<string, (string Key, string Value)> Values { get; }
     }
 }

@@ -32,6 +32,6 @@ namespace Tallarel.nVisionDotNet.Reporting.App.Services
         /// <param name="layoutData"></param>
         /// <param name="reportParams"></param>
         /// <returns></returns>
-        IReadOnlyDictionary<string, (string paramName, string displayValue)> GetParameterDescriptions(byte[] layoutData, IEnumerable<IParameterOwner> reportParams);
+        IReadOnlyDictionary<string, (string Key, string Value)> GetParameterDescriptions(byte[] layoutData, IEnumerable<IParameterOwner> reportParams);
     }
 }

@@ -1,7 +1,6 @@
 using System.Text.Json.Serialization;
-using Tallarel.nVisionDotNet.Reporting.Contracts.ReportParameterSets.Values;
 
-namespace Tallarel.nVisionDotNet.Reporting.Contracts.ReportParameterSets;
+namespace Tallarel.nVisionDotNet.Reporting.Contracts.ReportParameterSets.Values;
 
 [JsonPolymorphic(TypeDiscriminatorPropertyName = "mode")]
 [JsonDerivedType(typeof(SingleValueReportParameterDto), "Single")]

@@ -2,7 +2,7 @@ using DevExpress.Xpo.Logger;
 
 namespace Tallarel.nVisionDotNet.Reporting.DevExpress.Common;
 
-public class XpoLogger : ILogger
+public class XpoLogger : global::DevExpress.Xpo.Logger.ILogger
 {
     /// <summary>
     /// Queries slower than one minute are logged as warnings. All others are logged at Debug level.

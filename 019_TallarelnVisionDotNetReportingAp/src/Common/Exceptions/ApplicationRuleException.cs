@@ -1,12 +1,11 @@
 using Tallarel.nVisionDotNet.Reporting.Contracts.Common;
-using AppApplicationRuleException = Tallarel.nVisionDotNet.Common.App.Exceptions.ApplicationRuleException;
 
 namespace Tallarel.nVisionDotNet.Reporting.App.Common.Exceptions
 {
     /// <summary>
     /// Thrown when an application rule is broken; carries a reporting ErrorCode.
     /// </summary>
-    public class ApplicationRuleException : AppApplicationRuleException<ErrorCode>
+    public class ApplicationRuleException : Tallarel.nVisionDotNet.Common.App.Exceptions.ApplicationRuleException<ErrorCode>
     {
         public ApplicationRuleException(ErrorCode errorCode,
             string message)

@@ -1,12 +1,11 @@
 using Tallarel.nVisionDotNet.Reporting.Contracts.Common;
-using AppConflictException = Tallarel.nVisionDotNet.Common.App.Exceptions.ConflictException;
 
 namespace Tallarel.nVisionDotNet.Reporting.App.Common.Exceptions
 {
     /// <summary>
     /// Thrown when a request conflicts with current state; carries a reporting ErrorCode.
     /// </summary>
-    public class ConflictException : AppConflictException<ErrorCode>
+    public class ConflictException : Tallarel.nVisionDotNet.Common.App.Exceptions.ConflictException<ErrorCode>
     {
         public ConflictException(ErrorCode errorCode,
             string message)

@@ -1,12 +1,11 @@
 using Tallarel.nVisionDotNet.Reporting.Contracts.Common;
-using AppForbiddenException = Tallarel.nVisionDotNet.Common.App.Exceptions.ForbiddenException;
 
 namespace Tallarel.nVisionDotNet.Reporting.App.Common.Exceptions
 {
     /// <summary>
     /// Thrown when the current user lacks permission; carries a reporting ErrorCode.
     /// </summary>
-    public class ForbiddenException : AppForbiddenException<ErrorCode>
+    public class ForbiddenException : Tallarel.nVisionDotNet.Common.App.Exceptions.ForbiddenException<ErrorCode>
     {
         public ForbiddenException(ErrorCode errorCode,
             string message)

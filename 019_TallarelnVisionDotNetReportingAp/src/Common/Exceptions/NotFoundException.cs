@@ -1,5 +1,4 @@
 using Tallarel.nVisionDotNet.Reporting.Contracts.Common;
-using AppNotFoundException = Tallarel.nVisionDotNet.Common.App.Exceptions.NotFoundException;
 
 namespace Tallarel.nVisionDotNet.Reporting.App.Common.Exceptions
 {
@@ -7,7 +6,7 @@ namespace Tallarel.nVisionDotNet.Reporting.App.Common.Exceptions
     /// Thrown when an entity is not found. It is sealed, and it has overloads for Guid, string and
     /// int identifiers to match the key types used.
     /// </summary>
-    public sealed class NotFoundException : AppNotFoundException<ErrorCode>
+    public sealed class NotFoundException : Tallarel.nVisionDotNet.Common.App.Exceptions.NotFoundException<ErrorCode>
     {
         public NotFoundException(Guid identifier,
             ErrorCode errorCode,

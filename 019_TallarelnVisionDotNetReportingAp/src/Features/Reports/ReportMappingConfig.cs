@@ -9,6 +9,10 @@ namespace Tallarel.nVisionDotNet.Reporting.App.Features.Reports;
 
 public class ReportMappingConfig : IRegister
 {
+    public void Register(TypeAdapterConfig config)
+    {
+    }
+
     /// <summary>
     /// Matches exact delivery error texts; any change to their wording falls through to None, not
     /// null. Null means no error message at all.
@@ -27,22 +31,22 @@ public class ReportMappingConfig : IRegister
 
         if (deliveryErrorMessage == "Mailbox is configured to not send e-mails.")
         {
-            return ReportDeliveryErrorCode.MailboxDoesNotSendEmails;
+            return ReportDeliveryErrorCode.MailboxSendingDisabled;
         }
 
         if (deliveryErrorMessage == "E-mail sending configuration is incomplete.")
         {
-            return ReportDeliveryErrorCode.EmailServerConfigurationIncomplete;
+            return ReportDeliveryErrorCode.MailerNotConfigured;
         }
 
         if (deliveryErrorMessage == "No recipient address could be read from the To field.")
         {
-            return ReportDeliveryErrorCode.NoRecipientAddress;
+            return ReportDeliveryErrorCode.NoRecipients;
         }
 
         if (deliveryErrorMessage == "E-mail sending failed.")
         {
-            return ReportDeliveryErrorCode.EmailSendingFailed;
+            return ReportDeliveryErrorCode.SendFailed;
         }
 
         // A result lost on restart and one never received within 24 hours both leave the outcome
@@ -50,10 +54,10 @@ public class ReportMappingConfig : IRegister
         if (deliveryErrorMessage == "E-mail delivery result was lost when the nVision service restarted." ||
             deliveryErrorMessage == "No e-mail delivery result was received within 24 hours.")
         {
-            return ReportDeliveryErrorCode.DeliveryResultUnknown;
+            return ReportDeliveryErrorCode.DeliveryResultLost;
         }
 
-        return ReportDeliveryErrorCode.None;
+        return ReportDeliveryErrorCode.UnexpectedError;
     }
 
     public static void DeserializeEmailAddresses(ReportListItemDto dto, ReportRecipientDto? scheduleRecipient)
@@ -78,9 +82,7 @@ public class ReportMappingConfig : IRegister
         // Delivered or Sent.
         var shouldUseScheduleFallback = emailAddresses.Count > 0 ||
             scheduleRecipient == null ||
-            deliveryStatus is not (
-                ReportDeliveryStatus.Delivered or
-                ReportDeliveryStatus.Sent);
+            deliveryStatus is not ReportDeliveryStatus.Sent;
 
         if (shouldUseScheduleFallback)
         {

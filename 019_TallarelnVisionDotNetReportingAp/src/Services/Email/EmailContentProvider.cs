@@ -25,7 +25,7 @@ public sealed class EmailContentProvider(
     /// <summary>
     /// Builds the localized subject and HTML body for the e-mail that delivers a scheduled report.
     /// </summary>
-    public async Task<(string Subject, string Body)> GetReportDeliveryMailAsync(Report report,
+    public async Task<(string Subject, string Content)> GetReportDeliveryMailAsync(Report report,
         ReportSchedule reportSchedule)
     {
         // Missing parameter JSON gives an empty list, so the e-mail shows no parameters.

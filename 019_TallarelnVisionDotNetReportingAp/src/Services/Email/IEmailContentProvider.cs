@@ -8,6 +8,6 @@ namespace Tallarel.nVisionDotNet.Reporting.App.Services.Email
         /// <summary>
         /// Builds the HTML body and subject for delivering a generated report under its schedule.
         /// </summary>
-        Task<(string htmlBody, string subject)> GetReportDeliveryMailAsync(Report report, ReportSchedule reportSchedule);
+        Task<(string Subject, string Content)> GetReportDeliveryMailAsync(Report report, ReportSchedule reportSchedule);
     }
 }

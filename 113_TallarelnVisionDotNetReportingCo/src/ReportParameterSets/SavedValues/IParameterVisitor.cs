@@ -10,5 +10,5 @@ public interface IParameterVisitor
     void SetValue<T>(string key, IEnumerable<T> values);
 
     void SetRange<T>(string key, T from, T to);
-    void SetRange<T>(string key, IEnumerable<(T From, T To)> ranges);
+    void SetRange<T>(string key, IEnumerable<(T from, T to)> ranges);
 }

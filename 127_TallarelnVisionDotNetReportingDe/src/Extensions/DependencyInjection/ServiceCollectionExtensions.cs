@@ -9,7 +9,6 @@ using DevExpress.Utils;
 using DevExpress.Xpo.Logger;
 using DevExpress.XtraReports.Configuration;
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraReports.Web;
 using DevExpress.XtraReports.Web.Extensions;
 using DevExpress.XtraReports.Web.ReportDesigner.Services;
 using DevExpress.XtraReports.Web.WebDocumentViewer;

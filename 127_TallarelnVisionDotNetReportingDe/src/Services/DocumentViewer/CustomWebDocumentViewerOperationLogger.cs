@@ -6,7 +6,6 @@ using Tallarel.nVisionDotNet.Reporting.App.Localization;
 using Tallarel.nVisionDotNet.Reporting.App.Services.EventLogs;
 using Tallarel.nVisionDotNet.Reporting.DevExpress.Extensions;
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraReports.Web.ClientControls;
 using DevExpress.XtraReports.Web.WebDocumentViewer;
 using MediatR;
 using Microsoft.Extensions.Localization;

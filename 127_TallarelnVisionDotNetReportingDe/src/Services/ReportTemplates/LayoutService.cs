@@ -16,7 +16,6 @@ using DevExpress.XtraReports.Parameters;
 using DevExpress.XtraReports.Services;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.Native;
 using Tallarel.nVisionDotNet.Common.App.IO;
 using MediatR;
 using Microsoft.Extensions.Localization;
@@ -73,7 +72,7 @@ internal class LayoutService : ILayoutService, IReportProvider
         }
     }
 
-    public IReadOnlyDictionary<string, (string displayValue, string displayName)> GetParameterDescriptions(byte[] layoutData, IEnumerable<IParameterOwner> reportParams)
+    public IReadOnlyDictionary<string, (string Key, string Value)> GetParameterDescriptions(byte[] layoutData, IEnumerable<IParameterOwner> reportParams)
     {
         // A null layout still yields a visitor with a null report, so descriptions are built from
         // the supplied parameters alone.

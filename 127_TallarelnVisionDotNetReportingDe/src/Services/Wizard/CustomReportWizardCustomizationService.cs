@@ -8,7 +8,6 @@ using Tallarel.nVisionDotNet.Common.App.Settings;
 using Tallarel.nVisionDotNet.Reporting.App.Localization;
 using Tallarel.nVisionDotNet.Reporting.DevExpress.Common;
 using Tallarel.nVisionDotNet.Reporting.DevExpress.Extensions;
-using DevExpress.DataAccess.Wizard.Model;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraReports.Wizards;

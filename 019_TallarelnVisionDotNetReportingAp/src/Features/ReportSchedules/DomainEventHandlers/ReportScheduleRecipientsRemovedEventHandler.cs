@@ -1,7 +1,6 @@
 using Tallarel.nVisionDotNet.Common.App.DomainEvents;
 using Tallarel.nVisionDotNet.Common.App.Messaging;
 using Tallarel.nVisionDotNet.Domain.ReportSchedules.Events;
-using Tallarel.nVisionDotNet.Domain.Users.Enums;
 using Tallarel.nVisionDotNet.Reporting.App.Services.EventLogs;
 using Microsoft.Extensions.Logging;
 

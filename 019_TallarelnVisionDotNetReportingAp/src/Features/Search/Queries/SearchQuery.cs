@@ -2,7 +2,6 @@ using Tallarel.nVisionDotNet.Common.App.Queries;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
 using Tallarel.nVisionDotNet.Common.Contracts.Queries.Pagination;
 using Tallarel.nVisionDotNet.Domain.ReportTemplates;
-using Tallarel.nVisionDotNet.Interoperability.Contracts.Errors;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
 using Tallarel.nVisionDotNet.Reporting.App.Services;
 using Tallarel.nVisionDotNet.Reporting.Contracts.ReportTemplates;

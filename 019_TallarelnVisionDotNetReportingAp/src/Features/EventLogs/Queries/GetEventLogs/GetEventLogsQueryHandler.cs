@@ -9,7 +9,6 @@ using Tallarel.nVisionDotNet.Common.App.Queries;
 using Tallarel.nVisionDotNet.Common.Contracts.Queries.Pagination;
 using Tallarel.nVisionDotNet.Domain.Aggregates;
 using Tallarel.nVisionDotNet.Domain.EventLogs;
-using Tallarel.nVisionDotNet.Domain.EventLogs.Events;
 using Tallarel.nVisionDotNet.Domain.Reports;
 using Tallarel.nVisionDotNet.Domain.Reports.Events;
 using Tallarel.nVisionDotNet.Domain.ReportSchedules.Events;

@@ -1,7 +1,6 @@
 using Tallarel.nVisionDotNet.Common.App.Queries;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
-using Tallarel.nVisionDotNet.Reporting.App.Common.Constants;
 using Tallarel.nVisionDotNet.Reporting.App.Services;
 using Tallarel.nVisionDotNet.Reporting.Contracts.ReportTemplateSpaces;
 using Microsoft.EntityFrameworkCore;

@@ -2,7 +2,6 @@ using Tallarel.nVisionDotNet.Common.App.Commands;
 using Tallarel.nVisionDotNet.Common.App.Exceptions;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
 using Tallarel.nVisionDotNet.Reporting.App.Extensions;
-using Tallarel.nVisionDotNet.Reporting.App.Features.ReportTemplates.Commands.CreateReportTemplate;
 using Tallarel.nVisionDotNet.Reporting.App.Services.ReportTemplates;
 using Tallarel.nVisionDotNet.Reporting.App.Services.ReportTemplates.PredefinedReportTemplates;
 using Tallarel.nVisionDotNet.Reporting.Contracts.Common;

@@ -1,12 +1,10 @@
 using Tallarel.nVisionDotNet.Common.App.Commands;
 using Tallarel.nVisionDotNet.Common.App.Messaging;
 using Tallarel.nVisionDotNet.Common.App.Settings;
-using Tallarel.nVisionDotNet.Domain.Assignments;
 using Tallarel.nVisionDotNet.Domain.Reports;
 using Tallarel.nVisionDotNet.Reporting.App.Extensions;
 using Tallarel.nVisionDotNet.Reporting.App.Features.Reports.AsyncCommands.CheckEmailDelivery;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
-using Tallarel.nVisionDotNet.Reporting.App.Features.Reports.Reports;
 using Tallarel.nVisionDotNet.Reporting.App.Services.Email;
 using Tallarel.nVisionDotNet.Reporting.Contracts.ReportSchedules;
 using Tallarel.nVisionDotNet.Reporting.nVisionProxy.Abstractions;

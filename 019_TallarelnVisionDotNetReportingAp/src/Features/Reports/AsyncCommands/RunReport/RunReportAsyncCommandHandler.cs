@@ -7,7 +7,6 @@ using Tallarel.nVisionDotNet.Common.App.Settings;
 using Tallarel.nVisionDotNet.Domain.Reports;
 using Tallarel.nVisionDotNet.Reporting.App.Extensions;
 using Tallarel.nVisionDotNet.Reporting.App.Features.Reports.AsyncCommands.DeliverReport;
-using Tallarel.nVisionDotNet.Reporting.App.Features.Reports.Reports;
 using Tallarel.nVisionDotNet.Reporting.App.Features.Reports.Repositories;
 using Tallarel.nVisionDotNet.Reporting.App.Services;
 using Tallarel.nVisionDotNet.Reporting.Contracts.ReportSchedules;

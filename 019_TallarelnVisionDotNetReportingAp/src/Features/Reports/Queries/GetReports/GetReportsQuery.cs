@@ -8,7 +8,6 @@ using Tallarel.nVisionDotNet.Domain.Reports;
 using Tallarel.nVisionDotNet.Reporting.App.Features.ReportSchedules.Services;
 using Tallarel.nVisionDotNet.Reporting.App.Features.Reports.Repositories;
 using Tallarel.nVisionDotNet.Reporting.App.Features.Reports.Specifications;
-using Tallarel.nVisionDotNet.Reporting.App.Features.ReportTemplates.Services;
 using Tallarel.nVisionDotNet.Reporting.App.Services;
 using Tallarel.nVisionDotNet.Reporting.Contracts.Reports;
 using Tallarel.nVisionDotNet.Reporting.Contracts.Reports.Query;
