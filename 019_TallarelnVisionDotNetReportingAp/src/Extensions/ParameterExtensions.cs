@@ -87,9 +87,9 @@ public static class ParameterExtensions
 
         DateTime? resolved = value.ValueMode switch
         {
-            DateTimeValueMode.Specific => value.Value,
-            DateTimeValueMode.CurrentTime => timestamp,
-            DateTimeValueMode.CurrentDate => timestamp.Date,
+            DateTimeValueMode.Value => value.Value,
+            DateTimeValueMode.Now => timestamp,
+            DateTimeValueMode.Today => timestamp.Date,
             _ => throw new ArgumentOutOfRangeException(nameof(value), value.ValueMode, "Unsupported date time value mode.")
         };
 
@@ -111,7 +111,7 @@ public static class ParameterExtensions
         // resolver throws for modes it does not know.
         var range = value.ValueMode switch
         {
-            DateRangeValueMode.Specific => value.Value,
+            DateRangeValueMode.Value => value.Value,
             DateRangeValueMode.DateRange => ResolveDateTimeRange(value.DateRange, timestamp),
             _ => ResolveDateTimeRange(value.ValueMode, timestamp)
         };
@@ -152,8 +152,8 @@ public static class ParameterExtensions
 
         return valueMode switch
         {
-            DateRangeValueMode.CurrentDate => [today, today],
-            DateRangeValueMode.YesterdayDate => [today.AddDays(-1), today.AddDays(-1)],
+            DateRangeValueMode.Today => [today, today],
+            DateRangeValueMode.Yesterday => [today.AddDays(-1), today.AddDays(-1)],
             DateRangeValueMode.Last7Days => [today.AddDays(-6), today],
             DateRangeValueMode.Last14Days => [today.AddDays(-13), today],
             DateRangeValueMode.Last30Days => [today.AddDays(-29), today],
@@ -207,7 +207,7 @@ public static class ParameterExtensions
         // Only YesterdayDate and PreviousMonth end at the last tick of their final local day. The
         // other modes (today, last N days, current month) end at the resolution timestamp, so the
         // range never reaches past the moment the snapshot was taken.
-        return valueMode is DateRangeValueMode.YesterdayDate or DateRangeValueMode.PreviousMonth
+        return valueMode is DateRangeValueMode.Yesterday or DateRangeValueMode.PreviousMonth
             ? ToUtcEndOfDay(endDate)
             : timestamp;
     }
@@ -242,7 +242,7 @@ public static class ParameterExtensions
         {
             if (layoutParameters.Any(x => !x.AllowNull))
             {
-                throw new ApplicationException(ErrorCode.ParameterMismatch, "Parameter values are required.");
+                throw new ApplicationException(ErrorCode.ParameterValuesInvalid, "Parameter values are required.");
             }
 
             return;
@@ -256,7 +256,7 @@ public static class ParameterExtensions
             // supplied are not reported, even when they do not allow null.
             if (!definitions.TryGetValue(parameter.Key, out var definition))
             {
-                throw new ApplicationException(ErrorCode.ParameterMismatch, $"Parameter '{parameter.Key}' not found in the template.");
+                throw new ApplicationException(ErrorCode.ParameterValuesInvalid, $"Parameter '{parameter.Key}' not found in the template.");
             }
 
             // The mode is taken from the DTO's runtime type and must match the definition before
@@ -264,7 +264,7 @@ public static class ParameterExtensions
             var isMulti = parameter is MultiValueReportParameterDto;
             if (isMulti != definition.MultiValue)
             {
-                throw new ApplicationException(ErrorCode.ParameterMismatch, $"Parameter '{parameter.Key}' mode mismatch. Expected {(definition.MultiValue ? "multi" : "single")}, got {(isMulti ? "multi" : "single")}.");
+                throw new ApplicationException(ErrorCode.ParameterValuesInvalid, $"Parameter '{parameter.Key}' mode mismatch. Expected {(definition.MultiValue ? "multi" : "single")}, got {(isMulti ? "multi" : "single")}.");
             }
 
             var actualType = parameter switch
@@ -275,7 +275,7 @@ public static class ParameterExtensions
             };
             if (actualType != definition.Type)
             {
-                throw new ApplicationException(ErrorCode.ParameterMismatch, $"Parameter '{parameter.Key}' type mismatch. Expected {definition.Type}, got {actualType}.");
+                throw new ApplicationException(ErrorCode.ParameterValuesInvalid, $"Parameter '{parameter.Key}' type mismatch. Expected {definition.Type}, got {actualType}.");
             }
         }
     }

@@ -16,7 +16,7 @@ namespace Tallarel.nVisionDotNet.Reporting.App.Extensions
             // deleted.
             return reports
                 .IgnoreQueryFilters()
-                .Where(x => x.Id == reportId && x.GenerationStatus == ReportGenerationStatus.Planned)
+                .Where(x => x.Id == reportId && x.GenerationStatus == ReportStatus.Planned)
                 .ExecuteDeleteAsync(cancellationToken);
         }
     }

@@ -14,17 +14,27 @@ namespace Tallarel.nVisionDotNet.Reporting.App.Extensions
             return format switch
             {
                 ReportFileFormat.Pdf => "application/pdf",
-                ReportFileFormat.Excel => "application/vnd.ms-excel",
+                ReportFileFormat.Xls => "application/vnd.ms-excel",
                 ReportFileFormat.Xlsx => "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet",
                 ReportFileFormat.Rtf => "application/rtf",
                 ReportFileFormat.Docx => "application/vnd.openxmlformats-officedocument.wordprocessingml.document",
                 ReportFileFormat.Mht => "message/rfc822",
                 ReportFileFormat.Html => "text/html",
                 ReportFileFormat.Text => "text/plain",
-                ReportFileFormat.CommaSeparatedValues => "text/csv",
+                ReportFileFormat.Csv => "text/csv",
                 ReportFileFormat.Image => "image/png",
                 _ => "application/octet-stream"
             };
         }
+    
+        /// <summary>
+        /// The extension a generated file of the format gets, without the dot.
+        /// </summary>
+        public static string ToFileExtension(this ReportFileFormat format) => format switch
+        {
+            ReportFileFormat.Text => "txt",
+            ReportFileFormat.Image => "png",
+            _ => format.ToString().ToLowerInvariant()
+        };
     }
 }

@@ -8,7 +8,7 @@ namespace Tallarel.nVisionDotNet.Reporting.App.Extensions
         /// <summary>
         /// Decodes the stored layout bytes to text before parsing.
         /// </summary>
-        public static XmlDocument LoadXmlReport(byte[] layoutData)
+        public static XmlDocument LoadXmlReport(this byte[] layoutData)
         {
             using var layoutStream = new MemoryStream(layoutData);
             // UTF-8 is the fallback; a byte order mark switches the reader to the encoding it
@@ -20,7 +20,7 @@ namespace Tallarel.nVisionDotNet.Reporting.App.Extensions
             return LoadXmlReport(layoutString);
         }
 
-        public static XmlDocument LoadXmlReport(string layoutData)
+        public static XmlDocument LoadXmlReport(this string layoutData)
         {
             var xml = new XmlDocument();
             // Throws XmlException when the layout is not well-formed XML.

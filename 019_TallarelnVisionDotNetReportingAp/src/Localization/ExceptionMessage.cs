@@ -17,4 +17,7 @@ public class ExceptionMessage
     public const string ReportTemplateAccessDenied = nameof(ReportTemplateAccessDenied);
     public const string ReportGeneratingTimeout = nameof(ReportGeneratingTimeout);
     public const string ReportSqlQueryExecutionTimeout = nameof(ReportSqlQueryExecutionTimeout);
+    public const string ReportTemplateNotFoundByUrl = nameof(ReportTemplateNotFoundByUrl);
+    public const string ReportTemplateSpaceNotFoundForTemplateUrl = nameof(ReportTemplateSpaceNotFoundForTemplateUrl);
+    public const string UserDoesNotBelongToGroupsOfReportTemplateSpaceOfReportTemplateWithUrl = nameof(UserDoesNotBelongToGroupsOfReportTemplateSpaceOfReportTemplateWithUrl);
 }

@@ -59,10 +59,9 @@ public class UserPermissionService : IUserPermissionService
 
         // One matching group with read, write or power-user access is enough. A space with no
         // accesses, or a user in no groups, gives false.
-        return space.SpaceAccesses.Any(access =>
-            operatorGroupIds.Contains(access.UserGroupId)
-            && (access.IsWrite || access.IsRead || access.IsPowerUser)
-        );
+        return space.Visibility == ReportTemplateSpaceVisibility.Everyone
+            || space.Visibility == ReportTemplateSpaceVisibility.AdminAndUserGroup
+            && space.UserGroups.Any(group => operatorGroupIds.Contains(group.UserGroupId));
     }
 
     /// <summary>

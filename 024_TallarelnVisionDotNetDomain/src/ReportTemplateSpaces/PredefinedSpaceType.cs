@@ -14,5 +14,8 @@ public enum PredefinedSpaceType
     Alerts,
     UsersMonitoring,
     DevicesMonitoring,
-    Customization
+    Customization,
+    Other,
+    EventLog,
+    HeadersAndFooters
 }

@@ -11,5 +11,6 @@ public enum ReportStatus
     Succeeded,
     GenerationFailed,
     TimedOut,
-    Cancelled
+    Cancelled,
+    Failed
 }

@@ -77,7 +77,7 @@ public class PredefinedReportTemplateFolderService(
             space = ReportTemplateSpace.CreatePredefined(
                 code: predefinedReportTemplateSpace.Code,
                 name: spaceName,
-                type: predefinedReportTemplateSpace.ToEnum());
+                predefinedSpaceType: predefinedReportTemplateSpace.ToEnum());
 
             await _dbContext.ReportTemplateSpaces.AddAsync(space, cancellationToken);
         }

@@ -174,8 +174,8 @@ public sealed class ReportTemplateSeedService(
             // ExecuteDeleteAsync deletes directly in the database, bypassing the change tracker
             // and any pending changes.
             var deletedCount = await _dbContext.EventLogs
-                .Where(x => x.EntityType == Domain.EventLogs.EventEntityType.ReportTemplate
-                            && (x.Name == Domain.EventLogs.EventName.Created || x.Name == Domain.EventLogs.EventName.Deleted)
+                .Where(x => x.EntityType == Domain.EventLogs.EntityType.ReportTemplate
+                            && (x.Name == Domain.EventLogs.EventName.ReportTemplateCreated || x.Name == Domain.EventLogs.EventName.ReportTemplateDeleted)
                             && predefinedTemplateIds.Contains(x.EntityId))
                 .ExecuteDeleteAsync(cancellationToken);
 

@@ -99,7 +99,7 @@ internal class LayoutService : ILayoutService, IReportProvider
 
         foreach (IParameterOwner reportParam in reportParams)
         {
-            _ = reportParam.Visit(visitor);
+            reportParam.Visit(visitor);
         }
 
         return visitor.Values;
@@ -125,7 +125,7 @@ internal class LayoutService : ILayoutService, IReportProvider
 
         foreach (IParameterOwner reportParam in reportParams)
         {
-            _ = reportParam.Visit(visitor);
+            reportParam.Visit(visitor);
         }
 
         using var stream = new MemoryStream();
@@ -151,34 +151,34 @@ internal class LayoutService : ILayoutService, IReportProvider
     {
         switch (format)
         {
-            case ReportFileFormat.PDF:
+            case ReportFileFormat.Pdf:
                 await report.ExportToPdfAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.XLS:
+            case ReportFileFormat.Xls:
                 await report.ExportToXlsAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.XLSX:
+            case ReportFileFormat.Xlsx:
                 await report.ExportToXlsxAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.RTF:
+            case ReportFileFormat.Rtf:
                 await report.ExportToRtfAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.DOCX:
+            case ReportFileFormat.Docx:
                 await report.ExportToDocxAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.MHT:
+            case ReportFileFormat.Mht:
                 await report.ExportToMhtAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.HTML:
+            case ReportFileFormat.Html:
                 await report.ExportToHtmlAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.TXT:
+            case ReportFileFormat.Text:
                 await report.ExportToTextAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.CSV:
+            case ReportFileFormat.Csv:
                 await report.ExportToCsvAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.IMG:
+            case ReportFileFormat.Image:
                 await report.ExportToImageAsync(stream, cancellationToken: cancellationToken);
                 break;
             // Unknown formats fall back to PDF instead of failing.
@@ -195,7 +195,7 @@ internal class LayoutService : ILayoutService, IReportProvider
     {
         if (type == typeof(string))
         {
-            return ReportParameterValueType.Text;
+            return ReportParameterValueType.String;
         }
 
         if (type == typeof(int))
@@ -210,7 +210,7 @@ internal class LayoutService : ILayoutService, IReportProvider
 
         if (type == typeof(float))
         {
-            return ReportParameterValueType.Float;
+            return ReportParameterValueType.Single;
         }
 
         if (type == typeof(double))
@@ -225,13 +225,13 @@ internal class LayoutService : ILayoutService, IReportProvider
 
         if (type == typeof(bool))
         {
-            return ReportParameterValueType.Bool;
+            return ReportParameterValueType.Boolean;
         }
 
         if (type == typeof(DateTime))
         {
             // A DateTime range parameter carries two values, so it maps to a list type.
-            return sourceSettings is RangeParametersSettings ? ReportParameterValueType.DateTimeList : ReportParameterValueType.DateTime;
+            return sourceSettings is RangeParametersSettings ? ReportParameterValueType.DateTimeRange : ReportParameterValueType.DateTime;
         }
 
         if (type == typeof(Guid))
@@ -244,7 +244,7 @@ internal class LayoutService : ILayoutService, IReportProvider
             return ReportParameterValueType.TimeSpan;
         }
 
-        return ReportParameterValueType.Text;
+        return ReportParameterValueType.String;
     }
 
     /// <summary>

@@ -28,7 +28,7 @@ public sealed class ReportOccurrenceJobFactory(IServiceScopeFactory scopeFactory
 
 		var planned = dbContext.Reports
 			.AsNoTracking()
-			.Where(x => x.GenerationStatus == ReportGenerationStatus.Planned && x.ScheduleId != null);
+			.Where(x => x.GenerationStatus == ReportStatus.Planned && x.ScheduleId != null);
 
 		// Distinct gives one job per schedule even when several of its planned reports are due, so
 		// a schedule with three overdue reports yields one job.

@@ -71,7 +71,7 @@ public sealed record PredefinedReportTemplateSpace(string Code, string Name)
             "Alerts" => PredefinedSpaceType.Alerts,
             "Network" => PredefinedSpaceType.Network,
             "UsersMonitoring" => PredefinedSpaceType.UsersMonitoring,
-            "DevicesMonitoring" => PredefinedSpaceType.DeviceMonitoring,
+            "DevicesMonitoring" => PredefinedSpaceType.DevicesMonitoring,
             "DataGuard" => PredefinedSpaceType.DataGuard,
             "HeadersAndFooters" => PredefinedSpaceType.Other,
             _ => throw new ArgumentOutOfRangeException()

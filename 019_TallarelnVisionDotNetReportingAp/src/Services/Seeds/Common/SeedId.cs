@@ -13,6 +13,10 @@ public record SeedId(string Id)
         "_202510061200_PredefinedReportTemplate"
     );
 
+    public static readonly SeedId _202511171200_PredefinedReportTemplate = new(
+        "_202511171200_PredefinedReportTemplate"
+    );
+
     public static readonly SeedId _202608051200_PredefinedReportTemplate = new(
         "_202608051200_PredefinedReportTemplate"
     );
@@ -28,6 +32,7 @@ public record SeedId(string Id)
     public static readonly IReadOnlyList<SeedId> All =
     [
         _202510061200_PredefinedReportTemplate,
+        _202511171200_PredefinedReportTemplate,
         _202608051200_PredefinedReportTemplate,
         _202610231200_CleanUpPredefinedReportTemplateEventLog,
         _202611131500_PredefinedReportTemplate,

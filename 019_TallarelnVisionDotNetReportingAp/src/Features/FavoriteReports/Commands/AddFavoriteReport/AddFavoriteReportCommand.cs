@@ -51,7 +51,7 @@ public sealed class AddFavoriteReportCommandHandler : ICommandHandler<AddFavorit
 
             if (!templateExists)
             {
-                throw new Reporting.App.Common.Exceptions.ApplicationRuleException(ErrorCode.ReportTemplates_NotFoundById, $"Report template with ID {request.TemplateId} not found.");
+                throw new Reporting.App.Common.Exceptions.ApplicationRuleException(ErrorCode.ReportTemplateNotFound, $"Report template with ID {request.TemplateId} not found.");
             }
 
             // Template favorites are those without a schedule, so a favorited schedule of this
@@ -79,7 +79,7 @@ public sealed class AddFavoriteReportCommandHandler : ICommandHandler<AddFavorit
 
             if (!scheduleExists)
             {
-                throw new Reporting.App.Common.Exceptions.ApplicationRuleException(ErrorCode.ReportSchedules_NotFoundById, $"Report schedule with ID {request.ScheduleId} not found.");
+                throw new Reporting.App.Common.Exceptions.ApplicationRuleException(ErrorCode.ReportScheduleNotFound, $"Report schedule with ID {request.ScheduleId} not found.");
             }
 
             // Template Id is not part of the match; a schedule identifies the favorite on its own.
@@ -112,7 +112,7 @@ public sealed class AddFavoriteReportCommandHandler : ICommandHandler<AddFavorit
         // still be returned rather than rejected.
         if (predefinedSpaceType == PredefinedSpaceType.HeadersAndFooters)
         {
-            throw new Reporting.App.Common.Exceptions.ApplicationRuleException(ErrorCode.FavoriteReports_CannotAddHeaderFooterToFavorites, $"Cannot add report template with ID {templateId} to favorites - headers and footers cannot be favorited.");
+            throw new Reporting.App.Common.Exceptions.ApplicationRuleException(ErrorCode.CannotAddHeaderFooterToFavorites, $"Cannot add report template with ID {templateId} to favorites - headers and footers cannot be favorited.");
         }
 
         // Like the parameter set handler, this only adds to the context; saving happens outside.

@@ -36,7 +36,7 @@ public sealed class AddReportParameterSetCommandHandler
 
         if (template == null)
         {
-            throw new Reporting.App.Common.Exceptions.ApplicationRuleException(ErrorCode.ReportTemplates_NotFoundById, $"Report template with ID {request.TemplateId} not found.");
+            throw new Reporting.App.Common.Exceptions.ApplicationRuleException(ErrorCode.ReportTemplateNotFound, $"Report template with ID {request.TemplateId} not found.");
         }
 
         // Names are unique per template, not globally: the same name may be used under a different
@@ -46,7 +46,7 @@ public sealed class AddReportParameterSetCommandHandler
         
         if (exists)
         {
-            throw new Reporting.App.Common.Exceptions.ApplicationRuleException(ErrorCode.ReportParameterSets_NameAlreadyExists, "Name already exists");
+            throw new Reporting.App.Common.Exceptions.ApplicationRuleException(ErrorCode.ReportParameterSetNameAlreadyExists, "Name already exists");
         }
 
         // Runs before serialization so that only parameters accepted by the template's layout

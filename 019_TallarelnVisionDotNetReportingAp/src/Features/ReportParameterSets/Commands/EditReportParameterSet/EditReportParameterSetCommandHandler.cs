@@ -66,7 +66,7 @@ public sealed class EditReportParameterSetCommandHandler :
 
             if (isNameInUse)
             {
-                throw new ApplicationRuleException(ErrorCode.ReportParameterSetNameInUse, "Name already exists");
+                throw new ApplicationRuleException(ErrorCode.ReportParameterSetNameAlreadyExists, "Name already exists");
             }
         }
 

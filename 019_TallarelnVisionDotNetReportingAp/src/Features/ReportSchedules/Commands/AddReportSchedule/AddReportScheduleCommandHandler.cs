@@ -24,7 +24,7 @@ public sealed class AddReportScheduleCommandHandler(
 
         if (template is null)
         {
-            throw new ApplicationRuleException(ErrorCode.ReportTemplateDoesNotExist, $"Report template with ID {request.TemplateId} not found.");
+            throw new ApplicationRuleException(ErrorCode.ReportTemplateNotFound, $"Report template with ID {request.TemplateId} not found.");
         }
 
         // Checked before the name lookup, so a bad parameter set for an existing template fails
@@ -36,7 +36,7 @@ public sealed class AddReportScheduleCommandHandler(
             .AnyAsync(x => x.TemplateId == request.TemplateId && x.Name == request.Name, cancellationToken);
         if (exists)
         {
-            throw new ApplicationRuleException(ErrorCode.NameAlreadyExists, "Name already exists");
+            throw new ApplicationRuleException(ErrorCode.ReportScheduleNameAlreadyExists, "Name already exists");
         }
 
         // When a saved set is given, the inline values are not stored with the schedule.
@@ -48,7 +48,7 @@ public sealed class AddReportScheduleCommandHandler(
 
             if (parameters is null)
             {
-                throw new ApplicationRuleException(ErrorCode.ReportParameterSetDoesNotExist, $"Report parameter set with ID {request.ParameterSetId} not found.");
+                throw new ApplicationRuleException(ErrorCode.ReportParameterSetNotFound, $"Report parameter set with ID {request.ParameterSetId} not found.");
             }
         }
 

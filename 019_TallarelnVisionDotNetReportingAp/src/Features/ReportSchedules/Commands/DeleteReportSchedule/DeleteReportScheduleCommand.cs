@@ -54,7 +54,7 @@ public sealed class DeleteReportScheduleCommandHandler(INVisionDbContext dbConte
         // Any report for this schedule that is not Ready counts as in progress. This includes
         // reports in failed or other non-Ready states.
         var existsReportsInProgress = await _dbContext.Reports
-            .AnyAsync(x => x.ScheduleId == command.Id && x.GenerationStatus != ReportGenerationStatus.Ready, cancellationToken);
+            .AnyAsync(x => x.ScheduleId == command.Id && x.GenerationStatus != ReportStatus.Succeeded, cancellationToken);
 
         if (existsReportsInProgress)
         {

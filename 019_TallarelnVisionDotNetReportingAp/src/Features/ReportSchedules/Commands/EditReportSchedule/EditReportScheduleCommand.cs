@@ -147,7 +147,7 @@ public sealed class EditReportScheduleCommandHandler(INVisionDbContext dbContext
         string recipientsJson = request.Recipient.SerializeRecipient();
 
         // Process recipients
-        var existingRecipient = existingReportSchedule.RecipientsJson.DeserializeRecipient() ?? new ReportRecipient();
+        var existingRecipient = existingReportSchedule.RecipientsJson.DeserializeRecipient(Microsoft.Extensions.Logging.Abstractions.NullLogger.Instance) ?? new ReportRecipient();
         // Added recipients are those in the request but not in the stored lists. Emails are
         // compared ignoring case, so "A@x" to "a@x" is not an addition.
         var newRecipient = new ReportRecipient

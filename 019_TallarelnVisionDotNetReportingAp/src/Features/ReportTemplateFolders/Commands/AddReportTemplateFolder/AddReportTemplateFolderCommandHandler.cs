@@ -33,7 +33,7 @@ public class AddReportTemplateFolderCommandHandler(INVisionDbContext dbContext) 
 
             if (parentFolder == null)
             {
-                throw new ApplicationRuleException(ErrorCode.ReportTemplateParentFolderNotFound,
+                throw new ApplicationRuleException(ErrorCode.ReportTemplateFolderNotFound,
                     new { Id = command.ParentId.Value }, $"Folder with id {command.ParentId.Value} not found.");
             }
 
@@ -41,7 +41,7 @@ public class AddReportTemplateFolderCommandHandler(INVisionDbContext dbContext) 
             // third level; only top-level folders can hold children.
             if (parentFolder.ParentId.HasValue)
             {
-                throw new ApplicationRuleException(ErrorCode.ReportTemplateFolderCircularReference,
+                throw new ApplicationRuleException(ErrorCode.ReportTemplateFolderCannotBeNestedMore,
                     "Folder can't be nested more");
             }
         }

@@ -37,7 +37,7 @@ public class DeleteReportTemplateFolderCommandHandler : ICommandHandler<DeleteRe
         if (reportTemplateFolder.IsPredefined)
         {
             throw new ApplicationRuleException(
-                ErrorCode.ReportTemplateFolder_CannotDeletePredefinedFolder,
+                ErrorCode.CannotDeletePredefinedFolder,
                 $"Cannot delete predefined folder with ID {command.Id}."
             );
         }
@@ -49,7 +49,7 @@ public class DeleteReportTemplateFolderCommandHandler : ICommandHandler<DeleteRe
         if (isReportTemplateFolderUsed)
         {
             throw new ApplicationRuleException(
-                ErrorCode.Report_CantDeleteAssignedToFolder,
+                ErrorCode.CannotDeleteFolderBecauseIsAssignedToReport,
                 $"Can't delete folder because is assigned to a report.");
         }
 
@@ -60,7 +60,7 @@ public class DeleteReportTemplateFolderCommandHandler : ICommandHandler<DeleteRe
         if (isSubFolderUsed)
         {
             throw new ApplicationRuleException(
-                ErrorCode.Report_CantDeleteAssignedToSubFolder,
+                ErrorCode.CannotDeleteFolderBecauseIsAssignedSubfolder,
                 $"Can't delete folder because is assigned to a subfolder.");
         }
 

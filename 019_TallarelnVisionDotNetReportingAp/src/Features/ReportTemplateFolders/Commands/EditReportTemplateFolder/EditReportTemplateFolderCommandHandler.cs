@@ -25,7 +25,7 @@ public class EditReportTemplateFolderCommandHandler : ICommandHandler<EditReport
                                   .FirstOrDefaultAsync(x => x.Id == command.Id, cancellationToken)
                               ?? throw new NotFoundException(
                                   command.Id,
-                                  ErrorCode.ReportTemplateFolder_NotFound,
+                                  ErrorCode.ReportTemplateFolderNotFound,
                                   $"Folder with id {command.Id} not found.");
 
         // Skipping an unchanged name means a predefined folder can be "edited" to its own name
@@ -39,8 +39,8 @@ public class EditReportTemplateFolderCommandHandler : ICommandHandler<EditReport
                          x.ParentId == reportTemplateFolder.ParentId && x.Id != command.Id, cancellationToken))
             {
                 throw new ConflictException(
-                    errorCode: ErrorCode.ReportTemplateFolder_NameConflict,
-                    errorParams: new { Name = command.Name },
+                    errorCode: ErrorCode.ReportTemplateFolderNameAlreadyExists,
+                    additionalData: new { Name = command.Name },
                     message: $"Folder with name {command.Name} already exists.");
             }
 
@@ -49,8 +49,8 @@ public class EditReportTemplateFolderCommandHandler : ICommandHandler<EditReport
             if (reportTemplateFolder.IsPredefined)
             {
                 throw new ApplicationRuleException(
-                    errorCode: ErrorCode.ReportTemplateFolder_CannotEditPredefinedFolder,
-                    errorParams: new { Name = command.Name },
+                    errorCode: ErrorCode.CannotEditPredefinedFolder,
+                    additionalData: new { Name = command.Name },
                     message: $"Cannot edit predefined folder with name {command.Name}.");
             }
 

@@ -25,7 +25,7 @@ public class MoveReportTemplateFoldersCommandHandler : ICommandHandler<MoveRepor
         if (!spaceExists)
         {
             throw new ApplicationRuleException(
-                ErrorCode.SpaceNotFound,
+                ErrorCode.ReportTemplateSpaceNotFound,
                 new { Id = command.NewSpaceId },
                 $"Space with id {command.NewSpaceId} not found.");
         }
@@ -42,7 +42,7 @@ public class MoveReportTemplateFoldersCommandHandler : ICommandHandler<MoveRepor
             if (parentProjection is null)
             {
                 throw new ApplicationRuleException(
-                    ErrorCode.NotFound,
+                    ErrorCode.ReportTemplateFolderNotFound,
                     new { Id = command.NewParentId.Value },
                     $"Folder with id {command.NewParentId.Value} not found.");
             }
@@ -51,7 +51,7 @@ public class MoveReportTemplateFoldersCommandHandler : ICommandHandler<MoveRepor
             if (parentProjection.SpaceId != command.NewSpaceId)
             {
                 throw new ApplicationRuleException(
-                    ErrorCode.ValidationError,
+                    ErrorCode.ParentReportTemplateFolderIsInDifferentSpace,
                     "Parent folder is in a different space.");
             }
 
@@ -65,7 +65,7 @@ public class MoveReportTemplateFoldersCommandHandler : ICommandHandler<MoveRepor
             if (parentIsNested)
             {
                 throw new ApplicationRuleException(
-                    ErrorCode.FolderCannotBeNestedMore,
+                    ErrorCode.ReportTemplateFolderCannotBeNestedMore,
                     "Folder can't be nested more");
             }
         }
@@ -93,7 +93,7 @@ public class MoveReportTemplateFoldersCommandHandler : ICommandHandler<MoveRepor
 
         if (duplicateName)
         {
-            throw new ConflictException(ErrorCode.FolderAlreadyExists, "Folder with this name already exists in the target location.");
+            throw new ConflictException(ErrorCode.ReportTemplateFolderNameAlreadyExistsInTargetLocation, "Folder with this name already exists in the target location.");
         }
 
         // One predefined template in any selected folder blocks the whole move.
@@ -105,7 +105,7 @@ public class MoveReportTemplateFoldersCommandHandler : ICommandHandler<MoveRepor
         if (includesPredefinedTemplates)
         {
             throw new ApplicationRuleException(
-                ErrorCode.PredefinedTemplateCannotBeMoved,
+                ErrorCode.CannotMoveFolderWithPredefinedTemplates,
                 "Cannot move folder with predefined templates.");
         }
 

@@ -23,7 +23,7 @@ public sealed class AddReportTemplateSpaceCommandHandler : ICommandHandler<AddRe
     {
         if (await dbContext.ReportTemplateSpaces.AnyAsync(x => x.Name == request.Name, cancellationToken))
         {
-            throw new ConflictException(ErrorCode.SpaceConflict, $"A report template space with the name '{request.Name}' already exists.");
+            throw new ConflictException(ErrorCode.ReportTemplateSpaceNameAlreadyExists, $"A report template space with the name '{request.Name}' already exists.");
         }
 
         var space = ReportTemplateSpace.Create(request.Name, request.Visibility, request.UserGroupIds, request.Description);

@@ -38,7 +38,7 @@ public sealed class DeleteReportTemplateSpaceCommandHandler : ICommandHandler<De
         // Built-in spaces are rejected before any folder check runs.
         if (reportTemplateSpace.IsPredefined)
         {
-            throw new ApplicationRuleException(ErrorCode.PredefinedSpaceCannotBeDeleted, $"Cannot delete predefined space with ID {request.Id}.");
+            throw new ApplicationRuleException(ErrorCode.CannotDeletePredefinedSpace, $"Cannot delete predefined space with ID {request.Id}.");
         }
 
         // Only folders that are not soft-deleted block deletion; the count is reported in the
@@ -49,7 +49,7 @@ public sealed class DeleteReportTemplateSpaceCommandHandler : ICommandHandler<De
 
         if (folderCount > 0)
         {
-            throw new ApplicationRuleException(ErrorCode.FolderSpaceCannotBeDeletedDueToFolderDependency, $"Cannot delete space. {folderCount} folder(s) depend on it.");
+            throw new ApplicationRuleException(ErrorCode.CannotDeleteSpaceBecauseIsAssignedToFolder, $"Cannot delete space. {folderCount} folder(s) depend on it.");
         }
 
         // The entity is only marked for removal here, and the event log entry is queued in the

@@ -27,7 +27,7 @@ public sealed class EditReportTemplateSpaceCommandHandler : ICommandHandler<Edit
 
         if (reportTemplateSpace is null)
         {
-            throw new NotFoundException(command.Id, ErrorCode.SpaceNotFound, $"Space with id {command.Id} not found.");
+            throw new NotFoundException(command.Id, ErrorCode.ReportTemplateSpaceNotFound, $"Space with id {command.Id} not found.");
         }
 
         // The uniqueness query runs only when the name changes, so re-saving the same name never
@@ -39,7 +39,7 @@ public sealed class EditReportTemplateSpaceCommandHandler : ICommandHandler<Edit
                 .AnyAsync(x => x.Name == command.Name && x.Id != reportTemplateSpace.Id, cancellationToken);
 
             if (userWithSameName)
-                throw new ConflictException(ErrorCode.SpaceConflict, new { command.Name }, $"Space with name {command.Name} already exists.");
+                throw new ConflictException(ErrorCode.ReportTemplateSpaceNameAlreadyExists, new { command.Name }, $"Space with name {command.Name} already exists.");
         }
 
         // All three changes are applied only after the existence and name checks pass, so a

@@ -3,6 +3,7 @@ using Tallarel.nVisionDotNet.Common.Contracts.Context;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
 using Tallarel.nVisionDotNet.Reporting.App.Services;
 using Tallarel.nVisionDotNet.Reporting.Contracts.ReportTemplateSpaces;
+using Tallarel.nVisionDotNet.Domain.ReportTemplateSpaces;
 using Microsoft.EntityFrameworkCore;
 using Mapster;
 using MapsterMapper;
@@ -34,13 +35,14 @@ public sealed class GetReportTemplateSpacesQueryHandler : IQueryHandler<GetRepor
     {
         // Groups are loaded once up front so the query can test membership with a plain list in
         // the filter.
-        var operatorGroupIds = await userPermissionService.GetUserGroupsAsync(cancellationToken);
+        var isAdmin = callContext.HasRole("ReportAdmin");
+        var operatorGroupIds = isAdmin ? [] : await userPermissionService.GetOperatorGroupsIds(callContext.UserId!.Value, cancellationToken);
         
         var spaces = await dbContext.ReportTemplateSpaces
             .Where(x => string.IsNullOrEmpty(request.Name) 
                         || EF.Functions.Like(x.Name, $"%{request.Name}%"))
-            .Where(x => userPermissionService.CanAccessReports() && userPermissionService.UserHasPredefinedSpaceReadPermission(false)
-                || x.UserGroups.Any(y => operatorGroupIds.Contains(y.UserGroupId)))
+            .Where(x => isAdmin || x.IsPredefined || x.Visibility == ReportTemplateSpaceVisibility.Everyone
+                || x.Visibility == ReportTemplateSpaceVisibility.AdminAndUserGroup && x.UserGroups.Any(y => operatorGroupIds.Contains(y.UserGroupId)))
             .ProjectToType<ReportTemplateSpaceSimpleDto>()
             .ToListAsync(cancellationToken);
 
@@ -48,9 +50,7 @@ public sealed class GetReportTemplateSpacesQueryHandler : IQueryHandler<GetRepor
         // them.
         foreach (var space in spaces)
         {
-            space.CanEdit = userPermissionService.CanEditReportTemplateSpace(space.Id);
-            space.CanDelete = userPermissionService.CanDeleteReportTemplateSpace(space.Id);
-            space.CanEditAccess = userPermissionService.CanEditAccessInReportTemplateSpace(space.Id);
+            userPermissionService.FillPermissions(space);
         }
         
         return spaces;

@@ -35,7 +35,7 @@ public sealed class AddEditReportTemplateCommandHandler : ICommandHandler<AddEdi
         {
             throw new ApplicationRuleException(
                 ErrorCode.ReportTemplateFolderNotFound,
-                metadata: new { Id = command.FolderId },
+                additionalData: new { Id = command.FolderId },
                 message: $"Folder with id {command.FolderId} not found.");
         }
         
@@ -52,8 +52,8 @@ public sealed class AddEditReportTemplateCommandHandler : ICommandHandler<AddEdi
             if (reportTemplate.IsPredefined && !userPermissionService.CanEditPredefinedTemplate())
             {
                 throw new ApplicationRuleException(
-                    ErrorCode.CannotEditPredefinedReportTemplate, 
-                    metadata: new { reportTemplate.Id },
+                    ErrorCode.CannotEditPredefinedTemplate, 
+                    additionalData: new { reportTemplate.Id },
                     message: $"Cannot edit predefined template with id {reportTemplate.Id}.");
             }
             

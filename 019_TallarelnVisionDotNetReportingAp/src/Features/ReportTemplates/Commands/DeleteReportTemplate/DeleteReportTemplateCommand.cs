@@ -33,7 +33,7 @@ public sealed class DeleteReportTemplateCommandHandler : ICommandHandler<DeleteR
     {
         if (await _dbContext.ReportSchedules.AnyAsync(x => x.TemplateId == command.Id, cancellationToken))
         {
-            throw new ApplicationRuleException(ErrorCode.ReportTemplateHasActiveSchedules,
+            throw new ApplicationRuleException(ErrorCode.CannotDeleteTemplateBecauseItHasActiveSchedules,
                 $"Cannot delete template with ID {command.Id} because it has active schedules.");
         }
 
@@ -48,7 +48,7 @@ public sealed class DeleteReportTemplateCommandHandler : ICommandHandler<DeleteR
 
         if (reportTemplate.IsPredefined)
         {
-            throw new ApplicationRuleException(ErrorCode.CannotDeletePredefinedReportTemplate,
+            throw new ApplicationRuleException(ErrorCode.CannotDeletePredefinedTemplate,
                 $"Cannot delete predefined template with ID {command.Id}.");
         }
 

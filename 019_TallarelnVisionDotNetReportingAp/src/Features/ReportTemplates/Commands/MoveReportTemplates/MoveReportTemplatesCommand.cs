@@ -39,7 +39,7 @@ public class MoveReportTemplatesCommandHandler : ICommandHandler<MoveReportTempl
 
         if (reportTemplateFolder == null)
         {
-            throw new ApplicationRuleException(ErrorCode.FolderNotFound, new { command.FolderId },
+            throw new ApplicationRuleException(ErrorCode.ReportTemplateFolderNotFound, new { command.FolderId },
                 $"Folder with id {command.FolderId} not found.");
         }
 

@@ -30,7 +30,7 @@ public class RestorePredefinedReportTemplateCommandHandler : ICommandHandler<Res
 		
 		if (reportTemplate == null)
 		{
-			throw new NotFoundException<ErrorCode>(command.ReportTemplateId, ErrorCode.ReportTemplateWithIdNotFound, $"Report template with id {command.ReportTemplateId} not found.");
+			throw new NotFoundException<ErrorCode>(command.ReportTemplateId, ErrorCode.ReportTemplateNotFound, $"Report template with id {command.ReportTemplateId} not found.");
 		}
 		
 		// The folder is only read and passed along, so it is loaded without tracking.
@@ -40,7 +40,7 @@ public class RestorePredefinedReportTemplateCommandHandler : ICommandHandler<Res
 		
 		if (folder == null)
 		{
-			throw new ApplicationRuleException<ErrorCode>(ErrorCode.ReportFolderWithIdNotFoundToRestore, new { Id = command.ReportTemplateFolderId }, $"Folder with id {command.ReportTemplateFolderId} not found.");
+			throw new ApplicationRuleException<ErrorCode>(ErrorCode.ReportTemplateFolderNotFound, new { Id = command.ReportTemplateFolderId }, $"Folder with id {command.ReportTemplateFolderId} not found.");
 		}
 		
 		// Restoring is allowed only when the template's Url still matches a built-in report;
@@ -49,7 +49,7 @@ public class RestorePredefinedReportTemplateCommandHandler : ICommandHandler<Res
 
 		if (predefinedReport == null)
 		{
-			throw new ApplicationRuleException<ErrorCode>(ErrorCode.ReportTemplateIsNotPredefined, new { ReportTemplateId = command.ReportTemplateId }, $"Report template with id {command.ReportTemplateId} is not originally predefined.");
+			throw new ApplicationRuleException<ErrorCode>(ErrorCode.CannotEditPredefinedTemplate, new { ReportTemplateId = command.ReportTemplateId }, $"Report template with id {command.ReportTemplateId} is not originally predefined.");
 		}
 		
 		var localizedName = _predefinedReportTemplateService.GetLocalizedReportName(predefinedReport);
@@ -62,6 +62,6 @@ public class RestorePredefinedReportTemplateCommandHandler : ICommandHandler<Res
 		var count = await _dbContext.ReportTemplateVersions.CountAsync(x => x.ReportTemplateId == reportTemplate.Id, cancellationToken) + 1;
 		
 		// Changes are only applied to the tracked entity here; nothing is saved in this handler.
-		reportTemplate.RestorePredefined(localizedName, localizedDescription, layoutData, count, folder);
+		reportTemplate.RestorePredefined(localizedName, localizedDescription, layoutData, count, predefinedReport.Folder.Space.ToEnum(), folder);
 	}
 }

@@ -37,43 +37,42 @@ public class ValidateReportTemplateAccessCommandHandler : IProxyCommandHandler<V
     public async Task Handle(ValidateReportTemplateAccessCommand command, CancellationToken cancellationToken)
     {
         var template = await _dbContext.ReportTemplates
+            .Include(x => x.Folder).ThenInclude(x => x.Space).ThenInclude(x => x.UserGroups)
             .FirstOrDefaultAsync(x => x.Url == command.Url, cancellationToken);
 
         if (template is null)
             throw new ApplicationRuleException(
-                ErrorCode.TemplateUriAccessDenied,
+                ErrorCode.ReportTemplateAccessDenied,
                 string.Format(_localizer[ExceptionMessage.ReportTemplateNotFoundByUrl], command.Url));
 
-        var templateSpace = await _dbContext.ReportTemplateSpaces
-            .Include(x => x.ReportTemplateSpaceUserGroupsOrNull)
-            .FirstOrDefaultAsync(x => x.Id == template.SpaceId, cancellationToken);
+        var templateSpace = template.Folder?.Space;
 
         // Null when the calling user has no row; an empty list when the user belongs to no group.
         // Both deny access to non-public spaces.
-        var userGroupIds = await _dbContext.Users
-            .Where(x => x.Id == _callContext.UserId)
-            .Select(x => x.Groups.Select(g => g.UserGroupId).ToList())
-            .FirstOrDefaultAsync(cancellationToken);
+        var userGroupIds = await _dbContext.UserAllGroups
+            .Where(x => x.UserId == _callContext.UserId)
+            .Select(x => x.UserGroupId)
+            .ToListAsync(cancellationToken);
 
         if (templateSpace is null)
             throw new ApplicationRuleException(
-                ErrorCode.TemplateUriAccessDenied,
+                ErrorCode.ReportTemplateAccessDenied,
                 string.Format(_localizer[ExceptionMessage.ReportTemplateSpaceNotFoundForTemplateUrl], command.Url,
-                    template.SpaceId));
+                    template.FolderId));
 
         // Public spaces admit anyone. Otherwise the user needs at least one group shared with the
         // space; for example, user groups {A, B} and space groups {B} grant access.
         var hasAccess = templateSpace.Visibility switch
         {
-            ReportTemplateSpaceVisibility.Public => true,
-            _ when userGroupIds is not null and not [] => templateSpace.ReportTemplateSpaceUserGroups.Any(x =>
+            ReportTemplateSpaceVisibility.Everyone => true,
+            _ when userGroupIds is not null and not [] => templateSpace.UserGroups.Any(x =>
                 userGroupIds.Contains(x.UserGroupId)),
             _ => false
         };
 
         if (!hasAccess)
             throw new ApplicationRuleException(
-                ErrorCode.TemplateUriAccessDenied,
+                ErrorCode.ReportTemplateAccessDenied,
                 string.Format(
                     _localizer[ExceptionMessage.UserDoesNotBelongToGroupsOfReportTemplateSpaceOfReportTemplateWithUrl],
                     _callContext.UserId, templateSpace.Id, command.Url));

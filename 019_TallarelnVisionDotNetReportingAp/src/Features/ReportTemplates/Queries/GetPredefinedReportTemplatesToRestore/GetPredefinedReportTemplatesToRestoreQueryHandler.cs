@@ -27,7 +27,7 @@ public class GetPredefinedReportTemplatesToRestoreQueryHandler : IQueryHandler<G
 	{
 		// Only built-in reports whose Url the licensed modules give access to are listed;
 		// unlicensed ones never reach the query below.
-		List<PredefinedReportTemplate> predefinedReports = PredefinedReportTemplate.GetAll().Where(x => PredefinedReportTemplate.HasAccess(_hostSettings.NVisionModules, x.Url)).ToList();
+		List<PredefinedReportTemplate> predefinedReports = PredefinedReportTemplate.All.Where(x => PredefinedReportTemplate.HasAccess(_hostSettings.NVisionModules, x.Url)).ToList();
 		List<string> urls = predefinedReports.Select(x => x.Url).ToList();
 
 		// For each Url the newest saved copy wins, ordered by ModifiedOn and falling back to
@@ -36,7 +36,7 @@ public class GetPredefinedReportTemplatesToRestoreQueryHandler : IQueryHandler<G
 		_dbContext.ReportTemplates
 		.Where(x => urls.Contains(x.Url))
 		.GroupBy(x => x.Url)
-		.Select(x => x.OrderByDescending(x => x.ModifiedOn ?? x.CreatedOn).FirstOrDefault())
+		.Select(x => x.OrderByDescending(x => x.UpdatedDate ?? x.CreatedDate).FirstOrDefault())
 		.Select(x=> new
 		{
 			x!.Id,

@@ -70,7 +70,7 @@ public sealed class GetReportTemplateByIdQueryHandler : IQueryHandler<GetReportT
         // permission call runs.
         if (reportTemplate is null)
         {
-            throw new NotFoundException(request.Id, Contracts.Common.ErrorCode.GeneralFailure, "Report template not found");
+            throw new NotFoundException(request.Id, Contracts.Common.ErrorCode.ReportTemplateNotFound, "Report template not found");
         }
 
         // Creator and editor ids are optional; each present id costs one extra repository call,

@@ -33,7 +33,7 @@ public class GetReportTemplateVersionLayoutQueryHandler : IQueryHandler<GetRepor
         // No match on URL and number together ends in a not-found error instead of an empty file.
         if (reportData is null)
         {
-            throw new NotFoundException(request.ReportTemplateUrl, ErrorCode.None, $"Report template version with url {request.ReportTemplateUrl} and version number {request.VersionNumber} not found.");
+            throw new NotFoundException(request.ReportTemplateUrl, ErrorCode.ReportTemplateNotFound, $"Report template version with url {request.ReportTemplateUrl} and version number {request.VersionNumber} not found.");
         }
 
         // The stored layout gets the template's current name as its display name before it is

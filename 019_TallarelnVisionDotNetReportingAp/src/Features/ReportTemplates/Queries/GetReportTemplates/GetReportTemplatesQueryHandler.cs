@@ -21,7 +21,7 @@ public sealed class GetReportTemplatesQueryHandler(INVisionDbContext dbContext, 
     public async Task<IReadOnlyCollection<ReportTemplateSimpleDto>> Handle(GetReportTemplatesQuery request,
         CancellationToken cancellationToken)
     {
-        var queryBuilder = dbContext.ReportTemplates.IgnoreQueryFilters().Include(r => r.Space);
+        var queryBuilder = dbContext.ReportTemplates.IgnoreQueryFilters().Include(r => r.Folder).ThenInclude(f => f.Space);
 
         var reports = await queryBuilder
             .Select(r => new
@@ -34,8 +34,8 @@ public sealed class GetReportTemplatesQueryHandler(INVisionDbContext dbContext, 
                 r.IsPredefined,
                 r.PredefinedSpaceType,
                 r.IsActive,
-                Visibility = r.Space == null ? ReportTemplateSpaceVisibility.Public : r.Space.Visibility,
-                UserGroupIds = r.Space == null ? Array.Empty<int>() : r.Space.UserGroups.Select(ug => ug.UserGroupId).Cast<int>(),
+                Visibility = r.Folder.Space == null ? ReportTemplateSpaceVisibility.Everyone : r.Folder.Space.Visibility,
+                UserGroupIds = r.Folder.Space == null ? Array.Empty<int>() : r.Folder.Space.UserGroups.Select(ug => ug.UserGroupId).Cast<int>(),
                 r.CreatedBy,
                 r.CreatedDate,
                 r.UpdatedBy,
@@ -43,11 +43,11 @@ public sealed class GetReportTemplatesQueryHandler(INVisionDbContext dbContext, 
             })
             .ToListAsync(cancellationToken);
 
-        var isAdmin = userPermissionService.IsAdmin(callContext.Principal);
+        var isAdmin = callContext.HasRole("ReportAdmin");
         var userGroupIds = new List<int>();
         if (isAdmin == false)
         {
-            foreach (var groupId in await userRepository.GetUserGroupIdsAsync(callContext.UserId, cancellationToken))
+            foreach (var groupId in await userRepository.GetUserGroupIdsAsync(callContext.UserId!.Value, cancellationToken))
             {
                 userGroupIds.Add(groupId);
             }
@@ -87,11 +87,11 @@ public sealed class GetReportTemplatesQueryHandler(INVisionDbContext dbContext, 
             userDts[userId] = await userRepository.GetUserDtoAsync(userId, cancellationToken);
         }
 
-        var favoriteTemplateIds = (await userRepository.GetFavoriteTemplates(callContext.UserId)).ToHashSet();
+        var favoriteTemplateIds = (await userRepository.GetFavoriteTemplates(callContext.UserId!.Value)).ToHashSet();
 
         var simpleReportDtos = reports
             .Where(report => (report.IsPredefined == false || report.IsActive)
-                             && (isAdmin || report.Visibility == ReportTemplateSpaceVisibility.Public || report.UserGroupIds.Intersect(userGroupIds).Any()))
+                             && (isAdmin || report.Visibility == ReportTemplateSpaceVisibility.Everyone || report.UserGroupIds.Intersect(userGroupIds).Any()))
             .Select(report => new ReportTemplateSimpleDto
             {
                 Id = report.Id,

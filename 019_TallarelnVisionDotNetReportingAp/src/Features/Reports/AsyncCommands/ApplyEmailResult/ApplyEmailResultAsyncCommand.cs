@@ -37,7 +37,7 @@ public sealed class ApplyEmailResultAsyncCommandHandler(
             .Include(x => x.Template)
             .Include(x => x.Schedule)
             .FirstOrDefaultAsync(
-                x => x.DeliveryEmailId == request.EmailId && x.DeliveryStatus == nVisionDotNet.Domain.Reports.ReportDeliveryStatus.Sending,
+                x => x.DeliveryEmailId == request.EmailId && x.DeliveryStatus == nVisionDotNet.Domain.Reports.ReportDeliveryStatus.Queued,
                 cancellationToken);
         // Late or duplicate notifications arrive after the report has already been settled and are
         // dropped here.

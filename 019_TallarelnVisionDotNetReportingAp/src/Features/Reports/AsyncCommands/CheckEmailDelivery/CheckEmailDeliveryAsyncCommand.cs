@@ -50,7 +50,7 @@ public sealed class CheckEmailDeliveryAsyncCommandHandler(
             .FirstOrDefaultAsync(x => x.Id == request.ReportId, cancellationToken);
         // A newer send replaces DeliveryEmailId, so a check left over from an earlier attempt must
         // not touch the report.
-        if (report is null || report.DeliveryStatus != nVisionDotNet.Domain.Reports.ReportDeliveryStatus.Sending || report.DeliveryEmailId != request.EmailId)
+        if (report is null || report.DeliveryStatus != nVisionDotNet.Domain.Reports.ReportDeliveryStatus.Queued || report.DeliveryEmailId != request.EmailId)
         {
             logger.LogDebug("Report {ReportId} is no longer queued with email id {EmailId}; skipping delivery check.", request.ReportId, request.EmailId);
             return;
@@ -80,7 +80,7 @@ public sealed class CheckEmailDeliveryAsyncCommandHandler(
             case EmailDeliveryStatus.Sent:
                 report.CompleteDelivery(now, report.EmailAddressesJson);
                 break;
-            case EmailDeliveryStatus.Error:
+            case EmailDeliveryStatus.Failed:
                 // First cannot throw here, since reaching this case means a matching entry exists.
                 var error = statuses.First(x => x.EmailId == request.EmailId).Error;
                 if (!string.IsNullOrEmpty(error))

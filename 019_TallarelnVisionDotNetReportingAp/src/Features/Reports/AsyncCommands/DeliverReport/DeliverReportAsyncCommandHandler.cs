@@ -45,7 +45,7 @@ public sealed class DeliverReportAsyncCommandHandler(
 
         // Runs only for generated reports whose delivery is Running; anything else is a duplicate
         // or stale command and is ignored.
-        if (report.GenerationStatus != ReportStatus.Completed || report.DeliveryStatus != ReportDeliveryStatus.Running)
+        if (report.GenerationStatus != ReportStatus.Succeeded || report.DeliveryStatus != ReportDeliveryStatus.Pending)
         {
             logger.LogDebug("Report {ReportId} is not pending delivery (GenerationStatus={GenerationStatus}, DeliveryStatus={DeliveryStatus}); skipping delivery.",
                 report.Id,

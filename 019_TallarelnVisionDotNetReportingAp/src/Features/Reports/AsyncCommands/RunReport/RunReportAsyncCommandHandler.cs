@@ -5,6 +5,9 @@ using Tallarel.nVisionDotNet.Common.App.IO;
 using Tallarel.nVisionDotNet.Common.App.Messaging;
 using Tallarel.nVisionDotNet.Common.App.Settings;
 using Tallarel.nVisionDotNet.Domain.Reports;
+using Tallarel.nVisionDotNet.Domain.ReportSchedules;
+using Tallarel.nVisionDotNet.Domain.ReportTemplates;
+using Tallarel.nVisionDotNet.Common.App.Repositories.Include;
 using Tallarel.nVisionDotNet.Reporting.App.Extensions;
 using Tallarel.nVisionDotNet.Reporting.App.Features.Reports.AsyncCommands.DeliverReport;
 using Tallarel.nVisionDotNet.Reporting.App.Features.Reports.Repositories;
@@ -26,38 +29,34 @@ public sealed class RunReportAsyncCommandHandler(
 {
     public async Task Handle(RunReportAsyncCommand request, CancellationToken cancellationToken)
     {
-        var report = await reportRepository.GetByIdAsync(request.ReportId, cancellationToken);
+        var report = await reportRepository.GetByIdAsync(request.ReportId,
+            [new IncludeSingle<Report, ReportTemplate>(x => x.Template), new IncludeSingle<Report, ReportTemplateVersion>(x => x.TemplateVersion!),
+                new IncludeSingle<Report, ReportSchedule>(x => x.Schedule!)], cancellationToken);
         if (report is null)
         {
             logger.LogError("Report {ReportId} was not found.", request.ReportId);
             return;
         }
 
-        // Generation commits part-way through, so it needs an ambient transaction owned by the
-        // caller; without one the handler logs and stops.
-        if (!unitOfWork.IsInTransaction)
+        if (report.TemplateVersion is null || report.GenerationStatus != ReportStatus.Pending)
         {
-            logger.LogError("Report {ReportId} was not expected to be run outside database transaction.", report.Id);
+            logger.LogError("Report {ReportId} is not pending generation (GenerationStatus={GenerationStatus}).", report.Id, report.GenerationStatus);
             return;
         }
 
         try
         {
-            var stream = await layoutService.GenerateReportAsync(report.Template,
-                report.TemplateVersion,
-                report.Period.Start,
-                report.Period.End,
+            // Running is saved before the layout is rendered, so a long generation shows as
+            // running.
+            report.StartGeneration(DateTime.UtcNow);
+            await unitOfWork.SaveChangesAsync(cancellationToken);
+
+            var data = await layoutService.GenerateReportAsync(report.TemplateVersion.LayoutData,
                 report.FileFormat,
+                report.ParametersJson?.DeserializeParameterSnapshots(logger) ?? [],
                 cancellationToken);
 
-            // Queue and commit happen before the stream is read, so the queued state is saved even
-            // if conversion to bytes fails later.
-            report.Queue(reportRepository);
-            await unitOfWork.CommitAsync(cancellationToken);
-
-            var data = await stream.ToByteArrayAsync(cancellationToken);
-
-            report.Complete(reportRepository, data);
+            report.CompleteGeneration(data, $"{report.Template.Name}_{report.ScheduleTime:yyyy-MM-dd_HH-mm}.{report.FileFormat.ToFileExtension()}", DateTime.UtcNow);
         }
         catch (Exception exception)
         {
@@ -65,7 +64,7 @@ public sealed class RunReportAsyncCommandHandler(
                 GetLimitErrorMessage(exception) ??
                 "Report generation failed. Check service logs for details.";
             logger.LogError(exception, "Failed to run report {ReportId}.", request.ReportId);
-            report.Fail(reportRepository, message);
+            report.FailGeneration(DateTime.UtcNow, message);
         }
 
         // Delivery is scheduled whether generation succeeded or failed. The delivery handler skips

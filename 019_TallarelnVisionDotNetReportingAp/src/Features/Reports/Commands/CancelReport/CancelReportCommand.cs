@@ -40,7 +40,7 @@ public sealed class CancelReportCommandHandler(
         // Finished, failed or already cancelled reports cannot be cancelled.
         if (report.GenerationStatus is not (ReportStatus.Planned or ReportStatus.Pending or ReportStatus.Running))
         {
-            throw new ApplicationRuleException(ErrorCode.ReportNotCancellable,
+            throw new ApplicationRuleException(ErrorCode.ReportCannotBeCancelled,
                 "Can only cancel reports that are in Planned, Pending, or Running state.");
         }
 

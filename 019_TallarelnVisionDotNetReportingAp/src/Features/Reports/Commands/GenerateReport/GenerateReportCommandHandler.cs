@@ -39,7 +39,7 @@ public sealed class GenerateReportCommandHandler(
         
         if (template is null || templateVersion is null || !await userPermissionService.CurrentUserHasSpaceAccess(template.Folder.Space, cancellationToken))
         {
-            throw new NotFoundException(request.TemplateId, ErrorCode.ResourceNotFound, $"Report template with ID {request.TemplateId} not found.");
+            throw new NotFoundException(request.TemplateId, ErrorCode.ReportTemplateNotFound, $"Report template with ID {request.TemplateId} not found.");
         }
         
         // Runs before anything is created, so invalid parameters never leave a report or a

@@ -35,7 +35,7 @@ public sealed class IgnoreReportCommandHandler(
         // delivery errors.
         if (!report.HasErrors)
         {
-            throw new ApplicationRuleException(ErrorCode.ReportIgnoreNotAllowed, "Can only ignore reports that have errors.");
+            throw new ApplicationRuleException(ErrorCode.ReportCannotBeIgnored, "Can only ignore reports that have errors.");
         }
 
         // Only the loaded entity changes here; no save call is shown, so persistence depends on

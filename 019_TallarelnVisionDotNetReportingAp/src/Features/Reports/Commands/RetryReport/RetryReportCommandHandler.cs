@@ -41,7 +41,7 @@ public sealed class RetryReportCommandHandler(
         // Generation nor Delivery is set.
         if (!report.NeedsAttention)
         {
-            throw new ApplicationRuleException(ErrorCode.ReportRetryNotAllowed, "Can only retry reports that have errors.");
+            throw new ApplicationRuleException(ErrorCode.ReportCannotBeRetried, "Can only retry reports that have errors.");
         }
 
         // Generation takes precedence: if both flags are set, only generation is retried. If
@@ -50,7 +50,7 @@ public sealed class RetryReportCommandHandler(
         {
             if (!report.HasGenerationErrors)
             {
-                throw new ApplicationRuleException(ErrorCode.ReportRetryNotAllowed, "Can only retry reports that have errors.");
+                throw new ApplicationRuleException(ErrorCode.ReportCannotBeRetried, "Can only retry reports that have errors.");
             }
 
             // A generation retry creates a new report and leaves the failed one as it is; the
@@ -68,7 +68,7 @@ public sealed class RetryReportCommandHandler(
         {
             if (!report.HasDeliveryErrors)
             {
-                throw new ApplicationRuleException(ErrorCode.ReportRetryNotAllowed, "Can only retry reports that have errors.");
+                throw new ApplicationRuleException(ErrorCode.ReportCannotBeRetried, "Can only retry reports that have errors.");
             }
 
             // A delivery retry reuses the same report, because its generated output is kept and

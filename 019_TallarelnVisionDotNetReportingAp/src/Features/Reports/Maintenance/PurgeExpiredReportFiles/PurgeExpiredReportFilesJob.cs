@@ -42,8 +42,8 @@ public sealed class PurgeExpiredReportFilesJob(
         // ignored so the query can see every row.
         var affected = await dbContext.Reports
             .IgnoreQueryFilters()
-            .Where(report => report.UpdatedAt.HasValue
-                && report.UpdatedAt.Value < cutoff
+            .Where(report => report.CompletedDate.HasValue
+                && report.CompletedDate.Value < cutoff
                 && !report.SoftDeleted)
             .ExecuteUpdateAsync(setters => setters
                 .SetProperty(report => report.SoftDeleted, true),
