@@ -54,7 +54,7 @@ internal static class ModuleLoader
         var types = enabled
             .Select(moduleInfo => Assembly.Load(moduleInfo.AssemblyName))
             .Distinct()
-            .SelectMany(GetLoadableTypes)
+            .SelectMany(assembly => assembly.GetTypes())
             .Where(IsModuleType);
 
         // Each module type needs a public parameterless constructor, or Activator throws. An
@@ -72,7 +72,7 @@ internal static class ModuleLoader
         IConfiguration configuration)
     {
         var assembly = assemblyLoadContext.LoadFromAssemblyName(new AssemblyName(assemblyName));
-        var moduleTypes = GetLoadableTypes(assembly)
+        var moduleTypes = assembly.GetTypes()
             .Where(IsModuleType)
             .ToArray();
 
@@ -87,22 +87,6 @@ internal static class ModuleLoader
             var isEnabled = module.IsEnabled(moduleSettings, configuration);
             var apis = module.ApiAssemblies.Select(x => new string(x.GetName().Name!.AsSpan())).ToArray();
             yield return new ModuleInfo(moduleName, assemblyName, isEnabled, apis);
-        }
-    }
-
-    /// <summary>
-    /// A part assembly built against another version of a library it uses may hold types that do
-    /// not load; those cannot be modules, so the others are read.
-    /// </summary>
-    private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
-    {
-        try
-        {
-            return assembly.GetTypes();
-        }
-        catch (ReflectionTypeLoadException ex)
-        {
-            return ex.Types.OfType<Type>();
         }
     }
 

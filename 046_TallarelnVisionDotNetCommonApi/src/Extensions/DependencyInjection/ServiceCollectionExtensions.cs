@@ -87,6 +87,9 @@ public static class ServiceCollectionExtensions
         {
             foreach (var module in modules)
             {
+                options.SwaggerDoc(module.Name, new Microsoft.OpenApi.OpenApiInfo { Title = module.Name, Version = "v1" });
+                module.ConfigureSwagger(options);
+
                 // Each module gets its own SignalR Swagger registration, shown in that module's
                 // document. It uses the same path function as MapHubWithPath, so documented hub
                 // paths match the mapped ones.

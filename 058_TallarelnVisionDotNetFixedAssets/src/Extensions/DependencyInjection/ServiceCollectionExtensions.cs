@@ -46,7 +46,7 @@ namespace Tallarel.nVisionDotNet.FixedAssets.Infrastructure.Extensions.Dependenc
                 {
                     var connectionStringProvider = provider.GetRequiredService<IPostgreSqlConnectionStringProvider>();
                     var connectionString = connectionStringProvider.NVisionDotNetConnectionString;
-                    // The model snapshot was written by an older EF Core, which only logged pending model changes.
+                    // The migrations carry no model snapshot, which EF Core 10 would report as pending model changes.
                     builder.ConfigureWarnings(w => w.Ignore(Microsoft.EntityFrameworkCore.Diagnostics.RelationalEventId.PendingModelChangesWarning));
                     builder.UseNpgsql(connectionString, options =>
                     {

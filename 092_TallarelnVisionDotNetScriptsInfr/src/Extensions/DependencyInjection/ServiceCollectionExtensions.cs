@@ -38,6 +38,8 @@ public static class ServiceCollectionExtensions
             var connectionStringProvider = provider.GetRequiredService<IPostgreSqlConnectionStringProvider>();
             var connectionString = connectionStringProvider.NVisionDotNetConnectionString;
 
+            // The migrations carry no model snapshot, which EF Core 10 would report as pending model changes.
+            builder.ConfigureWarnings(w => w.Ignore(Microsoft.EntityFrameworkCore.Diagnostics.RelationalEventId.PendingModelChangesWarning));
             builder.UseNpgsql(connectionString, options =>
             {
                 // Migrations live in the assembly that defines ScriptDbContext, not in the startup
