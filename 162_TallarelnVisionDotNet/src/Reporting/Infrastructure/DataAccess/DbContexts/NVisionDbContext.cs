@@ -68,7 +68,7 @@ public class NVisionDbContext(DbContextOptions<NVisionDbContext> options, CallCo
 
         // Any IEntityTypeConfiguration in this assembly is applied, so a new mapping class takes
         // effect without registration here.
-        builder.ApplyConfigurationsFromAssembly(typeof(NVisionDbContext).Assembly);
+        builder.ApplyConfigurationsFromAssembly(typeof(NVisionDbContext).Assembly, t => t.Namespace?.StartsWith("Tallarel.nVisionDotNet.Reporting.") == true);
     }
 
     protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
@@ -78,6 +78,8 @@ public class NVisionDbContext(DbContextOptions<NVisionDbContext> options, CallCo
         // ViewsMigrationsHistory sets HasColumnOrder; this keeps the provider warning from
         // appearing when that order is not applied.
         optionsBuilder.ConfigureWarnings(warnings =>
-            warnings.Ignore(RelationalEventId.ColumnOrderIgnoredWarning));
+            warnings.Ignore(RelationalEventId.ColumnOrderIgnoredWarning)
+                // The model snapshot was written by an older EF Core, which only logged pending model changes.
+                .Ignore(RelationalEventId.PendingModelChangesWarning));
     }
 }
