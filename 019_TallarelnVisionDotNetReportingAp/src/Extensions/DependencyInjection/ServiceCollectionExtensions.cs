@@ -51,6 +51,7 @@ namespace Tallarel.nVisionDotNet.Reporting.App.Extensions.DependencyInjection
 
             services.AddScoped<IUserPermissionService, UserPermissionService>();
             services.AddScoped<IReportScheduleMapService, ReportScheduleMapService>();
+            services.AddScoped<Features.ReportSchedules.Jobs.IReportOccurrenceScheduler, Features.ReportSchedules.Jobs.ReportOccurrenceScheduler>();
 
             // Email
             services.AddTransient<IEmailContentProvider, EmailContentProvider>();
