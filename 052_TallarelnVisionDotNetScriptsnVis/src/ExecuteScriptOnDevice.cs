@@ -62,9 +62,7 @@ public interface IScriptExecutionNotificationService
 public enum RunScriptStatus
 {
     Running = 0,
-    Error = 1,
-    Failed,
-    Done,
+    Error = 1
 }
 
 public enum RunScriptErrorCode
@@ -73,10 +71,5 @@ public enum RunScriptErrorCode
     DbConnectionProblem = 1,
     AgentSystemProblem = 2,
     AgentConnectionProblem = 3,
-    OsNoSupported = 4,
-    NoError,
-    ScriptNotFound,
-    ScriptExecutionError,
-    AllRunsFailed,
-    UnknownError,
+    OsNoSupported = 4
 }

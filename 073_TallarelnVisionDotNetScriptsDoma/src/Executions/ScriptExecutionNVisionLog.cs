@@ -34,9 +34,5 @@ public enum NVisionLogResultStatus
 
     Cancelled,
 
-    TimedOut,
-    NoResult,
-    Completed,
-    ExecutionError,
-    UnknownError,
+    TimedOut
 }

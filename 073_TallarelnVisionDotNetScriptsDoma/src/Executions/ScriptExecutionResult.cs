@@ -145,10 +145,7 @@ public enum ScriptExecutionStatus
     Succeeded,
     Failed,
     Cancelled,
-    Timeout,
-    Queued,
-    Completed,
-    Success,
+    Timeout
 }
 
 public enum ScriptResultExecutionStatus
@@ -156,11 +153,7 @@ public enum ScriptResultExecutionStatus
     Succeeded,
     Failed,
     Cancelled,
-    TimedOut,
-    Finished,
-    Success,
-    ExecutionError,
-    UnknownError,
+    TimedOut
 }
 
 public enum ScriptExecutionErrorCode
@@ -168,9 +161,5 @@ public enum ScriptExecutionErrorCode
     DbConnectionProblem,
     AgentSystemProblem,
     AgentConnectionProblem,
-    OsNoSupported,
-    ScriptNotFound,
-    ScriptExecutionError,
-    AllRunsFailed,
-    UnknownError,
+    OsNoSupported
 }

@@ -7,11 +7,5 @@ public enum ScriptExecutionGroupStatus
     /// </summary>
     Pending,
     Completed,
-    CompletedWithErrors,
-    InProgress,
-    Finished,
-    New,
-    Error,
-    Success,
-    Running,
+    CompletedWithErrors
 }

@@ -44,7 +44,7 @@ public sealed class CreateScriptCategoryCommandHandler : ICommandHandler<CreateS
         // "Foo" are not caught as duplicates by this check.
         var existingScriptCategory = await _repository.GetFirstOrDefaultAsync([
             new NameCategoryFilter(request.Name),
-        ], new CreatedDateCategoryOrder(descending: true), cancellationToken);
+        ], new CreatedDateCategoryOrder(asc: false), cancellationToken);
         
         if (existingScriptCategory is not null)
         {
@@ -52,7 +52,7 @@ public sealed class CreateScriptCategoryCommandHandler : ICommandHandler<CreateS
             // affect the outcome.
             throw new ConflictException<ErrorCode>(
                 errorCode: ErrorCode.CategoryAlreadyExists,
-                target: new { Name = request.Name },
+                additionalData: new { Name = request.Name },
                 message: $"Category with name {request.Name} already exists.");
         }
 

@@ -38,7 +38,7 @@ public sealed class DeleteScriptCategoryCommandHandler : ICommandHandler<DeleteS
         // Scripts are loaded because the active-script check below reads them; without the include
         // that check would see an empty collection.
         var category = await _repository.GetByIdAsync(request.Id,
-            new IncludeMany<ScriptCategory, Domain.Models.Script>(c => c.Scripts),
+            [new IncludeMany<ScriptCategory, Domain.Models.Script>(c => c.Scripts)],
             cancellationToken: cancellationToken);
 
         if (category is null)

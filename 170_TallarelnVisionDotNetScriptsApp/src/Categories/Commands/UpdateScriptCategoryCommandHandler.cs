@@ -35,7 +35,7 @@ public sealed class UpdateScriptCategoryCommandHandler(IScriptCategoryRepository
                 new NotFilter<ScriptCategory>(new IdCategoryFilter(request.Id))
 
             ],
-              new CreatedDateCategoryOrder(ascending: true),
+              new CreatedDateCategoryOrder(asc: true),
               cancellationToken
             );
 

@@ -37,9 +37,11 @@ public sealed class GetScriptCategoryByIdQueryHandler : IQueryHandler<GetScriptC
         // Loads both author users and the scripts with the category, so the mapping can fill those
         // fields in one call instead of seeing unloaded navigations.
         var repositoryEntity = await _repository.GetByIdAsync(request.Id,
-            new IncludeSingle<ScriptCategory, User>(x => x.CreatedByUser),
-            new IncludeSingle<ScriptCategory, User>(x => x.UpdatedByUser),
-            new IncludeMany<ScriptCategory, Domain.Models.Script>(x => x.Scripts),
+            [
+                new IncludeSingle<ScriptCategory, User>(x => x.CreatedByUser),
+                new IncludeSingle<ScriptCategory, User>(x => x.UpdatedByUser),
+                new IncludeMany<ScriptCategory, Domain.Models.Script>(x => x.Scripts),
+            ],
             cancellationToken: cancellationToken);
 
         // An unknown id yields null rather than an exception, so callers must treat a missing

@@ -92,7 +92,7 @@ public sealed class ExecuteScriptOnDeviceAsyncCommandHandler : ICommandHandler<E
             return;
         }
 
-        if (response.Status == RunScriptStatus.Failed)
+        if (response.Status == RunScriptStatus.Error)
         {
             _logger.LogError(
                 "NVision returned error for DeviceId={DeviceId}: {ErrorMsg} (ErrorCode={ErrorCode})",

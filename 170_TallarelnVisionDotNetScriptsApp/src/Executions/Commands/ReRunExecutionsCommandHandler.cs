@@ -52,7 +52,7 @@ public sealed class ReRunExecutionsCommandHandler : ICommandHandler<ReRunExecuti
 
         foreach (ScriptExecutionResult executionResult in executionResults)
         {
-            if (executionResult.Status is ScriptExecutionStatus.Queued or ScriptExecutionStatus.Running)
+            if (executionResult.Status is ScriptExecutionStatus.Pending or ScriptExecutionStatus.Running)
             {
                 throw new ConflictException<ErrorCode>(ErrorCode.Conflict, $"Script execution {executionResult.Id} is not in a terminal state and cannot be re-run.");
             }

@@ -60,10 +60,10 @@ public sealed class GetScriptExecutionGroupByIdQueryHandler : IQueryHandler<GetS
         var script = results.First().ScriptVersion;
         var user = results.First().CreatedByUser;
         var createdDate = results.First().CreatedDate;
-        // Failed, Completed and Cancelled count as finished; Queued and Running count as in
+        // Failed, Succeeded and Cancelled count as finished; Pending and Running count as in
         // progress.
-        var finishedCount = results.Count(x => x.Status == ScriptExecutionStatus.Failed || x.Status == ScriptExecutionStatus.Completed || x.Status == ScriptExecutionStatus.Cancelled);
-        var inProgressCount = results.Count(x => x.Status == ScriptExecutionStatus.Queued || x.Status == ScriptExecutionStatus.Running);
+        var finishedCount = results.Count(x => x.Status == ScriptExecutionStatus.Failed || x.Status == ScriptExecutionStatus.Succeeded || x.Status == ScriptExecutionStatus.Cancelled);
+        var inProgressCount = results.Count(x => x.Status == ScriptExecutionStatus.Pending || x.Status == ScriptExecutionStatus.Running);
 
         return new ScriptExecutionGroupDto
         {
@@ -76,10 +76,10 @@ public sealed class GetScriptExecutionGroupByIdQueryHandler : IQueryHandler<GetS
             },
             CreatedDate = createdDate,
             Status = inProgressCount > 0
-                ? ScriptExecutionGroupStatus.InProgress
+                ? ScriptExecutionGroupStatus.Pending
                 : finishedCount > 0
-                    ? ScriptExecutionGroupStatus.Finished
-                    : ScriptExecutionGroupStatus.New,
+                    ? ScriptExecutionGroupStatus.Completed
+                    : ScriptExecutionGroupStatus.Pending,
             ExecutedBy = new UserDto
             {
                 Id = user?.Id ?? 0,

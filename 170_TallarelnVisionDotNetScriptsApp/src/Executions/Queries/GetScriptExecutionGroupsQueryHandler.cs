@@ -3,6 +3,7 @@ using Tallarel.nVisionDotNet.Common.Contracts.Context;
 using Tallarel.nVisionDotNet.Common.Contracts.Queries;
 using Tallarel.nVisionDotNet.Common.Contracts.Queries.Pagination;
 using Tallarel.nVisionDotNet.Scripts.Contracts.Executions.Models;
+using Tallarel.nVisionDotNet.Scripts.Domain.Models.Executions;
 using Tallarel.nVisionDotNet.Scripts.Contracts.Executions.Queries;
 using Tallarel.nVisionDotNet.Scripts.Contracts.Interoperability.Models;
 using Tallarel.nVisionDotNet.Scripts.Contracts.Scripts.Models;
@@ -49,10 +50,10 @@ public sealed class GetScriptExecutionGroupsQueryHandler : IQueryHandler<GetScri
                 ExecutedByUserDeleted = g.First().CreatedByUser.Deleted,
                 CreatedDate = g.First().CreatedDate,
                 TotalExecutions = g.Count(),
-                SuccessCount = g.Count(x => x.Status == Tallarel.nVisionDotNet.Scripts.Domain.Models.Executions.ScriptExecutionResultStatus.Success),
-                ErrorCount = g.Count(x => x.Status == Tallarel.nVisionDotNet.Scripts.Domain.Models.Executions.ScriptExecutionResultStatus.Cancelled || x.Status == Tallarel.nVisionDotNet.Scripts.Domain.Models.Executions.ScriptExecutionResultStatus.Error || x.Status == Tallarel.nVisionDotNet.Scripts.Domain.Models.Executions.ScriptExecutionResultStatus.Internal),
-                FinishedCount = g.Count(x => x.Status == Tallarel.nVisionDotNet.Scripts.Domain.Models.Executions.ScriptExecutionResultStatus.Success || x.Status == Tallarel.nVisionDotNet.Scripts.Domain.Models.Executions.ScriptExecutionResultStatus.Cancelled || x.Status == Tallarel.nVisionDotNet.Scripts.Domain.Models.Executions.ScriptExecutionResultStatus.Error || x.Status == Tallarel.nVisionDotNet.Scripts.Domain.Models.Executions.ScriptExecutionResultStatus.Internal),
-                PendingCount = g.Count(x => x.Status == Tallarel.nVisionDotNet.Scripts.Domain.Models.Executions.ScriptExecutionResultStatus.Pending || x.Status == Tallarel.nVisionDotNet.Scripts.Domain.Models.Executions.ScriptExecutionResultStatus.Running),
+                SuccessCount = g.Count(x => x.Status == ScriptExecutionStatus.Succeeded),
+                ErrorCount = g.Count(x => x.Status == ScriptExecutionStatus.Cancelled || x.Status == ScriptExecutionStatus.Failed || x.Status == ScriptExecutionStatus.Timeout),
+                FinishedCount = g.Count(x => x.Status == ScriptExecutionStatus.Succeeded || x.Status == ScriptExecutionStatus.Cancelled || x.Status == ScriptExecutionStatus.Failed || x.Status == ScriptExecutionStatus.Timeout),
+                PendingCount = g.Count(x => x.Status == ScriptExecutionStatus.Pending || x.Status == ScriptExecutionStatus.Running),
                 OwnerScriptId = g.First().ScriptVersion.OwnerScriptId,
                 OwnerScriptSoftDeleted = g.First().ScriptVersion.OwnerScript.SoftDeleted
             })
@@ -66,7 +67,7 @@ public sealed class GetScriptExecutionGroupsQueryHandler : IQueryHandler<GetScri
                     Deleted = g.OwnerScriptSoftDeleted
                 },
                 CreatedDate = g.CreatedDate,
-                Status = g.PendingCount > 0 ? ScriptExecutionGroupStatus.Running : (g.ErrorCount > 0 ? ScriptExecutionGroupStatus.Error : ScriptExecutionGroupStatus.Success),
+                Status = g.PendingCount > 0 ? ScriptExecutionGroupStatus.Pending : (g.ErrorCount > 0 ? ScriptExecutionGroupStatus.CompletedWithErrors : ScriptExecutionGroupStatus.Completed),
                 TotalExecutions = g.TotalExecutions,
                 SuccessCount = g.SuccessCount,
                 ErrorCount = g.ErrorCount,

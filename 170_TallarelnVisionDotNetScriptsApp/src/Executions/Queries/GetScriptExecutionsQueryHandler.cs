@@ -1,5 +1,6 @@
 using Tallarel.nVisionDotNet.Common.App.Queries;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
+using Tallarel.nVisionDotNet.Common.Contracts.Queries;
 using Tallarel.nVisionDotNet.Common.Contracts.Queries.Pagination;
 using Tallarel.nVisionDotNet.Scripts.App.Extensions;
 using Tallarel.nVisionDotNet.Scripts.Contracts.Executions.Models;
@@ -42,64 +43,44 @@ public sealed class GetScriptExecutionsQueryHandler
         IQueryable<ScriptExecutionResult> query = _scriptDbContext.ScriptExecutionResults
             .IgnoreQueryFilters() // omit deleted script or script category (backward compatibility)
             .AsNoTracking()
-            .WhereDeviceVisibleToUser(_scriptDbContext, _callContext, userRemoteAccessDeviceId)
-            .ApplyFilters(request)
-            .ApplySorting(request);
+            .WhereDeviceVisibleToUser(_scriptDbContext, _callContext, userRemoteAccessDeviceId);
+
+        ScriptExecutionFiltering? filter = request.Filter;
+        if (filter?.ScriptId is { } scriptId)
+            query = query.Where(x => x.ScriptId == scriptId);
+        if (filter?.ExecutedByIds is { Length: > 0 } executedByIds)
+            query = query.Where(x => x.CreatedBy.HasValue && executedByIds.Contains(x.CreatedBy.Value));
+        if (filter?.DeviceIds is { Length: > 0 } deviceIds)
+            query = query.Where(x => deviceIds.Contains(x.DeviceId));
+        if (filter?.ExecutionGroupId is { } executionGroupId)
+            query = query.Where(x => x.ExecutionGroupId == executionGroupId);
+
+        // The first requested column sorts; with none, the newest runs come first.
+        ScriptExecutionOrdering? order = request.Order;
+        query = order?.ScriptName.IsSet(out bool asc) == true ? Sort(query, x => x.ScriptVersion!.Name, asc)
+            : order?.ExecutedByName.IsSet(out asc) == true ? Sort(query, x => x.CreatedByUser!.FullName, asc)
+            : order?.DeviceName.IsSet(out asc) == true ? Sort(query, x => x.Device!.DeviceName, asc)
+            : Sort(query, x => x.CreatedDate, order?.CreatedDate.IsSet(out asc) == true && asc);
 
         int totalItems = await query.CountAsync(cancellationToken);
 
         ScriptExecutionResult[] executionResults = await query
-            .Skip((request.CurrentPage - 1) * request.PageSize)
-            .Take(request.PageSize)
-            .Select(x => new ScriptExecutionResult
-            {
-                Id = x.Id,
-                ExecutionGroupId = x.ExecutionGroupId,
-                ScriptVersion = new ScriptVersion
-                {
-                    Number = x.ScriptVersion.Number,
-                    CreatedDate = x.ScriptVersion.CreatedDate,
-                    CreatedBy = x.ScriptVersion.CreatedBy,
-                    CreatedByUser = x.ScriptVersion.CreatedByUser,
-                    OwnerScript = new Script
-                    {
-                        CategoryId = x.ScriptVersion.OwnerScript.CategoryId,
-                        Category = x.ScriptVersion.OwnerScript.Category,
-                        Builtin = x.ScriptVersion.OwnerScript.Builtin,
-                        Id = x.ScriptVersion.OwnerScript.Id,
-                        SoftDeleted = x.ScriptVersion.OwnerScript.SoftDeleted,
-                    },
-                },
-                Device = new Device
-                {
-                    Id = x.Device.Id,
-                    IsMasterDevice = x.Device.IsMasterDevice,
-                    DeviceName = x.Device.DeviceName,
-                    FriendlyName = x.Device.FriendlyName,
-                    Deleted = x.Device.Deleted,
-                    Ip = x.Device.Ip,
-                    Dns = x.Device.Dns,
-                },
-                CreatedByUser = x.CreatedByUser,
-                CreatedBy = x.CreatedBy,
-                Status = x.Status,
-                CreatedDate = x.CreatedDate,
-                FinishedDate = x.FinishedDate,
-                NVisionLog = new ScriptExecutionNVisionLog
-                {
-                    Output = x.NVisionLog != null ? x.NVisionLog.Output : null,
-                    ErrorMessages = x.NVisionLog != null ? x.NVisionLog.ErrorMessages : null,
-                },
-                FailureReason = x.FailureReason,
-                ErrorCode = x.ErrorCode,
-            }).ToArrayAsync(cancellationToken);
+            .Skip(request.Offset)
+            .Take(request.Limit ?? totalItems)
+            .Include(x => x.NVisionLog)
+            .Include(x => x.Device)
+            .Include(x => x.CreatedByUser)
+            .Include(x => x.ScriptVersion).ThenInclude(x => x!.CreatedByUser)
+            .Include(x => x.ScriptVersion).ThenInclude(x => x!.OwnerScript).ThenInclude(x => x.Category)
+            .ToArrayAsync(cancellationToken);
 
-        return PageResultV2<ScriptExecutionListDto>.Create(
-            executionResults.Select(MapToDto),
-            request.CurrentPage,
-            request.PageSize,
-            totalItems);
+        return new PageResultV2<ScriptExecutionListDto>(
+            executionResults.Select(MapToDto).ToArray(), totalItems, request.Offset, request.Limit);
     }
+
+    private static IQueryable<ScriptExecutionResult> Sort<TKey>(IQueryable<ScriptExecutionResult> query,
+        System.Linq.Expressions.Expression<Func<ScriptExecutionResult, TKey>> key, bool asc)
+        => asc ? query.OrderBy(key) : query.OrderByDescending(key);
 
     #endregion
 

@@ -59,7 +59,7 @@ public sealed class CreateScriptCommandHandler
             request.Name,
             request.Content ?? string.Empty,
             request.Description,
-            userId: userId);
+            createdBy: userId);
 
         // The script is only tracked until the save below; without that call nothing would
         // persist.

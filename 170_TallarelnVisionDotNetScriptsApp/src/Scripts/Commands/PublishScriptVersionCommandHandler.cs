@@ -28,7 +28,7 @@ public sealed class PublishScriptVersionCommandHandler(IScriptRepository reposit
         // The published version is loaded with the script so PublishVersion can see what it
         // replaces.
         Script? script = await _repository.GetByIdAsync(request.Id,
-            new IncludeSingle<Script, ScriptVersion>(e => e.PublishedVersion), cancellationToken);
+            [new IncludeSingle<Script, ScriptVersion>(e => e.PublishedVersion)], cancellationToken);
 
         if (script is null)
         {

@@ -64,8 +64,8 @@ public sealed class UpdateScriptsCommandHandler(
             // published state can be compared below.
             ScriptVersion? version = await _repository.GetVersionFirstOrDefaultAsync(
                 new ScriptVersionSpecification {ScriptId = id},
-                new IncludeSingle<ScriptVersion, Script>(x => x.OwnerScript)
-                    .ThenInclude(x => x.PublishedVersion),
+                [new IncludeSingle<ScriptVersion, Script>(x => x.OwnerScript)
+                    .ThenInclude(x => x.PublishedVersion)],
                 cancellationToken);
 
             if (version is null)

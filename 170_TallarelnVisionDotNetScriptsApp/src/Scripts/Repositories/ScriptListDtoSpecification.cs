@@ -2,6 +2,7 @@ using System.Linq.Expressions;
 using Tallarel.nVisionDotNet.Common.App.Repositories;
 using Tallarel.nVisionDotNet.Common.App.Repositories.Filter;
 using Tallarel.nVisionDotNet.Common.App.Repositories.Order;
+using Tallarel.nVisionDotNet.Common.Contracts.Queries;
 using Tallarel.nVisionDotNet.Interoperability.Domain.Enums;
 using Tallarel.nVisionDotNet.Scripts.Contracts.Scripts.Models;
 using Tallarel.nVisionDotNet.Scripts.Contracts.Scripts.Queries;

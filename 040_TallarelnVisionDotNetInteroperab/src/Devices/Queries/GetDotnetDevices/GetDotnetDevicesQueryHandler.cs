@@ -1,3 +1,4 @@
+using Tallarel.nVisionDotNet.Interoperability.App.Devices.Specifications;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
 using Tallarel.nVisionDotNet.Common.Contracts.Queries.Pagination;
 using Tallarel.nVisionDotNet.Interoperability.App.Devices.Repositories;
@@ -31,7 +32,9 @@ public sealed class GetDotnetDevicesQueryHandler : IRequestHandler<GetDotnetDevi
 
     public async Task<PageResultV2<DeviceWithDepartmentDto>> Handle(GetDotnetDevicesQuery request, CancellationToken cancellationToken)
     {
-        var pagedDevices = await _deviceRepository.GetByCompanyId(_callContext.GetCompanyId(), request, cancellationToken);
+        // nVision has no companies: the page is taken from all devices.
+        var pagedDevices = await _deviceRepository.GetAsync(
+            new DeviceSpecification(_dbContext, null) { Skip = request.Offset, Take = request.Limit }, cancellationToken);
 
         // Load the departments of the devices on this page
         var departmentIds = pagedDevices.Items
@@ -57,6 +60,6 @@ public sealed class GetDotnetDevicesQueryHandler : IRequestHandler<GetDotnetDevi
             return dto;
         }).ToList();
 
-        return new PageResultV2<DeviceWithDepartmentDto>(dtos, pagedDevices.Limit, pagedDevices.Offset, pagedDevices.TotalCount);
+        return new PageResultV2<DeviceWithDepartmentDto>(dtos, pagedDevices.Total, pagedDevices.Offset, pagedDevices.Limit);
     }
 }

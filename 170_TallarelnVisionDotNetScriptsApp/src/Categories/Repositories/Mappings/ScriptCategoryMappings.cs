@@ -110,11 +110,11 @@ public static class ScriptCategoryMappings
         CreatedAt = c.CreatedDate,
         UpdatedAt = c.UpdatedDate,
 
-        Scripts = [.. c.Scripts.Select(x => new ScriptSimpleDto
+        Scripts = c.Scripts.Select(x => new ScriptSimpleDto
                 {
                     Id = x.Id,
                     Name = x.Name,
                     Deleted = x.SoftDeleted,
-                }).OrderBy(x => x.Name)]
+                }).OrderBy(x => x.Name).ToArray()
     };
 }

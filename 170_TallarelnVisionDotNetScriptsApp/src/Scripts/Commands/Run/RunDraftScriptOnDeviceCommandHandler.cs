@@ -89,11 +89,11 @@ public sealed class RunDraftScriptOnDeviceCommandHandler : ICommandHandler<RunDr
         return new ScriptDraftExecutionGroupResponse
         {
             ExecutionGroupId = groupId,
-            Status = ScriptExecutionGroupStatus.Success,
+            Status = ScriptExecutionGroupStatus.Pending,
             Items = executions.Select(x => new ScriptExecutionGroupResponseItem
             {
                 Id = x.Id,
-                Status = ScriptExecutionStatus.Success,
+                Status = x.Status,
             }).ToList(),
 
             ConcurrencyToken = script.Version,

@@ -65,16 +65,16 @@ public sealed class RunOneTimeScriptOnDeviceCommandHandler : ICommandHandler<Run
         var groupId = Guid.NewGuid();
         var executions = await this.RunAsync(groupId, script, version, request, cancellationToken);
 
-        // Each item reports Success only because its job was queued; the actual outcome on the
+        // Each item reports its execution as just queued (Pending); the actual outcome on the
         // device is tracked through the execution record.
         return new ScriptExecutionGroupResponse
         {
             ExecutionGroupId = groupId,
-            Status = ScriptExecutionGroupStatus.Success,
+            Status = ScriptExecutionGroupStatus.Pending,
             Items = executions.Select(x => new ScriptExecutionGroupResponseItem
             {
                 Id = x.Id,
-                Status = ScriptExecutionStatus.Success,
+                Status = x.Status,
             }).ToList(),
         };
     }

@@ -69,11 +69,11 @@ public sealed class RunScriptOnDeviceCommandHandler : ICommandHandler<RunScriptO
         return new ScriptExecutionGroupResponse
         {
             ExecutionGroupId = groupId,
-            Status = ScriptExecutionGroupStatus.Success,
+            Status = ScriptExecutionGroupStatus.Pending,
             Items = executions.Select(x => new ScriptExecutionGroupResponseItem
             {
                 Id = x.Id,
-                Status = ScriptExecutionStatus.Success,
+                Status = x.Status,
             }).ToList(),
         };
     }

@@ -20,9 +20,9 @@ public sealed class WithDraftVersionScriptFilter : IFilter<Script>
             // True keeps scripts that have at least one draft version; false keeps scripts with
             // none.
             if (_withDraftVersion)
-                return script => script.Versions.Any(v => v.Status == Domain.Models.Versions.VersionStatus.Draft);
+                return script => script.Versions.Any(v => v.Status == Domain.Models.Versions.ScriptVersionStatus.Draft);
             else
-                return script => script.Versions.Any(v => v.Status == Domain.Models.Versions.VersionStatus.Draft) == false;
+                return script => script.Versions.Any(v => v.Status == Domain.Models.Versions.ScriptVersionStatus.Draft) == false;
         }
     }
 }
