@@ -212,3 +212,14 @@ create table if not exists fixedasset."view_fa_FATypeFolders" ("id" integer prim
 create table if not exists fixedasset."view_fa_FATypes" (
     "id" integer primary key, "name" text, "category" integer, "buildin" boolean, "folderid" integer
 );
+
+-- Ongoing absences, a view of nVision Web's helpdesk schema that the user queries join.
+create schema if not exists helpdesk;
+create table if not exists helpdesk."OngoingAbsences" (
+    "AbsentUser_Id" integer not null,
+    "Absence_Id" uuid not null,
+    "AbsenceStartDate" timestamp not null,
+    "AbsenceEndDate" timestamp not null,
+    "ReplacementUser_Id" integer not null,
+    "AccessToAbsentUserTickets" boolean not null
+);

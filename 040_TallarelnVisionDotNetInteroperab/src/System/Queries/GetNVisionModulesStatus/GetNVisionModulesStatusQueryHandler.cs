@@ -47,7 +47,7 @@ public class GetNVisionModulesStatusQueryHandler : MultiModeQueryHandler<GetNVis
 
         // The client expects an IANA zone name, so the Windows zone id is converted; this throws
         // if the local id has no known mapping.
-        var timeZone = TZConvert.WindowsToIana(TimeZoneInfo.Local.Id);
+        var timeZone = TimeZoneInfo.Local.HasIanaId ? TimeZoneInfo.Local.Id : TZConvert.WindowsToIana(TimeZoneInfo.Local.Id);
 
         return Task.FromResult(new NVisionModulesStatusResponse
         {
@@ -84,7 +84,7 @@ public class GetNVisionModulesStatusQueryHandler : MultiModeQueryHandler<GetNVis
             version = FileVersionInfo.GetVersionInfo(entryAssemblyLocation).FileVersion ?? "";
         }
         
-        var timeZone = TZConvert.WindowsToIana(TimeZoneInfo.Local.Id);
+        var timeZone = TimeZoneInfo.Local.HasIanaId ? TimeZoneInfo.Local.Id : TZConvert.WindowsToIana(TimeZoneInfo.Local.Id);
 
         return Task.FromResult(new NVisionModulesStatusResponse
         {
