@@ -515,7 +515,7 @@ public class Script : AuditableAggregateRoot<Guid>, ISoftDelete, IVersionedEntit
     /// <summary>
     /// Author name of a built-in script.
     /// </summary>
-    public string BuiltinScriptAuthor { get; private set; }
+    public string? BuiltinScriptAuthor { get; private set; }
 
     public bool SoftDeleted { get; private set; }
 

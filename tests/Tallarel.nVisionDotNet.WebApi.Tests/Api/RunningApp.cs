@@ -72,20 +72,19 @@ public sealed class RunningApp : IAsyncLifetime
             $"--JsonRpcSettings:BaseServerUri=ws://{_standIn.Urls.Single()[7..]}/",
             "--JsonRpcSettings:ConfigurationEndpoint:Token=start"]));
 
-        // Ready once the users have come over from the nVision server and the session signs in.
+        // Ready once the users have come over from the nVision server with their roles, and the API answers.
         for (var i = 0; i < 120; i++)
         {
             try
             {
-                using var request = new HttpRequestMessage(HttpMethod.Get, "api/users/me");
-                request.Headers.Authorization = new("Bearer", Token);
-                if ((await Client.SendAsync(request)).StatusCode == HttpStatusCode.OK)
+                if (await Scalar<long>("""select count(*) from interoperability."Users" where "Id" = 1 and "Modules" <> 0""") == 1
+                    && (await Client.GetAsync("api/domains")).IsSuccessStatusCode)
                 {
                     Client.DefaultRequestHeaders.Authorization = new("Bearer", Token);
                     return;
                 }
             }
-            catch (HttpRequestException)
+            catch (Exception e) when (e is HttpRequestException or PostgresException)
             {
             }
 

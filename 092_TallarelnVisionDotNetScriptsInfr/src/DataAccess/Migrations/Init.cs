@@ -144,7 +144,7 @@ namespace Tallarel.nVisionDotNet.Scripts.Infrastructure.DataAccess.Migrations
                     Description = table.Column<string>(type: "character varying(2000)", maxLength: 2000, nullable: true),
                     Source = table.Column<int>(type: "integer", nullable: false),
                     OneTimeScript = table.Column<bool>(type: "boolean", nullable: false, defaultValue: false),
-                    BuiltinScriptAuthor = table.Column<string>(type: "text", nullable: false),
+                    BuiltinScriptAuthor = table.Column<string>(type: "text", nullable: true),
                     SoftDeleted = table.Column<bool>(type: "boolean", nullable: false, defaultValue: false),
                     xmin = table.Column<uint>(type: "xid", rowVersion: true, nullable: false),
                     CreatedDate = table.Column<DateTime>(type: "timestamp without time zone", nullable: false),
