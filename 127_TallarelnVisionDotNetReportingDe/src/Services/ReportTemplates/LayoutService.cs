@@ -16,7 +16,6 @@ using DevExpress.XtraReports.Parameters;
 using DevExpress.XtraReports.Services;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.Native;
 using Tallarel.nVisionDotNet.Common.App.IO;
 using MediatR;
 using Microsoft.Extensions.Localization;
@@ -73,7 +72,7 @@ internal class LayoutService : ILayoutService, IReportProvider
         }
     }
 
-    public IReadOnlyDictionary<string, (string displayValue, string displayName)> GetParameterDescriptions(byte[] layoutData, IEnumerable<IParameterOwner> reportParams)
+    public IReadOnlyDictionary<string, (string Key, string Value)> GetParameterDescriptions(byte[] layoutData, IEnumerable<IParameterOwner> reportParams)
     {
         // A null layout still yields a visitor with a null report, so descriptions are built from
         // the supplied parameters alone.
@@ -100,7 +99,7 @@ internal class LayoutService : ILayoutService, IReportProvider
 
         foreach (IParameterOwner reportParam in reportParams)
         {
-            _ = reportParam.Visit(visitor);
+            reportParam.Visit(visitor);
         }
 
         return visitor.Values;
@@ -126,7 +125,7 @@ internal class LayoutService : ILayoutService, IReportProvider
 
         foreach (IParameterOwner reportParam in reportParams)
         {
-            _ = reportParam.Visit(visitor);
+            reportParam.Visit(visitor);
         }
 
         using var stream = new MemoryStream();
@@ -152,34 +151,34 @@ internal class LayoutService : ILayoutService, IReportProvider
     {
         switch (format)
         {
-            case ReportFileFormat.PDF:
+            case ReportFileFormat.Pdf:
                 await report.ExportToPdfAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.XLS:
+            case ReportFileFormat.Xls:
                 await report.ExportToXlsAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.XLSX:
+            case ReportFileFormat.Xlsx:
                 await report.ExportToXlsxAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.RTF:
+            case ReportFileFormat.Rtf:
                 await report.ExportToRtfAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.DOCX:
+            case ReportFileFormat.Docx:
                 await report.ExportToDocxAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.MHT:
+            case ReportFileFormat.Mht:
                 await report.ExportToMhtAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.HTML:
+            case ReportFileFormat.Html:
                 await report.ExportToHtmlAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.TXT:
+            case ReportFileFormat.Text:
                 await report.ExportToTextAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.CSV:
+            case ReportFileFormat.Csv:
                 await report.ExportToCsvAsync(stream, cancellationToken: cancellationToken);
                 break;
-            case ReportFileFormat.IMG:
+            case ReportFileFormat.Image:
                 await report.ExportToImageAsync(stream, cancellationToken: cancellationToken);
                 break;
             // Unknown formats fall back to PDF instead of failing.
@@ -196,7 +195,7 @@ internal class LayoutService : ILayoutService, IReportProvider
     {
         if (type == typeof(string))
         {
-            return ReportParameterValueType.Text;
+            return ReportParameterValueType.String;
         }
 
         if (type == typeof(int))
@@ -211,7 +210,7 @@ internal class LayoutService : ILayoutService, IReportProvider
 
         if (type == typeof(float))
         {
-            return ReportParameterValueType.Float;
+            return ReportParameterValueType.Single;
         }
 
         if (type == typeof(double))
@@ -226,13 +225,13 @@ internal class LayoutService : ILayoutService, IReportProvider
 
         if (type == typeof(bool))
         {
-            return ReportParameterValueType.Bool;
+            return ReportParameterValueType.Boolean;
         }
 
         if (type == typeof(DateTime))
         {
             // A DateTime range parameter carries two values, so it maps to a list type.
-            return sourceSettings is RangeParametersSettings ? ReportParameterValueType.DateTimeList : ReportParameterValueType.DateTime;
+            return sourceSettings is RangeParametersSettings ? ReportParameterValueType.DateTimeRange : ReportParameterValueType.DateTime;
         }
 
         if (type == typeof(Guid))
@@ -245,7 +244,7 @@ internal class LayoutService : ILayoutService, IReportProvider
             return ReportParameterValueType.TimeSpan;
         }
 
-        return ReportParameterValueType.Text;
+        return ReportParameterValueType.String;
     }
 
     /// <summary>
