@@ -1,7 +1,7 @@
 namespace Tallarel.Helpdesk.EventBus
 {
     using System.Linq;
-    using DomainCore.Logging;
+    using Tallarel.nVision.Web.DomainCore.Logging;
     using Tallarel.Helpdesk.EventBus.Entities;
 
     /// <summary>

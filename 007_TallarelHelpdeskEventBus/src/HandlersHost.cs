@@ -4,7 +4,7 @@ namespace Tallarel.Helpdesk.EventBus
 {
     using System;
     using System.Threading;
-    using DomainCore.Logging;
+    using Tallarel.nVision.Web.DomainCore.Logging;
     using Tallarel.Helpdesk.EventBus.Serialization;
 
     /// <summary>

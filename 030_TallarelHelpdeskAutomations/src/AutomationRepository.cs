@@ -15,8 +15,8 @@ using Tallarel.Helpdesk.DomainModel.Templates.email;
 using Tallarel.HelpDesk.Domain;
 using Tallarel.nVision.Web.DomainCore;
 using Tallarel.nVision.Web.Exceptions;
-using ArgumentException = Tallarel.nVision.Web.Exceptions.ArgumentException;
-using ArgumentNullException = Tallarel.nVision.Web.Exceptions.ArgumentNullException;
+using ArgumentException = Tallarel.nVision.Web.Exceptions.ArgumentExceptions;
+using ArgumentNullException = Tallarel.nVision.Web.Exceptions.ArgumentNullExceptions;
 
 namespace Tallarel.Helpdesk.Automations
 {

@@ -29,7 +29,7 @@ namespace Tallarel.BusinessView.Domain
             if (settings.SmartTime.TrialActive)
             {
                 if (!settings.SmartTime.TrialEndDate.HasValue)
-                    throw new ArgumentException<Core.Domain.Model.Courier.Settings.NVisionSettings>("Missing SmartTime TrialEndDate", ExceptionType.NotExpectedDataException);
+                    throw new ArgumentException<Core.Domain.Model.Courier.Settings.NVisionSettings>("Missing SmartTime TrialEndDate", ExceptionType.Undefined);
 
                 return new SmartTimeLicenseInfo
                 {

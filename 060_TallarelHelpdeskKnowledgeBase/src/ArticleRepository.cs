@@ -50,21 +50,21 @@ namespace Tallarel.Helpdesk.KnowledgeBase
         {
             Require.NotEmpty(
                 newArticle.Title,
-                () => new ArgumentNullException<Article>("Article title cannot be null.", ExceptionType.Error));
+                () => new ArgumentNullException<Article>("Article title cannot be null.", ExceptionType.Undefined));
 
             Require.NotEmpty(
                 newArticle.Category,
-                () => new ArgumentNullException<Article>("Article category cannot be null.", ExceptionType.Error));
+                () => new ArgumentNullException<Article>("Article category cannot be null.", ExceptionType.Undefined));
             Require.IsFalse(
                 newArticle.Category.Deleted,
-                () => new ArgumentException<Article>("Category deleted", ExceptionType.Error)
+                () => new ArgumentException<Article>("Category deleted", ExceptionType.Undefined)
             );
 
             Require.IsFalse(
                 newArticle.Cover != null && newArticle.OriginalCover == null,
                 () => new ArgumentException<Article>(
                     "Article OriginalCover cannot be null when Cover is not null",
-                    ExceptionType.Error));
+                    ExceptionType.Undefined));
 
             // Only user origins are recorded as the last updater; other origins leave
             // LastUpdateUser as supplied.
@@ -102,7 +102,7 @@ namespace Tallarel.Helpdesk.KnowledgeBase
             // A soft-deleted article is reported as not found, the same as a missing one.
             if (article == null || article.Deleted)
             {
-                throw new NotFoundException<Article>(articleId, ExceptionType.Error);
+                throw new NotFoundException<Article>(articleId, ExceptionType.Undefined);
             }
 
             return article;
@@ -115,7 +115,7 @@ namespace Tallarel.Helpdesk.KnowledgeBase
             var article = _articleContext.Articles.SingleOrDefault(a => a.DisplayId == displayId);
             if (article == null || article.Deleted)
             {
-                throw new NotFoundException<Article>(displayId, ExceptionType.Error);
+                throw new NotFoundException<Article>(displayId, ExceptionType.Undefined);
             }
 
             return article;
@@ -180,7 +180,7 @@ namespace Tallarel.Helpdesk.KnowledgeBase
             {
                 Require.NotEmpty(
                     updater.Title.NewValue,
-                    () => new ArgumentException<Article>("Article title cannot be null.", ExceptionType.Error));
+                    () => new ArgumentException<Article>("Article title cannot be null.", ExceptionType.Undefined));
 
                 article.Title = updater.Title.NewValue;
             }
@@ -226,7 +226,7 @@ namespace Tallarel.Helpdesk.KnowledgeBase
             {
                 // Only the deleted flag is checked here, unlike Add, which also requires a
                 // category to be present.
-                Require.IsFalse(updater.Category.NewValue.Deleted, () => new ArgumentException<ArticleUpdater>("Category deleted", ExceptionType.Error)
+                Require.IsFalse(updater.Category.NewValue.Deleted, () => new ArgumentException<ArticleUpdater>("Category deleted", ExceptionType.Undefined)
                 );
                 
                 article.Category = updater.Category.NewValue;

@@ -262,7 +262,7 @@ namespace Tallarel.Helpdesk.CategoryFolders
 			if (depth > _config.MaxDepth)
 			{
 				throw new ArgumentException<CategoryFolderTree>("Tree has invalid structure",
-					ExceptionType.ErrorOnUpdatingSomeField);
+					ExceptionType.Undefined);
 			}
 
 			var categoryFolderTree = new CategoryFolderTree
@@ -355,7 +355,7 @@ namespace Tallarel.Helpdesk.CategoryFolders
 			if (depth > _config.MaxDepth || depth < 0)
 			{
 				throw new ArgumentException<CategoryFolderTree>("Tree has invalid structure",
-					ExceptionType.ErrorOnUpdatingSomeField);
+					ExceptionType.Undefined);
 			}
 
 
@@ -369,7 +369,7 @@ namespace Tallarel.Helpdesk.CategoryFolders
 			if (parentUpdater.Type == CategoryFolderTreeType.Category)
 			{
 				throw new ArgumentException<CategoryFolderTree>("Tree has invalid structure. Parent cannot be a category",
-					ExceptionType.ErrorOnUpdatingSomeField);
+					ExceptionType.Undefined);
 			}
 			
 			ValidateDepth(parentUpdater, folderTreeUpdater, depth-1);

@@ -8,8 +8,8 @@ using Tallarel.Core.Domain.Model.Utils.Time;
 using Tallarel.Helpdesk.DomainModel.Reports;
 using Tallarel.nVision.Web.DomainCore.Repository;
 using Tallarel.nVision.Web.Exceptions;
-using ArgumentException = Tallarel.nVision.Web.Exceptions.ArgumentException;
-using ArgumentNullException = Tallarel.nVision.Web.Exceptions.ArgumentNullException;
+using ArgumentException = Tallarel.nVision.Web.Exceptions.ArgumentExceptions;
+using ArgumentNullException = Tallarel.nVision.Web.Exceptions.ArgumentNullExceptions;
 
 namespace Tallarel.Helpdesk.Reports
 {
@@ -37,13 +37,13 @@ namespace Tallarel.Helpdesk.Reports
 
         public void Add(Report report)
         {
-            Require.NotEmpty(report, () => new ArgumentNullException<Report>("Report is null", ExceptionType.Domain));
-            Require.NotEmpty(report.CheckSum, () => new ArgumentNullException<Report>("Report checksum is null or empty", ExceptionType.Domain));
-            Require.NotEmpty(report.RequestJson, () => new ArgumentNullException<Report>("Report request json is null or empty", ExceptionType.Domain));
+            Require.NotEmpty(report, () => new ArgumentNullException<Report>("Report is null", ExceptionType.Undefined));
+            Require.NotEmpty(report.CheckSum, () => new ArgumentNullException<Report>("Report checksum is null or empty", ExceptionType.Undefined));
+            Require.NotEmpty(report.RequestJson, () => new ArgumentNullException<Report>("Report request json is null or empty", ExceptionType.Undefined));
             // Checksum is the identity of a report, so a second request with the same checksum is
             // rejected instead of stored twice.
             Require.IsFalse(_reportsContext.Reports.Any(c=> c.CheckSum == report.CheckSum),
-                () => new ArgumentException<Report>($"Report '{report.CheckSum}' already exist", ExceptionType.Domain));
+                () => new ArgumentException<Report>($"Report '{report.CheckSum}' already exist", ExceptionType.Undefined));
 
             _reportsContext.Reports.Add(report);
             _addedReports.Add(report.CheckSum);
@@ -63,7 +63,7 @@ namespace Tallarel.Helpdesk.Reports
             var report = _reportsContext.Reports.Find(pkey);
             if (report == null)
             {
-                throw new NotFoundException<Report>(pkey, ExceptionType.Domain);
+                throw new NotFoundException<Report>(pkey, ExceptionType.Undefined);
             }
 
             return report;
@@ -79,7 +79,7 @@ namespace Tallarel.Helpdesk.Reports
             }
             catch (System.InvalidOperationException)
             {
-                throw new NotFoundException<Report>(pkey, ExceptionType.Domain);
+                throw new NotFoundException<Report>(pkey, ExceptionType.Undefined);
             }
         }
 
@@ -104,7 +104,7 @@ namespace Tallarel.Helpdesk.Reports
                 // cleared to empty.
                 Require.NotEmpty((string)updater.ResultJson,
                     () => new ArgumentNullException<Report>("Report result json is null or empty",
-                        ExceptionType.Domain));
+                        ExceptionType.Undefined));
                 report.ResultJson = updater.ResultJson.NewValue;
             }
 

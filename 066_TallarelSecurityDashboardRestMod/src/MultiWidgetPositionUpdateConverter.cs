@@ -33,10 +33,10 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets
 
             // All widgets found must share one dashboard; an empty match gives zero distinct ids
             // and is rejected.
-            Require.IsTrue<ArgumentException<MultiWidgetPositionUpdate>>(widgets.Select(w => w.Dashboard.Id).Distinct().Count() == 1, () => new ArgumentException<MultiWidgetPositionUpdate>("Only one dashboard allowed to update!", ExceptionType.InvalidData));
+            Require.IsTrue<ArgumentException<MultiWidgetPositionUpdate>>(widgets.Select(w => w.Dashboard.Id).Distinct().Count() == 1, () => new ArgumentException<MultiWidgetPositionUpdate>("Only one dashboard allowed to update!", ExceptionType.Undefined));
             // Compares the widgets' stored Column and Row as they are now, not the positions in
             // the request; any two widgets at the same stored cell make the batch fail.
-            Require.IsTrue<ArgumentException<MultiWidgetPositionUpdate>>(widgets.Select(w => new WidgetPosition { Column = w.Column, Row = w.Row }).Distinct().Count() == widgets.Count(), () => new ArgumentException<MultiWidgetPositionUpdate>("Widget positions must be unique!", ExceptionType.InvalidData));
+            Require.IsTrue<ArgumentException<MultiWidgetPositionUpdate>>(widgets.Select(w => new WidgetPosition { Column = w.Column, Row = w.Row }).Distinct().Count() == widgets.Count(), () => new ArgumentException<MultiWidgetPositionUpdate>("Widget positions must be unique!", ExceptionType.Undefined));
 
             // Output order and length follow the request array, including entries whose ids
             // matched no widget.

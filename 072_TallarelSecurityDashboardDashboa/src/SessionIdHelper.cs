@@ -16,7 +16,7 @@ namespace Tallarel.SecurityDashboard.Dashboard
             // Any other Guid layout, including the hyphenated one, is rejected with an argument
             // error.
             Require.IsTrue(Guid.TryParseExact(sessionId, SessionIdFormat, out var res),
-                () => new ArgumentException<string>());
+                () => new ArgumentException<string>(nameof(sessionId)));
 
             return res;
         }

@@ -41,21 +41,21 @@ namespace Tallarel.Helpdesk.Tickets
         public void Add(Ticket newTicket)
         {
             //validate
-            Require.IsTrue(newTicket.CreatorUser is null || (!newTicket.CreatorUser.Deleted && newTicket.CreatorUser.Activated), () => new ArgumentException<Ticket>("Creator invalid", ExceptionType.TicketCreatorUserInvalid));
+            Require.IsTrue(newTicket.CreatorUser is null || (!newTicket.CreatorUser.Deleted && newTicket.CreatorUser.Activated), () => new ArgumentException<Ticket>("Creator invalid", ExceptionType.TicketCreatorInvalid));
 
-            Require.IsTrue(newTicket.Requester is null || (!newTicket.Requester.Deleted && newTicket.Requester.Activated), () => new ArgumentException<Ticket>("Requester invalid", ExceptionType.TicketRequesterInvalid));
-            Require.NotEmpty(newTicket.Subject, () => new ArgumentNullException<Ticket>("ticket subject is null or empty", ExceptionType.TicketSubjectIsEmpty));
-            Require.NotEmpty(newTicket.Category, () => new ArgumentNullException<Ticket>("ticket category cannot be null", ExceptionType.TicketCategoryDoesNotExist));
+            Require.IsTrue(newTicket.Requester is null || (!newTicket.Requester.Deleted && newTicket.Requester.Activated), () => new ArgumentException<Ticket>("Requester invalid", ExceptionType.RequesterInvalid));
+            Require.NotEmpty(newTicket.Subject, () => new ArgumentNullException<Ticket>("ticket subject is null or empty", ExceptionType.TicketSubjectEmpty));
+            Require.NotEmpty(newTicket.Category, () => new ArgumentNullException<Ticket>("ticket category cannot be null", ExceptionType.TicketCategoryNull));
             // The category and priority checks run after their null checks, so Deleted is never
             // read on a null reference.
             Require.IsFalse(newTicket.Category.Deleted, () => new ArgumentException<Ticket>("Category deleted", ExceptionType.TicketCategoryDeleted));
-            Require.NotEmpty(newTicket.Priority, () => new ArgumentNullException<Ticket>("ticket priority cannot be null", ExceptionType.TicketPriorityDoesNotExist));
-            Require.IsFalse(newTicket.Priority.Deleted, () => new ArgumentException<Ticket>("Priority deleted", ExceptionType.TicketPriorityDoesNotExist));
+            Require.NotEmpty(newTicket.Priority, () => new ArgumentNullException<Ticket>("ticket priority cannot be null", ExceptionType.TicketPriorityNull));
+            Require.IsFalse(newTicket.Priority.Deleted, () => new ArgumentException<Ticket>("Priority deleted", ExceptionType.TicketPriorityDeleted));
 
             // Role is checked before state, so a plain user as assignee reports the role error
             // even if also deleted or inactive.
-            Require.IsTrue(newTicket.Assignee is null || newTicket.Assignee.UserRoleHd != UserRoleHd.User, () => new ArgumentException<Ticket>("Assignee user roleHd must be Admin or Agent", ExceptionType.TicketAssigneeMustBeAgentException));
-            Require.IsTrue(newTicket.Assignee is null || (!newTicket.Assignee.Deleted && newTicket.Assignee.Activated), () => new ArgumentException<Ticket>("Assignee invalid", ExceptionType.TicketAssigneeInvalid));
+            Require.IsTrue(newTicket.Assignee is null || newTicket.Assignee.UserRoleHd != UserRoleHd.User, () => new ArgumentException<Ticket>("Assignee user roleHd must be Admin or Agent", ExceptionType.AssigneeRoleEnduser));
+            Require.IsTrue(newTicket.Assignee is null || (!newTicket.Assignee.Deleted && newTicket.Assignee.Activated), () => new ArgumentException<Ticket>("Assignee invalid", ExceptionType.AssigneeInvalid));
 
             _ticketContext.Tickets.Add(newTicket);
             var e = new DomainModel.TicketEvents.TicketCreatedEvent(_originContext.Origin, newTicket);
@@ -194,7 +194,7 @@ namespace Tallarel.Helpdesk.Tickets
 
             if (updater.Subject.NeedsUpdate)
             {
-                Require.NotEmpty(updater.Subject.NewValue, () => new ArgumentNullException<Ticket>("ticket subject is null or empty", ExceptionType.TicketSubjectIsEmpty));
+                Require.NotEmpty(updater.Subject.NewValue, () => new ArgumentNullException<Ticket>("ticket subject is null or empty", ExceptionType.TicketSubjectEmpty));
                 var oldSubject = existing.Subject;
                 existing.Subject = updater.Subject.NewValue;
 
@@ -221,7 +221,7 @@ namespace Tallarel.Helpdesk.Tickets
 
             if (updater.Status.NeedsUpdate)
             {
-                Require.IsFalse(updater.Status.NewValue == TicketStatus.New, () => new ArgumentException<Ticket>("cannot update ticket status to 'New'", ExceptionType.TicketStatusCannotBeNewException));
+                Require.IsFalse(updater.Status.NewValue == TicketStatus.New, () => new ArgumentException<Ticket>("cannot update ticket status to 'New'", ExceptionType.UpdateTicketStatusToNew));
                 var oldStatus = existing.Status;
                 existing.Status = updater.Status.NewValue;
 
@@ -264,7 +264,7 @@ namespace Tallarel.Helpdesk.Tickets
 
             if (updater.Category.NeedsUpdate)
             {
-                Require.NotEmpty(updater.Category.NewValue, () => new ArgumentNullException<Ticket>("ticket category cannot be null", ExceptionType.TicketCategoryDoesNotExist));
+                Require.NotEmpty(updater.Category.NewValue, () => new ArgumentNullException<Ticket>("ticket category cannot be null", ExceptionType.TicketCategoryNull));
                 Require.IsFalse(updater.Category.NewValue.Deleted, () => new ArgumentException<Ticket>("Category deleted", ExceptionType.TicketCategoryDeleted));
                 var oldCategory = existing.Category;
                 existing.Category = updater.Category.NewValue;
@@ -279,7 +279,7 @@ namespace Tallarel.Helpdesk.Tickets
 
             if (updater.Priority.NeedsUpdate)
             {
-                Require.NotEmpty(updater.Priority.NewValue, () => new ArgumentNullException<Ticket>("ticket priority cannot be null", ExceptionType.TicketPriorityDoesNotExist));
+                Require.NotEmpty(updater.Priority.NewValue, () => new ArgumentNullException<Ticket>("ticket priority cannot be null", ExceptionType.TicketPriorityNull));
                 Require.IsFalse(updater.Priority.NewValue.Deleted, () => new ArgumentException<Ticket>("Priority deleted", ExceptionType.TicketPriorityDeleted));
                 var oldPriority = existing.Priority;
                 existing.Priority = updater.Priority.NewValue;
@@ -296,7 +296,7 @@ namespace Tallarel.Helpdesk.Tickets
             {
                 // Technical web users may assign anyone, including plain users; every other origin
                 // may only assign Admin or Agent roles or clear the assignee.
-                Require.IsTrue(_originContext.Origin.Type == OriginType.WebTechnicalUser || updater.Assignee.NewValue is null || updater.Assignee.NewValue.UserRoleHd != UserRoleHd.User, () => new ArgumentException<Ticket>("Assignee user roleHd must be Admin or Agent", ExceptionType.TicketAssigneeMustBeAgentException));
+                Require.IsTrue(_originContext.Origin.Type == OriginType.WebTechnicalUser || updater.Assignee.NewValue is null || updater.Assignee.NewValue.UserRoleHd != UserRoleHd.User, () => new ArgumentException<Ticket>("Assignee user roleHd must be Admin or Agent", ExceptionType.AssigneeRoleEnduser));
 
                 var oldAssignee = existing.Assignee;
                 existing.Assignee = updater.Assignee.NewValue;
@@ -336,7 +336,7 @@ namespace Tallarel.Helpdesk.Tickets
             if (updater.Requester.NeedsUpdate)
             {
                 // A requester can be replaced but never cleared through an update.
-                Require.NotEmpty(updater.Requester.NewValue, () => new ArgumentNullException<Ticket>("ticket requester cannot be null", ExceptionType.TicketRequesterIsEmpty));
+                Require.NotEmpty(updater.Requester.NewValue, () => new ArgumentNullException<Ticket>("ticket requester cannot be null", ExceptionType.RequesterNull));
 
                 var oldRequester = existing.Requester;
                 existing.Requester = updater.Requester.NewValue;
@@ -371,7 +371,7 @@ namespace Tallarel.Helpdesk.Tickets
             if (updater.WorkingTime.NeedsUpdate)
             {
                 // Zero is allowed; any negative working time is rejected.
-                Require.IsTrue(updater.WorkingTime.NewValue > -1, () => new ArgumentException<Ticket>("Working time must be greater than or equal zero", ExceptionType.TicketWorkTimeMustBeEqualOrHigherZero));
+                Require.IsTrue(updater.WorkingTime.NewValue > -1, () => new ArgumentException<Ticket>("Working time must be greater than or equal zero", ExceptionType.WorkingTimeLessThanZero));
                 var oldWorkingTime = existing.WorkingTime;
                 existing.WorkingTime = updater.WorkingTime.NewValue;
                 if (oldWorkingTime != existing.WorkingTime)
@@ -387,7 +387,7 @@ namespace Tallarel.Helpdesk.Tickets
                 // change above) has a form.
                 var customFieldForm = existing.Category.CustomFieldForm;
 
-                Require.NotEmpty(customFieldForm, () => new ArgumentException<Ticket>("Ticket category don't have custom field form", ExceptionType.TicketDoesNotMatchCustomFieldForm));
+                Require.NotEmpty(customFieldForm, () => new ArgumentException<Ticket>("Ticket category don't have custom field form", ExceptionType.CustomFieldInvalid));
 
                 var customFieldFormItems = customFieldForm.Items.Where(x => x.Type == DomainModel.CustomFieldForms.CustomFieldFormItemType.CustomField).Select(x => x.CustomFieldId).ToArray();
 
@@ -399,7 +399,7 @@ namespace Tallarel.Helpdesk.Tickets
                         $"Custom fields: " +
                         string.Join(",",
                             updater.CustomFields.NewValue.Where(x => !customFieldFormItems.Contains(x.CustomFieldId)).Select(x => x.CustomField.Name)) +
-                        $" are not connected to form: {customFieldForm.Name}", ExceptionType.TicketDoesNotMatchCustomFieldForm));
+                        $" are not connected to form: {customFieldForm.Name}", ExceptionType.CustomFieldInvalid));
 
                 // UpdateFields is an iterator, so nothing in it runs until the sequence is
                 // enumerated; AddRange enumerates it here, which is when custom field values are

@@ -101,14 +101,14 @@ namespace Tallarel.Helpdesk.InitialMigration
 		public LanguageData GetLanguageData(LanguageName name)
 		{
 			if (!EnumExtensions.TryParseFromEnumMember<Culture>(EnumExtensions.ToEnumMemberString(name), out var culture))
-				culture = Culture.en_US;
+				culture = Culture.En;
 
 			var translationServiceProvider = new TranslationServiceProvider(_translationConfig);
 			var translationService = translationServiceProvider.GetTranslationService(culture);
 
 			if (!translationService.HasTranslations())
 			{
-				translationService = translationServiceProvider.GetTranslationService(Culture.en_US);
+				translationService = translationServiceProvider.GetTranslationService(Culture.En);
 			}
 
 			return new LanguageData(name, translationService);

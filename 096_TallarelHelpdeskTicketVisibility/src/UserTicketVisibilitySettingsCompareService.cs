@@ -24,8 +24,8 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions {
 			var user1 = _userService.GetWithDeleted(user1Id);
 			var user2 = _userService.GetWithDeleted(user2Id);
 
-			Require.IsTrue<ArgumentException<User>>(user1.UserRoleHd == UserRoleHd.Admin || (user1.UserRoleHd == UserRoleHd.Agent), () => new ArgumentException<User>("User 1 roleHd must be at least Agent", ExceptionType.Validation));
-			Require.IsTrue<ArgumentException<User>>(user2.UserRoleHd == UserRoleHd.Admin || (user2.UserRoleHd == UserRoleHd.Agent), () => new ArgumentException<User>("User 2 roleHd must be at least Agent", ExceptionType.Validation));
+			Require.IsTrue<ArgumentException<User>>(user1.UserRoleHd == UserRoleHd.Admin || (user1.UserRoleHd == UserRoleHd.Agent), () => new ArgumentException<User>("User 1 roleHd must be at least Agent", ExceptionType.Undefined));
+			Require.IsTrue<ArgumentException<User>>(user2.UserRoleHd == UserRoleHd.Admin || (user2.UserRoleHd == UserRoleHd.Agent), () => new ArgumentException<User>("User 2 roleHd must be at least Agent", ExceptionType.Undefined));
 
 			// Users without their own settings are compared against an unsaved copy of the
 			// defaults.

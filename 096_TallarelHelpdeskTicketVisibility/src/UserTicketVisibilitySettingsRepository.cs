@@ -30,7 +30,7 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions {
 			// A missing Id throws a not-found validation exception instead of returning null, so
 			// Delete on an unknown Id throws as well.
 			Require.IsTrue<NotFoundException<UserTicketVisibilitySettings>>(visibilitySetting != null, () =>
-				new NotFoundException<UserTicketVisibilitySettings>(ExceptionType.Validation));
+				new NotFoundException<UserTicketVisibilitySettings>(ExceptionType.Undefined));
 			return visibilitySetting;
 		}
 

@@ -142,9 +142,9 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions
             var settingsToUpdate = _ticketVisibilitySettingsRepository.Get(updater.Id);
             // Fails with NotFoundException when the id has no settings, before any field is
             // touched.
-            Require.IsTrue(settingsToUpdate != null, () => new NotFoundException<TicketVisibilitySettings>(Tallarel.nVision.Web.Exceptions.ExceptionType.Default));
+            Require.IsTrue(settingsToUpdate != null, () => new NotFoundException<TicketVisibilitySettings>(Tallarel.nVision.Web.Exceptions.ExceptionType.Undefined));
             Require.IsTrue(updater.TicketVisibilityMode.NeedsUpdate,
-                           () => new nVision.Web.Exceptions.ArgumentException<TicketVisibilitySettingsUpdater>("Missing TicketVisibilityMode parameter!", Tallarel.nVision.Web.Exceptions.ExceptionType.Default));
+                           () => new nVision.Web.Exceptions.ArgumentException<TicketVisibilitySettingsUpdater>("Missing TicketVisibilityMode parameter!", Tallarel.nVision.Web.Exceptions.ExceptionType.Undefined));
 
             var updated = false;
             // Snapshot taken before the switch mutates the entity.
@@ -169,12 +169,12 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions
                     settingsToUpdate.Mode = TicketVisibilityMode.OnlySpecified;
 
                     Require.IsTrue(updater.Conditions.Any(),
-                                   () => new nVision.Web.Exceptions.ArgumentException<TicketVisibilitySettingsUpdater>("Missing Conditions!", Tallarel.nVision.Web.Exceptions.ExceptionType.Default));
+                                   () => new nVision.Web.Exceptions.ArgumentException<TicketVisibilitySettingsUpdater>("Missing Conditions!", Tallarel.nVision.Web.Exceptions.ExceptionType.Undefined));
 
                     // Here the operator is required even for a single condition, while
                     // UpdateDefaultSettings requires it only for more than one.
                     Require.IsTrue(updater.Operator.NeedsUpdate,
-                                   () => new nVision.Web.Exceptions.ArgumentException<TicketVisibilitySettingsUpdater>("Missing Operator parameter!", Tallarel.nVision.Web.Exceptions.ExceptionType.Default));
+                                   () => new nVision.Web.Exceptions.ArgumentException<TicketVisibilitySettingsUpdater>("Missing Operator parameter!", Tallarel.nVision.Web.Exceptions.ExceptionType.Undefined));
 
                     if (settingsToUpdate.Quantifier != updater.Operator.NewValue)
                     {
@@ -225,7 +225,7 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions
             var settingsToUpdate = _defaultTicketVisibilitySettingsRepository.GetAll().Single();
 
             Require.IsTrue(updater.TicketVisibilityMode.NeedsUpdate,
-                           () => new nVision.Web.Exceptions.ArgumentException<TicketVisibilitySettingsUpdater>("Missing TicketVisibilityMode parameter!", Tallarel.nVision.Web.Exceptions.ExceptionType.Default));
+                           () => new nVision.Web.Exceptions.ArgumentException<TicketVisibilitySettingsUpdater>("Missing TicketVisibilityMode parameter!", Tallarel.nVision.Web.Exceptions.ExceptionType.Undefined));
 
             var updated = false;
             var oldModel = new UserTicketVisibilitySettingsDomainEventModel(settingsToUpdate);
@@ -245,14 +245,14 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions
                     settingsToUpdate.Mode = TicketVisibilityMode.OnlySpecified;
 
                     Require.IsTrue(updater.Conditions.Any(),
-                                   () => new nVision.Web.Exceptions.ArgumentException<TicketVisibilitySettingsUpdater>("Missing Conditions!", Tallarel.nVision.Web.Exceptions.ExceptionType.Default));
+                                   () => new nVision.Web.Exceptions.ArgumentException<TicketVisibilitySettingsUpdater>("Missing Conditions!", Tallarel.nVision.Web.Exceptions.ExceptionType.Undefined));
 
                     // With one condition the operator may be left unset. The comparison below then
                     // still uses its NewValue.
                     if (updater.Conditions.Length > 1)
                     {                        
                         Require.IsTrue(updater.Operator.NeedsUpdate,
-                                       () => new nVision.Web.Exceptions.ArgumentException<TicketVisibilitySettingsUpdater>("Missing Operator parameter!", Tallarel.nVision.Web.Exceptions.ExceptionType.Default));
+                                       () => new nVision.Web.Exceptions.ArgumentException<TicketVisibilitySettingsUpdater>("Missing Operator parameter!", Tallarel.nVision.Web.Exceptions.ExceptionType.Undefined));
                     }
 
                     if (settingsToUpdate.Quantifier != updater.Operator.NewValue)

@@ -5,7 +5,7 @@ using Tallarel.BusinessView.DomainModel.Categories;
 using Tallarel.Core.Domain;
 using Tallarel.nVision.Web.DomainCore;
 using Tallarel.nVision.Web.Exceptions;
-using ArgumentException = Tallarel.nVision.Web.Exceptions.ArgumentException;
+using ArgumentException = Tallarel.nVision.Web.Exceptions.ArgumentExceptions;
 
 namespace Tallarel.BusinessView.Categories
 {

@@ -59,7 +59,7 @@ namespace Tallarel.Helpdesk.AbsencePlanner
 
 			if (absence == null)
 			{
-				throw new NotFoundException<Absence>(pkey, ExceptionType.UiMessage);
+				throw new NotFoundException<Absence>(pkey, ExceptionType.Undefined);
 			}
 
 			return absence;

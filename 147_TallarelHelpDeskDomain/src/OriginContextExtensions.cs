@@ -21,7 +21,7 @@ public static class OriginContextExtensions
         {
             return originContext.Origin.User;
         }
-        throw new UnauthorizedException(ExceptionType.NotLoggedIn);
+        throw new UnauthorizedException(ExceptionType.Undefined);
     }
 
     /// <summary>

@@ -180,13 +180,13 @@ namespace Tallarel.BusinessView.Applications
 
         public ApplicationStatisticsModel GetStats(GetStats model)
         {
-            Require.NotEmpty(model, () => new NotFoundException<ApplicationStatisticsModel>(ExceptionType.ResourceNotFound));
+            Require.NotEmpty(model, () => new NotFoundException<ApplicationStatisticsModel>(ExceptionType.Undefined));
 
             // Rejects a from-date later than the to-date; equal dates are allowed and cover one
             // day.
             if (model.ActivityDateFrom > model.ActivityDateTo)
             {
-                throw new ArgumentException<ApplicationStatisticsModel>("Argument mismatch", ExceptionType.ResourceNotFound);
+                throw new ArgumentException<ApplicationStatisticsModel>("Argument mismatch", ExceptionType.Undefined);
             }
 
             // Counts daily activity rows, not distinct items, grouped by the productivity of the

@@ -29,7 +29,7 @@ namespace Tallarel.BusinessView.Applications
         public void Add(UserDailyApplicationActivity newEntity)
         {
             Require.NotEmpty(newEntity,
-                () => new nVision.Web.Exceptions.ArgumentException<UserDailyApplicationActivity>("New UserDailyApplicationActivity is empty", ExceptionType.Admin));
+                () => new nVision.Web.Exceptions.ArgumentException<UserDailyApplicationActivity>("New UserDailyApplicationActivity is empty", ExceptionType.Undefined));
 
             _dailyApplicationActivityContext.UserDailyApplicationActivity.Add(newEntity);
         }
@@ -133,7 +133,7 @@ namespace Tallarel.BusinessView.Applications
         {
             var userDailyApplicationActivity = GetAll().SingleOrDefault(ua => ua.Id == pkey);
 
-            Require.NotEmpty(userDailyApplicationActivity, () => new NotFoundException<UserDailyApplicationActivity>(ExceptionType.Admin));
+            Require.NotEmpty(userDailyApplicationActivity, () => new NotFoundException<UserDailyApplicationActivity>(ExceptionType.Undefined));
 
             return userDailyApplicationActivity;
         }

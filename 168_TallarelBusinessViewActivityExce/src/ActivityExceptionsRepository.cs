@@ -42,7 +42,7 @@ namespace Tallarel.BusinessView.ActivityExceptions
             {
                 // Missing ids throw rather than return null, so Delete also throws
                 // NotFoundException for an unknown id.
-                throw new NotFoundException<ActivityException>(pkey, ExceptionType.Default);
+                throw new NotFoundException<ActivityException>(pkey, ExceptionType.Undefined);
             }
 
             return query;

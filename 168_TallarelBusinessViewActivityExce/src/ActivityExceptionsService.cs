@@ -44,7 +44,7 @@ namespace Tallarel.BusinessView.ActivityExceptions
         {
             // Only one exception may exist per application and group; a second add for the same
             // pair throws instead of creating a duplicate row.
-            Require.IsFalse(_activityExceptionsRepository.GetAll().OfType<ApplicationActivityException>().Any(exc => exc.ApplicationId == applicationId && exc.GroupId == groupId), () => new ArgumentException<ActivityException>("Exception for this application has been added to this group!", Tallarel.nVision.Web.Exceptions.ExceptionType.ServerException));
+            Require.IsFalse(_activityExceptionsRepository.GetAll().OfType<ApplicationActivityException>().Any(exc => exc.ApplicationId == applicationId && exc.GroupId == groupId), () => new ArgumentException<ActivityException>("Exception for this application has been added to this group!", Tallarel.nVision.Web.Exceptions.ExceptionType.Undefined));
             
             var activityException = new ApplicationActivityException
             {
@@ -65,7 +65,7 @@ namespace Tallarel.BusinessView.ActivityExceptions
         {
             // Only one exception may exist per website and group; a second add for the same pair
             // throws instead of creating a duplicate row.
-            Require.IsFalse(_activityExceptionsRepository.GetAll().OfType<WebsiteActivityException>().Any(exc => exc.WebsiteId == websiteId && exc.GroupId == groupId), () => new ArgumentException<ActivityException>("Exception for this website has been added to this group!", Tallarel.nVision.Web.Exceptions.ExceptionType.ServerException));
+            Require.IsFalse(_activityExceptionsRepository.GetAll().OfType<WebsiteActivityException>().Any(exc => exc.WebsiteId == websiteId && exc.GroupId == groupId), () => new ArgumentException<ActivityException>("Exception for this website has been added to this group!", Tallarel.nVision.Web.Exceptions.ExceptionType.Undefined));
             
             var activityException = new WebsiteActivityException
             {

@@ -4,7 +4,7 @@ namespace Tallarel.Helpdesk.EventBus.Internals
     using Tallarel.Helpdesk.EventBus.Serialization;
     using System;
     using System.Diagnostics;
-    using DomainCore.Logging;
+    using Tallarel.nVision.Web.DomainCore.Logging;
     using System.Linq;
 
     /// <summary>

@@ -28,7 +28,7 @@ namespace Tallarel.Helpdesk.Automations.AutomationRuns
 
             // A missing run throws rather than returning null, so callers never see a null.
             if (automationActonRun == null)
-                throw new NotFoundException<AutomationActionRun>(ExceptionType.AutomationActionRunNotFound);
+                throw new NotFoundException<AutomationActionRun>(ExceptionType.Undefined);
 
             return automationActonRun;
         }

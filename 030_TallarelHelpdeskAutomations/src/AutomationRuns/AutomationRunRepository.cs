@@ -42,7 +42,7 @@ namespace Tallarel.Helpdesk.Automations.AutomationRuns
         {
             var run = _automationContext.AutomationRuns.Find(pkey);
             if (run == null)
-                throw new NotFoundException<AutomationRun>(pkey, ExceptionType.AutomationRunNotFound);
+                throw new NotFoundException<AutomationRun>(pkey, ExceptionType.Undefined);
 
             return run;
         }

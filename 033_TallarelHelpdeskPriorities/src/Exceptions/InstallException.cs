@@ -9,7 +9,7 @@ namespace Tallarel.Helpdesk.Priorities.Exceptions
     /// </summary>
     public class CannotRemoveDefaultPriorityException : ArgumentExceptions
     {
-        public CannotRemoveDefaultPriorityException() : base(ExceptionType.UserFriendly)
+        public CannotRemoveDefaultPriorityException() : base(ExceptionType.Undefined)
         {
         }
     }

@@ -132,7 +132,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             {
                 Require.IsFalse(updateModel.ExtendedAccessToTickets.NeedsUpdate,
                     () => new ArgumentException<AbsenceUpdate>("Can't change ticket visibility settings!",
-                        ExceptionType.NotSupported)
+                        ExceptionType.Undefined)
                 );
             }
 

@@ -110,7 +110,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             Guid idGuid;
             if (!Guid.TryParse(id.ToString(), out idGuid))
             {
-                throw new ArgumentException<Guid>("Argument is not guid", ExceptionType.Forbidden);
+                throw new ArgumentException<Guid>("Argument is not guid", ExceptionType.Undefined);
             }
 
             return idGuid;

@@ -21,7 +21,7 @@ using Tallarel.nVision.Web.DomainCore.Repository;
 using Tallarel.nVision.Web.Exceptions;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
 using NSwag.Annotations;
-using ArgumentException = Tallarel.nVision.Web.Exceptions.ArgumentException;
+using ArgumentException = Tallarel.nVision.Web.Exceptions.ArgumentExceptions;
 
 namespace Tallarel.Helpdesk.RestApi.Controllers
 {

@@ -7,7 +7,7 @@ namespace Tallarel.Helpdesk.RestApi.Exceptions
     /// </summary>
     public class NoFilesReceived : ArgumentExceptions
     {
-        public NoFilesReceived() : base(ExceptionType.Common)
+        public NoFilesReceived() : base(ExceptionType.Undefined)
         {
         }
     }

@@ -68,7 +68,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations
                 }
 
                 throw new ArgumentException<TicketConditionType>("Unable to resolve the automation condition type",
-                    ExceptionType.ModelError);
+                    ExceptionType.Undefined);
             }
             return ticketConditionType;
         }

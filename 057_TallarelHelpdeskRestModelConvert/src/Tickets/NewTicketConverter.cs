@@ -146,7 +146,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Tickets
             {
                 throw new ArgumentException<TicketApprovalPathPosition>(
                     "The specified approving user cannot be set in the creating ticket.",
-                    ExceptionType.ExceptionParameter);
+                    ExceptionType.Undefined);
             }
         }
 
@@ -156,14 +156,14 @@ namespace Tallarel.Helpdesk.RestModelConverters.Tickets
             // is stopped here before parsing.
             Require.NotEmpty(newTicket.CategoryId,
                 () => new ArgumentNullException<Category>("CategoryId cannot be empty",
-                    ExceptionType.ExceptionParameter));
+                    ExceptionType.Undefined));
             // Either attachments or images alone is enough to reject the anonymous ticket; a null
             // list counts as none.
             if (newTicket.Attachments?.Any() is true || newTicket.Images?.Any() is true)
             {
                 throw new ArgumentException<NewTicketByAnonymousUser>(
                     "Attachments are not allowed for anonymous ticket",
-                    ExceptionType.ExceptionParameter);
+                    ExceptionType.Undefined);
             }
 
             try
@@ -191,7 +191,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Tickets
             {
                 // A missing category is rethrown as a parameter error, so the caller sees a bad
                 // CategoryId rather than a not-found result.
-                throw new ArgumentException<Category>(exception.Message, ExceptionType.ExceptionParameter);
+                throw new ArgumentException<Category>(exception.Message, ExceptionType.Undefined);
             }
         }
 
@@ -216,7 +216,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Tickets
 
             throw new ArgumentException<NewTicketByAnonymousUser>(
                 $"Category {category.Id} can't be used for anonymous ticket",
-                ExceptionType.ExceptionParameter);
+                ExceptionType.Undefined);
         }
 
         private void AddTicketCustomFields(
@@ -235,7 +235,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Tickets
             {
                 Require.NotEmpty(ticket.Description,
                     () => new ArgumentNullException<Ticket>("ticket description is null or empty",
-                        ExceptionType.ExistingDescription));
+                        ExceptionType.TicketDescriptionEmpty));
             }
 
             // The custom field model is dereferenced without a null check, so a category with a

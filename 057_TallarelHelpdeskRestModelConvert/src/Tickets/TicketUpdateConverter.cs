@@ -101,7 +101,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Tickets
                 return _ticketRepository.Get(ticketId);
 
             // Anything that is neither a GUID nor an integer is rejected as a parameter error.
-            throw new ArgumentException<Ticket>("cannot convert id", ExceptionType.ExceptionParameter);
+            throw new ArgumentException<Ticket>("cannot convert id", ExceptionType.Undefined);
         }
 
         /// <summary>

@@ -31,11 +31,11 @@ namespace Tallarel.BusinessView.DataContext.Migrations
 
         private readonly Dictionary<Culture, string> _culturePgNameMapping = new Dictionary<Culture, string>
         {
-            {Culture.BgBg, "Bulgarian_Bulgaria"},
-            {Culture.LtLt, "Lithuanian_Lithuania"},
-            {Culture.PlPl, "Polish_Poland"},
-            {Culture.EnUs, "English_United States"},
-            {Culture.PtBr, "Portuguese_Brazil" }
+            {Culture.Bg, "Bulgarian_Bulgaria"},
+            {Culture.Lt, "Lithuanian_Lithuania"},
+            {Culture.Pl, "Polish_Poland"},
+            {Culture.En, "English_United States"},
+            {Culture.Pt, "Portuguese_Brazil" }
         };
 
         public override void Up()
@@ -59,11 +59,11 @@ namespace Tallarel.BusinessView.DataContext.Migrations
 
         private IEnumerable<Culture> GetAllCultures()
         {
-            yield return Culture.BgBg;
-            yield return Culture.LtLt;
-            yield return Culture.EnUs;
-            yield return Culture.PlPl;
-            yield return Culture.PtBr;
+            yield return Culture.Bg;
+            yield return Culture.Lt;
+            yield return Culture.En;
+            yield return Culture.Pl;
+            yield return Culture.Pt;
         }
 
         string IMigrationMetadata.Id

@@ -29,7 +29,7 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
             // hour or one day.
             Require.IsTrue(new[] { 900, 3600, 86400 }.Contains(restModel.DisplayRange), () =>
                  new ArgumentException<UpdateCounterWidget>($"Value {restModel.DisplayRange} is invalid for DisplayRange!",
-                   ExceptionType.ClientError));
+                   ExceptionType.Undefined));
 
             // The cast assumes the key belongs to a CounterWidget; any other widget type throws
             // InvalidCastException.

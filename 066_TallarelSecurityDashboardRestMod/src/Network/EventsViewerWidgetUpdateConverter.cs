@@ -31,13 +31,13 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
         public BaseWidgetUpdater Convert(Guid pkey, UpdateEventsViewerWidget restModel)
         {
             Require.IsTrue(_devicesAtlasTreeService.CheckIfMapExists(restModel.MapId),
-                () => new ArgumentException<UpdateEventsViewerWidget>("Map not found!", ExceptionType.Simple));
+                () => new ArgumentException<UpdateEventsViewerWidget>("Map not found!", ExceptionType.Undefined));
 
             // An empty or null importance list is rejected, so a widget always keeps at least one
             // level.
             Require.IsTrue(restModel.Importance != null && restModel.Importance.Any(),
                 () => new ArgumentException<NewEventsViewerWidget>("At least one importance must be selected!",
-                    ExceptionType.Simple));
+                    ExceptionType.Undefined));
             
             var widgetFromDb = (EventsViewerWidget)_widgetRepository.Get(pkey);
 

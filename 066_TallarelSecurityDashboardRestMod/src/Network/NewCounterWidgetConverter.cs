@@ -34,19 +34,19 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
             // An unknown device is reported as a not-found client error, whereas the counter check
             // below uses an argument error.
             Require.IsTrue(_nVisionDevicesContext.NVisionDevices.Any(d => d.Id == restModel.DeviceId), () =>
-              new NotFoundException<DomainModel.nVision.Device>(restModel.DeviceId, ExceptionType.ClientError));
+              new NotFoundException<DomainModel.nVision.Device>(restModel.DeviceId, ExceptionType.Undefined));
 
             // The counter has to belong to the given device; the same counter id on a different
             // device does not count.
             Require.IsTrue(_nVisionDevicesContext.NVisionDeviceCounters.Any(d => d.Device.Id == restModel.DeviceId && d.Id == restModel.DeviceCounterId), () =>
                 new ArgumentException<NewServiceResponseTimeWidget>($"Device counter with id {restModel.DeviceCounterId} doesn't exist on device {restModel.DeviceId}",
-                    ExceptionType.ClientError));
+                    ExceptionType.Undefined));
 
             // Allowed ranges are 900, 3600 and 86400 seconds; any other value, including zero, is
             // rejected.
             Require.IsTrue(new[] { 900, 3600, 86400 }.Contains(restModel.DisplayRange), () =>
                     new ArgumentException<NewCounterWidget>($"Value {restModel.DisplayRange} is invalid for DisplayRange!",
-                        ExceptionType.ClientError));
+                        ExceptionType.Undefined));
 
             return new CounterWidget
             {

@@ -34,12 +34,12 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
 
             // The map must exist; a missing map is reported as a client error.
             Require.IsTrue(_devicesAtlasTreeService.CheckIfMapExists(restModel.MapId), () =>
-                 new ArgumentException<NewEventsViewerWidget>($"Map not found!", ExceptionType.ClientError));
+                 new ArgumentException<NewEventsViewerWidget>($"Map not found!", ExceptionType.Undefined));
 
             // Both null and an empty list are rejected, so a stored widget always filters on at
             // least one importance.
             Require.IsTrue(restModel.Importance != null && restModel.Importance.Any(), () =>
-                 new ArgumentException<NewEventsViewerWidget>($"At least one importance must be selected!", ExceptionType.ClientError));
+                 new ArgumentException<NewEventsViewerWidget>($"At least one importance must be selected!", ExceptionType.Undefined));
 
 
             return new EventsViewerWidget

@@ -31,7 +31,7 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
             // Rejects an unknown map as a client error before the dashboard is loaded or any
             // entity is built.
             Require.IsTrue(_devicesAtlasTreeService.CheckIfMapExists(restModel.MapId), () =>
-                new ArgumentException<NewRecentlyDetectedDevicesWidget>($"Map not found!", ExceptionType.ClientError));
+                new ArgumentException<NewRecentlyDetectedDevicesWidget>($"Map not found!", ExceptionType.Undefined));
 
             // The dashboard is looked up by id at build time; Require only guards the map, so this
             // lookup relies on ValidateGeneralData for the dashboard.

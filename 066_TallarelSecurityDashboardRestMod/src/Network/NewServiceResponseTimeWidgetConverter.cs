@@ -34,18 +34,18 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
             // service one.
             Require.IsTrue(_nVisionDevicesContext.NVisionDevices.Any(d => d.Id == restModel.DeviceId), () =>
               new ArgumentException<NewServiceResponseTimeWidget>($"Device with id {restModel.DeviceId} doesn't exist!",
-                  ExceptionType.ClientError));
+                  ExceptionType.Undefined));
 
             // The service must belong to this device; a service id that exists only on another
             // device is rejected.
             Require.IsTrue(_nVisionDevicesContext.NVisionDeviceServices.Any(d => d.Device.Id == restModel.DeviceId && d.Id == restModel.ServiceId), () =>
                new ArgumentException<NewServiceResponseTimeWidget>($"Service with id {restModel.ServiceId} doesn't exist on device {restModel.DeviceId}!",
-                   ExceptionType.ClientError));
+                   ExceptionType.Undefined));
 
             // DisplayRange is in seconds: 900, 3600 or 86400, as in the other timed widgets.
             Require.IsTrue(new[] { 900, 3600, 86400 }.Contains(restModel.DisplayRange), () =>
               new ArgumentException<NewServiceResponseTimeWidget>($"Value {restModel.DisplayRange} is invalid for DisplayRange!",
-                  ExceptionType.ClientError));
+                  ExceptionType.Undefined));
 
             return new ServiceResponseTimeWidget
             {

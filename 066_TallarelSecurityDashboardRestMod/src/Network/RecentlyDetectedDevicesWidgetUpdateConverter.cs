@@ -31,7 +31,7 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
             // The map is checked before the widget is read, so a bad map id fails without touching
             // the repository.
             Require.IsTrue(_devicesAtlasTreeService.CheckIfMapExists(restModel.MapId), () =>
-                new ArgumentException<UpdateRecentlyDetectedDevicesWidget>($"Map not found!", ExceptionType.ClientError));
+                new ArgumentException<UpdateRecentlyDetectedDevicesWidget>($"Map not found!", ExceptionType.Undefined));
 
             var widget = _widgetRepository.Get(pkey);
 

@@ -29,7 +29,7 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
             // the devices context.
             Require.IsTrue(new[] { 900, 3600, 86400 }.Contains(restModel.DisplayRange), () =>
                   new ArgumentException<UpdateServiceResponseTimeWidget>($"Value {restModel.DisplayRange} is invalid for DisplayRange!",
-                      ExceptionType.ClientError));
+                      ExceptionType.Undefined));
 
             // Cast assumes the key names a ServiceResponseTimeWidget; another widget type throws
             // InvalidCastException.

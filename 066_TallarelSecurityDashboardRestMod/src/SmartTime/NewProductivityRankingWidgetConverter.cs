@@ -38,13 +38,13 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.SmartTime
             // lookup.
             Require.IsTrue(restModel.GroupId.HasValue,
                 () => new ArgumentException<NewProductivityRankingWidget>("GroupId is required",
-                    ExceptionType.Simple));
+                    ExceptionType.Undefined));
 
             // Loads all local user groups and requires one with this id; an unknown id fails with
             // "Group not found!".
             Require.IsTrue(_localUserGroupRepository.GetAll().Any(g => g.Id == restModel.GroupId),
                 () => new ArgumentException<NewProductivityRankingWidget>("Group not found!",
-                    ExceptionType.Simple));
+                    ExceptionType.Undefined));
             
             var widget = new ProductivityRankingWidget
             {

@@ -37,12 +37,12 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.SmartTime
             // The nullable GroupId must be present before the group is looked up.
             Require.IsTrue(restModel.GroupId.HasValue,
                 () => new ArgumentException<NewUnproductiveTimeRankingWidget>("GroupId is required",
-                    ExceptionType.Simple));
+                    ExceptionType.Undefined));
             
             // All local user groups are read and one must carry this id, else creation fails.
             Require.IsTrue(_localUserGroupRepository.GetAll().Any(g => g.Id == restModel.GroupId),
                 () => new ArgumentException<NewUnproductiveTimeRankingWidget>("Group not found!",
-                    ExceptionType.Simple));
+                    ExceptionType.Undefined));
             
             var widget = new UnproductiveTimeRankingWidget
             {

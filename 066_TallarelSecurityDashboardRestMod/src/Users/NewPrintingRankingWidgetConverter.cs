@@ -37,14 +37,14 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Users
             // id together.
             Require.IsTrue(!string.IsNullOrEmpty(restModel.GroupType),
                 () => new ArgumentException<NewPrintingRankingWidget>("Field GroupType is empty!",
-                    ExceptionType.Simple));
+                    ExceptionType.Undefined));
 
             // The widget is only created when the groups service returns a group for this type and
             // id; otherwise the request fails with "Group not found!".
             Require.IsTrue(
                 _nVisionGroupsService.GetGroup(restModel.GroupType, restModel.GroupId) != null,
                 () => new ArgumentException<NewPrintingRankingWidget>("Group not found!",
-                    ExceptionType.Simple));
+                    ExceptionType.Undefined));
 
             // A fresh Guid is assigned here, so each converted request yields a distinct widget.
             var widget = new PrintingRankingWidget

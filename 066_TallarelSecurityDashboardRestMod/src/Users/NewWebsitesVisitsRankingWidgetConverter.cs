@@ -36,13 +36,13 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Users
             // GroupType must be set because the group lookup below needs both type and id.
             Require.IsTrue(!string.IsNullOrEmpty(restModel.GroupType),
                 () => new ArgumentException<NewWebsitesVisitsRankingWidget>("Field GroupType is empty!",
-                    ExceptionType.Simple));
+                    ExceptionType.Undefined));
 
             // A missing group stops creation with "Group not found!" before any widget is built.
             Require.IsTrue(
                 _nVisionGroupsService.GetGroup(restModel.GroupType, restModel.GroupId) != null,
                 () => new ArgumentException<NewWebsitesVisitsRankingWidget>("Group not found!",
-                    ExceptionType.Simple));
+                    ExceptionType.Undefined));
 
             // DisplayRange is fixed at 10 for every new widget; the REST model does not supply it.
             var widget = new WebsitesVisitsRankingWidget

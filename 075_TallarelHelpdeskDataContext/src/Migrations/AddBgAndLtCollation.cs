@@ -31,9 +31,9 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
             $do$";
         private readonly Dictionary<Culture, string> _culturePgNameMapping = new Dictionary<Culture, string>
         {
-            { Culture.Bulgarian, "Bulgarian_Bulgaria" },
-            { Culture.Lithuanian, "Lithuanian_Lithuania" },
-            { Culture.PortugueseBrazil, "Portuguese_Brazil" },
+            { Culture.Bg, "Bulgarian_Bulgaria" },
+            { Culture.Lt, "Lithuanian_Lithuania" },
+            { Culture.Pt, "Portuguese_Brazil" },
         };
 
         private readonly ResourceManager Resources = new ResourceManager(typeof(AddBgAndLtCollation));
@@ -59,9 +59,9 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
 
         private IEnumerable<Culture> GetAllCultures()
         {
-            yield return Culture.Bulgarian;
-            yield return Culture.Lithuanian;
-            yield return Culture.PortugueseBrazil;
+            yield return Culture.Bg;
+            yield return Culture.Lt;
+            yield return Culture.Pt;
         }
 
         string IMigrationMetadata.Id

@@ -8,10 +8,10 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
     {
         readonly Dictionary<Culture, string> _culturePgNameMapping = new Dictionary<Culture, string>
         {
-            {Culture.pl_PL, "Polish_Poland"},
-            {Culture.de_DE, "German_Germany"},
-            {Culture.en_US, "English_United States"},
-            {Culture.es_ES, "Spanish_Spain"}
+            {Culture.Pl, "Polish_Poland"},
+            {Culture.De, "German_Germany"},
+            {Culture.En, "English_United States"},
+            {Culture.Es, "Spanish_Spain"}
         };
 
         public override void Up()
@@ -21,8 +21,8 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
                 // A culture returned by GetAllCultures but missing from the mapping throws
                 // KeyNotFoundException, so both lists must stay in step.
                 var pgLocaleName = _culturePgNameMapping[culture];
-                // The collation is named after the enum member. For example, Culture.pl_PL creates
-                // collation "pl_PL" with LOCALE 'Polish_Poland'. That locale must exist on the
+                // The collation is named after the enum member. For example, Culture.Pl creates
+                // collation "Pl" with LOCALE 'Polish_Poland'. That locale must exist on the
                 // database server.
                 var command = string.Format(
                     "CREATE COLLATION \"{0}\".\"{1}\" (LOCALE='{2}');",
@@ -50,10 +50,10 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
 
         IEnumerable<Culture> GetAllCultures()
         {
-            yield return Culture.pl_PL;
-            yield return Culture.es_ES;
-            yield return Culture.de_DE;
-            yield return Culture.en_US;
+            yield return Culture.Pl;
+            yield return Culture.Es;
+            yield return Culture.De;
+            yield return Culture.En;
         }
     }
 }

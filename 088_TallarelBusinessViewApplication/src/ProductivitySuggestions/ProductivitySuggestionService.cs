@@ -60,7 +60,7 @@ namespace Tallarel.BusinessView.Application.ProductivitySuggestions
             // Adding is only allowed while the PlaygroundModeEnabled setting is on. The setting
             // value is unboxed directly, so it must hold a bool.
             Require.IsTrue<ForbiddenException>((bool) _settingsService.Get(SettingsKey.PlaygroundModeEnabled).Value,
-                () => new ForbiddenException("Functionality is disabled!", ExceptionType.Alert));
+                () => new ForbiddenException("Functionality is disabled!", ExceptionType.Undefined));
             _productivitySuggestionRepository.Add(productivitySuggestion);
             var sourceProductivity = productivitySuggestion is ApplicationProductivitySuggestion
                 ? ((ApplicationProductivitySuggestion) productivitySuggestion).Application.Productivity

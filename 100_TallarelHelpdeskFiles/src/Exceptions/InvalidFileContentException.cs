@@ -8,7 +8,7 @@ namespace Tallarel.Helpdesk.Files.Exceptions
     public sealed class InvalidFileContentException : ArgumentExceptions
     {
         public InvalidFileContentException(string message)
-            : base(message, ExceptionType.Public)
+            : base(message, ExceptionType.Undefined)
         {
         }
     }

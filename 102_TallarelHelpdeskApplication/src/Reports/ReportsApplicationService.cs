@@ -41,12 +41,12 @@ namespace Tallarel.Helpdesk.Application.Reports
                                                        TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow,
                                                            parameters.TimeZoneInfo), () =>
                                                                new ArgumentException<Report>("incorrect start date",
-                                                                   ExceptionType.CorrectValue));
+                                                                   ExceptionType.Undefined));
             Require.IsTrue<ArgumentException<Report>>(parameters.EndDate > DateTime.MinValue &&
                                                        parameters.EndDate > parameters.StartDate,
                                                        () =>
                                                            new ArgumentException<Report>("incorrect end date",
-                                                               ExceptionType.CorrectValue));
+                                                               ExceptionType.Undefined));
             // The day count is rounded up, so any part of a day counts as a whole day. For
             // example, 3 days and 1 hour gives 4.
             var days = GetDateRange(parameters.EndDate, parameters.StartDate);
@@ -59,20 +59,20 @@ namespace Tallarel.Helpdesk.Application.Reports
                     // can pass only when at least one of them is shorter.
                     Require.IsTrue<ArgumentException<Report>>(days <= 92, () =>
                         new ArgumentException<Report>("date range cannot exceed 3 months",
-                                                        ExceptionType.CorrectValue));
+                                                        ExceptionType.Undefined));
                     break;
                 case ReportType.WeeklyActivitiesReport:
                     // A limit of 105 days is exactly 15 weeks of 7 days.
                     Require.IsTrue<ArgumentException<Report>>(days <= 105, () =>
                         new ArgumentException<Report>("date range cannot exceed 15 weeks",
-                                                        ExceptionType.CorrectValue));
+                                                        ExceptionType.Undefined));
                     break;
                 case ReportType.CurrentTicketsReport:
                     break;
                 default:
                     Require.IsTrue<ArgumentException<Report>>(days <= 100, () =>
                         new ArgumentException<Report>("date range cannot exceed 100 days",
-                                                        ExceptionType.CorrectValue));
+                                                        ExceptionType.Undefined));
                     break;
             }
             // The report time zone is serialized with the parameters, so it affects the checksum
@@ -92,29 +92,29 @@ namespace Tallarel.Helpdesk.Application.Reports
                                                        TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow,
                                                            parameters.TimeZoneInfo), () =>
                                                                new ArgumentException<Report>("incorrect start date",
-                                                                   ExceptionType.CorrectValue));
+                                                                   ExceptionType.Undefined));
             Require.IsTrue<ArgumentException<Report>>(parameters.EndDate > DateTime.MinValue &&
                                                        parameters.EndDate > parameters.StartDate,
                                                        () =>
                                                            new ArgumentException<Report>("incorrect end date",
-                                                               ExceptionType.CorrectValue));
+                                                               ExceptionType.Undefined));
             var days = GetDateRange(parameters.EndDate, parameters.StartDate);
             switch (parameters.ReportType)
             {
                 case ReportType.MonthlyClosedTicketsReport:
                     Require.IsTrue<ArgumentException<Report>>(days <= 92, () =>
                         new ArgumentException<Report>("date range cannot exceed 3 months",
-                                                        ExceptionType.CorrectValue));
+                                                        ExceptionType.Undefined));
                     break;
                 case ReportType.WeeklyClosedTicketsReport:
                     Require.IsTrue<ArgumentException<Report>>(days <= 105, () =>
                         new ArgumentException<Report>("date range cannot exceed 15 weeks",
-                                                        ExceptionType.CorrectValue));
+                                                        ExceptionType.Undefined));
                     break;
                 default:
                     Require.IsTrue<ArgumentException<Report>>(days <= 100, () =>
                         new ArgumentException<Report>("date range cannot exceed 100 days",
-                                                        ExceptionType.CorrectValue));
+                                                        ExceptionType.Undefined));
                     break;
             }
             return DemandReport(parameters.ReportType, _jsonObjectSerializer.SerializeClean(parameters));

@@ -53,7 +53,7 @@ namespace Tallarel.Helpdesk.Application.Tickets
 			}
 			catch (NotFoundException<Ticket> notFoundEx)
 			{
-				throw new ArgumentException<Ticket>(string.Format("Ticket {0} not found",notFoundEx.EntityId), ExceptionType.Public);
+				throw new ArgumentException<Ticket>(string.Format("Ticket {0} not found",notFoundEx.EntityId), ExceptionType.Undefined);
 			}
 		}
 	}

@@ -8,7 +8,7 @@ namespace Tallarel.HelpDesk.Domain.Exceptions
         /// <summary>
         /// The failure reason's enum name becomes the exception message.
         /// </summary>
-        public VncSessionStartFailedException(StartVncSessionFailureReason failureReason) : base(failureReason.ToString(), ExceptionType.HttpConflict403)
+        public VncSessionStartFailedException(StartVncSessionFailureReason failureReason) : base(failureReason.ToString(), ExceptionType.Undefined)
         {
         }
     }

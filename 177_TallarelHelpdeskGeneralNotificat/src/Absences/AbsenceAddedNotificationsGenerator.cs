@@ -39,7 +39,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Absences
 
             // A user origin must name a user; an empty id throws rather than sending unattributed
             // notices.
-            Require.NotEmpty(absenceAdded.Origin.User.Id, () => new ArgumentNullException<User>("Invalid Origin - no user", ExceptionType.User));
+            Require.NotEmpty(absenceAdded.Origin.User.Id, () => new ArgumentNullException<User>("Invalid Origin - no user", ExceptionType.Undefined));
 
             var templateData = new AbsenceAddedTemplateData
             {

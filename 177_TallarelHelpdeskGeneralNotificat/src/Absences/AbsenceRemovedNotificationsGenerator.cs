@@ -37,9 +37,9 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Absences
             if (absenceRemoved.Origin == null || absenceRemoved.Origin.Type != OriginType.User)
                 return;
 
-            Require.IsTrue(absenceRemoved.Origin.Type == OriginType.User, () => new ArgumentException<Origin>(string.Format("Invalid OriginType: {0}", absenceRemoved.Origin.Type), ExceptionType.User));
+            Require.IsTrue(absenceRemoved.Origin.Type == OriginType.User, () => new ArgumentException<Origin>(string.Format("Invalid OriginType: {0}", absenceRemoved.Origin.Type), ExceptionType.Undefined));
             // A user origin without a user id throws rather than producing notices with no author.
-            Require.NotEmpty(absenceRemoved.Origin.User.Id, () => new ArgumentNullException<User>("Invalid Origin - no user", ExceptionType.User));
+            Require.NotEmpty(absenceRemoved.Origin.User.Id, () => new ArgumentNullException<User>("Invalid Origin - no user", ExceptionType.Undefined));
 
             var templateData = new AbsenceRemovedTemplateData
             {

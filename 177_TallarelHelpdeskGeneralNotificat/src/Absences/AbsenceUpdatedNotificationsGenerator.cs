@@ -39,7 +39,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Absences
 
             // A user origin must carry a user id, otherwise this throws instead of sending notices
             // nobody can attribute.
-            Require.NotEmpty(absenceUpdated.Origin.User.Id, () => new ArgumentNullException<User>("Invalid Origin - no user", ExceptionType.User));
+            Require.NotEmpty(absenceUpdated.Origin.User.Id, () => new ArgumentNullException<User>("Invalid Origin - no user", ExceptionType.Undefined));
 
             var templateData = new AbsenceUpdatedTemplateData
             {

@@ -62,10 +62,10 @@ public class TicketCategoryChangedByAutomationNotificationsGenerator : ANotifica
         // Both checks throw rather than return. Later code dereferences AutomationRunId.Value.
         Require.IsTrue(ticketCategoryChanged.Origin.Type == OriginType.Automation,
             () => new ArgumentException<Origin>($"Invalid origin type: {ticketCategoryChanged.Origin.Type}",
-                ExceptionType.General));
+                ExceptionType.Undefined));
 
         Require.IsTrue(ticketCategoryChanged.Origin.AutomationRunId.HasValue,
-            () => new ArgumentException<Origin>("AutomationRunId not provided", ExceptionType.General));
+            () => new ArgumentException<Origin>("AutomationRunId not provided", ExceptionType.Undefined));
 
         // A ticket that cannot be loaded ends processing silently.
         if (!_ticketRepository.TryGet(ticketCategoryChanged.TicketId, out var ticket))

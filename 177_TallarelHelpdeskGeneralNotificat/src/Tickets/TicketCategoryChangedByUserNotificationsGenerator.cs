@@ -54,7 +54,7 @@ public class TicketCategoryChangedByUserNotificationsGenerator : ANotificationsG
     {
         Require.IsTrue(ticketCategoryChanged.Origin.Type == OriginType.User,
             () => new ArgumentException<Origin>($"Invalid origin type: {ticketCategoryChanged.Origin.Type}",
-                ExceptionType.General));
+                ExceptionType.Undefined));
 
         // A ticket that cannot be loaded ends processing silently.
         if (!_ticketRepository.TryGet(ticketCategoryChanged.TicketId, out var ticket))

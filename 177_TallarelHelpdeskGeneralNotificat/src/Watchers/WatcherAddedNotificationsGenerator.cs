@@ -42,7 +42,7 @@ public class WatcherAddedNotificationsGenerator : ANotificationsGenerator<Watche
         // Only explicit additions are accepted. Other events throw.
         Require.IsTrue(ticketWatcherAdded.Explicitly,
             () => new ArgumentException<TicketWatcherAdded>(
-                "Watcher notifications can be created only on explicit add/remove actions", ExceptionType.General));
+                "Watcher notifications can be created only on explicit add/remove actions", ExceptionType.Undefined));
 
         if (!_ticketRepository.TryGet(ticketWatcherAdded.TicketId, out var ticket))
             return;

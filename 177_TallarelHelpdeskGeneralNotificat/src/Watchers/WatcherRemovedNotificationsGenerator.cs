@@ -41,7 +41,7 @@ public class WatcherRemovedNotificationsGenerator : ANotificationsGenerator<Watc
         // returning quietly.
         Require.IsTrue(ticketWatcherRemoved.Explicitly,
             () => new ArgumentException<TicketWatcherRemoved>(
-                "Watcher notifications can be created only on explicit add/remove actions", ExceptionType.General));
+                "Watcher notifications can be created only on explicit add/remove actions", ExceptionType.Undefined));
 
         // A ticket that cannot be loaded ends processing silently.
         if (!_ticketRepository.TryGet(ticketWatcherRemoved.TicketId, out var ticket))

@@ -12,7 +12,7 @@ using Tallarel.nVision.Web.DateAndTime;
 using Tallarel.nVision.Web.DomainCore;
 using Tallarel.nVision.Web.DomainCore.Repository;
 using Tallarel.nVision.Web.Exceptions;
-using ArgumentException = Tallarel.nVision.Web.Exceptions.ArgumentException;
+using ArgumentException = Tallarel.nVision.Web.Exceptions.ArgumentExceptions;
 
 namespace Tallarel.HelpDesk.CQHandle.Command.CustomFieldForms
 {
@@ -69,15 +69,15 @@ namespace Tallarel.HelpDesk.CQHandle.Command.CustomFieldForms
         {
             // A name of only whitespace counts as empty, because it is trimmed before the check.
             Require.IsFalse<ArgumentNullException<CustomField>>(string.IsNullOrEmpty(model.Name?.Trim()), 
-                () => new ArgumentNullException<CustomField>("Name is null or empty", ExceptionType.ObjectNotValid));
+                () => new ArgumentNullException<CustomField>("Name is null or empty", ExceptionType.Undefined));
 
             // The switch in UpdateByType casts the entity by the model's type, so a type mismatch
             // here would otherwise surface as an invalid cast there.
             if (model.Type != entity.Type)
-                throw new ArgumentException<CustomField>($"Can't change filed type from {entity.Type} to {model.Type}", ExceptionType.ObjectNotValid);
+                throw new ArgumentException<CustomField>($"Can't change filed type from {entity.Type} to {model.Type}", ExceptionType.Undefined);
                 
             if (model.Visibility != entity.Visibility)
-                throw new ArgumentException<CustomField>($"Can't change filed visibility from {entity.Visibility} to {model.Visibility}", ExceptionType.ObjectNotValid);
+                throw new ArgumentException<CustomField>($"Can't change filed visibility from {entity.Visibility} to {model.Visibility}", ExceptionType.Undefined);
 
             // The uniqueness query runs only when the name changes beyond case and surrounding
             // spaces, so renaming "Priority" to " priority " does not collide with the field
@@ -88,7 +88,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.CustomFieldForms
                 // to true.
                 var nameExisted = await this._customFieldRepository.Get(new IFilter<CustomField>[] { new NameFilter(model.Name, true) }, null).AnyAsync();
                 if (nameExisted)
-                    throw new ArgumentException<CustomField>("The name is already in use", ExceptionType.ObjectNotValid);
+                    throw new ArgumentException<CustomField>("The name is already in use", ExceptionType.Undefined);
             }
         }
 

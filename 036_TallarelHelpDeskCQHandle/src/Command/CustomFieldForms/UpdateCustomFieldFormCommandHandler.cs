@@ -13,7 +13,7 @@ using Tallarel.nVision.Web.DateAndTime;
 using Tallarel.nVision.Web.DomainCore.Repository;
 using Tallarel.nVision.Web.Exceptions;
 using Tallarel.Helpdesk.Categories;
-using ArgumentException = Tallarel.nVision.Web.Exceptions.ArgumentException;
+using ArgumentException = Tallarel.nVision.Web.Exceptions.ArgumentExceptions;
 
 namespace Tallarel.HelpDesk.CQHandle.Command.CustomFieldForms
 {
@@ -239,7 +239,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.CustomFieldForms
                 // An internal-only field cannot be required on a form; the same rule applies when
                 // creating items.
                 if (item.Visibility == CustomFieldVisibility.InternalOnly && model.Required)
-                    throw new ArgumentException<CustomFieldFormItem>("Internal Field cannot be set as required", ExceptionType.ObjectNotValid);
+                    throw new ArgumentException<CustomFieldFormItem>("Internal Field cannot be set as required", ExceptionType.Undefined);
                 
                 entity.UpdateCustomField(item, model.Required);
                 updated = true;
@@ -256,7 +256,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.CustomFieldForms
             var item = await this._customFieldRepository.GetAsync(model.CustomFieldId);
             
             if (item.Visibility == CustomFieldVisibility.InternalOnly && model.Required)
-                throw new ArgumentException<CustomFieldFormItem>("Internal Field cannot be set as required", ExceptionType.ObjectNotValid);
+                throw new ArgumentException<CustomFieldFormItem>("Internal Field cannot be set as required", ExceptionType.Undefined);
             
             return new CustomFieldFormItem(customFieldForm, order, item, model.Required);
         } 

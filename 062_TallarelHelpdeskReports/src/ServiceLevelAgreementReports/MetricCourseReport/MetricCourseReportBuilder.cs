@@ -9,7 +9,7 @@ using Tallarel.nVision.Web.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ArgumentException = Tallarel.nVision.Web.Exceptions.ArgumentException;
+using ArgumentException = Tallarel.nVision.Web.Exceptions.ArgumentExceptions;
 
 namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricCourseReport
 {

@@ -28,7 +28,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricsInClosed
             var parameters = _jsonObjectSerializer.Deserialize<Parameters>(report.RequestJson);
 
             // A request without MetricId is rejected as a bad request before any ticket lookup.
-            Require.IsTrue(parameters.MetricId.HasValue, () => new ArgumentException<Parameters>("MetricId is required!", ExceptionType.BadRequestException));
+            Require.IsTrue(parameters.MetricId.HasValue, () => new ArgumentException<Parameters>("MetricId is required!", ExceptionType.Undefined));
             var metric = _metricRepository.Get(parameters.MetricId.Value);
 
             var groupedTickets = GetMetricsGroups(parameters);

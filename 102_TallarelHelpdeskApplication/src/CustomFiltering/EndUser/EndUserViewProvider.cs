@@ -71,7 +71,7 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering.EndUser
             default:
                // Other view types are refused rather than falling back to a default view.
                throw new ArgumentException<ViewType>($"ViewType '{viewType}' not valid for EndUser",
-                  ExceptionType.NotAllowed);
+                  ExceptionType.Undefined);
          }
       }
    }

@@ -31,7 +31,7 @@ namespace Tallarel.Helpdesk.Search.Filters.TicketEvents
             if (currentUser.UserRoleHd != UserRoleHd.Agent)
                 throw new ArgumentException<TicketCommentVisibilityLimitationFilter>(
                     "This limitation filter may be added only for Agent roleHd.",
-                    ExceptionType.AccessDenied);
+                    ExceptionType.Undefined);
             _ticketFilter = ticketFilter;
             _ticketRepository = ticketRepository;
         }

@@ -49,7 +49,7 @@ namespace Tallarel.BusinessView.App.Service.RawActivity
 
             // Throws NotFoundException instead of returning null when no row has this Id;
             // SingleOrDefault also throws if several match.
-            Require.NotEmpty(entity, () => { return new NotFoundException<RawApplicationActivity>(ExceptionType.NotFound); });
+            Require.NotEmpty(entity, () => { return new NotFoundException<RawApplicationActivity>(ExceptionType.Undefined); });
 
             return entity;
         }

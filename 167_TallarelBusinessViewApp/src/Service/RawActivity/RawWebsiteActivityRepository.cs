@@ -59,7 +59,7 @@ namespace Tallarel.BusinessView.App.Service.RawActivity
                 .RawWebsiteActivities
                 .SingleOrDefault(raa => raa.Id == pkey);
 
-            Require.NotEmpty(entity, () => { return new NotFoundException<RawWebsiteActivity>(ExceptionType.NotFound); });
+            Require.NotEmpty(entity, () => { return new NotFoundException<RawWebsiteActivity>(ExceptionType.Undefined); });
 
             return entity;
         }

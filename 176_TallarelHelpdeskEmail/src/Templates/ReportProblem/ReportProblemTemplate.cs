@@ -10,7 +10,7 @@ namespace Tallarel.Helpdesk.Email.Templates.ReportProblem;
 /// </summary>
 public class ReportProblemTemplate(MessageIdGenerator messageIdGenerator) : AEmailTemplate<ReportProblemTemplateData>
 {
-    public override Culture? FixedCulture => Culture.en_US;
+    public override Culture? FixedCulture => Culture.En;
 
     /// <summary>
     /// No stamp is attached, and AutoSubmitted is NO because a person writes the report.

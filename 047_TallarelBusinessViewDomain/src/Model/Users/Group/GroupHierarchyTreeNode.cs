@@ -35,7 +35,7 @@ namespace Tallarel.BusinessView.Domain.Model.Users.Group
         public void AddChild(GroupHierarchyTreeNode<T> child)
         {
             Core.Domain.Require.IsFalse<ArgumentException<T>>(_nodes.Contains(child),
-                () => new ArgumentException<T>("Can't add node more then once!", ExceptionType.NotExpectedDataException));
+                () => new ArgumentException<T>("Can't add node more then once!", ExceptionType.Undefined));
 
             _nodes.Add(child);
         }

@@ -60,9 +60,9 @@ namespace Tallarel.Core.App.Service.Utils.Email
                 path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, _config.EmailTemplatesPath, resourceName + ".html");
             }
 
-            if(!File.Exists(path) && culture != Culture.EnUs)
+            if(!File.Exists(path) && culture != Culture.En)
             {
-                return getPath(Culture.EnUs, resourceName);
+                return getPath(Culture.En, resourceName);
             }
 
             return path;

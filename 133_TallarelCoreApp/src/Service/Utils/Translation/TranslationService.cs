@@ -38,12 +38,12 @@ namespace Tallarel.Core.App.Service.Utils.Translation
                 return value;
             }
 
-            if (_culture != Culture.EnUs)
+            if (_culture != Culture.En)
             {
                 // The en-US dictionary is loaded only on the first miss and then kept for this
                 // instance.
                 _translationsDictionaryEn = _translationsDictionaryEn ??
-                                            await new TranslationService(Culture.EnUs, _coreModuleConfig)
+                                            await new TranslationService(Culture.En, _coreModuleConfig)
                                                     .GetTranslations();
 
                 if (_translationsDictionaryEn.TryGetValue(key, out value))

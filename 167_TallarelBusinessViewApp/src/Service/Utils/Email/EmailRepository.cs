@@ -66,12 +66,12 @@ namespace Tallarel.BusinessView.App.Service.Utils.Email
             // type throws.
             if (emailStamp is UserEmailStamp || emailStamp is ErrorEmailStamp)
             {
-                Require.NotEmpty(emailStamp.To, () => { return new ArgumentException<DomainModel.Users.User>("To User cannot be empty", ExceptionType.NotValid); });
+                Require.NotEmpty(emailStamp.To, () => { return new ArgumentException<DomainModel.Users.User>("To User cannot be empty", ExceptionType.Undefined); });
                 _emailDbContext.EmailStamps.Add(emailStamp);
             }
             else
             {
-                throw new ArgumentException<EmailStamp>("Unknown EmailStamp type", ExceptionType.NotValid);
+                throw new ArgumentException<EmailStamp>("Unknown EmailStamp type", ExceptionType.Undefined);
             }
         }
     }

@@ -108,7 +108,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Presentation.Presenters.Widgets
                 // without updating this switch. The error is marked internal because the type came
                 // from stored data, not from the caller.
                 default:
-                    throw new ArgumentException<Widget>($"Widget {presentable.WidgetType} is not supported!", ExceptionType.Internal);
+                    throw new ArgumentException<Widget>($"Widget {presentable.WidgetType} is not supported!", ExceptionType.Undefined);
             }
         }
     }
