@@ -96,7 +96,7 @@ namespace Tallarel.Helpdesk.InitialMigration
 		}
 
 		/// <summary>
-		/// An unknown culture falls back to en_US, as does a culture that has no translations.
+		/// An unknown culture falls back to English (En), as does a culture that has no translations.
 		/// </summary>
 		public LanguageData GetLanguageData(LanguageName name)
 		{
