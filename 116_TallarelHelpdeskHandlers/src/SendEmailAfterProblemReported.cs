@@ -1,5 +1,5 @@
 using System;
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.Email;
 using Tallarel.Helpdesk.Email.Configuration;
 using Tallarel.Helpdesk.Email.DomainEvents;

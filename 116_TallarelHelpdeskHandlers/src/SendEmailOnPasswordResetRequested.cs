@@ -1,6 +1,6 @@
 using Tallarel.Helpdesk.DomainCore.Email;
 using Tallarel.Helpdesk.DomainModel.Users;
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.Email;
 using Tallarel.Helpdesk.Email.Configuration;
 using Tallarel.Helpdesk.Email.Templates;

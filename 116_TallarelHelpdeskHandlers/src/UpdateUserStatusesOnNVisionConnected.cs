@@ -3,7 +3,7 @@ using Tallarel.Helpdesk.UnitOfWork;
 using Tallarel.Helpdesk.Chat.Remote;
 using Tallarel.Helpdesk.Chat.Users;
 using Tallarel.Helpdesk.Courier.DomainEvents;
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 
 namespace Tallarel.Helpdesk.Handlers
 {

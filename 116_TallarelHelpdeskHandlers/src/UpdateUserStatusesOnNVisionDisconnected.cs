@@ -1,6 +1,6 @@
 using System.Linq;
 using Tallarel.Helpdesk.Courier.DomainEvents;
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.Chat.Users;
 using Tallarel.Helpdesk.DomainCore;
 

@@ -1,5 +1,5 @@
 using Tallarel.Helpdesk.Courier.DomainEvents;
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.Users.LocalUserCache;
 
 namespace Tallarel.Helpdesk.Handlers

@@ -1,4 +1,4 @@
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.Helpdesk.Exceptions;
 using Tallarel.Helpdesk.KnowledgeBase;

@@ -1,5 +1,5 @@
 using Tallarel.Helpdesk.DomainModel.Articles;
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.KnowledgeBase.DomainEvents;
 using Tallarel.Helpdesk.Search;
 

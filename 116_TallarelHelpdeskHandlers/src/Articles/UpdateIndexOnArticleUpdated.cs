@@ -1,6 +1,6 @@
 using System;
 using Tallarel.nVision.Web.DomainCore.Logging;
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.Exceptions;
 using Tallarel.Helpdesk.KnowledgeBase;
 using Tallarel.Helpdesk.KnowledgeBase.DomainEvents;

@@ -1,4 +1,4 @@
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.DomainCore.Email;
 using Tallarel.Helpdesk.Automations.DomainEvents;
 using Tallarel.Helpdesk.Email;

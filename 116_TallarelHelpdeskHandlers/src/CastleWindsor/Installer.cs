@@ -8,7 +8,8 @@ namespace Tallarel.Helpdesk.Handlers.CastleWindsor
     using Quartz;
 
     /// <summary>
-    /// Registers the scheduler plumbing and every IExecutable job in two assemblies.
+    /// Registers the scheduler plumbing and every IExecutable job of the runners' and the service
+    /// level agreement jobs' namespaces (both are in the service's one assembly).
     /// </summary>
     public class Installer : IWindsorInstaller
     {
@@ -20,12 +21,14 @@ namespace Tallarel.Helpdesk.Handlers.CastleWindsor
                 Component.For<ISchedulerFactory>()
                     .UsingFactoryMethod(k => SchedulerFactoryFactory.GetFactory(), false),
                 Classes.FromAssembly(typeof(AutomationsRunner).Assembly)
+                    .InSameNamespaceAs<AutomationsRunner>()
                     .BasedOn<nVision.Web.DomainCore.IExecutable>()
                     .WithServiceSelf()
                     .WithServiceFromInterface(typeof(nVision.Web.DomainCore.IExecutable))
                     .Configure(r => r.Named(r.Implementation.Name))
                     .LifestyleScoped(),
                 Classes.FromAssembly(typeof(MetricOverRunJob).Assembly)
+                    .InSameNamespaceAs<MetricOverRunJob>()
                     .BasedOn<nVision.Web.DomainCore.IExecutable>()
                     .WithServiceSelf()
                     .WithServiceFromInterface(typeof(nVision.Web.DomainCore.IExecutable))

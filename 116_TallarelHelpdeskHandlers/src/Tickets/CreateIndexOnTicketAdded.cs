@@ -1,4 +1,4 @@
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.Exceptions;
 using Tallarel.Helpdesk.Search;
 using Tallarel.Helpdesk.Search.Models;

@@ -1,6 +1,6 @@
 using System;
 using System.Linq.Expressions;
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.Search;
 using Tallarel.Helpdesk.Search.Models;
 using Tallarel.Helpdesk.Tickets.DomainEvents;

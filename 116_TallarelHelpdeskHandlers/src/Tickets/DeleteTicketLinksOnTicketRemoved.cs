@@ -1,4 +1,5 @@
 using System.Data.Entity;
+using System.Linq;
 
 using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Interface.EventBus;
@@ -15,8 +16,9 @@ using TicketEvent = Tallarel.Helpdesk.DomainModel.TicketEvents.TicketEvent;
 namespace Tallarel.Helpdesk.Handlers.Tickets
 {
     /// <summary>
-    /// Handler for ticket removal; only its construction is shown. Event rows are reached directly
-    /// through the context's TicketEvents set rather than through a repository.
+    /// Removes the links of a removed ticket, recording the removal on the linked tickets. Event
+    /// rows are reached directly through the context's TicketEvents set rather than through a
+    /// repository.
     /// </summary>
     public class DeleteTicketLinksOnTicketRemoved : IHandle<TicketRemoved>
     {
@@ -43,6 +45,21 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
             _unitOfWork = unitOfWork;
             _fileContext = fileContext;
             _ticketEventsSet = ctx.TicketEvents;
+        }
+
+        public void Handle(TicketRemoved domainEvent)
+        {
+            _originContext.Origin = domainEvent.Origin;
+
+            // The ticket is already marked removed, so it is read with the deleted ones.
+            var ticket = _ticketRepository.GetAllWithDeleted().Single(t => t.Id == domainEvent.Id);
+
+            foreach (var linkId in _ticketLinkService.Get(ticket).Select(l => l.Id).ToList())
+            {
+                _ticketLinkService.Remove(ticket, linkId, true);
+            }
+
+            _unitOfWork.SaveChanges();
         }
     }
 }

@@ -15,7 +15,7 @@ using Tallarel.Helpdesk.DomainModel.DomainEvents;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;
 using Tallarel.Helpdesk.DomainModel.Users;
-using Tallarel.Helpdesk.Handlers.Jobs.AutomationsRunner;
+using static Tallarel.Helpdesk.Handlers.Jobs.AutomationsRunner;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.Helpdesk.Tickets.DomainEvents;
 using Tallarel.HelpDesk.Domain;

@@ -6,7 +6,7 @@ using Tallarel.Helpdesk.Email.DomainEvents;
 using Tallarel.Helpdesk.Email.Persistence;
 using Tallarel.Helpdesk.Email.Templates;
 using Tallarel.Helpdesk.DomainModel.Email;
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.Settings;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.Helpdesk.Tickets.DomainEvents;

@@ -10,7 +10,7 @@ using Tallarel.Helpdesk.Email.Templates.AssigneeChanged.AdminNotification;
 using Tallarel.Helpdesk.Email.Templates.AssigneeChanged.NewAssigneeNotification;
 using Tallarel.Helpdesk.Email.Templates.AssigneeChanged.OldAssigneeNotification;
 using Tallarel.Helpdesk.Email.Url;
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.DomainModel.Email;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;

@@ -1,5 +1,5 @@
 using Tallarel.nVision.Web.DomainCore.Logging;
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.Exceptions;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.Search;

@@ -1,6 +1,6 @@
 using System.Linq;
 using Tallarel.Helpdesk.DomainCore.OriginContext;
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.DomainModel.TicketAssignments;
 using Tallarel.Helpdesk.TicketAssignments;
 using Tallarel.Helpdesk.TicketAssignments.Filters;

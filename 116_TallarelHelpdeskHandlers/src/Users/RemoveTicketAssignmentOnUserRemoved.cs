@@ -1,6 +1,8 @@
+using System.Linq;
 using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.TicketAssignments;
+using Tallarel.Helpdesk.TicketAssignments.Filters;
 using Tallarel.Helpdesk.Users;
 using Tallarel.Helpdesk.Users.DomainEvents;
 using Tallarel.HelpDesk.Domain;
@@ -8,7 +10,7 @@ using Tallarel.HelpDesk.Domain;
 namespace Tallarel.Helpdesk.Handlers.Users
 {
     /// <summary>
-    /// Reacts to a user being removed. Only construction is shown here, and it already touches the
+    /// Removes every ticket assignment held by a removed user. Construction already touches the
     /// origin context and user service, so creating the handler has side effects.
     /// </summary>
     public class RemoveTicketAssignmentOnUserRemoved : IHandle<UserRemoved>
@@ -29,6 +31,22 @@ namespace Tallarel.Helpdesk.Handlers.Users
             _userService = userService;
 
             ForUserOriginGetFromPermanentStorage();
+        }
+
+        public void Handle(UserRemoved domainEvent)
+        {
+            // The deletions are recorded as coming from the same origin as the removal.
+            _originContext.Origin = domainEvent.Origin;
+
+            var ticketAssignments =
+                _ticketAssignmentRepository.Get(new[] { new UserFilter(new[] { domainEvent.UserId }) }).ToList();
+
+            foreach (var ticketAssignment in ticketAssignments)
+            {
+                _ticketAssignmentRepository.Delete(ticketAssignment.Id);
+            }
+
+            _unitOfWork.SaveChanges();
         }
 
         /// <summary>

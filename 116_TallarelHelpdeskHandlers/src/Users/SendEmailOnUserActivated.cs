@@ -1,4 +1,4 @@
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.Email;
 using Tallarel.Helpdesk.Email.Templates;
 using Tallarel.Helpdesk.Users;

@@ -2,7 +2,7 @@ using Tallarel.Helpdesk.DomainCore.Email;
 using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.Email;
 using Tallarel.Helpdesk.Users;
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.Users.DomainEvents;
 using Tallarel.Helpdesk.Email.Templates;
 using Tallarel.Helpdesk.Settings;

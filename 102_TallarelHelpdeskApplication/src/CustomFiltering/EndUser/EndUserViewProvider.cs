@@ -4,6 +4,7 @@ using Tallarel.Helpdesk.DomainModel.CustomFiltering.ViewConditions.Operators;
 using Tallarel.HelpDesk.Domain;
 using Tallarel.nVision.Web.Exceptions;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Tallarel.Helpdesk.Application.CustomFiltering.EndUser
 {
@@ -14,6 +15,19 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering.EndUser
       public EndUserViewProvider(IOriginContext originContext)
       {
          _originContext = originContext;
+      }
+
+      /// <summary>
+      /// Every view an end user has, one of each type.
+      /// </summary>
+      public IEnumerable<View> GetViews()
+      {
+         return new[]
+         {
+            ViewType.TicketsAssignedToEndUser,
+            ViewType.WatchedTickets,
+            ViewType.TicketsWaitingForMyApprovalOrDecisionAsEndUser
+         }.Select(GetViewOfType);
       }
 
       /// <summary>

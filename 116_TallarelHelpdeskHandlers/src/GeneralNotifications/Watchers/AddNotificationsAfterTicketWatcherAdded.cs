@@ -4,7 +4,6 @@ using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Helpdesk.GeneralNotifications;
 using Tallarel.Helpdesk.Tickets.DomainEvents;
 using Tallarel.nVision.Web.Scheduler;
-using Tallarel.nVision.Web.Scheduler.Jobs;
 
 namespace Tallarel.Helpdesk.Handlers.GeneralNotifications.Watchers
 {

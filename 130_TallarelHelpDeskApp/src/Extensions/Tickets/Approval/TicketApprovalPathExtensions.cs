@@ -9,26 +9,26 @@ namespace Tallarel.HelpDesk.App.Extensions.Tickets.Approval
     public static class TicketApprovalPathExtensions
     {
         /// <summary>
-        /// Without approvers the result is always Undecided, whatever the path type; unknown path
-        /// types are Undecided too.
+        /// Without approvers the result is always Pending, whatever the path type; unknown path
+        /// types are Pending too.
         /// </summary>
         public static ApprovalResultType GetRecalculatedApprovalPathResult(this Helpdesk.DomainModel.Tickets.Ticket path)
         {
             if (path?.Approvers == null || !path.Approvers.Any())
             {
-                return ApprovalResultType.Undecided;
+                return ApprovalResultType.Pending;
             }
 
             switch(path.ApprovalPathType)
             {
-                case ApprovalPathTypeEnum.AllMustAgree: return RecalculateForAllUsers(path.Approvers);
-                case ApprovalPathTypeEnum.AnySupervisorCanApprove: return RecalculateForSpecifiedUser(path.Approvers);
-                default: return ApprovalResultType.Undecided;
+                case ApprovalPathTypeEnum.All: return RecalculateForAllUsers(path.Approvers);
+                case ApprovalPathTypeEnum.Specified: return RecalculateForSpecifiedUser(path.Approvers);
+                default: return ApprovalResultType.Pending;
             }
         }
 
         /// <summary>
-        /// One rejection decides the whole path; approval needs every position Approved.
+        /// One rejection decides the whole path; approval needs every position Accepted.
         /// </summary>
         private static ApprovalResultType RecalculateForAllUsers(ICollection<TicketApprovalPathPosition> pathPositions)
         {
@@ -36,28 +36,28 @@ namespace Tallarel.HelpDesk.App.Extensions.Tickets.Approval
             {
                 return ApprovalResultType.Rejected;
             }
-            if (pathPositions.All(a => a.Result == ApprovalResultType.Approved))
+            if (pathPositions.All(a => a.Result == ApprovalResultType.Accepted))
             {
-                return ApprovalResultType.Approved;
+                return ApprovalResultType.Accepted;
             }
-            return ApprovalResultType.Undecided;
+            return ApprovalResultType.Pending;
         }
 
         /// <summary>
         /// One approval decides the path; rejection needs every position Rejected, e.g. two
-        /// rejected and one pending stays Undecided.
+        /// rejected and one pending stays Pending.
         /// </summary>
         private static ApprovalResultType RecalculateForSpecifiedUser(ICollection<TicketApprovalPathPosition> pathPositions)
         {
-            if (pathPositions.Any(a => a.Result == ApprovalResultType.Approved))
+            if (pathPositions.Any(a => a.Result == ApprovalResultType.Accepted))
             {
-                return ApprovalResultType.Approved;
+                return ApprovalResultType.Accepted;
             }
             if (pathPositions.All(a => a.Result == ApprovalResultType.Rejected))
             {
                 return ApprovalResultType.Rejected;
             }
-            return ApprovalResultType.Undecided;
+            return ApprovalResultType.Pending;
         }
 
         /// <summary>
@@ -66,13 +66,13 @@ namespace Tallarel.HelpDesk.App.Extensions.Tickets.Approval
         /// </summary>
         private static bool RecalculateApprovalPathResult(this Helpdesk.DomainModel.Tickets.Ticket path)
         {
-            // A null stored result counts as Undecided, so moving from null to Undecided is not a
+            // A null stored result counts as Pending, so moving from null to Pending is not a
             // change.
-            var oldRes = path.ApprovalDecisionResult ?? ApprovalResultType.Undecided;
+            var oldRes = path.ApprovalDecisionResult ?? ApprovalResultType.Pending;
             path.ApprovalDecisionResult = path.GetRecalculatedApprovalPathResult();
             // Returns true only when the stored result differs after recalculation; the ticket is
             // updated either way.
-            return oldRes != (path.ApprovalDecisionResult ?? ApprovalResultType.Undecided);
+            return oldRes != (path.ApprovalDecisionResult ?? ApprovalResultType.Pending);
         }
 
         /// <summary>
@@ -90,16 +90,16 @@ namespace Tallarel.HelpDesk.App.Extensions.Tickets.Approval
             {
                 switch (path.ApprovalDecisionResult)
                 {
-                    case ApprovalResultType.Approved:
-                        ticketEvent = new TicketAcceptedEvent(new Helpdesk.DomainModel.Origin(OriginType.Automatized), path);
+                    case ApprovalResultType.Accepted:
+                        ticketEvent = new TicketAcceptedEvent(new Helpdesk.DomainModel.Origin(OriginType.ApprovalFlow), path);
                         break;
                     case ApprovalResultType.Rejected:
-                        ticketEvent = new TicketRejectedEvent(new Helpdesk.DomainModel.Origin(OriginType.Automatized), path);
+                        ticketEvent = new TicketRejectedEvent(new Helpdesk.DomainModel.Origin(OriginType.ApprovalFlow), path);
                         break;
-                    // Going back to Undecided from a decided state emits a withdrawn event rather
+                    // Going back to Pending from a decided state emits a withdrawn event rather
                     // than nothing.
-                    case ApprovalResultType.Undecided:
-                        ticketEvent = new TicketDecisionWithdrawnEvent(new Helpdesk.DomainModel.Origin(OriginType.Automatized), path);
+                    case ApprovalResultType.Pending:
+                        ticketEvent = new TicketDecisionWithdrawnEvent(new Helpdesk.DomainModel.Origin(OriginType.ApprovalFlow), path);
                         break;
                 }
             }

@@ -5,6 +5,7 @@ using Tallarel.Core.Domain.Interface.Settings;
 using Tallarel.Core.Domain.Interface.Utils.Email;
 using Tallarel.Core.Domain.Model.Utils.Email.Template;
 using Tallarel.HelpDesk.Domain.Model.Utils.Email;
+using ATemplateData = Tallarel.HelpDesk.Domain.Model.Utils.Email.ATemplateData;
 
 namespace Tallarel.HelpDesk.App.Service.Utils.Email {
     /// <summary>

@@ -3,6 +3,7 @@ using Tallarel.Core.Domain.Model.Utils.Email.Template;
 using Tallarel.HelpDesk.Domain.Interface.Settings;
 using Tallarel.HelpDesk.Domain.Interface.Utils.Emails;
 using Tallarel.HelpDesk.Domain.Model.Utils.Email;
+using ATemplateData = Tallarel.HelpDesk.Domain.Model.Utils.Email.ATemplateData;
 using Tallarel.Helpdesk.DomainModel.Notifications;
 
 namespace Tallarel.HelpDesk.App.Service.Utils.Email {
