@@ -8,6 +8,15 @@ namespace Tallarel.nVision.Web.DateAndTime
     public class DateTimeZones
     {
         /// <summary>
+        /// The zone configured by its id; the machine's own zone is taken as it is, whatever its
+        /// id is on this system.
+        /// </summary>
+        public TimeZoneInfo FindTimeZoneInfo(string timeZoneId)
+        {
+            return timeZoneId == TimeZoneInfo.Local.Id ? TimeZoneInfo.Local : TimeZoneInfo.FindSystemTimeZoneById(timeZoneId);
+        }
+
+        /// <summary>
         /// The date is read as wall-clock time in timeZone, whatever its Kind says.
         /// </summary>
         public DateTime ConvertToUTC(DateTime localDate, TimeZoneInfo timeZone)

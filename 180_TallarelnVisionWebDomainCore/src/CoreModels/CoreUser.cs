@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Tallarel.nVision.Web.DomainCore.CoreModels
 {
     /// <summary>
@@ -29,5 +32,21 @@ namespace Tallarel.nVision.Web.DomainCore.CoreModels
         /// Set once the account has been merged into another one.
         /// </summary>
         public bool Merged { get; set; }
+
+        /// <summary>
+        /// The main address and the further ones (separated by ';', ',' or spaces), lower-cased, for
+        /// matching incoming mail to users.
+        /// </summary>
+        public List<string> ListToLowerAllEmails()
+        {
+            return new[] { Email ?? string.Empty }
+                .Concat((Emails ?? string.Empty).Split(EmailSeparators))
+                .Select(email => email.Trim().ToLower())
+                .Where(email => email.Length > 0)
+                .Distinct()
+                .ToList();
+        }
+
+        private static readonly char[] EmailSeparators = { ';', ',', ' ' };
     }
 }
