@@ -1,12 +1,10 @@
 using Tallarel.nVisionDotNet.Common.App.Commands;
 using Tallarel.nVisionDotNet.Common.App.Messaging;
 using Tallarel.nVisionDotNet.Common.App.Settings;
-using Tallarel.nVisionDotNet.Domain.Assignments;
 using Tallarel.nVisionDotNet.Domain.Reports;
 using Tallarel.nVisionDotNet.Reporting.App.Extensions;
 using Tallarel.nVisionDotNet.Reporting.App.Features.Reports.AsyncCommands.CheckEmailDelivery;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
-using Tallarel.nVisionDotNet.Reporting.App.Features.Reports.Reports;
 using Tallarel.nVisionDotNet.Reporting.App.Services.Email;
 using Tallarel.nVisionDotNet.Reporting.Contracts.ReportSchedules;
 using Tallarel.nVisionDotNet.Reporting.nVisionProxy.Abstractions;
@@ -47,7 +45,7 @@ public sealed class DeliverReportAsyncCommandHandler(
 
         // Runs only for generated reports whose delivery is Running; anything else is a duplicate
         // or stale command and is ignored.
-        if (report.GenerationStatus != ReportStatus.Completed || report.DeliveryStatus != ReportDeliveryStatus.Running)
+        if (report.GenerationStatus != ReportStatus.Succeeded || report.DeliveryStatus != ReportDeliveryStatus.Pending)
         {
             logger.LogDebug("Report {ReportId} is not pending delivery (GenerationStatus={GenerationStatus}, DeliveryStatus={DeliveryStatus}); skipping delivery.",
                 report.Id,
