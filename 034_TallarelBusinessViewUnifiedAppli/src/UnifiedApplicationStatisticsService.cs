@@ -44,7 +44,7 @@ namespace Tallarel.BusinessView.UnifiedApplications
             .Select(a => new
             {
                 Id = a.Key,
-                Type = UnifiedApplicationType.SystemApplication,
+                Type = UnifiedApplicationType.Application,
                 Total = a.Sum(x => x.DurationWithoutWebsites != null ? (long) x.DurationWithoutWebsites : x.Duration)
             });
 
@@ -57,7 +57,7 @@ namespace Tallarel.BusinessView.UnifiedApplications
                 Total = a.Sum(x => x.Duration)
             });
 
-            var applications = _unifiedApplicationsService.GetApplications(UnifiedApplicationType.SystemApplication);
+            var applications = _unifiedApplicationsService.GetApplications(UnifiedApplicationType.Application);
             var websites = _unifiedApplicationsService.GetApplications(UnifiedApplicationType.Website);
 
             // Inner join: activity whose Id has no entry in the shared application list is dropped

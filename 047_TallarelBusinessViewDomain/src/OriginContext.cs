@@ -23,7 +23,7 @@ namespace Tallarel.BusinessView.Domain
         /// </summary>
         public override  void SetNVision()
         {
-            Origin = new Origin(OriginType.Web);
+            Origin = new Origin(OriginType.NVision);
         }
     }
 }

@@ -10,6 +10,15 @@ namespace Tallarel.BusinessView.DomainModel
         NVision,
         DataRetentionClean,
         UserMerging,
-        Job
+        Job,
+        /// <summary>
+        /// Where a connection comes from, as the data context's origin extension reads it.
+        /// </summary>
+        None,
+        IpAddress,
+        Fqdn,
+        ServerIp,
+        SuspiciousIp,
+        ServerWithWorkstation
     }
 }

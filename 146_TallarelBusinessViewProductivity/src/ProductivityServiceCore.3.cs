@@ -16,21 +16,6 @@ namespace Tallarel.BusinessView.Productivity
 {
     public partial class ProductivityServiceCore : IProductivityServiceCore
     {
-        /// <summary>
-        /// The "2_" and "3_" prefixes keep the keys of the two cached methods distinct when the
-        /// caller's key and range are the same.
-        /// </summary>
-        private const string UsersProductivityInTimeUnitsForDateRangeKey = "2_{0}_{1}_{2}";
-        private const string GetWebsitesActivitySummaryKey = "3_{0}_{1}_{2}";
-
-        #region Dependencies
-        
-        private readonly IActivityExceptionsRepository _activityExceptionsRepository;
-        private readonly ILocalUserRepository _localUserRepository;
-        private readonly ITimeCacheService _timeCacheService;
-        private ProductivityQueryHelper _pCalc;
-        #endregion
-
         #region Public Methods
 
         public IList<UserDailyWorkTime> GetUsersWorkTimesInDateRange(IList<int> userIds, DateTime from,

@@ -1,12 +1,8 @@
 using Tallarel.BusinessView.DomainModel;
 using Tallarel.BusinessView.DomainModel.Applications;
 using Tallarel.BusinessView.DomainModel.Filters;
-using Tallarel.BusinessView.DomainModel.Stats;
-using Tallarel.BusinessView.Productivity.Exceptions;
 using Tallarel.BusinessView.Productivity.Helper;
 using Tallarel.Core.Domain;
-using Tallarel.Core.Domain.Async;
-using Tallarel.Core.Extension;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
@@ -61,6 +57,46 @@ namespace Tallarel.BusinessView.Productivity
             foreach (var item in queryResult.OrderBy(aa => aa.UserId))
             {
                 item.IsException = await helper.IsAppException(item.UserId, item.Application.Id);
+            }
+
+            return queryResult;
+        }
+
+        /// <summary>
+        /// The website counterpart of GetApplicationsActivity: one row per user and website with its
+        /// summed duration, flagged when one of the user's groups has an exception for the website.
+        /// </summary>
+        public async Task<List<UnifiedApplicationActivity>> GetWebsiteActivityWithoutCache(IList<int> userIds, DateTime from, DateTime to)
+        {
+            var queryResult =
+                    await
+                        this.GetUsersDailyWebsiteActivity(userIds, from, to)
+                            .GroupBy(a => new { a.UserId, a.Website })
+                            .Select(a => new { a.Key, Duration = a.Sum(x => x.Duration) })
+                            .Select(a => new UnifiedApplicationActivity()
+                            {
+                                Application = new UnifiedApplication()
+                                {
+                                    Id = a.Key.Website.Id,
+                                    FriendlyName = a.Key.Website.FriendlyName,
+                                    Productivity = a.Key.Website.Productivity,
+                                    ApplicationType = UnifiedApplicationType.Website,
+                                    Category =
+                                            a.Key.Website.Category == null
+                                                ? null
+                                                : new SimpleCategory() { Id = a.Key.Website.Category.Id, Name = a.Key.Website.Category.Name },
+                                    FirstDetectionDate = a.Key.Website.FirstActivityDetectionDate,
+                                    OriginalName = a.Key.Website.Host,
+                                    HasIcon = a.Key.Website.IconHash != null
+                                },
+                                Duration = a.Duration,
+                                IsException = false,
+                                UserId = a.Key.UserId
+                            }).ToListAsync();
+            ProductivityQueryHelper helper = this.ProductivityCalc();
+            foreach (var item in queryResult.OrderBy(aa => aa.UserId))
+            {
+                item.IsException = await helper.IsWebException(item.UserId, item.Application.Id);
             }
 
             return queryResult;

@@ -7,35 +7,25 @@ using Tallarel.BusinessView.DomainModel;
 using Tallarel.BusinessView.DomainModel.Applications;
 using Tallarel.BusinessView.DomainModel.Categories;
 using Tallarel.BusinessView.DomainModel.Productivity;
-using Tallarel.BusinessView.DomainModel.Relations;
 using Tallarel.BusinessView.DomainModel.Users;
 using Tallarel.BusinessView.DomainModel.Websites;
-using Tallarel.BusinessView.Domain.Applications;
-using Tallarel.BusinessView.Domain.Relation;
-using Tallarel.BusinessView.Domain.Websites;
-using Tallarel.Core.App.Helper.Utils;
-using nVision.Web.DomainCore;
-using Tallarel.BusinessView.Domain.Users;
-using Tallarel.BusinessView.DomainModel.Pagination;
-using Tallarel.BusinessView.Domain.LastSeens;
 using Tallarel.BusinessView.PrivateActivities;
 using Tallarel.Core.Domain;
-using Tallarel.BusinessView.Domain.ActivityExceptions;
 
 namespace Tallarel.BusinessView.Productivity
 {
     public partial class ProductivityServiceCore : IProductivityServiceCore
     {
-        public async Task<List<UserProductivityInTimeUnit>> GetUsersApplicationProductivityInTimeUnits(
-            int[] userIds,
-            DateTime? dayFrom,
-            DateTime? dayTo
+        public async Task<List<UserProductivityInTimeUnit>> UsersProductivityInTimeUnitsForDateRangeWithoutCache(
+            IList<int> userIds,
+            DateTime dayFrom,
+            DateTime dayTo
         )
         {
             // Websites and applications are each grouped in the database per user, unit and item,
             // so one entry per item is later classified once.
             var websites =
-                from w in lq.GetUsersDailyWebsiteActivity(userIds, dayFrom, dayTo)
+                from w in GetUsersDailyWebsiteActivity(userIds, dayFrom, dayTo)
                 group w by new {w.UserId, w.StartOfUnit, w.Website} into a
                 select new
                 {
@@ -65,7 +55,7 @@ namespace Tallarel.BusinessView.Productivity
             // falls back to the full Duration. Example: Duration 600 with DurationWithoutWebsites
             // 450 counts 450.
             var apps =
-                from uda in lq.GetUsersDailyApplicationActivity(userIds, dayFrom, dayTo)
+                from uda in GetUsersDailyApplicationActivity(userIds, dayFrom, dayTo)
                 select new { Activity = uda, DurationCompensed = uda.DurationWithoutWebsites != null ? uda.DurationWithoutWebsites.Value < 0 ? 0 : uda.DurationWithoutWebsites.Value : uda.Duration };
             var grouped =
                 from a in apps
@@ -100,9 +90,17 @@ namespace Tallarel.BusinessView.Productivity
             ).ToListAsync();
             // Classification happens in memory after both lists are loaded, since pc is an
             // ordinary delegate and cannot be turned into SQL.
-            var pc = lq.ProductivityCalc();
-            var result = list1.Concat(list).Select(a => {
-                var productivity = pc(a.Key);
+            var pc = ProductivityCalc();
+            var classified = new List<(UnifiedApplication Key, int UserId, DateTime StartOfUnit, DateTime FirstActivity, DateTime LastActivity, int Sum, ProductivityLevel Productivity, bool IsException)>();
+            foreach (var a in list1.Concat(list))
+            {
+                var isException = a.Key.ApplicationType == UnifiedApplicationType.Website
+                    ? await pc.IsWebException(a.UserId, a.Key.Id)
+                    : await pc.IsAppException(a.UserId, a.Key.Id);
+                classified.Add((a.Key, a.UserId, a.StartOfUnit, a.FirstActivity, a.LastActivity, a.Sum, a.Productivity, isException));
+            }
+            var result = classified.Select(productivity => {
+                var a = productivity;
                 return new {
                     a.Key,
                     a.UserId,
@@ -120,8 +118,8 @@ namespace Tallarel.BusinessView.Productivity
                     a.Key.UserId,
                     ProductiveTime = a.Sum(x => x.Productivity == ProductivityLevel.Productive || x.IsException ? x.Sum : 0),
                     NeutralTime = a.Sum(x => x.Productivity == ProductivityLevel.Neutral && !x.IsException ? x.Sum : 0),
-                    UnproductiveTime = a.Sum(x => x.Productivity == ProductivityLevel.Unproductive && !x.IsException ? x.Sum : 0),
-                    TotalWorkTime = a.Max(x => (DateTime?)x.LastActivity).SubtractAndTotalSeconds(a.Min(x => (DateTime?)x.FirstActivity)),
+                    UnproductiveTime = a.Sum(x => x.Productivity == ProductivityLevel.UnProductive && !x.IsException ? x.Sum : 0),
+                    TotalWorkTime = (int)(a.Max(x => x.LastActivity) - a.Min(x => x.FirstActivity)).TotalSeconds,
                     ActivityTime = a.Sum(x => x.Sum),
                 }
             )

@@ -64,7 +64,7 @@ namespace Tallarel.BusinessView.Productivity
                 string.IsNullOrEmpty(cacheKey)
                     ? null
                     : string.Format(GetApplicationsActivitySummaryKey, cacheKey, from, to),
-                async () => await _pCalc.GetAppsActivitySummaryApplicationActivity(from, to, userIds));
+                async () => (await GetApplicationsActivity(userIds, from, to)).ToList());
         }
 
         /// <summary>

@@ -107,7 +107,7 @@ namespace Tallarel.BusinessView.Productivity
                                StartOfUnit = x.Key,
                                ProductiveTime = x.Sum(a => a.Productivity == ProductivityLevel.Productive ? a.Sum : 0),
                                NeutralTime = x.Sum(a => a.Productivity == ProductivityLevel.Neutral ? a.Sum : 0),
-                               UnproductiveTime = x.Sum(a => a.Productivity == ProductivityLevel.Unproductive ? a.Sum : 0),
+                               UnproductiveTime = x.Sum(a => a.Productivity == ProductivityLevel.UnProductive ? a.Sum : 0),
                                TotalWorkTime = x.Sum(a => a.Sum),
                                ActivityTime = x.Sum(a => a.Sum),
                                AwayTime = (int)_timeWindowsConfig.BVTimeWindows_Default.TotalSeconds - x.Sum(a => a.Sum)

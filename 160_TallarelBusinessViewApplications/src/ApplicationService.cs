@@ -24,6 +24,7 @@ using Tallarel.Core.Domain;
 
 namespace Tallarel.BusinessView.Applications
 {
+    using ProductivityLevel = Tallarel.BusinessView.DomainModel.ProductivityLevel;
     using Application = Tallarel.BusinessView.DomainModel.Applications.Application;
     public class ApplicationService : IApplicationService, IUniqueValuesSevice<Application>
     {

@@ -5,7 +5,7 @@ using Tallarel.nVision.Web.DomainCore.Repository;
 
 namespace Tallarel.BusinessView.Websites
 {
-    public interface IUserDailyWebsiteActivityRepository : IReadingAllRepository<int, DomainModel.Websites.UserDailyWebsiteActivity>, ICompactingRepository<int, DomainModel.Websites.UserDailyWebsiteActivity>, IRemovingRangeRepository<int, DomainModel.Websites.UserDailyWebsiteActivity>, IAddingRangeRepository<int, DomainModel.Websites.UserDailyWebsiteActivity>
+    public interface IUserDailyWebsiteActivityRepository : IReadingAllRepository<int, DomainModel.Websites.UserDailyWebsiteActivity>, IRemovingRepository<int>, ICompactingRepository<int, DomainModel.Websites.UserDailyWebsiteActivity>, IRemovingRangeRepository<int, DomainModel.Websites.UserDailyWebsiteActivity>, IAddingRangeRepository<int, DomainModel.Websites.UserDailyWebsiteActivity>
     {
         /// <summary>
         /// Returns a deferred query of daily website activity, narrowed by every filter in the given sequence.

@@ -82,6 +82,16 @@ namespace Tallarel.BusinessView.Websites
             return activity.Include(a => a.Website);
         }
 
+        public void Delete(int pkey)
+        {
+            var activity = GetAll().SingleOrDefault(a => a.Id == pkey);
+
+            if (activity != null)
+            {
+                _dailyWebsiteActivityContext.UserDailyWebsiteActivity.Remove(activity);
+            }
+        }
+
         public IQueryable<UserDailyWebsiteActivity> GetAll()
         {
             return _dailyWebsiteActivityContext.UserDailyWebsiteActivity;

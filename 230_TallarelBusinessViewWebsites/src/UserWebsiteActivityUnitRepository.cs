@@ -68,6 +68,16 @@ namespace Tallarel.BusinessView.Websites
             }
         }
 
+        public void Delete(int pkey)
+        {
+            var activity = GetAll().SingleOrDefault(a => a.Id == pkey);
+
+            if (activity != null)
+            {
+                _websiteActivityUnitContext.UserWebsiteActivityUnits.Remove(activity);
+            }
+        }
+
         public IQueryable<UserWebsiteActivityUnit> GetAll()
         {
             return _websiteActivityUnitContext.UserWebsiteActivityUnits;

@@ -27,7 +27,7 @@ namespace Tallarel.BusinessView.RestApiHost.Middleware
             {
                 // Resolved from the request scope, so the origin applies only to this request.
                 var userContext = GetContainer(context).Resolve<IOriginContext>();
-                userContext.Origin = new Origin(OriginType.REST_API)
+                userContext.Origin = new Origin(OriginType.User)
                 {
                     User = new UserOrigin
                     {

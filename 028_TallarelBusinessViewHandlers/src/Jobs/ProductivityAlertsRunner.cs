@@ -9,6 +9,7 @@ using Tallarel.nVision.Web.DomainCore;
 using Tallarel.BusinessView.Domain.Interface.Users;
 using Tallarel.BusinessView.Domain.Interface.Users.Group;
 using Tallarel.Core.Domain;
+using Tallarel.Core.Domain.Model.Users.BusinessView;
 
 namespace Tallarel.BusinessView.Handlers.Jobs
 {
@@ -51,7 +52,7 @@ namespace Tallarel.BusinessView.Handlers.Jobs
 			// an admin, have subordinates, or supervise a qualifying group.
 			var userIdsInBVApp = _localUserRepository.GetAll()
 				.Where(u => !u.AccessDeniedToOthersUsers)
-				.Where(u => !string.IsNullOrEmpty(u.Email) && (u.UserRoleBv == UserRoleBv.Admin || u.AllSubordinates.Any() || groupSupervisorsIds.Contains(u.Id)))
+				.Where(u => !string.IsNullOrEmpty(u.Email) && (u.UserRoleBv == UserRoleSt.Admin || u.AllSubordinates.Any() || groupSupervisorsIds.Contains(u.Id)))
 				.Select(u => u.Id)
 				.Distinct()
 				.ToArray();
@@ -71,8 +72,8 @@ namespace Tallarel.BusinessView.Handlers.Jobs
 				new ProductivityReportsNeeded(
 					from: dateFrom,
 					to: dateTo,
-					usersReceivers: userIdsInBVApp,
-					origin: new Origin(type: OriginType.System),
+					userReceiverIds: userIdsInBVApp,
+					origin: new Origin(type: OriginType.ProductivityAlerts),
 					productivityAlertEnabled: settings.ProductivityAlertEnabled,
 					productivityAlertThreshold: settings.ProductivityAlertThreshold,
 					unProductiveAlertEnabled: settings.UnProductiveAlertEnabled,

@@ -36,7 +36,7 @@ namespace Tallarel.BusinessView.Handlers.Jobs
 				// days, data older than midnight 30 days ago is requested for deletion.
 				var dateTo = DateTime.Today.Date.AddDays(-dataRetentionSettings.DataRetentionPeriod).ToUniversalTime();
 
-				_eventBus.Trigger(new UsersActivityDataDeleteRequest(deleteOlderThen: dateTo, new Origin(type: OriginType.DataRetention)));
+				_eventBus.Trigger(new UsersActivityDataDeleteRequest(deleteOlderThen: dateTo, new Origin(type: OriginType.DataRetentionClean)));
 				_unitOfWork.SaveChanges();
 			}
 		}

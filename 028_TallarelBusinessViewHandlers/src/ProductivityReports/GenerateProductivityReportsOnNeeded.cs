@@ -56,7 +56,7 @@ namespace Tallarel.BusinessView.Handlers.ProductivityReports
             // If any receiver is an administrator, the whole user list is kept for every receiver;
             // otherwise only users in groups supervised by a receiver, or listed as a receiver's
             // subordinates, are included.
-            if (!userReceivers.Any(u => u.UserRoleBv == UserRoleSt.Administrator))
+            if (!userReceivers.Any(u => u.UserRoleBv == UserRoleSt.Admin))
             {
                 var groupsWithSupervisors = _localUserGroupRepository.GetAll().Where(g => g.IdSupervisor != null && userReceiverIds.Contains(g.IdSupervisor.Value))
                     .Select(g => g.Id);
@@ -89,7 +89,7 @@ namespace Tallarel.BusinessView.Handlers.ProductivityReports
                     // again to their own groups and subordinates, since the combined set may hold
                     // users visible only to another receiver.
                     var usersFiltered = users;
-                    if (alertReceiver.UserRoleBv != UserRoleSt.Administrator)
+                    if (alertReceiver.UserRoleBv != UserRoleSt.Admin)
                     {
                         usersFiltered = users
                             .Where(u => u.AllGroups.Select(g => g.UserGroupId).Intersect(groups.Where(g => g.IdSupervisor == alertReceiver.Id).Select(g => g.Id)).Any())

@@ -22,7 +22,7 @@ namespace Tallarel.BusinessView.Handlers.Settings
 
         public void Handle(SettingsValueChanged domainEvent)
         {
-            if (domainEvent.SettingsKey == SettingsKey.ShouldDisplayBasicWorkdayProductivityAlerts || domainEvent.SettingsKey == SettingsKey.ShouldDisplayBasicWeekendProductivityAlerts)
+            if (domainEvent.SettingsKey == SettingsKey.ProductivityAlertEnabled || domainEvent.SettingsKey == SettingsKey.UnProductiveAlertEnabled)
             {
                 // The cast throws if NewValue is not a bool; turning a basic alert on never
                 // touches the advanced alert.
@@ -32,16 +32,16 @@ namespace Tallarel.BusinessView.Handlers.Settings
                     // key; First throws if any of the three keys is missing.
                     var currentSettings = _settingsService.GetAll(new System.Collections.Generic.List<SettingsKey>()
                     {
-                        SettingsKey.ShouldDisplayBasicWorkdayProductivityAlerts, SettingsKey.ShouldDisplayBasicWeekendProductivityAlerts, SettingsKey.ShouldDisplayAdvancedProductivityAlerts
+                        SettingsKey.ProductivityAlertEnabled, SettingsKey.UnProductiveAlertEnabled, SettingsKey.DailyProductivityAlert
                     });
-                    var isBasicWorkdayAlertDisabled = (bool)currentSettings.First(s => s.Id == SettingsKey.ShouldDisplayBasicWorkdayProductivityAlerts).Value;
-                    var isBasicWeekendAlertDisabled = (bool)currentSettings.First(s => s.Id == SettingsKey.ShouldDisplayBasicWeekendProductivityAlerts).Value;
-                    var dailyReportAlertEnabled = (bool)currentSettings.First(s => s.Id == SettingsKey.ShouldDisplayAdvancedProductivityAlerts).Value;
+                    var isBasicWorkdayAlertDisabled = (bool)currentSettings.First(s => s.Id == SettingsKey.ProductivityAlertEnabled).Value;
+                    var isBasicWeekendAlertDisabled = (bool)currentSettings.First(s => s.Id == SettingsKey.UnProductiveAlertEnabled).Value;
+                    var dailyReportAlertEnabled = (bool)currentSettings.First(s => s.Id == SettingsKey.DailyProductivityAlert).Value;
                     // Despite the variable names, the values are true when alerts are shown, so
                     // the advanced alert is turned off only when all three are true at once.
                     if (dailyReportAlertEnabled && !isBasicWorkdayAlertDisabled && !isBasicWeekendAlertDisabled)
                     {
-                        _settingsService.Update(SettingsKey.ShouldDisplayAdvancedProductivityAlerts, false);
+                        _settingsService.Update(SettingsKey.DailyProductivityAlert, false);
                     }
                 }
                 // Runs for any change to either basic key, whether or not anything was updated.

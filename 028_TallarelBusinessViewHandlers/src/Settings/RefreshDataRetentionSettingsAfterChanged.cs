@@ -20,7 +20,7 @@ namespace Tallarel.BusinessView.Handlers.Settings
         {
             // Both the on/off switch and the month count feed the retention settings, so either
             // one makes the cache stale.
-            if (domainEvent.SettingsKey == SettingsKey.UseDataRetention || domainEvent.SettingsKey == SettingsKey.RetentionPeriodMonthsCount)
+            if (domainEvent.SettingsKey == SettingsKey.DataRetentionEnabled || domainEvent.SettingsKey == SettingsKey.DataRetentionTime)
             {
                 _activityPreProcessorSettingsCache.NeedsSettingsRefresh = true;
             }

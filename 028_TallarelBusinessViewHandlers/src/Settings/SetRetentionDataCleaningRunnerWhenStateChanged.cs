@@ -20,7 +20,7 @@ namespace Tallarel.BusinessView.Handlers.Settings
 
         public void Handle(SettingsValueChanged domainEvent)
         {
-            if (domainEvent.SettingsKey != SettingsKey.UseDataRetention)
+            if (domainEvent.SettingsKey != SettingsKey.DataRetentionEnabled)
             {
                 return;
             }

@@ -1,6 +1,5 @@
 using System.Linq;
 using Tallarel.BusinessView.ActivityExceptions;
-using Tallarel.BusinessView.ActivityExceptions.ActivityExceptions;
 using Tallarel.BusinessView.Domain.Interface.Users.Group;
 using Tallarel.BusinessView.Users.DomainEvents;
 using Tallarel.Core.Domain;

@@ -75,7 +75,7 @@ public class ApplicationDictionaryBuilder : IApplicationDictionaryBuilder
                     Company = g.Key.Company,
                     ProductName = g.Key.ProductName,
                     FriendlyName = g.Descriptions.First(),
-                    Productivity = ProductivityLevel.NotClassified,
+                    Productivity = ProductivityLevel.Neutral,
                     FirstActivityDetectionDate = DateTime.UtcNow,
                     Descriptions = [],
                     IconHash = g.Activities
@@ -232,7 +232,7 @@ public class ApplicationDictionaryBuilder : IApplicationDictionaryBuilder
                     Company = key.Company,
                     ProductName = key.ProductName,
                     FriendlyName = string.Empty,
-                    Productivity = ProductivityLevel.NotClassified,
+                    Productivity = ProductivityLevel.Neutral,
                     FirstActivityDetectionDate = DateTime.UtcNow
                 };
 

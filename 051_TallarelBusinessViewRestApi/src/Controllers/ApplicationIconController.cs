@@ -41,7 +41,7 @@ namespace Tallarel.BusinessView.RestApi.Controllers
 
 			// Any parsed value other than App is looked up as a website, so every other enum
 			// member goes to the website service.
-			ApplicationIcon icon = filter == UnifiedApplicationType.App ? _applicationService.GetIcon(applicationId): _websiteService.GetIcon(applicationId);
+			ApplicationIcon icon = filter == UnifiedApplicationType.Application ? _applicationService.GetIcon(applicationId): _websiteService.GetIcon(applicationId);
 
 			var response = Request.CreateResponse();
 			// The icon bytes and their content type are returned as stored, with no caching

@@ -19,10 +19,9 @@ namespace Tallarel.BusinessView.RestApi.Controllers
         [Route("")]
         public IHttpActionResult Authenticate([FromBody] NewAuthentication model)
         {
-            // Password expiration is enforced on this endpoint; passing true would let expired
-            // passwords obtain a token.
+            // The session is not remembered beyond the token's own lifetime.
             var token = _authenticationService.LoginUser(model.Login, model.Password, model.Domain, 
-                ignorePasswordExpiration: false);
+                rememberMe: false);
 
             // A null or empty token from the service is the only failure signal here, so both map
             // to 401 rather than an exception.

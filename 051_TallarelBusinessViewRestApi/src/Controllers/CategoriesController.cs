@@ -100,7 +100,7 @@ namespace Tallarel.BusinessView.RestApi.Controllers
 
         [HttpPut]
         [Route("{id}")]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         [SwaggerResponse(HttpStatusCode.Forbidden, typeof(ErrorRestModel), Description = "Required roleSt: Admin")]
         public IHttpActionResult UpdateCategory([FromUri]Guid id, [FromBody] CategoryUpdate update)
         {
@@ -119,7 +119,7 @@ namespace Tallarel.BusinessView.RestApi.Controllers
 
         [HttpDelete]
         [Route("{id}")]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         [SwaggerResponse(HttpStatusCode.Forbidden, typeof(ErrorRestModel), Description = "Required roleSt: Admin")]
         public IHttpActionResult DeleteCategory([FromUri] Guid id)
         {

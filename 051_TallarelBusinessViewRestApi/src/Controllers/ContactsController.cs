@@ -45,10 +45,10 @@ namespace Tallarel.BusinessView.RestApi.Controllers
             var filters = queryParams.Filter ?? new UserWithSupervisorDetailsSpecification();
             var orderings = queryParams.Order ?? new UserWithSupervisorDetailsOrdering();
 
-            // mapSupervisor: true loads each user's supervisor, which the contact model needs;
+            // Only users with access to the contacts page are listed, each with its supervisor;
             // paging is applied to the filtered, ordered sequence.
             var paginationResult = new PaginationResult<UserWithSupervisorDetails>(_userDetailsService
-                    .GetUserDetails(filters.AsEnumerableFilters(), orderings.AsOrder(), mapSupervisor: true), queryParams.Offset, queryParams.Limit)
+                    .GetUserDetails(filters.AsEnumerableFilters(), orderings.AsOrder(), onlyContacts: true), queryParams.Offset, queryParams.Limit)
                 .Cast(u => u.ToContactRest(loggedInUser.User, _activeModulesConfig.isHdActive() && _activeModulesConfig.ChatIsEnabled));
 
             return Ok(paginationResult);

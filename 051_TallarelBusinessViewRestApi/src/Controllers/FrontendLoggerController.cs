@@ -19,7 +19,7 @@ namespace Tallarel.BusinessView.RestApi.Controllers
 
         [HttpPost]
         [Route("")]
-        [SwaggerResponse(HttpStatusCode.Created)]
+        [SwaggerResponse(HttpStatusCode.Created, null)]
         public IHttpActionResult AddNewLog([FromBody] NewFrontendLog model)
         {
             // No authentication is required, so logs can be sent before sign-in; the JSON text is

@@ -180,7 +180,7 @@ namespace Tallarel.BusinessView.RestApi.Controllers
             var order = queryParams.Order ?? new BusinessView.Users.Ordering.UserGroupDetailsOrdering();
             filter.SetGroupService(_groupsService);
 
-            if (this.IsUserInRole(Tallarel.Core.Domain.Model.Users.BusinessView.UserRoleSt.Administrator))
+            if (this.IsUserInRole(Tallarel.Core.Domain.Model.Users.BusinessView.UserRoleSt.Admin))
             {
                 var adminResult = new PaginationResult<Domain.Model.Users.Group.UserGroupDetails>(_groupsService.GetGroupDetails(filter.AsEnumerableFilters(), null, order.AsOrder()),
                     queryParams.Offset, queryParams.Limit);

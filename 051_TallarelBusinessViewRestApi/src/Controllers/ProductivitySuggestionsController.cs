@@ -5,7 +5,6 @@ using Tallarel.BusinessView.Application.ProductivitySuggestions;
 using Tallarel.BusinessView.DomainModel.ProductivitySuggestions;
 using Tallarel.BusinessView.ProductivitySuggestions.Filters;
 using Tallarel.BusinessView.ProductivitySuggestions.Ordering;
-using Tallarel.BusinessView.RestApi.Attributes;
 using Tallarel.BusinessView.RestModelConverters;
 using Tallarel.BusinessView.RestModels.Resources;
 using Tallarel.BusinessView.RestModels.Resources.New;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Web.Http;
-using Tallarel.BusinessView.RestApi.Attributes;
 using Tallarel.BusinessView.RestModels.Resources.Settings;
 using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Interface.Settings;
@@ -66,11 +65,9 @@ namespace Tallarel.BusinessView.RestApi.Controllers
 			this.RequireAuthentication();
 			var allKeys = new List<SettingsKey>()
 			{
-				AllowUsersToRateActivityPeriods,
-				ProductiveTimeThreshold,
-				UnproductiveTimeThreshold,
-				AdministratorEmails,
-				WorkingDayDefinition_v1
+				ProductivitySuggestingEnabled,
+				ProductivityAlertThreshold,
+				UnProductiveAlertThreshold
 			};
 			var settings = _settingsService.GetAll(allKeys);
 			var model = _settingsPresenter.Present(settings);

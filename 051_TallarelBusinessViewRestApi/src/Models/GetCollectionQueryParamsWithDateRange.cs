@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using Tallarel.Core.Domain.Model.Rest;
 using Tallarel.nVision.Web.NSwag.Annotations;
 using NSwag.Annotations;
-using NSwag.SwaggerGeneration.WebApi;
 
 namespace Tallarel.BusinessView.RestApi.Models
 {

@@ -25,6 +25,17 @@ namespace Tallarel.BusinessView.DataContext.Extensions {
                 case OriginType.SuspiciousIp:
                 case OriginType.ServerWithWorkstation:
                     return ConnectionOriginType.ServerIp;
+                // The origins the business view sets itself: users come over REST, nVision's
+                // calls over Courier, and the jobs and handlers run in the background.
+                case OriginType.User:
+                    return ConnectionOriginType.User;
+                case OriginType.NVision:
+                    return ConnectionOriginType.Courier;
+                case OriginType.ProductivityAlerts:
+                case OriginType.DataRetentionClean:
+                case OriginType.UserMerging:
+                case OriginType.Job:
+                    return ConnectionOriginType.Background;
                 // Any OriginType value not listed here throws. A new enum member needs a case
                 // added.
                 default:

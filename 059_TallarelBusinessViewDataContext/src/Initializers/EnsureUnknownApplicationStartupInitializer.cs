@@ -9,6 +9,7 @@ using Tallarel.Core.Domain.Interface.Utils;
 using Tallarel.nVision.Web.DomainCore.Logging;
 
 namespace Tallarel.BusinessView.DataContext.Initializers {
+    using Application = Tallarel.BusinessView.DomainModel.Applications.Application;
     /// <summary>
     /// Startup step that makes sure one placeholder application row exists, with empty file name,
     /// product name and company. Running it again adds nothing once that row is present.
@@ -46,7 +47,7 @@ namespace Tallarel.BusinessView.DataContext.Initializers {
                     OriginalFileName = string.Empty,
                     ProductName = string.Empty,
                     Company = string.Empty,
-                    Productivity = DomainModel.ProductivityLevel.None,
+                    Productivity = DomainModel.ProductivityLevel.Neutral,
                     CategoryId = null,
                     FirstActivityDetectionDate = DateTime.UtcNow,
                     IconHash = null,

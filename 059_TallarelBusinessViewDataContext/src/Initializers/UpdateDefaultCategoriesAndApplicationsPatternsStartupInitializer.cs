@@ -36,7 +36,7 @@ namespace Tallarel.BusinessView.DataContext.Initializers {
                 // The version tag is recorded only after the patterns have been applied. Both are
                 // then saved together, so a failure before the save leaves the old version and the
                 // update runs again next start.
-                _settingsService.Update(SettingsKey.DefaultCategoriesAndApplicationsPatternsVersionTag, _defaultCategoryService.CategoriesPatternsVersion);
+                _settingsService.Update(SettingsKey.CategoriesPatternVersion, _defaultCategoryService.CategoriesPatternsVersion);
                 _unitOfWork.SaveChanges();
                 _logger.Info($"Update categories and applications patterns from {defaultCategoriesAndApplicationPatternsVersion} to {_defaultCategoryService.CategoriesPatternsVersion} completed");
             } else {

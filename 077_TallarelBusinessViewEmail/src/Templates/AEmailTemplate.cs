@@ -35,7 +35,7 @@ namespace Tallarel.BusinessView.Email.Templates
                     var nsParts = type.Namespace.Split('.');
                     // Keeps the namespace segments after the last "Templates" segment; if there is
                     // none, the whole namespace is kept.
-                    var namespaceSections = nsParts.Reverse().TakeWhile(part => part != "Templates").Reverse();
+                    var namespaceSections = nsParts.AsEnumerable().Reverse().TakeWhile(part => part != "Templates").Reverse();
 
                     var classParts = new List<string>(namespaceSections);
 

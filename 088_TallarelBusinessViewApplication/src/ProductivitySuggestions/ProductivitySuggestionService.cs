@@ -59,7 +59,7 @@ namespace Tallarel.BusinessView.Application.ProductivitySuggestions
         {
             // Adding is only allowed while the PlaygroundModeEnabled setting is on. The setting
             // value is unboxed directly, so it must hold a bool.
-            Require.IsTrue<ForbiddenException>((bool) _settingsService.Get(SettingsKey.PlaygroundModeEnabled).Value,
+            Require.IsTrue<ForbiddenException>((bool) _settingsService.Get(SettingsKey.ProductivitySuggestingEnabled).Value,
                 () => new ForbiddenException("Functionality is disabled!", ExceptionType.Undefined));
             _productivitySuggestionRepository.Add(productivitySuggestion);
             var sourceProductivity = productivitySuggestion is ApplicationProductivitySuggestion
@@ -97,7 +97,7 @@ namespace Tallarel.BusinessView.Application.ProductivitySuggestions
             // rather than in memory.
             var conflictedApplicationsSuggestions =
                 _productivitySuggestionRepository.GetAll().OfType<ApplicationProductivitySuggestion>().Where(x =>
-                    x.Status == ProductivitySuggestionStatus.Pending);
+                    x.Status == ProductivitySuggestionStatus.Waiting);
 
             // Applications and websites are projected into one DTO shape so both can be filtered,
             // ordered and concatenated as a single query. The projection has to stay translatable
@@ -135,13 +135,13 @@ namespace Tallarel.BusinessView.Application.ProductivitySuggestions
                         },
                         Conflicted = conflictedApplicationsSuggestions
                             .Where(x => x.SuggestedProductivity != s.SuggestedProductivity)
-                            .Any(x => x.Application.Id == s.Application.Id && x.Status == ProductivitySuggestionStatus.Pending)
+                            .Any(x => x.Application.Id == s.Application.Id && x.Status == ProductivitySuggestionStatus.Waiting)
                     });
             // Pending website suggestions, used as the comparison set for the Conflicted flag
             // below.
             var conflicedWebsiteSuggestions =
                 _productivitySuggestionRepository.GetAll().OfType<WebsiteProductivitySuggestion>().Where(x =>
-                    x.Status == ProductivitySuggestionStatus.Pending);
+                    x.Status == ProductivitySuggestionStatus.Waiting);
 
             var websiteSuggestion =
                 _productivitySuggestionRepository.GetAll().OfType<WebsiteProductivitySuggestion>()
@@ -174,7 +174,7 @@ namespace Tallarel.BusinessView.Application.ProductivitySuggestions
                             HasIcon = s.Website.IconHash != null
                         },
                         Conflicted = conflicedWebsiteSuggestions.Where(x => x.SuggestedProductivity != s.SuggestedProductivity)
-                            .Any(x => x.Website.Id == s.Website.Id && x.Status == ProductivitySuggestionStatus.Pending)
+                            .Any(x => x.Website.Id == s.Website.Id && x.Status == ProductivitySuggestionStatus.Waiting)
                     });
 
             // Filters are applied to each branch before the two are concatenated. The list is
@@ -329,9 +329,9 @@ namespace Tallarel.BusinessView.Application.ProductivitySuggestions
         {
             // Pending is the start state only, so nothing can be moved back to it.
             Require.IsTrue<ArgumentException<ProductivitySuggestion>>(
-                status != ProductivitySuggestionStatus.Pending,
+                status != ProductivitySuggestionStatus.Waiting,
                 () => new ArgumentException<ProductivitySuggestion>(
-                    string.Format("Can't set status to {0}", ProductivitySuggestionStatus.Pending)));
+                    string.Format("Can't set status to {0}", ProductivitySuggestionStatus.Waiting)));
             // Rejecting conflicting suggestions is only meaningful on acceptance. Combining it
             // with a rejection is refused.
             if (status == ProductivitySuggestionStatus.Rejected)
@@ -344,9 +344,9 @@ namespace Tallarel.BusinessView.Application.ProductivitySuggestions
             var productivitySuggestions = _productivitySuggestionRepository.GetAll()
                 .Where(s => ids.Contains(s.Id)).ToList();
             Require.IsTrue<ArgumentException<ProductivitySuggestion>>(
-                productivitySuggestions.All(s => s.Status == ProductivitySuggestionStatus.Pending),
+                productivitySuggestions.All(s => s.Status == ProductivitySuggestionStatus.Waiting),
                 () => new ArgumentException<ProductivitySuggestion>(
-                    string.Format("Can't set status to {0}", ProductivitySuggestionStatus.Pending)));
+                    string.Format("Can't set status to {0}", ProductivitySuggestionStatus.Waiting)));
             foreach (var productivitySuggestion in productivitySuggestions)
             {
                 SetProductivitySuggestionStatus(status, comment, rejectConflicted, productivitySuggestion);
@@ -360,9 +360,9 @@ namespace Tallarel.BusinessView.Application.ProductivitySuggestions
         public void SetStatus(Guid id, ProductivitySuggestionStatus status, string comment, bool rejectConflicted)
         {
             Require.IsTrue<ArgumentException<ProductivitySuggestion>>(
-                status != ProductivitySuggestionStatus.Pending,
+                status != ProductivitySuggestionStatus.Waiting,
                 () => new ArgumentException<ProductivitySuggestion>(
-                    string.Format("Can't set status to {0}", ProductivitySuggestionStatus.Pending)));
+                    string.Format("Can't set status to {0}", ProductivitySuggestionStatus.Waiting)));
             if (status == ProductivitySuggestionStatus.Rejected)
             {
                 Require.IsFalse<ArgumentException<ProductivitySuggestion>>(rejectConflicted,
@@ -372,7 +372,7 @@ namespace Tallarel.BusinessView.Application.ProductivitySuggestions
 
             var productivitySuggestion = _productivitySuggestionRepository.Get(id);
             Require.IsTrue<ArgumentException<ProductivitySuggestion>>(
-                productivitySuggestion.Status == ProductivitySuggestionStatus.Pending,
+                productivitySuggestion.Status == ProductivitySuggestionStatus.Waiting,
                 () => new ArgumentException<ProductivitySuggestion>("Productivity suggestion has been processed already!"));
 
             SetProductivitySuggestionStatus(status, comment, rejectConflicted, productivitySuggestion);
@@ -413,7 +413,7 @@ namespace Tallarel.BusinessView.Application.ProductivitySuggestions
                                 .OfType<ApplicationProductivitySuggestion>()
                                 .Where(s => s.Application.Id == application.Id)
                                 .Where(s => s.SuggestedProductivity != productivitySuggestion.SuggestedProductivity)
-                                .Where(s => s.Status == ProductivitySuggestionStatus.Pending).ToList())
+                                .Where(s => s.Status == ProductivitySuggestionStatus.Waiting).ToList())
                         {
                             applicationSuggestion.ProcessingUser = _userService.Get(_originContext.Origin.User.Id);
                             applicationSuggestion.ProcessingDateTime = DateTime.UtcNow;
@@ -447,7 +447,7 @@ namespace Tallarel.BusinessView.Application.ProductivitySuggestions
                                 .OfType<WebsiteProductivitySuggestion>()
                                 .Where(s => s.Website.Id == website.Id)
                                 .Where(s => s.SuggestedProductivity != productivitySuggestion.SuggestedProductivity)
-                                .Where(s => s.Status == ProductivitySuggestionStatus.Pending).ToList())
+                                .Where(s => s.Status == ProductivitySuggestionStatus.Waiting).ToList())
                         {
                             websiteSuggestion.ProcessingUser = _userService.Get(_originContext.Origin.User.Id);
                             websiteSuggestion.ProcessingDateTime = DateTime.UtcNow;

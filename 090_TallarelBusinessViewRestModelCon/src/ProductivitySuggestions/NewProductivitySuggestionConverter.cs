@@ -56,7 +56,7 @@ namespace Tallarel.BusinessView.RestModelConverters.ProductivitySuggestions
                     return new ApplicationProductivitySuggestion()
                     {
                         Id = Guid.NewGuid(),
-                        Status = ProductivitySuggestionStatus.Suggested,
+                        Status = ProductivitySuggestionStatus.Waiting,
                         SuggestedProductivity = _productivityLConverter.Convert(restModel.Productivity),
                         Application = _applicationRepository.Get(restModel.ApplicationId),
                         CreationDateTime = DateTime.UtcNow,
@@ -68,7 +68,7 @@ namespace Tallarel.BusinessView.RestModelConverters.ProductivitySuggestions
                     return new WebsiteProductivitySuggestion()
                     {
                         Id = Guid.NewGuid(),
-                        Status = ProductivitySuggestionStatus.Suggested,
+                        Status = ProductivitySuggestionStatus.Waiting,
                         SuggestedProductivity = _productivityLConverter.Convert(restModel.Productivity),
                         Website = _websiteRepository.Get(restModel.ApplicationId),
                         CreationDateTime = DateTime.UtcNow,
@@ -94,8 +94,8 @@ namespace Tallarel.BusinessView.RestModelConverters.ProductivitySuggestions
         {
             switch (restModel)
             {
-                case ProductivityLevel.Unproductive:
-                    return DomainModel.ProductivityLevel.Unproductive;
+                case ProductivityLevel.UnProductive:
+                    return DomainModel.ProductivityLevel.UnProductive;
                 case ProductivityLevel.Neutral:
                     return DomainModel.ProductivityLevel.Neutral;
                 case ProductivityLevel.Productive:

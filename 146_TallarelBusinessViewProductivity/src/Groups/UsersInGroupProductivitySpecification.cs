@@ -6,6 +6,7 @@ using Tallarel.nVision.Web.DomainCore;
 
 namespace Tallarel.BusinessView.Productivity.Groups
 {
+    using UserNameFilter = Tallarel.BusinessView.Productivity.Groups.Filter.UserNameFilter;
     /// <summary>
     /// Turns the search settings for users in a group into filters. With no search set, no filters
     /// are produced.

@@ -1,5 +1,6 @@
 using Tallarel.BusinessView.Domain.Model.EventBus;
 using Tallarel.Core.Domain.Interface.EventBus.Stats;
+using Tallarel.Core.Domain.Model.EventBus;
 using Tallarel.Core.Domain.Model.EventBus.Stats;
 using Tallarel.Core.Domain.Model.EventBus.Stats.Rest;
 using Tallarel.Core.Domain.Model.Rest;
@@ -45,7 +46,7 @@ namespace Tallarel.BusinessView.RestApi.Controllers.Diagnostics
             // The query is echoed back with the stats so a client sees the resolved window and
             // interval it was answered for. Domain events are counted here, handler events in the
             // handler timeline.
-            var result = (query, await _eventBusStatisticService.Statistic(start: query.StartValue(), stop: query.StopValue(), query.Interval, BusEventType.Domain));
+            var result = (query, await _eventBusStatisticService.Statistic(start: query.StartValue(), stop: query.StopValue(), query.Interval, BusEventType.BusEvents));
             return Ok(result);
         }
 
@@ -69,7 +70,7 @@ namespace Tallarel.BusinessView.RestApi.Controllers.Diagnostics
             this.RequireUserRole(UserRoleSt.Admin);
             // Same shape as the bus timeline but over handler events; the two differ only in the
             // event type passed.
-            var result = (query, await _eventBusStatisticService.Statistic(start: query.StartValue(), stop: query.StopValue(), query.Interval, BusEventType.Handler));
+            var result = (query, await _eventBusStatisticService.Statistic(start: query.StartValue(), stop: query.StopValue(), query.Interval, BusEventType.HandlerEvents));
             return Ok(result);
         }
 

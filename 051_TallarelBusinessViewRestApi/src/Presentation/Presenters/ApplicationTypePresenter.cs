@@ -16,10 +16,10 @@ namespace Tallarel.BusinessView.RestApi.Presentation.Presenters
         {
             switch (presentable)
             {
-                case DomainModel.UnifiedApplicationType.Browser:
-                    return RestModel.ApplicationType.Browser;
-                case DomainModel.UnifiedApplicationType.Regular:
-                    return RestModel.ApplicationType.Regular;
+                case DomainModel.UnifiedApplicationType.Website:
+                    return RestModel.ApplicationType.Website;
+                case DomainModel.UnifiedApplicationType.Application:
+                    return RestModel.ApplicationType.Application;
                 // A domain value added without a matching case fails here instead of being passed
                 // through silently.
                 default:

@@ -20,8 +20,8 @@ namespace Tallarel.BusinessView.RestApi.Presentation.Presenters
                     return RestModel.ProductivityLevel.Productive;
                 case DomainModel.ProductivityLevel.Neutral:
                     return RestModel.ProductivityLevel.Neutral;
-                case DomainModel.ProductivityLevel.NonProductive:
-                    return RestModel.ProductivityLevel.NonProductive;
+                case DomainModel.ProductivityLevel.UnProductive:
+                    return RestModel.ProductivityLevel.UnProductive;
                 // An unmapped level throws, so adding a domain level needs a matching case here.
                 default:
                     throw new NotSupportedException($"Can't convert productivity level. Value {presentable} is not supported!");

@@ -61,23 +61,23 @@ namespace Tallarel.BusinessView.Domain.Model.Users.Rest
             this UserWithSupervisorDetails presentable, User loggedInUser)
         {
             // A Disabled setting on either side always blocks chat, whatever the roles.
-            if (loggedInUser.ChatPermission == ChatPermission.Disabled)
+            if (loggedInUser.ChatPermission == ChatPermission.Denied)
                 return false;
-            if (presentable.ChatPermission == ChatPermission.Disabled)
+            if (presentable.ChatPermission == ChatPermission.Denied)
                 return false;
-            bool haveCommonRole = loggedInUser.ChatPermission == ChatPermission.Advanced &&
-                                  presentable.ChatPermission == ChatPermission.Advanced;
+            bool haveCommonRole = loggedInUser.ChatPermission == ChatPermission.Full &&
+                                  presentable.ChatPermission == ChatPermission.Full;
             // A Limited user may chat only with helpdesk staff. Example: Limited talking to a
             // Technician with Advanced is allowed; Limited talking to a non-staff Advanced user is
             // not.
-            if (!haveCommonRole && loggedInUser.ChatPermission == ChatPermission.Limited)
-                haveCommonRole = presentable.UserRoleHd == UserRoleHd.Administrator ||
-                                 presentable.UserRoleHd == UserRoleHd.HelpdeskTechnician;
+            if (!haveCommonRole && loggedInUser.ChatPermission == ChatPermission.OnlySupport)
+                haveCommonRole = presentable.UserRoleHd == UserRoleHd.Admin ||
+                                 presentable.UserRoleHd == UserRoleHd.Agent;
             // Same rule checked from the other side, so the result does not depend on which user
             // is logged in.
-            if (!haveCommonRole && presentable.ChatPermission == ChatPermission.Limited)
-                haveCommonRole = loggedInUser.UserRoleHd == UserRoleHd.Administrator ||
-                                 loggedInUser.UserRoleHd == UserRoleHd.HelpdeskTechnician;
+            if (!haveCommonRole && presentable.ChatPermission == ChatPermission.OnlySupport)
+                haveCommonRole = loggedInUser.UserRoleHd == UserRoleHd.Admin ||
+                                 loggedInUser.UserRoleHd == UserRoleHd.Agent;
             return haveCommonRole;
         }
     }

@@ -41,7 +41,7 @@ public class ActivityExceptionsPresenter : IPresenter<DomainModel.ActivityExcept
             {
                 Id = appActivityException.ApplicationId,
                 Productivity = appActivityException.Application.Productivity,
-                ApplicationType = UnifiedApplicationType.ClassicApplication,
+                ApplicationType = UnifiedApplicationType.Application,
                 FriendlyName = appActivityException.Application.FriendlyName,
                 Category = appActivityException.Application.Category != null ? new SimpleCategory
                 {
@@ -61,7 +61,7 @@ public class ActivityExceptionsPresenter : IPresenter<DomainModel.ActivityExcept
             {
                 Id = webActivityException.WebsiteId,
                 Productivity = webActivityException.Website.Productivity,
-                ApplicationType = UnifiedApplicationType.WebApplication,
+                ApplicationType = UnifiedApplicationType.Website,
                 FriendlyName = webActivityException.Website.FriendlyName,
                 Category = webActivityException.Website.Category != null ? new SimpleCategory
                 {

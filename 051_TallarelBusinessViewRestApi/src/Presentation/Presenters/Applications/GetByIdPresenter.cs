@@ -30,7 +30,7 @@ public class GetByIdPresenter : IPresenter<DomainModel.Applications.Application,
         // the sort throws. With no exceptions the list is null, not empty.
         return new ApplicationModel
         {
-            ApplicationType = RestModels.Resources.Applications.ApplicationType.Win32,
+            ApplicationType = RestModels.Resources.Applications.ApplicationType.Application,
             Category = presentable.Category is null ? null : _categoryPresenter.Present(presentable.Category),
             CreatorName = presentable.Company,
             ProductName = presentable.ProductName,

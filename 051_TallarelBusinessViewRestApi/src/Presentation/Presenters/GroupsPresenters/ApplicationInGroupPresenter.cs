@@ -11,7 +11,7 @@ namespace Tallarel.BusinessView.RestApi.Presentation.Presenters.GroupsPresenters
     /// application type translated by the injected presenters.
     /// </summary>
     public class ApplicationInGroupPresenter :
-        IPresenter<ActivityExceptions.UnifiedApplicationInUserGroup, RestModels.Resources.Groups.ApplicationInGroup>
+        IPresenter<UnifiedApplicationInUserGroup, RestModels.Resources.Groups.ApplicationInGroup>
     {
         private readonly IPresenter<ProductivityLevel, RestModels.Resources.Applications.ProductivityLevel>
             _productivityLevelPresenter;

@@ -5,6 +5,7 @@ using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
 
 namespace Tallarel.BusinessView.RestApi.Presentation.Presenters.UsersProductivityPresenters
 {
+    using UserProductivityDetailsInTimeUnit = Tallarel.BusinessView.DomainModel.Productivity.UserProductivityDetailsInTimeUnit;
     /// <summary>
     /// Maps one time unit of a user's productivity together with the per-application breakdown that
     /// carries exception groups.

@@ -36,7 +36,7 @@ namespace Tallarel.BusinessView.RestApi.Presentation.Presenters.Websites
             Id = presentable.Id,
             Category = presentable.Category != null ? _categoryPresenter.Present(presentable.Category) : null,
             ProductivityType = _productivityLevelPresenter.Present(presentable.Productivity),
-            ApplicationType = ApplicationType.Browser,
+            ApplicationType = ApplicationType.Website,
             Address = presentable.Host,
             Title = presentable.FriendlyName,
             DateOfDetect = presentable.FirstActivityDetectionDate,
