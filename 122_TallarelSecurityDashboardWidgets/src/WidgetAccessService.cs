@@ -30,7 +30,7 @@ namespace Tallarel.SecurityDashboard.Widgets
                 // bit of its module is licensed to the user.
                 return !_userService.Get(_originContext.Origin.User.Id).Modules.HasFlag(widget.NVisionModule);
             }
-            else if (_originContext.Origin.Type == OriginType.UserShare)
+            else if (_originContext.Origin.Type == OriginType.SharedDashboardLink)
             {
                 // On a shared dashboard only the widget's own lock counts, not any licence.
                 return widget.Locked;

@@ -44,7 +44,7 @@ namespace Tallarel.nVision.Web.Service.RestApiHost
         private readonly IServiceRestApiHostConfig _serviceRestApiHostConfig;
 
         public Bootstrapper(IWindsorContainer container)
-            : base(container, NVisionWebServices.ServiceRestApi) 
+            : base(container, NVisionWebServices.Service) 
         {
             _serviceRestApiHostConfig = container.Resolve<IServiceRestApiHostConfig>();
 

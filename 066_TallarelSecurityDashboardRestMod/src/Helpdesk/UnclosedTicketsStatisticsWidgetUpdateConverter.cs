@@ -7,6 +7,7 @@ using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.Helpdesk;
 using Tallarel.SecurityDashboard.RestModels.Widget.Helpdesk;
 using Tallarel.Vision.Web.PropertyUpdater;
+using UnclosedTicketsStatisticsWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Helpdesk.UnclosedTicketsStatisticsWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Helpdesk
 {

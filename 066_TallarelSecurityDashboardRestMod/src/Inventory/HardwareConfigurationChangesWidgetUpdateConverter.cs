@@ -8,6 +8,7 @@ using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.Inventory;
 using Tallarel.SecurityDashboard.RestModels.Widget.Inventory;
 using Tallarel.Vision.Web.PropertyUpdater;
+using HardwareConfigurationChangesWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Inventory.HardwareConfigurationChangesWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Inventory
 {

@@ -4,6 +4,7 @@ using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.Inventory;
 using Tallarel.SecurityDashboard.RestModels.Widget.Inventory;
 using Tallarel.Vision.Web.PropertyUpdater;
+using ResourcesChangesWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Inventory.ResourcesChangesWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Inventory
 {

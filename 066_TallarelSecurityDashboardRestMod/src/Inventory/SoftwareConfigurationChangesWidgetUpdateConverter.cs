@@ -6,6 +6,7 @@ using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.Inventory;
 using Tallarel.SecurityDashboard.RestModels.Widget.Inventory;
 using Tallarel.Vision.Web.PropertyUpdater;
+using SoftwareConfigurationChangesWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Inventory.SoftwareConfigurationChangesWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Inventory
 {

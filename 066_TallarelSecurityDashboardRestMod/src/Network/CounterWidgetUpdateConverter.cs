@@ -6,6 +6,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard.Network;
 using Tallarel.SecurityDashboard.RestModels.Widget.Network;
 using System;
 using System.Linq;
+using CounterWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Network.CounterWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
 {

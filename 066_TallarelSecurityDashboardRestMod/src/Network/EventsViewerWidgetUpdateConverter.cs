@@ -8,6 +8,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard.Network;
 using Tallarel.SecurityDashboard.nVision.Proxy.Data;
 using Tallarel.SecurityDashboard.RestModels.Widget.Network;
 using Tallarel.Vision.Web.PropertyUpdater;
+using EventsViewerWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Network.EventsViewerWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
 {

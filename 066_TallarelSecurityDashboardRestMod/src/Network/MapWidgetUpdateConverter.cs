@@ -4,6 +4,7 @@ using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.Network;
 using Tallarel.SecurityDashboard.RestModels.Widget.Network;
 using Tallarel.Vision.Web.PropertyUpdater;
+using MapWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Network.MapWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
 {

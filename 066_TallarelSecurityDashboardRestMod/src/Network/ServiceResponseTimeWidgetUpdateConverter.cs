@@ -6,6 +6,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard.Network;
 using Tallarel.SecurityDashboard.RestModels.Widget.Network;
 using System;
 using System.Linq;
+using ServiceResponseTimeWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Network.ServiceResponseTimeWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
 {

@@ -4,6 +4,7 @@ using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.SmartTime;
 using Tallarel.SecurityDashboard.RestModels.Widget.SmartTime;
 using Tallarel.Vision.Web.PropertyUpdater;
+using ProductivityRankingWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.SmartTime.ProductivityRankingWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.SmartTime
 {

@@ -4,6 +4,7 @@ using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.SmartTime;
 using Tallarel.SecurityDashboard.RestModels.Widget.SmartTime;
 using Tallarel.Vision.Web.PropertyUpdater;
+using UnproductiveTimeRankingWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.SmartTime.UnproductiveTimeRankingWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.SmartTime
 {

@@ -6,6 +6,7 @@ using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.Users;
 using Tallarel.SecurityDashboard.RestModels.Widget.Users;
 using Tallarel.Vision.Web.PropertyUpdater;
+using ApplicationsUsageByActivityTimeRankingWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Users.ApplicationsUsageByActivityTimeRankingWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Users
 {

@@ -6,6 +6,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard.Users;
 using Tallarel.SecurityDashboard.RestModels.Widget.Users;
 using Tallarel.Vision.Web.PropertyUpdater;
 using System;
+using WebsitesVisitsRankingWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Users.WebsitesVisitsRankingWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Users
 {

@@ -9,22 +9,22 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk
     public static class EnumExtensions
     {
         /// <summary>
-        /// Unknown means no filter and maps to null; any value not listed throws instead of being
+        /// All means no filter and maps to null; any value not listed throws instead of being
         /// guessed.
         /// </summary>
         public static TimeResolveType? ToDomainEnum(this TimeResolveTypeRequestParam e)
         {
             switch (e)
             {
-                case TimeResolveTypeRequestParam.Unknown: return null;
-                case TimeResolveTypeRequestParam.OutsideServiceHours: return TimeResolveType.OutsideServiceHours;
-                case TimeResolveTypeRequestParam.InsideServiceHours: return TimeResolveType.InsideServiceHours;
+                case TimeResolveTypeRequestParam.All: return null;
+                case TimeResolveTypeRequestParam.FirstRespond: return TimeResolveType.FirstRespond;
+                case TimeResolveTypeRequestParam.SummaryOpenTime: return TimeResolveType.SummaryOpenTime;
                 default: throw new NotSupportedException(e.ToString());
             }
         }
 
         /// <summary>
-        /// A null domain value (Unknown) yields an always-true predicate, so every event matches
+        /// A null domain value (All) yields an always-true predicate, so every event matches
         /// and no service-hours filter is applied.
         /// </summary>
         internal static Expression<Func<TicketMetricEvent, bool>> WhereExpression(this TimeResolveTypeRequestParam timeResolveTypeRest)
@@ -50,12 +50,12 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk
         {
             switch (e)
             {
-                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.StatusNotSet: return UnclosedTicketStatus.StatusNotSet;
-                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.StatusNew: return UnclosedTicketStatus.StatusNew;
-                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.StatusOpen: return UnclosedTicketStatus.StatusOpen;
-                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.StatusOnHoldCustomer: return UnclosedTicketStatus.StatusOnHoldCustomer;
-                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.StatusOpened: return UnclosedTicketStatus.StatusOpened;
-                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.StatusOnHold: return UnclosedTicketStatus.StatusOnHold;
+                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.New: return UnclosedTicketStatus.New;
+                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.Open: return UnclosedTicketStatus.Open;
+                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.WaitingForResponse: return UnclosedTicketStatus.WaitingForResponse;
+                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.InApproval: return UnclosedTicketStatus.InApproval;
+                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.Suspended: return UnclosedTicketStatus.Suspended;
+                case Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.Solved: return UnclosedTicketStatus.Solved;
                 default: throw new NotSupportedException(e.ToString());
             }
         }

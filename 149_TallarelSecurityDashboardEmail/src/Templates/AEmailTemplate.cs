@@ -26,7 +26,7 @@ namespace Tallarel.SecurityDashboard.Email.Templates
                     var type = GetType();
                     // Keeps only the namespace segments after the last "Templates" segment. For
                     // example, "...Email.Templates.Users" gives ["Users"].
-                    var pathParts = type.Namespace.Split('.')
+                    var pathParts = type.Namespace.Split('.').AsEnumerable()
                         .Reverse()
                         .TakeWhile(part => part != "Templates")
                         .Reverse()

@@ -72,7 +72,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
 		[SwaggerResponse(HttpStatusCode.Forbidden, typeof(ErrorRestModel), Description = "Required role: Admin")]
 		public IHttpActionResult AddColumn([FromUri] Guid id)
 		{
-			this.RequireUserRole(UserRoleSd.ADMIN);
+			this.RequireUserRole(UserRoleSd.Admin);
 
 			_dashboardService.AddColumn(id);
 
@@ -87,7 +87,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
 		[SwaggerResponse(HttpStatusCode.Forbidden, typeof(ErrorRestModel), Description = "Required role: Admin")]
 		public IHttpActionResult AddNewDashboard([FromBody] NewDashboard newDashboard)
 		{
-			this.RequireUserRole(UserRoleSd.ADMIN);
+			this.RequireUserRole(UserRoleSd.Admin);
 
 			var dashboard = _newDashboardConverter.Convert(newDashboard);
 
@@ -108,7 +108,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
 		[SwaggerResponse(HttpStatusCode.Forbidden, typeof(ErrorRestModel), Description = "Required role: Admin")]
 		public IHttpActionResult AddRow([FromUri] Guid id)
 		{
-			this.RequireUserRole(UserRoleSd.ADMIN);
+			this.RequireUserRole(UserRoleSd.Admin);
 
 			_dashboardService.AddRow(id);
 
@@ -123,7 +123,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
 		[SwaggerResponse(HttpStatusCode.Forbidden, typeof(ErrorRestModel), Description = "Required role: Admin")]
 		public IHttpActionResult DeleteDashboard([FromUri] Guid id)
 		{
-			this.RequireUserRole(UserRoleSd.ADMIN);
+			this.RequireUserRole(UserRoleSd.Admin);
 
 			// Deletion goes straight to the repository rather than through the dashboard service.
 			_dashboardRepository.Delete(id);
@@ -193,7 +193,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
 		[SwaggerResponse(HttpStatusCode.Forbidden, typeof(ErrorRestModel), Description = "Required role: Admin")]
 		public IHttpActionResult GetSharedDashboardInformation([FromUri] Guid id)
 		{
-			this.RequireUserRole(UserRoleSd.ADMIN);
+			this.RequireUserRole(UserRoleSd.Admin);
 
 			var dashboard = _dashboardRepository.Get(id);
 
@@ -208,7 +208,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
 		[SwaggerResponse(HttpStatusCode.Forbidden, typeof(ErrorRestModel), Description = "Required role: Admin")]
 		public IHttpActionResult RemoveColumn([FromUri] Guid id, int index)
 		{
-			this.RequireUserRole(UserRoleSd.ADMIN);
+			this.RequireUserRole(UserRoleSd.Admin);
 
 			_dashboardService.DeleteColumn(id, index);
 
@@ -223,7 +223,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
 		[SwaggerResponse(HttpStatusCode.Forbidden, typeof(ErrorRestModel), Description = "Required role: Admin")]
 		public IHttpActionResult RemoveRow([FromUri] Guid id, int index)
 		{
-			this.RequireUserRole(UserRoleSd.ADMIN);
+			this.RequireUserRole(UserRoleSd.Admin);
 
 			_dashboardService.DeleteRow(id, index);
 
@@ -238,7 +238,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
 		[SwaggerResponse(HttpStatusCode.Forbidden, typeof(ErrorRestModel), Description = "Required role: Admin")]
 		public IHttpActionResult ShareDashboard([FromUri] [Required] Guid id, [FromBodyAndUri] DashboardSharedModel dashboardShareModel)
 		{
-			this.RequireUserRole(UserRoleSd.ADMIN);
+			this.RequireUserRole(UserRoleSd.Admin);
 			// The route id overrides any id in the body, so the URL decides which dashboard is
 			// shared.
 			dashboardShareModel.Id = id;
@@ -259,7 +259,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
 		[SwaggerResponse(HttpStatusCode.OK, null)]
 		public IHttpActionResult UpdateDashboard([FromUri] Guid id, [FromBody] DashboardUpdate dashboardUpdate)
 		{
-			this.RequireUserRole(UserRoleSd.ADMIN);
+			this.RequireUserRole(UserRoleSd.Admin);
 			// Only the name is copied into the updater; other fields of the update body are not
 			// applied here.
 			var updater = new DashboardUpdater(id)

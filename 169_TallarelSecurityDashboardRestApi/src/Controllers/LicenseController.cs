@@ -34,7 +34,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
 
 			// The query runs through the unit of work asynchronously and the result is mapped to
 			// its REST model before being returned.
-			var result = await _unitOfWork.GetQueryResult(new LicenseInfoQuery());
+			var result = await _unitOfWork.GetQueryResult<LicenseInfoQuery, Core.Domain.Model.Courier.Settings.License.LicenseModel>(new LicenseInfoQuery());
 
 			return Ok(result.ToRestModel());
 		}

@@ -27,9 +27,9 @@ namespace Tallarel.SecurityDashboard.RestApiHost.Middleware
             if (!string.IsNullOrEmpty(sessionId))
             {
                 var sharedPreviewSession = sharedPreviewSessionResolver.Resolve(sessionId);
-                // Origin is set to WidgetShare whatever Resolve returned, including a null
+                // Origin is set to SharedDashboardLink whatever Resolve returned, including a null
                 // session.
-                container.Resolve<IOriginContext>().Origin = new Origin(DomainModel.OriginType.WidgetShare);
+                container.Resolve<IOriginContext>().Origin = new Origin(DomainModel.OriginType.SharedDashboardLink);
                 // Downstream code must read it with this exact key string.
                 context.Set<ISharedDashboardIdentity>("shareddashboardsesion", sharedPreviewSession);
             }

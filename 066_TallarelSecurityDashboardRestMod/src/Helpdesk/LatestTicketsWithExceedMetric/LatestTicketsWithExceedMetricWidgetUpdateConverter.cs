@@ -4,6 +4,7 @@ using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.Helpdesk;
 using Tallarel.SecurityDashboard.RestModels.Widget.Helpdesk.LatestTicketsWithExceedMetric;
 using Tallarel.Vision.Web.PropertyUpdater;
+using LatestTicketsWithExceedMetricWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Helpdesk.LatestTicketsWithExceedMetricWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Helpdesk.LatestTicketsWithExceedMetric
 {

@@ -7,6 +7,7 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Helpdesk.Latest
     using RestModels.Widget.Helpdesk.UpcomingSLAMetricWarningsWidget;
     using Shared.Helpdesk;
     using Vision.Web.PropertyUpdater;
+    using UpcomingSLAMetricWarningsWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Helpdesk.UpcomingSLAMetricWarningsWidget;
 
     /// <summary>
     /// Builds an updater for SLA warning widgets, filling only the settings that differ from the
