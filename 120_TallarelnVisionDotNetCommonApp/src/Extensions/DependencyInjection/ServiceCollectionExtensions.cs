@@ -49,6 +49,12 @@ public static partial class ServiceCollectionExtensions
         this IServiceCollection services,
         params Assembly[] assemblies)
     {
+        // The modules may share one assembly: each assembly is scanned once, or every handler in
+        // it would be registered (and invoked) once per module.
+        assemblies = assemblies.Where(a => !services.Any(x => x.ImplementationInstance is ScannedAssembly s && s.Assembly == a)).ToArray();
+        if (assemblies.Length == 0) return services;
+        foreach (var assembly in assemblies) services.AddSingleton(new ScannedAssembly(assembly));
+
         // Throws InvalidOperationException if TypeAdapterConfig has not been registered yet.
         services.ScanForMapsterRegisters(assemblies);
         services.AddValidatorsFromAssemblies(assemblies);
@@ -57,6 +63,8 @@ public static partial class ServiceCollectionExtensions
 
         return services;
     }
+
+    private sealed record ScannedAssembly(Assembly Assembly);
 
     public static IServiceCollection AddCallContextAccessor(this IServiceCollection services)
     {
