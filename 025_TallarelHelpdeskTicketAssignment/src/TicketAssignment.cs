@@ -9,7 +9,6 @@ using Tallarel.nVision.Web.DomainCore.Repository;
 using Tallarel.nVision.Web.Exceptions;
 using LinqKit;
 using Tallarel.Helpdesk.DomainCore;
-using Tallarel.Helpdesk.Repositories;
 using Tallarel.Helpdesk.Users;
 using Tallarel.Helpdesk.TicketAssignments;
 using Tallarel.HelpDesk.Domain.Model.EventBus;

@@ -22,7 +22,7 @@ using ExceptionType = Tallarel.nVision.Web.Exceptions.ExceptionType;
 namespace Tallarel.Helpdesk.TicketAssignments
 {
     public class TicketAssignmentRepository
-       : ITicketAssignmentRepository
+       : ITicketAssignmentRepository, ITicketAssignmentRepositoryWithDeleted
     {
         private readonly IEventBus _eventBus;
         private readonly IOriginContext _originContext;

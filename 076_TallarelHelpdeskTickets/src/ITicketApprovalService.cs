@@ -8,8 +8,8 @@ namespace Tallarel.Helpdesk.Tickets
         void FillTicket(Ticket ticket, ApprovalTemplate template);
 
         /// <summary>
-        /// Each pair names the approver chosen for one approval stage.
+        /// Each pair names the template position (by its order) and the user chosen to approve there.
         /// </summary>
-        void FillTicket(Ticket ticket, ApprovalTemplate template, (int approverId, int stageId)[] chosenApprovers);
+        void FillTicket(Ticket ticket, ApprovalTemplate template, (int Order, int IdUser)[] chosenApprovers);
     }
 }

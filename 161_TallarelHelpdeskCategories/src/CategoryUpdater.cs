@@ -16,7 +16,7 @@ namespace Tallarel.Helpdesk.Categories
     {
         public PropertyUpdater<CategoryFolder> CategoryFolder { get; set; }
 
-        public PropertyUpdater<CustomFieldForm> CustomFieldForm { get; set; }
+        public PropertyUpdater<DomainModel.CustomFieldForms.CustomFieldForm> CustomFieldForm { get; set; }
 
         public PropertyUpdater<ApprovalTemplate> ApprovalTemplate { get; set; }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Tallarel.Helpdesk.DomainCore.DomainEvents;
 using Tallarel.Helpdesk.DomainCore.Repository;
 using Tallarel.Helpdesk.DomainModel.DomainEvents;
 using Tallarel.Helpdesk.DomainModel.Tickets;

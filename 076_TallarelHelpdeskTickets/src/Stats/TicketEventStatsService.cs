@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Tallarel.Helpdesk.DomainCore.OriginContext;
 using Tallarel.Helpdesk.Tickets.Filters.TicketEventFilters;
-using Tallarel.Helpdesk.Tickets.Ordering.TicketEventOrdering;
+using Tallarel.Helpdesk.Tickets.Ordering.TicketEventsOrdering;
 using Tallarel.Helpdesk.Users;
 using Tallarel.Helpdesk.Exceptions;
 using Tallarel.Conditionals;

@@ -1,5 +1,3 @@
-using Tallarel.Helpdesk.TicketVisibilityConditions.Repositories;
-using Tallarel.Helpdesk.TicketVisibilityConditions.Services;
 using Castle.MicroKernel.Registration;
 using Castle.MicroKernel.SubSystems.Configuration;
 using Castle.Windsor;

@@ -1,4 +1,5 @@
 using Tallarel.Helpdesk.Users.Groups;
+using Tallarel.Helpdesk.Users.LocalUserCache;
 using Tallarel.Helpdesk.Users.Merging;
 using Castle.MicroKernel.Registration;
 using Castle.MicroKernel.SubSystems.Configuration;
@@ -24,6 +25,7 @@ namespace Tallarel.Helpdesk.Users.CastleWindsor
             container.Register(Component.For<IUserService>().ImplementedBy<UserService>().LifestyleScoped());
             container.Register(Component.For<IUserCustomSettingsService>().ImplementedBy<UserCustomSettingsService>().LifestyleScoped());
             container.Register(Component.For<IUserFilterSettingsService>().ImplementedBy<UserFilterSettingsService>().LifestyleScoped());
+            container.Register(Component.For<ILocalUserCacheFacade>().ImplementedBy<LocalUsersUpdater>().LifestyleScoped());
         }
     }
 }

@@ -1,4 +1,7 @@
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.Core.Domain.Interface.Courier.Modules;
+using Tallarel.HelpDesk.Domain;
+using Tallarel.HelpDesk.Domain.Interface.Users;
+using Tallarel.HelpDesk.Domain.Model.Users;
 using System.Linq;
 using Tallarel.Helpdesk.DomainCore.Repository;
 using Tallarel.Helpdesk.DomainModel.Users;
@@ -37,7 +40,7 @@ namespace Tallarel.Helpdesk.Users.LocalUserCache
             {
                 // Both lists are materialised so the comparisons below run in memory, not as
                 // repeated queries.
-                var remoteUsers = _userRemoteModule.GetUsers().Select(u => (User) u).ToArray();
+                var remoteUsers = _userRemoteModule.GetUsers().Select(u => u.ToLocalUser()).ToArray();
                 var currentLocalUsers = _localUserRepository.GetAll().ToArray();
 
                 var addedUsers = GetAddedUsers(remoteUsers, currentLocalUsers).ToArray();
@@ -79,7 +82,7 @@ namespace Tallarel.Helpdesk.Users.LocalUserCache
         {
             lock (LockObject)
             {
-                var remoteUser = _userRemoteModule.GetUserById(userId);
+                var remoteUser = _userRemoteModule.GetUserById(userId).ToLocalUser();
 
                 User localUser = null;
 

@@ -7,7 +7,6 @@ using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.nVision.Web.Exceptions;
 using System.Data.Entity;
 using Tallarel.Helpdesk.CustomFiltering.DomainEvents;
-using Tallarel.Helpdesk.CustomFiltering.Export;
 using Tallarel.HelpDesk.Domain;
 using Tallarel.Vision.Web.PropertyUpdater;
 

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Tallarel.Core.Domain;
 using Tallarel.Helpdesk.CustomFiltering.Filters;
 using Tallarel.Helpdesk.DomainModel.CustomFiltering.Filters.TicketEvent;
@@ -7,7 +9,7 @@ using Tallarel.nVision.Web.DomainCore.Logging;
 namespace Tallarel.Helpdesk.CustomFiltering.Initializers.TicketEvents
 {
     /// <summary>
-    /// Has only a constructor; it creates or removes no filters.
+    /// Startup initializer for the ticket event type filters: one per TicketEventType.
     /// </summary>
     public class TicketEventTypeFilterCreationService : ICustomFilteringInitializer
     {
@@ -16,15 +18,28 @@ namespace Tallarel.Helpdesk.CustomFiltering.Initializers.TicketEvents
         private readonly ILogger _logger;
         private readonly IUnitOfWork _unitOfWork;
 
-        /// <summary>
-        /// Stores the same dependencies as the other initializers, but no member uses them.
-        /// </summary>
         public TicketEventTypeFilterCreationService(ICustomFilteringContext context, IFilterService filterService, IUnitOfWork unitOfWork, ILoggerFactory loggerFactory)
         {
             _context = context;
             _filterService = filterService;
             _unitOfWork = unitOfWork;
             _logger = loggerFactory.Get();
+        }
+
+        public void Initialize()
+        {
+            var existing = _context.Filters.OfType<TicketEventTheEventFilter>().Select(f => f.EventType).ToList();
+            var eventTypeFilters = ((TicketEventType[]) Enum.GetValues(typeof(TicketEventType)))
+                .Where(eventType => !existing.Contains(eventType))
+                .Select(eventType => new TicketEventTheEventFilter(eventType))
+                .ToList();
+
+            _logger.Info($"New ticket event type filters: {eventTypeFilters.Count}");
+
+            foreach (var eventTypeFilter in eventTypeFilters)
+                _filterService.AddFilter(eventTypeFilter);
+
+            _unitOfWork.SaveChanges();
         }
 	}
 }

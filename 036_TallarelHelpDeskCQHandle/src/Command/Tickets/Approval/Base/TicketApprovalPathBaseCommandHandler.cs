@@ -5,7 +5,6 @@ using Tallarel.HelpDesk.Domain;
 using Tallarel.HelpDesk.Domain.Interface.Tickets.Approval;
 using Tallarel.HelpDesk.Domain.Interface.Tickets.Threads;
 using Tallarel.HelpDesk.Domain.Interface.Users;
-using Tallarel.Helpdesk.Connection;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.Tickets;
