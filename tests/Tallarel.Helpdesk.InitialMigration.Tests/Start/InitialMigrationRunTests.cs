@@ -14,15 +14,11 @@ namespace Tallarel.Helpdesk.InitialMigration.Tests.Start
     /// </summary>
     public class InitialMigrationRunTests
     {
-        // Drop once the project is an exe: program.cs waits on 133's TranslationServiceProvider, which
-        // waits on the Culture members that 128's nVisionWebLanguageExtension names.
-        const string UntilProgramBuilds = "081 program.cs is not in the build yet";
-
         static readonly NpgsqlConnectionStringBuilder Server = new NpgsqlConnectionStringBuilder(
             Environment.GetEnvironmentVariable("TALLAREL_TEST_DB")
             ?? "Host=localhost;Port=5432;Username=tallarel;Password=tallarel;Database=nvision_test");
 
-        [Fact(Skip = UntilProgramBuilds)]
+        [Fact]
         public void FillsTheNewSchemaFromTheOldTablesAndExitsZero()
         {
             var database = Server.Database + "_initial_migration";
@@ -68,7 +64,7 @@ namespace Tallarel.Helpdesk.InitialMigration.Tests.Start
                 Assert.Equal(3, c.ExecuteScalar<int>(@"SELECT count(*) FROM helpdesk.""Users"""));
         }
 
-        [Fact(Skip = UntilProgramBuilds)]
+        [Fact]
         public void MissingRequiredLanguageExitsTwo()
         {
             var (exitCode, output) = Run("-m", "database");
