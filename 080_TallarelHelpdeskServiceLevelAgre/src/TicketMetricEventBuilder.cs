@@ -82,10 +82,10 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
             // Resumed event and not a second Started event. Any other last event type gives
             // Started.
             var type = lastTicketMetricEvent != null
-                       && (lastTicketMetricEvent.Type == TicketMetricEventType.Started
-                           || lastTicketMetricEvent.Type == TicketMetricEventType.Resumed)
-                           ? TicketMetricEventType.Resumed
-                           : TicketMetricEventType.Started;
+                       && (lastTicketMetricEvent.Type == TicketMetricEventType.TicketMetricStarted
+                           || lastTicketMetricEvent.Type == TicketMetricEventType.TicketMetricContinue)
+                           ? TicketMetricEventType.TicketMetricContinue
+                           : TicketMetricEventType.TicketMetricStarted;
 
             // The running flag is always true here and the creation date is passed as null,
             // whatever WithRunning or WithEventCreationDate set earlier.
@@ -201,9 +201,9 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
                     return CreateFreeWorkDayStartedOrigin(_eventCreationDate);
                 case TicketMetricEventOriginType.FreeWorkDayFinished:
                     return CreateFreeWorkDayFinishedOrigin(_eventCreationDate);
-                case TicketMetricEventOriginType.WeekWorkDayStarted:
+                case TicketMetricEventOriginType.WorkingWeekDayStarted:
                     return CreateWorkingWeekStartedOrigin(metric, _eventCreationDate);
-                case TicketMetricEventOriginType.WeekWorkDayFinished:
+                case TicketMetricEventOriginType.WorkingWeekDayFinished:
                     return CreateWorkingWeekFinishedOrigin(metric, _eventCreationDate);
                 case TicketMetricEventOriginType.Null:
                     return _ticketMetricEventOriginFactory.CreateNullOrigin();

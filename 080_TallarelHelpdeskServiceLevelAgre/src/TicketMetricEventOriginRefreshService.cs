@@ -39,7 +39,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
 			{
 				// This type has no linked record to reload, so the same instance comes back
 				// unchanged rather than a new copy.
-				case TicketMetricEventOriginType.SlaCalculationStarted:
+				case TicketMetricEventOriginType.Null:
 					return eventOrigin;
 		        case TicketMetricEventOriginType.TicketCreated:
 		            return RefreshTicketMetricEventOrigin((TicketCreatedOrigin) eventOrigin);
@@ -47,9 +47,9 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
 		            return RefreshTicketMetricEventOrigin((FreeWorkDayStartedOrigin) eventOrigin);
                 case TicketMetricEventOriginType.FreeWorkDayFinished:
 		            return RefreshTicketMetricEventOrigin((FreeWorkDayFinishedOrigin) eventOrigin);
-                case TicketMetricEventOriginType.WeekWorkDayStarted:
+                case TicketMetricEventOriginType.WorkingWeekDayStarted:
 		            return RefreshTicketMetricEventOrigin((WeekWorkDayStartedOrigin) eventOrigin);
-                case TicketMetricEventOriginType.WeekWorkDayFinished:
+                case TicketMetricEventOriginType.WorkingWeekDayFinished:
 		            return RefreshTicketMetricEventOrigin((WeekWorkDayFinishedOrigin) eventOrigin);
                 case TicketMetricEventOriginType.TicketCategoryChanged:
 		            return RefreshTicketMetricEventOrigin((TicketCategoryChangedOrigin) eventOrigin);

@@ -42,10 +42,10 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
             // Canceled list transgressed items first, then by end or cancel date ascending.
             switch (groupStatus)
             {
-                case TicketMetricStatus.Terminated:
-                case TicketMetricStatus.Transgressed:
+                case TicketMetricStatus.Active:
+                case TicketMetricStatus.Stoped:
                     return group.OrderByDescending(tm => tm.TicketMetricEvent.TransgressionTime);
-                case TicketMetricStatus.Completed:
+                case TicketMetricStatus.Closed:
                     return group
                         .OrderBy(tm => HasTransgression(tm) ? 0 : 1)
                         .ThenBy(tm => tm.EndDate);

@@ -50,7 +50,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
 
         private bool CheckIsMetricFinished(IEnumerable<TicketMetricEvent> group)
         {
-            return group.Any(tme => tme.Type == TicketMetricEventType.Finished);
+            return group.Any(tme => tme.Type == TicketMetricEventType.TicketMetricClosed);
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
                 return null;
             }
 
-            var cancelEvent = group.OrderBy(tme => tme.CreationDate).Last(tme => tme.Type == TicketMetricEventType.MetricCanceled);
+            var cancelEvent = group.OrderBy(tme => tme.CreationDate).Last(tme => tme.Type == TicketMetricEventType.TicketMetricCanceled);
             return cancelEvent.CreationDate;
         }
 
@@ -74,7 +74,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
         {
             // SingleOrDefault throws if a metric has more than one Finished event, so at most one
             // is expected per metric.
-            var finishEvent = group.SingleOrDefault(tme => tme.Type == TicketMetricEventType.Finished);
+            var finishEvent = group.SingleOrDefault(tme => tme.Type == TicketMetricEventType.TicketMetricClosed);
             return finishEvent?.CreationDate;
         }
 
@@ -114,16 +114,16 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
             // unlisted type throws.
             switch (metricEvent.Type)
             {
-                case TicketMetricEventType.Started:
-                case TicketMetricEventType.Paused:
-                case TicketMetricEventType.OverRun:
-                case TicketMetricEventType.Canceled:
-                case TicketMetricEventType.MetricReplaced:
-                    return TicketMetricStatus.InProgress;
-                case TicketMetricEventType.Finished:
-                    return TicketMetricStatus.Finished;
-                case TicketMetricEventType.MetricCanceled:
-                    return TicketMetricStatus.Postponed;
+                case TicketMetricEventType.TicketMetricStarted:
+                case TicketMetricEventType.TicketMetricStopped:
+                case TicketMetricEventType.TicketOverRunMetric:
+                case TicketMetricEventType.TicketMetricEntered:
+                case TicketMetricEventType.TicketMetricContinue:
+                    return TicketMetricStatus.Active;
+                case TicketMetricEventType.TicketMetricClosed:
+                    return TicketMetricStatus.Closed;
+                case TicketMetricEventType.TicketMetricCanceled:
+                    return TicketMetricStatus.Canceled;
                 default:
                     throw new ArgumentOutOfRangeException();
             }
@@ -133,7 +133,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
         /// Min throws on an empty sequence, so every metric group must contain at least one Started
         /// event.
         /// </summary>
-        private DateTime GetStartDate(IEnumerable<TicketMetricEvent> group) => group.Where(me => me.Type == TicketMetricEventType.Started).Min(me => me.CreationDate);
+        private DateTime GetStartDate(IEnumerable<TicketMetricEvent> group) => group.Where(me => me.Type == TicketMetricEventType.TicketMetricStarted).Min(me => me.CreationDate);
 
         /// <summary>
         /// Only called for finished metrics, because it reads the end date with .Value and would

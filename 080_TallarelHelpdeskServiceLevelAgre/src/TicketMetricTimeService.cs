@@ -25,14 +25,14 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
 
             // SingleOrDefault means a second OverRun or Finished event for the same metric throws
             // instead of being picked.
-            var startTicketMetricEvent = ticketMetricEvents.SingleOrDefault(e => e.Type == TicketMetricEventType.OverRun);
+            var startTicketMetricEvent = ticketMetricEvents.SingleOrDefault(e => e.Type == TicketMetricEventType.TicketOverRunMetric);
 
             if (startTicketMetricEvent == null)
             {
                 return TimeSpan.Zero;
             }
 
-            var finishTicketMetricEvent = ticketMetricEvents.SingleOrDefault(e => e.Type == TicketMetricEventType.Finished);
+            var finishTicketMetricEvent = ticketMetricEvents.SingleOrDefault(e => e.Type == TicketMetricEventType.TicketMetricClosed);
 
             if (finishTicketMetricEvent == null)
             {
@@ -55,7 +55,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
                 return TimeSpan.Zero;
             }
 
-            var finishTicketMetricEvent = ticketMetricEvents.SingleOrDefault(e => e.Type == TicketMetricEventType.Finished);
+            var finishTicketMetricEvent = ticketMetricEvents.SingleOrDefault(e => e.Type == TicketMetricEventType.TicketMetricClosed);
 
             if (finishTicketMetricEvent == null)
             {
@@ -77,7 +77,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
 
             // Unlike the closed variants, this needs no Finished event: the latest event's
             // recorded time is extended to now while it is running.
-            var startTicketMetricEvent = ticketMetricEvents.SingleOrDefault(e => e.Type == TicketMetricEventType.OverRun);
+            var startTicketMetricEvent = ticketMetricEvents.SingleOrDefault(e => e.Type == TicketMetricEventType.TicketOverRunMetric);
 
             if (startTicketMetricEvent == null)
             {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Tallarel.Helpdesk.DomainModel.Reports;
+using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.JsonSerialization;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.Helpdesk.Users;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using Tallarel.Helpdesk.JsonSerialization;
-using Tallarel.Helpdesk.Reports.ClosedTicketsReport.CategoryReport;
 using Tallarel.nVision.Web.DateAndTime;
 using Tallarel.nVision.Web.DomainCore;
 using Tallarel.Helpdesk.DomainModel.Reports;

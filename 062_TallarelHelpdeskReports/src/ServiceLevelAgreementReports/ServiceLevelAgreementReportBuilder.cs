@@ -66,22 +66,22 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports
         protected Func<TicketMetricEvent, bool> MetricCanceledEventPredicate(Guid metricId)
         {
             // These predicates read e.Metric.Id, so events must have their Metric loaded.
-            return e => e.Type == TicketMetricEventType.Cancelled && e.Metric.Id == metricId;
+            return e => e.Type == TicketMetricEventType.TicketMetricCanceled && e.Metric.Id == metricId;
         }
 
         protected Func<TicketMetricEvent, bool> MetricClosedEventPredicate(Guid metricId)
         {
-            return e => e.Type == TicketMetricEventType.Closed && e.Metric.Id == metricId;
+            return e => e.Type == TicketMetricEventType.TicketMetricClosed && e.Metric.Id == metricId;
         }
 
         protected Func<TicketMetricEvent, bool> MetricEnteredPredicate(Guid metricId)
         {
-            return e => e.Type == TicketMetricEventType.Entered && e.Metric.Id == metricId;
+            return e => e.Type == TicketMetricEventType.TicketMetricEntered && e.Metric.Id == metricId;
         }
 
         protected Func<TicketMetricEvent, bool> MetricOverRunEventPredicate(Guid metricId)
         {
-            return e => e.Type == TicketMetricEventType.OverRun && e.Metric.Id == metricId;
+            return e => e.Type == TicketMetricEventType.TicketOverRunMetric && e.Metric.Id == metricId;
         }
     }
 }

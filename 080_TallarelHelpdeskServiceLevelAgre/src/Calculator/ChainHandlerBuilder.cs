@@ -10,7 +10,6 @@ using Tallarel.Helpdesk.DomainModel.TicketEvents;
 using Tallarel.Helpdesk.DomainModel.TicketMetricEvents.TicketMetricEventOrigins;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.ServiceLevelAgreements.Calculator.Handlers;
-using Tallarel.Helpdesk.ServiceLevelAgreements.Customizations;
 using Tallarel.Helpdesk.ServiceLevelAgreements.Extensions;
 using Tallarel.Helpdesk.ServiceLevelAgreements.FreeWorkDays;
 

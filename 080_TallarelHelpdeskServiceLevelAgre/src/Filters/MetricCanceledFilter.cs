@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements;
 using Tallarel.Helpdesk.DomainModel.TicketMetricEvents;
 using Tallarel.nVision.Web.DomainCore;
-using Type = Tallarel.Helpdesk.DomainModel.TicketMetricEvents.Type;
 
 namespace Tallarel.Helpdesk.ServiceLevelAgreements.Filters
 {
@@ -28,11 +27,11 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Filters
                 // With negation an odd count is kept, meaning a start still has no matching stop.
                 if (_negation)
                 {
-                    return tme => tme.Count(t => t.Type == Type.Start || t.Type == Type.Stop) % 2 != 0;
+                    return tme => tme.Count(t => t.Type == TicketMetricEventType.TicketMetricEntered || t.Type == TicketMetricEventType.TicketMetricCanceled) % 2 != 0;
                 }
 
                 // A group with no start or stop events has count zero and so counts as canceled.
-                return tme => tme.Count(t => t.Type == Type.Start || t.Type == Type.Stop) % 2 == 0;
+                return tme => tme.Count(t => t.Type == TicketMetricEventType.TicketMetricEntered || t.Type == TicketMetricEventType.TicketMetricCanceled) % 2 == 0;
             }
         }
     }

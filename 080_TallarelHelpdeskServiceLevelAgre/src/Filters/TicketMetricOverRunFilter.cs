@@ -2,7 +2,6 @@ using System;
 using System.Linq.Expressions;
 using Tallarel.Helpdesk.DomainModel.TicketMetricEvents;
 using Tallarel.nVision.Web.DomainCore;
-using Type = Tallarel.Helpdesk.DomainModel.TicketMetricEvents.Type;
 
 namespace Tallarel.Helpdesk.ServiceLevelAgreements.Filters
 {
@@ -11,6 +10,6 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Filters
     /// </summary>
     public class TicketMetricOverRunFilter : IFilter<TicketMetricEvent>
     {
-        public Expression<Func<TicketMetricEvent, bool>> Filter => tme => tme.Type == Type.Overrun;
+        public Expression<Func<TicketMetricEvent, bool>> Filter => tme => tme.Type == TicketMetricEventType.TicketOverRunMetric;
     }
 }

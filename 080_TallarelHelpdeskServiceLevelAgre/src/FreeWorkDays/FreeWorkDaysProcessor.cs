@@ -5,7 +5,6 @@ using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.ServiceLevelAgreements.Processors;
 using Tallarel.Helpdesk.Tickets;
-using Tallarel.Helpdesk.Tickets.Index;
 using Tallarel.nVision.Web.DomainCore.Repository;
 
 namespace Tallarel.Helpdesk.ServiceLevelAgreements.FreeWorkDays

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Tallarel.Core.Domain.Model.Utils.Time;
-using Tallarel.Helpdesk.Barebone.ServiceLevelAgreements;
 using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.Scheduler;
-using Tallarel.Helpdesk.ServiceLevelAgreements.DomainServices.Scheduler;
 using Tallarel.Helpdesk.ServiceLevelAgreements.Filters;
 
 namespace Tallarel.Helpdesk.ServiceLevelAgreements.Jobs

@@ -111,8 +111,8 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Jobs
                                 .WithTransgressionTime(metricMetaData.TransgressionTime)
                                 .WithOverRunDate(overRunDate)
                                 .WithRunning(currentMetricSummary.IsRunning)
-                                .WithEventType(TicketMetricEventType.FreeWorkDayEnded)
-                                .WithOriginType(TicketMetricEventOriginType.FreeWorkDayEnded)
+                                .WithEventType(TicketMetricEventType.TicketMetricStarted)
+                                .WithOriginType(TicketMetricEventOriginType.FreeWorkDayFinished)
                                 .BuildEvent();
                             // Overrides WithRunning, so a metric paused by something other than
                             // this free day stays paused.

@@ -9,10 +9,8 @@ using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements;
 using Tallarel.Helpdesk.DomainModel.TicketMetricEvents;
 using Tallarel.Helpdesk.DomainModel.TicketMetricEvents.TicketMetricEventOrigins;
 using Tallarel.Helpdesk.DomainModel.Tickets;
-using Tallarel.Helpdesk.Domains.Exceptions;
 using Tallarel.Helpdesk.ServiceLevelAgreements.Calculator;
 using Tallarel.Helpdesk.Tickets;
-using Tallarel.Helpdesk.Tickets.Index;
 using Tallarel.nVision.Web.DomainCore;
 using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.nVision.Web.DomainCore.Repository;
@@ -107,8 +105,8 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Jobs
                                 .WithTransgressionTime(data.TransgressionTime)
                                 .WithOverRunDate(overRunDate)
                                 .WithRunning(false)
-                                .WithEventType(TicketMetricEventType.StartedByWorkingHoursTransition)
-                                .WithOriginType(TicketMetricEventOriginType.Overrun)
+                                .WithEventType(TicketMetricEventType.TicketMetricStopped)
+                                .WithOriginType(TicketMetricEventOriginType.FreeWorkDayStarted)
                                 .BuildEvent();
                         }
                         catch (Exception e)

@@ -6,7 +6,6 @@ using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements;
 using Tallarel.Helpdesk.DomainModel.TicketMetricEvents;
 using Tallarel.Helpdesk.DomainModel.TicketMetricEvents.TicketMetricEventOrigins;
 using Tallarel.Helpdesk.DomainModel.Tickets;
-using Tallarel.Helpdesk.Domains.Exceptions;
 using Tallarel.Helpdesk.GeneralNotifications.ServiceLevelAgreement;
 using Tallarel.Helpdesk.ServiceLevelAgreements.Calculator;
 using Tallarel.Helpdesk.ServiceLevelAgreements.Calculator.Handlers;
@@ -110,8 +109,8 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Jobs
                     .WithEventCreationDate(eventCreationDate)
                     .WithTransgressionTime(transgressionTime)
                     .WithOverRunDate(data.TransgressionDate)
-                    .WithEventType(TicketMetricEventType.ActivatedByScheduler)
-                    .WithOriginType(TicketMetricEventOriginType.Default)
+                    .WithEventType(TicketMetricEventType.TicketOverRunMetric)
+                    .WithOriginType(TicketMetricEventOriginType.Null)
                     .WithRunning(true).BuildEvent();
 
             // The notification is created before the event is added, and both are saved by the

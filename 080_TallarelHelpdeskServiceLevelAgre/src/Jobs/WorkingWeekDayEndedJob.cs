@@ -132,8 +132,8 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Jobs
                             .WithTransgressionTime(metricMetaData.TransgressionTime)
                             .WithOverRunDate(overRunDate)
                             .WithRunning(false)
-                            .WithEventType(TicketMetricEventType.WorkingWeekDayEnded)
-                            .WithOriginType(TicketMetricEventOriginType.WorkingWeekDayEnded)
+                            .WithEventType(TicketMetricEventType.TicketMetricStopped)
+                            .WithOriginType(TicketMetricEventOriginType.WorkingWeekDayFinished)
                             .BuildEvent();
                     }
                     catch (Exception ex)

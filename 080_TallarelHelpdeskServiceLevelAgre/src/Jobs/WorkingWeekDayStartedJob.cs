@@ -8,12 +8,10 @@ using Tallarel.Helpdesk.DomainCore.Repository;
 using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements;
 using Tallarel.Helpdesk.DomainModel.TicketMetricEvents;
 using Tallarel.Helpdesk.DomainModel.TicketMetricEvents.TicketMetricEventOrigins;
-using Tallarel.Helpdesk.Domains.Exceptions;
 using Tallarel.Helpdesk.ServiceLevelAgreements.Calculator;
 using Tallarel.Helpdesk.ServiceLevelAgreements.DomainEvents;
 using Tallarel.Helpdesk.ServiceLevelAgreements.TicketMetricEventSourcing;
 using Tallarel.Helpdesk.Tickets;
-using Tallarel.Helpdesk.Tickets.Index;
 using Tallarel.nVision.Web.DomainCore;
 using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.nVision.Web.DomainCore.Repository;
@@ -173,8 +171,8 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Jobs
                             .WithTransgressionTime(data.TransgressionTime)
                             .WithOverRunDate(overRunDate)
                             .WithRunning(eventIsRunning)
-                            .WithEventType(TicketMetricEventType.StartedByWorkingWeek)
-                            .WithOriginType(TicketMetricEventOriginType.StartedOrigin)
+                            .WithEventType(TicketMetricEventType.TicketMetricStarted)
+                            .WithOriginType(TicketMetricEventOriginType.WorkingWeekDayStarted)
                             .BuildEvent();
                     }
                     catch (Exception e)

@@ -52,7 +52,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Processors
                 .WithTransgressionTime(transgressionTime)
                 .WithOverRunDate(overRunDate)
                 .WithRunning(false)
-                .WithEventType(TicketMetricEventType.Created)
+                .WithEventType(TicketMetricEventType.TicketMetricEntered)
                 .WithOrigin(CurrentTicketMetricEventOrigin)
                 .BuildEvent();
             _ticketMetricEventRepository.Add(ticketMetricEvent);
@@ -70,7 +70,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Processors
                 // Any existing Suspend event for this metric suppresses the closing Stop event.
                 bool isSuspendEventAdded = ticket.MetricEvents
                     .Where(tme => tme.Metric.Id == actualMetric.Id)
-                    .Any(e => e.Type == TicketMetricEventType.Suspend);
+                    .Any(e => e.Type == TicketMetricEventType.TicketMetricCanceled);
 
                 if (!isSuspendEventAdded)
                 {
@@ -83,7 +83,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Processors
                         .WithTransgressionTime(actualMetricMetaData.TransgressionTime)
                         .WithOverRunDate(overRunDate)
                         .WithRunning(false)
-                        .WithEventType(TicketMetricEventType.Stop)
+                        .WithEventType(TicketMetricEventType.TicketMetricCanceled)
                         .WithOrigin(CurrentTicketMetricEventOrigin)
                         .BuildEvent();
                     // The event type is Stop despite the variable name.

@@ -36,7 +36,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Processors
                 !actualTicketMetrics.Any(m => m.Id == metric.Id)
                 || ticket.MetricEvents
                     .Where(tme => tme.Metric.Id == metric.Id)
-                    .Any(tme => tme.Type == TicketMetricEventType.Disabling);
+                    .Any(tme => tme.Type == TicketMetricEventType.TicketMetricCanceled);
 
             if (!skipMetric)
             {

@@ -122,7 +122,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Processors
                         .WithTransgressionTime(overRunTime)
                         .WithOverRunDate(overRunDate)
                         .WithRunning(true)
-                        .WithEventType(TicketMetricEventType.OverRunStarted)
+                        .WithEventType(TicketMetricEventType.TicketOverRunMetric)
                         .WithOrigin(data.LastTicketMetricEventOrigin)
                         .BuildEvent();
                     _ticketMetricEventRepository.Add(overRun);
@@ -157,17 +157,17 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Processors
         {
             switch (data.Status)
             {
-                case TicketMetricStatus.OverRun:
-                    return TicketMetricEventType.Pause;
+                case TicketMetricStatus.Stoped:
+                    return TicketMetricEventType.TicketMetricStopped;
 
-                case TicketMetricStatus.Suspended:
-                    return TicketMetricEventType.Suspend;
+                case TicketMetricStatus.Canceled:
+                    return TicketMetricEventType.TicketMetricCanceled;
 
-                case TicketMetricStatus.Running:
-                    return TicketMetricEventType.Stop;
+                case TicketMetricStatus.Active:
+                    return TicketMetricEventType.TicketMetricStopped;
 
-                case TicketMetricStatus.Completed:
-                    return TicketMetricEventType.Complete;
+                case TicketMetricStatus.Closed:
+                    return TicketMetricEventType.TicketMetricClosed;
 
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -238,13 +238,13 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Processors
         {
             var ticketStatusChangedOrigin = CurrentTicketMetricEventOrigin as TicketStatusChangedOrigin;
             var ticketCommentAddedOrigin = CurrentTicketMetricEventOrigin as TicketCommentAddedOrigin;
-            bool activeSuspendEvent = ticketStatusChangedOrigin?.TicketStatusChangedEvent.NewStatus == TicketStatus.OnStop;
+            bool activeSuspendEvent = ticketStatusChangedOrigin?.TicketStatusChangedEvent.NewStatus == TicketStatus.Suspended;
 
             if (activeSuspendEvent)
             {
                 // A running metric put on stop gets Stop, anything else Suspend.
                 var suspendEvent = new TicketMetricEvent(
-                    data.Status == TicketMetricStatus.Running ? TicketMetricEventType.Stop : TicketMetricEventType.Suspend,
+                    data.Status == TicketMetricStatus.Active ? TicketMetricEventType.TicketMetricStopped : TicketMetricEventType.TicketMetricStopped,
                     ticket,
                     metric,
                     data.TransgressionTime, overRunDate,
@@ -256,14 +256,14 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Processors
 
             if (ticketStatusChangedOrigin != null)
             {
-                var statusChangedEvent = new TicketMetricEvent(TicketMetricEventType.Pause, ticket, metric, data.TransgressionTime, overRunDate, false, CurrentTicketMetricEventOrigin);
+                var statusChangedEvent = new TicketMetricEvent(TicketMetricEventType.TicketMetricStopped, ticket, metric, data.TransgressionTime, overRunDate, false, CurrentTicketMetricEventOrigin);
                 _ticketMetricEventRepository.Add(statusChangedEvent);
                 return;
             }
 
             if (ticketCommentAddedOrigin != null)
             {
-                var suspendEvent = new TicketMetricEvent(TicketMetricEventType.Suspend, ticket, metric, data.TransgressionTime, overRunDate, false, CurrentTicketMetricEventOrigin);
+                var suspendEvent = new TicketMetricEvent(TicketMetricEventType.TicketMetricStopped, ticket, metric, data.TransgressionTime, overRunDate, false, CurrentTicketMetricEventOrigin);
                 _ticketMetricEventRepository.Add(suspendEvent);
                 return;
             }
@@ -276,8 +276,8 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Processors
                     .WithTransgressionTime(data.TransgressionTime)
                     .WithOverRunDate(overRunDate)
                     .WithRunning(false)
-                    .WithEventType(TicketMetricEventType.Pause)
-                    .WithOriginType(TicketMetricEventOriginType.FreeWorkDay)
+                    .WithEventType(TicketMetricEventType.TicketMetricStopped)
+                    .WithOriginType(TicketMetricEventOriginType.FreeWorkDayStarted)
                     .BuildEvent();
                 _ticketMetricEventRepository.Add(suspendEvent);
                 return;
@@ -292,8 +292,8 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Processors
                     .WithTransgressionTime(data.TransgressionTime)
                     .WithOverRunDate(overRunDate)
                     .WithRunning(false)
-                    .WithEventType(TicketMetricEventType.Pause)
-                    .WithOriginType(TicketMetricEventOriginType.WorkingHours)
+                    .WithEventType(TicketMetricEventType.TicketMetricStopped)
+                    .WithOriginType(TicketMetricEventOriginType.WorkingWeekDayFinished)
                     .BuildEvent();
                 _ticketMetricEventRepository.Add(suspendEvent);
             }

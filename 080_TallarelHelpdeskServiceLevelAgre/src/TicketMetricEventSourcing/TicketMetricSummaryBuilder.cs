@@ -102,7 +102,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.TicketMetricEventSourcing
             }
 
             // Any disabling event for this metric cancels the working-day pause.
-            if (_ticketMetricEvents.FirstOrDefault(x => x.Event.Type == TicketMetricEventType.Disabling) != null)
+            if (_ticketMetricEvents.FirstOrDefault(x => x.Event.Type == TicketMetricEventType.TicketMetricCanceled) != null)
             {
                 return Option.None<MetricEventWithOrigin>();
             }

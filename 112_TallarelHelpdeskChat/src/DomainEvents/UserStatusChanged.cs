@@ -1,5 +1,5 @@
 using Tallarel.Helpdesk.Chat.Users;
-using Tallarel.Helpdesk.EventBus;
+using Tallarel.HelpDesk.Domain.Model.EventBus;
 
 namespace Tallarel.Helpdesk.Chat.DomainEvents
 {

@@ -15,7 +15,7 @@ using Exceptions = nVision.Web.Exceptions;
 using Tallarel.Helpdesk.Chat.DomainEvents;
 using DomainModel.Chat.RoomEvents;
 using Tallarel.HelpDesk.Domain;
-using Users;
+using Tallarel.Helpdesk.Users;
 
 /// <summary>
 /// Room persistence. Writes are refused while chat is disabled, and every change is announced on

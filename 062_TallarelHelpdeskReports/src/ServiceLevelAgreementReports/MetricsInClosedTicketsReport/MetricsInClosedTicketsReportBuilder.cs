@@ -246,7 +246,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricsInClosed
                         Ticket = ticket,
                         TicketClosed = ticketClosedEvent,
                         MetricCanceled = canceledEvent,
-                        MetricClosed = realClosed.Type == TicketMetricEventType.MetricOverrun ? null : realClosed,
+                        MetricClosed = realClosed.Type == TicketMetricEventType.TicketOverRunMetric ? null : realClosed,
                         MetricOverRun = overRunEvent,
                     });
         }
