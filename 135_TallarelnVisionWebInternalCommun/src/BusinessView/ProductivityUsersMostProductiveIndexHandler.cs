@@ -61,7 +61,7 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.BusinessView
 			// Result blocks until the asynchronous call finishes. Sorting is stable, so users with
 			// equal index keep service order. Take of zero yields an empty list; a larger value
 			// returns all users. Presenting after Take maps only the returned rows.
-			var result = _productivityServiceCore.GetUsersProductivityDataInDateRange(userAccountName: null, usersIds: machines, fromDate: fromDate, toDate: toDate).Result
+			var result = _productivityServiceCore.GetUsersProductivityDataInDateRange(null, machines, fromDate, toDate).Result
 				.OrderByDescending(x => x.ProductivityIndex)
 				.Take(req.Take)
 				.ToList()

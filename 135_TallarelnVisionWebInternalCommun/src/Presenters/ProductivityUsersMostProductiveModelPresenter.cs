@@ -31,7 +31,7 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Presenters
             // Settings are read on every call, so a changed threshold applies to the next item
             // without restarting.
             var threshold = (int) _settingsService.Get(SettingsKey.ProductivityAlertThreshold).Value;
-            var alertsEnabled = (bool) _settingsService.Get(SettingsKey.ProductivityAlertsEnabled).Value;
+            var alertsEnabled = (bool) _settingsService.Get(SettingsKey.ProductivityAlertEnabled).Value;
             return new ProductivityUsersMostProductivityIndexModel
             {
                 ProductivityIndex = presentable.ProductivityIndex,

@@ -29,7 +29,7 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Presenters
         public ProductivityUsersMostUnProductivityIndexModel Present(UserProductivitySummary presentable)
         {
             var treshold = (int) _settingsService.Get(SettingsKey.ProductivityAlertThreshold).Value;
-            var isEnabled = (bool) _settingsService.Get(SettingsKey.ProductivityAlertsEnabled).Value;
+            var isEnabled = (bool) _settingsService.Get(SettingsKey.ProductivityAlertEnabled).Value;
             return new ProductivityUsersMostUnProductivityIndexModel
             {
                 ProductivityIndex = presentable.ProductivityIndex,

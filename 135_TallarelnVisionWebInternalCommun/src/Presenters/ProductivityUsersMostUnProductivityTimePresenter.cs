@@ -25,11 +25,11 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Presenters
         public ProductivityUsersMostUnProductivityTimeModel Present(UserProductivitySummary presentable)
         {
             var treshold = (int) _settingsService.Get(SettingsKey.ProductivityAlertThreshold).Value;
-            var isEnabled = (bool) _settingsService.Get(SettingsKey.ProductivityAlertsEnabled).Value;
+            var isEnabled = (bool) _settingsService.Get(SettingsKey.ProductivityAlertEnabled).Value;
             // The setting is multiplied by 60 before comparing with UnProductiveTime, so both must
             // be in matching units; a setting of 30 gives a limit of 1800.
-            var unproductivityThreshold = (int) _settingsService.Get(SettingsKey.UnproductiveTimeEnabledThreshold).Value * 60;
-            var unproductivityEnabled = (bool) _settingsService.Get(SettingsKey.UnproductiveTimeEnabled).Value;
+            var unproductivityThreshold = (int) _settingsService.Get(SettingsKey.UnProductiveAlertThreshold).Value * 60;
+            var unproductivityEnabled = (bool) _settingsService.Get(SettingsKey.UnProductiveAlertEnabled).Value;
                 
             return new ProductivityUsersMostUnProductivityTimeModel
             {
