@@ -1,20 +1,11 @@
 using System.Configuration;
-using Tallarel.BusinessView.Handlers.Impl.Events;
-using Tallarel.BusinessView.Handlers.Impl.Jobs.CompactingTask;
-using Tallarel.BusinessView.Handlers.Impl.Jobs.Scheduling;
 using Tallarel.BusinessView.Handlers.Jobs;
-using Tallarel.BusinessView.Handlers.States;
-using Tallarel.BusinessView.Model.EventSubscription;
-using Tallarel.BusinessView.Model.Implementation.Archival;
-using Tallarel.BusinessView.Model.Implementation.DataRetention;
 using Tallarel.BusinessView.Model.Implementation.Settings;
 using Tallarel.BusinessView.RestApiHost;
 using Tallarel.BusinessView.Utils;
 using Tallarel.Core.DataContext;
 using Tallarel.Core.Domain.Model;
 using Tallarel.Core.Domain.Model.EventBus;
-using Tallarel.nVision.Web.Archival;
-using Tallarel.nVision.Web.CommandLine;
 
 namespace Tallarel.nVision.Web.Configuration.BusinessView
 {
