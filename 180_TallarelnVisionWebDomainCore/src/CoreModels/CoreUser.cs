@@ -47,6 +47,17 @@ namespace Tallarel.nVision.Web.DomainCore.CoreModels
                 .ToList();
         }
 
+        /// <summary>
+        /// The further addresses alone (Emails split), trimmed; the main address stays in Email.
+        /// </summary>
+        public List<string> ListAdditionalEmails()
+        {
+            return (Emails ?? string.Empty).Split(EmailSeparators)
+                .Select(email => email.Trim())
+                .Where(email => email.Length > 0)
+                .ToList();
+        }
+
         private static readonly char[] EmailSeparators = { ';', ',', ' ' };
     }
 }
