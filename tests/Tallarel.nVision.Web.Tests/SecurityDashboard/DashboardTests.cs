@@ -1,0 +1,117 @@
+using System;
+using System.Data.Entity;
+using System.Linq;
+using Tallarel.nVision.Web.Exceptions;
+using Tallarel.SecurityDashboard.DomainModel.Dashboard;
+using Tallarel.SecurityDashboard.DomainModel.Dashboard.Network;
+using Tallarel.SecurityDashboard.Shared.Network;
+using Xunit;
+using Dashboard = Tallarel.SecurityDashboard.DomainModel.Dashboard.Dashboard;
+
+namespace Tallarel.nVision.Web.Tests.SecurityDashboard
+{
+    /// <summary>
+    /// Dashboards and their grid through the dashboard service and repositories; sharing through
+    /// the share repository and the shared-dashboard sign-in; the nVision licence, refused as the
+    /// stand-in answers.
+    /// </summary>
+    public class DashboardTests : IClassFixture<SecurityDashboardDatabase>
+    {
+        private readonly SecurityDashboardDatabase _database;
+
+        public DashboardTests(SecurityDashboardDatabase database)
+        {
+            _database = database;
+        }
+
+        [Fact]
+        public void DeletingAColumnRemovesItsWidgetsAndShiftsTheOnesOnItsRight()
+        {
+            using (var module = new SecurityDashboardModule(_database))
+            {
+                var dashboard = module.NewDashboard("grid", columns: 5);
+                var left = AddWidget(module, dashboard, column: 0);
+                var covering = AddWidget(module, dashboard, column: 1);
+                var right = AddWidget(module, dashboard, column: 3);
+
+                module.Service.DeleteColumn(dashboard.Id, 2);
+                module.Context.SaveChanges();
+
+                var widgets = module.Context.Widgets.AsNoTracking().Where(w => w.Dashboard.Id == dashboard.Id).ToDictionary(w => w.Id, w => w.Column);
+                Assert.Equal(new[] { left.Id, right.Id }.OrderBy(id => id), widgets.Keys.OrderBy(id => id));
+                Assert.Equal(2, widgets[right.Id]);
+                Assert.Equal(4, module.Context.Dashboards.AsNoTracking().Single(d => d.Id == dashboard.Id).GridColumns);
+                Assert.Throws<ArgumentException<int>>(() => module.Service.DeleteColumn(module.NewDashboard("narrow", columns: 1).Id, 0));
+            }
+        }
+
+        [Fact]
+        public void ASharedDashboardOpensWithItsTokenWhileSharingIsOn()
+        {
+            using (var module = new SecurityDashboardModule(_database))
+            {
+                var dashboard = module.NewDashboard("shared");
+                Assert.Throws<ArgumentException<Dashboard>>(() => module.Sharing.ShareDashboard(dashboard, null, "ab-12"));
+                module.Sharing.ShareDashboard(dashboard, true, "token42");
+                module.Context.SaveChanges();
+
+                var signedIn = module.SharedAuthentication.Authenticate(dashboard.ShareLink, "token42", null);
+                module.Context.SaveChanges();
+
+                Assert.Equal(dashboard.Id, signedIn.IdDashboard);
+                Assert.Equal(dashboard.Id, module.SharedAuthentication.GetCurrentSession(signedIn.IdSession).Dashboard.Id);
+                Assert.Throws<UnauthorizedException>(() => module.SharedAuthentication.Authenticate(dashboard.ShareLink, "token43", null));
+
+                module.Sharing.ShareDashboard(dashboard, false, null);
+                module.Context.SaveChanges();
+                Assert.Throws<ForbiddenException>(() => module.SharedAuthentication.Authenticate(dashboard.ShareLink, "token42", signedIn.IdSession));
+            }
+        }
+
+        internal static Widget AddWidget(SecurityDashboardModule module, Dashboard dashboard, int column, int row = 0)
+        {
+            var widget = new EventsViewerWidget { Dashboard = dashboard, Column = column, Row = row, IncludedEventImportances = new EventImportance[0] };
+            module.Widgets.Add(widget);
+            module.Context.SaveChanges();
+            return widget;
+        }
+    }
+
+    /// <summary>The nVision licence, refused as the stand-in answers, on a database of its own.</summary>
+    public class DashboardLicenceTests : IClassFixture<SecurityDashboardDatabase>
+    {
+        private readonly SecurityDashboardDatabase _database;
+
+        public DashboardLicenceTests(SecurityDashboardDatabase database)
+        {
+            _database = database;
+        }
+
+        [Fact]
+        public void ARefusedLicenceCreatesNoDashboardAndLocksAllButTheOldestAndItsFirstThreeWidgets()
+        {
+            using (var module = new SecurityDashboardModule(_database))
+            {
+                Assert.Throws<ArgumentNullException<Dashboard>>(() => module.Service.Add(new Dashboard("refused")));
+                Assert.False(module.Context.Dashboards.Any(d => d.Name == "refused"));
+
+                var oldest = module.NewDashboard("oldest");
+                oldest.CreationDate = new DateTime(2000, 1, 1);
+                for (var column = 0; column < 3; column++)
+                {
+                    DashboardTests.AddWidget(module, oldest, column, row: 0);
+                }
+
+                DashboardTests.AddWidget(module, oldest, column: 0, row: 2);
+                var newer = module.NewDashboard("newer");
+
+                module.Service.LicenseChanged();
+                module.Context.SaveChanges();
+
+                Assert.False(module.Context.Dashboards.AsNoTracking().Single(d => d.Id == oldest.Id).Locked);
+                Assert.True(module.Context.Dashboards.AsNoTracking().Single(d => d.Id == newer.Id).Locked);
+                Assert.Equal(1, module.Context.Widgets.AsNoTracking().Count(w => w.Dashboard.Id == oldest.Id && w.Locked));
+            }
+        }
+    }
+}
