@@ -39,7 +39,7 @@ namespace Tallarel.HelpDesk.Infra
         /// events. hostDisposables is not used. Started hosts are added to taskHostDisposables, so
         /// the caller can dispose them on shutdown.
         /// </summary>
-        public static void StartHosts(List<IHostDisposable> hostDisposables, List<ITaskHostDisposable> taskHostDisposables, IWindsorContainer container)
+        public static void StartHosts(this List<IHostDisposable> hostDisposables, List<ITaskHostDisposable> taskHostDisposables, IWindsorContainer container)
         {
             taskHostDisposables.AddAndStart<HandlersTaskHost<HandlerEvent, HandlerGroup>>(container);
             taskHostDisposables.AddAndStart<EmailSenderTaskHost>(container);
@@ -50,7 +50,7 @@ namespace Tallarel.HelpDesk.Infra
         /// The ConnectPro variant starts only the handler and chat event hosts. No e-mail sender is
         /// started, even though ConnectProInstaller registers the e-mail host.
         /// </summary>
-        public static void StartConnectProHosts(List<IHostDisposable> hostDisposables, List<ITaskHostDisposable> taskHostDisposables, IWindsorContainer container)
+        public static void StartConnectProHosts(this List<IHostDisposable> hostDisposables, List<ITaskHostDisposable> taskHostDisposables, IWindsorContainer container)
         {
             // The generic arguments must match the HandlerEvent and HandlerGroup pair used by the
             // installers and the bootstrapper, or the resolved host will not process these events.

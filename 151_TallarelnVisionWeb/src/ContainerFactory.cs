@@ -65,6 +65,7 @@ using Tallarel.HelpDesk.Infra;
 using Tallarel.HelpDesk.Statistics.CastleWindsor;
 using Tallarel.Interoperability.DataContext.CastleWindsor;
 using Tallarel.nVision.Web.Configuration;
+using Config = Tallarel.nVision.Web.Configuration.Config;
 using Tallarel.nVision.Web.Configuration.BusinessView;
 using Tallarel.nVision.Web.Configuration.Helpdesk;
 using Tallarel.nVision.Web.Configuration.Interoperability;
@@ -149,11 +150,11 @@ namespace Tallarel.nVision.Web
                 new Tallarel.BusinessView.Users.CastleWindsor.Installer());
             rootContainer.Install(
                 new Tallarel.BusinessView.Settings.CastleWindsor.Installer());
-            // Picks every type in the named assembly and registers it under its default interfaces
-            // with a scoped lifestyle, so one instance is shared within a scope. The assembly is
-            // loaded by name at run time, so a missing assembly fails only when this line runs.
+            // Picks every type of the named namespace (the modules are built into this one
+            // assembly) and registers it under its default interfaces with a scoped lifestyle, so
+            // one instance is shared within a scope.
             rootContainer.Register(
-                Classes.FromAssemblyNamed("Tallarel.BusinessView.Application")
+                Classes.FromThisAssembly().InNamespace("Tallarel.BusinessView.Application", true)
                     .Pick().WithService.DefaultInterfaces().LifestyleScoped());
             // No lifestyle is given here, so Windsor's default singleton applies and one SignalR
             // context serves the whole container.
@@ -325,7 +326,7 @@ namespace Tallarel.nVision.Web
             rootContainer.Install(
                 new Tallarel.Helpdesk.FileStreaming.CastleWindsor.Installer());
             rootContainer.Register(
-                Classes.FromAssemblyNamed("Tallarel.Helpdesk.Application")
+                Classes.FromThisAssembly().InNamespace("Tallarel.Helpdesk.Application", true)
                     .Pick().WithService.DefaultInterfaces().LifestyleScoped());
             rootContainer.Register(
                 Component.For<Tallarel.Helpdesk.SignalR.ISignalRContext>()
@@ -356,9 +357,11 @@ namespace Tallarel.nVision.Web
                     .ImplementedBy<UserLanguageContextProvider>()
                     .LifestyleScoped());
             rootContainer.Register(
-                Component.For<IUnitOfWork>()
+                Component.For<IUnitOfWork, Tallarel.Helpdesk.UnitOfWork.IUnitOfWork>()
                     .ImplementedBy<Helpdesk.UnitOfWorkImpl>()
                     .LifestyleScoped());
+            rootContainer.Install(
+                new Tallarel.Helpdesk.HtmlSanitizers.CastleWindsor.Installer());
 
             rootContainer.Install(
                 new Tallarel.Helpdesk.Search.CastleWindsor.Installer());
@@ -470,7 +473,7 @@ namespace Tallarel.nVision.Web
             rootContainer.Install(
                 new Tallarel.SecurityDashboard.Widgets.CastleWindsor.Installer());
             rootContainer.Register(
-                Classes.FromAssemblyNamed("Tallarel.SecurityDashboard.Application")
+                Classes.FromThisAssembly().InNamespace("Tallarel.SecurityDashboard.Application", true)
                     .Pick().WithService.DefaultInterfaces().LifestyleScoped());
             rootContainer.Install(
                 new Tallarel.SecurityDashboard.RestApiHost.CastleWindsor.Installer());

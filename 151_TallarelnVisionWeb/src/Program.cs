@@ -10,6 +10,7 @@ using Tallarel.Core.Domain.Model.Utils.Settings;
 using Tallarel.Helpdesk.CleanUp;
 using Tallarel.Interoperability.DataContext;
 using Tallarel.nVision.Web.Configuration;
+using Config = Tallarel.nVision.Web.Configuration.Config;
 using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.nVision.Web.Prerequisites;
 using Tallarel.SecurityDashboard.DataContext;
@@ -572,15 +573,15 @@ namespace Tallarel.nVision.Web
                                 DateTimeStyles.None));
                     }
                     
-                }, runScoped: true);
+                }, throwOnError: true);
             }
         }
 
         private static void PerformCustomFilteringInitialization()
         {
-            using (var container = ContainerFactory.CreateHelpDeskContainer(connectProMode: IsConnectProMode()))
+            using (var container = ContainerFactory.CreateHelpDeskContainer(null, connectProMode: IsConnectProMode()))
             {
-                container.RunInScope<IStartupInitializer>(i => i.Initialize(createExampleData: true));
+                container.RunInScope<IStartupInitializer>(i => i.Initialize(force: true));
             }
         }
 
@@ -591,9 +592,9 @@ namespace Tallarel.nVision.Web
 
         private static void CleaningOperation()
         {
-            using (var container = ContainerFactory.CreateHelpDeskContainer(connectProMode: IsConnectProMode()))
+            using (var container = ContainerFactory.CreateHelpDeskContainer(null, connectProMode: IsConnectProMode()))
             {
-                container.RunInScope<CleanUpService>(i => i.StartCleanUp());
+                container.RunInScope<CleanUpService>(i => i.StartCleanUp(), throwOnError: true);
             }
         }
 

@@ -11,6 +11,7 @@ using Tallarel.HelpDesk.Infra;
 using Tallarel.HelpDesk.Domain;
 using Tallarel.Interoperability.DataContext;
 using Tallarel.nVision.Web.Configuration;
+using Config = Tallarel.nVision.Web.Configuration.Config;
 using Tallarel.nVision.Web.DomainCore.Host;
 using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.nVision.Web.HttpHost;
@@ -68,11 +69,11 @@ namespace Tallarel.nVision.Web
             // Help desk is forced off in ConnectPro mode even if settings list it; a missing
             // module list leaves every module off.
             _isHdActive = !_connectProMode && _config.NVisionActiveModules?
-				.IsModuleActiveInApp(NVisionActiveModules.HelpDesk) == true;
+				.IsModuleActiveInApp(NVisionActiveModules.Helpdesk) == true;
             _isBvActive = _config.NVisionActiveModules?
 				.IsModuleActiveInApp(NVisionActiveModules.BusinessView) == true;
             _isSdActive = _config.NVisionActiveModules?
-				.IsModuleActiveInApp(NVisionActiveModules.AdminCenter) == true;
+				.IsModuleActiveInApp(NVisionActiveModules.SecurityDashboard) == true;
 
             // The courier container is created first because the help desk, business view,
             // security dashboard and service containers are all built from it.
@@ -162,11 +163,11 @@ namespace Tallarel.nVision.Web
                 // ends.
                 using (_businessViewContainer.BeginScope())
                 {
-                    var schedulerInitializationService = _businessViewContainer.Resolve<BusinessView.Application.Scheduler.ISchedulerInitializationService>();
+                    var schedulerInitializationService = _businessViewContainer.Resolve<Tallarel.BusinessView.Application.Scheduler.ISchedulerInitializationService>();
                     schedulerInitializationService.Initialize();
                 }
-                _taskHostDisposables.AddAndStart<BusinessView.Scheduler.IDBSchedulerService>(_businessViewContainer);
-                _hostDisposables.AddAndStart<BusinessView.ActivityCompactingHost.IActivityCompactingHost>(_businessViewContainer);
+                _taskHostDisposables.AddAndStart<Tallarel.BusinessView.Scheduler.IDBSchedulerService>(_businessViewContainer);
+                _hostDisposables.AddAndStart<Tallarel.BusinessView.ActivityCompactingHost.IActivityCompactingHost>(_businessViewContainer);
             }
 
             // The service module is always present, so the list is never empty and an HTTP host is
@@ -175,7 +176,7 @@ namespace Tallarel.nVision.Web
             {
                 new ModuleConfig
                 {
-                    ModuleName = nVisionWebModule.Wsrt,
+                    ModuleName = nVisionWebModule.Service,
                     RestApiPath = $"{_config.RestApiPath}/service",
                     Container = _interoperabilityContainer,
                     IsWSServerSupported = false,
@@ -187,7 +188,7 @@ namespace Tallarel.nVision.Web
                 modules.Add(
                 new ModuleConfig
                 {
-                    ModuleName = nVisionWebModule.Activity,
+                    ModuleName = nVisionWebModule.BusinessView,
                     RestApiPath = $"{_config.RestApiPath}/st",
                     Container = _businessViewContainer,
                     IsWSServerSupported = false,

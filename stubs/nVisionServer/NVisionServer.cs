@@ -19,18 +19,44 @@ public static class NVisionServer
     public static async Task Main(string[] args)
     {
         var builder = WebApplication.CreateBuilder(args);
-        var app = Build(builder, builder.Configuration["data"] ?? "nvision-data.json");
+        var dataFile = builder.Configuration["data"] ?? "nvision-data.json";
+        // With --courier <the service's CourierApi_Endpoint> it is also the service's Courier peer.
+        var courier = builder.Configuration["courier"];
+        var peer = courier is null ? null : new CourierPeer(new Uri(courier), dataFile, builder.Configuration["mail"] ?? "mail");
+        var app = Build(builder, dataFile, peer);
+        using var stop = new CancellationTokenSource();
+        var peerRun = peer?.RunAsync(stop.Token) ?? Task.CompletedTask;
         await app.RunAsync();
+        stop.Cancel();
+        await peerRun;
     }
 
     /// <summary>
     /// Builds the server on the given builder; the data file is read again on every call, so a run
     /// may rewrite it while the server is up.
     /// </summary>
-    public static WebApplication Build(WebApplicationBuilder builder, string dataFile)
+    public static WebApplication Build(WebApplicationBuilder builder, string dataFile, CourierPeer? peer = null)
     {
         var app = builder.Build();
         app.UseWebSockets();
+        if (peer is not null)
+        {
+            // Calls one of the service's own Courier modules; the body is the parameters as a JSON array.
+            app.MapPost("/courier/{method}", async (string method, HttpRequest request) =>
+            {
+                var parameters = JArray.Parse(await new StreamReader(request.Body).ReadToEndAsync());
+                try
+                {
+                    var result = await peer.CallAsync(method, parameters, TimeSpan.FromSeconds(30));
+                    return Results.Content(result?.ToString() ?? "null", "application/json");
+                }
+                catch (Exception e)
+                {
+                    return Results.Problem(e.Message, statusCode: StatusCodes.Status502BadGateway);
+                }
+            });
+        }
+
         app.Map("/{**path}", async context =>
         {
             if (!context.WebSockets.IsWebSocketRequest || !context.WebSockets.WebSocketRequestedProtocols.Contains(SubProtocol))

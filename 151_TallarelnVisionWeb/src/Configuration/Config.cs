@@ -124,7 +124,7 @@ namespace Tallarel.nVision.Web.Configuration
 
         int HelpDesk.Domain.Interface.Chat.IChatEventBusConfig.WaitTimeout => int.Parse(ConfigurationManager.AppSettings["ChatEventBus_WaitTimeout"] ?? "60");
 
-        public NVisionActiveModules? NVisionActiveModules => ConfigurationManager.AppSettings["Service_NVisionActiveModules"].Parse();
+        public NVisionActiveModules? NVisionActiveModules => NVisionActiveModulesExtensions.Parse(ConfigurationManager.AppSettings["Service_NVisionActiveModules"]);
 
         public bool ConnectProMode => bool.Parse(ConfigurationManager.AppSettings["Service_ConnectProMode"] ?? "false");
 

@@ -8,7 +8,7 @@ using Castle.Windsor;
 
 namespace Tallarel.nVision.Web.Helpdesk
 {
-    public class UnitOfWorkImpl : UnitOfWorkWithEmailHost 
+    public class UnitOfWorkImpl : UnitOfWorkWithEmailHost, Tallarel.Helpdesk.UnitOfWork.IUnitOfWork
     {
         private readonly RdbmsDataContext _rdbmsDataContext;
         private readonly IReportsGenerator _reportsGenerator;

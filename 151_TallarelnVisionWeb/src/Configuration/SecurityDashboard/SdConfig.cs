@@ -2,7 +2,6 @@ using System.Configuration;
 using Tallarel.Core.DataContext;
 using Tallarel.Core.Domain.Model;
 using Tallarel.Core.Domain.Model.EventBus;
-using Tallarel.nVision.Web.CommandLine;
 using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.SecurityDashboard.RestApiHost;
 
