@@ -64,7 +64,7 @@ namespace Npgsql
                     Statement("ALTER INDEX " + SchemaPrefix(o.Table) + Quote(IndexName(o.Table, o.Name)) + " RENAME TO " + Quote(IndexName(o.Table, o.NewName)));
                     break;
                 case AddForeignKeyOperation o: Generate(o); break;
-                case DropForeignKeyOperation o: Statement("ALTER TABLE " + Table(o.DependentTable) + " DROP CONSTRAINT " + Quote(Cut(o.Name))); break;
+                case DropForeignKeyOperation o: Statement("ALTER TABLE " + Table(o.DependentTable) + " DROP CONSTRAINT IF EXISTS " + Quote(Cut(o.Name))); break;
                 case AddPrimaryKeyOperation o:
                     Statement("ALTER TABLE " + Table(o.Table) + " ADD CONSTRAINT " + Quote(Cut(o.Name)) + " PRIMARY KEY (" + Columns(o.Columns) + ")");
                     break;

@@ -18,6 +18,8 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                         Inheritable = c.Boolean(nullable: false),
                         IsLocked = c.Boolean(nullable: false),
                         IdSupervisor = c.Int(nullable: false),
+                        IsImportedFromActiveDirectory = c.Boolean(nullable: false),
+                        Deleted = c.Boolean(nullable: false),
                     })
                 .PrimaryKey(t => t.Id)
                 .Index(t => t.IdSupervisor, name: "IDX_UserGroup_IdSupervisor");
@@ -31,8 +33,8 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                         UserGroup_Id = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => new { t.User_Id, t.UserGroup_Id })
-                .ForeignKey("businessview.Users", t => t.User_Id, cascadeDelete: false)
                 .Index(t => t.User_Id);
+            AddForeignKey("businessview.UserAllGroups", "User_Id", "businessview.Users", "Id", cascadeDelete: false);
             
             // Both columns reference UserGroups, so each row links two groups. The composite key
             // keeps each ordered pair unique, so (A,B) and (B,A) are separate rows.
@@ -44,10 +46,10 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                         UserGroup_Id1 = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => new { t.UserGroup_Id, t.UserGroup_Id1 })
-                .ForeignKey("businessview.UserGroups", t => t.UserGroup_Id, cascadeDelete: false)
-                .ForeignKey("businessview.UserGroups", t => t.UserGroup_Id1, cascadeDelete: false)
                 .Index(t => t.UserGroup_Id)
                 .Index(t => t.UserGroup_Id1);
+            AddForeignKey("businessview.UserGroupUserGroups", "UserGroup_Id", "businessview.UserGroups", "Id", cascadeDelete: false);
+            AddForeignKey("businessview.UserGroupUserGroups", "UserGroup_Id1", "businessview.UserGroups", "Id", cascadeDelete: false);
             
             // With cascadeDelete off, a user or group cannot be deleted while rows here still
             // point at it; delete those rows first.
@@ -59,10 +61,10 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                         UserGroup_Id = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => new { t.User_Id, t.UserGroup_Id })
-                .ForeignKey("businessview.Users", t => t.User_Id, cascadeDelete: false)
-                .ForeignKey("businessview.UserGroups", t => t.UserGroup_Id, cascadeDelete: false)
                 .Index(t => t.User_Id)
                 .Index(t => t.UserGroup_Id);
+            AddForeignKey("businessview.UserUserGroups", "User_Id", "businessview.Users", "Id", cascadeDelete: false);
+            AddForeignKey("businessview.UserUserGroups", "UserGroup_Id", "businessview.UserGroups", "Id", cascadeDelete: false);
             
         }
         

@@ -22,13 +22,13 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                         Discriminator = c.String(nullable: false, maxLength: 128),
                     })
                 .PrimaryKey(t => t.Id)
-                .ForeignKey("businessview.UserGroups", t => t.GroupId)
                 .ForeignKey("businessview.Applications", t => t.ApplicationId)
                 .ForeignKey("businessview.Websites", t => t.WebsiteId)
                 .Index(t => t.GroupId, name: "IDX_ActivityException_GroupId")
                 .Index(t => t.ApplicationId, name: "IDX_ActivityException_ApplicationId")
                 .Index(t => t.WebsiteId, name: "IDX_ActivityException_WebsiteId")
                 .Index(t => t.Discriminator, name: "IDX_ActivityException_Discriminator");
+            AddForeignKey("businessview.ActivityExceptions", "GroupId", "businessview.UserGroups", "Id");
             
         }
         

@@ -15,13 +15,13 @@ namespace Tallarel.BusinessView.DataContext.Migrations
             // It is not unique, so duplicate rows for the same unit are not rejected.
             CreateTable(
                 "businessview.UserDailyApplicationActivities",
-                c => new { Id = c.Int(nullable: false, identity: true), Application_Id = c.Int(nullable: false), StartOfUnit = c.DateTime(nullable: false), EndOfUnit = c.DateTime(nullable: false), UpdatedInDb = c.DateTime(nullable: false), UserId = c.String(nullable: false), ClientActiveTime = c.Int(nullable: false), ClientIdleTime = c.Int(nullable: false), }).PrimaryKey(t => t.Id).ForeignKey("businessview.Applications", t => t.Application_Id).Index(t => new { t.Application_Id, t.UserId, t.StartOfUnit }, name: "IDX_UserDailyApplicationActivity_ApplicationId_UserId_StartOfUnit");
+                c => new { Id = c.Int(nullable: false, identity: true), Application_Id = c.Int(nullable: false), StartOfUnit = c.DateTime(nullable: false), UserId = c.Int(nullable: false), Titles = c.String(), FirstActivity = c.DateTime(nullable: false), LastActivity = c.DateTime(nullable: false), Duration = c.Int(nullable: false), }).PrimaryKey(t => t.Id).ForeignKey("businessview.Applications", t => t.Application_Id).Index(t => new { t.Application_Id, t.UserId, t.StartOfUnit }, name: "IDX_UserDailyApplicationActivity_ApplicationId_UserId_StartOfUnit");
             
             // Website rows also reference Applications, so each website's time is kept per browser
             // application. ClientIdleTime is nullable here but required in the application table.
             CreateTable(
                 "businessview.UserDailyWebsiteActivities",
-                c => new { Id = c.Int(nullable: false, identity: true), Website_Id = c.Int(nullable: false), StartOfUnit = c.DateTime(nullable: false), EndOfUnit = c.DateTime(nullable: false), UpdatedInDb = c.DateTime(nullable: false), UserId = c.String(nullable: false), Application_Id = c.Int(nullable: false), ClientActiveTime = c.Int(nullable: false), ClientIdleTime = c.Int(), }).PrimaryKey(t => t.Id).ForeignKey("businessview.Applications", t => t.Application_Id).ForeignKey("businessview.Websites", t => t.Website_Id).Index(t => new { t.Website_Id, t.UserId, t.StartOfUnit, t.Application_Id }, name: "IDX_UserDailyWebsiteActivity_WebsiteId_UserId_StartOfUnit_Application_Id");
+                c => new { Id = c.Int(nullable: false, identity: true), Website_Id = c.Int(nullable: false), StartOfUnit = c.DateTime(nullable: false), UserId = c.Int(nullable: false), Application_Id = c.Int(nullable: false), Titles = c.String(), FirstActivity = c.DateTime(nullable: false), LastActivity = c.DateTime(nullable: false), Duration = c.Int(nullable: false), }).PrimaryKey(t => t.Id).ForeignKey("businessview.Applications", t => t.Application_Id).ForeignKey("businessview.Websites", t => t.Website_Id).Index(t => new { t.Website_Id, t.UserId, t.StartOfUnit, t.Application_Id }, name: "IDX_UserDailyWebsiteActivity_WebsiteId_UserId_StartOfUnit_Application_Id");
             
         }
         

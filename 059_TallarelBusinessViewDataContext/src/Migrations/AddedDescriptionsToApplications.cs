@@ -35,7 +35,7 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                         Id = c.Guid(nullable: false),
                         ApplicationId = c.Int(nullable: false),
                         Description = c.String(),
-                        LastUpdated = c.DateTime(nullable: false),
+                        AddedDateTime = c.DateTime(nullable: false),
                     })
                 .PrimaryKey(t => t.Id)
                 .ForeignKey("businessview.Applications", t => t.ApplicationId, cascadeDelete: true)

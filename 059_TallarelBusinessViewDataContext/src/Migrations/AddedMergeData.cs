@@ -20,8 +20,8 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                         UserMerged_Id = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => new { t.User_Id, t.UserMerged_Id })
-                .ForeignKey("businessview.Users", t => t.User_Id, cascadeDelete: true)
                 .Index(t => t.User_Id);
+            AddForeignKey("businessview.UserUserMerged", "User_Id", "businessview.Users", "Id", cascadeDelete: true);
             
             AddColumn("businessview.Users", "Merged", c => c.Boolean(nullable: false, defaultValue: false));
         }

@@ -23,16 +23,14 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                         CreationDateTime = c.DateTime(nullable: false),
                         Status = c.Int(nullable: false),
                         ProcessingDateTime = c.DateTime(),
-                        RejectionReason = c.String(),
-                        RejectionReasonCode = c.String(nullable: false, maxLength: 128),
                         ProcessingUser_Id = c.Int(),
                         Requester_Id = c.Int(nullable: false),
                         Application_Id = c.Int(),
                         Website_Id = c.Int(),
+                        Discriminator = c.String(nullable: false),
+                        ProcessingUserComment = c.String(),
                     })
                 .PrimaryKey(t => t.Id)
-                .ForeignKey("businessview.Users", t => t.ProcessingUser_Id)
-                .ForeignKey("businessview.Users", t => t.Requester_Id)
                 .ForeignKey("businessview.Applications", t => t.Application_Id)
                 .ForeignKey("businessview.Websites", t => t.Website_Id)
                 .Index(t => t.SuggestedProductivity)
@@ -43,6 +41,8 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                 .Index(t => t.Requester_Id)
                 .Index(t => t.Application_Id)
                 .Index(t => t.Website_Id);
+            AddForeignKey("businessview.ProductivitySuggestions", "ProcessingUser_Id", "businessview.Users", "Id");
+            AddForeignKey("businessview.ProductivitySuggestions", "Requester_Id", "businessview.Users", "Id");
             
         }
         

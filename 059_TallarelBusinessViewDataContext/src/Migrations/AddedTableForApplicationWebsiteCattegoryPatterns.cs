@@ -22,7 +22,7 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                         ProductName = c.String(nullable: false, maxLength: 255),
                         Company = c.String(nullable: false, maxLength: 255),
                         CategoryPatternId = c.Guid(nullable: false),
-                        Priority = c.Int(nullable: false),
+                        DefaultProductivityLevel = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => t.Id)
                 .ForeignKey("businessview.CategoryPatterns", t => t.CategoryPatternId, cascadeDelete: true)
@@ -50,7 +50,7 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                         Id = c.Guid(nullable: false, identity: true),
                         Host = c.String(nullable: false, maxLength: 255),
                         CategoryPatternId = c.Guid(nullable: false),
-                        Priority = c.Int(nullable: false),
+                        DefaultProductivityLevel = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => t.Id)
                 .ForeignKey("businessview.CategoryPatterns", t => t.CategoryPatternId, cascadeDelete: true)

@@ -25,18 +25,18 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                 c => new
                     {
                         Id = c.Guid(nullable: false),
-                        AlertType = c.String(),
-                        UtcTimeStamp = c.DateTime(nullable: false),
                         MessageId = c.String(nullable: false, maxLength: 128),
                         From_Id = c.Int(),
                         To_Id = c.Int(),
+                        CreationDate = c.DateTime(nullable: false),
+                        Discriminator = c.String(nullable: false),
                     })
                 .PrimaryKey(t => t.Id)
-                .ForeignKey("businessview.Users", t => t.From_Id)
-                .ForeignKey("businessview.Users", t => t.To_Id)
                 .Index(t => t.MessageId)
                 .Index(t => t.From_Id)
                 .Index(t => t.To_Id);
+            AddForeignKey("businessview.EmailStamps", "From_Id", "businessview.Users", "Id");
+            AddForeignKey("businessview.EmailStamps", "To_Id", "businessview.Users", "Id");
             
         }
         

@@ -16,10 +16,10 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                         CreationDate = c.DateTime(nullable: false),
                         Handled = c.Boolean(nullable: false),
                         HandleTimestamp = c.DateTime(nullable: false),
-                        BusEventJsonData = c.String(),
-                        BusEventJsonType = c.String(),
-                        SourceName = c.String(),
-                        CreationTimestamp = c.Time(nullable: false, precision: 6),
+                        DomainEventPayload = c.String(),
+                        DomainEventType = c.String(),
+                        Exception = c.String(),
+                        SerializationDuration = c.Time(nullable: false, precision: 6),
                     })
                 .PrimaryKey(t => t.Id)
                 .Index(t => new { t.Handled, t.CreationDate }, name: "IDX_Handled")
@@ -34,15 +34,15 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                         EventId = c.Int(nullable: false),
                         CreationDate = c.DateTime(nullable: false),
                         Handled = c.Boolean(nullable: false),
-                        GroupId = c.Int(nullable: false),
-                        Group = c.DateTime(nullable: false),
-                        HandlerGroup = c.String(),
+                        Group = c.Int(nullable: false),
                         HandlerType = c.String(),
-                        HandlerName = c.String(),
-                        Handling = c.String(),
-                        ExecuteAfter = c.DateTime(nullable: false),
-                        CreationTimestamp = c.Time(nullable: false, precision: 6),
-                        HandleTimestamp = c.Time(nullable: false, precision: 6),
+                        DomainEventPayload = c.String(),
+                        DomainEventType = c.String(),
+                        StartTimestamp = c.DateTime(nullable: false),
+                        HandleTimestamp = c.DateTime(nullable: false),
+                        DeserializationDuration = c.Time(nullable: false, precision: 6),
+                        HandlingDuration = c.Time(nullable: false, precision: 6),
+                        Exception = c.String(),
                     })
                 .PrimaryKey(t => t.Id)
                 .ForeignKey("businessview.BusEvents", t => t.EventId)

@@ -28,8 +28,9 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                         OriginalFileName = c.String(nullable: false, maxLength: 256),
                         ProductName = c.String(nullable: false, maxLength: 256),
                         Company = c.String(nullable: false, maxLength: 256),
-                        Unproductive = c.Int(nullable: false),
-                        Known = c.Int(nullable: false),
+                        CategoryId = c.Int(),
+                        FriendlyName = c.String(nullable: false),
+                        Productivity = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => t.Id)
                 .Index(t => new {t.OriginalFileName, t.ProductName, t.Company}, unique: true,
@@ -44,13 +45,12 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                     {
                         Id = c.Int(nullable: false, identity: true),
                         OriginalFileName = c.String(nullable: false, maxLength: 256),
-                        IsUnknownOrigin = c.Boolean(nullable: false),
-                        IsClosedApplication = c.Boolean(nullable: false),
-                        Time = c.DateTime(nullable: false),
-                        Duration = c.Time(nullable: false, precision: 6),
                         ProductName = c.String(nullable: false, maxLength: 256),
                         Company = c.String(nullable: false, maxLength: 256),
-                        AppSource = c.String(nullable: false, maxLength: 512),
+                        Length = c.Time(nullable: false, precision: 6),
+                        StartOf = c.DateTime(nullable: false),
+                        Title = c.String(),
+                        UserId = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => t.Id);
 
@@ -62,13 +62,13 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                     {
                         Id = c.Int(nullable: false, identity: true),
                         OriginalFileName = c.String(nullable: false, maxLength: 256),
-                        IsUnknownOrigin = c.Boolean(nullable: false),
-                        IsClosedApplication = c.Boolean(nullable: false),
-                        Time = c.DateTime(nullable: false),
-                        Duration = c.Time(nullable: false, precision: 6),
-                        Url = c.String(nullable: false, maxLength: 2048),
                         Title = c.String(nullable: false, maxLength: 1024),
-                        Browser = c.String(nullable: false, maxLength: 256),
+                        Company = c.String(),
+                        Host = c.String(nullable: false),
+                        Length = c.Time(nullable: false, precision: 6),
+                        ProductName = c.String(),
+                        StartOf = c.DateTime(nullable: false),
+                        UserId = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => t.Id);
 
@@ -84,9 +84,8 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                         Application_Id = c.Int(nullable: false),
                         UserId = c.Int(nullable: false),
                         StartOfUnit = c.DateTime(nullable: false),
-                        Title = c.String(nullable: false, maxLength: 1024),
                         Duration = c.Int(nullable: false),
-                        ActivityUnitPrimeness = c.Int(nullable: false),
+                        Titles = c.String(nullable: false),
                     })
                 .PrimaryKey(t => t.Id)
                 .ForeignKey("businessview.Applications", t => t.Application_Id)
@@ -101,13 +100,13 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                 c => new
                     {
                         Id = c.Int(nullable: false),
-                        FirstName = c.String(maxLength: 256),
-                        LastName = c.String(maxLength: 256),
                         UserName = c.String(maxLength: 256),
-                        IsDeleted = c.Boolean(nullable: false),
-                        IsOldWindowsUser = c.Boolean(nullable: false),
-                        IsALSync = c.Boolean(nullable: false),
-                        NvisionUserId = c.Int(nullable: false),
+                        Email = c.String(),
+                        FullName = c.String(),
+                        UserRole = c.Int(nullable: false),
+                        Enabled = c.Boolean(nullable: false),
+                        Activated = c.Boolean(nullable: false),
+                        Deleted = c.Boolean(nullable: false),
                     })
                 .PrimaryKey(t => t.Id);
 
@@ -122,10 +121,9 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                         Website_Id = c.Int(nullable: false),
                         UserId = c.Int(nullable: false),
                         StartOfUnit = c.DateTime(nullable: false),
-                        Title = c.String(nullable: false, maxLength: 1024),
                         Duration = c.Int(nullable: false),
                         Application_Id = c.Int(nullable: false),
-                        WebsitePrurposeType = c.Int(),
+                        Titles = c.String(nullable: false),
                     })
                 .PrimaryKey(t => t.Id)
                 .ForeignKey("businessview.Applications", t => t.Application_Id)
@@ -142,10 +140,10 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                 c => new
                     {
                         Id = c.Int(nullable: false, identity: true),
-                        Url = c.String(nullable: false, maxLength: 2048),
                         Host = c.String(nullable: false, maxLength: 2048),
-                        Unproductive = c.Int(nullable: false),
-                        Known = c.Int(nullable: false),
+                        CategoryId = c.Int(),
+                        FriendlyName = c.String(nullable: false),
+                        Productivity = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => t.Id)
                 .Index(t => t.Host, unique: true,

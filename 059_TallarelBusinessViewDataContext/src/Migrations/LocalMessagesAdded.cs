@@ -15,8 +15,8 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                 c => new
                     {
                         Id = c.Guid(nullable: false),
-                        Subject = c.String(),
-                        Created = c.DateTime(nullable: false),
+                        CreationDate = c.DateTime(nullable: false),
+                        OutgoingEmail = c.String(),
                     })
                 .PrimaryKey(t => t.Id);
         }

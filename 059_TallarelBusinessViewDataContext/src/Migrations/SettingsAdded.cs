@@ -14,9 +14,9 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                 c => new
                     {
                         Id = c.Int(nullable: false),
-                        RulesAmount = c.String(),
-                        ShowHelp = c.Boolean(nullable: false),
-                        Language = c.String(),
+                        IsReadOnly = c.Boolean(nullable: false),
+                        Type = c.String(),
+                        Value = c.String(),
                     })
                 .PrimaryKey(t => t.Id);
         }

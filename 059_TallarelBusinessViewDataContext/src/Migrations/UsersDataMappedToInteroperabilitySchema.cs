@@ -19,7 +19,7 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                         Id = c.Guid(nullable: false),
                         UserLanguage = c.String(),
                         UserSettings = c.String(),
-                        User_Id = c.Guid(),
+                        User_Id = c.Int(),
                     })
                 .PrimaryKey(t => t.Id)
                 .ForeignKey("interoperability.Users", t => t.User_Id)

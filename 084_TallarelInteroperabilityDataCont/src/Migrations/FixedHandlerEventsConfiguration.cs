@@ -6,6 +6,7 @@ namespace Tallarel.Interoperability.DataContext.Migrations
     {
         public override void Up()
         {
+            DropForeignKey("interoperability.HandlerEvents", "BusEvent_Id", "interoperability.BusEvents");
             DropIndex("interoperability.HandlerEvents", new[] { "BusEvent_Id" });
             // The copy must run before EventId is dropped, otherwise the values that become the
             // renamed key are lost.
@@ -16,6 +17,7 @@ namespace Tallarel.Interoperability.DataContext.Migrations
             // becomes non-nullable here.
             AlterColumn("interoperability.HandlerEvents", "EventId", c => c.Int(nullable: false));
             CreateIndex("interoperability.HandlerEvents", "EventId");
+            AddForeignKey("interoperability.HandlerEvents", "EventId", "interoperability.BusEvents", "Id");
         }
         
         public override void Down()

@@ -17,10 +17,10 @@ namespace Tallarel.Interoperability.DataContext.Migrations
                         CreationDate = c.DateTime(nullable: false),
                         Handled = c.Boolean(nullable: false),
                         HandleTimestamp = c.DateTime(nullable: false),
-                        EventType = c.String(maxLength: 250, storeType: "varchar"),
-                        Body = c.String(maxLength: 1000, storeType: "varchar"),
-                        MachineName = c.String(storeType: "text"),
-                        DispatcherTimestamp = c.Time(nullable: false, precision: 6),
+                        DomainEventPayload = c.String(),
+                        DomainEventType = c.String(),
+                        Exception = c.String(),
+                        SerializationDuration = c.Time(nullable: false, precision: 6),
                     })
                 .PrimaryKey(t => t.Id);
             
@@ -41,9 +41,9 @@ namespace Tallarel.Interoperability.DataContext.Migrations
                     {
                         Id = c.Int(nullable: false),
                         Name = c.String(maxLength: 100, storeType: "varchar"),
-                        ApiKey = c.Int(),
-                        Blocked = c.Boolean(nullable: false),
-                        Guid = c.Guid(),
+                        Department_Id = c.Int(),
+                        AgentId = c.Guid(),
+                        IsVncEnabled = c.Boolean(nullable: false),
                         Deleted = c.Boolean(nullable: false),
                     })
                 .PrimaryKey(t => t.Id);
@@ -58,15 +58,14 @@ namespace Tallarel.Interoperability.DataContext.Migrations
                         Group = c.Int(nullable: false),
                         CreationDate = c.DateTime(nullable: false),
                         Handled = c.Boolean(nullable: false),
-                        UserId = c.Int(nullable: false),
+                        HandlerType = c.String(),
+                        DomainEventPayload = c.String(),
+                        DomainEventType = c.String(),
+                        StartTimestamp = c.DateTime(nullable: false),
                         HandleTimestamp = c.DateTime(nullable: false),
-                        ClientIPAddress = c.String(maxLength: 250, storeType: "varchar"),
-                        DeviceType = c.String(maxLength: 5, storeType: "varchar"),
-                        EventType = c.String(maxLength: 250, storeType: "varchar"),
-                        Body = c.String(maxLength: 1000, storeType: "varchar"),
-                        EventDate = c.DateTime(nullable: false),
-                        DispatcherTimestamp = c.Time(nullable: false, precision: 6),
-                        HandlerTimestamp = c.Time(nullable: false, precision: 6),
+                        DeserializationDuration = c.Time(nullable: false, precision: 6),
+                        HandlingDuration = c.Time(nullable: false, precision: 6),
+                        Exception = c.String(),
                         EventId = c.Int(nullable: false),
                         BusEvent_Id = c.Int(),
                     })
@@ -82,11 +81,11 @@ namespace Tallarel.Interoperability.DataContext.Migrations
                     {
                         Id = c.Int(nullable: false),
                         Name = c.String(maxLength: 100, storeType: "varchar"),
-                        Email = c.String(maxLength: 100, storeType: "varchar"),
+                        Description = c.String(),
                         Deleted = c.Boolean(nullable: false),
-                        Blocked = c.Boolean(nullable: false),
+                        HasSupervisorAccessToProductivity = c.Boolean(nullable: false),
+                        IsImportedFromActiveDirectory = c.Boolean(nullable: false),
                         IdSupervisor = c.Int(),
-                        SendEmails = c.Boolean(nullable: false),
                     })
                 .PrimaryKey(t => t.Id)
                 .Index(t => t.IdSupervisor, name: "IDX_UserGroup_IdSupervisor");
@@ -99,24 +98,24 @@ namespace Tallarel.Interoperability.DataContext.Migrations
                 c => new
                     {
                         Id = c.Int(nullable: false),
-                        Name = c.String(maxLength: 100, storeType: "varchar"),
-                        Email = c.String(maxLength: 100, storeType: "varchar"),
-                        Login = c.String(maxLength: 100, storeType: "varchar"),
-                        PrimaryPosition = c.Int(nullable: false),
-                        SecondaryPosition = c.Int(nullable: false),
-                        Paried = c.Boolean(nullable: false),
-                        MobileDevice = c.Boolean(nullable: false),
+                        UserName = c.String(),
+                        FullName = c.String(),
+                        Email = c.String(),
+                        UserRoleHd = c.Int(nullable: false),
+                        UserRoleBv = c.Int(nullable: false),
                         Deleted = c.Boolean(nullable: false),
-                        ConfigurationProfile = c.String(maxLength: 100, storeType: "varchar"),
-                        ResourceAllocation_IsUser = c.Boolean(nullable: false),
+                        Activated = c.Boolean(nullable: false),
+                        Enabled = c.Boolean(nullable: false),
+                        ActivationToken = c.String(),
+                        IsImportedFromActiveDirectory = c.Boolean(nullable: false),
                         IdSupervisor = c.Int(),
-                        ResourceAllocation_AllocatedReportType = c.String(maxLength: 100, storeType: "varchar"),
-                        Phone = c.String(maxLength: 100, storeType: "varchar"),
-                        Description = c.String(maxLength: 100, storeType: "varchar"),
-                        ResourceAllocation_Global = c.Boolean(nullable: false),
-                        ResourceAllocation_ScheduledLocation = c.Int(nullable: false),
-                        HideViolationsFromSubordinated = c.Boolean(nullable: false),
-                        Blocked = c.Boolean(nullable: false),
+                        JobTitle = c.String(),
+                        PhoneNumber = c.String(),
+                        MobilePhone = c.String(),
+                        Merged = c.Boolean(nullable: false),
+                        ChatPermission = c.Int(nullable: false),
+                        AccessDeniedToOthersUsers = c.Boolean(nullable: false),
+                        HasAccessToSmartTime = c.Boolean(nullable: false),
                     })
                 .PrimaryKey(t => t.Id);
             
