@@ -8,10 +8,10 @@ namespace Tallarel.nVisionDotNet.Interoperability.Domain.Enums
         Full,
         OnlySupport,
         Denied,
-        Deny,
         Admin,
         Read,
-        ChatUsersWithRoles,
-        ChatAllUsers,
+        Deny = Denied,
+        ChatUsersWithRoles = OnlySupport,
+        ChatAllUsers = Full,
     }
 }

@@ -10,7 +10,7 @@ namespace Tallarel.nVisionDotNet.Interoperability.Domain.Enums
         Admin,
         NoAccess,
         Hidden,
-        Deny,
+        Deny = NoAccess,
         HdStaff = Agent,
         HdAdmin = Admin,
     }

@@ -9,9 +9,9 @@ namespace Tallarel.nVisionDotNet.Interoperability.Domain.Enums
         Operator,
         NoAccess,
         Reserved1,
-        Deny,
-        Viewer,
-        NotSet,
+        Deny = NoAccess,
+        Viewer = NoAccess,
+        NotSet = NoAccess,
         ReportAdmin = Admin,
         ReportOperator = Operator,
     }

@@ -1,12 +1,12 @@
 namespace Tallarel.nVisionDotNet.Interoperability.Domain.Enums
 {
     /// <summary>
-    /// This enum has a single member, so its default value is Admin.
+    /// Admin is the first member, so it is the default value.
     /// </summary>
     public enum UserRoleSd
     {
         Admin,
         NoAccess,
-        NotSet,
+        NotSet = NoAccess,
     }
 }

@@ -7,8 +7,8 @@ namespace Tallarel.nVisionDotNet.Interoperability.Domain.Enums
     {
 		EndUser,
         Admin,
-        Janitor,
-        Manager,
+        Janitor = EndUser,
+        Manager = Admin,
         StAdmin = Admin,
     }
 }

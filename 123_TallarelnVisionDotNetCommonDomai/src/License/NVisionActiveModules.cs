@@ -14,11 +14,11 @@ public enum NVisionActiveModules
     BusinessView = 1 << 1,
     Helpdesk = 1 << 2,
     SecurityDashboard = 1 << 4,
-    TechnicianCenter = 1 << 5,
-    DesktopTimeClock = 1 << 6,
-    AdministratorCenter = 1 << 7,
-    SmartTime = 1 << 8,
-    AdminCenter = AdministratorCenter,
+    SmartTime = 1 << 5,
+    AdminCenter = SecurityDashboard,
+    TechnicianCenter = Helpdesk,
+    DesktopTimeClock = SmartTime,
+    AdministratorCenter = AdminCenter,
 
-    All = BusinessView | Helpdesk | SecurityDashboard | TechnicianCenter | DesktopTimeClock | AdministratorCenter | SmartTime,
+    All = BusinessView | Helpdesk | SecurityDashboard | SmartTime,
 }

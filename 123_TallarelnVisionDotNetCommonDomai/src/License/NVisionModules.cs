@@ -6,7 +6,7 @@ public enum NVisionModules
     None = 0,
 
     /// <summary>
-    /// Each module takes one bit from 0 to 5; All must be extended when a module is added.
+    /// Each module takes one bit from 0 to 12; All must be extended when a module is added.
     /// </summary>
     Network = 1 << 0,
     Inventory = 1 << 1,

@@ -17,13 +17,25 @@ public sealed class InteroperabilityApiTests(RunningApp app)
         Assert.Equal(HttpStatusCode.Forbidden, wrong.StatusCode);
         var signIn = await app.Client.PostAsJsonAsync("api/authentication", new { login = "admin", password = "secret", domain = "local" });
         Assert.Equal(HttpStatusCode.Created, signIn.StatusCode);
-        Assert.Equal(RunningApp.Token, (string?)(await RunningApp.Json(signIn))["id"]);
+        var session = (string)(await RunningApp.Json(signIn))["id"]!;
+        Assert.Equal(1, await app.Scalar<int>("select public.get_session_user_id($1)", session));
+        var signOut = new HttpRequestMessage(HttpMethod.Delete, $"api/authentication/{session}") { Headers = { Authorization = new("Bearer", session) } };
+        Assert.Equal(HttpStatusCode.NoContent, (await app.Client.SendAsync(signOut)).StatusCode);
+        Assert.Equal(0L, await app.Scalar<long>("select count(*) from public.sessions where token = $1", session));
 
         var me = await RunningApp.Json(await app.Client.GetAsync("api/users/me"));
         Assert.Equal(1, (int)me["id"]!);
         Assert.Equal("Anna Admin", await app.Scalar<string>("""select "FullName" from interoperability."Users" where "Id" = 1"""));
+        Assert.Equal("2,0", await app.Scalar<string>("""select string_agg("UserRoleNv"::text, ',' order by "Id") from interoperability."Users" """));
 
         Assert.Equal(1L, await app.Scalar<long>("""select count(*) from interoperability."UserAllGroups" where "User_Id" = 1 and "UserGroup_Id" = 10"""));
+        var groupsResponse = await app.Client.GetAsync("api/user-groups?offset=0&limit=10&order.name=Asc&filter.search.caseSensitive=false&filter.search.fields.name=admin");
+        Assert.True(groupsResponse.IsSuccessStatusCode, await groupsResponse.Content.ReadAsStringAsync());
+        var groups = await RunningApp.Json(groupsResponse);
+        Assert.Equal("Administrators", (string?)groups["items"]![0]!["name"]);
+        var endUser = (string)(await RunningApp.Json(await app.Client.PostAsJsonAsync("api/authentication", new { login = "eve", password = "secret", domain = "local" })))["id"]!;
+        var endUserGroups = new HttpRequestMessage(HttpMethod.Get, "api/user-groups") { Headers = { Authorization = new("Bearer", endUser) } };
+        Assert.Equal(HttpStatusCode.Forbidden, (await app.Client.SendAsync(endUserGroups)).StatusCode);
 
         var put = await app.Client.PutAsJsonAsync("api/users/me/settings/theme", new { value = "dark" });
         Assert.True(put.IsSuccessStatusCode, await put.Content.ReadAsStringAsync());

@@ -12,13 +12,12 @@ namespace Tallarel.nVisionDotNet.WebApi.Tests.Api;
 
 /// <summary>
 /// The Web API as its Program.Main starts it, on a loopback port, against a database of its own
-/// (created with nVision's public objects, dropped at the end) and the nVision server stand-in,
-/// which answers from nvision-data.json beside it with the database settings filled in.
+/// (dropped at the end) and the nVision server stand-in, which answers from nvision-data.json
+/// beside it with the database settings filled in and creates nVision's public objects there.
+/// The client is signed in as the sample administrator.
 /// </summary>
 public sealed class RunningApp : IAsyncLifetime
 {
-    public const string Token = "session-admin";
-
     private readonly string _database = $"nvision_webapi_{Guid.NewGuid():N}";
     private readonly NpgsqlConnectionStringBuilder _server = new(
         Environment.GetEnvironmentVariable("TALLAREL_TEST_DB")
@@ -26,7 +25,8 @@ public sealed class RunningApp : IAsyncLifetime
 
     private WebApplication? _standIn;
 
-    public HttpClient Client { get; } = new();
+    /// <summary>Signs in by its bearer header only: the session cookies that sign-in answers set are not kept.</summary>
+    public HttpClient Client { get; } = new(new HttpClientHandler { UseCookies = false });
 
     public string DataFile { get; } = Path.Combine(Path.GetTempPath(), $"nvision-data-{Guid.NewGuid():N}.json");
 
@@ -38,13 +38,6 @@ public sealed class RunningApp : IAsyncLifetime
         {
             await server.OpenAsync();
             await new NpgsqlCommand($"create database {_database}", server).ExecuteNonQueryAsync();
-        }
-
-        await using (var db = Db())
-        {
-            await db.OpenAsync();
-            await new NpgsqlCommand(await File.ReadAllTextAsync(Path.Combine(AppContext.BaseDirectory, "sql", "nvision-public.sql")), db).ExecuteNonQueryAsync();
-            await new NpgsqlCommand($"insert into public.sessions values ('{Token}', 1)", db).ExecuteNonQueryAsync();
         }
 
         var data = JsonNode.Parse(await File.ReadAllTextAsync(Path.Combine(AppContext.BaseDirectory, "nvision-data.json")))!;
@@ -80,7 +73,8 @@ public sealed class RunningApp : IAsyncLifetime
                 if (await Scalar<long>("""select count(*) from interoperability."Users" where "Id" = 1 and "Modules" <> 0""") == 1
                     && (await Client.GetAsync("api/domains")).IsSuccessStatusCode)
                 {
-                    Client.DefaultRequestHeaders.Authorization = new("Bearer", Token);
+                    var signIn = await Client.PostAsJsonAsync("api/authentication", new { login = "admin", password = "secret", domain = "local" });
+                    Client.DefaultRequestHeaders.Authorization = new("Bearer", (string)(await Json(signIn))["id"]!);
                     return;
                 }
             }
@@ -102,6 +96,21 @@ public sealed class RunningApp : IAsyncLifetime
         foreach (var value in values) command.Parameters.Add(new NpgsqlParameter { Value = value });
         var result = await command.ExecuteScalarAsync();
         return result is null or DBNull ? default : (T)result;
+    }
+
+    /// <summary>
+    /// Waits up to ten seconds for the query to answer the expected value: what the app stores
+    /// after the nVision server told it of a change.
+    /// </summary>
+    public async Task<T> Until<T>(string sql, T expected, params object[] values)
+    {
+        for (var i = 0; i < 40 && !Equals(await Scalar<T>(sql, values), expected); i++)
+        {
+            await Task.Delay(250);
+        }
+
+        Assert.Equal(expected, await Scalar<T>(sql, values));
+        return expected;
     }
 
     public static async Task<JsonNode> Json(HttpResponseMessage response)
