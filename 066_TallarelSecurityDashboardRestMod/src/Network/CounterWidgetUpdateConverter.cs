@@ -6,6 +6,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard.Network;
 using Tallarel.SecurityDashboard.RestModels.Widget.Network;
 using System;
 using System.Linq;
+using CounterWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Network.CounterWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
 {
@@ -29,7 +30,7 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
             // hour or one day.
             Require.IsTrue(new[] { 900, 3600, 86400 }.Contains(restModel.DisplayRange), () =>
                  new ArgumentException<UpdateCounterWidget>($"Value {restModel.DisplayRange} is invalid for DisplayRange!",
-                   ExceptionType.ClientError));
+                   ExceptionType.Undefined));
 
             // The cast assumes the key belongs to a CounterWidget; any other widget type throws
             // InvalidCastException.
