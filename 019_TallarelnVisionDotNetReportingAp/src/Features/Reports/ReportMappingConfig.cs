@@ -9,9 +9,31 @@ namespace Tallarel.nVisionDotNet.Reporting.App.Features.Reports;
 
 public class ReportMappingConfig : IRegister
 {
+    /// <summary>
+    /// The creator comes from the user row, the error codes from the stored error texts, and a
+    /// report's parameters from their stored snapshots.
+    /// </summary>
     public void Register(TypeAdapterConfig config)
     {
+        config.ForType<Report, ReportListItemDto>()
+            .Map(dst => dst.CreatedBy, src => src.CreatedByUser)
+            .Map(dst => dst.GenerationErrorCode, src => MapGenerationErrorCode(src.GenerationErrorMessage))
+            .Map(dst => dst.DeliveryErrorCode, src => MapDeliveryErrorCode(src.DeliveryErrorMessage));
+
+        config.ForType<Report, ReportDto>()
+            .Map(dst => dst.CreatedBy, src => src.CreatedByUser)
+            .Map(dst => dst.GenerationErrorCode, src => MapGenerationErrorCode(src.GenerationErrorMessage))
+            .Map(dst => dst.DeliveryErrorCode, src => MapDeliveryErrorCode(src.DeliveryErrorMessage))
+            .Map(dst => dst.Parameters, src => src.ParametersJson.DeserializeParameterSnapshots(null, false));
     }
+
+    public static ReportGenerationErrorCode? MapGenerationErrorCode(string? generationErrorMessage) => generationErrorMessage switch
+    {
+        null => null,
+        ReportGenerationErrorMessages.Timeout => ReportGenerationErrorCode.Timeout,
+        ReportGenerationErrorMessages.MemoryLimitExceeded => ReportGenerationErrorCode.MemoryLimitExceeded,
+        _ => ReportGenerationErrorCode.UnexpectedError
+    };
 
     /// <summary>
     /// Matches exact delivery error texts; any change to their wording falls through to None, not

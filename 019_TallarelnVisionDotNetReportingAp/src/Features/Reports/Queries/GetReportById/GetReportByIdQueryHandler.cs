@@ -34,6 +34,7 @@ public sealed class GetReportByIdQueryHandler(INVisionDbContext dbContext, IUser
                     .ThenInclude(x => x.Space)
             .Include(x => x.Schedule)
             .Include(x => x.File)
+            .Include(x => x.CreatedByUser)
             .AsNoTrackingWithIdentityResolution()
             .AsSplitQuery()
             .FirstOrDefaultAsync(x => x.Id == request.Id, cancellationToken);

@@ -1,0 +1,1 @@
+create or replace view report.alerts as select * from public.alerts;

@@ -1,0 +1,1 @@
+create or replace view report.application_categories as select * from public.application_categories;

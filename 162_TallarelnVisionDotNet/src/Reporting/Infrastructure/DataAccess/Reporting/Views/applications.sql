@@ -1,0 +1,1 @@
+create or replace view report.applications as select * from public.applications;

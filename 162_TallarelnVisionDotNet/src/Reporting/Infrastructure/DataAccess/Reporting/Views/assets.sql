@@ -1,0 +1,1 @@
+create or replace view report.assets as select * from public.assets;

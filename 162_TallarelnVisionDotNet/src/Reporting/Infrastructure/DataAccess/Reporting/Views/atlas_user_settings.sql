@@ -1,0 +1,1 @@
+create or replace view report.atlas_user_settings as select * from public.atlas_user_settings;

@@ -1,0 +1,1 @@
+create or replace view report.dataguard_files as select * from public.dataguard_files;

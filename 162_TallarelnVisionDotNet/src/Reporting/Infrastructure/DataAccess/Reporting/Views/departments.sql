@@ -1,0 +1,1 @@
+create or replace view report.departments as select * from interoperability."Departments";

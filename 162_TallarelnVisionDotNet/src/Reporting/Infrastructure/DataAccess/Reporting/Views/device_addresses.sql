@@ -1,0 +1,1 @@
+create or replace view report.device_addresses as select * from public.addresses;

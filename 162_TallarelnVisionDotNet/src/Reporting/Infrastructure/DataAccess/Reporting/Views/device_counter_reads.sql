@@ -1,0 +1,1 @@
+create or replace view report.device_counter_reads as select * from public.device_counter_reads;

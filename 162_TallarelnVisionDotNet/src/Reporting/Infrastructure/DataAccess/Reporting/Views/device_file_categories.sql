@@ -1,0 +1,1 @@
+create or replace view report.device_file_categories as select * from public.device_file_categories;

@@ -1,0 +1,1 @@
+create or replace view report.device_hardware as select * from public.hardwareinventory;

@@ -1,0 +1,1 @@
+create or replace view report.device_services as select * from public.device_services;

@@ -1,0 +1,1 @@
+create or replace view report.device_types as select * from public.hosttypes;

@@ -1,0 +1,1 @@
+create or replace view report.devices as select * from interoperability."Devices";

@@ -1,0 +1,1 @@
+create or replace view report.licenses as select * from public.licenses;

@@ -1,0 +1,1 @@
+create or replace view report.map_types as select * from public.map_types;

@@ -1,0 +1,1 @@
+create or replace view report.maps as select * from public.maps;

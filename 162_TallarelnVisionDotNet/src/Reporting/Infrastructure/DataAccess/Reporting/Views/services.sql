@@ -1,0 +1,1 @@
+create or replace view report.services as select * from public.services;

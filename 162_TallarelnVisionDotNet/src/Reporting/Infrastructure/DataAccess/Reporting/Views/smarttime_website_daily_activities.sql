@@ -1,0 +1,1 @@
+create or replace view report.smarttime_website_daily_activities as select * from public.smarttime_website_daily_activities;

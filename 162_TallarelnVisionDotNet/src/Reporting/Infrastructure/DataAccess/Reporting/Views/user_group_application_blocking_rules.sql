@@ -1,0 +1,1 @@
+create or replace view report.user_group_application_blocking_rules as select * from public.user_group_application_blocking_rules;

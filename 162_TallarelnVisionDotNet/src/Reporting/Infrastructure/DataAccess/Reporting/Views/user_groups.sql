@@ -1,0 +1,1 @@
+create or replace view report.user_groups as select * from interoperability."UserGroups";

@@ -1,0 +1,1 @@
+create or replace view report.users as select * from interoperability."Users";
