@@ -6,6 +6,7 @@ using Tallarel.SecurityDashboard.DomainModel.Dashboard.Network;
 using Tallarel.SecurityDashboard.RestModels.Widget.Network;
 using System;
 using System.Linq;
+using ServiceResponseTimeWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.Network.ServiceResponseTimeWidget;
 
 namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
 {
@@ -29,7 +30,7 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Network
             // the devices context.
             Require.IsTrue(new[] { 900, 3600, 86400 }.Contains(restModel.DisplayRange), () =>
                   new ArgumentException<UpdateServiceResponseTimeWidget>($"Value {restModel.DisplayRange} is invalid for DisplayRange!",
-                      ExceptionType.ClientError));
+                      ExceptionType.Undefined));
 
             // Cast assumes the key names a ServiceResponseTimeWidget; another widget type throws
             // InvalidCastException.
