@@ -11,7 +11,8 @@
 // schema (sql/*.sql) in the database its configuration names, writes the data file's "companies"
 // and "hosts" into it, answers sign-in against the file's "logins" with a new session row,
 // and serves and changes departments and devices in those tables, telling connected clients
-// (NotifyDepartmentChanged, NotifyDeviceChanged) as nVision does.
+// (NotifyDepartmentChanged, NotifyDeviceChanged) as nVision does. Mail is sent by writing each
+// message to the folder "<data file>.mail".
 using System.Collections.Concurrent;
 using System.Net.WebSockets;
 using Newtonsoft.Json.Linq;
@@ -87,6 +88,7 @@ public static class NVisionServer
             "authentication" => ["LoginUser", "Logout"],
             "departments" => ["Get", "Add", "Edit", "Delete"],
             "devices" => ["GetDevices", "GetDeviceById", "MoveToDepartment"],
+            "mail" => ["Send", "GetStatus"],
             _ => [],
         });
         return methods.Distinct();
@@ -124,6 +126,10 @@ public static class NVisionServer
                     return new JObject { ["List"] = await database.Devices(null) };
                 case ("devices", "GetDeviceById"):
                     return (await database.Devices((int)first!)).FirstOrDefault();
+                case ("mail", "Send"):
+                    return Send(first!);
+                case ("mail", "GetStatus"):
+                    return new JArray(first!.Select(id => new JObject { ["EmailId"] = id, ["Status"] = File.Exists(MailFile((string)id!)) ? 1 : 3 }));
                 case ("devices", "MoveToDepartment"):
                     await database.MoveDevice((int)first!["DeviceId"]!, (int)first["DepartmentId"]!);
                     await notify("devices", "NotifyDeviceChanged", new { DeviceId = (int)first["DeviceId"]! });
@@ -143,6 +149,22 @@ public static class NVisionServer
 
             return answer is null || answer.Type == JTokenType.Null ? null : answer;
         }
+
+        /// <summary>
+        /// Sends an e-mail by writing it, attachments included, to the mail folder beside the data
+        /// file (one JSON file per message, named by its id); a message with no recipient is refused.
+        /// </summary>
+        private JObject Send(JToken request)
+        {
+            if (string.IsNullOrWhiteSpace((string?)request["To"])) return new JObject { ["Result"] = false, ["ErrorCode"] = "NoRecipients" };
+
+            var id = Guid.NewGuid().ToString("N");
+            Directory.CreateDirectory(Path.GetDirectoryName(MailFile(id))!);
+            File.WriteAllText(MailFile(id), request.ToString());
+            return new JObject { ["Result"] = true, ["EmailId"] = id };
+        }
+
+        private string MailFile(string id) => Path.Combine($"{dataFile}.mail", $"{id}.json");
 
         private Task DepartmentChanged(int id) => notify("departments", "NotifyDepartmentChanged", new { DepartmentId = id });
 

@@ -120,6 +120,7 @@ public sealed class RunningApp : IAsyncLifetime
     {
         if (_standIn is not null) await _standIn.DisposeAsync();
         File.Delete(DataFile);
+        if (Directory.Exists($"{DataFile}.mail")) Directory.Delete($"{DataFile}.mail", true);
         await using var server = new NpgsqlConnection(_server.ConnectionString);
         await server.OpenAsync();
         await new NpgsqlCommand($"drop database if exists {_database} with (force)", server).ExecuteNonQueryAsync();

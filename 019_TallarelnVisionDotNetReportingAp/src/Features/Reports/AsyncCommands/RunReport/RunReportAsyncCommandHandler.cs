@@ -74,7 +74,7 @@ public sealed class RunReportAsyncCommandHandler(
             await commandScheduler.ScheduleAsync(new DeliverReportAsyncCommand
             {
                 ReportId = report.Id
-            }, null, null, $"report_delivery_{report.Id:N}");
+            });
         }
         catch (Exception exception)
         {
