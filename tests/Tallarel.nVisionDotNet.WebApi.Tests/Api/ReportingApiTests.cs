@@ -31,6 +31,7 @@ public sealed class ReportingApiTests(RunningApp app)
         Assert.Equal(HttpStatusCode.Created, folder.StatusCode);
         Assert.Equal(spaceId, await app.Scalar<Guid>("""select "SpaceId" from dotnet."ReportTemplateFolders" where "Name" = 'Weekly'"""));
         Assert.Contains("Weekly", await app.Client.GetStringAsync($"api/report-template-spaces/{spaceId}/folders"));
+        Assert.Equal("Weekly", (string?)(await RunningApp.Json(await app.Client.GetAsync($"api/report-template-spaces/{spaceId}")))["folders"]![0]!["name"]);
 
         var parameterSet = await app.Client.PostAsJsonAsync($"api/report-templates/{templateId}/parameter-sets", new { templateId, name = "All devices", parameters = Array.Empty<object>() });
         Assert.Equal(HttpStatusCode.Created, parameterSet.StatusCode);

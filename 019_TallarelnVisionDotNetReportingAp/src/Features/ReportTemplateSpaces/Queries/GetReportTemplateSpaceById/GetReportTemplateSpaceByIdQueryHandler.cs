@@ -13,7 +13,10 @@ using Tallarel.nVisionDotNet.Domain.ReportParameterSets;
 using Tallarel.nVisionDotNet.Domain.ReportSchedules;
 using Tallarel.nVisionDotNet.Domain.ReportTemplateFolders;
 using Tallarel.nVisionDotNet.Domain.ReportTemplates;
+using Tallarel.nVisionDotNet.Reporting.App.Extensions;
+using Tallarel.nVisionDotNet.Reporting.Contracts.Users;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Logging;
 
 namespace Tallarel.nVisionDotNet.Reporting.App.Features.ReportTemplateSpaces.Queries.GetReportTemplateSpaceById;
 
@@ -25,12 +28,15 @@ public sealed class GetReportTemplateSpaceByIdQueryHandler(
     INVisionDbContext dbContext,
     IUserPermissionService userPermissionService,
     IReportScheduleMapService scheduleMapper,
-    IMapper mapper) : IQueryHandler<GetReportTemplateSpaceByIdQuery, ReportTemplateSpaceDto>
+    IMapper mapper,
+    ILogger<GetReportTemplateSpaceByIdQueryHandler> logger) : IQueryHandler<GetReportTemplateSpaceByIdQuery, ReportTemplateSpaceDto>
 {
     public async Task<ReportTemplateSpaceDto> Handle(GetReportTemplateSpaceByIdQuery request, CancellationToken cancellationToken)
     {
         var space = await dbContext.ReportTemplateSpaces
             .Include(x => x.UserGroups)
+            .Include(x => x.CreatedByUser)
+            .Include(x => x.UpdatedByUser)
             .FirstOrDefaultAsync(x => x.Id == request.Id, cancellationToken);
 
         // A missing space and one the user may not access both raise the same not-found error, so
@@ -39,7 +45,7 @@ public sealed class GetReportTemplateSpaceByIdQueryHandler(
         {
             throw new NotFoundException(
                 request.Id,
-                Contracts.Common.ErrorCode.NVD211213_SubjectDatabaseObject_NotFound,
+                Contracts.Common.ErrorCode.ReportTemplateSpaceNotFound,
                 $"Report template space with ID {request.Id} not found.");
         }
 
@@ -51,11 +57,15 @@ public sealed class GetReportTemplateSpaceByIdQueryHandler(
             .ToListAsync(cancellationToken);
 
         var templates = await dbContext.ReportTemplates
+            .Include(x => x.CreatedByUser)
+            .Include(x => x.UpdatedByUser)
             .Where(x => x.Folder.SpaceId == request.Id)
             .OrderBy(x => x.Name)
             .ToListAsync(cancellationToken);
 
         var parameters = await dbContext.ReportParameterSets
+            .Include(x => x.CreatedByUser)
+            .Include(x => x.UpdatedByUser)
             .Where(x => x.Template.Folder.SpaceId == request.Id)
             .OrderBy(x => x.Name)
             .ToListAsync(cancellationToken);
@@ -124,38 +134,22 @@ public sealed class GetReportTemplateSpaceByIdQueryHandler(
             {
                 Id = x.Id,
                 Name = x.Name,
-                Type = (byte)x.Type,
-                Description = x.Description,
+                Parameters = x.ParametersJson.DeserializeParameter(logger, false),
+                ParametersMismatch = x.ParametersSchemaVersion != template.ParametersSchemaVersion,
+                CreatedDate = x.CreatedDate,
+                CreatedBy = mapper.Map<UserDto>(x.CreatedByUser),
+                UpdatedDate = x.UpdatedDate,
+                UpdatedBy = mapper.Map<UserDto>(x.UpdatedByUser),
             }).ToList();
 
         var schedulesDto = new List<ReportScheduleDto>();
-        // The schedule and parameter lists of the whole space are passed along, so the mapper can
-        // look up related items without querying again.
         foreach (var schedule in schedules.Where(x => x.TemplateId == template.Id).ToList())
         {
-            schedulesDto.Add(await scheduleMapper.MapToScheduleDto(schedule, CancellationToken.None, schedules, parameters));
+            schedulesDto.Add(await scheduleMapper.MapAsync(schedule, CancellationToken.None));
         }
 
-        return new ReportTemplateTreeDto
-        {
-            Id = template.Id,
-            Name = template.Name,
-            IsExternal = template.IsExternal,
-            GenerateForEmptyResult = template.GenerateForEmptyResult,
-            FolderId = template.FolderId,
-            GenerateForEmptyResultOptionEnabled = await dbContext.ReportTemplateVariables.AnyAsync(x => x.TemplateId == template.Id && x.Name == WellKnownTemplateVariableNames.SubjectCount),
-            ParameterSets = parametersDto,
-            Schedules = schedulesDto,
-            CanEdit = !template.Folder.IsPredefined,
-            CanMove = !template.Folder.IsPredefined,
-            CanDelete = !template.Folder.IsPredefined,
-            AllowOutputTypeCsv = template.AllowOutputTypeCsv,
-            AllowOutputTypeHtml = template.AllowOutputTypeHtml,
-            AllowOutputTypeJson = template.AllowOutputTypeJson,
-            AllowOutputTypePdf = template.AllowOutputTypePdf,
-            AllowOutputTypeXml = template.AllowOutputTypeXml,
-            AllowOutputTypeXlsx = template.AllowOutputTypeXlsx,
-            AllowOutputTypePlainText = template.AllowOutputTypePlainText,
-        };
+        var templateDto = mapper.Map<ReportTemplateTreeDto>((template, schedulesDto, parametersDto));
+        templateDto.CanEdit = templateDto.CanMove = templateDto.CanDelete = !template.Folder.IsPredefined;
+        return templateDto;
     }
 }
