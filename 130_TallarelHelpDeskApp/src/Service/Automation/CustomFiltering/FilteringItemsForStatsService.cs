@@ -113,7 +113,7 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering
                     return t == typeof (SubjectFilter);
                 case NotificationFilterType.Importance:
                     return t == typeof (ImportanceFilter);
-                case NotificationFilterType.CreateionDate:
+                case NotificationFilterType.Date:
                     return t == typeof (DateFilter);
             }
             throw new ArgumentOutOfRangeException("NotificationFilterType", filterType.ToString());

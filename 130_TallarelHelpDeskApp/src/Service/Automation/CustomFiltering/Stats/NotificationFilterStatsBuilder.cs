@@ -39,13 +39,13 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
             // in the group; options of any other class are skipped by OfType.
             switch (_filterGroup.Key.NotificationFilterType)
             {
-                case NotificationFilterType.SubjectType:
+                case NotificationFilterType.Subject:
                     // The group's own filter type is passed in, so the counts come from items
                     // matched by the other active conditions. That keeps each option's count
                     // meaningful while options of this group are selected.
                     var subjectStats =
                         new FilteringItemsForStatsService<Notification>(_notificationRepository)
-                            .GetItems(_conditions, _filters, NotificationFilterType.SubjectType)
+                            .GetItems(_conditions, _filters, NotificationFilterType.Subject)
                             .GroupBy(n => n.Subject)
                             .Select(grouping => new
                             {
