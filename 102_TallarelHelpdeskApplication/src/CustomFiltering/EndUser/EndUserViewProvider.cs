@@ -24,9 +24,9 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering.EndUser
       {
          return new[]
          {
-            ViewType.TicketsAssignedToEndUser,
+            ViewType.MyTickets,
             ViewType.WatchedTickets,
-            ViewType.TicketsWaitingForMyApprovalOrDecisionAsEndUser
+            ViewType.NeedsMyApproval
          }.Select(GetViewOfType);
       }
 
@@ -39,8 +39,8 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering.EndUser
          {
             // Conditions that name a user are bound to the current user when the view is built, so
             // each call gives a view for whoever is calling.
-            case ViewType.TicketsAssignedToEndUser:
-               return new View(ViewType.TicketsAssignedToEndUser)
+            case ViewType.MyTickets:
+               return new View(ViewType.MyTickets)
                {
                   Conditions = new List<ViewCondition>
                   {
@@ -65,15 +65,15 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering.EndUser
                   }
                };
 
-            case ViewType.TicketsWaitingForMyApprovalOrDecisionAsEndUser:
-               return new View(ViewType.TicketsWaitingForMyApprovalOrDecisionAsEndUser)
+            case ViewType.NeedsMyApproval:
+               return new View(ViewType.NeedsMyApproval)
                {
                   Conditions = new List<ViewCondition>
                   {
                      new ApprovalPathViewCondition()
                      {
                         // Only tickets whose approval path waits on the current user match.
-                        Operator = ApprovalPathOperator.WaitingForMyApproval,
+                        Operator = ApprovalPathOperator.NeedsApproverDecisionFrom,
                         Argument = new List<DomainModel.Users.User>
                         {
                            _originContext.CurrentUser()
