@@ -17,6 +17,7 @@ using Tallarel.nVision.Web.DomainCore.Filtering;
 using Tallarel.nVision.Web.Exceptions;
 using Castle.Windsor;
 using LinqKit;
+using LinqKit.Core;
 using ExceptionType = Tallarel.nVision.Web.Exceptions.ExceptionType;
 
 namespace Tallarel.Helpdesk.TicketAssignments
@@ -257,7 +258,7 @@ namespace Tallarel.Helpdesk.TicketAssignments
 
             // Department deletion is only checked for the two modes that use a department list.
             // Other modes may carry deleted departments unchecked.
-            if (departmentTicketAssignmentCondition?.AssignmentDepartmentCondition == TicketAssignmentDepartmentCondition.TicketAreFromUsersDepartments || departmentTicketAssignmentCondition?.AssignmentDepartmentCondition == TicketAssignmentDepartmentCondition.ObserveTheDepartmentsInManager)
+            if (departmentTicketAssignmentCondition?.AssignmentDepartmentCondition == TicketAssignmentDepartmentCondition.IsSetAndEqual || departmentTicketAssignmentCondition?.AssignmentDepartmentCondition == TicketAssignmentDepartmentCondition.IsNotSetOrSetAndEqual)
             {
                 if (departmentTicketAssignmentCondition.Departments?.Count > 0)
                     Require.IsTrue<ArgumentException<TicketAssignment>>(departmentTicketAssignmentCondition.Departments.All(c => !c.Deleted), () => new ArgumentException<TicketAssignment>("Department deleted"));
@@ -269,15 +270,15 @@ namespace Tallarel.Helpdesk.TicketAssignments
 
             // Throws only when the quantifier is Selected and no condition selects anything. That
             // means no category, no department rule that selects by itself and no requester group.
-            // ObserveTheDepartmentsInManager, ByRequesterDepartment and None each count as a
-            // selection even with an empty list. TicketAreFromUsersDepartments counts only when at
+            // IsNotSetOrSetAndEqual, IsSet and IsNotSet each count as a
+            // selection even with an empty list. IsSetAndEqual counts only when at
             // least one department is given. A missing department condition leaves the enum
             // comparisons null, so those terms pass.
             if (!(categoryTicketAssignmentCondition?.Categories?.Count > 0) &&
-                departmentTicketAssignmentCondition?.AssignmentDepartmentCondition != TicketAssignmentDepartmentCondition.ObserveTheDepartmentsInManager &&
-                !(departmentTicketAssignmentCondition?.AssignmentDepartmentCondition == TicketAssignmentDepartmentCondition.TicketAreFromUsersDepartments && departmentTicketAssignmentCondition?.Departments?.Count > 0) &&
-                departmentTicketAssignmentCondition?.AssignmentDepartmentCondition != TicketAssignmentDepartmentCondition.ByRequesterDepartment &&
-                departmentTicketAssignmentCondition?.AssignmentDepartmentCondition != TicketAssignmentDepartmentCondition.None &&
+                departmentTicketAssignmentCondition?.AssignmentDepartmentCondition != TicketAssignmentDepartmentCondition.IsNotSetOrSetAndEqual &&
+                !(departmentTicketAssignmentCondition?.AssignmentDepartmentCondition == TicketAssignmentDepartmentCondition.IsSetAndEqual && departmentTicketAssignmentCondition?.Departments?.Count > 0) &&
+                departmentTicketAssignmentCondition?.AssignmentDepartmentCondition != TicketAssignmentDepartmentCondition.IsSet &&
+                departmentTicketAssignmentCondition?.AssignmentDepartmentCondition != TicketAssignmentDepartmentCondition.IsNotSet &&
                 !(requesterUserGroupsTicketAssignmentCondition?.RequesterUserGroups?.Count > 0) &&
                 ticketAssignmentTickets == QuantifierTicketAssignment.Selected)
             {

@@ -14,6 +14,6 @@ namespace Tallarel.Helpdesk.TicketAssignments
         /// when they carry no requester user group condition.
         /// </summary>
         public Expression<Func<TicketAssignment, bool>> Filter => ta => (ta.QuantifierTicketAssignment == QuantifierTicketAssignment.All ||
-                (ta.QuantifierTicketAssignment == QuantifierTicketAssignment.NoCondition && !ta.TicketAssignmentConditions.OfType<RequesterUserGroupsTicketAssignmentCondition>().Any()));
+                (ta.QuantifierTicketAssignment == QuantifierTicketAssignment.Selected && !ta.TicketAssignmentConditions.OfType<RequesterUserGroupsTicketAssignmentCondition>().Any()));
     }
 }

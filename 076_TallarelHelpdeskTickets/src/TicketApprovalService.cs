@@ -62,7 +62,7 @@ public class TicketApprovalService : ITicketApprovalService {
         foreach (var templatePosition in positions) {
             User? user;
             var hasTicketRequesterrSupervisor = false;
-            if (templatePosition.EmptyUserType == PositionEmptyUserTypeEnum.TicketRequesterSupervisor) {
+            if (templatePosition.EmptyUserType == PositionEmptyUserTypeEnum.AutoAssignSupervisor) {
                 // Requester must be loaded for supervisor positions; without a supervisor the
                 // template's fixed user, if any, is used instead.
                 var supervisorId = ticket.Requester!.IdSupervisor;
@@ -92,9 +92,9 @@ public class TicketApprovalService : ITicketApprovalService {
                 }
             }
 
-            // A TicketRequester position must stay empty, so any resolved or chosen user here is
+            // A Support position must stay empty, so any resolved or chosen user here is
             // rejected.
-            if (user != null && templatePosition.EmptyUserType == PositionEmptyUserTypeEnum.TicketRequester) {
+            if (user != null && templatePosition.EmptyUserType == PositionEmptyUserTypeEnum.Support) {
                 throw new ArgumentException<TicketApprovalPathPosition>($"The approving user cannot be specified by end user.");
             }
 
@@ -141,7 +141,7 @@ public class TicketApprovalService : ITicketApprovalService {
         var currentOrder = 0;
         foreach (var templatePosition in positions) {
             User? user;
-            if (templatePosition.EmptyUserType == PositionEmptyUserTypeEnum.TicketRequesterSupervisor) {
+            if (templatePosition.EmptyUserType == PositionEmptyUserTypeEnum.AutoAssignSupervisor) {
                 var supervisorId = ticket.Requester!.IdSupervisor;
                 user = supervisorId.HasValue ? _userService.Get(supervisorId.Value) : templatePosition.User;
             } else {

@@ -54,7 +54,7 @@ namespace Tallarel.Helpdesk.Tickets
 
             // Role is checked before state, so a plain user as assignee reports the role error
             // even if also deleted or inactive.
-            Require.IsTrue(newTicket.Assignee is null || newTicket.Assignee.UserRoleHd != UserRoleHd.User, () => new ArgumentException<Ticket>("Assignee user roleHd must be Admin or Agent", ExceptionType.AssigneeRoleEnduser));
+            Require.IsTrue(newTicket.Assignee is null || newTicket.Assignee.UserRoleHd != Core.Domain.Model.Users.Helpdesk.UserRoleHd.EndUser, () => new ArgumentException<Ticket>("Assignee user roleHd must be Admin or Agent", ExceptionType.AssigneeRoleEnduser));
             Require.IsTrue(newTicket.Assignee is null || (!newTicket.Assignee.Deleted && newTicket.Assignee.Activated), () => new ArgumentException<Ticket>("Assignee invalid", ExceptionType.AssigneeInvalid));
 
             _ticketContext.Tickets.Add(newTicket);
@@ -78,7 +78,7 @@ namespace Tallarel.Helpdesk.Tickets
                 var ev = new DomainModel.TicketEvents.TicketApprovalPathAddedEvent(_originContext.Origin, newTicket);
                 newTicket.Events.Add(ev);
 
-                _eventBus.Trigger(new TicketApprovePathEvent(ev.Id, TicketApprovePathEventTypeEnum.Added, origin: _originContext.Origin));
+                _eventBus.Trigger(new TicketApprovePathEvent(ev.Id, TicketApprovePathEventTypeEnum.Added, finalDecisionTicketEventId: null, origin: _originContext.Origin));
             }
         }
 
@@ -244,12 +244,12 @@ namespace Tallarel.Helpdesk.Tickets
                         }
 
                         // A pending approval cannot stay open on a closed ticket, so it becomes
-                        // Cancelled; any other approval result is kept.
+                        // NoDecision; any other approval result is kept.
                         if (existing.ApprovalDecisionResult != null)
                         {
                             if (existing.ApprovalDecisionResult.Value == DomainModel.Approvals.ApprovalResultType.Pending)
                             {
-                                existing.ApprovalDecisionResult = DomainModel.Approvals.ApprovalResultType.Cancelled;
+                                existing.ApprovalDecisionResult = DomainModel.Approvals.ApprovalResultType.NoDecision;
                             }
                         }
                         existing.FinishDate = existing.FinishDate ?? e.CreationDate;
@@ -296,7 +296,7 @@ namespace Tallarel.Helpdesk.Tickets
             {
                 // Technical web users may assign anyone, including plain users; every other origin
                 // may only assign Admin or Agent roles or clear the assignee.
-                Require.IsTrue(_originContext.Origin.Type == OriginType.WebTechnicalUser || updater.Assignee.NewValue is null || updater.Assignee.NewValue.UserRoleHd != UserRoleHd.User, () => new ArgumentException<Ticket>("Assignee user roleHd must be Admin or Agent", ExceptionType.AssigneeRoleEnduser));
+                Require.IsTrue(_originContext.Origin.Type == DomainModel.OriginType.NVision || updater.Assignee.NewValue is null || updater.Assignee.NewValue.UserRoleHd != Core.Domain.Model.Users.Helpdesk.UserRoleHd.EndUser, () => new ArgumentException<Ticket>("Assignee user roleHd must be Admin or Agent", ExceptionType.AssigneeRoleEnduser));
 
                 var oldAssignee = existing.Assignee;
                 existing.Assignee = updater.Assignee.NewValue;
@@ -457,7 +457,7 @@ namespace Tallarel.Helpdesk.Tickets
             }
 
             existing.UpdateLastUpdateDate();
-            if (_originContext.Origin.Type == OriginType.WebUser)
+            if (_originContext.Origin.Type == DomainModel.OriginType.User)
             {
                 // A web user who closes the ticket in this update is not added as a watcher; any
                 // other change by a web user makes them one.
@@ -469,7 +469,7 @@ namespace Tallarel.Helpdesk.Tickets
             }
             // The TicketUpdated event carries the ids of every collected history entry except
             // those of type Deleted.
-            _eventBus.Trigger(new TicketUpdated(existing, _originContext.Origin, updatedEvents.Where(x => x.Type != DomainModel.TicketEvents.TicketEventType.Deleted).Select(e => e.Id)));
+            _eventBus.Trigger(new TicketUpdated(existing, _originContext.Origin, updatedEvents.Where(x => x.Type != DomainModel.TicketEvents.TicketEventType.TicketDeleted).Select(e => e.Id)));
 
             return updatedEvents;
         }

@@ -40,8 +40,8 @@ namespace Tallarel.Helpdesk.Tickets
             // present, adding another end user throws.
             Require.IsTrue<ForbiddenException>(
                 _originContext.Origin.Type != OriginType.User ||
-                UserRoleHd.Adms == newWatcher.UserRoleHd ||
-                UserRoleHd.Tech == newWatcher.UserRoleHd ||
+                UserRoleHd.Admin == newWatcher.UserRoleHd ||
+                UserRoleHd.Agent == newWatcher.UserRoleHd ||
                 ticket.Watchers.Count(w => w.UserRoleHd == UserRoleHd.EndUser) < EndUserWatcherLimit, () => new ForbiddenException("Enduser watcher limit exceeded"));
 
             Require.IsFalse<ArgumentException<User>>(newWatcher.Deleted, () => new ArgumentException<User>("Cannot add deleted user to watchers"));
@@ -87,8 +87,8 @@ namespace Tallarel.Helpdesk.Tickets
                 var originUser = _originContext.Origin.User;
 
                 Require.IsTrue<ForbiddenException>(
-                    UserRoleHd.Adms == originUser.UserRoleHd ||
-                    UserRoleHd.Tech == originUser.UserRoleHd ||
+                    UserRoleHd.Admin == originUser.UserRoleHd ||
+                    UserRoleHd.Agent == originUser.UserRoleHd ||
                     originUser.Id == user.Id,
                     () => new ForbiddenException());
             }

@@ -35,7 +35,7 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions {
 			currentUser = _userService.Get(currentUser.Id);
 			if (currentUser.TicketVisibilitySettings == null)
 				return new StatusFilter(new TicketStatus[0], true);
-			if (currentUser.TicketVisibilitySettings.Mode == TicketVisibilityMode.AllTickets) {
+			if (currentUser.TicketVisibilitySettings.Mode == TicketVisibilityMode.All) {
 				return new AllTicketsFilter();
 			}
 			var primaryFilter = new TicketVisibilityLimitationFilter(currentUser, _userService, _localUserGroupRepository);
@@ -58,7 +58,7 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions {
 				// One replaced admin or all-tickets agent makes the whole result unrestricted, so
 				// the remaining queue is abandoned.
 				if (replacedUser.UserRoleHd == UserRoleHd.Admin ||
-				    (replacedUser.UserRoleHd == UserRoleHd.Agent && replacedUser.TicketVisibilitySettings.Mode == TicketVisibilityMode.AllTickets)) {
+				    (replacedUser.UserRoleHd == UserRoleHd.Agent && replacedUser.TicketVisibilitySettings.Mode == TicketVisibilityMode.All)) {
 					return new AllTicketsFilter();
 				}
 				allFilters.Add(new TicketVisibilityLimitationFilter(replacedUser, _userService, _localUserGroupRepository));

@@ -35,19 +35,19 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions {
 			var ticketVisibilitySettings2 = user2.TicketVisibilitySettings ??
 			                                _defaultTicketVisibilitySettingsRepository.GetDefaultUserTicketVisibilitySettings(user2);
 
-			if (user2.UserRoleHd == UserRoleHd.Admin || (user2.UserRoleHd == UserRoleHd.Agent && ticketVisibilitySettings2.Mode == TicketVisibilityMode.AllTickets)) {
+			if (user2.UserRoleHd == UserRoleHd.Admin || (user2.UserRoleHd == UserRoleHd.Agent && ticketVisibilitySettings2.Mode == TicketVisibilityMode.All)) {
 				return true;
 			}
 
 			//both agents
 			if (user1.UserRoleHd == UserRoleHd.Agent) {
 				//Agent2 (the one the request is being made for) must be at least in EvaluateConditions Mode
-				if (ticketVisibilitySettings2.Mode == TicketVisibilityMode.Custom || ticketVisibilitySettings1.Mode == TicketVisibilityMode.Custom) {
+				if (ticketVisibilitySettings2.Mode == TicketVisibilityMode.Basic || ticketVisibilitySettings1.Mode == TicketVisibilityMode.Basic) {
 					return false;
 				}
 
 				//both agents here
-				if (ticketVisibilitySettings1.Mode == TicketVisibilityMode.AllTickets) {
+				if (ticketVisibilitySettings1.Mode == TicketVisibilityMode.All) {
 					return false;
 				}
 
@@ -63,10 +63,10 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions {
 					if (user1CategoryCondition.Operator != user2CategoryCondition.Operator) {
 						return false;
 					}
-					// InList: user1 categories {1,2} are covered by user2 {1,2,3}; for the
+					// Contains: user1 categories {1,2} are covered by user2 {1,2,3}; for the
 					// excluding operator the direction flips, so user2's exclusions must be a
 					// subset of user1's.
-					if (user1CategoryCondition.Operator == Operator.InList) {
+					if (user1CategoryCondition.Operator == Operator.Contains) {
 						//agent1 categories must be subset of agent2 categories or equal
 						if (!user1CategoryCondition.Categories.Select(c => c.Id).All(c1 => user2CategoryCondition.Categories.Select(c => c.Id).Contains(c1)))
 							return false;
@@ -86,7 +86,7 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions {
 					if (user1RequesterGroupCondition.Operator != user2RequesterGroupCondition.Operator) {
 						return false;
 					}
-					if (user1RequesterGroupCondition.Operator == Operator.InList) {
+					if (user1RequesterGroupCondition.Operator == Operator.Contains) {
 						//agent1 groups must be subset of agent2 groups or equal
 						if (!user1RequesterGroupCondition.Groups.Select(c => c.Id).All(c1 => user2RequesterGroupCondition.Groups.Select(c => c.Id).Contains(c1)))
 							return false;

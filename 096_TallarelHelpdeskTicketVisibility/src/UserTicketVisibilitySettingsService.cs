@@ -151,10 +151,10 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions
             var oldModel = new UserTicketVisibilitySettingsDomainEventModel(settingsToUpdate);
             switch (updater.TicketVisibilityMode.NewValue)
             {
-                // Switching to AllTickets always marks an update and publishes an event, even when
-                // the mode already was AllTickets.
-                case TicketVisibilityMode.AllTickets:
-                    settingsToUpdate.Mode = TicketVisibilityMode.AllTickets;
+                // Switching to All always marks an update and publishes an event, even when
+                // the mode already was All.
+                case TicketVisibilityMode.All:
+                    settingsToUpdate.Mode = TicketVisibilityMode.All;
                     if (settingsToUpdate.Conditions != null && settingsToUpdate.Conditions.Any())
                     {
                         _ticketVisibilityConditionsRepository.RemoveRange(settingsToUpdate.Conditions);
@@ -163,10 +163,10 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions
                     updated = true;
                     break;
 
-                case TicketVisibilityMode.OnlySpecified:
+                case TicketVisibilityMode.Specified:
                     // The mode is set before validation. If a Require below throws, the tracked
                     // entity has already been changed in memory.
-                    settingsToUpdate.Mode = TicketVisibilityMode.OnlySpecified;
+                    settingsToUpdate.Mode = TicketVisibilityMode.Specified;
 
                     Require.IsTrue(updater.Conditions.Any(),
                                    () => new nVision.Web.Exceptions.ArgumentException<TicketVisibilitySettingsUpdater>("Missing Conditions!", Tallarel.nVision.Web.Exceptions.ExceptionType.Undefined));
@@ -189,14 +189,14 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions
                     updated |= UpdateCategoryConditions(conditionsUpdater, settingsToUpdate);
                     break;
 
-                case TicketVisibilityMode.MyTickets:
+                case TicketVisibilityMode.Basic:
                     // Only a mode change sets the flag in this branch. Resetting the quantifier to
                     // AND or dropping conditions without a mode change publishes no event.
                     updated |= settingsToUpdate.Mode != (TicketVisibilityMode)(updater.TicketVisibilityMode);
-                    settingsToUpdate.Mode = TicketVisibilityMode.MyTickets;
-                    // MyTickets uses no conditions, so the quantifier is reset to its neutral AND
+                    settingsToUpdate.Mode = TicketVisibilityMode.Basic;
+                    // Basic uses no conditions, so the quantifier is reset to its neutral AND
                     // value.
-                    settingsToUpdate.Quantifier = ConditionOperator.AND;
+                    settingsToUpdate.Quantifier = ConditionOperator.And;
                     if (settingsToUpdate.Conditions != null && settingsToUpdate.Conditions.Any())
                     {
                         _ticketVisibilityConditionsRepository.RemoveRange(settingsToUpdate.Conditions);
@@ -231,8 +231,8 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions
             var oldModel = new UserTicketVisibilitySettingsDomainEventModel(settingsToUpdate);
             switch (updater.TicketVisibilityMode.NewValue)
             {
-                case TicketVisibilityMode.AllTickets:
-                    settingsToUpdate.Mode = TicketVisibilityMode.AllTickets;
+                case TicketVisibilityMode.All:
+                    settingsToUpdate.Mode = TicketVisibilityMode.All;
                     if (settingsToUpdate.Conditions != null && settingsToUpdate.Conditions.Any())
                     {
                         _ticketVisibilityConditionsRepository.RemoveRange(settingsToUpdate.Conditions);
@@ -241,8 +241,8 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions
                     updated = true;
                     break;
 
-                case TicketVisibilityMode.OnlySpecified:
-                    settingsToUpdate.Mode = TicketVisibilityMode.OnlySpecified;
+                case TicketVisibilityMode.Specified:
+                    settingsToUpdate.Mode = TicketVisibilityMode.Specified;
 
                     Require.IsTrue(updater.Conditions.Any(),
                                    () => new nVision.Web.Exceptions.ArgumentException<TicketVisibilitySettingsUpdater>("Missing Conditions!", Tallarel.nVision.Web.Exceptions.ExceptionType.Undefined));
@@ -266,10 +266,10 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions
                     updated |= UpdateCategoryConditions(conditionsUpdater, settingsToUpdate);
                     break;
 
-                case TicketVisibilityMode.MyTickets:
+                case TicketVisibilityMode.Basic:
                     updated |= settingsToUpdate.Mode != (TicketVisibilityMode)(updater.TicketVisibilityMode);
-                    settingsToUpdate.Mode = TicketVisibilityMode.MyTickets;
-                    settingsToUpdate.Quantifier = ConditionOperator.AND;
+                    settingsToUpdate.Mode = TicketVisibilityMode.Basic;
+                    settingsToUpdate.Quantifier = ConditionOperator.And;
                     if (settingsToUpdate.Conditions != null && settingsToUpdate.Conditions.Any())
                     {
                         _ticketVisibilityConditionsRepository.RemoveRange(settingsToUpdate.Conditions);
@@ -295,7 +295,7 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions
         {
             if (destination.User.UserRoleHd != UserRoleHd.Agent)
             {
-                throw new NotSupportedException("Invalid user roleHd!");
+                throw new Tallarel.nVision.Web.Exceptions.NotSupportedException("Invalid user roleHd!");
             }
             
             // The snapshot is taken before any change so the event carries the true before state.

@@ -7,12 +7,12 @@ namespace Tallarel.Helpdesk.Users
     public static class ChatPermissionUserServiceExtensions
     {
         /// <summary>
-        /// A user whose chat permission is Deny, or an administrator limited to MessagesToSections,
+        /// A user whose chat permission is Denied, or an administrator limited to OnlySupport,
         /// cannot be added; everyone else can, and groupOwner plays no part in the check.
         /// </summary>
         public static bool CanBeAddedToGroup(this User user, User groupOwner)
         {
-            if (user.ChatPermission == ChatPermission.Deny)
+            if (user.ChatPermission == ChatPermission.Denied)
             {
                 return false;
             }
@@ -20,7 +20,7 @@ namespace Tallarel.Helpdesk.Users
             // An administrator is not able to send a new message to the super administrator.
             // As a result, the super administrator is in charge of adding new users to the group.
             if (user.UserRoleHd == UserRoleHd.Admin
-                && user.ChatPermission == ChatPermission.MessagesToSections)
+                && user.ChatPermission == ChatPermission.OnlySupport)
             {
                 return false;
             }
@@ -29,17 +29,17 @@ namespace Tallarel.Helpdesk.Users
         }
 
         /// <summary>
-        /// True only for an administrator whose chat permission is MessagesToSections, the same
+        /// True only for an administrator whose chat permission is OnlySupport, the same
         /// pair that CanBeAddedToGroup rejects.
         /// </summary>
         public static bool OnlyAccessToSupport(this User identityUser)
         {
             return identityUser.UserRoleHd == UserRoleHd.Admin 
-                   && identityUser.ChatPermission == ChatPermission.MessagesToSections;
+                   && identityUser.ChatPermission == ChatPermission.OnlySupport;
         }
 
         /// <summary>
-        /// Only a Deny permission blocks receiving; the receiver is read with Get, so a deleted
+        /// Only a Denied permission blocks receiving; the receiver is read with Get, so a deleted
         /// user is looked up the same way as in IUserService.Get.
         /// </summary>
         public static bool CanReceiveAnnotation(
@@ -48,7 +48,7 @@ namespace Tallarel.Helpdesk.Users
         {
             var receiver = userService.Get(receiverId);
 
-            if (receiver.ChatPermission == ChatPermission.Deny)
+            if (receiver.ChatPermission == ChatPermission.Denied)
             {
                 return false;
             }
@@ -58,7 +58,7 @@ namespace Tallarel.Helpdesk.Users
         
         public static bool CanReceiveAnnotation(this User user)
         {
-            if (user.ChatPermission == ChatPermission.Deny)
+            if (user.ChatPermission == ChatPermission.Denied)
             {
                 return false;
             }
@@ -67,9 +67,9 @@ namespace Tallarel.Helpdesk.Users
         }
 
         /// <summary>
-        /// Rules are checked in order: Deny on either side blocks, then a MessagesToSections user
-        /// may not write to an administrator, and an administrator may not write to a
-        /// MessagesToSections user.
+        /// Rules are checked in order: Denied on either side blocks, then an OnlySupport user
+        /// may not write to an administrator, and an administrator may not write to an
+        /// OnlySupport user.
         /// </summary>
         public static bool CanSendMessageToReceiver(
             this IUserService userService,
@@ -79,21 +79,21 @@ namespace Tallarel.Helpdesk.Users
             var receiver = userService.Get(receiverId);
             var sender = userService.Get(senderId);
 
-            if (receiver.ChatPermission == ChatPermission.Deny
-                || sender.ChatPermission == ChatPermission.Deny)
+            if (receiver.ChatPermission == ChatPermission.Denied
+                || sender.ChatPermission == ChatPermission.Denied)
             {
                 return false;
             }
 
-            // A MessagesToSections sender is blocked only towards administrators; other receivers
+            // An OnlySupport sender is blocked only towards administrators; other receivers
             // fall through to true.
-            if (sender.ChatPermission == ChatPermission.MessagesToSections
+            if (sender.ChatPermission == ChatPermission.OnlySupport
                 && receiver.UserRoleHd == UserRoleHd.Admin)
             {
                 return false;
             }
 
-            if (receiver.ChatPermission == ChatPermission.MessagesToSections
+            if (receiver.ChatPermission == ChatPermission.OnlySupport
                 && sender.UserRoleHd == UserRoleHd.Admin)
             {
                 return false;

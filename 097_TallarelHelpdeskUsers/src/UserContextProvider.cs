@@ -19,7 +19,7 @@ namespace Tallarel.Helpdesk.Users
         /// </summary>
         public void SetOriginContext(int userId)
         {
-            _originContext.Origin = new Origin(OriginType.Web)
+            _originContext.Origin = new Origin(OriginType.User)
             {
                 UserId = userId
             };

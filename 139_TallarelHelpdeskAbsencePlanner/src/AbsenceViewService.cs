@@ -36,7 +36,7 @@ namespace Tallarel.Helpdesk.AbsencePlanner
             return new TicketAssigneeViewCondition
             {
                 Argument = absentUsers.Select(a => _userService.GetWithDeleted(a.AbsentUserId)).ToList(),
-                Operator = AssigneeOperator.OneOfArgument
+                Operator = AssigneeOperator.Is
             };
         }
 
@@ -70,10 +70,10 @@ namespace Tallarel.Helpdesk.AbsencePlanner
         {
             return _viewRepository
                 .GetUserCustomViews(replacementUserId)
-                .Where(v => v.ViewType == ViewType.Table)
-                .Where(v => v.Conditions.First().Subject == Subject.TicketAssignee)
+                .Where(v => v.ViewType == ViewType.Custom)
+                .Where(v => v.Conditions.First().Subject == Subject.Assignee)
                 .Select(absenceView => new {absenceView, viewCondition = absenceView.Conditions.OfType<TicketAssigneeViewCondition>().Single()})
-				.Where(a => a.viewCondition.Operator == AssigneeOperator.OneOfArgument && a.viewCondition.Argument.Any(u => u.Id == absentUserId))
+				.Where(a => a.viewCondition.Operator == AssigneeOperator.Is && a.viewCondition.Argument.Any(u => u.Id == absentUserId))
                 .Select(a => a.absenceView).FirstOrDefault();
         }
 

@@ -4,6 +4,7 @@ using System.Data.Entity;
 using System.Linq;
 using System.Threading.Tasks;
 using Tallarel.Core.Domain;
+using Tallarel.HelpDesk.Domain;
 using Tallarel.Helpdesk.Categories.DomainEvents;
 using Tallarel.Helpdesk.DomainModel;
 using Tallarel.Helpdesk.DomainModel.CategoryFolder;

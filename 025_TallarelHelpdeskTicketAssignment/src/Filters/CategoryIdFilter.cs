@@ -20,12 +20,12 @@ namespace Tallarel.Helpdesk.TicketAssignments.Filters
         }
 
         /// <summary>
-        /// All rules always pass; NoCondition rules pass if a category condition lists one of the
+        /// All rules always pass; Selected rules pass if a category condition lists one of the
         /// ids, or if they have no category condition at all. _ids is captured, so it must be
         /// translatable to SQL IN by Entity Framework.
         /// </summary>
         public Expression<Func<TicketAssignment, bool>> Filter => ta => (ta.QuantifierTicketAssignment == DomainModel.TicketAssignments.QuantifierTicketAssignment.All ||
-                (ta.QuantifierTicketAssignment == DomainModel.TicketAssignments.QuantifierTicketAssignment.NoCondition &&
+                (ta.QuantifierTicketAssignment == DomainModel.TicketAssignments.QuantifierTicketAssignment.Selected &&
                  ((ta.TicketAssignmentConditions.OfType<DomainModel.TicketAssignmentCondition.CategoryTicketAssignmentCondition>().Any(x => x.Categories.Any(p => _ids.Contains(p.Id)))) ||
                   !ta.TicketAssignmentConditions.OfType<DomainModel.TicketAssignmentCondition.CategoryTicketAssignmentCondition>().Any())));
     }

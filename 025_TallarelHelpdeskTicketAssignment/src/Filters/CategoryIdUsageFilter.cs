@@ -23,7 +23,7 @@ namespace Tallarel.Helpdesk.TicketAssignments.Filters
         /// Unlike CategoryIdFilter, All rules and rules without category conditions are excluded;
         /// only an explicit reference counts.
         /// </summary>
-        public Expression<Func<TicketAssignment, bool>> Filter => ta => (ta.QuantifierTicketAssignment == DomainModel.TicketAssignments.QuantifierTicketAssignment.NoCondition &&
+        public Expression<Func<TicketAssignment, bool>> Filter => ta => (ta.QuantifierTicketAssignment == DomainModel.TicketAssignments.QuantifierTicketAssignment.Selected &&
                 (ta.TicketAssignmentConditions.OfType<DomainModel.TicketAssignmentCondition.CategoryTicketAssignmentCondition>().Any(x => x.Categories.Any(p => p.Id == _id))));
     }
 }

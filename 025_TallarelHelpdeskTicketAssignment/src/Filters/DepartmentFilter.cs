@@ -8,7 +8,7 @@ using Tallarel.nVision.Web.DomainCore;
 namespace Tallarel.Helpdesk.TicketAssignments.Filters
 {
     /// <summary>
-    /// Matches rules holding at least one department condition set to DepartmentIsEqual; rules with
+    /// Matches rules holding at least one department condition set to IsSetAndEqual; rules with
     /// no department condition are excluded.
     /// </summary>
     public class DepartmentFilter : IFilter<TicketAssignment>
@@ -21,7 +21,7 @@ namespace Tallarel.Helpdesk.TicketAssignments.Filters
                 // other condition types never satisfy the test.
                 return ta => ta.TicketAssignmentConditions.OfType<DepartmentTicketAssignmentCondition>()
                                                           .Any(x => x.AssignmentDepartmentCondition ==
-                                                                    TicketAssignmentDepartmentCondition.DepartmentIsEqual);
+                                                                    TicketAssignmentDepartmentCondition.IsSetAndEqual);
             }
         }
     }

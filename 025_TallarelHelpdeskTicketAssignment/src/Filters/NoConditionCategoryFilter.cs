@@ -18,7 +18,7 @@ namespace Tallarel.Helpdesk.TicketAssignments.Filters
         /// here, because categories are flattened before Any.
         /// </summary>
         public Expression<Func<TicketAssignment, bool>> Filter => c => (c.QuantifierTicketAssignment
-            == QuantifierTicketAssignment.NoCondition && !c.TicketAssignmentConditions.OfType<CategoryTicketAssignmentCondition>()
+            == QuantifierTicketAssignment.Selected && !c.TicketAssignmentConditions.OfType<CategoryTicketAssignmentCondition>()
             .SelectMany(x => x.Categories).Any());
     }
 }

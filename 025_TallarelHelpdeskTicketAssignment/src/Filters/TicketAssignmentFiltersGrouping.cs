@@ -58,7 +58,7 @@ namespace Tallarel.Helpdesk.TicketAssignments.Filters
             var withoutDepartmentFilters = filters.OfType<WithoutDepartmentFilter>();
             // Union removes duplicate filter instances, so the same object passed twice adds one
             // term.
-            return departmentFilters.Union(withoutDepartmentFilters);
+            return departmentFilters.Cast<IFilter<TicketAssignment>>().Union(withoutDepartmentFilters);
         }
     }
 }

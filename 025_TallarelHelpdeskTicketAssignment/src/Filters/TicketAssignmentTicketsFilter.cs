@@ -7,13 +7,13 @@ using Tallarel.nVision.Web.DomainCore;
 namespace Tallarel.Helpdesk.TicketAssignments.Filters
 {
     /// <summary>
-    /// Matches only rules whose quantifier is Tickets, regardless of any conditions they hold.
+    /// Matches only rules whose quantifier is All, regardless of any conditions they hold.
     /// </summary>
     public class TicketAssignmentTicketsFilter : IFilter<TicketAssignment>
     {
         public Expression<Func<TicketAssignment, bool>> Filter
         {
-            get { return ta => ta.QuantifierTicketAssignment == TicketAssignmentQuantifier.Tickets; }
+            get { return ta => ta.QuantifierTicketAssignment == QuantifierTicketAssignment.All; }
         }
     }
 }

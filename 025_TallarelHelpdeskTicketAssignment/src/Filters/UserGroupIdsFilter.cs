@@ -8,7 +8,7 @@ using Tallarel.nVision.Web.DomainCore;
 namespace Tallarel.Helpdesk.TicketAssignments.Filters
 {
     /// <summary>
-    /// Tickets rules always pass; user-group rules pass when a requester-group condition contains
+    /// All rules always pass; Selected rules pass when a requester-group condition contains
     /// one of the ids or when they have no such condition at all.
     /// </summary>
     public class UserGroupIdsFilter : IFilter<TicketAssignment>
@@ -24,10 +24,10 @@ namespace Tallarel.Helpdesk.TicketAssignments.Filters
         {
             get
             {
-                // Example: with ids {3}, a user-group rule with groups {2,3} passes, one with {2}
+                // Example: with ids {3}, a Selected rule with groups {2,3} passes, one with {2}
                 // fails, and one without a requester-group condition passes.
-                return ta => ta.QuantifierTicketAssignment == TicketAssignmentQuantifier.Tickets ||
-                             (ta.QuantifierTicketAssignment == TicketAssignmentQuantifier.UserGroup && (ta.TicketAssignmentConditions.OfType<RequesterUserGroupsTicketAssignmentCondition>()
+                return ta => ta.QuantifierTicketAssignment == QuantifierTicketAssignment.All ||
+                             (ta.QuantifierTicketAssignment == QuantifierTicketAssignment.Selected && (ta.TicketAssignmentConditions.OfType<RequesterUserGroupsTicketAssignmentCondition>()
                               .Any(x =>
                                     x.RequesterUserGroups
                                          .Any(p => _ids.Contains(p.Id)))

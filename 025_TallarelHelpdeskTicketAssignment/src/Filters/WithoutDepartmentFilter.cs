@@ -25,8 +25,8 @@ namespace Tallarel.Helpdesk.TicketAssignments.Filters
                 ((int)x.QuantifierTicketAssignment == 1 &&
                     (x.TicketAssignmentConditions
                      .OfType<DepartmentTicketAssignmentCondition>()
-                         .Any(c => (c.AssignmentDepartmentCondition == TicketAssignmentDepartmentCondition.NoDepartment ||
-                         c.AssignmentDepartmentCondition == TicketAssignmentDepartmentCondition.Any)) ||
+                         .Any(c => (c.AssignmentDepartmentCondition == TicketAssignmentDepartmentCondition.IsNotSet ||
+                         c.AssignmentDepartmentCondition == TicketAssignmentDepartmentCondition.IsNotSetOrSetAndEqual)) ||
                     !x.TicketAssignmentConditions
                         .OfType<DepartmentTicketAssignmentCondition>()
                         .Any()));

@@ -52,9 +52,9 @@ namespace Tallarel.Helpdesk.Tickets.Comments
             ticket.Events.Add(comment);
             ticket.UpdateLastUpdateDate();
 
-            // Only comments made from the web make their author a watcher. Comments from other
+            // Only comments made by a user make their author a watcher. Comments from other
             // origins leave the watchers unchanged.
-            if (_originContext.Origin.Type == OriginType.Web)
+            if (_originContext.Origin.Type == OriginType.User)
             {
                 var origUser = this._originContext.Origin.User;
                 _watcherService.Add(ticket, origUser, false);

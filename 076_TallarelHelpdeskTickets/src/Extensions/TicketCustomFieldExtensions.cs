@@ -13,12 +13,12 @@ namespace Tallarel.Helpdesk.Tickets.Extensions {
         public static string ToStringValue(this TicketCustomField ticketCustomField) {
             switch (ticketCustomField.CustomField.Type) {
                 case CustomFieldType.Text:
-                case CustomFieldType.Dropdown:
-                case CustomFieldType.LongText: {
+                case CustomFieldType.Select:
+                case CustomFieldType.MultiSelect: {
                     return ticketCustomField.TextValue;
                 }
 
-                case CustomFieldType.Number: {
+                case CustomFieldType.NumberInt: {
                     if (ticketCustomField.NumberIntValue == null) return null;
                     // The integer is formatted with the current culture, not the invariant culture
                     // used for decimals.
@@ -32,19 +32,19 @@ namespace Tallarel.Helpdesk.Tickets.Extensions {
                     return ticketCustomField.NumberDecimalValue.Value.ToString(CultureInfo.InvariantCulture);
                 }
 
-                case CustomFieldType.Checkbox: {
+                case CustomFieldType.Bool: {
                     if (ticketCustomField.BoolValue == null) return null;
                     return ticketCustomField.BoolValue.Value.ToString();
                 }
 
-                case CustomFieldType.DateOnly: {
+                case CustomFieldType.Date: {
                     if (ticketCustomField.DateTimeValue == null) return null;
                     // Date-only values use the same UTC ISO form as date-times, so both share one
                     // text format.
                     return ticketCustomField.DateTimeValue.Value.ToIsoStringAsUtc();
                 }
 
-                case CustomFieldType.DateTimeUtc: {
+                case CustomFieldType.DateTime: {
                     if (ticketCustomField.DateTimeValue == null) return null;
                     return ticketCustomField.DateTimeValue.Value.ToIsoStringAsUtc();
                 }

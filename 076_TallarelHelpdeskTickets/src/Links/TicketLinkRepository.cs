@@ -57,7 +57,7 @@ namespace Tallarel.Helpdesk.Tickets.Links
             _eventBus.Trigger(new TicketLinkChanged(
                 ticketLinkId: pkey,
                 origin: _originContext.Origin,
-                linkType: LinkType.Deleted 
+                linkType: LinkType.Removed 
             ));
         }
 

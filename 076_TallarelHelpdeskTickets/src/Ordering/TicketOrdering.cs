@@ -70,9 +70,9 @@ namespace Tallarel.Helpdesk.Tickets.Ordering
                 // A custom field type not listed here throws, so a new type needs its own case.
                 switch (customField.Type)
                 {
-                    case DomainModel.CustomFields.CustomFieldType.Label:
+                    case DomainModel.CustomFields.CustomFieldType.Select:
                     case DomainModel.CustomFields.CustomFieldType.Text:
-                    case DomainModel.CustomFields.CustomFieldType.RichText:
+                    case DomainModel.CustomFields.CustomFieldType.MultiSelect:
                         return new TicketCustomTextFieldOrder(_model.CustomFields.CustomFieldId, _model.CustomFields.Direction == OrderDirection.Asc);
 
                     case DomainModel.CustomFields.CustomFieldType.NumberInt:

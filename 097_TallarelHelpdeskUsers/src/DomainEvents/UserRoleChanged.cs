@@ -20,27 +20,27 @@ namespace Tallarel.Helpdesk.Users.DomainEvents
         public UserRoleHd OldUserRoleHd { get; private set; }
 
         /// <summary>
-        /// True only when the role goes from Admin or SuperAdmin down to User. A change from
-        /// SuperAdmin to Admin counts as neither degraded nor promoted.
+        /// True only when the role goes from Agent or Admin down to EndUser. A change from
+        /// Admin to Agent counts as neither degraded nor promoted.
         /// </summary>
         public bool UserDegraded
         {
             get
             {
-                return (OldUserRoleHd == UserRoleHd.Admin || OldUserRoleHd == UserRoleHd.SuperAdmin)
-                    && NewUserRoleHd == UserRoleHd.User;
+                return (OldUserRoleHd == UserRoleHd.Agent || OldUserRoleHd == UserRoleHd.Admin)
+                    && NewUserRoleHd == UserRoleHd.EndUser;
             }
         }
 
         /// <summary>
-        /// True only when the role goes from User up to Admin or SuperAdmin.
+        /// True only when the role goes from EndUser up to Agent or Admin.
         /// </summary>
         public bool UserPromoted
         {
             get
             {
-                return OldUserRoleHd == UserRoleHd.User
-                    && (NewUserRoleHd == UserRoleHd.Admin || NewUserRoleHd == UserRoleHd.SuperAdmin);
+                return OldUserRoleHd == UserRoleHd.EndUser
+                    && (NewUserRoleHd == UserRoleHd.Agent || NewUserRoleHd == UserRoleHd.Admin);
             }
         }
 

@@ -10,7 +10,7 @@ namespace Tallarel.Helpdesk.Users.Filters
         public Expression<Func<User, bool>> Filter
         {
             // Checks chat permission alone; the role is not tested in spite of the name.
-            get { return x => x.ChatPermission == Core.Domain.Model.Users.Helpdesk.UserChatPermission.Full; }
+            get { return x => x.ChatPermission == Core.Domain.Model.Users.ChatPermission.Full; }
         }
     }
 }

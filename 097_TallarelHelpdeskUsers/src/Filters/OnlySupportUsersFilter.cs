@@ -10,9 +10,9 @@ namespace Tallarel.Helpdesk.Users.Filters
     {
         public Expression<Func<User, bool>> Filter
         {
-            // Matches only Admin or SuperAdmin users who also have Full chat permission; other
+            // Matches only Admin or Agent users who also have Full chat permission; other
             // roles are excluded even with Full permission.
-            get { return x => (x.UserRoleHd == UserRoleHd.SuperAdmin || x.UserRoleHd == UserRoleHd.Admin) && x.ChatPermission == UserChatPermission.Full; }
+            get { return x => (x.UserRoleHd == UserRoleHd.Admin || x.UserRoleHd == UserRoleHd.Agent) && x.ChatPermission == Core.Domain.Model.Users.ChatPermission.Full; }
         }
     }
 }

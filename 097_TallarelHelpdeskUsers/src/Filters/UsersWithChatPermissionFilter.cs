@@ -10,8 +10,8 @@ namespace Tallarel.Helpdesk.Users.Filters
     {
         public Expression<Func<User, bool>> Filter
         {
-            // Every chat permission except NotAuthorized passes.
-            get { return x => x.ChatPermission != UserChatPermission.NotAuthorized; }
+            // Every chat permission except Denied passes.
+            get { return x => x.ChatPermission != Core.Domain.Model.Users.ChatPermission.Denied; }
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Tallarel.Helpdesk.Users.Merging
         /// </summary>
         public void SetOriginContext()
         {
-            _originContext.Origin = new Origin(OriginType.Duplicates);
+            _originContext.Origin = new Origin(OriginType.UserMerging);
         }
     }
 }

@@ -4,7 +4,7 @@ using Tallarel.nVision.Web.DomainCore.Repository;
 
 namespace Tallarel.Helpdesk.DevicesAndDepartments.Devices
 {
-	public interface IDeviceRepository : IReadingAllRepository<int, Device>
+	public interface IDeviceRepository : IReadingAllRepository<int, Device>, IReadingRepository<int, Device>
 	{
 		/// <summary>
 		/// Returns false and a null device when the device is missing or soft-deleted.

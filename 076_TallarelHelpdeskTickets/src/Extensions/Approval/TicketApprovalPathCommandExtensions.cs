@@ -88,7 +88,7 @@ namespace Tallarel.Helpdesk.Tickets.Extensions.Approval
                 {
                     Ticket = ticket,
                     Order = idx,
-                    EmptyUserType = !newPos.UserId.HasValue ? (PositionEmptyUserTypeEnum?) PositionEmptyUserTypeEnum.Approval : null,
+                    EmptyUserType = !newPos.UserId.HasValue ? (PositionEmptyUserTypeEnum?) PositionEmptyUserTypeEnum.Support : null,
                     User = newPos.UserId.HasValue ? await localUserContext.GetUser(newPos.UserId.Value) : null,
                     MessageHasBeenSent = userPos?.Item4 ?? false,
                     Result = userPos?.Item3 ?? ApprovalResultType.Pending,
@@ -207,9 +207,9 @@ namespace Tallarel.Helpdesk.Tickets.Extensions.Approval
                     }
                 }
 
-                // Positions whose empty-user type is Approval must stay without a user. This
+                // Positions whose empty-user type is Support must stay without a user. This
                 // covers users set by the template as well as chosen ones.
-                if (user != null && a.EmptyUserType == PositionEmptyUserTypeEnum.Approval) {
+                if (user != null && a.EmptyUserType == PositionEmptyUserTypeEnum.Support) {
                     throw new ArgumentException<TicketApprovalPathPosition>("The approving user cannot be specified by end user.");
                 }
 

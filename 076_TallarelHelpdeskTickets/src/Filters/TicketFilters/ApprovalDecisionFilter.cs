@@ -34,31 +34,31 @@ namespace Tallarel.Helpdesk.Tickets.Filters.TicketFilters
                     var type = _approvalResultType[0];
                     if (_contains)
                     {
-                        if (type == ApprovalResultTypeFilter.NoneApproval)
+                        if (type == ApprovalResultTypeFilter.None)
                             return ticket => ticket.ApprovalDecisionResult == null;
                         var entityFilter = type.ToEntity();
                         // The explicit null check keeps tickets without approval out of the match.
                         return ticket => ticket.ApprovalDecisionResult != null && ticket.ApprovalDecisionResult == entityFilter;
                     }
 
-                    if (type == ApprovalResultTypeFilter.NoneApproval)
+                    if (type == ApprovalResultTypeFilter.None)
                         return ticket => ticket.ApprovalDecisionResult != null;
                     var notEntityFilter = type.ToEntity();
                     // When excluding one outcome, tickets with no approval are kept.
                     return ticket => ticket.ApprovalDecisionResult == null || ticket.ApprovalDecisionResult != notEntityFilter;
                 }
 
-                // NoneApproval has no entity value, so it is dropped here and handled by the null
+                // None has no entity value, so it is dropped here and handled by the null
                 // checks below.
-                var entityFilters = _approvalResultType.Where(s => s != ApprovalResultTypeFilter.NoneApproval).Select(s => (ApprovalResultType?)s.ToEntity()).ToArray();
+                var entityFilters = _approvalResultType.Where(s => s != ApprovalResultTypeFilter.None).Select(s => (ApprovalResultType?)s.ToEntity()).ToArray();
                 if (_contains)
                 {
-                    if (_approvalResultType.Contains(ApprovalResultTypeFilter.NoneApproval))
+                    if (_approvalResultType.Contains(ApprovalResultTypeFilter.None))
                         return ticket => ticket.ApprovalDecisionResult == null || (ticket.ApprovalDecisionResult != null && entityFilters.Contains(ticket.ApprovalDecisionResult));
                     return ticket => ticket.ApprovalDecisionResult != null && entityFilters.Contains(ticket.ApprovalDecisionResult);
                 }
 
-                if (_approvalResultType.Contains(ApprovalResultTypeFilter.NoneApproval))
+                if (_approvalResultType.Contains(ApprovalResultTypeFilter.None))
                     return ticket => ticket.ApprovalDecisionResult != null && !entityFilters.Contains(ticket.ApprovalDecisionResult);
                 // With an empty array and contains true, the branch above matches no ticket. In
                 // this branch the list is empty, so every ticket matches.

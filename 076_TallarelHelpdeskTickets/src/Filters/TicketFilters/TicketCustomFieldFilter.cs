@@ -30,12 +30,12 @@ namespace Tallarel.Helpdesk.Tickets.Filters.TicketFilters
                 Guid customFieldId = _customField.Id;
                 switch (_customField.Type)
                 {
-                    case CustomFieldType.SingleLine:
+                    case CustomFieldType.Text:
                     case CustomFieldType.Select:
-                        // Single-line and select values must match exactly, while multi-line
+                        // Text and select values must match exactly, while multi-select
                         // values match on a substring.
                         return t => t.TicketCustomFields.Any(x => x.CustomFieldId == customFieldId && x.TextValue == _text);
-                    case CustomFieldType.MultiLine:
+                    case CustomFieldType.MultiSelect:
                         return t => t.TicketCustomFields.Any(x => x.CustomFieldId == customFieldId && x.TextValue.Contains(_text));
                     case CustomFieldType.NumberInt:
                         return GetCustomNumberIntFieldExpression();
@@ -43,8 +43,8 @@ namespace Tallarel.Helpdesk.Tickets.Filters.TicketFilters
                         return GetCustomNumberDecimalFieldExpression();
                     case CustomFieldType.Bool:
                         return GetCustomNumberBoolFieldExpression();
-                    case CustomFieldType.DateFrom:
-                    case CustomFieldType.DateTo:
+                    case CustomFieldType.Date:
+                    case CustomFieldType.DateTime:
                         return GetCustomNumberDateFieldExpression();
                     // A field type with no case here throws, so each new CustomFieldType needs its
                     // own branch.

@@ -38,9 +38,9 @@ namespace Tallarel.Helpdesk.Tickets.Filters.TicketFilters
         {
             get
             {
-                // No settings or mode None means no limit: every ticket passes.
+                // No settings or mode All means no limit: every ticket passes.
                 if (_currentUser.TicketVisibilitySettings == null ||
-                    _currentUser.TicketVisibilitySettings.Mode == TicketVisibilityMode.None) return t => true;
+                    _currentUser.TicketVisibilitySettings.Mode == TicketVisibilityMode.All) return t => true;
 
                 var currentUserId = _currentUser.Id;
 
@@ -51,8 +51,8 @@ namespace Tallarel.Helpdesk.Tickets.Filters.TicketFilters
                          t.Watchers.Any(w => w.Id == currentUserId) ||
                          t.Approvers.Any(w => w.User.Id == currentUserId);
 
-                // Mode Mine adds nothing beyond the user's own involvement.
-                if (_currentUser.TicketVisibilitySettings.Mode == TicketVisibilityMode.Mine) return byGeneralCustomerExpression;
+                // Mode Basic adds nothing beyond the user's own involvement.
+                if (_currentUser.TicketVisibilitySettings.Mode == TicketVisibilityMode.Basic) return byGeneralCustomerExpression;
 
                 var expressionList = new List<Expression<Func<TicketModel, bool>>>();
                 
@@ -93,10 +93,10 @@ namespace Tallarel.Helpdesk.Tickets.Filters.TicketFilters
 
             switch (filter.Operator)
             {
-                case Operator.Is:
+                case Operator.Contains:
                     // Tickets in deleted categories are excluded under both operators.
                     return t => categories.Any(c => c == t.Category.Id) & !t.Category.Deleted;
-                case Operator.IsNot:
+                case Operator.NotContains:
                     return t => !categories.Any(c => c == t.Category.Id) & !t.Category.Deleted;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -132,10 +132,10 @@ namespace Tallarel.Helpdesk.Tickets.Filters.TicketFilters
             
             switch (filter.Operator)
             {
-                case Operator.Is:
+                case Operator.Contains:
                     // Tickets with no requester or a deleted requester never match Is.
                     return t => t.Requester != null && !t.Requester.Deleted && users.Contains(t.Requester.Id);
-                case Operator.IsNot:
+                case Operator.NotContains:
                     // Tickets without a requester always match IsNot; deleted requesters never do.
                     return t => t.Requester == null || (!t.Requester.Deleted && !users.Contains(t.Requester.Id));
                 default:

@@ -19,15 +19,15 @@ namespace Tallarel.Helpdesk.Tickets.Filters.TicketFilters
         {
             switch (creationDate)
             {
-                case DomainModel.CustomFiltering.Filters.CreationDate.Today:
+                case CreationDate.Today:
                     return TimeSliceFactory.TodayUtc(tz);
-                case DomainModel.CustomFiltering.Filters.CreationDate.Yesterday:
+                case CreationDate.Yesterday:
                     return TimeSliceFactory.YesterdayUtc(tz);
-                case DomainModel.CustomFiltering.Filters.CreationDate.PresentWeek:
+                case CreationDate.PresentWeek:
                     return TimeSliceFactory.CurrentWeekUtc(tz, ci);
-                case DomainModel.CustomFiltering.Filters.CreationDate.PresentMonth:
+                case CreationDate.PresentMonth:
                     return TimeSliceFactory.CurrentMonthUtc(tz);
-                case DomainModel.CustomFiltering.Filters.CreationDate.PresentYear:
+                case CreationDate.PresentYear:
                     return TimeSliceFactory.CurrentYearUtc(tz);
                 // Any value without a preset here throws, so adding a member to CreationDate needs
                 // a matching case.

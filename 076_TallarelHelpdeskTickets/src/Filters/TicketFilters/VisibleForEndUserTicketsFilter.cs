@@ -19,7 +19,7 @@ namespace Tallarel.Helpdesk.Tickets.Filters.TicketFilters
         public VisibleForEndUserTicketsFilter(User currentUser)
         {
             // Only the User role is accepted here; the id overload performs no role check.
-            if (currentUser.UserRoleHd != UserRoleHd.User) throw new ArgumentException();
+            if (currentUser.UserRoleHd != UserRoleHd.EndUser) throw new ArgumentException();
 
             _currentUserId = currentUser.Id;
         }

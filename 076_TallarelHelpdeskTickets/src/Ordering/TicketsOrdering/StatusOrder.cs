@@ -12,14 +12,14 @@ namespace Tallarel.Helpdesk.Tickets.Ordering.TicketsOrdering
         }
 
         /// <summary>
-        /// Maps Solved, Pending, Holding and Closed to ranks 3 to 6; every other status keeps its
+        /// Maps Solved, WaitingForResponse, Suspended and Closed to ranks 3 to 6; every other status keeps its
         /// numeric value, so the rank of a new status depends on its enum number.
         /// </summary>
         public override Expression<Func<Ticket, int>> OrderFunc =>
             ticket =>
                 ticket.Status == TicketStatus.Closed ? 6 :
-                ticket.Status == TicketStatus.Holding ? 5 :
-                ticket.Status == TicketStatus.Pending ? 4 :
+                ticket.Status == TicketStatus.Suspended ? 5 :
+                ticket.Status == TicketStatus.WaitingForResponse ? 4 :
                 ticket.Status == TicketStatus.Solved ? 3 :
                 (int) ticket.Status;
     }

@@ -10,6 +10,6 @@ namespace Tallarel.Helpdesk.CustomFieldForm.Filters.CustomFields
     /// </summary>
     public class OnlyPublicFilter : IFilter<CustomField>
     {
-        public Expression<Func<CustomField, bool>> Filter => x => x.Visibility == Visibility.Public;
+        public Expression<Func<CustomField, bool>> Filter => x => x.Visibility == CustomFieldVisibility.Public;
     }
 }
