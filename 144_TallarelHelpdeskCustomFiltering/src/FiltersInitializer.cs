@@ -32,7 +32,7 @@ namespace Tallarel.Helpdesk.CustomFiltering
         {
             // The null-conditional makes a missing module configuration count as inactive, so
             // nothing runs unless force is set.
-            if (force || _container.Resolve<IActiveModulesConfig>().NVisionActiveModules?.IsModuleActiveInApp(NVisionActiveModules.NInspect) == true)
+            if (force || _container.Resolve<IActiveModulesConfig>().NVisionActiveModules?.IsModuleActiveInApp(NVisionActiveModules.Helpdesk) == true)
             {
                 _logger.Info("Initializing custom filtering...");
                 InitializeUserCustomFilters();

@@ -39,7 +39,7 @@ namespace Tallarel.Helpdesk.CustomFiltering
                 return;
             }
             
-            if (user.UserRoleHd != UserRoleHd.Technician && user.UserRoleHd != UserRoleHd.Admin)
+            if (user.UserRoleHd != UserRoleHd.Agent && user.UserRoleHd != UserRoleHd.Admin)
             {
                 return;
             }
@@ -80,7 +80,7 @@ namespace Tallarel.Helpdesk.CustomFiltering
             {
                 Views = new List<View>
                 {
-                    new View(ViewType.Default)
+                    new View(ViewType.AllTickets)
                     {
                         Order = 0
                     },
@@ -93,7 +93,7 @@ namespace Tallarel.Helpdesk.CustomFiltering
                             {
                                 // Each condition holds this user directly, so "me" is fixed when
                                 // the views are created.
-                                Operator = AssigneeOperator.Equal,
+                                Operator = AssigneeOperator.Is,
                                 Argument = new List<User>
                                 {
                                     user
@@ -101,7 +101,7 @@ namespace Tallarel.Helpdesk.CustomFiltering
                             }
                         }
                     },
-                    new View(ViewType.Watching)
+                    new View(ViewType.WatchedTickets)
                     {
                         Order = 2,
                         Conditions = new List<ViewCondition>
@@ -109,14 +109,14 @@ namespace Tallarel.Helpdesk.CustomFiltering
                             new TicketWatchedViewCondition()
                         }
                     },
-                    new View(ViewType.Approvals)
+                    new View(ViewType.NeedsMyApproval)
                     {
                         Order = 3,
                         Conditions = new List<ViewCondition>
                         {
                             new ApprovalPathViewCondition
                             {
-                                Operator = ApprovalPathOperator.Contains,
+                                Operator = ApprovalPathOperator.NeedsApproverDecisionFrom,
                                 Argument = new List<User>
                                 {
                                     user

@@ -167,17 +167,17 @@ namespace Tallarel.Helpdesk.CustomFiltering.Filters
 		{
 			switch (filter.FilterType.Subject)
 			{
-				case FilterSubject.Tickets:
+				case FilterSubject.Ticket:
 					return TicketFilterExists(filter);
-				case FilterSubject.Articles:
+				case FilterSubject.Article:
 					return ArticleFilterExists(filter);
-				case FilterSubject.TicketAssignments:
+				case FilterSubject.TicketAssignment:
 					return TicketAssignmentFilterExists(filter);
-				case FilterSubject.TicketEvents:
+				case FilterSubject.TicketEvent:
 					return TicketEventFilterExists(filter);
-				case FilterSubject.Automations:
+				case FilterSubject.Automation:
 					return AutomationFilterExists(filter);
-				case FilterSubject.Notifications:
+				case FilterSubject.Notification:
 					return NotificationFilterExists(filter);
 				default:
 					throw new ArgumentOutOfRangeException();
@@ -208,7 +208,7 @@ namespace Tallarel.Helpdesk.CustomFiltering.Filters
 				case TicketAssignmentFilterType.Status:
 					return _context.Filters.OfType<TicketAssignmentStatusFilter>()
 							.Any(sf => sf.IsActiveTicketAssignment == ((TicketAssignmentStatusFilter)filter).IsActiveTicketAssignment);
-				case TicketAssignmentFilterType.UserStatus:
+				case TicketAssignmentFilterType.User:
 					return _context.Filters.OfType<TicketAssignmentEnabledUserFilter>()
 							.Any(sf => sf.UserEnabled == ((TicketAssignmentEnabledUserFilter)filter).UserEnabled);
 				case TicketAssignmentFilterType.Category:
@@ -289,7 +289,7 @@ namespace Tallarel.Helpdesk.CustomFiltering.Filters
 					return _context.Filters.OfType<TicketPriorityFilter>().Include(f => f.Priority).Any(pf => pf.Priority.Id == ((TicketPriorityFilter) filter).Priority.Id);
 				case TicketFilterType.Assignee:
 					return _context.Filters.OfType<TicketAssigneeFilter>().Include(f => f.Assignee).Any(af => af.Assignee.Id == ((TicketAssigneeFilter) filter).Assignee.Id);
-				case TicketFilterType.PlannedDate:
+				case TicketFilterType.Date:
 					return _context.Filters.OfType<TicketDateFilter>().Any(df => df.DateFilterType == ((TicketDateFilter) filter).DateFilterType);
 				default:
 					throw new ArgumentOutOfRangeException();

@@ -57,12 +57,7 @@ public class FilterOrderingService : IFilterOrderingService
     private IEnumerable<Filter> OrderAutomationFilters(IList<Filter> filters)
     {
         var orderedAutomationFilterType =
-            new List<TicketActionType>
-            {
-                TicketActionType.ChangeProject, TicketActionType.ChangeCategory, TicketActionType.ChangePriority,
-                TicketActionType.ChangeStatus, TicketActionType.ChangeClosingCode, TicketActionType.ChangeAssignee,
-                TicketActionType.AddArticle, TicketActionType.ExecuteScript
-            };
+            new List<TicketActionType>((TicketActionType[]) Enum.GetValues(typeof(TicketActionType)));
         
         // Descending on a bool puts active (true) before inactive.
         foreach (var filter in filters.OfType<AutomationStatusFilter>().OrderByDescending(f => f.IsActive))
@@ -102,11 +97,7 @@ public class FilterOrderingService : IFilterOrderingService
     private IEnumerable<Filter> OrderNotificationFilters(IList<Filter> filters)
     {
         var orderedNotificationSubjectFilter =
-            new List<NotificationSubjectType>
-            {
-                NotificationSubjectType.Signal, NotificationSubjectType.Ticket, NotificationSubjectType.TicketAssigned,
-                NotificationSubjectType.UnreadCount, NotificationSubjectType.Shout, NotificationSubjectType.Article
-            };
+            new List<NotificationSubjectType>((NotificationSubjectType[]) Enum.GetValues(typeof(NotificationSubjectType)));
 
         var notificationSubjectFilters = filters.OfType<NotificationSubjectFilter>().ToList();
 
@@ -179,27 +170,7 @@ public class FilterOrderingService : IFilterOrderingService
 
     private IEnumerable<Filter> OrderTicketEventFilters(IList<Filter> filters)
     {
-        var orderedTicketEventTypes = new List<TicketEventType>
-        {
-            TicketEventType.Reopened,
-            TicketEventType.ApprovalWaitingForApproval,
-            TicketEventType.ApprovalRejected,
-            TicketEventType.ApprovalApproved,
-            TicketEventType.ApprovalRequested,
-            TicketEventType.ApprovalCanceled,
-            TicketEventType.Completed,
-            TicketEventType.Deleted,
-            TicketEventType.Added,
-            TicketEventType.Modified,
-            TicketEventType.Moved,
-            TicketEventType.Merged,
-            TicketEventType.Access,
-            TicketEventType.Restored,
-            TicketEventType.Assigned,
-            TicketEventType.AssignmentRemovedFromTicket,
-            TicketEventType.ExecutedFromTicketAutomation,
-            TicketEventType.ExecutedFromEventAutomation
-        };
+        var orderedTicketEventTypes = new List<TicketEventType>((TicketEventType[]) Enum.GetValues(typeof(TicketEventType)));
         
         foreach (var filter in filters.OfType<TicketEventDateFilter>().OrderBy(f=>f.DateFilterType))
         {
@@ -213,7 +184,7 @@ public class FilterOrderingService : IFilterOrderingService
             yield return filter;
         }
 
-        // An event type missing from the list gets index -1 and sorts before Reopened (0).
+        // An event type missing from the list gets index -1 and sorts first.
         foreach (var filter in filters.OfType<TicketEventTheEventFilter>().OrderBy(f=>f.EventType, Comparer<TicketEventType>.Create((first,second)=> orderedTicketEventTypes.IndexOf(first)-orderedTicketEventTypes.IndexOf(second))))
         {
             yield return filter;
@@ -222,10 +193,10 @@ public class FilterOrderingService : IFilterOrderingService
 
     private IEnumerable<Filter> OrderTicketFilters(IList<Filter> filters)
     {
-        // Completed, Rejected, WaitingForApproval and Unassigned are given the fixed keys 6, 5, 4
+        // Closed, Solved, InApproval and Suspended are given the fixed keys 6, 5, 4
         // and 3. Every other status sorts by its own numeric value, so it can tie with or pass
         // those four depending on its enum value.
-        foreach (var filter in filters.OfType<TicketStatusFilter>().OrderBy(f=>f.TicketStatus==TicketStatus.Completed ? 6: f.TicketStatus==TicketStatus.Rejected ? 5: f.TicketStatus==TicketStatus.WaitingForApproval ? 4: f.TicketStatus==TicketStatus.Unassigned ? 3 : (int)f.TicketStatus))
+        foreach (var filter in filters.OfType<TicketStatusFilter>().OrderBy(f=>f.TicketStatus==TicketStatus.Closed ? 6: f.TicketStatus==TicketStatus.Solved ? 5: f.TicketStatus==TicketStatus.InApproval ? 4: f.TicketStatus==TicketStatus.Suspended ? 3 : (int)f.TicketStatus))
         {
             yield return filter;
         }

@@ -272,8 +272,8 @@ namespace Tallarel.Helpdesk.CustomFiltering.Views
         {
             // A missing filtering record or a missing user ends in NotFound rather than a null
             // dereference later.
-            Require.NotEmpty(userCustomFiltering, () => { throw new NotFoundException<UserCustomFiltering>(); });
-            Require.NotEmpty(userCustomFiltering.User, () => { throw new NotFoundException<User>(); });
+            Require.NotEmpty(userCustomFiltering, () => new NotFoundException<UserCustomFiltering>());
+            Require.NotEmpty(userCustomFiltering.User, () => new NotFoundException<User>());
 
             return userCustomFiltering.User;
         }

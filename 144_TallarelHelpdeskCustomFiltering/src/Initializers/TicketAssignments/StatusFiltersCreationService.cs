@@ -35,7 +35,7 @@ namespace Tallarel.Helpdesk.CustomFiltering.Initializers.TicketAssignments
                              .Where(sf => !_context.Filters.OfType<TicketAssignmentStatusFilter>().Select(f => f.IsActiveTicketAssignment).Contains(sf.IsActiveTicketAssignment))
                              .ToList();
 
-            _logger.Info("New ticket assignment status filters: {0}", newFilters.Count);
+            _logger.Info($"New ticket assignment status filters: {newFilters.Count}");
 
             foreach (var filter in newFilters)
             {

@@ -38,7 +38,7 @@ namespace Tallarel.Helpdesk.CustomFiltering.Initializers.TicketAssignments
                              .Where(sf => !_context.Filters.OfType<TicketAssignmentEnabledUserFilter>().Select(f => f.UserEnabled).Contains(sf.UserEnabled))
                              .ToList();
 
-            _logger.Info("New ticket assignment users filters: {0}", newFilters.Count);
+            _logger.Info($"New ticket assignment users filters: {newFilters.Count}");
 
             foreach (var filter in newFilters)
             {
