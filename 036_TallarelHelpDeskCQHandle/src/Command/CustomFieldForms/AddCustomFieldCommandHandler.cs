@@ -56,7 +56,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.CustomFieldForms
 
             // The uniqueness check queries with the untrimmed name, while the entity is stored
             // with the trimmed one.
-            var isExists = await _customFieldRepository.Get(new[] { new NameFilter(model.Name, true) }).AnyAsync();
+            var isExists = await _customFieldRepository.Get(new IFilter<CustomField>[] { new NameFilter(model.Name, true) }, null).AnyAsync();
             if (isExists)
             {
                 throw new ArgumentException<CustomField>("The name is already in use");

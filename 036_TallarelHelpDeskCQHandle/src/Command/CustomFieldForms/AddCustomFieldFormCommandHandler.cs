@@ -50,11 +50,11 @@ namespace Tallarel.HelpDesk.CQHandle.Command.CustomFieldForms
 
             var entity = CustomFieldForm.Create(
                 cmd.Model.Name,
-                isDefaultDescription: !cmd.Model.ShowDescription,
-                origin: _origin.Origin.User,
-                dateTime: _dateTimeProvider.UtcNow(),
+                descriptionHidden: !cmd.Model.ShowDescription,
+                creator: _origin.Origin.User,
+                now: _dateTimeProvider.UtcNow(),
                 showRelatedAssets: cmd.Model.ShowRelatedAssets,
-                relatedAssetsOnNewTicketForm: cmd.Model.RelatedAssetsOnNewTicketForm
+                mode: cmd.Model.RelatedAssetsOnNewTicketForm
             );
 
             // Items.Count is read before each add, so positions follow input order starting at 0;

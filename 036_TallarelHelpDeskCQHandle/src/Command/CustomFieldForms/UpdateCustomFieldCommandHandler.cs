@@ -103,13 +103,13 @@ namespace Tallarel.HelpDesk.CQHandle.Command.CustomFieldForms
             {
                 case Tallarel.Helpdesk.DomainModel.CustomFields.CustomFieldType.Text:
                     return Update((CustomTextFieldUpdateModel)model, (Tallarel.Helpdesk.DomainModel.CustomFields.CustomTextField)entity);
-                case Tallarel.Helpdesk.DomainModel.CustomFields.CustomFieldType.SelectList:
+                case Tallarel.Helpdesk.DomainModel.CustomFields.CustomFieldType.Select:
                     return Update((CustomSelectFieldUpdateModel)model, (Tallarel.Helpdesk.DomainModel.CustomFields.CustomSelectField)entity);
-                case Tallarel.Helpdesk.DomainModel.CustomFields.CustomFieldType.MultiList:
+                case Tallarel.Helpdesk.DomainModel.CustomFields.CustomFieldType.MultiSelect:
                     return Update((CustomMultiSelectFieldUpdateModel)model, (Tallarel.Helpdesk.DomainModel.CustomFields.CustomMultiSelectField)entity);
-                case Tallarel.Helpdesk.DomainModel.CustomFields.CustomFieldType.Int:
+                case Tallarel.Helpdesk.DomainModel.CustomFields.CustomFieldType.NumberInt:
                     return Update((CustomNumberIntFieldUpdateModel)model, (Tallarel.Helpdesk.DomainModel.CustomFields.CustomNumberIntField)entity);
-                case Tallarel.Helpdesk.DomainModel.CustomFields.CustomFieldType.Decimal:
+                case Tallarel.Helpdesk.DomainModel.CustomFields.CustomFieldType.NumberDecimal:
                     return Update((CustomNumberDecimalFieldUpdateModel)model, (Tallarel.Helpdesk.DomainModel.CustomFields.CustomNumberDecimalField)entity);
                 case Tallarel.Helpdesk.DomainModel.CustomFields.CustomFieldType.Bool:
                     return Update((CustomBoolFieldUpdateModel)model, (Tallarel.Helpdesk.DomainModel.CustomFields.CustomBoolField)entity);

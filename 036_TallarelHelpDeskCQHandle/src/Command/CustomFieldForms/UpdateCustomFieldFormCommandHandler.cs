@@ -238,7 +238,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.CustomFieldForms
                 
                 // An internal-only field cannot be required on a form; the same rule applies when
                 // creating items.
-                if (item.Visibility == CustomFieldVisibility.InternalOnly && model.Required)
+                if (item.Visibility == CustomFieldVisibility.Internal && model.Required)
                     throw new ArgumentException<CustomFieldFormItem>("Internal Field cannot be set as required", ExceptionType.Undefined);
                 
                 entity.UpdateCustomField(item, model.Required);
@@ -255,7 +255,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.CustomFieldForms
         {
             var item = await this._customFieldRepository.GetAsync(model.CustomFieldId);
             
-            if (item.Visibility == CustomFieldVisibility.InternalOnly && model.Required)
+            if (item.Visibility == CustomFieldVisibility.Internal && model.Required)
                 throw new ArgumentException<CustomFieldFormItem>("Internal Field cannot be set as required", ExceptionType.Undefined);
             
             return new CustomFieldFormItem(customFieldForm, order, item, model.Required);

@@ -39,7 +39,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Settings
             {
                 // Both settings are written whenever either one differs, so the unchanged value is
                 // stored again.
-                await _localSettingsService.Update(LocalSettingsKey.AnonymousTicketState,
+                await _localSettingsService.Update(LocalSettingsKey.AnonymousTicketMode,
                     anonymousTicketModeNew);
 
                 await _localSettingsService.Update(LocalSettingsKey.WhistleblowerIdentity,

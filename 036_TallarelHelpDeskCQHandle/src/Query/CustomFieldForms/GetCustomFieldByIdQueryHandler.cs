@@ -46,11 +46,11 @@ namespace Tallarel.HelpDesk.CQHandle.Query.CustomFieldForms
             var field = await _customFieldRepository.GetAsync(query.Id);
             // For other users a hidden field reports NotFound rather than Forbidden, so the
             // response does not reveal that the id exists.
-            if(!_origin.HasRole(UserRoleHd.Admin, UserRoleHd.Technician))
+            if(!_origin.HasRole(UserRoleHd.Admin, UserRoleHd.Agent))
             {
                 // The check runs after the load, so whatever the repository does for an unknown id
                 // happens before it.
-                if(field.Visibility != CustomFieldVisibility.Regular)
+                if(field.Visibility != CustomFieldVisibility.Public)
                     throw new NotFoundException<CustomField>();
             }
             return _presenter.Present(field);

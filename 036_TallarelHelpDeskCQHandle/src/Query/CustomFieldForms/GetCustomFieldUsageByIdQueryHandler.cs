@@ -33,10 +33,10 @@ namespace Tallarel.HelpDesk.CQHandle.Query.CustomFieldForms
                        CustomFiledForms = await _customFieldFormContext.CustomFieldFormItems
                                                                        .CountAsync(x => x.CustomFieldId == query.Id && x.CustomField.IsDeleted == false),
                        UnclosedTickets = await _ticketContext.TicketCustomFields
-                                                             .Where(x => x.Ticket.Status != TicketStatus.Finished && x.Ticket.Deleted == false)
+                                                             .Where(x => x.Ticket.Status != Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.Closed && x.Ticket.Deleted == false)
                                                              .CountAsync(x => x.CustomFieldId == query.Id),
                        ClosedTickets = await _ticketContext.TicketCustomFields
-                                                           .Where(x => x.Ticket.Status == TicketStatus.Finished && x.Ticket.Deleted == false)
+                                                           .Where(x => x.Ticket.Status == Tallarel.Helpdesk.DomainModel.Tickets.TicketStatus.Closed && x.Ticket.Deleted == false)
                                                            .CountAsync(x => x.CustomFieldId == query.Id)
                    };
         }

@@ -45,7 +45,7 @@ namespace Tallarel.HelpDesk.CQHandle.Query.CustomFieldForms
             filters.AddRange(@params.Filter?.AsEnumerableFilters() ?? Array.Empty<IFilter<CustomField>>());
             // The public-only filter is added after the caller's filters, so no caller filter can
             // remove it.
-            if (!_origin.HasRole(UserRoleHd.Technician, UserRoleHd.Administrator))
+            if (!_origin.HasRole(UserRoleHd.Agent, UserRoleHd.Admin))
             {
                 filters.Add(new OnlyPublicFilter());
             }

@@ -31,19 +31,19 @@ namespace Tallarel.HelpDesk.CQHandle.Query.TicketVisibilitySettings
         private bool Handle(Query query)
         {
             // A user without their own settings, or an unknown user, falls back to the default
-            // settings; if those are also missing, the mode below becomes SeeNoTickets.
+            // settings; if those are also missing, the mode below becomes Basic.
             var settings = _localUserRepository.Get(query.UserId)?.TicketVisibilitySettings ??
                            _defaultTicketVisibilitySettingsRepository.GetDefaultSettings();
 
-            var mode = settings?.Mode ?? TicketVisibilityMode.SeeNoTickets;
+            var mode = settings?.Mode ?? TicketVisibilityMode.Basic;
 
-            // Any mode other than SeeAllTickets or SeeNoTickets is judged by the conditions, and
+            // Any mode other than All or Basic is judged by the conditions, and
             // only the first condition of each type counts.
             switch (mode)
             {
-                case TicketVisibilityMode.SeeAllTickets:
+                case TicketVisibilityMode.All:
                     return true;
-                case TicketVisibilityMode.SeeNoTickets:
+                case TicketVisibilityMode.Basic:
                     return false;
                 default:
                     var categoryId = query.CategoryId;
@@ -59,11 +59,11 @@ namespace Tallarel.HelpDesk.CQHandle.Query.TicketVisibilitySettings
                     {
                         switch (categoryCondition.Operator)
                         {
-                            case Operator.Equal:
+                            case Operator.Contains:
                                 categoryHandle = categoryCondition.Categories.Any(c => c.Id == categoryId);
                                 break;
-                            case Operator.NotEqual:
-                                // NotEqual with an empty category list always passes, since All on
+                            case Operator.NotContains:
+                                // NotContains with an empty category list always passes, since All on
                                 // an empty sequence is true.
                                 categoryHandle = categoryCondition.Categories.All(c => c.Id != categoryId);
                                 break;
@@ -82,14 +82,14 @@ namespace Tallarel.HelpDesk.CQHandle.Query.TicketVisibilitySettings
                         {
                             switch (requesterGroupCondition.Operator)
                             {
-                                case Operator.Equal:
-                                    // Equal means the requester shares at least one group with the
-                                    // condition; NotEqual means they share none.
+                                case Operator.Contains:
+                                    // Contains means the requester shares at least one group with the
+                                    // condition; NotContains means they share none.
                                     requesterHandle = requesterGroup.Select(c => c.UserGroupId)
                                         .Intersect(requesterGroupCondition.Groups
                                             .Select(c => c.Id)).Any();
                                     break;
-                                case Operator.NotEqual:
+                                case Operator.NotContains:
                                     requesterHandle = !requesterGroup.Select(c => c.UserGroupId)
                                         .Intersect(requesterGroupCondition.Groups
                                             .Select(c => c.Id)).Any();
@@ -101,10 +101,10 @@ namespace Tallarel.HelpDesk.CQHandle.Query.TicketVisibilitySettings
                     }
                     else
                     {
-                        // With no requester, an Equal group condition cannot be met, while a
-                        // NotEqual condition is treated as met.
+                        // With no requester, a Contains group condition cannot be met, while a
+                        // NotContains condition is treated as met.
                         if (requesterGroupCondition != null &&
-                            requesterGroupCondition.Operator == Operator.Equal)
+                            requesterGroupCondition.Operator == Operator.Contains)
                         {
                             requesterHandle = false;
                         }

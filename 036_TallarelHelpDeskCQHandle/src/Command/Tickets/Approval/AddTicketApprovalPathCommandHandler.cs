@@ -109,7 +109,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
                     if (finalDecisionEvent != null)
                     {
                         _eventBus.Trigger(new TicketApprovePathEvent(newEventId,
-                            TicketApprovePathEventTypeEnum.FinalDecision,
+                            TicketApprovePathEventTypeEnum.MakeDecision,
                             finalDecisionEvent.Id,
                             _originContext.Origin));
                     }
@@ -128,7 +128,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
                     });
 
                 _eventBus.Trigger(new TicketApprovePathEvent(newEventId,
-                    TicketApprovePathEventTypeEnum.Created,
+                    TicketApprovePathEventTypeEnum.Added,
                     finalDecisionTicketEvent?.Id,
                     _originContext.Origin));
             }
@@ -154,7 +154,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
                         // A change of path type is published with the ApproverAdded type, as the
                         // code stands.
                         domainEvents.Add(new TicketApprovePathEvent(System.Guid.Empty
-                            , TicketApprovePathEventTypeEnum.ApproverAdded
+                            , TicketApprovePathEventTypeEnum.TicketApproverAdded
                             , null
                             , _originContext.Origin));
                     }
@@ -247,7 +247,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
                         {
                             ticketEvents.Add(new TicketApproverAddedEvent(_originContext.Origin, ticket, approvalPathPosition.User));
                             domainEvents.Add(new TicketApprovePathEvent(System.Guid.Empty
-                                , TicketApprovePathEventTypeEnum.ApproverAdded
+                                , TicketApprovePathEventTypeEnum.TicketApproverAdded
                                 , null
                                 , _originContext.Origin)
                             {
@@ -281,7 +281,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
                                 {
                                     ticketEvents.Add(new TicketApproverOrderChangedEvent(_originContext.Origin, ticket));
                                     domainEvents.Add(new TicketApprovePathEvent(System.Guid.Empty
-                                                    , TicketApprovePathEventTypeEnum.ApproverOrderChanged
+                                                    , TicketApprovePathEventTypeEnum.TicketApproverOrderChanged
                                                     , null
                                                     , _originContext.Origin
                                                     )
@@ -307,7 +307,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
                                     approvalPathPosition.User,
                                     orderPos.Value.userId.HasValue ? await _localUserContext.GetUser(orderPos.Value.userId.Value) : null));
                                 domainEvents.Add(new TicketApprovePathEvent(System.Guid.Empty
-                                                , TicketApprovePathEventTypeEnum.ApproverReaplaced
+                                                , TicketApprovePathEventTypeEnum.TicketApproverChanged
                                                 , null
                                                 , _originContext.Origin
                                                 )
@@ -344,7 +344,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
                     ticketEvents.Add(new TicketApproverRemovedEvent(_originContext.Origin, ticket,
                                         await _localUserContext.GetUser(oldPosition.userId.Value)));
                     domainEvents.Add(new TicketApprovePathEvent(System.Guid.Empty
-                                    , TicketApprovePathEventTypeEnum.ApproverRemoved
+                                    , TicketApprovePathEventTypeEnum.TicketApproverRemoved
                                     , null
                                     , _originContext.Origin
                                     )

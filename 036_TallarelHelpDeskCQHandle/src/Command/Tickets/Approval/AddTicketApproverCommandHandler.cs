@@ -74,7 +74,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
             var newPosition = new TicketApprovalPathPosition()
             {
                 MessageHasBeenSent = false,
-                Result = ApprovalResultType.Waiting,
+                Result = ApprovalResultType.Pending,
                 User = user,
                 Order = order
             };
@@ -94,7 +94,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
             // Carries the recalculated event's id, or null when the decision produced no event, so
             // consumers can link the path change to the decision change.
             _eventBus.Trigger(new TicketApprovePathEvent(@event,
-                    TicketApprovePathEventTypeEnum.AddUser,
+                    TicketApprovePathEventTypeEnum.TicketApproverAdded,
                     calcedEvent?.Id, _originContext.Origin)
             {
                 NewPosition = new TicketApprovePathEventPositionSnapshot

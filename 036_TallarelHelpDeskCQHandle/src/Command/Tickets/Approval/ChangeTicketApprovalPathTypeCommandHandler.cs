@@ -42,12 +42,12 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
 			TicketEvent finalDecisionEvent = null;
 
 			// The final decision event is worked out after the new type is set, since the type can
-			// change the outcome; a ticket with no type yet is reported as coming from And.
-			Guid ticketEventId = TicketUpdated(ticket, new ChangedApprovalTypeEvent(_originContext.Origin, ticket, cmd.Input.ApprovalPathType, oldApprovalPathType ?? ApprovalPathTypeEnum.And),
+			// change the outcome; a ticket with no type yet is reported as coming from All.
+			Guid ticketEventId = TicketUpdated(ticket, new ChangedApprovalTypeEvent(_originContext.Origin, ticket, cmd.Input.ApprovalPathType, oldApprovalPathType ?? ApprovalPathTypeEnum.All),
 				finalDecisionEvent = ticket.CalcFinalDecisionTicketEvent());
 
 			// The final decision id is null when the recalculation yields no event.
-			_eventBus.Trigger(new TicketApprovePathEvent(ticketEventId, TicketApprovePathEventTypeEnum.TypeChanged, finalDecisionEvent?.Id, _originContext.Origin));
+			_eventBus.Trigger(new TicketApprovePathEvent(ticketEventId, TicketApprovePathEventTypeEnum.ChangedApprovalType, finalDecisionEvent?.Id, _originContext.Origin));
 
 			return Task.FromResult(true);
 		}

@@ -74,7 +74,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
 			// The new approver has neither been notified nor decided, so the flag and result start
 			// over.
 			approvePosition.MessageHasBeenSent = false;
-			approvePosition.Result = ApprovalResultType.Waiting;
+			approvePosition.Result = ApprovalResultType.Pending;
 
 			TicketEvent finalDecisionEvent = null;
 
@@ -83,7 +83,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
 			Guid ticketEventId = TicketUpdated(ticket, new TicketApproverChangedEvent(_originContext.Origin, ticket, approveUser, prevUser),
 				finalDecisionEvent = ticket.CalcFinalDecisionTicketEvent());
 
-			_eventBus.Trigger(new TicketApprovePathEvent(ticketEventId, TicketApprovePathEventTypeEnum.PositionChanged, finalDecisionEvent?.Id, _originContext.Origin)
+			_eventBus.Trigger(new TicketApprovePathEvent(ticketEventId, TicketApprovePathEventTypeEnum.TicketApproverChanged, finalDecisionEvent?.Id, _originContext.Origin)
 							  {
 								  OldPosition = new TicketApprovePathEventPositionSnapshot
 												{

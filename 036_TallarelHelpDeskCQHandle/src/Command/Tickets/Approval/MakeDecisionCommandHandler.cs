@@ -84,7 +84,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
             // skips the state checks below.
             if (cmd.Decision == ApprovalResultType.Pending)
             {
-                var isHdOperator = _originContext.HasRole(UserRoleHd.Administrator, UserRoleHd.Operator);
+                var isHdOperator = _originContext.HasRole(UserRoleHd.Admin, UserRoleHd.Agent);
                 if (!isHdOperator)
                     throw new ForbiddenException("Unable to withdrawn decision");
             }
@@ -122,9 +122,9 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
                     // The flag tells whether the withdrawn decision was an approval; a withdrawn
                     // rejection gives false.
                     decisionEvent = new ApproverDecisionWithdrawnEvent(_originContext.Origin, ticket, position.User,
-                        prevDecision == ApprovalResultType.Approval, SystemTime.UtcNow);
+                        prevDecision == ApprovalResultType.Accepted, SystemTime.UtcNow);
                     break;
-                case ApprovalResultType.Approval:
+                case ApprovalResultType.Accepted:
                     decisionEvent =
                         new ApproverDecisionTakenEvent(_originContext.Origin, ticket, position.User, true,
                             SystemTime.UtcNow);
@@ -147,7 +147,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
                     _originContext.Origin,
                     ticket,
                     content: cmd.Content,
-                    searchPhrases: cmd.Content.ExtractSearchPhrases());
+                    contentSearchPhrases: cmd.Content.ExtractSearchPhrases());
             }
 
             TicketEvent finalDecisionEvent = null;
@@ -157,7 +157,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
 
             // Old and new snapshots differ only in Result; order and message flag are taken from
             // the same position.
-            _eventBus.Trigger(new TicketApprovePathEvent(ticketId, TicketApprovePathEventTypeEnum.PositionDecisionChanged, finalDecisionEvent?.Id, _originContext.Origin) { OldPosition = new TicketApprovePathEventPositionSnapshot { ApproverId = position.User.Id, MessageHasBeenSent = position.MessageHasBeenSent, Order = position.Order, Result = prevDecision }, NewPosition = new TicketApprovePathEventPositionSnapshot { ApproverId = position.User.Id, MessageHasBeenSent = position.MessageHasBeenSent, Order = position.Order, Result = position.Result } });
+            _eventBus.Trigger(new TicketApprovePathEvent(ticketId, TicketApprovePathEventTypeEnum.MakeDecision, finalDecisionEvent?.Id, _originContext.Origin) { OldPosition = new TicketApprovePathEventPositionSnapshot { ApproverId = position.User.Id, MessageHasBeenSent = position.MessageHasBeenSent, Order = position.Order, Result = prevDecision }, NewPosition = new TicketApprovePathEventPositionSnapshot { ApproverId = position.User.Id, MessageHasBeenSent = position.MessageHasBeenSent, Order = position.Order, Result = position.Result } });
 
             return Task.FromResult(true);
         }

@@ -69,7 +69,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
 
             // position.User is dereferenced here, so a position without a user would throw at this
             // point after the removal has been staged.
-            _eventBus.Trigger(new TicketApprovePathEvent(ticketId, TicketApprovePathEventTypeEnum.PositionRemoved, finalDecisionEvent?.Id, _originContext.Origin) { OldPosition = new TicketApprovePathEventPositionSnapshot { ApproverId = position.User.Id, MessageHasBeenSent = position.MessageHasBeenSent, Order = position.Order, Result = position.Result } });
+            _eventBus.Trigger(new TicketApprovePathEvent(ticketId, TicketApprovePathEventTypeEnum.TicketApproverRemoved, finalDecisionEvent?.Id, _originContext.Origin) { OldPosition = new TicketApprovePathEventPositionSnapshot { ApproverId = position.User.Id, MessageHasBeenSent = position.MessageHasBeenSent, Order = position.Order, Result = position.Result } });
 
             return Task.FromResult(true);
         }

@@ -93,7 +93,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
             TicketEvent finalDecisionEvent = null;
             var ticketId = TicketUpdated(ticket, new[] { new TicketApproverOrderChangedEvent(_originContext.Origin, ticket), finalDecisionEvent = ticket.CalcFinalDecisionTicketEvent()});
 
-            _eventBus.Trigger(new TicketApprovePathEvent(ticketId, TicketApprovePathEventTypeEnum.PositionOrderChanged, finalDecisionEvent?.Id, _originContext.Origin) { NewPosition = new TicketApprovePathEventPositionSnapshot { ApproverId = position.User.Id, MessageHasBeenSent = position.MessageHasBeenSent, Order = position.Order, Result = position.Result } });
+            _eventBus.Trigger(new TicketApprovePathEvent(ticketId, TicketApprovePathEventTypeEnum.TicketApproverOrderChanged, finalDecisionEvent?.Id, _originContext.Origin) { NewPosition = new TicketApprovePathEventPositionSnapshot { ApproverId = position.User.Id, MessageHasBeenSent = position.MessageHasBeenSent, Order = position.Order, Result = position.Result } });
 
             return true;
         }

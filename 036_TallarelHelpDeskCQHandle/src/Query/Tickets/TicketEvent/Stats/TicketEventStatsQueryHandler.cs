@@ -48,21 +48,21 @@ namespace Tallarel.HelpDesk.CQHandle.Query.Tickets.TicketEvent.Stats
         }
 
         /// <summary>
-        /// Only staff reach this point: a missing origin is rejected as unauthorized and a Regular
-        /// user as forbidden, so every role below is Admin or Technician, or another non-Regular
+        /// Only staff reach this point: a missing origin is rejected as unauthorized and an EndUser
+        /// user as forbidden, so every role below is Admin or Agent, or another non-EndUser
         /// role.
         /// </summary>
         public async Task<AggregatedTicketEventStatsModel> HandleQuery(TicketEventStatsQuery query)
         {
             Require.NotEmpty(_originContext.Origin, () => new UnauthorizedException());
-            Require.IsFalse(_originContext.Origin.User.UserRoleHd == UserRoleHd.Regular, () => new ForbiddenException());
+            Require.IsFalse(_originContext.Origin.User.UserRoleHd == UserRoleHd.EndUser, () => new ForbiddenException());
 
             var order = new IdOrder(true);
             var baseTicketEvents = _ticketEventRepository.GetAll();
 
-            // Technicians see only events on tickets their visibility conditions allow, so
+            // Agents see only events on tickets their visibility conditions allow, so
             // countAll is narrowed for them; other roles count every event.
-            if (_originContext.Origin.User.UserRoleHd == UserRoleHd.Technician)
+            if (_originContext.Origin.User.UserRoleHd == UserRoleHd.Agent)
             {
                 var conditionFilter = _ticketVisibilityLimitationFilterBuilder
                     .BuildFilter(_userService.Get(_originContext.Origin.User.Id));
@@ -108,9 +108,9 @@ namespace Tallarel.HelpDesk.CQHandle.Query.Tickets.TicketEvent.Stats
                 var ticketEvents =
                     _ticketEventRepository.Get(filters, orderByDate);
 
-                // The visibility limit applied is the absent technician's own, not the current
+                // The visibility limit applied is the absent agent's own, not the current
                 // user's, so the count matches what that colleague would see.
-                if (absentAssignee.UserRoleHd == UserRoleHd.Technician)
+                if (absentAssignee.UserRoleHd == UserRoleHd.Agent)
                 {
                     var conditionFilter = _ticketVisibilityLimitationFilterBuilder.BuildFilter(
                         _userService.Get(absentUser.AbsentUserId));
