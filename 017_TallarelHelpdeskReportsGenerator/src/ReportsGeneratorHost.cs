@@ -139,7 +139,7 @@ namespace Tallarel.Helpdesk.ReportsGeneratorHost
                 _container.Resolve<IOriginCoreContext>().SetJob();
                 var idsToUpdate = await _container.Resolve<IReportRepository>()
                     .GetAll()
-                    .Where(r => r.ReportStatus == ReportStatus.WAIT)
+                    .Where(r => r.ReportStatus == ReportStatus.ToDo)
                     .Select(r => r.CheckSum).ToArrayAsync();
 
                 if (!await WaitLock())
@@ -179,13 +179,13 @@ namespace Tallarel.Helpdesk.ReportsGeneratorHost
                 var repo = _container.Resolve<IReportRepository>();
                 // Reports left IN_PROGRESS by an earlier run are returned to WAIT so they are not
                 // stuck.
-                foreach (var checkSum in repo.GetAll().Where(r => r.ReportStatus == ReportStatus.IN_PROGRESS)
+                foreach (var checkSum in repo.GetAll().Where(r => r.ReportStatus == ReportStatus.InProgress)
                     .Select(r => r.CheckSum).ToArray())
                 {
                     repo.Update(new ReportUpdater()
                     {
                         Id = checkSum,
-                        ReportStatus = ReportStatus.WAIT
+                        ReportStatus = ReportStatus.ToDo
                     });
                 }
                 unitOfWork.SaveChanges();

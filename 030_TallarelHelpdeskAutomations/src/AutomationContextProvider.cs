@@ -19,7 +19,7 @@ namespace Tallarel.Helpdesk.Automations
         /// </summary>
         public void SetOriginContext(Guid id)
         {
-            var origin = new Origin(OriginType.TicketAutomation)
+            var origin = new Origin(OriginType.Automation)
             {
                 AutomationRunId = id
             };

@@ -31,54 +31,52 @@ namespace Tallarel.Helpdesk.Reports
             object obj;
             switch (reportType)
             {
-                case Helpdesk.DomainModel.Reports.ReportType.SolvedCreationDate:
-                case Helpdesk.DomainModel.Reports.ReportType.SolvedModificationDate:
-                case Helpdesk.DomainModel.Reports.ReportType.ClosedCreationDate:
-                case Helpdesk.DomainModel.Reports.ReportType.ClosedModificationDate:
-                case Helpdesk.DomainModel.Reports.ReportType.SolvedClosedCreationDate:
-                case Helpdesk.DomainModel.Reports.ReportType.SolvedClosedModificationDate:
-                case Helpdesk.DomainModel.Reports.ReportType.TicketResults:
+                case Helpdesk.DomainModel.Reports.ReportType.ClosedTicketsDays:
+                case Helpdesk.DomainModel.Reports.ReportType.ClosedTicketsWeeks:
+                case Helpdesk.DomainModel.Reports.ReportType.ClosedTicketsMonths:
+                case Helpdesk.DomainModel.Reports.ReportType.ClosedTicketsAssignees:
+                case Helpdesk.DomainModel.Reports.ReportType.ClosedTicketsCategories:
+                case Helpdesk.DomainModel.Reports.ReportType.ClosedTicketsPriorities:
+                case Helpdesk.DomainModel.Reports.ReportType.ClosedTicketsDepartments:
                     // Each group deserializes the request into its own Parameters type; fields
                     // absent from that type are dropped before hashing.
                     var parameters1 = _jsonObjectSerializer.Deserialize<Reports.ClosedTicketsReport.Parameters>(requestJson);
                     obj = SpecifyParameters(parameters1);
                     break;
 
-                case Helpdesk.DomainModel.Reports.ReportType.Created:
-                case Helpdesk.DomainModel.Reports.ReportType.Solved:
-                case Helpdesk.DomainModel.Reports.ReportType.Closed:
-                case Helpdesk.DomainModel.Reports.ReportType.Updated:
-                case Helpdesk.DomainModel.Reports.ReportType.AssigneeChanged:
-                case Helpdesk.DomainModel.Reports.ReportType.UserActivity:
+                case Helpdesk.DomainModel.Reports.ReportType.ActivitiesSummary:
+                case Helpdesk.DomainModel.Reports.ReportType.UserActivities:
+                case Helpdesk.DomainModel.Reports.ReportType.ReactionTimeDays:
+                case Helpdesk.DomainModel.Reports.ReportType.ReactionTimeWeeks:
+                case Helpdesk.DomainModel.Reports.ReportType.ReactionTimeMonths:
+                case Helpdesk.DomainModel.Reports.ReportType.UserReactionTime:
                     var parameters2 = _jsonObjectSerializer.Deserialize<Reports.ActivitiesReport.Parameters>(requestJson);
                     obj = SpecifyParameters(parameters2);
                     break;
 
-                case Helpdesk.DomainModel.Reports.ReportType.CurrentCreated:
-                case Helpdesk.DomainModel.Reports.ReportType.CurrentSolved:
-                case Helpdesk.DomainModel.Reports.ReportType.CurrentClosed:
-                case Helpdesk.DomainModel.Reports.ReportType.CurrentInProgress:
-                case Helpdesk.DomainModel.Reports.ReportType.CurrentPendingUser:
+                case Helpdesk.DomainModel.Reports.ReportType.CurrentTicketsSummary:
+                case Helpdesk.DomainModel.Reports.ReportType.CurrentTicketsAssignees:
+                case Helpdesk.DomainModel.Reports.ReportType.CurrentTicketsCategories:
+                case Helpdesk.DomainModel.Reports.ReportType.CurrentTicketsPriorities:
+                case Helpdesk.DomainModel.Reports.ReportType.CurrentTicketsDepartments:
                     var parameters3 = _jsonObjectSerializer.Deserialize<Reports.CurrentTicketReport.Parameters>(requestJson);
                     obj = SpecifyParameters(parameters3);
                     break;
 
-                case Helpdesk.DomainModel.Reports.ReportType.LevelCompliance:
-                case Helpdesk.DomainModel.Reports.ReportType.CurrentMetricStatus:
-                case Helpdesk.DomainModel.Reports.ReportType.MetricOverruns:
-                case Helpdesk.DomainModel.Reports.ReportType.ServiceLevelAgreementTickets:
-                case Helpdesk.DomainModel.Reports.ReportType.CreatedTickets:
-                case Helpdesk.DomainModel.Reports.ReportType.ClosedTickets:
-                case Helpdesk.DomainModel.Reports.ReportType.ChangedTickets:
-                case Helpdesk.DomainModel.Reports.ReportType.EnteredTickets:
-                case Helpdesk.DomainModel.Reports.ReportType.TicketsTimeRemaining:
-                case Helpdesk.DomainModel.Reports.ReportType.WaitingTickets:
-                case Helpdesk.DomainModel.Reports.ReportType.UserResponses:
-                case Helpdesk.DomainModel.Reports.ReportType.AgentResponses:
-                case Helpdesk.DomainModel.Reports.ReportType.LevelComplianceIndividualTickets:
-                case Helpdesk.DomainModel.Reports.ReportType.MetricOverrunsIndividualTickets:
-                case Helpdesk.DomainModel.Reports.ReportType.CurrentMetricStatusIndividualTickets:
-                case Helpdesk.DomainModel.Reports.ReportType.TransferToLevel2IndividualTickets:
+                case Helpdesk.DomainModel.Reports.ReportType.SlaInClosedTicketsSummary:
+                case Helpdesk.DomainModel.Reports.ReportType.SlaInClosedTicketsDays:
+                case Helpdesk.DomainModel.Reports.ReportType.SlaInClosedTicketsWeeks:
+                case Helpdesk.DomainModel.Reports.ReportType.SlaInClosedTicketsMonths:
+                case Helpdesk.DomainModel.Reports.ReportType.SlaInClosedTicketsAssignees:
+                case Helpdesk.DomainModel.Reports.ReportType.SlaInClosedTicketsDepartments:
+                case Helpdesk.DomainModel.Reports.ReportType.SlaCourseSummary:
+                case Helpdesk.DomainModel.Reports.ReportType.SlaCourseDays:
+                case Helpdesk.DomainModel.Reports.ReportType.SlaCourseWeeks:
+                case Helpdesk.DomainModel.Reports.ReportType.SlaCourseMonths:
+                case Helpdesk.DomainModel.Reports.ReportType.SlaCourseAssignees:
+                case Helpdesk.DomainModel.Reports.ReportType.SlaCourseDepartments:
+                case Helpdesk.DomainModel.Reports.ReportType.SlaMetricOverRunByOverRunDate:
+                case Helpdesk.DomainModel.Reports.ReportType.SlaMetricOverRunByMetricClosedDate:
                     var parameters4 = _jsonObjectSerializer.Deserialize<Reports.ServiceLevelAgreementReports.Parameters>(requestJson);
                     obj = SpecifyParameters(parameters4);
                     break;

@@ -43,7 +43,7 @@ namespace Tallarel.Helpdesk.Reports
             _reportRepository.Update(new ReportUpdater
             {
                 Id = report.CheckSum,
-                ReportStatus = ReportStatus.Processing
+                ReportStatus = ReportStatus.InProgress
             });
 
             // Saved before building so the Processing status is persisted while the possibly long
@@ -56,14 +56,14 @@ namespace Tallarel.Helpdesk.Reports
                 _reportRepository.Update(new ReportUpdater
                 {
                     Id = report.CheckSum,
-                    ReportStatus = ReportStatus.Ready,
+                    ReportStatus = ReportStatus.Finished,
                     ResultJson = _jsonObjectSerializer.SerializeWithTypes(reportResult)
                 });
 
                 await _unitOfWork.SaveChangesAsync();
                 // The event follows the save, so a client reacting to it finds the stored status
                 // and result.
-                _signalRContext.TrigerEvent(new ReportFinished(new Origin(OriginType.SystemEvent), report.CheckSum,
+                _signalRContext.TrigerEvent(new ReportFinished(new Origin(OriginType.Job), report.CheckSum,
                     report.ReportStatus.ToString()));
             }
             catch (Exception)
@@ -74,7 +74,7 @@ namespace Tallarel.Helpdesk.Reports
                     ReportStatus = ReportStatus.Failed
                 });
                 await _unitOfWork.SaveChangesAsync();
-                _signalRContext.TrigerEvent(new ReportFinished(new Origin(OriginType.SystemEvent), report.CheckSum,
+                _signalRContext.TrigerEvent(new ReportFinished(new Origin(OriginType.Job), report.CheckSum,
                     report.ReportStatus.ToString()));
                 // Rethrown after the Failed status is saved and clients are notified, so the
                 // caller still sees the original error.

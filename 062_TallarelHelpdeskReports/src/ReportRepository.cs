@@ -111,7 +111,7 @@ namespace Tallarel.Helpdesk.Reports
 
             if (updater.ReportStatus.NeedsUpdate)
             {
-                if (updater.ReportStatus.NewValue == ReportStatus.Waiting)
+                if (updater.ReportStatus.NewValue == ReportStatus.ToDo)
                 {
                     // Moving a report back to Waiting records it as added again, alongside newly
                     // added reports.
@@ -120,7 +120,7 @@ namespace Tallarel.Helpdesk.Reports
                 report.ReportStatus = updater.ReportStatus.NewValue;
                 // FinishDate is set only for the terminal states Ready and Failed and reset to
                 // null for any other, so a re-queued report loses its old finish time.
-                report.FinishDate = report.ReportStatus == ReportStatus.Ready || report.ReportStatus == ReportStatus.Failed
+                report.FinishDate = report.ReportStatus == ReportStatus.Finished || report.ReportStatus == ReportStatus.Failed
                     ? (DateTime?)SystemTime.UtcNow
                     : null;
             }

@@ -22,9 +22,9 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
 
             switch (condition.Operator)
             {
-                case EqualConditionOperator.Equal:
+                case EqualConditionOperator.IsEqual:
                     return condition.Values.Select(u => u.Id).Contains(ticket.Assignee.Id);
-                case EqualConditionOperator.NotEqual:
+                case EqualConditionOperator.IsNotEqual:
                     return !condition.Values.Select(u => u.Id).Contains(ticket.Assignee.Id);
                 default:
                     // Thrown for any operator other than Equal or NotEqual.

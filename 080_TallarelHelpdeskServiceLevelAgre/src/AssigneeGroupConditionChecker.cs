@@ -19,10 +19,10 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
             var groupIds = condition.Values.Select(u => u.Id);
             switch (condition.Operator)
             {
-                case GroupConditionOperator.In:
+                case GroupConditionOperator.IsInGroup:
                     // An unassigned ticket is never In a group but always counts as NotIn.
                     return !isAssigneeNull && ticket.Assignee.IsUserMemberOfAnyGroup(groupIds);
-                case GroupConditionOperator.NotIn:
+                case GroupConditionOperator.IsNotInGroup:
                     return isAssigneeNull || !ticket.Assignee.IsUserMemberOfAnyGroup(groupIds);
                 default:
                     throw new ArgumentOutOfRangeException();

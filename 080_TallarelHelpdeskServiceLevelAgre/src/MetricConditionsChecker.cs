@@ -66,20 +66,20 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
         {
             switch (condition.ConditionType)
             {
-                case MetricConditionType.Priority:
+                case MetricConditionType.TicketPriority:
                     return _priorityChecker.IsConditionFullFiled((PriorityMetricCondition) condition, ticket);
-                case MetricConditionType.Category:
+                case MetricConditionType.TicketCategory:
                     return _categoryChecker.IsConditionFullFiled((CategoryMetricCondition) condition, ticket);
-                case MetricConditionType.Requestor:
+                case MetricConditionType.TicketRequester:
                     return _requesterChecker.IsConditionFullFiled((RequestorMetricCondition) condition, ticket);
-                case MetricConditionType.Assignee:
+                case MetricConditionType.TicketAssignee:
                     return _assigneeChecker.IsConditionFullFiled((AssigneeMetricCondition) condition, ticket);
-                case MetricConditionType.Source:
+                case MetricConditionType.TicketSource:
                     return _sourceChecker.IsConditionFullFiled((SourceMetricCondition) condition, ticket);
-                case MetricConditionType.RequestorGroup:
+                case MetricConditionType.TicketRequesterGroup:
                     return _requesterGroupChecker.IsConditionFullFiled((RequestorGroupMetricCondition) condition,
                         ticket);
-                case MetricConditionType.AssigneeGroup:
+                case MetricConditionType.TicketAssigneeGroup:
                     return _assigneeGroupChecker.IsConditionFullFiled((AssigneeGroupMetricCondition) condition, ticket);
                 default:
                     // A new condition type needs both a case here and a matching checker, or it

@@ -16,9 +16,9 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
         {
             switch (condition.Operator)
             {
-                case EqualConditionOperator.Equal:
+                case EqualConditionOperator.IsEqual:
                     return condition.Values.Contains(ticket.Priority);
-                case EqualConditionOperator.NotEqual:
+                case EqualConditionOperator.IsNotEqual:
                     return !condition.Values.Contains(ticket.Priority);
                 default:
                     throw new ArgumentOutOfRangeException();

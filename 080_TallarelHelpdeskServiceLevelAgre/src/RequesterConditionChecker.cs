@@ -16,7 +16,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
         {
             switch (condition.Operator)
             {
-                case EqualConditionOperator.Equal:
+                case EqualConditionOperator.IsEqual:
                     // A ticket without a requester fails Equal.
                     if (ticket.Requester == null)
                     {
@@ -24,7 +24,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
                     }
 
                     return condition.Values.Select(u => u.Id).Contains(ticket.Requester.Id);
-                case EqualConditionOperator.NotEqual:
+                case EqualConditionOperator.IsNotEqual:
                     // A ticket without a requester passes NotEqual, unlike the assignee check,
                     // where the result is false.
                     if (ticket.Requester == null)

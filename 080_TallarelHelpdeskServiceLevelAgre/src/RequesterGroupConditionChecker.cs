@@ -18,12 +18,12 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
             var groupIds = condition.Values.Select(u => u.Id);
             switch (condition.Operator)
             {
-                case GroupConditionOperator.In:
+                case GroupConditionOperator.IsInGroup:
                     // A ticket without a requester is never In a group and always counts as NotIn.
                     if(ticket.Requester== null)return false;
                     return ticket.Requester.IsUserMemberOfAnyGroup(groupIds);
                 
-                case GroupConditionOperator.NotIn:
+                case GroupConditionOperator.IsNotInGroup:
                     if(ticket.Requester == null)return true;
                     return !ticket.Requester.IsUserMemberOfAnyGroup(groupIds);
                 default:

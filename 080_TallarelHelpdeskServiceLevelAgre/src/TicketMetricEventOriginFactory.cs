@@ -39,7 +39,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
                 {
                     return CreateTicketCategoryChangedOrigin((TicketCategoryChangedEvent)sourceTicketEvent);
                 }
-                case TicketEventType.Commented:
+                case TicketEventType.CommentAdded:
                 {
                     return CreateTicketCommentAddedOrigin((TicketCommentAddedEvent)sourceTicketEvent);
                 }
@@ -47,7 +47,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
                 {
                     return CreateTicketCreatedOrigin((TicketCreatedEvent)sourceTicketEvent);
                 }
-                case TicketEventType.Deleted:
+                case TicketEventType.TicketDeleted:
                 {
                     return CreateTicketDeletedOrigin((TicketDeletedEvent)sourceTicketEvent);
                 }

@@ -8,7 +8,7 @@ namespace Tallarel.Helpdesk.Automations.AutomationExceptions
         /// <summary>
         /// A null array becomes an empty one, so Errors is never null and ToString is safe.
         /// </summary>
-        public AutomationRunException(AutomationRunError[] errors)
+        public AutomationRunException(params AutomationRunError[] errors)
         {
             Errors = errors ?? new AutomationRunError[0];
         }

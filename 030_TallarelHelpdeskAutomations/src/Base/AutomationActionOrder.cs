@@ -15,7 +15,7 @@ namespace Tallarel.Helpdesk.Automations.Base
             // order.
             return automation.Actions.Where(x => !x.Deleted).OrderBy(
                 a =>
-                    a.Type == TicketActionType.CreateArticle
+                    a.Type == TicketActionType.SendEmailNotification
                         ? 1
                         : 0);
         }

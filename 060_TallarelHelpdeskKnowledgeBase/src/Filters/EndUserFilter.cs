@@ -28,7 +28,7 @@ namespace Tallarel.Helpdesk.KnowledgeBase.Filters
 				// Group ids are copied to an array first, so the expression holds plain values the
 				// query can translate. They are read again on every Filter access.
 				var allGroups = _user.AllGroups.Select(g => g.UserGroupId).ToArray();
-				return article => article.Status == ArticleStatus.Approved
+				return article => article.Status == ArticleStatus.Published
 				                  && ( article.Category.RestrictedVisibilityForArticles == false
 				                       || article.Category.ArticleCategoryVisibleForGroups.Any(g => allGroups.Contains(g.Id)));
 			}

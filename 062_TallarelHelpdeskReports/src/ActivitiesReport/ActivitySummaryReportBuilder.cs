@@ -25,7 +25,7 @@ namespace Tallarel.Helpdesk.Reports.ActivitiesReport
             _dateTimeZones = dateTimeZones;
         }
 
-        public ReportType ReportType => ReportType.ActivitySummary;
+        public ReportType ReportType => ReportType.ActivitiesSummary;
 
         public IReportResult Process(Report report)
         {
@@ -40,7 +40,7 @@ namespace Tallarel.Helpdesk.Reports.ActivitiesReport
 
             // Every created ticket not from e-mail is counted as web below, whatever its other
             // source.
-            var emailTickets = createdTicketQuery.Count(t => t.Source == TicketSource.Email);
+            var emailTickets = createdTicketQuery.Count(t => t.Source == TicketSource.Mail);
 
             // Not limited by creation date: a ticket created before the period still counts if it
             // is closed or commented inside it.
@@ -52,7 +52,7 @@ namespace Tallarel.Helpdesk.Reports.ActivitiesReport
             var closedTickets =
             ticketQuery
                 .SelectMany(
-                    t => t.Events.OfType<TicketStatusChangedEvent>().Where(e => e.NewStatus == (int)TicketStatus.Closed))
+                    t => t.Events.OfType<TicketStatusChangedEvent>().Where(e => e.NewStatus == TicketStatus.Closed))
                 .Count(e => e.CreationDate >= startDateUtc && e.CreationDate < endDateUtc);
 
             // Left as a query; each Count below runs its own database query.

@@ -17,7 +17,7 @@ namespace Tallarel.Helpdesk.Reports.ActivitiesReport
         {
         }
 
-        public override ReportType ReportType => ReportType.ReactionTimesDaily;
+        public override ReportType ReportType => ReportType.ReactionTimeDays;
 
         /// <summary>
         /// The day's end is found by adding one local day and converting back, so a day spanning a

@@ -14,7 +14,7 @@ namespace Tallarel.Helpdesk.Reports.ActivitiesReport
         {
         }
 
-        public override ReportType ReportType => ReportType.ReactionTimesMonthly;
+        public override ReportType ReportType => ReportType.ReactionTimeMonths;
 
         /// <summary>
         /// Adding one local month before converting keeps boundaries on local month starts despite

@@ -14,7 +14,7 @@ namespace Tallarel.Helpdesk.Reports.ActivitiesReport
         {
         }
 
-        public override ReportType ReportType => ReportType.ReactionTimesWeekly;
+        public override ReportType ReportType => ReportType.ReactionTimeWeeks;
 
         /// <summary>
         /// Each week runs seven local days from its start, so a week crossing a daylight saving

@@ -26,7 +26,7 @@ namespace Tallarel.Helpdesk.Reports.ActivitiesReport
             _dateTimeZones = dateTimeZones;
         }
 
-        public ReportType ReportType => ReportType.UserActivity;
+        public ReportType ReportType => ReportType.UserActivities;
 
         private bool IncludeAverage => false;
 

@@ -125,8 +125,8 @@ namespace Tallarel.Helpdesk.Reports.ClosedTicketsReport {
 				ReactionTime = new AverageTicketTimeItem {
 					Average = tickets.Where(t => t.ReactionEvent != null).IfNotNull(list => list.Any() ? list.Average(t => (t.ReactionEvent.CreationDate - t.CreationDate).TotalMinutes) : 0, 0)
 				},
-				OpenTicketsTime = GetTimeForTicketsInState<TicketTimeItem>(TicketStatus.Assigned, statuses),
-				WaitingTicketsTime = GetTimeForTicketsInState<TicketTimeItem>(TicketStatus.Waiting, statuses),
+				OpenTicketsTime = GetTimeForTicketsInState<TicketTimeItem>(TicketStatus.Open, statuses),
+				WaitingTicketsTime = GetTimeForTicketsInState<TicketTimeItem>(TicketStatus.WaitingForResponse, statuses),
 				SuspendedTicketsTime = GetTimeForTicketsInState<TicketTimeItem>(TicketStatus.Suspended, statuses),
 				InApprovalTicketsTime = GetTimeForTicketsInState<TicketTimeItem>(TicketStatus.InApproval, statuses),
 				SolvedTicketsTime = GetTimeForTicketsInState<TicketTimeItem>(TicketStatus.Solved, statuses),
@@ -173,7 +173,7 @@ namespace Tallarel.Helpdesk.Reports.ClosedTicketsReport {
 				.Include(s => s.Ticket).Where(s => s.CreationDate >= startDateUtc && s.CreationDate < endDateUtc);
 
 			TicketEvent[] changesToClosedStatus = baseQuery
-				.Where(s => s.Type == TicketEventType.TicketStatusChanged && s.NewStatus == TicketStatus.Closed)
+				.Where(s => s.Type == TicketEventType.StatusChanged && s.NewStatus == TicketStatus.Closed)
 				.ToArray();
 			var closeds = new List<ClosedTicketDTO>(changesToClosedStatus.Length);
 			foreach (TicketEvent tte in changesToClosedStatus) {
@@ -186,7 +186,7 @@ namespace Tallarel.Helpdesk.Reports.ClosedTicketsReport {
 						&& (ticket.RelatedDevice?.Department != null ? parameters.DepartmentIds.Contains(ticket.RelatedDevice.Department.Id) : parameters.NoDepartments)) {
 					// The reaction is the earliest comment explicitly marked as non-internal and
 					// written by an admin or agent. Comments with either flag unset never count.
-					var reactionEvent = ticket.Events.Where(c => c.Type == TicketEventType.TicketCommentAdded).OrderBy(c => c.CreationDate)
+					var reactionEvent = ticket.Events.Where(c => c.Type == TicketEventType.CommentAdded).OrderBy(c => c.CreationDate)
 						.FirstOrDefault(c => c.IsInternal.HasValue && !c.IsInternal.Value && c.ByAdminOrAgent.HasValue && c.ByAdminOrAgent.Value);
 					closeds.Add(new ClosedTicketDTO {
 						Ticket = ticket,
@@ -248,8 +248,8 @@ namespace Tallarel.Helpdesk.Reports.ClosedTicketsReport {
 				ReactionTime = new AverageTicketTimeItem {
 					Average = tickets.Where(t => t.ReactionEvent != null).IfNotNull(list => list.Any() ? list.Average(t => (t.ReactionEvent.CreationDate - t.CreationDate).TotalMinutes) : 0, 0)
 				},
-				OpenTicketsTime = GetTimeForTicketsInState<AverageTicketTimeItem>(TicketStatus.Assigned, statuses),
-				WaitingTicketsTime = GetTimeForTicketsInState<AverageTicketTimeItem>(TicketStatus.Waiting, statuses),
+				OpenTicketsTime = GetTimeForTicketsInState<AverageTicketTimeItem>(TicketStatus.Open, statuses),
+				WaitingTicketsTime = GetTimeForTicketsInState<AverageTicketTimeItem>(TicketStatus.WaitingForResponse, statuses),
 				SuspendedTicketsTime = GetTimeForTicketsInState<AverageTicketTimeItem>(TicketStatus.Suspended, statuses),
 				InApprovalTicketsTime = GetTimeForTicketsInState<AverageTicketTimeItem>(TicketStatus.InApproval, statuses),
 				SolvedTicketsTime = GetTimeForTicketsInState<AverageTicketTimeItem>(TicketStatus.Solved, statuses),
@@ -277,8 +277,8 @@ namespace Tallarel.Helpdesk.Reports.ClosedTicketsReport {
 					Total = tickets.Count
 				},
 				ReactionTime = new TotalTicketTimeItem(),
-				OpenTicketsTime = GetTimeForTicketsInState<TotalTicketTimeItem>(TicketStatus.Assigned, statuses),
-				WaitingTicketsTime = GetTimeForTicketsInState<TotalTicketTimeItem>(TicketStatus.Waiting, statuses),
+				OpenTicketsTime = GetTimeForTicketsInState<TotalTicketTimeItem>(TicketStatus.Open, statuses),
+				WaitingTicketsTime = GetTimeForTicketsInState<TotalTicketTimeItem>(TicketStatus.WaitingForResponse, statuses),
 				SuspendedTicketsTime = GetTimeForTicketsInState<TotalTicketTimeItem>(TicketStatus.Suspended, statuses),
 				InApprovalTicketsTime = GetTimeForTicketsInState<TotalTicketTimeItem>(TicketStatus.InApproval, statuses),
 				SolvedTicketsTime = GetTimeForTicketsInState<TotalTicketTimeItem>(TicketStatus.Solved, statuses),

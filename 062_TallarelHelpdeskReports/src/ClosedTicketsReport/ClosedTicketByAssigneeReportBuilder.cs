@@ -8,6 +8,7 @@ using Tallarel.nVision.Web.DateAndTime;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 
 namespace Tallarel.Helpdesk.Reports.ClosedTicketsReport
 {
@@ -37,7 +38,7 @@ namespace Tallarel.Helpdesk.Reports.ClosedTicketsReport
 
 		#region Properties
 
-		public override ReportType ReportType => ReportType.ClosedTicketsByAssignee;
+		public override ReportType ReportType => ReportType.ClosedTicketsAssignees;
 		protected override bool IncludeAverage => false;
 
 		#endregion
@@ -82,7 +83,7 @@ namespace Tallarel.Helpdesk.Reports.ClosedTicketsReport
 			return _userService.GetUsersWithDeleted()
 							.Where(
 								u =>
-									u.UserRoleHd != UserRoleHD.NoRoleHD &&
+									u.UserRoleHd != UserRoleHd.EndUser &&
 									parameters.AssigneeIds.Contains(u.Id))
 							.OrderBy(u => u.Deleted)
 							.ThenBy(x => x.FullName)

@@ -35,7 +35,7 @@ namespace Tallarel.Helpdesk.Reports.ClosedTicketsReport
 
 		#region Properties
 
-		public override ReportType ReportType => ReportType.ClosedTicketsByCategory;
+		public override ReportType ReportType => ReportType.ClosedTicketsCategories;
 		protected override bool IncludeAverage => false;
 
 		#endregion

@@ -37,7 +37,7 @@ namespace Tallarel.Helpdesk.Reports.ClosedTicketsReport
 
 		#region Properties
 
-		public override ReportType ReportType => ReportType.ClosedTicketsByDepartment;
+		public override ReportType ReportType => ReportType.ClosedTicketsDepartments;
 		protected override bool IncludeAverage => false;
 
 		#endregion

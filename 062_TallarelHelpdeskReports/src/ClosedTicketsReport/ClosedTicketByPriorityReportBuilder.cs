@@ -35,7 +35,7 @@ namespace Tallarel.Helpdesk.Reports.ClosedTicketsReport
 
 		#region Properties
 
-		public override ReportType ReportType => ReportType.ClosedTicketsByPriority;
+		public override ReportType ReportType => ReportType.ClosedTicketsPriorities;
 		protected override bool IncludeAverage => false;
 
 		#endregion

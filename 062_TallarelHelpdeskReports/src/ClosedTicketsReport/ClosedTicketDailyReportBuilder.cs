@@ -32,7 +32,7 @@ namespace Tallarel.Helpdesk.Reports.ClosedTicketsReport
 
 		#region Properties
 
-		public override ReportType ReportType => ReportType.ClosedTicketsDaily;
+		public override ReportType ReportType => ReportType.ClosedTicketsDays;
 		protected override bool IncludeAverage => true;
 
 		#endregion

@@ -32,7 +32,7 @@ namespace Tallarel.Helpdesk.Reports.ClosedTicketsReport
 
 		#region Properties
 
-		public override ReportType ReportType => ReportType.ClosedTicketsMonthly;
+		public override ReportType ReportType => ReportType.ClosedTicketsMonths;
 		protected override bool IncludeAverage => true;
 
 		#endregion

@@ -32,7 +32,7 @@ namespace Tallarel.Helpdesk.Reports.ClosedTicketsReport
 
 		#region Properties
 
-		public override ReportType ReportType => ReportType.ClosedTicketsWeekly;
+		public override ReportType ReportType => ReportType.ClosedTicketsWeeks;
 		protected override bool IncludeAverage => true;
 
 		#endregion

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 
 namespace Tallarel.Helpdesk.Reports.CurrentTicketReport
 {
@@ -93,9 +94,9 @@ namespace Tallarel.Helpdesk.Reports.CurrentTicketReport
                 CreationDate = t.CreationDate,
                 HasFirstReaction = t.Events
                     .Where(c => c.Type ==
-                                DomainModel.TicketEvents.TicketEventType.CommentOnTicketAdded)
+                                DomainModel.TicketEvents.TicketEventType.CommentAdded)
                     .Any(c => c.IsInternal.HasValue && c.IsInternal == false && c.User != null &&
-                              c.User.UserRoleHd != Core.Domain.Model.Users.Helpdesk.UserRoleHd.User),
+                              c.User.UserRoleHd != Core.Domain.Model.Users.Helpdesk.UserRoleHd.EndUser),
                 AssigneeId = t.Assignee != null ? t.Assignee.Id : (int?)null,
                 PriorityId = t.Priority.Id,
                 CategoryId = t.Category.Id,

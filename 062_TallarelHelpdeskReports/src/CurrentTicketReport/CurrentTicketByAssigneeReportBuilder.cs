@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using Tallarel.Helpdesk.DomainModel.Users;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 
 namespace Tallarel.Helpdesk.Reports.CurrentTicketReport
 {
@@ -28,7 +29,7 @@ namespace Tallarel.Helpdesk.Reports.CurrentTicketReport
             _userService = userService;
         }
 
-        public override ReportType ReportType => ReportType.CurrentTicketsByAssignee;
+        public override ReportType ReportType => ReportType.CurrentTicketsAssignees;
 
         protected override void ExtendResult(ExtendCurrentTicketResult result, List<CurrentTicket> tickets, Parameters parameters)
         {
@@ -63,6 +64,6 @@ namespace Tallarel.Helpdesk.Reports.CurrentTicketReport
         /// assigned to them. A user with other roles always gets a row, even with zero tickets.
         /// </summary>
         protected override bool SkipElementBasedOnIdentifierData(IEnumerable<CurrentTicket> filteredTickets, User user) =>
-            (user.Deleted || user.UserRoleHd == Core.Domain.Model.Users.Helpdesk.UserRoleHd.User) && !filteredTickets.Any();
+            (user.Deleted || user.UserRoleHd == Core.Domain.Model.Users.Helpdesk.UserRoleHd.EndUser) && !filteredTickets.Any();
     }
 }

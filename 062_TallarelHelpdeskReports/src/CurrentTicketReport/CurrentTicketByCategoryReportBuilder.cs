@@ -27,7 +27,7 @@ namespace Tallarel.Helpdesk.Reports.CurrentTicketReport
             _categoryRepository = categoryRepository;
         }
 
-        public override ReportType ReportType => ReportType.CurrentTicketsByCategory;
+        public override ReportType ReportType => ReportType.CurrentTicketsCategories;
 
         protected override System.Func<CurrentTicket, bool> FilterPredicate(Category element) => t => t.CategoryId == element.Id;
 

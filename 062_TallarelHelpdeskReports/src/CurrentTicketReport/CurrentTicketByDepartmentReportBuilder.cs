@@ -28,7 +28,7 @@ namespace Tallarel.Helpdesk.Reports.CurrentTicketReport
             _departmentRepository = departmentRepository;
         }
 
-        public override ReportType ReportType => ReportType.CurrentTicketsByDepartment;
+        public override ReportType ReportType => ReportType.CurrentTicketsDepartments;
 
         /// <summary>
         /// The flag checked here is Unassigned, but the base query keeps tickets without a

@@ -25,7 +25,7 @@ namespace Tallarel.Helpdesk.Reports.CurrentTicketReport
 
       public override ReportType ReportType
       {
-         get { return ReportType.CurrentTicket_ByPriority; }
+         get { return ReportType.CurrentTicketsPriorities; }
       }
 
       protected override Func<CurrentTicket, bool> FilterPredicate(Priority priority)

@@ -9,6 +9,7 @@ using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.JsonSerialization;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.nVision.Web.DateAndTime;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 
 namespace Tallarel.Helpdesk.Reports.CurrentTicketReport
 {
@@ -25,7 +26,7 @@ namespace Tallarel.Helpdesk.Reports.CurrentTicketReport
 
       public ReportType ReportType
       {
-         get { return ReportType.CurrentTicket_Summary; }
+         get { return ReportType.CurrentTicketsSummary; }
       }
 
       public IReportResult Process(Report report)
@@ -58,7 +59,7 @@ namespace Tallarel.Helpdesk.Reports.CurrentTicketReport
                            HasFirstReaction = t.Events
                            .OfType<TicketCommentAddedEvent>()
                            .Any(c => c.IsInternal.HasValue && !c.IsInternal.Value 
-                              && c.User != null && c.User.UserRoleHd != UserRoleHelpdesk.Enduser),
+                              && c.User != null && c.User.UserRoleHd != UserRoleHd.EndUser),
                            AssigneeId = t.Assignee != null ? (int?) t.Assignee.Id : null,
                            PriorityId = t.Priority.Id,
                            CategoryId = t.Category.Id,

@@ -144,7 +144,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Calculator
                                 yield return new MetricWorkingHoursStartChainHandler(workingDayWithDate.Date, ticketMetricEventOrigin);
                             }
 
-                            if (workingDayWithDate.WorkingDayHour.Type == WorkingDayType.Finish)
+                            if (workingDayWithDate.WorkingDayHour.Type == WorkingDayType.End)
                             {
                                 var ticketMetricEventOrigin = new WeekWorkDayFinishedOrigin(workingDay);
                                 yield return new MetricWorkingHoursEndChainHandler(workingDayWithDate.Date, ticketMetricEventOrigin);
@@ -171,8 +171,8 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Calculator
                 // then stays paused until that end date.
                 if (endDate >= freeWorkDay.EndDate)
                 {
-                    ticketMetricEventOrigin = new FreeWorkDayFinishedOrigin(freeWorkDay);
-                    yield return new MetricFreeWorkDayEndChainHandler(freeWorkDay.EndDate, ticketMetricEventOrigin);
+                    var freeWorkDayFinishedOrigin = new FreeWorkDayFinishedOrigin(freeWorkDay);
+                    yield return new MetricFreeWorkDayEndChainHandler(freeWorkDay.EndDate, freeWorkDayFinishedOrigin);
                 }
             }
         }
@@ -185,7 +185,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Calculator
         {
             switch (metricType)
             {
-                case TimeResolveType.FirstAction:
+                case TimeResolveType.FirstRespond:
                     {
                         var ticketCreatedEvent = ticket.Events.Single(e => e.Type == TicketEventType.Created);
                         var origin = _ticketMetricEventOriginFactory.Create(ticketCreatedEvent);
@@ -221,7 +221,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Calculator
                     }
                     break;
 
-                case TimeResolveType.UptimeWorkHour:
+                case TimeResolveType.SummaryOpenTime:
                     {
                         foreach (var createdEvent in ticket.Events.OfType<TicketCreatedEvent>())
                         {
@@ -232,16 +232,16 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Calculator
                         // Every restart and every pause is emitted. Their order is restored later
                         // by the sort on creation date.
                         foreach (var statusChangedEvent in ticket.Events.OfType<TicketStatusChangedEvent>()
-                            .Where(e => e.NewStatus == TicketStatus.Started))
+                            .Where(e => e.NewStatus == TicketStatus.Open))
                         {
                             var origin = _ticketMetricEventOriginFactory.Create(statusChangedEvent);
                             yield return new TicketMetricStartRunningChainHandler(statusChangedEvent.CreationDate, origin);
                         }
 
                         foreach (var statusChangedEvent in ticket.Events.OfType<TicketStatusChangedEvent>()
-                            .Where(e => e.NewStatus == TicketStatus.Stopped ||
-                                        e.NewStatus == TicketStatus.Pending ||
-                                        e.NewStatus == TicketStatus.Awaiting ||
+                            .Where(e => e.NewStatus == TicketStatus.Suspended ||
+                                        e.NewStatus == TicketStatus.WaitingForResponse ||
+                                        e.NewStatus == TicketStatus.Solved ||
                                         e.NewStatus == TicketStatus.Closed))
                         {
                             var origin = _ticketMetricEventOriginFactory.Create(statusChangedEvent);

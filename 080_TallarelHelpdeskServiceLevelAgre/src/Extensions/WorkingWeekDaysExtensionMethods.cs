@@ -73,8 +73,8 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Extensions
         public static IEnumerable<WorkingDayWithDate> GetValidStartStopInWorkDayCollection(this WeekDayWorkHours workingDay, DateTime date,
             TimeSpan? startAfterTime = null)
         {
-            var startDay = new WorkingDayHour { Day = workingDay.DayOfStart, Time = workingDay.Start, Type = WorkingDayType.StartHour };
-            var endDay = new WorkingDayHour { Day = workingDay.DayOfEnd, Time = workingDay.End, Type = WorkingDayType.EndHour };
+            var startDay = new WorkingDayHour { Day = workingDay.DayOfStart, Time = workingDay.Start, Type = WorkingDayType.Start };
+            var endDay = new WorkingDayHour { Day = workingDay.DayOfEnd, Time = workingDay.End, Type = WorkingDayType.End };
 
             // Without startAfterTime the whole day from midnight to 23:59:59 is checked.
             var checkingDayStart = new WorkingDayHour { Day = date.Date.DayOfWeek, Time = startAfterTime ?? TimeSpan.FromHours(0) };

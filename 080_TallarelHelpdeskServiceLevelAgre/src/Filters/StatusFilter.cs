@@ -24,7 +24,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Filters
             {
                 switch (_status)
                 {
-                    case Status.Active:
+                    case Status.Operational:
                         return sla => sla.Metrics.Any(m => m.ArchiveDate == null);
                     case Status.Archived:
                         // All over an empty Metrics collection is true, so an agreement without

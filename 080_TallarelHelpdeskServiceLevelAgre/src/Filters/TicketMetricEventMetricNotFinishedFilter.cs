@@ -3,6 +3,10 @@ using System.Linq;
 using System.Linq.Expressions;
 using Tallarel.Helpdesk.DomainModel.TicketMetricEvents;
 using Tallarel.nVision.Web.DomainCore;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
+using Tallarel.Helpdesk.DomainModel;
+using Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar;
+using Tallarel.Helpdesk.DomainModel.Tickets;
 
 namespace Tallarel.Helpdesk.ServiceLevelAgreements.Filters
 {
@@ -16,13 +20,13 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Filters
         {
             get
             {
-                return tm => tm.Metric.TimeResolveType == TimeResolveType.ResolveDateRelative
+                return tm => tm.Metric.TimeResolveType == TimeResolveType.FirstRespond
                     ? !tm.Ticket.Events.OfType<Tallarel.Helpdesk.DomainModel.TicketEvents.TicketCommentAddedEvent>()
                            .Any(e => e.IsInternal != null && 
                                      !e.IsInternal.Value && 
-                                     e.Origin.Type == UserType.User && 
-                                     e.Origin.User.UserRoleHd != UserRoleHd.User)
-                    : tm.Ticket.Status != Status.Closed;
+                                     e.Origin.Type == OriginType.User && 
+                                     e.Origin.User.UserRoleHd != UserRoleHd.EndUser)
+                    : tm.Ticket.Status != TicketStatus.Closed;
             }
         }
     }

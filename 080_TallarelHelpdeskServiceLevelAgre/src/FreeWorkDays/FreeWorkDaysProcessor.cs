@@ -41,7 +41,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.FreeWorkDays
             // Archived metrics are included here, unlike the free-day start job; the archive date
             // is applied per ticket instead.
             var metrics = _metricRepository.GetAll().Where(m => m.UseFreeWorkDays).ToList();
-            var tickets = _ticketRepository.GetAll().Where(t => t.Status != TicketStatus.Deleted).ToList();
+            var tickets = _ticketRepository.GetAll().Where(t => !t.Deleted).ToList();
 
             foreach (var metric in metrics)
             {

@@ -10,6 +10,7 @@ using Tallarel.Helpdesk.ServiceLevelAgreements.TicketMetricEventSourcing;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.nVision.Web.DomainCore;
 using Tallarel.nVision.Web.DomainCore.Logging;
+using Tallarel.Helpdesk.DomainModel.Tickets;
 
 namespace Tallarel.Helpdesk.ServiceLevelAgreements.Jobs
 {

@@ -79,7 +79,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Jobs
             // Tickets are loaded once and filtered in memory per metric instead of querying per
             // metric.
             var tickets = _ticketRepository.GetAll()
-                    .Where(t => t.Status != TicketStatus.Deleted)
+                    .Where(t => !t.Deleted)
                     .ToList();
             
             var startEventDate = ScheduledFireTimeUtc;

@@ -11,6 +11,7 @@ using Tallarel.nVision.Web.DomainCore;
 using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.HelpDesk.Domain;
 using Tallarel.Helpdesk.ServiceLevelAgreements.DomainEvents;
+using Tallarel.Helpdesk.DomainModel.Tickets;
 
 namespace Tallarel.Helpdesk.ServiceLevelAgreements.Jobs
 {

@@ -135,7 +135,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Jobs
 
             // Only tickets created while the metric was live count: from its creation date and,
             // once archived, up to the archive date inclusive.
-            var tickets = _ticketRepository.GetAll().Where(ticket => ticket.Status != TicketStatus.Deleted)
+            var tickets = _ticketRepository.GetAll().Where(ticket => !ticket.Deleted)
                 .Where(t => t.CreationDate >= metric.CreationDate);
 
             if (metric.ArchiveDate.HasValue)

@@ -32,7 +32,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Schedulers
             var data = InitData(metric, weekDay);
             // Schedules the one next occurrence after now, as a simple rather than cron trigger; a
             // later run must schedule the following week again.
-            var time = DateTimeFactory.FindNextDayMatchingCronData(new CronTriggerData(weekDay.DayOfEnd, weekDay.End.Hours, weekDay.End.Minutes), now);
+            var time = DateTimeFactory.FindNextDayMatchingCronData(new CronData(weekDay.DayOfEnd, weekDay.End.Hours, weekDay.End.Minutes), now);
             _schedulerService.ScheduleSimpleJob<WorkingWeekDayEndedJob>(jobKey, time, data);
         }
 
@@ -40,7 +40,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Schedulers
         {
             var jobKey = new WorkingWeekDayStartedJobKey(TriggerPrefixStart + weekDay.DayOfStart + weekDay.Id.ToString("N") + metric.Id.ToString("N"));
             var data = InitData(metric, weekDay);
-            var time = DateTimeFactory.FindNextDayMatchingCronData(new CronTriggerData(weekDay.DayOfStart, weekDay.Start.Hours, weekDay.Start.Minutes), now);
+            var time = DateTimeFactory.FindNextDayMatchingCronData(new CronData(weekDay.DayOfStart, weekDay.Start.Hours, weekDay.Start.Minutes), now);
             _schedulerService.ScheduleSimpleJob<WorkingWeekDayStartedJob>(jobKey, time, data);
         }
 

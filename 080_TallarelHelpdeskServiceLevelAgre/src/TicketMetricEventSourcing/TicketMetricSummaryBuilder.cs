@@ -120,7 +120,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.TicketMetricEventSourcing
 
         private MetricEventWithOrigin GetMostImportantOrigin(TimeResolveType metricType)
         {
-            if (metricType == TimeResolveType.CalendarHours)
+            if (metricType == TimeResolveType.SummaryOpenTime)
             {
                 var ticketSuspendedOrigin = GetTicketSuspendedOrigin();
                 if (ticketSuspendedOrigin.HasValue)

@@ -1,4 +1,4 @@
-using Tallarel.Helpdesk.Chat.Users;
+using Tallarel.HelpDesk.Domain.Model.Chat;
 using Tallarel.HelpDesk.Domain.Model.EventBus;
 
 namespace Tallarel.Helpdesk.Chat.DomainEvents

@@ -4,6 +4,7 @@ using Tallarel.Helpdesk.DomainCore;
 using Tallarel.nVision.Web.DomainCore;
 using System;
 using System.Collections.Generic;
+using Tallarel.HelpDesk.Domain.Model.Chat;
 
 namespace Tallarel.Helpdesk.Chat.Filters
 {

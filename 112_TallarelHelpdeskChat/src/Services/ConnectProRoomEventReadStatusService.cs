@@ -32,7 +32,7 @@ namespace Tallarel.Helpdesk.Chat.Services
             {
                 // Every role other than CustomUser is treated as admin and must have a
                 // conversation record before a message counts as read.
-                _adminOrigin = user.UserRoleHd != UserRoleHd.CustomUser;
+                _adminOrigin = user.UserRoleHd != UserRoleHd.EndUser;
                 _currentUserId = user.Id;
             }
             else
@@ -55,7 +55,7 @@ namespace Tallarel.Helpdesk.Chat.Services
             return room.Members.Except(e.NotReadByUser)
                                .Where(u => u.Enabled && !u.Deleted)
                                .ToArray()
-                               .Where(u => u.UserRoleHd == UserRoleHd.CustomUser || ConversationStatusExists(room.Id, u.Id));
+                               .Where(u => u.UserRoleHd == UserRoleHd.EndUser || ConversationStatusExists(room.Id, u.Id));
         }
 
         public bool IsReadByCurrentUser(MessageEvent e)
@@ -81,7 +81,7 @@ namespace Tallarel.Helpdesk.Chat.Services
 
         public bool IsReadByUser(MessageEvent e, User user)
         {
-            if (user.UserRoleHd != UserRoleHd.CustomUser)
+            if (user.UserRoleHd != UserRoleHd.EndUser)
             {
                 if (!_visitedRooms.TryGetValue((e.RoomId, user.Id), out bool roomRead))
                 {

@@ -30,7 +30,7 @@ namespace Tallarel.Helpdesk.Chat.Services
             // Readers are members not listed as unread who are enabled, not deleted, and allowed
             // to chat.
             return e.Room.Members.Except(e.NotReadByUser)
-                                 .Where(u => u.Enabled && !u.Deleted && u.ChatPermission == Core.Domain.Model.Users.ChatPermission.EnableChat);
+                                 .Where(u => u.Enabled && !u.Deleted && u.ChatPermission == Core.Domain.Model.Users.ChatPermission.Full);
         }
 
         public bool IsReadByCurrentUser(MessageEvent e)

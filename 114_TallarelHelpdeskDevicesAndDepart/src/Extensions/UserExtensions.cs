@@ -21,10 +21,10 @@ namespace Tallarel.Helpdesk.DevicesAndDepartments.Extensions
 
 			switch (user.UserRoleNv)
 			{
-				case UserRoleNv.ItOperator:
-				case UserRoleNv.HrOperator when !user.Modules.HasFlag(NVisionModules.Helpdesk):
+				case UserRoleNv.User:
+				case UserRoleNv.Operator when !user.Modules.HasFlag(NVisionModules.Helpdesk):
 					return user.Id == fixedAsset.ResponsibleUserId;
-				case UserRoleNv.HrOperator:
+				case UserRoleNv.Operator:
 				{
 					// Department rights or responsibility grant access; an asset without an owner
 					// department needs responsibility unless all departments are allowed.
@@ -33,7 +33,7 @@ namespace Tallarel.Helpdesk.DevicesAndDepartments.Extensions
 						                    x.DepartmentId == fixedAsset.OwnerDepartmentId.Value));
 					return allowedAccess || user.Id == fixedAsset.ResponsibleUserId;
 				}
-				case UserRoleNv.FullAdmin:
+				case UserRoleNv.Admin:
 					// Full administrators see every asset.
 					return true;
 				default:

@@ -39,13 +39,13 @@ namespace Tallarel.Helpdesk.DevicesAndDepartments.FixedAssets
 
 			switch (_user.UserRoleNv)
 			{
-				case UserRoleNv.ItOperator:
+				case UserRoleNv.User:
 				// An HR operator without the Helpdesk module is limited like an IT operator, to
 				// assets they are responsible for.
-				case UserRoleNv.HrOperator when !_user.Modules.HasFlag(NVisionModules.Helpdesk):
+				case UserRoleNv.Operator when !_user.Modules.HasFlag(NVisionModules.Helpdesk):
 					yield return new ResponsibleUserAssetsFilter(_user.Id);
 					break;
-				case UserRoleNv.HrOperator:
+				case UserRoleNv.Operator:
 				{
 					// Access to all departments adds no filter, so only the optional id filter
 					// applies.
@@ -59,7 +59,7 @@ namespace Tallarel.Helpdesk.DevicesAndDepartments.FixedAssets
 					yield return new DepartmentOrResponsibleUserAssetsFilter(_user.Id, departments);
 					break;
 				}
-				case UserRoleNv.FullAdmin:
+				case UserRoleNv.Admin:
 					break;
 				default:
 					// Unknown roles fail instead of silently seeing all or no assets.

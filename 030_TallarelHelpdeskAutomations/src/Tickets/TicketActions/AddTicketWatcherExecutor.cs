@@ -28,7 +28,7 @@ namespace Tallarel.Helpdesk.Automations.Tickets.TicketActions
                 _watcherService.Add(ticket, user, true);
             }
 
-            return new AutomationActionRun(true, action);
+            return new AutomationActionRun(true, action, null);
         }
     }
 }

@@ -138,7 +138,7 @@ namespace Tallarel.Helpdesk.Automations.Tickets.TicketActions
                 throw new AutomationRunException(errors.ToArray());
             }
 
-            return new AutomationActionRun(true, ticketAction);
+            return new AutomationActionRun(true, ticketAction, null);
         }
     }
 }

@@ -42,7 +42,7 @@ namespace Tallarel.Helpdesk.Automations.Tickets.TicketActions
             var ticketEvent = result.Single();
             // The approval template is applied only for change-triggered rules and only while no
             // approval decision has been made.
-            if(action.Automation.AutomationTrigger == AutomationTrigger.TicketChange)
+            if(action.Automation.AutomationTrigger == AutomationTrigger.AfterUpdate)
             {
                 if(!ticket.ApprovalDecisionResult.HasValue && action.Category.ApprovalTemplate != null)
                 {

@@ -1,6 +1,7 @@
 namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricCourseReport
 {
     using System.Collections.Generic;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
     using System.Linq;
     using Tallarel.Helpdesk.DomainModel.Reports;
     using Tallarel.Helpdesk.DomainModel.Users;
@@ -24,7 +25,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricCourseRep
             _userService = userService;
         }
 
-        public override ReportType ReportType => ReportType.MetricCourseByAssignee;
+        public override ReportType ReportType => ReportType.SlaCourseAssignees;
 
         protected override Dictionary<int, List<MetricCourseDto>> GetMetricsGroups(Parameters parameters)
         {
@@ -64,7 +65,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricCourseRep
             // other user shows up only if one of their tickets matched the filter.
             var assigneeIds = parameters.AllAssignees
                 ? _userService.GetUsers()
-                              .Where(u => u.UserRoleHd == HDUserRole.Operator || u.UserRoleHd == HDUserRole.Administrator)
+                              .Where(u => u.UserRoleHd == UserRoleHd.Agent || u.UserRoleHd == UserRoleHd.Admin)
                               .Select(u => u.Id)
                               .ToList()
                 : parameters.AssigneeIds.ToList();

@@ -17,7 +17,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricCourseRep
         {
         }
 
-        public override ReportType ReportType => ReportType.MetricCourseByDay;
+        public override ReportType ReportType => ReportType.SlaCourseDays;
 
         protected override Dictionary<DateTime, List<MetricCourseDto>> GetMetricsGroups(Parameters parameters)
         {

@@ -24,7 +24,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricCourseRep
             _departmentRepository = departmentRepository;
         }
 
-        public override ReportType ReportType => ReportType.MetricCourseByDepartment;
+        public override ReportType ReportType => ReportType.SlaCourseDepartments;
 
         protected override Dictionary<int, List<MetricCourseDto>> GetMetricsGroups(Parameters parameters)
         {

@@ -17,7 +17,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricCourseRep
         {
         }
 
-        public override ReportType ReportType => ReportType.MetricCourseByMonth;
+        public override ReportType ReportType => ReportType.SlaCourseMonths;
 
         protected override Dictionary<DateTime, List<MetricCourseDto>> GetMetricsGroups(Parameters parameters)
         {

@@ -17,7 +17,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricCourseRep
         {
         }
 
-        public override ReportType ReportType => ReportType.MetricCourseByWeek;
+        public override ReportType ReportType => ReportType.SlaCourseWeeks;
 
         protected override Dictionary<DateTime, List<MetricCourseDto>> GetMetricsGroups(Parameters parameters)
         {

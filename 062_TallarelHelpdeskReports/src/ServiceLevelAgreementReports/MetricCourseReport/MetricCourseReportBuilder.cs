@@ -106,7 +106,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricCourseRep
         {
         }
 
-        public override ReportType ReportType => ReportType.ServiceLevelAgreementMetricCourse;
+        public override ReportType ReportType => ReportType.SlaCourseSummary;
 
         /// <summary>
         /// The request JSON must deserialize to Parameters that carry MetricId. The whole filtered

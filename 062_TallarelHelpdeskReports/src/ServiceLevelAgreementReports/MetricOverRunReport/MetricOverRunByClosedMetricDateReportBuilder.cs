@@ -26,7 +26,7 @@ internal class MetricOverRunByClosedMetricDateReportBuilder : MetricOverRunRepor
         _ticketMetricEventRepository = ticketMetricEventRepository;
     }
 
-    public override ReportType ReportType => ReportType.MetricOverRunByClosedMetricDateReport;
+    public override ReportType ReportType => ReportType.SlaMetricOverRunByMetricClosedDate;
 
     /// <summary>
     /// Returns tickets whose chosen metric overran, was not cancelled, was closed, and whose ticket
@@ -44,7 +44,7 @@ internal class MetricOverRunByClosedMetricDateReportBuilder : MetricOverRunRepor
         var assigneeFilter = GetAssigneeFilter(parameters);
         // With negate set to true, the filter keeps metrics that were not cancelled. It is
         // compiled once here and then reused for every ticket.
-        var metricNotCanceledFilter = new MetricCanceledFilter(negate: true).Filter.Compile();
+        var metricNotCanceledFilter = new MetricCanceledFilter(negation: true).Filter.Compile();
 
         // Keeps only tickets with an overrun event for this metric. The Single call below throws
         // if a ticket has more than one such event, so exactly one overrun per ticket and metric

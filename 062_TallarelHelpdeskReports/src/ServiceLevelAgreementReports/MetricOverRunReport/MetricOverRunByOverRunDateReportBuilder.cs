@@ -22,7 +22,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricOverRunRe
         public MetricOverRunByOverRunDateReportBuilder(ITicketMetricEventService ticketMetricEventService, IJsonObjectSerializer jsonObjectSerializer, IMetricRepository metricRepository, DateTimeZones dateTimeZones)
             : base(ticketMetricEventService, jsonObjectSerializer, metricRepository, dateTimeZones) {}
 
-        public override ReportType ReportType { get { return ReportType.MetricOverRunByOverRunDate; } }
+        public override ReportType ReportType { get { return ReportType.SlaMetricOverRunByOverRunDate; } }
 
         /// <summary>
         /// Expects MetricId to be set; the base Process assigns it before each call. Start and end

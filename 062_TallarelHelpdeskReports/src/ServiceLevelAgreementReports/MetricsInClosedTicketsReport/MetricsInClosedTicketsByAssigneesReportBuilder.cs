@@ -7,6 +7,7 @@ using Tallarel.Helpdesk.JsonSerialization;
 using Tallarel.Helpdesk.ServiceLevelAgreements;
 using Tallarel.Helpdesk.Users;
 using Tallarel.nVision.Web.DateAndTime;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 
 namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricsInClosedTicketsReport
 {
@@ -20,7 +21,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricsInClosed
             _userService = userService;
         }
 
-        public override ReportType ReportType => ReportType.MetricsInClosedTicketsByAssignees;
+        public override ReportType ReportType => ReportType.SlaInClosedTicketsAssignees;
 
         protected override Dictionary<int, List<MetricsInClosedTicketsReportDto>> GetMetricsGroups(Parameters parameters)
         {
@@ -59,7 +60,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricsInClosed
             // row. Other users appear only if they own filtered tickets.
             var assigneIds = parameters.AllAssignees
                 ? _userService.GetUsers()
-                    .Where(u => u.UserRoleHd == UserRoleHd.Technician || u.UserRoleHd == UserRoleHd.Admin)
+                    .Where(u => u.UserRoleHd == UserRoleHd.Agent || u.UserRoleHd == UserRoleHd.Admin)
                     .Select(u => u.Id)
                     .ToList()
                 : parameters.AssigneeIds.ToList();

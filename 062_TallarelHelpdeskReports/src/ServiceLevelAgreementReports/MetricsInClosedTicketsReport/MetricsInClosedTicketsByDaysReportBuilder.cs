@@ -12,7 +12,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricsInClosed
     {
         private readonly IDateRangeProvider _dateRangeProvider;
 
-        public override ReportType ReportType => ReportType.MetricsInClosedTicketsByDays;
+        public override ReportType ReportType => ReportType.SlaInClosedTicketsDays;
 
         public MetricsInClosedTicketsByDaysReportBuilder(ITicketMetricEventService ticketMetricEventService, IJsonObjectSerializer jsonObjectSerializer, DateTimeZones dateTimeZones, ITicketMetricTimeService ticketMetricTimeService, IMetricRepository metricRepository,
             IDateRangeProvider dateRangeProvider) :

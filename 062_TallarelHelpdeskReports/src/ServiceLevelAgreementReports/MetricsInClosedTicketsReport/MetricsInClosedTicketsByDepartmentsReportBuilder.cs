@@ -20,7 +20,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricsInClosed
             _departmentRepository = departmentRepository;
         }
 
-        public override ReportType ReportType => ReportType.MetricsInClosedTicketsByDepartments;
+        public override ReportType ReportType => ReportType.SlaInClosedTicketsDepartments;
 
         protected override Dictionary<int, List<MetricsInClosedTicketsReportDto>> GetMetricsGroups(Parameters parameters)
         {

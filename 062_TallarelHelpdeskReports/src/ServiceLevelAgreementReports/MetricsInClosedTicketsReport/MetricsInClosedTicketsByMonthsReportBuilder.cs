@@ -19,7 +19,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricsInClosed
             _dateRangeProvider = dateRangeProvider;
         }
 
-        public override ReportType ReportType => ReportType.MetricsInClosedTicketsByMonths;
+        public override ReportType ReportType => ReportType.SlaInClosedTicketsMonths;
 
         protected override Dictionary<DateTime, List<MetricsInClosedTicketsReportDto>> GetMetricsGroups(Parameters parameters)
         {

@@ -19,7 +19,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricsInClosed
             _dateRangeProvider = dateRangeProvider;
         }
 
-        public override ReportType ReportType => ReportType.MetricsInClosedTicketsByWeeks;
+        public override ReportType ReportType => ReportType.SlaInClosedTicketsWeeks;
 
         protected override Dictionary<DateTime, List<MetricsInClosedTicketsReportDto>> GetMetricsGroups(Parameters parameters)
         {

@@ -23,7 +23,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricsInClosed
         {
         }
 
-        public override ReportType ReportType => ReportType.MetricsInClosedTicketsSummary;
+        public override ReportType ReportType => ReportType.SlaInClosedTicketsSummary;
 
         public override IReportResult Process(Report report)
         {

@@ -3,6 +3,7 @@ using Tallarel.Helpdesk.DomainCore;
 using Tallarel.nVision.Web.DomainCore;
 using System;
 using System.Linq.Expressions;
+using Tallarel.HelpDesk.Domain.Model.Chat;
 
 namespace Tallarel.Helpdesk.Chat.Filters.ChatUserFilters
 {

@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 using Tallarel.Helpdesk.DomainModel.Chat;
 using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.nVision.Web.DomainCore;
+using Tallarel.Core.Domain.Model.Users;
 
 namespace Tallarel.Helpdesk.Chat.Filters.FavoriteFilters
 {
@@ -28,14 +29,14 @@ namespace Tallarel.Helpdesk.Chat.Filters.FavoriteFilters
                 return f => f.User.Id == _userId
                             && !f.FavoriteUser.Deleted && !f.FavoriteUser.Merged
                             && (
-                                (f.User.ChatPermission == ChatPermission.ChatToAll
-                                    && f.FavoriteUser.ChatPermission == ChatPermission.ChatToAll)
+                                (f.User.ChatPermission == ChatPermission.Full
+                                    && f.FavoriteUser.ChatPermission == ChatPermission.Full)
 
-                                || (f.User.ChatPermission == ChatPermission.ChatToAll
-                                    && f.FavoriteUser.ChatPermission == ChatPermission.ChatToHelpdeskOnly
+                                || (f.User.ChatPermission == ChatPermission.Full
+                                    && f.FavoriteUser.ChatPermission == ChatPermission.OnlySupport
                                     && f.User.UserRoleHd != 0)
 
-                                || (f.User.ChatPermission == ChatPermission.ChatToHelpdeskOnly
+                                || (f.User.ChatPermission == ChatPermission.OnlySupport
                                     && f.FavoriteUser.UserRoleHd != 0));
             }
         }

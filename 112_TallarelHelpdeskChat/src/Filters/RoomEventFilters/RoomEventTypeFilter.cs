@@ -40,33 +40,33 @@ namespace Tallarel.Helpdesk.Chat.Filters.RoomEventFilters
             {
                 switch (type)
                 {
-                    case RoomEventType.Message:
+                    case RoomEventType.MessageEvent:
                         yield return e => e is MessageEvent;
                         break;
-                    case RoomEventType.Title:
+                    case RoomEventType.TitleChangedEvent:
                         yield return e => e is TitleChangedEvent;
                         break;
-                    case RoomEventType.ManagerChanged:
+                    case RoomEventType.ManagerChangedEvent:
                         yield return e => e is ManagerChangedEvent;
                         break;
-                    case RoomEventType.UserAdded:
+                    case RoomEventType.UserAddedEvent:
                         yield return e => e is UserAddedEvent;
                         break;
                     // UserDeleted maps to UserLeftEvent; this class has no separate deleted-user
                     // event type.
-                    case RoomEventType.UserDeleted:
+                    case RoomEventType.UserLeftEvent:
                         yield return e => e is UserLeftEvent;
                         break;
-                    case RoomEventType.Issue:
+                    case RoomEventType.IssueCreatedEvent:
                         yield return e => e is IssueCreatedEvent;
                         break;
-                    case RoomEventType.IssueResolved:
+                    case RoomEventType.IssueResolvedEvent:
                         yield return e => e is IssueResolvedEvent;
                         break;
-                    case RoomEventType.IssueClosed:
+                    case RoomEventType.IssueClosedEvent:
                         yield return e => e is IssueClosedEvent;
                         break;
-                    case RoomEventType.IssueReopen:
+                    case RoomEventType.IssueReopenEvent:
                         yield return e => e is IssueReopenEvent;
                         break;
                     // Any enum value added later must get a case here, or reading Filter throws

@@ -24,10 +24,10 @@ namespace Tallarel.Helpdesk.Chat.Filters.RoomFilters
             get
             {
                 if (_issueOpen)
-                    return x => x.RoomStatus == TicketStatus.Opened;
+                    return x => x.RoomStatus == ComplaintRoomStatus.IssueOpen;
 
-                // Any status other than Opened counts as not open.
-                return x => x.RoomStatus != TicketStatus.Opened;
+                // Any status other than IssueOpen counts as not open.
+                return x => x.RoomStatus != ComplaintRoomStatus.IssueOpen;
             }
         }
     }

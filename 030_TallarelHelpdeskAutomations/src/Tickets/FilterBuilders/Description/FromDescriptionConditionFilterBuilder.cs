@@ -18,7 +18,7 @@ namespace Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Description
         {
             switch (condition.Operator)
             {
-                case ContainsOperator.Contains:
+                case ContainsOperator.ContainsAny:
                 {
                     // A null phrase list means no restriction, so every target passes without
                     // building a tree.
@@ -70,7 +70,7 @@ namespace Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Description
                                 anyLambda)),
                         target);
                 }
-                case ContainsOperator.DoesNotContain:
+                case ContainsOperator.NotContainsAny:
                 {
                     // A null phrase list has nothing that can be missing, so no target passes.
                     if (condition.Argument is null)
@@ -118,7 +118,7 @@ namespace Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Description
                                 anyLambda)),
                         target);
                 }
-                case ContainsOperator.EveryContains:
+                case ContainsOperator.ContainsAll:
                 {
                     // A null phrase list means no restriction, so every target passes.
                     if (condition.Argument is null)
