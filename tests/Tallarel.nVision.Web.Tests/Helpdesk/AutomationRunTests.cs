@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+using System.Linq;
+using Tallarel.Helpdesk.Automations;
+using Tallarel.Helpdesk.Automations.Base;
+using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Description;
+using Tallarel.Helpdesk.Automations.Tickets.TicketActions;
+using Tallarel.Helpdesk.Automations.Tickets.TicketActions.Exceptions;
+using Tallarel.Helpdesk.Automations.Tickets.TicketActions.TargetConverters;
+using Tallarel.Helpdesk.DomainModel.Automations;
+using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Actions;
+using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Conditions;
+using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Conditions.Operators;
+using Tallarel.Helpdesk.DomainModel.Tickets;
+using Xunit;
+
+namespace Tallarel.nVision.Web.Tests.Helpdesk
+{
+    /// <summary>
+    /// An automation picks its tickets by its conditions, runs its actions with the e-mail last,
+    /// and is refused by a closed ticket.
+    /// </summary>
+    public class AutomationRunTests
+    {
+        private static Ticket Ticket(string description) => new Ticket(null, null, "subject", description, null, null);
+
+        /// <summary>
+        /// Stored conditions come back as Entity Framework proxies, which the targets provider
+        /// looks through to the condition type.
+        /// </summary>
+        private class StoredDescriptionCondition : DescriptionCondition
+        {
+            public StoredDescriptionCondition(ContainsOperator @operator, string subject) : base(@operator, subject) { }
+        }
+
+        [Fact]
+        public void Targets_MatchDescriptionConditions_AllOfThemOrAnyOfThem()
+        {
+            var printer = Ticket("The PRINTER on floor 2 is out of toner");
+            var mail = Ticket("Mail does not arrive");
+            var tickets = new[] { printer, mail }.AsQueryable();
+            var provider = new AutomationTargetsProvider(new[] { new FromDescriptionConditionFilterBuilder() });
+            var automation = new Automation
+            {
+                Quantifier = Quantifier.All,
+                Conditions = new List<AutomationCondition>
+                {
+                    new StoredDescriptionCondition(ContainsOperator.ContainsAny, "printer, scanner"),
+                    new StoredDescriptionCondition(ContainsOperator.ContainsAll, "toner,floor"),
+                }
+            };
+
+            Assert.Equal(new[] { printer }, provider.GetFilteredTargets(automation, tickets).ToArray());
+
+            automation.Conditions.Add(new StoredDescriptionCondition(ContainsOperator.ContainsAny, "mail"));
+            Assert.Empty(provider.GetFilteredTargets(automation, tickets));
+
+            automation.Quantifier = Quantifier.Any;
+            Assert.Equal(new[] { printer, mail }, provider.GetFilteredTargets(automation, tickets).ToArray());
+        }
+
+        [Fact]
+        public void ClosedTicket_RefusesAChange_AndAnUnchangedStatusIsNoRun()
+        {
+            var executor = new SetTicketStatusExecutor<Ticket>(null, new ToTicketConverter());
+            var ticket = Ticket("d");
+            ticket.Status = TicketStatus.Open;
+
+            Assert.Null(executor.Execute(new SetTicketStatusAction(TicketStatus.Open), ticket));
+
+            ticket.Status = TicketStatus.Closed;
+            Assert.ThrowsAny<ACannotExecuteActionException>(() => executor.Execute(new SetTicketStatusAction(TicketStatus.Solved), ticket));
+        }
+
+        [Fact]
+        public void Actions_RunInStoredOrder_WithEmailNotificationsLast_AndDeletedOnesSkipped()
+        {
+            var email = new SendTicketEmailNotificationAction();
+            var status = new SetTicketStatusAction(TicketStatus.Solved);
+            var subject = new ExtendTicketSubjectAction("[VIP] ");
+            var deleted = new ExtendTicketSubjectAction("[old] ");
+            deleted.Deleted = true;
+            var automation = new Automation { Actions = new List<AutomationAction> { email, status, deleted, subject } };
+
+            Assert.Equal(new AutomationAction[] { status, subject, email }, new AutomationActionOrder().OrderActions(automation).ToArray());
+        }
+    }
+}

@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Tallarel.Core.Domain.Model.EventBus;
+using Tallarel.Core.Domain.Model.Utils.Time;
+using Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar;
+using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements;
+using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements.Condition;
+using Tallarel.Helpdesk.DomainModel.TicketMetricEvents;
+using Tallarel.Helpdesk.ServiceLevelAgreements;
+using Tallarel.Helpdesk.ServiceLevelAgreements.Calculator;
+using Tallarel.Helpdesk.ServiceLevelAgreements.DomainEvents;
+using Tallarel.Helpdesk.ServiceLevelAgreements.FreeWorkDays;
+using Tallarel.nVision.Web.Exceptions;
+using Xunit;
+using HelpdeskEventBus = Tallarel.HelpDesk.Domain.IEventBus;
+
+namespace Tallarel.nVision.Web.Tests.Helpdesk
+{
+    /// <summary>
+    /// The deadline of an SLA metric counts only working hours, and the free work days calendar
+    /// refuses overlapping days.
+    /// </summary>
+    public class ServiceLevelAgreementTests : IDisposable
+    {
+        public ServiceLevelAgreementTests() => SystemTime.UtcOffSet = TimeSpan.Zero;
+
+        public void Dispose() => SystemTime.ResetNowToUtcDate();
+
+        private static TicketMetricCalculator Calculator() =>
+            new TicketMetricCalculator(null, null, new DateHandlerFactory(null),
+                new TicketMetricEventsService(new NoEvents()));
+
+        private static Metric Metric(int limitMinutes, bool useWorkingHours) =>
+            new Metric(limitMinutes, TimeResolveType.FirstRespond, false, useWorkingHours,
+                new Week(new[] { DayOfWeek.Monday, DayOfWeek.Tuesday, DayOfWeek.Wednesday, DayOfWeek.Thursday, DayOfWeek.Friday }
+                    .Select(d => new WeekDayWorkHours(d, TimeSpan.FromHours(8), TimeSpan.FromHours(16)))),
+                new List<MetricCondition>());
+
+        [Fact]
+        public void OverRunDate_CountsOnlyWorkingHours_AcrossTheWeekend()
+        {
+            var fridayAfternoon = new DateTime(2026, 12, 11, 15, 30, 0, DateTimeKind.Utc);
+
+            var deadline = Calculator().CalculateTicketMetricOverRunDate(null, Metric(60, true), TimeSpan.FromMinutes(-60), fridayAfternoon);
+
+            Assert.Equal(new DateTime(2026, 12, 14, 8, 30, 0), deadline);
+        }
+
+        [Fact]
+        public void OverRunDate_WithoutWorkingHours_IsTheRemainingTimeAhead_AndAnOverrunMetricIsDueNow()
+        {
+            var sunday = new DateTime(2026, 12, 13, 10, 0, 0, DateTimeKind.Utc);
+
+            Assert.Equal(sunday.AddMinutes(45), Calculator().CalculateTicketMetricOverRunDate(null, Metric(60, false), TimeSpan.FromMinutes(-45), sunday));
+            Assert.Equal(sunday, Calculator().CalculateTicketMetricOverRunDate(null, Metric(60, false), TimeSpan.FromMinutes(5), sunday));
+        }
+
+        [Fact]
+        public void FreeWorkDays_RefuseAnOverlappingDay_AndAnnounceEachAddedOne()
+        {
+            var context = new FreeWorkDaysContext();
+            var bus = new RecordingBus();
+            var repository = new FreeWorkDaysRepository(context, bus);
+            var christmas = new FreeWorkDay(new DateTime(2026, 12, 25), "Christmas");
+
+            repository.Add(christmas);
+            repository.Add(new FreeWorkDay(new DateTime(2026, 12, 26), "Boxing Day"));
+
+            Assert.Throws<ArgumentException<FreeWorkDay>>(() => repository.Add(new FreeWorkDay(new DateTime(2026, 12, 25), "Again")));
+            Assert.Equal(2, context.FreeWorkDays.Count());
+            Assert.Equal(2, bus.Events.OfType<FreeWorkDayAdded>().Count());
+        }
+
+        private class NoEvents : ITicketMetricEventRepository
+        {
+            public void Add(TicketMetricEvent newEntity) => throw new System.NotSupportedException();
+            public void AddRange(TicketMetricEvent[] events) => throw new System.NotSupportedException();
+            public IQueryable<TicketMetricEvent> GetAll() => Enumerable.Empty<TicketMetricEvent>().AsQueryable();
+        }
+
+        private class FreeWorkDaysContext : IFreeWorkDaysContext
+        {
+            public System.Data.Entity.IDbSet<FreeWorkDay> FreeWorkDays { get; } = new InMemoryDbSet<FreeWorkDay>();
+        }
+
+        internal class RecordingBus : HelpdeskEventBus
+        {
+            public List<object> Events { get; } = new List<object>();
+
+            public void Trigger<TDomainEvent>(IEnumerable<TDomainEvent> domainEvents)
+                where TDomainEvent : class, Tallarel.HelpDesk.Domain.Model.EventBus.IDomainEvent
+                => Events.AddRange(domainEvents);
+
+            public void Register<TDomainEvent>(Tallarel.Core.Domain.DomainScopeEvent<TDomainEvent> a) where TDomainEvent : IDomainEvent
+            {
+            }
+        }
+    }
+}
