@@ -3,10 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using Tallarel.Core.Domain.Model.EventBus;
 using Tallarel.Core.Domain.Model.Utils.Time;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
+using Tallarel.Helpdesk.DomainModel;
 using Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar;
 using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements;
 using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements.Condition;
+using Tallarel.Helpdesk.DomainModel.TicketEvents;
 using Tallarel.Helpdesk.DomainModel.TicketMetricEvents;
+using Tallarel.Helpdesk.DomainModel.Tickets;
+using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.ServiceLevelAgreements;
 using Tallarel.Helpdesk.ServiceLevelAgreements.Calculator;
 using Tallarel.Helpdesk.ServiceLevelAgreements.DomainEvents;
@@ -70,6 +75,37 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             Assert.Throws<ArgumentException<FreeWorkDay>>(() => repository.Add(new FreeWorkDay(new DateTime(2026, 12, 25), "Again")));
             Assert.Equal(2, context.FreeWorkDays.Count());
             Assert.Equal(2, bus.Events.OfType<FreeWorkDayAdded>().Count());
+        }
+
+        [Fact]
+        public void FirstResponse_CountsWorkingHoursUntilAnAgentsPublicComment_NotTheRequestersOne()
+        {
+            var ticket = CreatedAt(new DateTime(2026, 12, 11, 15, 0, 0, DateTimeKind.Utc));
+            CommentAt(ticket, new DateTime(2026, 12, 14, 8, 45, 0, DateTimeKind.Utc), UserRoleHd.EndUser, false);
+            CommentAt(ticket, new DateTime(2026, 12, 14, 9, 0, 0, DateTimeKind.Utc), UserRoleHd.Agent, true);
+            CommentAt(ticket, new DateTime(2026, 12, 14, 9, 30, 0, DateTimeKind.Utc), UserRoleHd.Agent, false);
+            var calculator = new TicketMetricCalculator(
+                new ChainHandlerBuilder(null, new TicketMetricEventOriginFactory(null, null)), null, null, null);
+
+            var metadata = calculator.CalculateActualTicketMetricMetaData(ticket, Metric(60, true), new DateTime(2026, 12, 15, 12, 0, 0, DateTimeKind.Utc));
+
+            Assert.Equal(TicketMetricStatus.Closed, metadata.Status);
+            Assert.Equal(TimeSpan.FromMinutes(90), metadata.TransgressionTime);
+        }
+
+        private static Ticket CreatedAt(DateTime date)
+        {
+            SystemTime.SetNowDateTime(date, true);
+            var ticket = new Ticket(null, null, "s", "d", null, null);
+            ticket.Events.Add(new TicketCreatedEvent(new Origin(OriginType.User), ticket));
+            return ticket;
+        }
+
+        private static void CommentAt(Ticket ticket, DateTime date, UserRoleHd role, bool isInternal)
+        {
+            SystemTime.SetNowDateTime(date, true);
+            var origin = new Origin(OriginType.User) { User = new User { UserRoleHd = role } };
+            ticket.Events.Add(new TicketCommentAddedEvent(origin, ticket, "c", isInternal: isInternal));
         }
 
         private class NoEvents : ITicketMetricEventRepository
