@@ -15,7 +15,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications;
 /// receiver. Each receiver is reached at most once per instance, because sent users are remembered
 /// in a set that is never cleared.
 /// </summary>
-public abstract class ANotificationsGenerator<TTemplateData> where TTemplateData : ATemplateData
+public abstract class ANotificationsGenerator<TTemplateData> where TTemplateData : HelpDesk.Domain.Model.Utils.Email.ATemplateData
 {
     protected readonly IHDEmailGenerator<TTemplateData> _emailGenerator;
     private readonly HashSet<User> _notifiedUsers;
