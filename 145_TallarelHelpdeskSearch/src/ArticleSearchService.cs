@@ -61,7 +61,7 @@ namespace Tallarel.Helpdesk.Search
             var currentUser = _originContext.CurrentUser();
 
             // Apply EndUserFilter only if user role is User
-            if (currentUser.UserRoleHd == UserRoleHd.User)
+            if (currentUser.UserRoleHd == UserRoleHd.EndUser)
                 filters.Add(new EndUserFilter(currentUser));
         }
 

@@ -73,7 +73,7 @@ namespace Tallarel.Helpdesk.Search
 
             switch (_originContext.CurrentUser().UserRoleHd)
             {
-                case UserRoleHd.User:
+                case UserRoleHd.EndUser:
                     // End users are limited by a ticket filter built from the user directly, while
                     // agents use the visibility builder below.
                     var visibleTickets = new VisibleForEndUserTicketsFilter(_originContext.CurrentUser());
@@ -102,8 +102,8 @@ namespace Tallarel.Helpdesk.Search
                     );
                     break;
 
-                // Viewers keep only the searchable-attachments filter.
-                case UserRoleHd.Viewer:
+                // Admins keep only the searchable-attachments filter.
+                case UserRoleHd.Admin:
                     // NOTE: no special visibility limitations for this user role
                     break;
 

@@ -7,6 +7,7 @@ using Tallarel.Helpdesk.Search.Models;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.Helpdesk.Tickets.Filters.TicketEventFilters;
 using Tallarel.Helpdesk.Tickets.Ordering;
+using Tallarel.Helpdesk.Tickets.Ordering.TicketEventsOrdering;
 
 namespace Tallarel.Helpdesk.Search
 {
@@ -57,7 +58,7 @@ namespace Tallarel.Helpdesk.Search
 
             // Only TicketCommentAdded events are fetched, so the cast below holds for every item
             // the filter returns.
-            var ticketComments = _ticketEventRepository.Get(new[] { new TicketEventTypeFilter(new[] { TicketEventType.TicketCommentAdded }) }, new TicketEventOrdering.CreationDateOrder(asc: true)).ToList();
+            var ticketComments = _ticketEventRepository.Get(new[] { new TicketEventTypeFilter(new[] { TicketEventType.CommentAdded }) }, new CreationDateOrder(asc: true)).ToList();
             _logger.Info($"Comments to index: {ticketComments.Count}");
 
             foreach (var ticketComment in ticketComments)

@@ -73,15 +73,15 @@ namespace Tallarel.Helpdesk.Search
                     filters.Add(new TicketCommentAddedEventByTicketFilter(new VisibleForEndUserTicketsFilter(_originContext.CurrentUser())));
                     // End users are limited to public comments, whatever status the criteria asked
                     // for.
-                    filters.Add(new StatusFilter(false));
+                    filters.Add(new Filters.TicketEvents.StatusFilter(false));
                     break;
-                case UserRoleHd.Technician:
+                case UserRoleHd.Agent:
                     // Technicians are limited by a ticket visibility filter built for them, which
                     // is then applied through the ticket repository.
                     var ticketVisibilityLimitationFilter = _ticketVisibilityLimitationFilterBuilder.BuildFilter(_originContext.CurrentUser());
                     filters.Add(new TicketCommentVisibilityLimitationFilter(_originContext.CurrentUser(), ticketVisibilityLimitationFilter, _ticketRepository));
                     break;
-                case UserRoleHd.Administrator:
+                case UserRoleHd.Admin:
                 default:
                     break;
             }

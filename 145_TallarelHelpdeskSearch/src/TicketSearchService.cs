@@ -77,12 +77,12 @@ namespace Tallarel.Helpdesk.Search
                 case UserRoleHd.EndUser:
                     filters.Add(new VisibleForEndUserTicketsFilter(_originContext.CurrentUser()));
                     break;
-                case UserRoleHd.TechnicianUser:
+                case UserRoleHd.Agent:
                     // Technician limits are built from the full user record, not from the current
                     // user object.
                     filters.Add(_ticketVisibilityLimitationFilterBuilder.BuildFilter(_userService.Get(_originContext.CurrentUser().Id)));
                     break;
-                case UserRoleHd.Administrator:
+                case UserRoleHd.Admin:
                 default:
                     break;
             }

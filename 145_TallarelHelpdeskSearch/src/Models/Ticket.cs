@@ -37,7 +37,7 @@ namespace Tallarel.Helpdesk.Search.Models
             // Assignee may be absent; the id is then null. Priority, Category and Requester must
             // be present.
             AssigneeId = ticket.Assignee?.Id;
-            RelatedDeviceId = ticket.RelatedDeviceId;
+            RelatedDeviceId = ticket.RelatedDevice?.Id.ToString();
         }
 
         /// <summary>

@@ -21,13 +21,13 @@ namespace Tallarel.Helpdesk.Search.Models
         {
             Id = ticketComment.Id;
             Content = ticketComment.Content;
-            IsInternal = ticketComment.IsInternal;
+            IsInternal = ticketComment.IsInternal == true;
             // Origin is flattened to strings and ids; AutomationRunId becomes null when the origin
             // has none, instead of an empty value.
             Origin = new Origin
             {
                 OriginType = ticketComment.Origin.Type.ToString(),
-                UserId = ticketComment.Origin.UserId,
+                UserId = ticketComment.Origin.User?.Id,
                 AutomationRunId = ticketComment.Origin.AutomationRunId != null ? ticketComment.Origin.AutomationRunId.Value.ToString() : null
             };
             TicketId = ticketComment.Ticket.Id;

@@ -4,6 +4,7 @@ using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Helpdesk.DomainModel.Files;
 using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.nVision.Web.DomainCore;
+using Tallarel.Helpdesk.DomainModel.Articles;
 
 namespace Tallarel.Helpdesk.Search.Filters.Attachments
 {
@@ -27,7 +28,7 @@ namespace Tallarel.Helpdesk.Search.Filters.Attachments
                 // case.
                 switch (_user.UserRoleHd)
                 {
-                    case UserRoleHd.None:
+                    case UserRoleHd.EndUser:
                         // Plain users see files on tickets that are not deleted, on non-internal
                         // comments, and on published articles that are not deleted. A comment
                         // whose IsInternal is null is excluded.
@@ -35,8 +36,8 @@ namespace Tallarel.Helpdesk.Search.Filters.Attachments
                             (f.Ticket != null && !f.Ticket.Deleted) ||
                             (f.TicketCommentAddedEvent != null && f.TicketCommentAddedEvent.IsInternal.HasValue && !f.TicketCommentAddedEvent.IsInternal.Value) ||
                             (f.ArticleAttachment != null && !f.ArticleAttachment.Deleted && f.ArticleAttachment.Status == ArticleStatus.Published);
-                    case UserRoleHd.Administrator:
-                    case UserRoleHd.Supervisor:
+                    case UserRoleHd.Admin:
+                    case UserRoleHd.Agent:
                         // Administrators and supervisors see every file linked to a ticket, a
                         // comment or an article, deleted or internal ones included.
                         return f =>

@@ -32,19 +32,19 @@ namespace Tallarel.Helpdesk.Search.Filters.Tickets
 				{
 					case CustomFieldType.Text:
 						return TitleSearchExpressionFactory.GetCustomTextFieldLikeExpression(_text, fieldId, _ticketContext.TicketCustomFields);
-					case CustomFieldType.List:
+					case CustomFieldType.Select:
 						// List values match only by exact, case-sensitive equality with the whole
 						// search text, with no tokenising or normalising.
 						return t => t.TicketCustomFields.Any(x => x.CustomFieldId == _customField.Id && x.TextValue == _text);
-					case CustomFieldType.RichText:
+					case CustomFieldType.MultiSelect:
 						return TitleSearchExpressionFactory.GetCustomTextFieldLikeExpression(_text, fieldId, _ticketContext.TicketCustomFields);
 					case CustomFieldType.NumberInt:
 						return GetCustomNumberIntFieldExpression();
 					case CustomFieldType.NumberDecimal:
 						return GetCustomNumberDecimalFieldExpression();
-					case CustomFieldType.NumberBool:
+					case CustomFieldType.Bool:
 						return GetCustomNumberBoolFieldExpression();
-					case CustomFieldType.NumberDateTime:
+					case CustomFieldType.Date:
 					case CustomFieldType.DateTime:
 						return GetCustomNumberDateFieldExpression();
 					default:
