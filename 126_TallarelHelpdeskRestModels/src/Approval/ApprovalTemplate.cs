@@ -173,13 +173,13 @@ namespace Tallarel.Helpdesk.RestModels.Approval
 
             switch (e.EmptyUserType.Value)
             {
-                case PositionEmptyUserTypeEnum.SetOnApprove:
+                case PositionEmptyUserTypeEnum.Support:
                     return new ApprovalTemplatePositionDtoUserToSet
                     {
                         Hint = e.Hint
                     };
 
-                case PositionEmptyUserTypeEnum.SetOnTicketCreation:
+                case PositionEmptyUserTypeEnum.User:
                     return new ApprovalTemplatePositionDtoUserToSetOnCreateTicket
                     {
                         Hint = e.Hint
@@ -275,8 +275,8 @@ namespace Tallarel.Helpdesk.RestModels.Approval
             rest = rest ?? new T();
 
             rest.DecisionResult = item.ApprovalDecisionResult.Value;
-            // A missing path type on the ticket is reported as None.
-            rest.Type = item.ApprovalPathType ?? ApprovalPathTypeEnum.None;
+            // A missing path type on the ticket is reported as 0, which names no path type.
+            rest.Type = item.ApprovalPathType ?? default;
 
             return rest;
         }
@@ -318,10 +318,10 @@ namespace Tallarel.Helpdesk.RestModels.Approval
 
             switch (e.Value)
             {
-                case PositionEmptyUserTypeEnum.SetOnApprove:
+                case PositionEmptyUserTypeEnum.Support:
                     return ApprovalTemplatePositionDtoMode.UserToSet;
 
-                case PositionEmptyUserTypeEnum.SetOnTicketCreation:
+                case PositionEmptyUserTypeEnum.User:
                     return ApprovalTemplatePositionDtoMode.UserToSetOnCreateTicket;
 
                 case PositionEmptyUserTypeEnum.AutoAssignSupervisor:

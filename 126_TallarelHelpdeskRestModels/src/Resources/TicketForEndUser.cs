@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Tallarel.Helpdesk.RestModels.Resources.Files;
 
 namespace Tallarel.Helpdesk.RestModels.Resources
 {

@@ -94,10 +94,10 @@ namespace Tallarel.Helpdesk.RestModels.Approval.Template
             switch (request.Mode)
             {
                 case ApprovalTemplatePositionDtoMode.UserToSet:
-                    return PositionEmptyUserTypeEnum.SetOnApprove;
+                    return PositionEmptyUserTypeEnum.Support;
 
                 case ApprovalTemplatePositionDtoMode.UserToSetOnCreateTicket:
-                    return PositionEmptyUserTypeEnum.SetOnTicketCreation;
+                    return PositionEmptyUserTypeEnum.User;
 
                 case ApprovalTemplatePositionDtoMode.AutoAssignSupervisor:
                     return PositionEmptyUserTypeEnum.AutoAssignSupervisor;
@@ -119,10 +119,10 @@ namespace Tallarel.Helpdesk.RestModels.Approval.Template
             switch (request.Mode)
             {
                 case ApprovalTemplatePositionDtoMode.UserToSet:
-                    return PositionEmptyUserTypeEnum.SetOnApprove;
+                    return PositionEmptyUserTypeEnum.Support;
 
                 case ApprovalTemplatePositionDtoMode.UserToSetOnCreateTicket:
-                    return PositionEmptyUserTypeEnum.SetOnTicketCreation;
+                    return PositionEmptyUserTypeEnum.User;
 
                 case ApprovalTemplatePositionDtoMode.AutoAssignSupervisor:
                     return PositionEmptyUserTypeEnum.AutoAssignSupervisor;

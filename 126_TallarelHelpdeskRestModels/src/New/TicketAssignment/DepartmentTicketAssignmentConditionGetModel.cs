@@ -17,7 +17,7 @@ namespace Tallarel.Helpdesk.RestModels.New.TicketAssignment
         {
         }
 
-        public List<Department> Arguments { get; set; }
+        public List<Tallarel.HelpDesk.Domain.Model.Devices.Rest.Department> Arguments { get; set; }
 
         /// <summary>
         /// Required, unlike Arguments, which may be null or empty here.

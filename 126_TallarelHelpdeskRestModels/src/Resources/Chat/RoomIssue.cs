@@ -19,18 +19,17 @@ namespace Tallarel.Helpdesk.RestModels.Resources.Chat
 	public static class RoomIssueExtensions
 	{
 		/// <summary>
-		/// Tickets not yet opened never report a resolve date. Resolved or closed tickets without
+		/// New tickets never report a resolve date. Solved or closed tickets without
 		/// FinishDate fall back to LastUpdateDate, so they always show one. Any other status passes
 		/// FinishDate through, which may be null.
 		/// </summary>
-		public static DateTime? ToRoomIssueResolveDate(this Ticket ticket)
+		public static DateTime? ToRoomIssueResolveDate(this Tallarel.Helpdesk.DomainModel.Tickets.Ticket ticket)
 		{
 			switch (ticket.Status)
 			{
-				case TicketStatus.SpamNotOpened:
-				case TicketStatus.NewNotOpened:
+				case TicketStatus.New:
 					return null;
-				case TicketStatus.Resolved:
+				case TicketStatus.Solved:
 				case TicketStatus.Closed:
 					return ticket.FinishDate ?? ticket.LastUpdateDate;
 				default:
@@ -38,7 +37,7 @@ namespace Tallarel.Helpdesk.RestModels.Resources.Chat
 			}
 		}
 		
-		public static RoomIssue ToRoomIssue(this Ticket ticket)
+		public static RoomIssue ToRoomIssue(this Tallarel.Helpdesk.DomainModel.Tickets.Ticket ticket)
 		{
 			return new RoomIssue()
 			{

@@ -20,7 +20,7 @@ using Tallarel.Helpdesk.DomainModel.Notifications;
 using Tallarel.Helpdesk.DomainModel.Permissions;
 using Tallarel.Helpdesk.DomainModel.Priorities;
 using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements.Condition;
-using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements.Metric;
+using static Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements.Metric;
 using Tallarel.Helpdesk.DomainModel.SpamFilters;
 using Tallarel.Helpdesk.DomainModel.TicketAssignments;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;
@@ -37,28 +37,13 @@ using NJsonSchema.Converters;
 using Tallarel.Core.App;
 using Tallarel.HelpDesk.Domain.Reports;
 using Tallarel.Helpdesk.RestModels;
-using Tallarel.Helpdesk.RestModels.New.Approval;
-using Tallarel.Helpdesk.RestModels.New.MacroApplyInfo;
 using Tallarel.Helpdesk.RestModels.New.TicketAssignment;
 using Tallarel.Helpdesk.RestModels.Resources.Categories;
-using Tallarel.Helpdesk.RestModels.Resources.Devices;
-using Tallarel.Helpdesk.RestModels.Resources.EmailComparison;
 using Tallarel.Helpdesk.RestModels.Resources.Files;
-using Tallarel.Helpdesk.RestModels.Resources.FixedAssets;
-using Tallarel.Helpdesk.RestModels.Resources.Installations;
-using Tallarel.Helpdesk.RestModels.Resources.LibraryItemsSearch;
 using Tallarel.Helpdesk.RestModels.Resources.Notifications;
-using Tallarel.Helpdesk.RestModels.Resources.OutgoingEmails;
-using Tallarel.Helpdesk.RestModels.Resources.Permissions;
 using Tallarel.Helpdesk.RestModels.Resources.Priorities;
-using Tallarel.Helpdesk.RestModels.Resources.SpamFilters;
-using Tallarel.Helpdesk.RestModels.Resources.TicketAssignments;
-using Tallarel.Helpdesk.RestModels.Resources.TicketEvents;
 using Tallarel.Helpdesk.RestModels.Resources.Tickets;
-using Tallarel.Helpdesk.RestModels.Resources.TicketsAutoAssignment;
-using Tallarel.Helpdesk.RestModels.Resources.TicketsReports;
 using Tallarel.Helpdesk.RestModels.Resources.Users;
-using Tallarel.Helpdesk.TicketComponents.TicketMacroApply;
 namespace Tallarel.Helpdesk.RestModels.Resources.ServiceLevelAgreements
 {
   /// <summary>

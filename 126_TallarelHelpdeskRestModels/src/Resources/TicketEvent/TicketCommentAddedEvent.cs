@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Tallarel.Helpdesk.RestModels.Resources.Files;
 
 namespace Tallarel.Helpdesk.RestModels.Resources.TicketEvent
 {

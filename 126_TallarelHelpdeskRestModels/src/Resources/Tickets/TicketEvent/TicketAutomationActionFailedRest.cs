@@ -22,7 +22,7 @@ namespace Tallarel.Helpdesk.RestModels.Resources.Tickets.TicketEvent
     /// </summary>
     public class TicketAutomationActionFailedRest : TicketEventRest
     {
-        public TicketAutomationActionFailedRest() : base(TicketEventType.TicketAutomationActionFailed) { }
+        public TicketAutomationActionFailedRest() : base(TicketEventType.AutomationActionFailed) { }
 
         [Required]
         public Action Action { get; set; }

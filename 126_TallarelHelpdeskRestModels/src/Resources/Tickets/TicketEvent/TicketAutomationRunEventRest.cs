@@ -10,7 +10,7 @@ namespace Tallarel.Helpdesk.RestModels.Resources.Tickets.TicketEvent
     /// </summary>
     public class TicketAutomationRunEventRest : TicketEventRest
     {
-        public TicketAutomationRunEventRest() : base(TicketEventType.TicketAutomationRun) { }
+        public TicketAutomationRunEventRest() : base(TicketEventType.AutomationRun) { }
 
         [Required]
         public AutomationSimple Automation { get; set; }

@@ -54,7 +54,7 @@ namespace Tallarel.Helpdesk.RestModels.Resources.Tickets.TicketEvent
                         CustomFieldId = customField.Id,
                         Value = val.ToListOfString()
                     };
-                case CustomFieldType.NumberInteger:
+                case CustomFieldType.NumberInt:
                     // Text that does not parse, or that is null, gives a null value instead of
                     // throwing; for example "abc" gives null.
                     return new TicketCustomNumberIntFieldModel
@@ -68,7 +68,7 @@ namespace Tallarel.Helpdesk.RestModels.Resources.Tickets.TicketEvent
                         CustomFieldId = customField.Id,
                         Value = decimal.TryParse(val, NumberStyles.Any, CultureInfo.InvariantCulture, out var decimalValue) ? decimalValue : default(decimal?)
                     };
-                case CustomFieldType.OnOff:
+                case CustomFieldType.Bool:
                     // Only "true" or "false", in any letter case, parse; anything else gives null.
                     return new TicketCustomBoolFieldModel
                     {
@@ -103,7 +103,7 @@ namespace Tallarel.Helpdesk.RestModels.Resources.Tickets.TicketEvent
     /// </summary>
     public class TicketCustomFieldValueChangedEventRest : TicketEventRest
     {
-        public TicketCustomFieldValueChangedEventRest() : base(TicketEventType.TicketCustomFieldValueChanged) { }
+        public TicketCustomFieldValueChangedEventRest() : base(TicketEventType.CustomFieldValueChanged) { }
 
         [Required]
         public string CustomFieldName { get; set; }

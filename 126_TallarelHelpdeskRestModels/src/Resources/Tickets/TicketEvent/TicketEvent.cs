@@ -186,9 +186,9 @@ namespace Tallarel.Helpdesk.RestModels.Resources.Tickets.TicketEvent
         public static ChangedApprovalTypeEventRest ToRest(this ChangedApprovalTypeEvent @event)
         {
             var rest = @event.ToRest1<ChangedApprovalTypeEventRest>();
-            // A missing path type becomes NotDefined, so both types are always set.
-            rest.NewApprovalPathType = @event.NewApprovalPathType.GetValueOrDefault(ApprovalPathTypeEnum.NotDefined);
-            rest.OldApprovalPathType = @event.OldApprovalPathType.GetValueOrDefault(ApprovalPathTypeEnum.NotDefined);
+            // A missing path type becomes 0, which names no path type, so both types are always set.
+            rest.NewApprovalPathType = @event.NewApprovalPathType.GetValueOrDefault();
+            rest.OldApprovalPathType = @event.OldApprovalPathType.GetValueOrDefault();
 
             return rest;
         }

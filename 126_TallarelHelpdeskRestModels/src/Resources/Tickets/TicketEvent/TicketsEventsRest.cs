@@ -136,7 +136,7 @@ namespace Tallarel.Helpdesk.RestModels.Resources.Tickets.TicketEvent
         /// LinkType comes from the event, while TicketLinkType comes from the link itself; the two
         /// are filled separately.
         /// </summary>
-        public TicketLinkType LinkType { get; set; }
+        public LinkType LinkType { get; set; }
         public string TicketLinkId { get; set; }
         public TicketLinkType TicketLinkType { get; set; }
         public int SourceTicketDisplayId { get; set; }
