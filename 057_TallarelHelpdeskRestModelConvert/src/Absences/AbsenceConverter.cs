@@ -7,7 +7,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Absences
     using DomainModel.Absences;
     using global::Tallarel.Helpdesk.DomainModel.Users;
     using global::Tallarel.Helpdesk.RestModels.New;
-    using Users;
+    using global::Tallarel.Helpdesk.Users;
     using nVision.Web.Exceptions;
 
     /// <summary>

@@ -4,7 +4,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Absences
     using global::Tallarel.Helpdesk.DomainModel.Absences;
     using Core.Domain;
     using global::Tallarel.Helpdesk.RestModels.Update;
-    using Users;
+    using global::Tallarel.Helpdesk.Users;
     using nVision.Web.Exceptions;
 
     /// <summary>

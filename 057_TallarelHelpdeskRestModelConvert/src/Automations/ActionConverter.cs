@@ -26,14 +26,14 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations
     private readonly IDeviceRepository _deviceRepository;
     private readonly IPriorityRepository _priorityRepository;
     private readonly IUserService _userService;
-    private readonly KnowledgeBase.IArticleRepository _articleRepository;
+    private readonly Helpdesk.KnowledgeBase.IArticleRepository _articleRepository;
     private readonly Files.IFileRepository _fileRepository;
     private readonly Secure.IWithFormattingSanitizer _sanitizer;
 
     /// <summary>
     /// All dependencies are stored as given; no null checks are made here.
     /// </summary>
-    public ActionConverter(IUserService userService, IDeviceRepository deviceRepository, ICategoryRepository categoryRepository, IPriorityRepository priorityRepository, Files.IFileRepository fileRepository, KnowledgeBase.IArticleRepository articleRepository, Secure.IWithFormattingSanitizer sanitizer)
+    public ActionConverter(IUserService userService, IDeviceRepository deviceRepository, ICategoryRepository categoryRepository, IPriorityRepository priorityRepository, Files.IFileRepository fileRepository, Helpdesk.KnowledgeBase.IArticleRepository articleRepository, Secure.IWithFormattingSanitizer sanitizer)
     {
       _userService = userService;
       _deviceRepository = deviceRepository;

@@ -21,7 +21,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations
     private readonly ActionConverter _actionConverter;
     private readonly ConditionConverter _conditionConverter;
 
-    public NewAutomationConverter(IUserService userService, IDeviceRepository deviceRepository, ICategoryRepository categoryRepository, IPriorityRepository priorityRepository, ConditionConverter conditionConverter, IFileRepository fileRepository, KnowledgeBase.IArticleRepository articleRepository, IWithFormattingSanitizer sanitizer)
+    public NewAutomationConverter(IUserService userService, IDeviceRepository deviceRepository, ICategoryRepository categoryRepository, IPriorityRepository priorityRepository, ConditionConverter conditionConverter, IFileRepository fileRepository, Helpdesk.KnowledgeBase.IArticleRepository articleRepository, IWithFormattingSanitizer sanitizer)
     {
       _conditionConverter = conditionConverter;
       // The action converter is built by hand rather than resolved, so it lives as long as this

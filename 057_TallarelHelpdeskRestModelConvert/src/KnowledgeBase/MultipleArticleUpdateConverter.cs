@@ -7,7 +7,6 @@ using Tallarel.Helpdesk.Categories;
 using Tallarel.Helpdesk.DomainModel;
 using Tallarel.Helpdesk.DomainModel.Articles;
 using Tallarel.Helpdesk.KnowledgeBase;
-using Tallarel.Helpdesk.RestModels.Converters;
 using Tallarel.Helpdesk.RestModels.New;
 using Tallarel.Helpdesk.RestModels.Update;
 using Tallarel.nVision.Web.Exceptions;

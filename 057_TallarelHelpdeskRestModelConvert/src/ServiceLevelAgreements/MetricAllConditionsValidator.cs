@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements.Condition;
-using Tallarel.Helpdesk.RestModels.Interfaces.ServiceLevelAgreements;
 
 namespace Tallarel.Helpdesk.RestModelConverters.ServiceLevelAgreements
 {

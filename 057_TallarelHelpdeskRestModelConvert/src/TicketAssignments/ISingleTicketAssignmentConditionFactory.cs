@@ -8,6 +8,6 @@ namespace Tallarel.Helpdesk.RestModelConverters.TicketAssignments
     /// </summary>
     public interface ISingleTicketAssignmentConditionFactory
     {
-        TicketAssignmentCondition Create(BaseTicketAssignmentCondition baseModel);
+        DomainModel.TicketAssignmentCondition.TicketAssignmentCondition Create(BaseTicketAssignmentCondition baseModel);
     }
 }

@@ -25,6 +25,7 @@ using Tallarel.HelpDesk.Domain;
 using Tallarel.HelpDesk.Domain.Interface.Categories;
 using Tallarel.nVision.Web.DomainCore.Repository;
 using Tallarel.nVision.Web.Exceptions;
+using Ticket = Tallarel.Helpdesk.DomainModel.Tickets.Ticket;
 
 namespace Tallarel.Helpdesk.RestModelConverters.Tickets
 {
@@ -221,7 +222,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Tickets
 
         private void AddTicketCustomFields(
             TicketCustomFieldsModel ticketCustomFieldsModel,
-            CustomFieldForm customFieldForm,
+            DomainModel.CustomFieldForms.CustomFieldForm customFieldForm,
             Ticket ticket)
         {
             if (customFieldForm is null)

@@ -8,6 +8,7 @@ using Tallarel.Helpdesk.DomainModel.CustomFieldForms;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.RestModels.Resources.Tickets;
 using Tallarel.nVision.Web.Exceptions;
+using Ticket = Tallarel.Helpdesk.DomainModel.Tickets.Ticket;
 
 namespace Tallarel.Helpdesk.RestModelConverters.Tickets.Extensions
 {

@@ -5,7 +5,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
     using DomainModel.Automations;
     using DomainModel.Automations.Tickets.Conditions;
     using DomainModel.Automations.Tickets.Conditions.Operators;
-    using Users;
+    using global::Tallarel.Helpdesk.Users;
 
     internal class AssigneeConditionFactory : ISingleConditionFactory<string>
     {
