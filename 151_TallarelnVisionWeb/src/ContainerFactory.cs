@@ -155,7 +155,7 @@ namespace Tallarel.nVision.Web
             // one instance is shared within a scope.
             rootContainer.Register(
                 Classes.FromThisAssembly().InNamespace("Tallarel.BusinessView.Application", true)
-                    .Pick().WithService.DefaultInterfaces().LifestyleScoped());
+                    .WithService.DefaultInterfaces().LifestyleScoped());
             // No lifestyle is given here, so Windsor's default singleton applies and one SignalR
             // context serves the whole container.
             rootContainer.Register(
@@ -327,7 +327,7 @@ namespace Tallarel.nVision.Web
                 new Tallarel.Helpdesk.FileStreaming.CastleWindsor.Installer());
             rootContainer.Register(
                 Classes.FromThisAssembly().InNamespace("Tallarel.Helpdesk.Application", true)
-                    .Pick().WithService.DefaultInterfaces().LifestyleScoped());
+                    .WithService.DefaultInterfaces().LifestyleScoped());
             rootContainer.Register(
                 Component.For<Tallarel.Helpdesk.SignalR.ISignalRContext>()
                     .ImplementedBy<Tallarel.Helpdesk.SignalR.SignalRContext>());
@@ -474,7 +474,7 @@ namespace Tallarel.nVision.Web
                 new Tallarel.SecurityDashboard.Widgets.CastleWindsor.Installer());
             rootContainer.Register(
                 Classes.FromThisAssembly().InNamespace("Tallarel.SecurityDashboard.Application", true)
-                    .Pick().WithService.DefaultInterfaces().LifestyleScoped());
+                    .WithService.DefaultInterfaces().LifestyleScoped());
             rootContainer.Install(
                 new Tallarel.SecurityDashboard.RestApiHost.CastleWindsor.Installer());
             rootContainer.Install(

@@ -581,7 +581,7 @@ namespace Tallarel.nVision.Web
         {
             using (var container = ContainerFactory.CreateHelpDeskContainer(null, connectProMode: IsConnectProMode()))
             {
-                container.RunInScope<IStartupInitializer>(i => i.Initialize(force: true));
+                container.RunInScope<IStartupInitializer>(i => i.Initialize(force: true), throwOnError: true);
             }
         }
 
