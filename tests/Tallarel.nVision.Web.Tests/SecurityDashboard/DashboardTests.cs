@@ -2,6 +2,8 @@ using System;
 using System.Data.Entity;
 using System.Linq;
 using Tallarel.nVision.Web.Exceptions;
+using Tallarel.SecurityDashboard.Dashboard;
+using Tallarel.Vision.Web.PropertyUpdater;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.Network;
 using Tallarel.SecurityDashboard.Shared.Network;
@@ -42,6 +44,24 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
                 Assert.Equal(2, widgets[right.Id]);
                 Assert.Equal(4, module.Context.Dashboards.AsNoTracking().Single(d => d.Id == dashboard.Id).GridColumns);
                 Assert.Throws<ArgumentException<int>>(() => module.Service.DeleteColumn(module.NewDashboard("narrow", columns: 1).Id, 0));
+            }
+        }
+
+        [Fact]
+        public void AWidgetMovesOnlyOntoFreeCellsOfTheGrid()
+        {
+            using (var module = new SecurityDashboardModule(_database))
+            {
+                var dashboard = module.NewDashboard("moves", columns: 4, rows: 4);
+                AddWidget(module, dashboard, column: 0);
+                var moved = AddWidget(module, dashboard, column: 2);
+
+                module.Widgets.Update(new WidgetPositionUpdater(moved.Id) { Column = PropertyUpdater<int>.Update(1), Row = PropertyUpdater<int>.Update(2) });
+                module.Context.SaveChanges();
+
+                var position = module.Context.Widgets.AsNoTracking().Where(w => w.Id == moved.Id).Select(w => new { w.Column, w.Row }).Single();
+                Assert.Equal(new { Column = 1, Row = 2 }, position);
+                Assert.Throws<ArgumentException<Widget>>(() => module.Widgets.Update(new WidgetPositionUpdater(moved.Id) { Row = PropertyUpdater<int>.Update(1) }));
             }
         }
 
