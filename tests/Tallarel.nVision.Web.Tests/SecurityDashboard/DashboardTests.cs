@@ -14,8 +14,7 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
 {
     /// <summary>
     /// Dashboards and their grid through the dashboard service and repositories; sharing through
-    /// the share repository and the shared-dashboard sign-in; the nVision licence, refused as the
-    /// stand-in answers.
+    /// the share repository and the shared-dashboard sign-in.
     /// </summary>
     public class DashboardTests : IClassFixture<SecurityDashboardDatabase>
     {
@@ -97,7 +96,7 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
         }
     }
 
-    /// <summary>The nVision licence, refused as the stand-in answers, on a database of its own.</summary>
+    /// <summary>A freemium nVision licence without a service agreement, on a database of its own.</summary>
     public class DashboardLicenceTests : IClassFixture<SecurityDashboardDatabase>
     {
         private readonly SecurityDashboardDatabase _database;
@@ -108,12 +107,12 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
         }
 
         [Fact]
-        public void ARefusedLicenceCreatesNoDashboardAndLocksAllButTheOldestAndItsFirstThreeWidgets()
+        public void AFreemiumLicenceCreatesNoDashboardAndLocksAllButTheOldestAndItsFirstThreeWidgets()
         {
             using (var module = new SecurityDashboardModule(_database))
             {
-                Assert.Throws<ArgumentNullException<Dashboard>>(() => module.Service.Add(new Dashboard("refused")));
-                Assert.False(module.Context.Dashboards.Any(d => d.Name == "refused"));
+                Assert.Throws<ArgumentNullException<Dashboard>>(() => module.Service.Add(new Dashboard("freemium")));
+                Assert.False(module.Context.Dashboards.Any(d => d.Name == "freemium"));
 
                 var oldest = module.NewDashboard("oldest");
                 oldest.CreationDate = new DateTime(2000, 1, 1);

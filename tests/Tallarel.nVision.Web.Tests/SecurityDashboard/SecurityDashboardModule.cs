@@ -17,7 +17,7 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
 {
     /// <summary>
     /// The dashboard classes over one context, as the module's container wires them for a user's
-    /// request. The nVision licence answers as the nVision stand-in does: refused.
+    /// request. nVision answers its licence as freemium without a service agreement.
     /// </summary>
     public sealed class SecurityDashboardModule : IDisposable
     {
@@ -27,10 +27,10 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
             Origin = new OriginContext { Origin = new Origin(OriginType.User) };
             EventBus = new EventBusImpl(Context, new DomainEventSerializer());
             Tokens = new TokenService(new SdUtils.ServiceProvider());
-            Dashboards = new DashboardRepository(new DashboardHelper(new ShareSettings()), new ShareSettings(), new RefusedLicence(), Tokens, Context);
+            Dashboards = new DashboardRepository(new DashboardHelper(new ShareSettings()), new ShareSettings(), new FreemiumLicence(), Tokens, Context);
             Widgets = new WidgetRepository(Context);
             Sharing = new ShareDashboardRepository(Context, EventBus, Tokens, Origin);
-            Service = new DashboardService(Dashboards, Widgets, EventBus, Origin, new RefusedLicence());
+            Service = new DashboardService(Dashboards, Widgets, EventBus, Origin, new FreemiumLicence());
             SharedAuthentication = new SharedDashboardAuthenticationService(Dashboards, Sharing, Tokens);
         }
 
@@ -66,7 +66,7 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
             public int MaxLengthSharePassword => 6;
         }
 
-        private class RefusedLicence : ILicenseRemoteModule
+        private class FreemiumLicence : ILicenseRemoteModule
         {
             public LicenseModel GetLicenseInfo() => new LicenseModel { IsFreemium = true, IsServiceAgreement = false, Modules = NVisionModules.None };
         }

@@ -1,4 +1,10 @@
 using System.Linq;
+using Castle.MicroKernel.Registration;
+using Tallarel.Core.App;
+using Tallarel.Core.App.CommandExecutor;
+using Tallarel.Core.CQHandle.Query.Settings.License;
+using Tallarel.nVision.Web.SecurityDashboard;
+using Tallarel.nVision.Web.Tests.Courier;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.Network;
 using Tallarel.SecurityDashboard.nVision.Proxy.CourierApi;
 using Tallarel.SecurityDashboard.nVision.Proxy.Data;
@@ -9,17 +15,28 @@ using Xunit;
 namespace Tallarel.nVision.Web.Tests.SecurityDashboard
 {
     /// <summary>
-    /// Widget data built from nVision's views in the database and from nVision's answer for its
-    /// device atlas (maps), through the widgets' data services.
+    /// Widget data built from nVision's views in the database and from the nVision stand-in's
+    /// Courier answers (its device atlas, its licence), through the widgets' data services.
     /// </summary>
-    public class WidgetDataTests : IClassFixture<SecurityDashboardDatabase>
+    public class WidgetDataTests : IClassFixture<SecurityDashboardDatabase>, IClassFixture<NVisionPeer>
     {
         private readonly SecurityDashboardDatabase _database;
+        private readonly NVisionPeer _peer;
 
-        public WidgetDataTests(SecurityDashboardDatabase database)
+        public WidgetDataTests(SecurityDashboardDatabase database, NVisionPeer peer)
         {
             _database = database;
+            _peer = peer;
+            if (!peer.Container.Kernel.HasComponent(typeof(IDevicesAtlasTreeRemoteModule)))
+            {
+                var handlers = new HandlerContainer();
+                handlers.RegisterAssembly<LicenseInfoQueryHandler>();
+                peer.Container.Register(Component.For<HandlerContainer>().Instance(handlers));
+                peer.Container.RegisterCourierModule<IDevicesAtlasTreeRemoteModule>();
+            }
         }
+
+        private DevicesAtlasTreeService Atlas => new DevicesAtlasTreeService(_peer.Container.Resolve<IDevicesAtlasTreeRemoteModule>());
 
         [Fact]
         public void TheEventsViewerListsTheAlertsOfItsMapAndImportances()
@@ -35,14 +52,14 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
 
             using (var module = new SecurityDashboardModule(_database))
             {
-                var service = new AlertsGeneratedWidgetDataService(module.Context, new DevicesAtlasTreeService(new Atlas()));
+                var service = new AlertsGeneratedWidgetDataService(module.Context, Atlas);
                 var widget = new EventsViewerWidget
                 {
                     Dashboard = module.NewDashboard("network"), MapId = 7,
                     IncludedEventImportances = new[] { EventImportance.Critical, EventImportance.Important }
                 };
 
-                var alerts = ((AlertsGeneratedWidgetDataService.AlertsGeneratedWidgetItem[])service.GetData(widget, null)).ToArray();
+                var alerts = (AlertsGeneratedWidgetDataService.AlertsGeneratedWidgetItem[])service.GetData(widget, null);
 
                 Assert.Equal(new[] { 11 }, alerts.Select(a => a.Id));
                 Assert.Equal(AlertStatus.Open, alerts[0].Status);
@@ -51,16 +68,16 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
             }
         }
 
-        /// <summary>nVision's device atlas as its Courier module answers it: the atlas and two maps.</summary>
-        private class Atlas : IDevicesAtlasTreeRemoteModule
+        [Fact]
+        public void ALicensedWidgetGetsNoDataWhileNVisionRefusesTheLicence()
         {
-            public AtlasTreeNode GetDevicesAtlasTree() => new AtlasTreeNode
+            using (var module = new SecurityDashboardModule(_database))
             {
-                Type = "atlas", Name = "Atlas",
-                Nodes = new[] { new AtlasTreeNode { Id = 7, Type = "map", Name = "office" }, new AtlasTreeNode { Id = 8, Type = "map", Name = "store" } }
-            };
+                var service = new RecentlyDetectedDevicesWidgetDataService(module.Context, Atlas, new UnitOfWorkImpl(_peer.Container, module.Context));
+                var widget = new RecentlyDetectedDevicesWidget { Dashboard = module.NewDashboard("devices") };
 
-            public MapData GetMapView(int mapId, int minMapWidth, int minMapHeight, int maxMapWidth, int maxMapHeight) => null;
+                Assert.Throws<ModuleDisabledException>(() => service.GetData(widget, null));
+            }
         }
     }
 }
