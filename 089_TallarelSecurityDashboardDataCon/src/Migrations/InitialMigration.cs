@@ -33,13 +33,13 @@ namespace Tallarel.SecurityDashboard.DataContext.Migrations
                 c => new
                     {
                         Id = c.Int(nullable: false, identity: true),
-                        CreatedDate = c.DateTime(nullable: false),
-                        Error = c.Boolean(nullable: false),
-                        StartDate = c.DateTime(nullable: false),
-                        Status = c.String(),
-                        Error_Message = c.String(),
-                        Stack = c.String(),
-                        EndDate = c.Time(nullable: false, precision: 6),
+                        CreationDate = c.DateTime(nullable: false),
+                        DomainEventPayload = c.String(),
+                        DomainEventType = c.String(),
+                        Exception = c.String(),
+                        HandleTimestamp = c.DateTime(nullable: false),
+                        Handled = c.Boolean(nullable: false),
+                        SerializationDuration = c.Time(nullable: false, precision: 6),
                     })
                 .PrimaryKey(t => t.Id);
             
@@ -49,15 +49,15 @@ namespace Tallarel.SecurityDashboard.DataContext.Migrations
                     {
                         Id = c.Guid(nullable: false),
                         Name = c.String(nullable: false),
-                        Create = c.Boolean(nullable: false),
-                        Delete = c.Boolean(nullable: false),
-                        UserId = c.Int(nullable: false),
-                        ProfileId = c.Int(nullable: false),
-                        CreateDate = c.DateTime(nullable: false),
-                        IsPublic = c.Boolean(nullable: false),
-                        DocumentType = c.String(nullable: false),
-                        Filter = c.String(),
                         ShareLink = c.String(),
+                        CreationDate = c.DateTime(nullable: false),
+                        Deleted = c.Boolean(nullable: false),
+                        GridColumns = c.Int(nullable: false),
+                        GridRows = c.Int(nullable: false),
+                        Locked = c.Boolean(nullable: false),
+                        ShareEnabled = c.Boolean(nullable: false),
+                        ShareToken = c.String(),
+                        ShareTokenRID = c.String(),
                     })
                 .PrimaryKey(t => t.Id)
                 .Index(t => t.ShareLink, unique: true);
@@ -67,8 +67,8 @@ namespace Tallarel.SecurityDashboard.DataContext.Migrations
                 c => new
                     {
                         Id = c.Guid(nullable: false),
-                        SessionDate = c.DateTime(nullable: false),
                         Dashboard_Id = c.Guid(nullable: false),
+                        CreationDateTime = c.DateTime(nullable: false),
                     })
                 .PrimaryKey(t => t.Id)
                 .ForeignKey("securitydashboard.Dashboards", t => t.Dashboard_Id, cascadeDelete: true)
@@ -79,48 +79,48 @@ namespace Tallarel.SecurityDashboard.DataContext.Migrations
                 c => new
                     {
                         Id = c.Guid(nullable: false),
-                        RefreshInterval = c.Int(nullable: false),
                         Column = c.Int(nullable: false),
-                        Filter = c.Boolean(nullable: false),
-                        CreateDate = c.DateTime(nullable: false),
-                        LastModify = c.String(),
-                        SortIndex = c.Int(),
-                        WidgetInsertId = c.String(),
-                        TimeGroup = c.String(),
-                        ComputerGroupId = c.Int(),
-                        TotalDays = c.Int(),
-                        Pivot = c.Int(),
-                        CustomTimeGroup = c.String(),
-                        CustomTimeLeft = c.String(),
-                        CustomTimeRight = c.String(),
-                        HoursOfRestFrom = c.Int(),
-                        HoursOfRestTo = c.Int(),
-                        WeekRestFrom = c.Int(),
-                        WeekRestTo = c.Int(),
-                        PermissionTypeFilter = c.String(),
-                        SoftwareId = c.Int(),
-                        GroupBy = c.String(),
-                        MaxCount = c.Int(),
-                        ComputerGroupByOrg = c.Int(),
-                        ComputerGroupByOrgLeft = c.Int(),
-                        ComputerGroupByOrgRight = c.Int(),
-                        DaysBack = c.Int(),
-                        TopCount = c.Int(),
-                        SeverityLevel = c.Int(),
-                        ChartType = c.Int(),
-                        DeviceGroupId = c.Int(),
-                        UserGroupId = c.Int(),
-                        ThresholdValue = c.Int(),
-                        AlertTypeId = c.Int(),
-                        IntrusionPreventionGroupBy = c.String(),
-                        Action = c.String(),
                         MapId = c.Int(),
                         GroupType = c.String(),
-                        ApplicationGroup = c.String(),
-                        ApplicationGroupId = c.Int(),
-                        CategoryIds = c.String(),
-                        IntrusionPreventionId = c.String(nullable: false, maxLength: 128),
                         Dashboard_Id = c.Guid(nullable: false),
+                        ApplicationCategory = c.String(),
+                        ApplicationCategory1 = c.String(),
+                        Categories = c.String(),
+                        CategoryFilter = c.Int(),
+                        DeviceCounterId = c.Int(),
+                        DeviceId = c.Int(),
+                        DeviceId1 = c.Int(),
+                        DeviceTrustLevel = c.Int(),
+                        DeviceType = c.String(),
+                        Discriminator = c.String(nullable: false),
+                        DisplayRange = c.Int(),
+                        DisplayRange1 = c.Int(),
+                        DisplayRange2 = c.Int(),
+                        FileOperation = c.String(),
+                        FilterType = c.Int(),
+                        FilterType1 = c.Int(),
+                        GroupId = c.String(),
+                        GroupId1 = c.String(),
+                        GroupId2 = c.Int(),
+                        GroupId3 = c.Int(),
+                        GroupId4 = c.String(),
+                        GroupType1 = c.String(),
+                        GroupType2 = c.String(),
+                        HardwareResourcesChangeGroup = c.String(),
+                        LastUpdateDateTime = c.DateTime(nullable: false),
+                        Locked = c.Boolean(nullable: false),
+                        MapId1 = c.Int(),
+                        MapId2 = c.Int(),
+                        MapId3 = c.Int(),
+                        MapId4 = c.Int(),
+                        ProductivitySorting = c.Int(),
+                        Row = c.Int(nullable: false),
+                        ServiceId = c.Int(),
+                        SoftwareAuditStatus = c.Int(),
+                        SoftwareEvent = c.Int(),
+                        SortingColumn = c.Int(),
+                        StatisticType = c.Int(),
+                        WebsiteCategory = c.String(),
                     })
                 .PrimaryKey(t => t.Id)
                 .ForeignKey("securitydashboard.Dashboards", t => t.Dashboard_Id, cascadeDelete: true)
@@ -131,11 +131,11 @@ namespace Tallarel.SecurityDashboard.DataContext.Migrations
                 c => new
                     {
                         Id = c.Guid(nullable: false),
-                        DeviceIdentifier = c.String(),
-                        DateStamp = c.DateTime(nullable: false),
-                        ProfileId = c.String(nullable: false, maxLength: 128),
                         From_Id = c.Int(),
                         To_Id = c.Int(),
+                        CreationDate = c.DateTime(nullable: false),
+                        Discriminator = c.String(nullable: false),
+                        MessageId = c.String(),
                     })
                 .PrimaryKey(t => t.Id)
                 .ForeignKey("interoperability.Users", t => t.From_Id)
@@ -148,19 +148,19 @@ namespace Tallarel.SecurityDashboard.DataContext.Migrations
                 c => new
                     {
                         Id = c.Int(nullable: false, identity: true),
-                        Priority = c.Int(nullable: false),
-                        CreatedDate = c.DateTime(nullable: false),
-                        IsOrganizationRequired = c.Boolean(nullable: false),
-                        OrganizationId = c.Int(nullable: false),
-                        ExecuteDate = c.DateTime(nullable: false),
-                        Status = c.String(),
-                        Error_Message = c.String(),
-                        Stack = c.String(),
-                        EventType = c.String(),
-                        EndDate = c.DateTime(nullable: false),
-                        ExecutionTime = c.Time(nullable: false, precision: 6),
-                        WaitTime = c.Time(nullable: false, precision: 6),
                         BusEvent_Id = c.Int(),
+                        CreationDate = c.DateTime(nullable: false),
+                        DeserializationDuration = c.Time(nullable: false, precision: 6),
+                        DomainEventPayload = c.String(),
+                        DomainEventType = c.String(),
+                        EventId = c.Int(nullable: false),
+                        Exception = c.String(),
+                        Group = c.Int(nullable: false),
+                        HandleTimestamp = c.DateTime(nullable: false),
+                        Handled = c.Boolean(nullable: false),
+                        HandlerType = c.String(),
+                        HandlingDuration = c.Time(nullable: false, precision: 6),
+                        StartTimestamp = c.DateTime(nullable: false),
                     })
                 .PrimaryKey(t => t.Id)
                 .ForeignKey("securitydashboard.BusEvents", t => t.BusEvent_Id)
@@ -171,8 +171,8 @@ namespace Tallarel.SecurityDashboard.DataContext.Migrations
                 c => new
                     {
                         Id = c.Guid(nullable: false),
-                        Message = c.String(),
-                        ExceptionDate = c.DateTime(nullable: false),
+                        CreationDate = c.DateTime(nullable: false),
+                        OutgoingEmail = c.String(),
                     })
                 .PrimaryKey(t => t.Id);
             
