@@ -30,6 +30,7 @@ using Tallarel.Helpdesk.DataContext.Configurations.EventBus;
 using Tallarel.Helpdesk.DataContext.Configurations.ServiceLevelAgreements;
 using Tallarel.Helpdesk.DataContext.Configurations.Settings;
 using Tallarel.Helpdesk.DataContext.Configurations.Tickets;
+using Tallarel.Helpdesk.DataContext.Configurations.TicketMetricEvents;
 using Tallarel.Helpdesk.DataContext.Conventions;
 using Tallarel.Helpdesk.DataContext.Extensions;
 using Tallarel.Helpdesk.DevicesAndDepartments;
@@ -116,7 +117,7 @@ namespace Tallarel.Helpdesk.DataContext
         public IDbSet<ConversationStatus> ConversationStatuses { get; set; }
         public IDbSet<DomainModel.CustomFieldForms.CustomFieldForm> CustomFieldForms { get; set; }
         public DbSet<DefaultTicketVisibilitySettings> DefaultTicketVisibilitySettings { get; set; }
-        public IDbSet<Department> Departments { get; set; }
+        public IDbSet<DomainModel.DevicesAndDepartments.Department> Departments { get; set; }
         public IDbSet<Device> Devices { get; set; }
         public IDbSet<FixedAsset> FixedAssets { get; set; }
         public IDbSet<FixedAssetType> FixedAssetTypes { get; set; }

@@ -12,9 +12,9 @@ namespace Tallarel.Helpdesk.DataContext.Configurations
             HasRequired(n => n.Recipient);
 
             Property(n => n.RecipientId)
-                .HasColumnAnnotation("Index", new IndexAnnotation(
+                .HasColumnAnnotation("Index", new IndexAnnotation(new[] {
                     new IndexAttribute("IX_RecipientId_CreationDate", 1),
-                    new IndexAttribute("IX_RecipientId_IsRead", 1)));
+                    new IndexAttribute("IX_RecipientId_IsRead", 1) }));
 
             Property(n => n.CreationDate)
                 .HasColumnAnnotation("Index", new IndexAnnotation(

@@ -5,7 +5,6 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
     using System.Data.Entity.Migrations;
     using System.Data.Entity.Migrations.Infrastructure;
     using System.Resources;
-    using Domain;
     using nVision.Web.DomainCore;
 
     [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]

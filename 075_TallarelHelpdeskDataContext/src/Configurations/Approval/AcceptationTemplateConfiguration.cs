@@ -19,17 +19,17 @@ public class AcceptationTemplateConfiguration
 			.IsRequired();
 
 		// Deleting a template does not cascade to categories; they keep an optional link.
-		_ = HasMany(a => a.Categories)
+		HasMany(a => a.Categories)
 			.WithOptional(a => a.ApprovalTemplate)
 			.WillCascadeOnDelete(false);
 
 		// Deleting the creator user deletes the templates they created.
-		_ = HasRequired(a => a.Creator)
+		HasRequired(a => a.Creator)
 			.WithMany()
 			.WillCascadeOnDelete();
 
 		// Positions require a template and are deleted along with it.
-		_ = HasMany(a => a.Positions)
+		HasMany(a => a.Positions)
 			.WithRequired(a => a.ApprovalTemplate)
 			.HasForeignKey(a => a.ApprovalTemplateId)
 			.WillCascadeOnDelete();

@@ -12,7 +12,7 @@ public class AcceptationTemplatePositionConfiguration
 		_ = HasKey(a => new { a.ApprovalTemplateId, a.Order });
 
 		// A position may have no user, and deleting a user is not cascaded.
-		_ = HasOptional(a => a.User)
+		HasOptional(a => a.User)
 			.WithMany()
 			.WillCascadeOnDelete(false);
 	}

@@ -23,15 +23,15 @@ public class RoomEventConfiguration
 
 		// Deleting a ticket or sender deletes their events, while deleting the resolving user is
 		// not cascaded.
-		_ = HasOptional(e => e.Ticket)
+		HasOptional(e => e.Ticket)
 			.WithMany()
 			.WillCascadeOnDelete();
 
-		_ = HasOptional(e => e.Sender)
+		HasOptional(e => e.Sender)
 			.WithMany()
 			.WillCascadeOnDelete();
 
-		_ = HasOptional(e => e.ResolvedBy)
+		HasOptional(e => e.ResolvedBy)
 			.WithMany()
 			.WillCascadeOnDelete(false);
 	}

@@ -5,7 +5,7 @@ using System.Data.Entity.ModelConfiguration;
 
 namespace Tallarel.Helpdesk.DataContext.Configurations.CustomFieldForms;
 
-public class CustomFieldFormConfiguration : EntityTypeConfiguration<CustomFieldForm>
+public class CustomFieldFormConfiguration : EntityTypeConfiguration<DomainModel.CustomFieldForms.CustomFieldForm>
 {
 	public CustomFieldFormConfiguration()
 	{

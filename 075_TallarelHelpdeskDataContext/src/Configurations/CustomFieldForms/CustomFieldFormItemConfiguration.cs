@@ -9,14 +9,14 @@ public class CustomFieldFormItemConfiguration : System.Data.Entity.ModelConfigur
 		HasKey(x => x.Id);
 
 		// Deleting a form deletes its items as well.
-		_ = HasRequired(customFieldFormItem => customFieldFormItem.CustomFieldForm)
+		HasRequired(customFieldFormItem => customFieldFormItem.CustomFieldForm)
 			.WithMany(customFieldForm => customFieldForm.Items)
 			.HasForeignKey(customFieldFormItem => customFieldFormItem.CustomFieldFormId)
 			.WillCascadeOnDelete();
 
 		// An item may have no custom field, and deleting a custom field is not cascaded to items
 		// that use it.
-		_ = HasOptional(customFieldFormItem => customFieldFormItem.CustomField)
+		HasOptional(customFieldFormItem => customFieldFormItem.CustomField)
 			.WithMany()
 			.HasForeignKey(customFieldFormItem => customFieldFormItem.CustomFieldId)
 			.WillCascadeOnDelete(false);
