@@ -8,7 +8,7 @@ using Microsoft.AspNet.SignalR;
 using Tallarel.Helpdesk.SignalR.Extensions;
 using Castle.Windsor;
 using Tallarel.Helpdesk.DomainModel.Users;
-using Tallarel.Helpdesk.Users.LocalUserCache;
+using Tallarel.HelpDesk.Domain.Interface.Users;
 using Castle.MicroKernel.Lifestyle;
 using Microsoft.Owin;
 using Tallarel.nVision.Web.Exceptions;

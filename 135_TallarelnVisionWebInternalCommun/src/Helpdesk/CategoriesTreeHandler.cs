@@ -29,8 +29,9 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk
         /// </summary>
         public IResponse Handle(CategoriesTreeModel request)
         {
-            // Only the tree is used; the second value from the service is discarded.
-            var (categoryTree, _) = _categoryFolderTreeService.Get(CategoryTypeMode.Both);
+            // Only the tree is used; the second value from the service is discarded. With no end
+            // user the category type filters nothing, so this is the whole tree of both types.
+            var (categoryTree, _) = _categoryFolderTreeService.Get(CategoryTypeMode.Tickets, null);
             return new CategoriesTree()
             {
                 Data = categoryTree.Select(c => _categoryFolderTreePresenter.Present(c)) .ToList()

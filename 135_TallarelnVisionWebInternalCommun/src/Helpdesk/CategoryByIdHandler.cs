@@ -12,10 +12,10 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk
     public class CategoryByIdHandler : IHandle<CategoryById>
     {
         private readonly IHandlePresenter<Category, EventHub.Model.Response.Helpdesk.Category> _categoryPresenter;
-        private readonly ICategoryRepository _categoryRepository;
+        private readonly ICategoryRepositoryWithDeleted _categoryRepository;
 
         public CategoryByIdHandler(
-            ICategoryRepository categoryRepository,
+            ICategoryRepositoryWithDeleted categoryRepository,
             IHandlePresenter<Category, EventHub.Model.Response.Helpdesk.Category> categoryPresenter
             )
         {

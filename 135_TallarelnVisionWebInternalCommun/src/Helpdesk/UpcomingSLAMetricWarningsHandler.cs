@@ -49,7 +49,7 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk
             // exists, and that guarantees OrderBy's Min has at least one value to take. The >=
             // test keeps a deadline that falls exactly at now.
             var ticketsWithClosestExceedMetric = _ticketRepository.GetAll()
-                .Where(a=>a.Status!=Status.Closed)
+                .Where(a=>a.Status!=TicketStatus.Closed)
                 .Where(
                     a => a.MetricEvents
                         .AsQueryable()
