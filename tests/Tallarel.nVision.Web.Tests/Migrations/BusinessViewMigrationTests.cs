@@ -13,20 +13,22 @@ namespace Tallarel.nVision.Web.Tests.Migrations
         [Fact]
         public void MigrationsBuildTheSchemaAfterInteroperabilityAndTheContextStoresAnApplication()
         {
-            var db = new MigrationDb("businessview", "nvision-public-businessview.sql");
-            new Interoperability.DataContext.MigrationService(MigrationDb.Logs, db.Container, db).ApplyPendingMigrations();
-            var migrations = new MigrationService(MigrationDb.Logs, db.Container, db);
-
-            migrations.ApplyPendingMigrations();
-
-            Assert.Equal(0, migrations.PendingMigrationsCount());
-            using (var context = new RdbmsDataContext(db, ConnectionOriginType.System))
+            using (var db = new MigrationDb("businessview", "nvision-public-businessview.sql"))
             {
-                context.Applications.Add(new Application { FriendlyName = "Word", OriginalFileName = "winword.exe", ProductName = "Word", Company = "Office Inc.", Category = new Category { Name = "Office" } });
-                context.SaveChanges();
+                new Interoperability.DataContext.MigrationService(MigrationDb.Logs, db.Container, db).ApplyPendingMigrations();
+                var migrations = new MigrationService(MigrationDb.Logs, db.Container, db);
+
+                migrations.ApplyPendingMigrations();
+
+                Assert.Equal(0, migrations.PendingMigrationsCount());
+                using (var context = new RdbmsDataContext(db, ConnectionOriginType.System))
+                {
+                    context.Applications.Add(new Application { FriendlyName = "Word", OriginalFileName = "winword.exe", ProductName = "Word", Company = "Office Inc.", Category = new Category { Name = "Office" } });
+                    context.SaveChanges();
+                }
+                using (var context = new RdbmsDataContext(db, ConnectionOriginType.System))
+                    Assert.Equal("Office", context.Applications.Include(a => a.Category).Single(a => a.OriginalFileName == "winword.exe").Category.Name);
             }
-            using (var context = new RdbmsDataContext(db, ConnectionOriginType.System))
-                Assert.Equal("Office", context.Applications.Include(a => a.Category).Single(a => a.OriginalFileName == "winword.exe").Category.Name);
         }
     }
 }

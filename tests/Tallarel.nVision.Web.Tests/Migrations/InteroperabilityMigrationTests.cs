@@ -11,19 +11,21 @@ namespace Tallarel.nVision.Web.Tests.Migrations
         [Fact]
         public void MigrationsBuildTheSchemaOnAnEmptyDatabaseAndTheContextStoresAUser()
         {
-            var db = new MigrationDb("interoperability");
-            var migrations = new MigrationService(MigrationDb.Logs, db.Container, db);
-
-            migrations.ApplyPendingMigrations();
-
-            Assert.Equal(0, migrations.PendingMigrationsCount());
-            using (var context = new RdbmsDataContext(db, ConnectionOriginType.System))
+            using (var db = new MigrationDb("interoperability"))
             {
-                context.Users.Add(new User { Id = 7, UserName = "jan", FullName = "Jan Kowalski", Email = "jan@example.com" });
-                context.SaveChanges();
+                var migrations = new MigrationService(MigrationDb.Logs, db.Container, db);
+
+                migrations.ApplyPendingMigrations();
+
+                Assert.Equal(0, migrations.PendingMigrationsCount());
+                using (var context = new RdbmsDataContext(db, ConnectionOriginType.System))
+                {
+                    context.Users.Add(new User { Id = 7, UserName = "jan", FullName = "Jan Kowalski", Email = "jan@example.com" });
+                    context.SaveChanges();
+                }
+                using (var context = new RdbmsDataContext(db, ConnectionOriginType.System))
+                    Assert.Equal("Jan Kowalski", context.Users.Single(u => u.UserName == "jan").FullName);
             }
-            using (var context = new RdbmsDataContext(db, ConnectionOriginType.System))
-                Assert.Equal("Jan Kowalski", context.Users.Single(u => u.UserName == "jan").FullName);
         }
     }
 }

@@ -10,9 +10,9 @@ namespace Tallarel.nVision.Web.Tests.Migrations
 {
     /// <summary>
     /// A fresh, empty database per test on the test server, with nVision's own public objects
-    /// (stubs/nVisionServer/sql) where a module reads them.
+    /// (stubs/nVisionServer/sql) where a module reads them; dropped at the end.
     /// </summary>
-    public class MigrationDb : IRdbmsConfig
+    public class MigrationDb : IRdbmsConfig, IDisposable
     {
         private static readonly NpgsqlConnectionStringBuilder Server = new NpgsqlConnectionStringBuilder(
             Environment.GetEnvironmentVariable("TALLAREL_TEST_DB") ??
@@ -22,11 +22,7 @@ namespace Tallarel.nVision.Web.Tests.Migrations
         {
             DefaultSchema = schema;
             Database = "mig_" + schema + "_" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            using (var connection = new NpgsqlConnection(Server.ConnectionString))
-            {
-                connection.Open();
-                new NpgsqlCommand($"CREATE DATABASE \"{Database}\"", connection).ExecuteNonQuery();
-            }
+            Execute(Server.ConnectionString, $"CREATE DATABASE \"{Database}\"");
             foreach (var file in nVisionSql)
                 Execute(File.ReadAllText(Path.Combine(RepoRoot(), "stubs", "nVisionServer", "sql", file)));
         }
@@ -35,9 +31,17 @@ namespace Tallarel.nVision.Web.Tests.Migrations
 
         public IWindsorContainer Container { get; } = new WindsorContainer();
 
-        public void Execute(string sql)
+        private void Execute(string sql) => Execute(ConnectionString, sql);
+
+        public void Dispose()
         {
-            using (var connection = new NpgsqlConnection(ConnectionString))
+            NpgsqlConnection.ClearAllPools();
+            Execute(Server.ConnectionString, $"DROP DATABASE IF EXISTS \"{Database}\"");
+        }
+
+        private static void Execute(string connectionString, string sql)
+        {
+            using (var connection = new NpgsqlConnection(connectionString))
             {
                 connection.Open();
                 new NpgsqlCommand(sql, connection).ExecuteNonQuery();
