@@ -37,7 +37,7 @@ namespace Tallarel.Helpdesk.RestApi
         /// </summary>
         public bool IsUserAdminOrAgent()
         {
-            return User.UserRoleHd == UserRoleHd.Administrator ||
+            return User.UserRoleHd == UserRoleHd.Admin ||
                    User.UserRoleHd == UserRoleHd.Agent;
         }
     }

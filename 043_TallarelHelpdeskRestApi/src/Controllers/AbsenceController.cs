@@ -58,13 +58,13 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             _unitOfWork = unitOfWork;
         }
 
-        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Operator)]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         [HttpPost]
         [Route("")]
         [SwaggerResponse(HttpStatusCode.Created, type : typeof(RestModels.Resources.Users.Absence), Description = "Object has been created")]
         public IHttpActionResult AddNewAbsence([FromBody] NewAbsenceByAdmin param)
         {
-            NewAbsence model = this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Operator).User.UserRoleHd ==
+            NewAbsence model = this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Agent).User.UserRoleHd ==
                                    UserRoleHd.Admin
                 ? param
                 : param;
@@ -81,7 +81,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             return Content(HttpStatusCode.Created, responseModel);
         }
 
-        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Operator)]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         [HttpDelete]
         [Route("{id}")]
         [SwaggerResponse(HttpStatusCode.NoContent, null)]
@@ -94,7 +94,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             return StatusCode(HttpStatusCode.NoContent);
         }
 
-        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Operator)]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         [HttpPost]
         [Route("{id}/finish")]
         [SwaggerResponse(HttpStatusCode.NoContent, null)]
@@ -107,7 +107,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             return StatusCode(HttpStatusCode.NoContent);
         }
 
-        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Operator)]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         [HttpGet]
         [Route("{id}")]
         [SwaggerResponse(HttpStatusCode.OK, typeof(RestModels.Resources.Users.Absence))]
@@ -119,16 +119,16 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             return Ok(responseModel);
         }
 
-        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Operator)]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         [HttpPut]
         [Route("{id}")]
         [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult UpdateAbsence(
             [FromUri, Required] string id, [FromBodyAndUri] AbsenceUpdate updateModel)
         {
-            var userRole = this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Operator).User.UserRoleHd;
+            var userRole = this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Agent).User.UserRoleHd;
 
-            if (userRole == UserRoleHd.Operator)
+            if (userRole == UserRoleHd.Agent)
             {
                 Require.IsFalse(updateModel.ExtendedAccessToTickets.NeedsUpdate,
                     () => new ArgumentException<AbsenceUpdate>("Can't change ticket visibility settings!",

@@ -37,7 +37,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPost]
         [Route("")]
-        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Guman)]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         [SwaggerResponse(HttpStatusCode.Created, typeof(GetItem<Guid>), Description = "Object has been created")]
         public async Task<IHttpActionResult> AddValue([Required] [FromBody] AddApprovalTemplateCommand value)
         {
@@ -58,8 +58,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpDelete]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Guman)]
-        [SwaggerResponse(HttpStatusCode.NoContent, Description = "Object has been deleted")]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null, Description = "Object has been deleted")]
         public async Task<IHttpActionResult> DeleteValue([Required][FromUri] Guid id)
         {
             // A false result skips the save, but the caller still gets NoContent, so a missing id
@@ -96,8 +96,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPut]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Guman)]
-        [SwaggerResponse(HttpStatusCode.NoContent, Description = "Object has been updated")]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null, Description = "Object has been updated")]
         public async Task<IHttpActionResult> UpdateValue([Required][FromUri] Guid id, [Required][FromBody] UpdateApprovalTemplateCommand value)
         {
             // The route id always overrides any id in the body, so the URI decides which template

@@ -71,7 +71,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [SwaggerResponse(HttpStatusCode.Created, typeof(GetItem<Guid>), Description = "Object has been created")]
         [Route(""), HttpPost]
-        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Guman)]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         public IHttpActionResult AddNewArticle([FromBody] NewArticle newArticleModel)
         {
             var article = _newArticleConverter.Convert(newArticleModel);
@@ -80,7 +80,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             return Content(HttpStatusCode.Created, new GetItem<Guid> { Id = article.Id });
         }
 
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         [Route("{id:guid}/check-delete")]
         [TallarelAuthorize(UserRoleHd.Admin)]
         [HttpGet]
@@ -103,7 +103,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// <returns>
         ///     <para> <see cref="HttpStatusCode.NoContent" /> once the article has been deleted. </para>
         /// </returns>
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         [Route("{id:guid}")]
         [TallarelAuthorize(UserRoleHd.Admin)]
         [HttpDelete]
@@ -153,7 +153,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             return Ok(_presenter.Present<Article, Tallarel.Helpdesk.RestModels.Resources.Articles.Article>(article));
         }
 
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         [Route("{id}/increment-view-count")]
         [TallarelAuthorize]
         [HttpPost]
@@ -168,9 +168,9 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             return StatusCode(HttpStatusCode.NoContent);
         }
 
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         [Route("{id:guid}", Name = "UpdateArticleById")]
-        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Guman)]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         [HttpPut]
         public IHttpActionResult UpdateArticle([FromUri, Required] Guid id,
                                                [FromBodyAndUri] ArticleUpdate updateModel)
@@ -184,9 +184,9 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             return StatusCode(HttpStatusCode.NoContent);
         }
 
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         [Route("")]
-        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Guman)]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         [HttpPut]
         public IHttpActionResult UpdateArticles([FromBodyAndUri] ArticlesUpdate articlesUpdateModel)
         {

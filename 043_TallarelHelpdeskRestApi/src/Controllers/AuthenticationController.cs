@@ -42,8 +42,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             return Content(HttpStatusCode.Created, itemDto);
         }
 
-        [SwaggerResponse(HttpStatusCode.NoContent)]
-        [SwaggerResponse(HttpStatusCode.BadRequest)]    // id did not match token
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
+        [SwaggerResponse(HttpStatusCode.BadRequest, null)]    // id did not match token
         [Route("{id}")]
         [HttpDelete]
         public IHttpActionResult Logout(string id)

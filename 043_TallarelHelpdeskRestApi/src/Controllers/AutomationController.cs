@@ -59,13 +59,13 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPost]
         [Route("")]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         public IHttpActionResult AddNewAutomation([FromBody] NewAutomation newAutomation)
         {
             // The role is checked again inside the method, on top of the authorize attribute. Keep
             // both if either one is changed.
-            this.RequireUserRole(UserRoleHd.Administrator);
+            this.RequireUserRole(UserRoleHd.Admin);
 
             // The converter builds the domain automation from the request body. Its trigger and
             // condition decide which condition type the rule gets.
@@ -83,7 +83,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [HttpGet]
         [Route("")]
         [SwaggerResponse(HttpStatusCode.OK, typeof(PaginationResult<AutomationResource>))]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         public IHttpActionResult GetAll([FromUri] GetCollectionQueryParams<TicketAutomationSpecification> queryParams)
         {
             // When the query string has no filter, an empty specification is used so that the
@@ -167,7 +167,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [SwaggerVariantResponse("AutomationTrigger = AfterUpdate Condition.Type = ApprovalPath", typeof(ApprovalPathChangedConditionRest), HttpStatusCode.OK)]
         [SwaggerVariantResponse("AutomationTrigger = AfterCreation Condition.Type = ApprovalPath", typeof(ApprovalPathConditionForCreationRest), HttpStatusCode.OK)]
         [SwaggerVariantResponse("AutomationTrigger = OnSchedule Condition.Type = ApprovalPath", typeof(ApprovalPathConditionRest), HttpStatusCode.OK)]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         public IHttpActionResult GetById([FromUri] GetItem<Guid> param)
         {
             // The id comes from the route through GetItem. What happens for an unknown id is
@@ -179,8 +179,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPut]
         [Route("{id}")]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         public IHttpActionResult UpdateAutomation([FromUri, Required] string id, [FromBodyAndUri] AutomationUpdate automationUpdateModel)
         {
             // The id from the route is copied onto the model before conversion, so the route value
@@ -198,8 +198,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpDelete]
         [Route("{id}")]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         public IHttpActionResult DeleteAutomation([FromUri] GetItem<Guid> param)
         {
             // Delete only marks the automation for removal in the unit of work. SaveChanges makes

@@ -67,7 +67,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPost]
         [Route("")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.Created, typeof(Core.Domain.Model.Rest.GetItem<Guid>), Description = "Add new category")]
         public IHttpActionResult AddNewCategory([FromBody] NewCategory newCategory)
         {
@@ -84,7 +84,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpDelete]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult DeleteCategory([System.ComponentModel.DataAnnotations.Required, FromUri]Guid id)
         {
@@ -132,7 +132,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpGet]
         [Route("{id}/usages")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(Helpdesk.RestModels.Resources.Categories.CategoryUsage))]
         public IHttpActionResult GetUsages([System.ComponentModel.DataAnnotations.Required, FromUri] Guid id)
         {
@@ -142,7 +142,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPost]
         [Route("{id}/set-as-default")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult SetAsDefault([System.ComponentModel.DataAnnotations.Required, FromUri]Guid id)
         {
@@ -155,7 +155,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPut]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult UpdateCategory([FromUri, System.ComponentModel.DataAnnotations.Required]string id, [nVision.Web.RestApi.Binders.FromBodyAndUri] CategoryUpdate update)
         {
@@ -170,7 +170,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPut]
         [Route("tree")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public async Task<IHttpActionResult> UpdateTree([FromBody]CategoryFolderTreeUpdateContainer restModel)
         {

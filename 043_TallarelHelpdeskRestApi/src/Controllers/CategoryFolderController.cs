@@ -46,7 +46,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPost]
         [Route("")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.Created, typeof(Core.Domain.Model.Rest.GetItem<Guid>))]
         public IHttpActionResult AddNewCategoryFolder([FromBody] NewCategoryFolder restModel)
         {
@@ -61,7 +61,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpDelete]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult Delete(string id)
         {
@@ -77,7 +77,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// </summary>
         [HttpGet]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(CategoryFolder))]
         public IHttpActionResult GetById(string id)
         {
@@ -88,7 +88,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPut]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult UpdateCategoryFolder([System.ComponentModel.DataAnnotations.Required, FromUri]Guid id, [FromBodyAndUri]CategoryFolderUpdate update)
         {

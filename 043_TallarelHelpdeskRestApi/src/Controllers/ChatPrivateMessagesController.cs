@@ -65,7 +65,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpGet]
     [Route("messages/{id}")]
     [TallarelChatAuthorize]
-    [SwaggerResponse(HttpStatusCode.OK, type: typeof(PrivateMessage))]
+    [SwaggerResponse(HttpStatusCode.OK, typeof(PrivateMessage))]
     public IHttpActionResult GetMessage([FromUri] GetItem<Guid> model)
     {
       this.RequireChatAuthentication();
@@ -87,7 +87,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpGet]
     [Route("messages/{id}/readers")]
     [TallarelChatAuthorize]
-    [SwaggerResponse(HttpStatusCode.OK, type: typeof(PrivateMessageRead))]
+    [SwaggerResponse(HttpStatusCode.OK, typeof(PrivateMessageRead))]
     public IHttpActionResult GetMessageReaders([FromUri] GetItem<Guid> model)
     {
       this.RequireChatAuthentication();
@@ -111,7 +111,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpGet]
     [Route("users/{id}/messages")]
     [TallarelChatAuthorize]
-    [SwaggerResponse(HttpStatusCode.OK, type: typeof(PaginationResult<PrivateMessage>))]
+    [SwaggerResponse(HttpStatusCode.OK, typeof(PaginationResult<PrivateMessage>))]
     public IHttpActionResult GetMessages([FromUri]  GetPrivateMessageCollectionQueryParams model)
     {
       this.RequireChatAuthentication();
@@ -142,7 +142,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpGet]
     [Route("users/with-new-messages")]
     [TallarelChatAuthorize]
-    [SwaggerResponse(HttpStatusCode.OK, type: typeof(int[]))]
+    [SwaggerResponse(HttpStatusCode.OK, typeof(int[]))]
     public IHttpActionResult GetUsersWithNewMessages()
     {
       this.RequireChatAuthentication();
@@ -172,7 +172,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpPost]
     [Route("users/{id}/mark-all-messages-as-read")]
     [TallarelChatAuthorize]
-    [SwaggerResponse(HttpStatusCode.NoContent)]
+    [SwaggerResponse(HttpStatusCode.NoContent, null)]
     public IHttpActionResult GetUsersWithNewMessages([FromUri] GetItem<int> model)
     {
       this.RequireChatAuthentication();
@@ -202,7 +202,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpPost]
     [Route("messages/typing")]
     [TallarelChatAuthorize]
-    [SwaggerResponse(HttpStatusCode.NoContent)]
+    [SwaggerResponse(HttpStatusCode.NoContent, null)]
     public IHttpActionResult NotifyUserTyping([FromBody] UserMessageTyping model)
     {
       this.RequireChatAuthentication();
@@ -222,7 +222,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpPost]
     [Route("users/{id}/send-message")]
     [TallarelChatAuthorize]
-    [SwaggerResponse(HttpStatusCode.OK, type: typeof(GetItem<Guid>))]
+    [SwaggerResponse(HttpStatusCode.OK, typeof(GetItem<Guid>))]
     public IHttpActionResult SendMessage(
             [FromUri] [Required] int id,
             [FromBodyAndUri] NewPrivateMessage model)
@@ -260,7 +260,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpPost]
     [Route("messages/{id}/set-as-read")]
     [TallarelChatAuthorize]
-    [SwaggerResponse(HttpStatusCode.NoContent)]
+    [SwaggerResponse(HttpStatusCode.NoContent, null)]
     public IHttpActionResult SetMessagesAsRead([FromUri] GetItem<Guid> model)
     {
       this.RequireChatAuthentication();

@@ -60,7 +60,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpGet]
     [Route("room-events/{id}/readers")]
     [TallarelChatAuthorize(useGroupChat: true)]
-    [SwaggerResponse(HttpStatusCode.OK, type: typeof(GroupMessageRead))]
+    [SwaggerResponse(HttpStatusCode.OK, typeof(GroupMessageRead))]
     public IHttpActionResult GetMessageReaders([FromUri][Required] Guid id)
     {
       // Neither controller action here checks ChatIsEnabled; whatever gating applies comes from
@@ -77,7 +77,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpGet]
     [Route("room-events/{id}")]
     [TallarelChatAuthorize(useGroupChat: true)]
-    [SwaggerResponse(HttpStatusCode.OK, type: typeof(RoomEvent))]
+    [SwaggerResponse(HttpStatusCode.OK, typeof(RoomEvent))]
     public IHttpActionResult GetRoomEventById([FromUri] Guid id)
     {
       DomainModel.Chat.RoomEvent dbModel      = _roomEventApplicationService.GetEvent(id);
@@ -91,7 +91,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpPost]
     [Route("rooms/{id}/mark-all-messages-as-read")]
     [TallarelChatAuthorize]
-    [SwaggerResponse(HttpStatusCode.NoContent)]
+    [SwaggerResponse(HttpStatusCode.NoContent, null)]
     public IHttpActionResult MarkAllMessagesAsRead([FromUri][Required] Guid id)
     {
       // Changes are saved before the events are enqueued, so a failed save sends no read
@@ -112,7 +112,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpPost]
     [Route("rooms/messages/{id}/set-as-read")]
     [TallarelChatAuthorize]
-    [SwaggerResponse(HttpStatusCode.NoContent)]
+    [SwaggerResponse(HttpStatusCode.NoContent, null)]
     public IHttpActionResult MarkMessageAsRead([FromUri][Required] Guid id)
     {
       // Null means no read was recorded; the response is 204 either way, so the caller cannot tell
@@ -137,7 +137,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpPost]
     [Route("rooms/{id}/send-message")]
     [TallarelChatAuthorize]
-    [SwaggerResponse(HttpStatusCode.Created, type: typeof(RestModels.Resources.Chat.RoomEvents.MessageEvent))]
+    [SwaggerResponse(HttpStatusCode.Created, typeof(RestModels.Resources.Chat.RoomEvents.MessageEvent))]
     public IHttpActionResult SendMessage([FromUri][Required] Guid id, [FromBodyAndUri] NewRoomMessage model)
     {
       // The route room id replaces any id in the body before the message is created.
@@ -157,7 +157,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpPost]
     [Route("rooms/{id}/create-issue")]
     [TallarelChatAuthorize(isAgent: true)]
-    [SwaggerResponse(HttpStatusCode.Created, type: typeof(RestModels.Resources.Chat.RoomEvents.IssueCreatedEvent))]
+    [SwaggerResponse(HttpStatusCode.Created, typeof(RestModels.Resources.Chat.RoomEvents.IssueCreatedEvent))]
     public IHttpActionResult CreateIssue([FromUri][Required] Guid id, [FromBodyAndUri] NewRoomMessage model)
     {
       // The route room id wins over a body id; the issue is created in that room.
@@ -175,8 +175,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpPost]
     [Route("rooms/messages/{id}/resolve-issue")]
     [TallarelChatAuthorize(isAgent: true)]
-    [SwaggerResponse(HttpStatusCode.Created, type: typeof(RestModels.Resources.Chat.RoomEvents.IssueResolvedEvent))]
-    [SwaggerResponse(HttpStatusCode.NoContent)]
+    [SwaggerResponse(HttpStatusCode.Created, typeof(RestModels.Resources.Chat.RoomEvents.IssueResolvedEvent))]
+    [SwaggerResponse(HttpStatusCode.NoContent, null)]
     public IHttpActionResult ResolveIssue([FromUri][Required] Guid id)
     {
       // A null result yields 204 instead of 201, so callers must handle both statuses, for example
@@ -193,8 +193,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpPost]
     [Route("rooms/messages/{id}/close-issue")]
     [TallarelChatAuthorize(isAgent: true)]
-    [SwaggerResponse(HttpStatusCode.Created, type: typeof(RestModels.Resources.Chat.RoomEvents.IssueClosedEvent))]
-    [SwaggerResponse(HttpStatusCode.NoContent)]
+    [SwaggerResponse(HttpStatusCode.Created, typeof(RestModels.Resources.Chat.RoomEvents.IssueClosedEvent))]
+    [SwaggerResponse(HttpStatusCode.NoContent, null)]
     public IHttpActionResult CloseIssue([FromUri][Required] Guid id)
     {
       // Same contract as resolve: 201 with the new event, or 204 when the service returns null.
@@ -210,8 +210,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpPost]
     [Route("rooms/messages/{id}/reopen-issue")]
     [TallarelChatAuthorize(isAgent: true)]
-    [SwaggerResponse(HttpStatusCode.Created, type: typeof(RestModels.Resources.Chat.RoomEvents.IssueReopenEvent))]
-    [SwaggerResponse(HttpStatusCode.NoContent)]
+    [SwaggerResponse(HttpStatusCode.Created, typeof(RestModels.Resources.Chat.RoomEvents.IssueReopenEvent))]
+    [SwaggerResponse(HttpStatusCode.NoContent, null)]
     public IHttpActionResult ReopenIssue([FromUri][Required] Guid id)
     {
       // Same contract as resolve and close: 201 with the created event, or 204 when there is none.
@@ -227,7 +227,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpGet]
     [Route("rooms/{id}/issues")]
     [TallarelChatAuthorize(useGroupChat: true)]
-    [SwaggerResponse(HttpStatusCode.OK, type: typeof(PaginationResult<Tallarel.Helpdesk.RestModels.Resources.Chat.RoomIssue>))]
+    [SwaggerResponse(HttpStatusCode.OK, typeof(PaginationResult<Tallarel.Helpdesk.RestModels.Resources.Chat.RoomIssue>))]
     public IHttpActionResult GetRoomIssues([FromUri] GetRoomIssueCollectionQueryParams model)
     {
       // Order stays null when not given, so the service receives no ordering, unlike the private

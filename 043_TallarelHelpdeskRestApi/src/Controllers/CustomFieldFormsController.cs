@@ -44,7 +44,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// <returns>Результат операции.</returns>
         [HttpDelete]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.AdminPanelAdmin)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public async Task<IHttpActionResult> DeleteCustomForm([FromUri]GetItem<Guid> param)
         {
@@ -85,7 +85,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// <returns>Созданная форма.</returns>
         [HttpPost]
         [Route("")]
-        [TallarelAuthorize(UserRoleHd.AdminPanelAdmin)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(CustomFieldFormGetModel))]
         public async Task<IHttpActionResult> Add([FromBody]CustomFieldFormUpdateModel model)
         {
@@ -133,7 +133,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// <returns>Результат операции.</returns>
         [HttpPut]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.AdminPanelAdmin)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(CustomFieldFormGetModel))]
         public async Task<IHttpActionResult> UpdateCustomForm([FromUri]GetItem<Guid> param, [FromBody]CustomFieldFormUpdateModel model)
         {

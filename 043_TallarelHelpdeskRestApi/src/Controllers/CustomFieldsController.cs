@@ -45,7 +45,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// <returns>Результат операции.</returns>
         [HttpDelete]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.AdminPanelAdmin)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public async Task<IHttpActionResult> DeleteCustomField([FromUri]GetItem<Guid> param)
         {
@@ -84,7 +84,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// <returns>Созданное поле.</returns>
         [HttpPost]
         [Route("")]
-        [TallarelAuthorize(UserRoleHd.AdminPanelAdmin)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(CustomFieldBaseGetModel))]
         public async Task<IHttpActionResult> Add([FromBody, SwaggerPolymorphicRequest]CustomFieldBaseUpdateModel model)
         {
@@ -131,7 +131,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// <returns>Результат операции.</returns>
         [HttpPut]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.AdminPanelAdmin)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(CustomFieldBaseGetModel))]
         public async Task<IHttpActionResult> UpdateCustomField([FromUri]GetItem<Guid> param, [FromBody, SwaggerPolymorphicRequest]CustomFieldBaseUpdateModel model)
         {

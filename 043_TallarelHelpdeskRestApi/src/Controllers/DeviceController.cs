@@ -41,7 +41,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// <param name="param"></param>
         [HttpGet]
         [Route("")]
-        [TallarelAuthorize(UserRoleHd.SuperUser, UserRoleHd.Agent)]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         [SwaggerResponse(System.Net.HttpStatusCode.OK, typeof(PaginationResult<Device>), Description = "List of all devices")]
         public IHttpActionResult GetAll([FromUri] GetCollectionQueryParams param)
         {
@@ -79,13 +79,13 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// <param name="model"></param>
         [HttpGet]
         [Route("{id}/user-sessions")]
-        [TallarelAuthorize(UserRoleHd.SuperUser, UserRoleHd.Agent)]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         [SwaggerResponse(System.Net.HttpStatusCode.OK, typeof(VncUserSessionsRes))]
         public IHttpActionResult GetUserSessions([FromUri] GetItem<int> model)
         {
             // The role check is repeated in code because the identity it returns supplies the user
             // passed to the session service.
-            var identity = this.RequireUserRole(UserRoleHd.SuperUser, UserRoleHd.Agent);
+            var identity = this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Agent);
             var response = _vncApplicationService.GetSessions(model.Id, identity.User);
 
             return Ok(response);
@@ -98,14 +98,14 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// <param name="model"></param>
         [HttpPost]
         [Route("{id}/start-vnc-session")]
-        [TallarelAuthorize(UserRoleHd.SuperUser, UserRoleHd.Agent)]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         [SwaggerResponse(System.Net.HttpStatusCode.OK, typeof(VncSessionConfigRes))]
         public IHttpActionResult StartVncSession([FromUri] [Required] int id,
             [FromBodyAndUri] VncDeviceSession model)
         {
             // Beyond the role, this check also requires VNC to be enabled. The GetUserSessions
             // endpoint does not require that.
-            var identity = this.RequireUserRoleAndVncEnabled(UserRoleHd.SuperUser, UserRoleHd.Agent);
+            var identity = this.RequireUserRoleAndVncEnabled(UserRoleHd.Admin, UserRoleHd.Agent);
 
             // The route id overrides any Id sent in the body, so the device in the URL is always
             // the one used.
@@ -127,14 +127,14 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// <param name="model"></param>
         [HttpPut]
         [Route("{id}/set-vnc-session-mode")]
-        [TallarelAuthorize(UserRoleHd.SuperUser, UserRoleHd.Agent)]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         [SwaggerResponse(System.Net.HttpStatusCode.OK, null)]
         public IHttpActionResult StartVncSession([FromUri] [Required] int id,
             [FromBodyAndUri] VncSessionMode model)
         {
             // The same role and VNC check as session start. It runs before the mode string is
             // parsed.
-            var identity = this.RequireUserRoleAndVncEnabled(UserRoleHd.SuperUser, UserRoleHd.Agent);
+            var identity = this.RequireUserRoleAndVncEnabled(UserRoleHd.Admin, UserRoleHd.Agent);
 
             // Case-insensitive parse into the Courier enum, so "view" and "View" both match.
             // Enum.TryParse also accepts numeric strings, even ones that match no named member.

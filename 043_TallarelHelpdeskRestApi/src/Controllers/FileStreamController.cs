@@ -42,7 +42,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// <returns>File stream channel unique id.</returns>
         [HttpPost]
         [Route("")]
-        [TallarelAuthorize(UserRoleHd.Tech, UserRoleHd.Admin, UserRoleHd.EndUser)]
+        [TallarelAuthorize(UserRoleHd.Agent, UserRoleHd.Admin, UserRoleHd.EndUser)]
         [SwaggerResponse(HttpStatusCode.Created, typeof(GetItem<Guid>))]
         public IHttpActionResult BeginFileTransfer([FromBody]NewFileStream model)
         {
@@ -57,7 +57,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// </summary>
         [HttpPost]
         [Route("{id}/cancel")]
-        [TallarelAuthorize(UserRoleHd.Tech, UserRoleHd.Admin, UserRoleHd.EndUser)]
+        [TallarelAuthorize(UserRoleHd.Agent, UserRoleHd.Admin, UserRoleHd.EndUser)]
         [SwaggerResponse(HttpStatusCode.OK, null)]
         public IHttpActionResult CancelTransfer([FromUri]GetItem<Guid> model)
         {
@@ -97,7 +97,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// </summary>
         [HttpGet]
         [Route("{id}/info")]
-        [TallarelAuthorize(UserRoleHd.Tech, UserRoleHd.Admin, UserRoleHd.EndUser)]
+        [TallarelAuthorize(UserRoleHd.Agent, UserRoleHd.Admin, UserRoleHd.EndUser)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(FileStreamInfo))]
         public IHttpActionResult GetTransferInfo([FromUri] GetItem<Guid> model)
         {
@@ -112,7 +112,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// </summary>
         [HttpPost]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Tech, UserRoleHd.Admin, UserRoleHd.EndUser)]
+        [TallarelAuthorize(UserRoleHd.Agent, UserRoleHd.Admin, UserRoleHd.EndUser)]
         [SwaggerResponse(HttpStatusCode.OK, null)]
         public IHttpActionResult Transfer([FromUri]GetItem<Guid> model)
         {

@@ -48,7 +48,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpDelete]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Tech, UserRoleHd.Admin, UserRoleHd.EndUser)]
+        [TallarelAuthorize(UserRoleHd.Agent, UserRoleHd.Admin, UserRoleHd.EndUser)]
         [SwaggerResponse(System.Net.HttpStatusCode.NoContent, null)]
         public IHttpActionResult DeleteFile([FromUri]GetFile model)
         {
@@ -93,7 +93,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpGet]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Tech, UserRoleHd.Admin, UserRoleHd.EndUser)]
+        [TallarelAuthorize(UserRoleHd.Agent, UserRoleHd.Admin, UserRoleHd.EndUser)]
         [SwaggerResponse(System.Net.HttpStatusCode.OK, typeof(RestModels.Resources.Files.File))]
         public IHttpActionResult GetFileById([FromUri]Guid id)
         {
@@ -108,7 +108,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// </summary>
         [HttpPost]
         [Route("single")]
-        [TallarelAuthorize(UserRoleHd.Tech, UserRoleHd.Admin, UserRoleHd.EndUser)]
+        [TallarelAuthorize(UserRoleHd.Agent, UserRoleHd.Admin, UserRoleHd.EndUser)]
         [SwaggerResponse(System.Net.HttpStatusCode.Created, typeof(RestModels.Resources.Files.File))]
         public IHttpActionResult PostFile([FromBody]NewSingleFile model)
         {

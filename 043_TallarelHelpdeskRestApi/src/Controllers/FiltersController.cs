@@ -78,7 +78,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
             // Operators and administrators get counts over all visible items; every other role
             // falls to the end-user branch, which counts only items scoped to that user's id.
-            var stats = user.User.UserRoleHd == UserRoleHd.Operator || user.User.UserRoleHd == UserRoleHd.Administrator
+            var stats = user.User.UserRoleHd == UserRoleHd.Agent || user.User.UserRoleHd == UserRoleHd.Admin
                 ? _filterStatsService.GetVisibleFilterStats<DomainModel.Articles.Article>(filters: (model.Filter ?? new ArticleSpecification()).AsEnumerableFilters())
                 : _filterStatsService.GetEndUserFilterStats<DomainModel.Articles.Article>(
                     filters: (model.Filter ?? new ArticleSpecification()).AsEnumerableFilters(),
@@ -89,13 +89,13 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpGet]
         [Route("automation/stats")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(Dictionary<Guid, int>))]
         public IHttpActionResult GetAutomationStats([FromUri] FilterGroupStatsModel<TicketAutomationSpecification> model)
         {
             // Checked again inside the action as well as by the attribute, so the role rule holds
             // even if the attribute is left off.
-            this.RequireUserRole(UserRoleHd.Administrator);
+            this.RequireUserRole(UserRoleHd.Admin);
 
             var stats = _filterStatsService.GetVisibleFilterStats<DomainModel.Automations.Automation>(filters: (model.Filter ?? new TicketAutomationSpecification()).AsEnumerableFilters());
 
@@ -144,7 +144,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         {
             var user = this.RequireAuthentication();
 
-            var stats = user.User.UserRoleHd == UserRoleHd.Operator || user.User.UserRoleHd == UserRoleHd.Administrator
+            var stats = user.User.UserRoleHd == UserRoleHd.Agent || user.User.UserRoleHd == UserRoleHd.Admin
                 ? _filterStatsService.GetVisibleFilterStats<DomainModel.Notifications.Notification>(filters: (model.Filter ?? new NotificationSpecification()).AsEnumerableFilters())
                 : _filterStatsService.GetEndUserFilterStats<DomainModel.Notifications.Notification>(
                     filters: (model.Filter ?? new NotificationSpecification()).AsEnumerableFilters(),
@@ -155,11 +155,11 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpGet]
         [Route("ticketAssignment/stats")]
-        [TallarelAuthorize(UserRoleHd.Administrator, UserRoleHd.Operator)]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(Dictionary<Guid, int>))]
         public IHttpActionResult GetTicketAssignmentStats([FromUri] FilterGroupStatsModel<TicketAssignmentSpecification> model)
         {
-            this.RequireUserRole(UserRoleHd.Administrator, UserRoleHd.Operator);
+            this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Agent);
 
             var stats = _filterStatsService.GetVisibleFilterStats<DomainModel.TicketAssignments.TicketAssignment>(filters: (model.Filter ?? new TicketAssignmentSpecification()).AsEnumerableFilters());
 
@@ -168,11 +168,11 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpGet]
         [Route("ticketEvent/stats")]
-        [TallarelAuthorize(UserRoleHd.Administrator, UserRoleHd.Operator)]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(Dictionary<Guid, int>))]
         public IHttpActionResult GetTicketAssignmentStats([FromUri] FilterGroupStatsModel<TicketEventSpecification> model)
         {
-            this.RequireUserRole(UserRoleHd.Administrator, UserRoleHd.Operator);
+            this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Agent);
 
             var stats = _filterStatsService.GetVisibleFilterStats<DomainModel.TicketEvents.TicketEvent>(filters: (model.Filter ?? new TicketEventSpecification()).AsEnumerableFilters());
 
@@ -201,8 +201,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
                         userId: user.User.Id);
                     break;
 
-                case UserRoleHd.Administrator:
-                case UserRoleHd.Operator:
+                case UserRoleHd.Admin:
+                case UserRoleHd.Agent:
                     stats = _filterStatsService.GetVisibleFilterStats<DomainModel.Tickets.Ticket>(model.ViewId,
                         filters: new TicketSpecification(model.Filter ?? new TicketQueryModel(), _ticketContext).AsEnumerableFilters());
                     break;

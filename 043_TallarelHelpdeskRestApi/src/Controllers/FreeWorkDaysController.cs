@@ -50,7 +50,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPost]
         [Route("")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.NoContent, typeof(FreeWorkDay))]
         public IHttpActionResult AddNewFreeWorkDay([FromBody] NewFreeWorkDay newFreeWorkDayModel)
         {
@@ -69,8 +69,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpDelete]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult DeleteFreeWorkDay([FromUri] GetItem<Guid> getItem)
         {
             // Removal goes through a service, not the repository, so any related cleanup it does
@@ -83,7 +83,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpGet]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(FreeWorkDay))]
         public IHttpActionResult GetById([FromUri] GetItem<Guid> getItem)
         {
@@ -96,8 +96,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPut]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult UpdateFreeWorkDay([FromUri][Required] string id, [FromBodyAndUri] FreeWorkDayUpdate updateFreeWorkDayModel)
         {
             // The route id always overwrites any id in the body, so the URL decides which day is

@@ -25,7 +25,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPost]
         [Route("")]
-        [SwaggerResponse(HttpStatusCode.Created)]
+        [SwaggerResponse(HttpStatusCode.Created, null)]
         public IHttpActionResult AddNewLog([FromBody] NewFrontendLog model)
         {
             // Only the raw JSON text is passed on; the model is not checked here, so parsing is

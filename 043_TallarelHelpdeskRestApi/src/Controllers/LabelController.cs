@@ -38,7 +38,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPost]
         [Route("")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.Created, typeof(GetItem<Guid>), Description = "Object has been created")]
         public IHttpActionResult AddNewLabel([FromBody] DomainModel.Label label)
         {
@@ -54,8 +54,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpDelete]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult DeleteLabel([FromUri] GetItem<Guid> param)
         {
             // The removal service decides what happens to a label still in use; the controller
@@ -100,8 +100,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPut]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult UpdateLabel([FromUri][Required] Guid id,
                                              [FromBodyAndUri] LabelUpdater updater)
         {

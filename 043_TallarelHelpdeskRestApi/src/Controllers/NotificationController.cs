@@ -35,7 +35,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPost]
         [Route("mark-all-as-read")]
-        [SwaggerResponse(System.Net.HttpStatusCode.NoContent, Description = "Operation succeed")]
+        [SwaggerResponse(System.Net.HttpStatusCode.NoContent, null, Description = "Operation succeed")]
         public async Task<IHttpActionResult> MarkAllAsRead()
         {
             // The signed-in user's id scopes the update, so one user cannot mark another user's
@@ -51,7 +51,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPost]
         [Route("{id}/mark-as-not-read")]
-        [SwaggerResponse(System.Net.HttpStatusCode.NoContent, Description = "Operation succeed")]
+        [SwaggerResponse(System.Net.HttpStatusCode.NoContent, null, Description = "Operation succeed")]
         public async Task<IHttpActionResult> MarkAsNotRead([Required][FromUri] Guid id)
         {
             var identity = this.RequireAuthentication();
@@ -67,7 +67,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPost]
         [Route("{id}/mark-as-read")]
-        [SwaggerResponse(System.Net.HttpStatusCode.NoContent, Description = "Operation succeed")]
+        [SwaggerResponse(System.Net.HttpStatusCode.NoContent, null, Description = "Operation succeed")]
         public async Task<IHttpActionResult> MarkAsRead([Required][FromUri] Guid id)
         {
             var identity = this.RequireAuthentication();

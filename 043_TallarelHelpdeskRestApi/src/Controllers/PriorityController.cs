@@ -54,7 +54,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPost]
         [Route("")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.Created, typeof(GetItem<Guid>), Description = "Object has been created")]
         public IHttpActionResult AddPriority([FromBody] AddPriorityModel model)
         {
@@ -81,7 +81,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpGet]
         [Route("{id}/usages")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(RestModels.Resources.Priorities.PriorityUsage))]
         public IHttpActionResult GetUsages([FromUri] GetItem<Guid> param)
         {
@@ -95,8 +95,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPost]
         [Route("{id}/put-after")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult PutAfter([FromUri][Required] Guid id, [FromBodyAndUri] PriorityPutAfter param)
         {
             // The route id overrides the id bound from the body before the lookup.
@@ -115,8 +115,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPost]
         [Route("{id}/put-first")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult PutFirst([FromUri] GetItem<Guid> param)
         {
             // The lookup comes before the reorder, as in PutAfter, and again no SaveChanges is
@@ -130,8 +130,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPost]
         [Route("{id}/set-as-default")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult SetDefaultPriority([FromUri] GetItem<Guid> param)
         {
             // The repository handles switching the default over to this priority; the change is
@@ -145,8 +145,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPut]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult UpdatePriority([FromUri][Required] Guid id, [FromBodyAndUri] PriorityUpdater updater)
         {
             // The route id always wins over any id in the body.
@@ -161,8 +161,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpDelete]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.Administrator)]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [TallarelAuthorize(UserRoleHd.Admin)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult RemovePriority([FromUri] GetItem<Guid> param)
         {
             // The removal service applies the deletion rules for a priority; the controller then

@@ -38,7 +38,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
 		[HttpPost]
 		[Route("{ticketId}/approval-path")]
-		[TallarelAuthorize(UserRoleHd.SystemManager, UserRoleHd.ServiceManager)]
+		[TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
 		[SwaggerResponse(HttpStatusCode.NoContent, null, Description = "Object has been created")]
 		public async Task<IHttpActionResult> CreateApprovalPath([Required][FromUri] Guid ticketId, [Required][FromBody] AddTicketApprovalPathCommandInput input)
 		{
@@ -61,7 +61,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
 		[HttpPut]
 		[Route("{ticketId}/approval-path")]
-		[TallarelAuthorize(UserRoleHd.SystemManager, UserRoleHd.ServiceManager)]
+		[TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
 		[SwaggerResponse(HttpStatusCode.NoContent, null, Description = "Object has been created")]
 		public async Task<IHttpActionResult> UpdateApprovalPath([Required][FromUri] Guid ticketId, [Required][FromBody] AddTicketApprovalPathCommandInput input)
 		{
@@ -93,7 +93,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
 		[HttpPatch]
 		[Route("{ticketId}/approval-path")]
-		[TallarelAuthorize(UserRoleHd.SystemManager, UserRoleHd.ServiceManager)]
+		[TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
 		[SwaggerResponse(HttpStatusCode.NoContent, null, Description = "Operation succeed")]
 		public async Task<IHttpActionResult> ChangeApprovalType([Required][FromUri] Guid ticketId, [Required][FromBody] ChangeTicketApprovalPathTypeCommandInput input)
 		{
@@ -111,7 +111,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
 		[HttpDelete]
 		[Route("{ticketId}/approval-path")]
-		[TallarelAuthorize(UserRoleHd.SystemManager, UserRoleHd.ServiceManager)]
+		[TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
 		[SwaggerResponse(HttpStatusCode.NoContent, null, Description = "Operation succeed")]
 		public async Task<IHttpActionResult> Delete([Required][FromUri] Guid ticketId)
 		{
@@ -128,7 +128,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
 		[HttpPost]
 		[Route("{ticketId}/approval-path/approver")]
-		[TallarelAuthorize(UserRoleHd.SystemManager, UserRoleHd.ServiceManager)]
+		[TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
 		[SwaggerResponse(HttpStatusCode.Created, null, Description = "Approver has been added")]
 		public async Task<IHttpActionResult> AddTicketApprover(
 			[Required][FromUri] Guid ticketId,
@@ -163,7 +163,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
 		[HttpDelete]
 		[Route("{ticketId}/approval-path/approver/{positionOrder}")]
-		[TallarelAuthorize(UserRoleHd.SystemManager, UserRoleHd.ServiceManager)]
+		[TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
 		[SwaggerResponse(HttpStatusCode.NoContent, null, Description = "Operation succeed")]
 		public async Task<IHttpActionResult> RemoveTicketApprover([Required][FromUri] Guid ticketId, [Required][FromUri] int positionOrder)
 		{
@@ -181,7 +181,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
 		[HttpPut]
 		[Route("{ticketId}/approval-path/approver/{positionOrder}")]
-		[TallarelAuthorize(UserRoleHd.SystemManager, UserRoleHd.ServiceManager)]
+		[TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
 		[SwaggerResponse(HttpStatusCode.NoContent, null, Description = "Operation succeed")]
 		public async Task<IHttpActionResult> ChangeTicketApprover(
 			[Required][FromUri] Guid ticketId,
@@ -200,7 +200,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
 		[HttpPut]
 		[Route("{ticketId}/approval-path/approver/{positionOrder}/swap")]
-		[TallarelAuthorize(UserRoleHd.SystemManager, UserRoleHd.ServiceManager)]
+		[TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
 		[SwaggerResponse(HttpStatusCode.NoContent, null, Description = "Operation succeed")]
 		public async Task<IHttpActionResult> SwapApproverOrders(
 			[Required][FromUri] Guid ticketId,
@@ -246,7 +246,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 		[HttpDelete]
 		[Route("{ticketId}/approval-path/decision/{positionOrder}")]
 		[SwaggerResponse(HttpStatusCode.NoContent, null, Description = "Operation succeed")]
-		[TallarelAuthorize(UserRoleHd.SystemManager, UserRoleHd.ServiceManager)]
+		[TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
 		public async Task<IHttpActionResult> WithdrawnDecision([Required][FromUri] Guid ticketId, [Required][FromUri] int positionOrder)
 		{
 			this.RequireAuthentication();

@@ -50,7 +50,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
 		[HttpPost]
 		[Route("")]
-		[TallarelAuthorize(UserRoleHd.SystemManager)]
+		[TallarelAuthorize(UserRoleHd.Admin)]
 		[SwaggerResponse(HttpStatusCode.Created, typeof(GetItem<Guid>))]
 		public IHttpActionResult AddNewAssignment([FromBody] NewTicketAssignment newTicketAssignment)
 		{
@@ -69,7 +69,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 		
 		[HttpGet]
 		[Route("{id}")]
-		[TallarelAuthorize(UserRoleHd.SystemManager)]
+		[TallarelAuthorize(UserRoleHd.Admin)]
 		[SwaggerResponse(HttpStatusCode.OK, typeof(TicketAssignmentResource))]
 		public IHttpActionResult GetById([FromUri] GetItem<Guid> param)
 		{
@@ -82,7 +82,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 		
 		[HttpPut]
 		[Route("{id}")]
-		[TallarelAuthorize(UserRoleHd.SystemManager)]
+		[TallarelAuthorize(UserRoleHd.Admin)]
 		[SwaggerResponse(HttpStatusCode.NoContent, null)]
 		public IHttpActionResult UpdateAssignment([FromUri] [Required] string id, [FromBodyAndUri] AssignmentUpdate updaterModel)
 		{
@@ -98,7 +98,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
 		[HttpDelete]
 		[Route("{id}")]
-		[TallarelAuthorize(UserRoleHd.SystemManager)]
+		[TallarelAuthorize(UserRoleHd.Admin)]
 		[SwaggerResponse(HttpStatusCode.NoContent, null)]
 		public IHttpActionResult DeleteAssignment([FromUri] GetItem<Guid> param)
 		{

@@ -153,7 +153,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [HttpPost]
         [Route("anonymous")]
         [AnonymousTicketOn(ClearOrigin = true)]
-        [SwaggerResponse(HttpStatusCode.MethodNotAllowed)]
+        [SwaggerResponse(HttpStatusCode.MethodNotAllowed, null)]
         [SwaggerResponse(HttpStatusCode.Created, typeof(TicketForAnonymousUser))]
         public async Task<IHttpActionResult> AddNewAnonymousTicket(
             [DeferredFromBodyAndUri(typeof(NewTicketByAnonymousUser))]
@@ -215,7 +215,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [HttpPost]
         [Route("events")]
         [TallarelAuthorize()]
-        [SwaggerResponse(HttpStatusCode.NoContent, Description = "Operation succeed")]
+        [SwaggerResponse(HttpStatusCode.NoContent, null, Description = "Operation succeed")]
         [SwaggerResponse(MultiStatus, typeof(TicketGroupProcessingErrors[]),
             Description = "Operation with processing errors")]
         public IHttpActionResult AddTicketsComment([FromBody] NewTicketsCommentByAgent newCommentRestModel)
@@ -261,7 +261,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [HttpDelete]
         [Route("{id}")]
         [TallarelAuthorize(UserRoleHd.Admin)]
-        [SwaggerResponse(HttpStatusCode.NoContent, Description = "Operation succeed")]
+        [SwaggerResponse(HttpStatusCode.NoContent, null, Description = "Operation succeed")]
         public IHttpActionResult DeleteTicket([FromUri] [Required] Guid id)
         {
             var assignee = _ticketRepository.Get(id).Assignee;
@@ -329,7 +329,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [HttpPost]
         [Route("{id}/mark-as-read")]
         [TallarelAuthorize]
-        [SwaggerResponse(HttpStatusCode.NoContent, Description = "Operation succeed")]
+        [SwaggerResponse(HttpStatusCode.NoContent, null, Description = "Operation succeed")]
         public IHttpActionResult MarkAsRead([FromUri] [Required] string id)
         {
             _ = this.RequireAuthentication();
@@ -359,7 +359,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [TallarelAuthorize(UserRoleHd.Agent, UserRoleHd.Admin)]
         [SwaggerResponse(MultiStatus, typeof(TicketGroupProcessingErrors[]),
             Description = "Operation with processing errors")]
-        [SwaggerResponse(HttpStatusCode.NoContent, Description = "Operation succeed")]
+        [SwaggerResponse(HttpStatusCode.NoContent, null, Description = "Operation succeed")]
         public IHttpActionResult UpdateTickets([FromBody] TicketsUpdate ticketsUpdateModel)
         {
             var userIdentity = this.RequireUserRole(UserRoleHd.Agent, UserRoleHd.Admin);

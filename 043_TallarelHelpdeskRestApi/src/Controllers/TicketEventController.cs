@@ -50,7 +50,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [Route("")]
         [HttpGet]
-        [TallarelAuthorize(UserRoleHd.User, UserRoleHd.Technician)]
+        [TallarelAuthorize(UserRoleHd.EndUser, UserRoleHd.Agent)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(PaginationResult<RestModels.Resources.Tickets.TicketEvent.TicketEventRest>))]
         public async Task<IHttpActionResult> GetAll([FromUri] GetCollectionQueryParams<TicketEventSpecification, TicketEventOrdering> queryParams)
         {
@@ -76,7 +76,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [Route("{id}")]
         [HttpGet]
-        [TallarelAuthorize(UserRoleHd.User, UserRoleHd.Technician)]
+        [TallarelAuthorize(UserRoleHd.EndUser, UserRoleHd.Agent)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(RestModels.Resources.Tickets.TicketEvent.TicketEventRest))]
         public IHttpActionResult GetById([FromUri] Guid id)
         {
@@ -89,7 +89,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [Route("stats")]
         [HttpGet]
-        [TallarelAuthorize(UserRoleHd.User, UserRoleHd.Technician)]
+        [TallarelAuthorize(UserRoleHd.EndUser, UserRoleHd.Agent)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(AggregatedTicketEventStatsModel))]
         public async Task<IHttpActionResult> GetStats()
         {

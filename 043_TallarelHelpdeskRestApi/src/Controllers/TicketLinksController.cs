@@ -39,7 +39,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         
         [HttpPost]
         [Route("")]
-        [TallarelAuthorize(UserRoleHd.User, UserRoleHd.Technician)]
+        [TallarelAuthorize(UserRoleHd.EndUser, UserRoleHd.Agent)]
         [SwaggerResponse(HttpStatusCode.Created, typeof(RestModel))]        
         public IHttpActionResult AddNewTicketLink(string ticketId, [FromBodyAndUri] NewTicketLink param)
         {
@@ -55,8 +55,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpDelete]
         [Route("{id}")]
-        [TallarelAuthorize(UserRoleHd.User, UserRoleHd.Technician)]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [TallarelAuthorize(UserRoleHd.EndUser, UserRoleHd.Agent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult AddNewTicketLink([FromUri] string ticketId, [FromUri] GetItem<Guid> param)
         {
             var ticket = _ticketRepository.Get(ticketId);
@@ -69,7 +69,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         
         [HttpGet]
         [Route("")]
-        [TallarelAuthorize(UserRoleHd.User, UserRoleHd.Technician)]
+        [TallarelAuthorize(UserRoleHd.EndUser, UserRoleHd.Agent)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(PaginationResult<RestModel>))]
         public IHttpActionResult GetAll([FromUri] string ticketId)
         {

@@ -26,7 +26,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [Route("")]
         [HttpGet]
-        [TallarelAuthorize(UserRoleHd.Technician, UserRoleHd.User)]
+        [TallarelAuthorize(UserRoleHd.Agent, UserRoleHd.EndUser)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(PaginationResult<Tallarel.Helpdesk.RestModels.Resources.Tickets.TicketMetricGroup>))]
         public IHttpActionResult Get([FromUri] string id)
         {

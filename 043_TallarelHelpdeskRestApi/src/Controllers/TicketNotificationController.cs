@@ -25,7 +25,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [HttpPost]
         [Route("{id}/notifications/mark-as-read")]
         [TallarelAuthorize()]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult MarkAsRead([FromUri] GetItem<int> ticketDisplayId)
         {
             var identity = this.RequireAuthentication();

@@ -74,7 +74,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// </summary>
         [HttpPost]
         [Route("compare-user")]
-        [TallarelAuthorize(new []{UserRoleHd.Technician, UserRoleHd.Administrator})]
+        [TallarelAuthorize(new []{UserRoleHd.Agent, UserRoleHd.Admin})]
         [SwaggerResponse(System.Net.HttpStatusCode.OK, typeof(BaseResult))]
         public IHttpActionResult CompareTicketVisibilitySettings(
             [FromBodyAndUri] TicketVisibilitySettingsComparisionModel model)
@@ -101,7 +101,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [HttpPost]
         [Route("conditions-validator")]
         [SwaggerResponse(System.Net.HttpStatusCode.OK, typeof(BaseResult))]
-        [TallarelAuthorize(new []{UserRoleHd.Technician, UserRoleHd.Administrator})]
+        [TallarelAuthorize(new []{UserRoleHd.Agent, UserRoleHd.Admin})]
         public async Task<IHttpActionResult> ConditionsValidator([FromBody] ConditionValidateModel model)
         {
             // The caller's identity decides whose visibility is checked, so a technician cannot
@@ -126,7 +126,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [HttpGet]
         [Route("users/{userId}/validator")]
         [SwaggerResponse(System.Net.HttpStatusCode.OK, typeof(BaseResult))]
-        [TallarelAuthorize(new []{UserRoleHd.Administrator, UserRoleHd.Technician})]
+        [TallarelAuthorize(new []{UserRoleHd.Admin, UserRoleHd.Agent})]
         public async Task<IHttpActionResult> ConditionsValidator(int userId, [FromUri] ConditionValidateModel conditions)
         {
             // For GET requests the conditions come from the query string, and this check rejects a
@@ -146,9 +146,9 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         }
 
         [HttpPut]
-        [TallarelAuthorize(new[] { UserRoleHd.Administrator })]
+        [TallarelAuthorize(new[] { UserRoleHd.Admin })]
         [Route("{sourceId:guid}/duplicate")]
-        [SwaggerResponse(System.Net.HttpStatusCode.NoContent)]
+        [SwaggerResponse(System.Net.HttpStatusCode.NoContent, null)]
         public async Task<IHttpActionResult> DuplicateUserSettingsTo(
             [FromUri][Required] Guid sourceId,
             [FromBodyAndUri] TicketVisibilitySettingsDuplicateModel ticketVisibilitySettingsDuplicateModel)
@@ -174,7 +174,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         }
 
         [HttpGet]
-        [TallarelAuthorize(new[] { UserRoleHd.Administrator })]
+        [TallarelAuthorize(new[] { UserRoleHd.Admin })]
         [Route("")]
         [SwaggerResponse(System.Net.HttpStatusCode.OK, typeof(PaginationResult<Helpdesk.RestModels.Resources.Users.UserTicketVisibilitySettings>))]
         public IHttpActionResult GetAll(
@@ -199,7 +199,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         }
 
         [HttpGet]
-        [TallarelAuthorize(new[] { UserRoleHd.Administrator })]
+        [TallarelAuthorize(new[] { UserRoleHd.Admin })]
         [Route("default")]
         [SwaggerResponse(System.Net.HttpStatusCode.OK, typeof(Helpdesk.RestModels.Resources.Users.DefaultTicketVisibilitySettings))]
         public IHttpActionResult GetDefault()
@@ -210,9 +210,9 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         }
 
         [HttpPut]
-        [TallarelAuthorize(new[] { UserRoleHd.Administrator })]
+        [TallarelAuthorize(new[] { UserRoleHd.Admin })]
         [Route("default")]
-        [SwaggerResponse(System.Net.HttpStatusCode.NoContent)]
+        [SwaggerResponse(System.Net.HttpStatusCode.NoContent, null)]
         public async Task<IHttpActionResult> UpdateDefaultSettings(
             [FromBody] DefaultTicketVisibilitySettingsUpdate updateModel)
         {
@@ -224,10 +224,10 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             return StatusCode(System.Net.HttpStatusCode.NoContent);
         }
 
-        [TallarelAuthorize(new[] { UserRoleHd.Administrator })]
+        [TallarelAuthorize(new[] { UserRoleHd.Admin })]
         [HttpPut]
         [Route("{id:guid}")]
-        [SwaggerResponse(System.Net.HttpStatusCode.NoContent)]
+        [SwaggerResponse(System.Net.HttpStatusCode.NoContent, null)]
         public async Task<IHttpActionResult> UpdateUserSettings(
             [FromUri] [Required] Guid id,
             [FromBodyAndUri] TicketVisibilitySettingsUpdate updateModel)
@@ -243,8 +243,8 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPut]
         [Route("{id:guid}/default")]
-        [TallarelAuthorize(new[] { UserRoleHd.Administrator })]
-        [SwaggerResponse(System.Net.HttpStatusCode.NoContent)]
+        [TallarelAuthorize(new[] { UserRoleHd.Admin })]
+        [SwaggerResponse(System.Net.HttpStatusCode.NoContent, null)]
         public async Task<IHttpActionResult> UpdateUserSettingsToDefault(
             [FromUri] GetItem<Guid> param)
         {

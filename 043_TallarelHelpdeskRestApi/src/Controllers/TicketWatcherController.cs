@@ -66,7 +66,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPut, Route("")]
         [TallarelAuthorize]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult UpdateWatchers(string ticketIdentifier, [FromBody] IEnumerable<int> watcherIds)
         {
             var user = this.RequireAuthentication().User;
@@ -95,7 +95,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             {
                 return false;
             }
-            if (user.UserRoleHd == UserRoleHd.Administrator || user.UserRoleHd == UserRoleHd.Technician)
+            if (user.UserRoleHd == UserRoleHd.Admin || user.UserRoleHd == UserRoleHd.Agent)
             {
                 return true;
             }

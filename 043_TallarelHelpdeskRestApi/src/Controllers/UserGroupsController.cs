@@ -30,7 +30,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// <param name="id">Group id</param>
         [HttpGet]
         [Route("{id:int}")]
-        [TallarelAuthorize(UserRoleHd.Technician)]
+        [TallarelAuthorize(UserRoleHd.Agent)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(RestModels.Resources.Users.UserGroup))]
         public IHttpActionResult Get([FromUri] int id)
         {

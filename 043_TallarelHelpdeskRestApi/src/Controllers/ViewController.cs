@@ -117,7 +117,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [HttpDelete]
         [Route("{id}")]
         [TallarelAuthorize(UserRoleHd.Agent, UserRoleHd.Admin)]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult DeleteView([FromUri] GetItem<Guid> model)
         {
             UserIdentity user = this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Agent);
@@ -263,7 +263,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [HttpPost]
         [Route("{viewId}/put-after")]
         [TallarelAuthorize(UserRoleHd.Agent, UserRoleHd.Admin)]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult PutAfter([FromUri, Required] Guid viewId, [FromBodyAndUri] ViewPutAfterModel model)
         {
             UserIdentity user = this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Agent);
@@ -287,7 +287,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [HttpPost]
         [Route("{id}/put-first")]
         [TallarelAuthorize(UserRoleHd.Agent, UserRoleHd.Admin)]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult PutBefore([FromUri] GetItem<Guid> model)
         {
             UserIdentity user = this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Agent);
@@ -309,7 +309,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [HttpPut]
         [Route("{id}")]
         [TallarelAuthorize(UserRoleHd.Agent, UserRoleHd.Admin)]
-        [SwaggerResponse(HttpStatusCode.NoContent)]
+        [SwaggerResponse(HttpStatusCode.NoContent, null)]
         public IHttpActionResult UpdateView([FromUri, Required] Guid id, [FromBodyAndUri] ViewUpdate viewUpdateModel)
         {
             UserIdentity user = this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Agent);

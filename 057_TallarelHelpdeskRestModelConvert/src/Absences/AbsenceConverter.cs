@@ -36,14 +36,14 @@ namespace Tallarel.Helpdesk.RestModelConverters.Absences
             switch (_originContext.CurrentUser().UserRoleHd)
             {
                 // Plain users may not create absences at all.
-                case UserRoleHd.User:
+                case UserRoleHd.EndUser:
                     throw new ForbiddenException();
 
                 case UserRoleHd.Agent:
                     // An agent may only record their own absence, whatever the request names.
                     return CreateAbsenceAsAgent(restModel);
 
-                case UserRoleHd.SuperAgent: //Admin+
+                case UserRoleHd.Agent: //Admin+
                     // If the request is not a NewAbsenceByAdmin, the cast yields null and the
                     // admin path fails on its first field access.
                     return CreateAbsenceAsAdmin(restModel as NewAbsenceByAdmin);

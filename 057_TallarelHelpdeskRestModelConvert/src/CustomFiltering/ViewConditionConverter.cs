@@ -106,7 +106,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.CustomFiltering
                 // End users may not appear as assignees, but this is only checked for Is and
                 // NotIs. Other operators accept any user. A null argument list passes because of
                 // the ?? false.
-                Require.IsTrue(!(assignee?.Any(u => u.UserRoleHd == UserRoleHd.User) ?? false), () => new ArgumentException<User>("All assignees in assignee view can not be end users"));
+                Require.IsTrue(!(assignee?.Any(u => u.UserRoleHd == UserRoleHd.EndUser) ?? false), () => new ArgumentException<User>("All assignees in assignee view can not be end users"));
             }
 
             return new TicketAssigneeViewCondition { Operator = op, Argument = assignee};

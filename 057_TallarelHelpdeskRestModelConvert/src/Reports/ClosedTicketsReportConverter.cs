@@ -89,7 +89,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Reports
             if (model.AllAssignees)
             {
                 var technicianIds = this._userService.GetUsersWithDeleted()
-                    .Where(u => u.UserRoleHd == Domain.User.UserRoleHd.Technician || u.UserRoleHd == Domain.User.UserRoleHd.Admin)
+                    .Where(u => u.UserRoleHd == Domain.User.UserRoleHd.Agent || u.UserRoleHd == Domain.User.UserRoleHd.Admin)
                     .Select(u => u.Id);
                 // Assignees are added because a ticket can be assigned to a user who no longer
                 // holds a technician or admin role.

@@ -83,7 +83,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Reports
             if (model.AllAssignees)
             {
                 var technicianIds = this._userService.GetUsersWithDeleted()
-                    .Where(u => u.UserRoleHd == User.UserRoleHd.Technician || u.UserRoleHd == User.UserRoleHd.Admin)
+                    .Where(u => u.UserRoleHd == User.UserRoleHd.Agent || u.UserRoleHd == User.UserRoleHd.Admin)
                     .Select(u => u.Id);
                 // Assignees are included because a ticket's assignee may no longer have a
                 // technician or admin role.

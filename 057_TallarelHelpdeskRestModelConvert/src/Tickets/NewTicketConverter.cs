@@ -121,8 +121,8 @@ namespace Tallarel.Helpdesk.RestModelConverters.Tickets
             // throws ArgumentOutOfRangeException.
             return _originContext.CurrentUser().UserRoleHd switch
             {
-                UserRoleHd.User => CreateTicketAsEndUser(newTicket as NewTicketByEndUser),
-                UserRoleHd.Owner or UserRoleHd.Administrator => CreateTicketAsAgent(newTicket as NewTicketByAgent),
+                UserRoleHd.EndUser => CreateTicketAsEndUser(newTicket as NewTicketByEndUser),
+                UserRoleHd.Admin or UserRoleHd.Admin => CreateTicketAsAgent(newTicket as NewTicketByAgent),
                 _ => throw new ArgumentOutOfRangeException(),
             };
         }

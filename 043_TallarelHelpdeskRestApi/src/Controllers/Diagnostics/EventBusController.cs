@@ -35,7 +35,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers.Diagnostics
 		[SwaggerResponse(HttpStatusCode.OK, typeof(List<DomainEventStats>))]
 		public async Task<IHttpActionResult> DomainEventStats()
 		{
-			this.RequireUserRole(UserRoleHd.Administrator);
+			this.RequireUserRole(UserRoleHd.Admin);
 			// The service result goes back unchanged, with no sorting or filtering here.
 			List<DomainEventStats> domainEventStats = await this._eventBusStatisticService.DomainEventStats();
 			return Ok(domainEventStats);
@@ -47,7 +47,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers.Diagnostics
 			typeof((EventBusDebugQuery query, List<LoadStats> timeline)))]
 		public async Task<IHttpActionResult> GetBusEventsStatistic([FromUri] EventBusDebugQuery query)
 		{
-			this.RequireUserRole(UserRoleHd.Administrator);
+			this.RequireUserRole(UserRoleHd.Admin);
 			// Shares one service call with the handler timeline, and only the event type passed
 			// last tells the two apart.
 			var timeline = await _eventBusStatisticService.Statistic(
@@ -66,7 +66,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers.Diagnostics
 		[SwaggerResponse(HttpStatusCode.OK, typeof(PaginationResult<HandlerEvent<HandlerGroup>>))]
 		public async Task<IHttpActionResult> GetFailedHandlerEventsStatistic([FromUri] GetCollectionQueryParams query)
 		{
-			this.RequireUserRole(UserRoleHd.Administrator);
+			this.RequireUserRole(UserRoleHd.Admin);
 			// Offset and limit are passed straight through, so their defaults and bounds come from
 			// GetCollectionQueryParams.
 			var result = await _eventBusStatisticService.FailedHandlerEvents.ToPaginationResult(query.Offset, query.Limit);
@@ -79,7 +79,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers.Diagnostics
 			typeof((EventBusDebugQuery query, List<LoadStats> timeline)))]
 		public async Task<IHttpActionResult> GetHandlerEventsStatistic([FromUri] EventBusDebugQuery query)
 		{
-			this.RequireUserRole(UserRoleHd.Administrator);
+			this.RequireUserRole(UserRoleHd.Admin);
 			var timeline = await _eventBusStatisticService.Statistic(
 				query.StartValue(),
 				query.StopValue(),
@@ -96,7 +96,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers.Diagnostics
 		[SwaggerResponse(HttpStatusCode.OK, typeof(EventStats))]
 		public async Task<IHttpActionResult> GetHandlerEventStats(int id)
 		{
-			this.RequireUserRole(UserRoleHd.Administrator);
+			this.RequireUserRole(UserRoleHd.Admin);
 			var stats = await this._eventBusStatisticService.GetHandlerEventStats(id);
 			return Ok(stats);
 		}
@@ -106,7 +106,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers.Diagnostics
 		[SwaggerResponse(HttpStatusCode.OK, typeof(List<HandlerStats>))]
 		public async Task<IHttpActionResult> GetHandlerStats()
 		{
-			this.RequireUserRole(UserRoleHd.Administrator);
+			this.RequireUserRole(UserRoleHd.Admin);
 			var stats = await this._eventBusStatisticService.HandlerStats();
 			return Ok(stats);
 		}
@@ -116,7 +116,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers.Diagnostics
 		[SwaggerResponse(HttpStatusCode.OK, typeof(EventBusStatisticStatus))]
 		public async Task<IHttpActionResult> GetStatus()
 		{
-			this.RequireUserRole(UserRoleHd.Administrator);
+			this.RequireUserRole(UserRoleHd.Admin);
 			// The five counts are awaited one after another, not together, so each is read at a
 			// slightly different moment and they may not add up exactly.
 			EventBusStatisticStatus status = new EventBusStatisticStatus();
@@ -133,7 +133,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers.Diagnostics
 		[SwaggerResponse(HttpStatusCode.OK, typeof(List<TableStats>))]
 		public async Task<IHttpActionResult> GetTableStatistic()
 		{
-			this.RequireUserRole(UserRoleHd.Administrator);
+			this.RequireUserRole(UserRoleHd.Admin);
 			var tableStatistics = await this._eventBusStatisticService.TableStatistics();
 			return Ok(tableStatistics);
 		}
@@ -143,7 +143,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers.Diagnostics
 		[SwaggerResponse(HttpStatusCode.OK, typeof(int[]))]
 		public async Task<IHttpActionResult> GetUnhandledHandlerEvents()
 		{
-			this.RequireUserRole(UserRoleHd.Administrator);
+			this.RequireUserRole(UserRoleHd.Admin);
 			// Returns only the ids; the handler-events route gives details for one id.
 			int[] unhandledEvents = await this._eventBusStatisticService.GetUnhandledHandlerEvents();
 			return Ok(unhandledEvents);

@@ -24,7 +24,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers.Diagnostics
 		[Route("request-stats")]
 		public IHttpActionResult GetStatistics()
 		{
-			this.RequireUserRole(UserRoleHd.Administrator);
+			this.RequireUserRole(UserRoleHd.Admin);
 			// Only statistics for the Helpdesk service are listed, slowest average first.
 			return Ok(_restLogger.Statistics(Core.Domain.Model.Utils.Settings.NVisionWebServices.Helpdesk)
 				.OrderByDescending(r => r.AverageDuration));

@@ -23,7 +23,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers.Diagnostics
 		[Route("connections-stats")]
 		public IHttpActionResult GetStatistics()
 		{
-			this.RequireUserRole(UserRoleHd.Administrator);
+			this.RequireUserRole(UserRoleHd.Admin);
 			// Returns the logger's statistics as they are, with no filtering by service.
 			return Ok(_signalRConnectionsLogger.Statistics());
 		}

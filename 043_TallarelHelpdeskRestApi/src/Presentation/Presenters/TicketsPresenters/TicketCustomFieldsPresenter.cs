@@ -27,7 +27,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters
 
         public TicketCustomFieldsModel Present(Ticket presentable)
         {
-            var hasInternalVisibility = _originContext.HasRole(UserRoleHd.Technician, UserRoleHd.Administrator);
+            var hasInternalVisibility = _originContext.HasRole(UserRoleHd.Agent, UserRoleHd.Admin);
 
             // The filter runs in the database; Include loads CustomField so the type switch below
             // does not lazy-load per row.
