@@ -48,7 +48,7 @@ namespace Tallarel.Helpdesk.RestApi
             {
                 throw new ForbiddenException("User permission denied");
             }
-            if (user.User.ChatPermission == ChatPermission.None)
+            if (user.User.ChatPermission == ChatPermission.Denied)
             {
                 throw new ForbiddenException("User permission denied");
             }
@@ -64,7 +64,7 @@ namespace Tallarel.Helpdesk.RestApi
                 throw new UnauthorizedException();
             }
             // An unauthenticated caller gets a 401 here rather than false.
-            if (user.User.ChatPermission == ChatPermission.OnlyClient)
+            if (user.User.ChatPermission == ChatPermission.OnlySupport)
             {
                 return true;
             }
@@ -98,7 +98,7 @@ namespace Tallarel.Helpdesk.RestApi
             }
             
             // Reached only when chat is enabled. OnlyClient users are limited to support chats.
-            if (user.User.ChatPermission == ChatPermission.OnlyClient)
+            if (user.User.ChatPermission == ChatPermission.OnlySupport)
             {
                 return ChatMode.OnlySupport;
             }
@@ -143,7 +143,7 @@ namespace Tallarel.Helpdesk.RestApi
             var user = controller.Authentication();
             // Returns null both for anonymous callers and for signed-in users with any other role,
             // so callers cannot tell these two cases apart from the result.
-            if (user != null && user.User.UserRoleHd == UserRoleHd.END_USER)
+            if (user != null && user.User.UserRoleHd == UserRoleHd.EndUser)
             {
                 return user.User.Id;
             }

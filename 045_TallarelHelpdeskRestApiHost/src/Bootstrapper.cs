@@ -42,7 +42,7 @@ namespace Tallarel.Helpdesk.RestApiHost
 {
     public class Bootstrapper : Tallarel.nVision.Web.RestApiHost.Bootstrapper.WindsorWebApiBootstrapper
     {
-        public Bootstrapper(IWindsorContainer container) : base(container, NVisionWebServices.HelpDesk) { }
+        public Bootstrapper(IWindsorContainer container) : base(container, NVisionWebServices.Helpdesk) { }
 
         public override void Configure(IAppBuilder app, bool developmentMode)
         {

@@ -26,7 +26,7 @@ namespace Tallarel.Helpdesk.RestApi.Attributes
 		{
 			// Anything other than ALLOW_ANONYMOUS, including any state added later, blocks the
 			// request.
-			if (await actionContext.GetContainer().Resolve<ILocalSettingsService>().GetAnonymousTicketState() != AnonymousTicketStateEnum.ALLOW_ANONYMOUS)
+			if (await actionContext.GetContainer().Resolve<ILocalSettingsService>().GetAnonymousTicketState() != AnonymousTicketStateEnum.On)
 			{
 				throw new MethodNotAllowedException();
 			}
@@ -34,7 +34,7 @@ namespace Tallarel.Helpdesk.RestApi.Attributes
 			{
 				// Runs only after the setting check passes, so a blocked request never changes the
 				// origin.
-				actionContext.GetContainer().Resolve<IOriginContext>().Origin = new Origin(OriginType.ANONYMOUS_PORTAL);
+				actionContext.GetContainer().Resolve<IOriginContext>().Origin = new Origin(OriginType.Anonymous);
 			}
 		}
 	}

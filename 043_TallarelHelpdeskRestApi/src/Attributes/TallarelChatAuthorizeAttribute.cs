@@ -65,7 +65,7 @@ namespace Tallarel.Helpdesk.RestApi.Attributes
 			if (_requireFull)
 			{
 				// FULL passes this check and then also passes the OFF check below.
-				if (user.User.ChatPermission != ChatPermission.FULL)
+				if (user.User.ChatPermission != ChatPermission.Full)
 				{
 					throw new ForbiddenException("User permission denied");
 				}
@@ -73,7 +73,7 @@ namespace Tallarel.Helpdesk.RestApi.Attributes
 
 			// Applies whether or not full access is required, so with requireFull false any
 			// permission except OFF passes.
-			if (user.User.ChatPermission == ChatPermission.OFF)
+			if (user.User.ChatPermission == ChatPermission.Denied)
 			{
 				throw new ForbiddenException("User permission denied");
 			}

@@ -108,7 +108,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
             // An end user with no chat permission is shown only end users who have full chat
             // permission, and only through this filter.
-            if (requireChatAuthentication.User.UserRoleHd == UserRoleHd.EndUser && requireChatAuthentication.User.ChatPermission == ChatPermission.None)
+            if (requireChatAuthentication.User.UserRoleHd == UserRoleHd.EndUser && requireChatAuthentication.User.ChatPermission == ChatPermission.Denied)
             {
                 filters.Add(new EndUserWithFullChatPermissionFilter());
             }

@@ -17,7 +17,7 @@ namespace Tallarel.Helpdesk.RestApiHost.Middleware
         public override Task Invoke(IOwinContext context)
         {
             // The identity is null when no user has signed in; such requests are marked with an
-            // undefined-user origin.
+            // anonymous origin.
             var identity = context.GetUserIdentity<UserIdentity>();
             // IOriginContext is resolved from the request's container, so the origin set here
             // applies to that request only.
@@ -31,7 +31,7 @@ namespace Tallarel.Helpdesk.RestApiHost.Middleware
             }
             else
             {
-                originContext.Origin = new Origin(Helpdesk.DomainModel.OriginType.UndefinedUser);
+                originContext.Origin = new Origin(Helpdesk.DomainModel.OriginType.Anonymous);
             }
             
             return Next.Invoke(context);

@@ -21,7 +21,7 @@ namespace Tallarel.Helpdesk.RestApi.Serialization.ToEntityConverters
 
         public Ticket Convert(JsonReader reader, JsonSerializer serializer)
         {
-            throw new NotSupportedException();
+            throw new Tallarel.nVision.Web.Exceptions.NotSupportedException();
         }
 
         public Ticket Convert(string input)
@@ -46,7 +46,7 @@ namespace Tallarel.Helpdesk.RestApi.Serialization.ToEntityConverters
 
         public object ConvertToObject(JsonReader reader, JsonSerializer serializer)
         {
-            throw new NotSupportedException();
+            throw new Tallarel.nVision.Web.Exceptions.NotSupportedException();
         }
 
         public object ConvertToObject(string input)
