@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Tallarel.Core.App.Service.EventBus;
 using Tallarel.Core.Domain.Interface.Courier.Modules;
 using Tallarel.Core.Domain.Model.Courier.Settings.License;
+using Tallarel.nVision.Web.Configuration.SecurityDashboard;
 using Tallarel.SecurityDashboard.App.Service.EventBus;
 using Tallarel.SecurityDashboard.Cryptography;
 using Tallarel.SecurityDashboard.Dashboard;
@@ -27,7 +28,7 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
             Origin = new OriginContext { Origin = new Origin(OriginType.User) };
             EventBus = new EventBusImpl(Context, new DomainEventSerializer());
             Tokens = new TokenService(new SdUtils.ServiceProvider());
-            Dashboards = new DashboardRepository(new DashboardHelper(new ShareSettings()), new ShareSettings(), new FreemiumLicence(), Tokens, Context);
+            Dashboards = new DashboardRepository(new DashboardHelper(new SdConfig()), new SdConfig(), new FreemiumLicence(), Tokens, Context);
             Widgets = new WidgetRepository(Context);
             Sharing = new ShareDashboardRepository(Context, EventBus, Tokens, Origin);
             Service = new DashboardService(Dashboards, Widgets, EventBus, Origin, new FreemiumLicence());
@@ -57,14 +58,6 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
         }
 
         public void Dispose() => Context.Dispose();
-
-        /// <summary>The service's share-link settings at their defaults (SdConfig).</summary>
-        private class ShareSettings : IDashboardConfig
-        {
-            public char[] InvalidCharacterForShareLink => new[] { 'i', 'I', 'l', 'L', 'o', 'O', '0', '1' };
-            public int MaxLengthShareLink => 6;
-            public int MaxLengthSharePassword => 6;
-        }
 
         private class FreemiumLicence : ILicenseRemoteModule
         {
