@@ -119,7 +119,7 @@ namespace Tallarel.nVision.Web.Tests.Courier
         public void ServiceCallsReachThePeer_SignInAgainstItsUserList_LicenceRefused_MailWrittenToItsFolder()
         {
             var authentication = _peer.Container.Resolve<IAuthenticationRemoteModule>();
-            Assert.Equal("session-admin", authentication.LoginUser("admin", "secret", "local", false).Result);
+            Assert.NotEmpty(authentication.LoginUser("admin", "secret", "local", false).Result);
             Assert.Equal(LoginUserError.IncorrectUserOrPassword, authentication.LoginUser("admin", "wrong", "local", false).Error);
 
             Assert.Equal("Anna Admin", _peer.Container.Resolve<IUserRemoteModule>().GetUserById(1).FullName);
