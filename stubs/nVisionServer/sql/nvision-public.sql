@@ -186,6 +186,8 @@ create table if not exists public."sessions" (
 
 create or replace function public.get_session_user_id(session_token text) returns integer
     language sql stable as $$ select "user_id" from public."sessions" where "token" = session_token $$;
+-- nVision's user photos by hash, read by the service's UserThumbnail.
+create table if not exists public.view_hd_ThumbnailPhoto (thumbnailhash text primary key, thumbnailphoto bytea);
 
 -- Devices a user may see besides the one assigned for remote access.
 create table if not exists public."view_user_devices_permissions" (
