@@ -16,20 +16,20 @@ namespace Tallarel.Helpdesk.DataContext.Extensions
 			
 			switch (origin.Type)
 			{
-				case DomainModel.OriginType.Unknown:
-				case DomainModel.OriginType.AutomationsAndNotifications:
-					return ConnectionOriginType.Unknown;
-				
-				case DomainModel.OriginType.Voice:
-					return ConnectionOriginType.ConnectAgent;
-				
-				case DomainModel.OriginType.Email:
-				case DomainModel.OriginType.Portal:
-				case DomainModel.OriginType.Helper:
-				case DomainModel.OriginType.Api:
-				case DomainModel.OriginType.Import:
-                case DomainModel.OriginType.Slack:
-					return ConnectionOriginType.External;
+				case DomainModel.OriginType.User:
+				case DomainModel.OriginType.Anonymous:
+					return ConnectionOriginType.User;
+
+				case DomainModel.OriginType.NVision:
+					return ConnectionOriginType.Courier;
+
+				case DomainModel.OriginType.Automation:
+				case DomainModel.OriginType.TicketAssignment:
+				case DomainModel.OriginType.Job:
+				case DomainModel.OriginType.Notification:
+				case DomainModel.OriginType.UserMerging:
+				case DomainModel.OriginType.ApprovalFlow:
+					return ConnectionOriginType.Background;
 
 				// Any origin type not listed here throws, so each new origin type needs a case
 				// before it can be mapped.

@@ -1,0 +1,28 @@
+using Tallarel.Helpdesk.DomainModel.Approvals;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Data.Entity.ModelConfiguration;
+
+namespace Tallarel.Helpdesk.DataContext.Configurations.Approval;
+
+/// <summary>
+/// A ticket's approval path position: one per ticket and order, as the ApprovalPath migration
+/// keys it, with its row version read from xmin.
+/// </summary>
+public class TicketApprovalPositionConfiguration
+	: EntityTypeConfiguration<TicketApprovalPathPosition>
+{
+	public TicketApprovalPositionConfiguration()
+	{
+		HasKey(a => new { a.TicketId, a.Order });
+
+		HasOptional(a => a.User)
+			.WithMany()
+			.WillCascadeOnDelete(false);
+
+		Property(p => p.RowVersion)
+			.HasColumnName("xmin")
+			.HasColumnType("text")
+			.IsConcurrencyToken()
+			.HasDatabaseGeneratedOption(DatabaseGeneratedOption.Computed);
+	}
+}
