@@ -23,7 +23,7 @@ namespace Tallarel.Helpdesk.Email.Extensions
                 var ticketCustomFields = ticket.TicketCustomFields ?? new List<TicketCustomField>();
 
                 return formCustomField.Items
-                    .Where(x => x.Type == CustomFieldFormItemType.Custom)
+                    .Where(x => x.Type == CustomFieldFormItemType.CustomField)
                     .Select(x =>
                     {
                         // A form field the ticket has no value for keeps an empty Value rather
@@ -40,21 +40,21 @@ namespace Tallarel.Helpdesk.Email.Extensions
                             switch (customField.Type)
                             {
                                 case CustomFieldType.Text:
-                                case CustomFieldType.Email:
+                                case CustomFieldType.Select:
                                     // "-" marks a field that exists on the ticket but holds
                                     // nothing, so the email never shows a blank cell for it.
                                     value = string.IsNullOrEmpty(data.TextValue) ? "-" : data.TextValue;
                                     break;
-                                case CustomFieldType.Dropdown:
+                                case CustomFieldType.MultiSelect:
                                     value = (data.TextValues ?? new List<string>()).Any() ? string.Join(", ", data.TextValues) : "-";
                                     break;
-                                case CustomFieldType.Number:
+                                case CustomFieldType.NumberInt:
                                     value = data.NumberIntValue != null ? data.NumberIntValue.ToString() : "-";
                                     break;
-                                case CustomFieldType.Decimal:
+                                case CustomFieldType.NumberDecimal:
                                     value = data.NumberDecimalValue != null ? data.NumberDecimalValue.ToString() : "-";
                                     break;
-                                case CustomFieldType.Boolean:
+                                case CustomFieldType.Bool:
                                     if (data.BoolValue != null)
                                     {
                                         // Booleans hand back a translation key instead of text, so
@@ -66,12 +66,12 @@ namespace Tallarel.Helpdesk.Email.Extensions
                                         value = "-";
                                     }
                                     break;
-                                case CustomFieldType.DateTime:
-                                    // DateTime fields show only the local date; Time fields below
+                                case CustomFieldType.Date:
+                                    // Date fields show only the local date; DateTime fields below
                                     // show the full local date and time in the current culture.
                                     value = data.DateTimeValue?.ToLocalDate().ToShortDateString() ?? "-";
                                     break;
-                                case CustomFieldType.Time:
+                                case CustomFieldType.DateTime:
                                     value = data.DateTimeValue?.ToLocalDate().ToString(CultureInfo.CurrentCulture) ?? "-";
                                     break;
                             }

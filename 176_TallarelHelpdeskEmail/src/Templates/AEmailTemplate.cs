@@ -5,6 +5,7 @@ using Tallarel.HelpDesk.Domain.Model.Utils.Email;
 using Tallarel.nVision.Web.DomainCore;
 using System;
 using System.Linq;
+using ATemplateData = Tallarel.HelpDesk.Domain.Model.Utils.Email.ATemplateData;
 
 namespace Tallarel.Helpdesk.Email.Templates;
 
@@ -27,7 +28,7 @@ public abstract class AEmailTemplate<TTemplateData> : IEmailTemplate<TTemplateDa
 
                 // Keeps the namespace segments after the last "Templates", e.g.
                 // "...Email.Templates.Tickets.TicketCreated" gives Tickets and TicketCreated.
-                var templateLocationParts = templateType.Namespace.Split('.')
+                var templateLocationParts = templateType.Namespace.Split('.').AsEnumerable()
                     .Reverse()
                     .TakeWhile(part => part != "Templates")
                     .Reverse()

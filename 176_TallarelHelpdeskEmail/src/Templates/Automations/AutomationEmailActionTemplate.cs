@@ -28,17 +28,17 @@ public class AutomationEmailActionTemplate(MessageIdGenerator messageIdGenerator
         return new OutgoingEmailMessageMetadata<EmailStamp, DomainModel.Users.User>
         {
             MessageId = messageId,
-            AutoSubmitted = AutoSubmitted.NO,
+            AutoSubmitted = AutoSubmitted.No,
             Addressee = input.To,
             References = new string[0],
             InReplyTo = new string[0],
             Attachments = new MailAttachment[0],
             EmailStamp = new TicketEmailStamp(
-                direction: EmailStampDirection.OUTGOING,
-                receiver: null,
-                sender: null,
+                direction: EmailStampDirection.Outgoing,
+                from: null,
+                to: null,
                 messageId: messageId,
-                ticketEvent:  input.Ticket
+                ticket: input.Ticket
             )
         };
     }

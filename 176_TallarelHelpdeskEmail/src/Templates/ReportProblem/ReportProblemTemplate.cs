@@ -20,7 +20,7 @@ public class ReportProblemTemplate(MessageIdGenerator messageIdGenerator) : AEma
         return new OutgoingEmailMessageMetadata
         {
             MessageId = messageIdGenerator?.GenerateMessageId(),
-            AutoSubmitted = AutoSubmitted.NO,
+            AutoSubmitted = AutoSubmitted.No,
             Addressee = new System.Net.Mail.MailAddress(input.TallarelSupportEmail),
             References = [],
             InReplyTo = [],

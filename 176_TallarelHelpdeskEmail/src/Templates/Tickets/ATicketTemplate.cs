@@ -29,7 +29,7 @@ public abstract class ATicketTemplate<TTemplateData> : AEmailTemplateWithUserRec
         _emailDbContext = emailDbContext;
     }
 
-    protected override EmailStamp EmailStamp { get => new TicketEmailStamp(EmailStampDirection.Source, null, Receiver, MessageId, Input.Ticket); }
+    protected override EmailStamp EmailStamp { get => new TicketEmailStamp(EmailStampDirection.Outgoing, null, Receiver, MessageId, Input.Ticket); }
 
     protected override string[] References => _emailDbContext.GetTicketThread(Input.Ticket.Id, Receiver).ToArray();
 }
@@ -50,10 +50,10 @@ public abstract class ATicketTemplateData : ATemplateData
             // returned.
             if (_ticketCustomFields == null) return Array.Empty<TicketCustomFieldTemplateData>();
 
-            // Client receivers see only fields with Common visibility; every other role, or no
+            // End-user receivers see only fields with Public visibility; every other role, or no
             // receiver, sees all fields.
-            return Receiver?.UserRoleHd == UserRoleHd.Client
-                ? _ticketCustomFields.Where(x => x.Visibility == DomainModel.CustomFields.CustomFieldVisibility.Common)
+            return Receiver?.UserRoleHd == UserRoleHd.EndUser
+                ? _ticketCustomFields.Where(x => x.Visibility == DomainModel.CustomFields.CustomFieldVisibility.Public)
                 : _ticketCustomFields;
         }
     }

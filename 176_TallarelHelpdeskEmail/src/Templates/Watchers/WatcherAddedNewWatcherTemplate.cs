@@ -27,7 +27,7 @@ public class WatcherAddedNewWatcherTemplate : AEmailTemplateWithUserReceiver<Wat
     /// <summary>
     /// Stamped against the ticket itself, with this message's id and receiver.
     /// </summary>
-    protected override EmailStamp EmailStamp { get => new TicketEmailStamp(EmailStampDirection.Source, null, Receiver, MessageId, Input.Ticket); }
+    protected override EmailStamp EmailStamp { get => new TicketEmailStamp(EmailStampDirection.Outgoing, null, Receiver, MessageId, Input.Ticket); }
     protected override User Receiver { get => Input.Watcher; }
     protected override string[] References => _emailDbContext.GetTicketThread(Input.Ticket.Id, Receiver).ToArray();
 }

@@ -22,7 +22,7 @@ public class WatcherRemovedOldWatcherTemplate : AEmailTemplateWithUserReceiver<W
         _emailDbContext = emailDbContext;
     }
 
-    protected override EmailStamp EmailStamp { get => new TicketEmailStamp(EmailStampDirection.Source, null, Receiver, MessageId, Input.Ticket); }
+    protected override EmailStamp EmailStamp { get => new TicketEmailStamp(EmailStampDirection.Outgoing, null, Receiver, MessageId, Input.Ticket); }
     protected override User Receiver { get => Input.Watcher; }
     /// <summary>
     /// The thread is read per receiver, so each user gets references to the mails sent to them.

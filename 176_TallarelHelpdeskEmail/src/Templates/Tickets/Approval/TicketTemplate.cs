@@ -32,8 +32,9 @@ public abstract class TicketTemplate : ATicketTemplate<TicketTemplateData>
     protected override EmailStamp EmailStamp => Input.TicketEvent == null
         ? base.EmailStamp
         : new TicketEmailStamp(
-            direction: EmailStampDirection.OUTGOING,
-            receiver: Receiver,
+            direction: EmailStampDirection.Outgoing,
+            from: null,
+        to: Receiver,
             messageId: MessageId,
             ticketEvent: Input.TicketEvent
         );

@@ -19,8 +19,9 @@ public class TicketAssigneeChangedNewAssigneeTemplate : ATicketTemplate<TicketAs
     }
 
     protected override EmailStamp EmailStamp => new TicketEmailStamp(
-        EmailStampDirection.OUTGOING,
-        receiver: Receiver,
+        EmailStampDirection.Outgoing,
+        from: null,
+        to: Receiver,
         messageId: MessageId,
         ticketEvent: Input.TicketAssigneeChangedEvent
     );

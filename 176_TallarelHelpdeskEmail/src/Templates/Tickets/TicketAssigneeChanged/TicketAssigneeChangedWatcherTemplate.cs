@@ -18,8 +18,9 @@ public class TicketAssigneeChangedWatcherTemplate : ATicketTemplate<TicketAssign
     }
 
     protected override EmailStamp EmailStamp => new TicketEmailStamp(
-        EmailStampDirection.OUTGOING,
-        receiver: Receiver,
+        EmailStampDirection.Outgoing,
+        from: null,
+        to: Receiver,
         messageId: MessageId,
         ticketEvent: Input.TicketAssigneeChangedEvent
     );

@@ -13,5 +13,5 @@ public abstract class ATicketCreatedTemplate : ATicketTemplate<TicketCreatedTemp
     protected ATicketCreatedTemplate(IEmailDbContext emailDbContext, MessageIdGenerator messageIdGenerator) : base(emailDbContext, messageIdGenerator)
     { }
 
-    protected override EmailStamp EmailStamp { get => new TicketEmailStamp(EmailStampDirection.Source, null, Receiver, MessageId, Input.TicketCreatedEvent); }
+    protected override EmailStamp EmailStamp { get => new TicketEmailStamp(EmailStampDirection.Outgoing, null, Receiver, MessageId, Input.TicketCreatedEvent); }
 }

@@ -20,7 +20,7 @@ public class TicketStatusChangedByAutomationWatcherTemplate : ATicketTemplate<Ti
     {
         // Stamped against the status change event rather than the ticket, so the mail is tied to
         // that change.
-        get => new TicketEmailStamp(EmailStampDirection.Source, null, Receiver, MessageId, Input.TicketStatusChangedEvent);
+        get => new TicketEmailStamp(EmailStampDirection.Outgoing, null, Receiver, MessageId, Input.TicketStatusChangedEvent);
     }
 
     protected override User Receiver { get => Input.Watcher; }
@@ -48,7 +48,7 @@ public class TicketStatusChangedByUserWatcherTemplate : ATicketTemplate<TicketSt
     public TicketStatusChangedByUserWatcherTemplate(IEmailDbContext emailDbContext, MessageIdGenerator messageIdGenerator) : base(emailDbContext, messageIdGenerator)
     { }
 
-    protected override EmailStamp EmailStamp { get => new TicketEmailStamp(EmailStampDirection.Source, null, Receiver, MessageId, Input.TicketStatusChangedEvent); }
+    protected override EmailStamp EmailStamp { get => new TicketEmailStamp(EmailStampDirection.Outgoing, null, Receiver, MessageId, Input.TicketStatusChangedEvent); }
     protected override User Receiver { get => Input.Watcher; }
 }
 
