@@ -51,6 +51,9 @@ namespace Tallarel.Core.App.Service.Utils.Email
         /// </summary>
         private string getPath(Culture culture, string resourceName)
         {
+            // Template names separate their folders with a backslash.
+            resourceName = resourceName.Replace('\\', Path.DirectorySeparatorChar);
+
             // The folder name is the lowercased enum name, not the code used for translation
             // files.
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, _config.EmailTemplatesPath, culture.ToString().ToLower(), resourceName + ".html");
