@@ -5,7 +5,9 @@
 // the same JSON data file, keyed "<Interface>.<Method>":
 //   - an answer that is an object with a "byFirstArgument" object is looked up with the call's
 //     first argument; every other answer is returned as it stands;
-//   - IAuthenticationRemoteModule.LoginUser checks the name and password against "logins";
+//   - IAuthenticationRemoteModule.LoginUser checks the name and password against "logins" and the
+//     account of the user with that name or email in "users", and opens a session row for it in
+//     nVision's public.sessions;
 //     IUserRemoteModule.GetUserById / IGroupRemoteModule.GetGroupById look in GetUsers / GetGroups;
 //   - IEmailSenderRemoteModule.Send writes each message it receives to the mail folder;
 //   - ILicenseRemoteModule.GetLicenseInfo always answers that there is no valid licence;
@@ -29,6 +31,9 @@ public sealed class CourierPeer
     private readonly ConcurrentDictionary<string, TaskCompletionSource<JObject>> _calls = new();
     private readonly SemaphoreSlim _sendLock = new(1, 1);
     private ClientWebSocket? _socket;
+
+    /// <summary>nVision's own database, where a sign-in opens its session.</summary>
+    internal PublicDatabase? Database { get; set; }
     private TaskCompletionSource _connected = new(TaskCreationOptions.RunContinuationsAsynchronously);
 
     public CourierPeer(Uri endpoint, string dataFile, string mailFolder)
@@ -107,7 +112,7 @@ public sealed class CourierPeer
                 var result = new JObject { ["msg"] = "result", ["id"] = message["id"] };
                 try
                 {
-                    result["result"] = Answer(method, parameters);
+                    result["result"] = await AnswerAsync(method, parameters);
                 }
                 catch (Exception e)
                 {
@@ -162,7 +167,7 @@ public sealed class CourierPeer
         }
     }
 
-    private JToken? Answer(string method, JArray parameters)
+    private async Task<JToken?> AnswerAsync(string method, JArray parameters)
     {
         var data = JObject.Parse(File.ReadAllText(_dataFile));
         var courier = data["courier"] as JObject ?? new JObject();
@@ -175,12 +180,14 @@ public sealed class CourierPeer
                 // The licence is always refused: no module, no agreement.
                 return new JObject { ["isFreemium"] = false, ["isServiceAgreement"] = false, ["modules"] = 0 };
             case "IAuthenticationRemoteModule.LoginUser":
-                var login = (data["logins"] as JArray)?.FirstOrDefault(x =>
-                    string.Equals((string?)x["EmailOrUsername"], (string?)first, StringComparison.OrdinalIgnoreCase)
-                    && (string?)x["Password"] == (string?)parameters.ElementAtOrDefault(1));
-                return login is null
-                    ? new JObject { ["error"] = "IncorrectUserOrPassword" }
-                    : new JObject { ["error"] = null, ["result"] = login["SessionToken"] };
+                bool Named(JToken x, string key) => string.Equals((string?)x[key], (string?)first, StringComparison.OrdinalIgnoreCase);
+                var login = (data["logins"] as JArray)?.FirstOrDefault(x => Named(x, "EmailOrUsername"));
+                var user = (data["users"]?["GetUsers"]?["List"] as JArray)?.FirstOrDefault(x => Named(x, "UserName") || Named(x, "Email"));
+                if (login is null || user is null || (string?)login["Password"] != (string?)parameters.ElementAtOrDefault(1))
+                    return new JObject { ["error"] = "IncorrectUserOrPassword" };
+                if ((bool?)user["Enabled"] != true) return new JObject { ["error"] = "UserDisabled" };
+                if ((bool?)user["Activated"] != true) return new JObject { ["error"] = "UserNotActive" };
+                return new JObject { ["error"] = null, ["result"] = await Database!.StartSession((int)user["Id"]!) };
             case "IEmailSenderRemoteModule.Send":
                 Directory.CreateDirectory(_mailFolder);
                 File.WriteAllText(Path.Combine(_mailFolder, $"{DateTime.UtcNow:yyyyMMddHHmmssfff}-{Guid.NewGuid():N}.json"), first?.ToString() ?? "null");
