@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Tallarel.Core.App.Service.EventBus;
 using Tallarel.Core.Domain.Interface.Courier.Modules;
 using Tallarel.Core.Domain.Model.Courier.Settings.License;
+using Tallarel.nVision.Web.Configuration.SecurityDashboard;
 using Tallarel.SecurityDashboard.App.Service.EventBus;
 using Tallarel.SecurityDashboard.Cryptography;
 using Tallarel.SecurityDashboard.Dashboard;
@@ -17,7 +18,7 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
 {
     /// <summary>
     /// The dashboard classes over one context, as the module's container wires them for a user's
-    /// request. The nVision licence answers as the nVision stand-in does: refused.
+    /// request. nVision answers its licence as freemium without a service agreement.
     /// </summary>
     public sealed class SecurityDashboardModule : IDisposable
     {
@@ -27,10 +28,10 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
             Origin = new OriginContext { Origin = new Origin(OriginType.User) };
             EventBus = new EventBusImpl(Context, new DomainEventSerializer());
             Tokens = new TokenService(new SdUtils.ServiceProvider());
-            Dashboards = new DashboardRepository(new DashboardHelper(new ShareSettings()), new ShareSettings(), new RefusedLicence(), Tokens, Context);
+            Dashboards = new DashboardRepository(new DashboardHelper(new SdConfig()), new SdConfig(), new FreemiumLicence(), Tokens, Context);
             Widgets = new WidgetRepository(Context);
             Sharing = new ShareDashboardRepository(Context, EventBus, Tokens, Origin);
-            Service = new DashboardService(Dashboards, Widgets, EventBus, Origin, new RefusedLicence());
+            Service = new DashboardService(Dashboards, Widgets, EventBus, Origin, new FreemiumLicence());
             SharedAuthentication = new SharedDashboardAuthenticationService(Dashboards, Sharing, Tokens);
         }
 
@@ -58,15 +59,7 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
 
         public void Dispose() => Context.Dispose();
 
-        /// <summary>The service's share-link settings at their defaults (SdConfig).</summary>
-        private class ShareSettings : IDashboardConfig
-        {
-            public char[] InvalidCharacterForShareLink => new[] { 'i', 'I', 'l', 'L', 'o', 'O', '0', '1' };
-            public int MaxLengthShareLink => 6;
-            public int MaxLengthSharePassword => 6;
-        }
-
-        private class RefusedLicence : ILicenseRemoteModule
+        private class FreemiumLicence : ILicenseRemoteModule
         {
             public LicenseModel GetLicenseInfo() => new LicenseModel { IsFreemium = true, IsServiceAgreement = false, Modules = NVisionModules.None };
         }
