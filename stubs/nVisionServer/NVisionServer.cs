@@ -30,7 +30,7 @@ public static class NVisionServer
         var dataFile = builder.Configuration["data"] ?? "nvision-data.json";
         // With --courier <the service's CourierApi_Endpoint> it is also the service's Courier peer.
         var courier = builder.Configuration["courier"];
-        var peer = courier is null ? null : new CourierPeer(new Uri(courier), dataFile, builder.Configuration["mail"] ?? "mail");
+        var peer = courier is null ? null : new CourierPeer(new Uri(courier), dataFile, builder.Configuration["mail"] ?? $"{dataFile}.mail");
         var app = Build(builder, dataFile, peer);
         using var stop = new CancellationTokenSource();
         var peerRun = peer?.RunAsync(stop.Token) ?? Task.CompletedTask;
@@ -46,6 +46,7 @@ public static class NVisionServer
     public static WebApplication Build(WebApplicationBuilder builder, string dataFile, CourierPeer? peer = null)
     {
         var database = PublicDatabase.Create(Data(dataFile));
+        if (peer is not null) peer.Database = database;
         var connections = new ConcurrentDictionary<JsonRpc, string>();
         var app = builder.Build();
         app.UseWebSockets();

@@ -25,6 +25,7 @@ using Tallarel.HelpDesk.Domain;
 using Tallarel.HelpDesk.Domain.Interface.Categories;
 using Tallarel.nVision.Web.DomainCore.Repository;
 using Tallarel.nVision.Web.Exceptions;
+using Ticket = Tallarel.Helpdesk.DomainModel.Tickets.Ticket;
 
 namespace Tallarel.Helpdesk.RestModelConverters.Tickets
 {
@@ -120,8 +121,8 @@ namespace Tallarel.Helpdesk.RestModelConverters.Tickets
             // throws ArgumentOutOfRangeException.
             return _originContext.CurrentUser().UserRoleHd switch
             {
-                UserRoleHd.User => CreateTicketAsEndUser(newTicket as NewTicketByEndUser),
-                UserRoleHd.Owner or UserRoleHd.Administrator => CreateTicketAsAgent(newTicket as NewTicketByAgent),
+                UserRoleHd.EndUser => CreateTicketAsEndUser(newTicket as NewTicketByEndUser),
+                UserRoleHd.Admin or UserRoleHd.Admin => CreateTicketAsAgent(newTicket as NewTicketByAgent),
                 _ => throw new ArgumentOutOfRangeException(),
             };
         }
@@ -221,7 +222,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Tickets
 
         private void AddTicketCustomFields(
             TicketCustomFieldsModel ticketCustomFieldsModel,
-            CustomFieldForm customFieldForm,
+            DomainModel.CustomFieldForms.CustomFieldForm customFieldForm,
             Ticket ticket)
         {
             if (customFieldForm is null)
