@@ -45,7 +45,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval.Template
             // holds at this point, before anything is saved.
             _approvalContext.ApprovalTemplates.Add(entity);
             _eventBus.Trigger(
-                new ApprovalTemplateEvent(entity.Id, ApprovalTemplateEventTypeEnum.Create, _originContext.Origin)
+                new ApprovalTemplateEvent(entity.Id, ApprovalTemplateEventTypeEnum.Added, _originContext.Origin)
             );
             return true;
         }

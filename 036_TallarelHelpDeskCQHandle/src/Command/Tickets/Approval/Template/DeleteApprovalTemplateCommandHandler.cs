@@ -40,7 +40,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval.Template
 
             _approvalContext.ApprovalTemplates.Remove(entity);
             _eventBus.Trigger(
-                new ApprovalTemplateEvent(entity.Id, ApprovalTemplateEventTypeEnum.Delete, _originContext.Origin)
+                new ApprovalTemplateEvent(entity.Id, ApprovalTemplateEventTypeEnum.Deleted, _originContext.Origin)
             );
             
             return true;

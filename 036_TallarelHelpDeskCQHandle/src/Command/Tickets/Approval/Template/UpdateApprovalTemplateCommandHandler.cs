@@ -47,7 +47,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval.Template
             // nothing is added to the store here.
             await cmd.ToEntity(_approvalContext, _originContext, _categoriesContext, _localUserContext, record);
             _eventBus.Trigger(
-                new ApprovalTemplateEvent(record.Id, ApprovalTemplateEventTypeEnum.Update, _originContext.Origin)
+                new ApprovalTemplateEvent(record.Id, ApprovalTemplateEventTypeEnum.Updated, _originContext.Origin)
             );
 
             return true;
