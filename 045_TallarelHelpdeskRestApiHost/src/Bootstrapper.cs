@@ -72,20 +72,21 @@ namespace Tallarel.Helpdesk.RestApiHost
         }
 
         /// <summary>
-        /// Registers every JsonConverter from three assemblies as singletons, plus a singleton
-        /// JsonSerializer built from them.
+        /// Registers as singletons every JsonConverter of the shared REST layer, of Newtonsoft.Json
+        /// and of the Helpdesk REST API (the modules share one assembly, so the first and last are
+        /// told apart by namespace), plus a singleton JsonSerializer built from them.
         /// </summary>
         private void ConfigureResolvers()
         {
             _container.Register(
                 Classes.FromAssemblyContaining<PropertyUpdaterJsonConverter>().BasedOn<JsonConverter>()
-                    .WithServices(typeof(JsonConverter)).LifestyleSingleton(),
+                    .If(t => t.Namespace.StartsWith("Tallarel.nVision.Web.RestApi.")).WithServices(typeof(JsonConverter)).LifestyleSingleton(),
 
                 Classes.FromAssemblyContaining<StringEnumConverter>().BasedOn<JsonConverter>()
                     .WithServices(typeof(JsonConverter)).LifestyleSingleton(),
 
                 Classes.FromAssemblyContaining<JsonActionConverter>().BasedOn<JsonConverter>()
-                    .WithServices(typeof(JsonConverter)).LifestyleSingleton(),
+                    .If(t => t.Namespace.StartsWith("Tallarel.Helpdesk.RestApi.")).WithServices(typeof(JsonConverter)).LifestyleSingleton(),
 
                 Component.For<JsonSerializer>().UsingFactoryMethod(CreateSerializer).LifestyleSingleton()
             );
