@@ -2,6 +2,8 @@ using System;
 using System.Data.Entity;
 using System.Linq;
 using Tallarel.nVision.Web.Exceptions;
+using Tallarel.SecurityDashboard.Dashboard;
+using Tallarel.Vision.Web.PropertyUpdater;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.Network;
 using Tallarel.SecurityDashboard.Shared.Network;
@@ -12,8 +14,7 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
 {
     /// <summary>
     /// Dashboards and their grid through the dashboard service and repositories; sharing through
-    /// the share repository and the shared-dashboard sign-in; the nVision licence, refused as the
-    /// stand-in answers.
+    /// the share repository and the shared-dashboard sign-in.
     /// </summary>
     public class DashboardTests : IClassFixture<SecurityDashboardDatabase>
     {
@@ -42,6 +43,24 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
                 Assert.Equal(2, widgets[right.Id]);
                 Assert.Equal(4, module.Context.Dashboards.AsNoTracking().Single(d => d.Id == dashboard.Id).GridColumns);
                 Assert.Throws<ArgumentException<int>>(() => module.Service.DeleteColumn(module.NewDashboard("narrow", columns: 1).Id, 0));
+            }
+        }
+
+        [Fact]
+        public void AWidgetMovesOnlyOntoFreeCellsOfTheGrid()
+        {
+            using (var module = new SecurityDashboardModule(_database))
+            {
+                var dashboard = module.NewDashboard("moves", columns: 4, rows: 4);
+                AddWidget(module, dashboard, column: 0);
+                var moved = AddWidget(module, dashboard, column: 2);
+
+                module.Widgets.Update(new WidgetPositionUpdater(moved.Id) { Column = PropertyUpdater<int>.Update(1), Row = PropertyUpdater<int>.Update(2) });
+                module.Context.SaveChanges();
+
+                var position = module.Context.Widgets.AsNoTracking().Where(w => w.Id == moved.Id).Select(w => new { w.Column, w.Row }).Single();
+                Assert.Equal(new { Column = 1, Row = 2 }, position);
+                Assert.Throws<ArgumentException<Widget>>(() => module.Widgets.Update(new WidgetPositionUpdater(moved.Id) { Row = PropertyUpdater<int>.Update(1) }));
             }
         }
 
@@ -77,7 +96,7 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
         }
     }
 
-    /// <summary>The nVision licence, refused as the stand-in answers, on a database of its own.</summary>
+    /// <summary>A freemium nVision licence without a service agreement, on a database of its own.</summary>
     public class DashboardLicenceTests : IClassFixture<SecurityDashboardDatabase>
     {
         private readonly SecurityDashboardDatabase _database;
@@ -88,12 +107,12 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
         }
 
         [Fact]
-        public void ARefusedLicenceCreatesNoDashboardAndLocksAllButTheOldestAndItsFirstThreeWidgets()
+        public void AFreemiumLicenceCreatesNoDashboardAndLocksAllButTheOldestAndItsFirstThreeWidgets()
         {
             using (var module = new SecurityDashboardModule(_database))
             {
-                Assert.Throws<ArgumentNullException<Dashboard>>(() => module.Service.Add(new Dashboard("refused")));
-                Assert.False(module.Context.Dashboards.Any(d => d.Name == "refused"));
+                Assert.Throws<ArgumentNullException<Dashboard>>(() => module.Service.Add(new Dashboard("freemium")));
+                Assert.False(module.Context.Dashboards.Any(d => d.Name == "freemium"));
 
                 var oldest = module.NewDashboard("oldest");
                 oldest.CreationDate = new DateTime(2000, 1, 1);
