@@ -53,8 +53,8 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Absences
             };
 
             ExcludeUserFromNotifications(templateData.OriginUser);
-            ProcessAdminOrAgent<AbsenceAddedAbsentUserTemplate>(templateData.AbsentUser, templateData, NotificationType.AbsenceAddedAbsentUser);
-            ProcessAdminOrAgent<AbsenceAddedReplacingUserTemplate>(templateData.ReplacingUser, templateData, NotificationType.AbsenceAddedReplacingUser);
+            ProcessAdminOrAgent<AbsenceAddedAbsentUserTemplate>(templateData.AbsentUser, templateData, NotificationType.AbsenceAdded_AbsentUser);
+            ProcessAdminOrAgent<AbsenceAddedReplacingUserTemplate>(templateData.ReplacingUser, templateData, NotificationType.AbsenceAdded_ReplacingUser);
         }
 
         /// <summary>

@@ -44,10 +44,10 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Absences
             // The absent user may be any kind of user, hence ProcessUser; the replacement is
             // handled as an admin or agent with its own notification type.
             ProcessUser<AbsenceEndedAbsentUserTemplate>(templateData.AbsentUser,
-                templateData, NotificationType.AbsenceEnded, true);
+                templateData, NotificationType.AbsenceEnded_AbsentUser, true);
 
             ProcessAdminOrAgent<AbsenceEndedReplacingUserTemplate>(templateData.ReplacingUser,
-                templateData, NotificationType.AbsenceEndedForReplacingUser);
+                templateData, NotificationType.AbsenceEnded_ReplacingUser);
         }
 
         protected override void StoreNotification(Tallarel.Helpdesk.DomainModel.Users.User receiver, AbsenceEndedTemplateData templateData, NotificationType notificationType)

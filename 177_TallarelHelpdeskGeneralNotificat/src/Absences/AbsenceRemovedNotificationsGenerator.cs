@@ -55,8 +55,8 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Absences
             // Runs before both sends so the person who removed the absence is never notified of
             // their own action.
             ExcludeUserFromNotifications(templateData.OriginUser);
-            ProcessAdminOrAgent<AbsenceRemovedAbsentUserTemplate>(templateData.AbsentUser, templateData, NotificationType.AbsenceRemovedAbsentUser);
-            ProcessAdminOrAgent<AbsenceRemovedReplacingUserTemplate>(templateData.ReplacingUser, templateData, NotificationType.AbsenceRemovedReplacingUser);
+            ProcessAdminOrAgent<AbsenceRemovedAbsentUserTemplate>(templateData.AbsentUser, templateData, NotificationType.AbsenceRemoved_AbsentUser);
+            ProcessAdminOrAgent<AbsenceRemovedReplacingUserTemplate>(templateData.ReplacingUser, templateData, NotificationType.AbsenceRemoved_ReplacingUser);
         }
 
         /// <summary>
@@ -72,9 +72,9 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Absences
                 End = templateData.End
             };
 
-            var importance = notificationType == NotificationType.AbsenceRemovedAbsentUser
-                    ? ImportanceType.High
-                    : ImportanceType.Normal;
+            var importance = notificationType == NotificationType.AbsenceRemoved_AbsentUser
+                    ? ImportanceType.AttentionRequired
+                    : ImportanceType.Information;
 
             var notification = new AbsenceRemovedNotification(notificationType, importance, receiver, absence);
             _notificationRepository.Add(notification);

@@ -44,10 +44,10 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Absences
             // The absent user goes through ProcessUser and the replacement through
             // ProcessAdminOrAgent, each with its own notification type.
             ProcessUser<AbsenceStartedAbsentUserTemplate>(templateData.AbsentUser,
-                templateData, NotificationType.AbsenceStarted, true);
+                templateData, NotificationType.AbsenceStarted_AbsentUser, true);
 
             ProcessAdminOrAgent<AbsenceStartedReplacingUserTemplate>(templateData.ReplacingUser,
-                templateData, NotificationType.AbsenceStartedForReplacingUser);
+                templateData, NotificationType.AbsenceStarted_ReplacingUser);
         }
 
         protected override void StoreNotification(Tallarel.Helpdesk.DomainModel.Users.User receiver, AbsenceStartedTemplateData templateData, NotificationType notificationType)

@@ -56,10 +56,10 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Absences
             };
 
             ExcludeUserFromNotifications(templateData.OriginUser);
-            ProcessAdminOrAgent<AbsenceUpdatedAbsentUserTemplate>(templateData.AbsentUser, templateData, NotificationType.AbsenceUpdatedAbsentUser);
-            ProcessAdminOrAgent<AbsenceUpdatedReplacingUserTemplate>(templateData.ReplacingUser, templateData, NotificationType.AbsenceUpdatedReplacingUser);
+            ProcessAdminOrAgent<AbsenceUpdatedAbsentUserTemplate>(templateData.AbsentUser, templateData, NotificationType.AbsenceUpdated_AbsentUser);
+            ProcessAdminOrAgent<AbsenceUpdatedReplacingUserTemplate>(templateData.ReplacingUser, templateData, NotificationType.AbsenceUpdated_ReplacingUser);
             // OldReplacingUser may be null here.
-            ProcessAdminOrAgent<AbsenceUpdatedOldReplacingUserTemplate>(templateData.OldReplacingUser, templateData, NotificationType.AbsenceUpdatedOldReplacingUser);
+            ProcessAdminOrAgent<AbsenceUpdatedOldReplacingUserTemplate>(templateData.OldReplacingUser, templateData, NotificationType.AbsenceUpdated_OldReplacingUser);
         }
 
         protected override void StoreNotification(User receiver, AbsenceUpdatedTemplateData templateData, NotificationType notificationType)

@@ -61,7 +61,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Automations
             };
 
             ProcessAdminOrAgent<AutomationActionFailedRootAdminTemplate>(templateData.SuperAdmin,
-                templateData, Helpdesk.DomainModel.Notifications.NotificationType.AutomationActionExecutionFailed);
+                templateData, Helpdesk.DomainModel.Notifications.NotificationType.AutomationActionFailed_RootAdmin);
         }
 
         protected override void StoreNotification(Helpdesk.DomainModel.Users.User receiver,

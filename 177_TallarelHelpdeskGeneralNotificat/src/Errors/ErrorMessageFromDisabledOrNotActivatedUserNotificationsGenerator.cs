@@ -55,9 +55,9 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Errors
             };
 
             // The super admin is notified before the sender receives the cannot-process reply.
-            ProcessAdminOrAgent<MessageFromDisabledOrNotActivatedUserTemplate>(templateData.SuperAdmin, templateData, NotificationType.ErrorMessageFromDisabledOrNotActivatedUser);
+            ProcessAdminOrAgent<MessageFromDisabledOrNotActivatedUserTemplate>(templateData.SuperAdmin, templateData, NotificationType.ErrorMessageFromDisabledOrNotActivatedUser_RootAdmin);
 
-            _cannotCreateTicketGenerator.Process<CannotCreateTicketSenderTemplate>(templateDataCannotCreateTicket, NotificationType.SenderErrorMessageCannotProcess);
+            _cannotCreateTicketGenerator.Process<CannotCreateTicketSenderTemplate>(templateDataCannotCreateTicket, NotificationType.ErrorCannotCreateTicketFromEmailMessage_Sender);
         }
 
         protected override void StoreNotification(Tallarel.Helpdesk.DomainModel.Users.User receiver, MessageFromDisabledOrNotActivatedUserTemplateData templateData,

@@ -52,9 +52,9 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Errors
 
             // The admin is told first, then the sender gets a reply that the mail could not be
             // processed.
-            ProcessAdminOrAgent<MessageFromEmailAddressMatchingMultipleUsersTemplate>(templateData.SuperAdmin, templateData, NotificationType.ErrorMessageFromEmailAddressMatchingMultipleUsers);
+            ProcessAdminOrAgent<MessageFromEmailAddressMatchingMultipleUsersTemplate>(templateData.SuperAdmin, templateData, NotificationType.ErrorMessageFromEmailAddressMatchingMultipleUsers_RootAdmin);
 
-            _cannotCreateTicketGenerator.Process<CannotCreateTicketSenderTemplate>(templateDataCannotCreateTicket, NotificationType.SenderErrorMessageCannotProcess);
+            _cannotCreateTicketGenerator.Process<CannotCreateTicketSenderTemplate>(templateDataCannotCreateTicket, NotificationType.ErrorCannotCreateTicketFromEmailMessage_Sender);
         }
 
         /// <summary>

@@ -50,9 +50,9 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Errors
 
             // The super admin is notified first, then the unknown sender gets the cannot-process
             // reply.
-            ProcessAdminOrAgent<MessageFromUnknownEmailAddressTemplate>(templateData.SuperAdmin, templateData, NotificationType.ErrorMessageFromUnknownEmailAddress);
+            ProcessAdminOrAgent<MessageFromUnknownEmailAddressTemplate>(templateData.SuperAdmin, templateData, NotificationType.ErrorMessageFromUnknownEmailAddress_RootAdmin);
 
-            _cannotCreateTicketGenerator.Process<CannotCreateTicketSenderTemplate>(templateDataCannotCreateTicket, NotificationType.SenderErrorMessageCannotProcess);
+            _cannotCreateTicketGenerator.Process<CannotCreateTicketSenderTemplate>(templateDataCannotCreateTicket, NotificationType.ErrorCannotCreateTicketFromEmailMessage_Sender);
         }
 
         protected override void StoreNotification(Tallarel.Helpdesk.DomainModel.Users.User receiver,

@@ -43,14 +43,14 @@ namespace Tallarel.Helpdesk.GeneralNotifications.ServiceLevelAgreement
 
             switch (metric.TimeResolveType)
             {
-                case (Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar.TimeResolveType.FirstResponseTime):
+                case (Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar.TimeResolveType.FirstRespond):
                     // The assignee is notified first, then the absent assignee's replacement when
                     // that user has access to the ticket. Both share one template data instance.
-                    ProcessAdminOrAgent<TimeoutExecutedMetricFirstResponseAssignee>(ticket.Assignee, metricOverRunTemplateData, NotificationType.TimeoutExecutedMetric);
+                    ProcessAdminOrAgent<TimeoutExecutedMetricFirstResponseAssignee>(ticket.Assignee, metricOverRunTemplateData, NotificationType.MetricOverRun);
                     // The task is awaited synchronously with .Result, so this call blocks the
                     // current thread until the access check completes.
                     if (_unitOfWork.HasReplacementUserAccessTo(ticket).Result)
-                        ProcessAdminOrAgent<TimeoutExecutedMetricFirstResponseAssignee>(ticket.Assignee.OngoingAbsence.ReplacementUser, metricOverRunTemplateData, NotificationType.TimeoutExecutedMetric);
+                        ProcessAdminOrAgent<TimeoutExecutedMetricFirstResponseAssignee>(ticket.Assignee.OngoingAbsence.ReplacementUser, metricOverRunTemplateData, NotificationType.MetricOverRun);
 
                     // The subscriber email is optional; an empty or null address skips the origin
                     // mail entirely.
@@ -60,22 +60,22 @@ namespace Tallarel.Helpdesk.GeneralNotifications.ServiceLevelAgreement
                         // subscriber email, not to whichever user the earlier calls left on the
                         // shared data.
                         metricOverRunTemplateData.Receiver = null;
-                        _emailGenerator.Process<TimeoutExecutedMetricFirstResponseOriginTemplate>(metricOverRunTemplateData, NotificationType.TimeoutExecutedMetric);
+                        _emailGenerator.Process<TimeoutExecutedMetricFirstResponseOriginTemplate>(metricOverRunTemplateData, NotificationType.MetricOverRun);
                     }
 
                     break;
-                case (Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar.TimeResolveType.ResolveTime):
+                case (Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar.TimeResolveType.SummaryOpenTime):
                 {
                     // Same sequence as the first-response case, but with the resolve-time
                     // templates.
-                    ProcessAdminOrAgent<TimeoutExecutedMetricAssigneeTemplate>(ticket.Assignee, metricOverRunTemplateData, NotificationType.TimeoutExecutedMetric);
+                    ProcessAdminOrAgent<TimeoutExecutedMetricAssigneeTemplate>(ticket.Assignee, metricOverRunTemplateData, NotificationType.MetricOverRun);
                     if (_unitOfWork.HasReplacementUserAccessTo(ticket).Result)
-                        ProcessAdminOrAgent<TimeoutExecutedMetricAssigneeTemplate>(ticket.Assignee.OngoingAbsence.ReplacementUser, metricOverRunTemplateData, NotificationType.TimeoutExecutedMetric);
+                        ProcessAdminOrAgent<TimeoutExecutedMetricAssigneeTemplate>(ticket.Assignee.OngoingAbsence.ReplacementUser, metricOverRunTemplateData, NotificationType.MetricOverRun);
 
                     if (string.IsNullOrEmpty(metricOverRunTemplateData.Subscriber) == false)
                     {
                         metricOverRunTemplateData.Receiver = null;
-                        _emailGenerator.Process<TimeoutExecutedMetricOriginTemplate>(metricOverRunTemplateData, NotificationType.TimeoutExecutedMetric);
+                        _emailGenerator.Process<TimeoutExecutedMetricOriginTemplate>(metricOverRunTemplateData, NotificationType.MetricOverRun);
 
                     }
                     break;

@@ -71,7 +71,7 @@ public class WatcherAddedNotificationsGenerator : ANotificationsGenerator<Watche
         };
 
         ProcessUser<WatcherAddedNewWatcherTemplate>(templateData.Watcher,
-            templateData, NotificationType.WatcherAdded);
+            templateData, NotificationType.WatcherAdded_NewWatcher);
     }
 
     protected override void StoreNotification(User receiver, WatcherAddedTemplateData templateData,

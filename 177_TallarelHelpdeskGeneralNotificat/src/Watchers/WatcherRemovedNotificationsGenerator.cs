@@ -63,7 +63,7 @@ public class WatcherRemovedNotificationsGenerator : ANotificationsGenerator<Watc
         // notified.
         ExcludeUserFromNotifications(originUser);
         ProcessUser<WatcherRemovedOldWatcherTemplate>(templateData.Watcher, templateData,
-            NotificationType.WatcherRemoved);
+            NotificationType.WatcherRemoved_OldWatcher);
     }
 
     protected override void StoreNotification(User receiver, WatcherRemovedTemplateData templateData,
