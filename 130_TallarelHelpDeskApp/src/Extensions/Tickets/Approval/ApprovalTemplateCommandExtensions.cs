@@ -28,7 +28,7 @@ namespace Tallarel.HelpDesk.App.Extensions.Tickets.Approval
         {
             // Null category and position lists are treated as empty so counts and lookups below do
             // not need null checks.
-            var categories = cmd.CategoriesIds ?? new Guid[] { };
+            var categories = cmd.Categories ?? new Guid[] { };
             var positions = cmd.Positions ?? new ApprovalTemplateCommandPositionBase[] { };
 
             if (record == null)
@@ -209,8 +209,8 @@ namespace Tallarel.HelpDesk.App.Extensions.Tickets.Approval
         {
             if (positions != null)
             {
-                // User-mode positions must resolve to a user id.
-                if (positions.Any(a=> a.Mode == ApprovalTemplatePositionDtoMode.User && !a.ToUserId().HasValue))
+                // UserIsSet positions must resolve to a user id.
+                if (positions.Any(a=> a.Mode == ApprovalTemplatePositionDtoMode.UserIsSet && !a.ToUserId().HasValue))
                 {
                     throw new ArgumentException<ApprovalTemplate>("Every template position have to contain user or empty field type");
                 }
