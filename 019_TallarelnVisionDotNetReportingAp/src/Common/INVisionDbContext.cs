@@ -9,6 +9,7 @@ using Tallarel.nVisionDotNet.Domain.ReportTemplateSpaces;
 using Tallarel.nVisionDotNet.Domain.Users;
 using Tallarel.nVisionDotNet.Reporting.App.Services.Seeds.Common;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
 
 namespace Tallarel.nVisionDotNet.Reporting.App.Common
 {
@@ -49,6 +50,8 @@ namespace Tallarel.nVisionDotNet.Reporting.App.Common
         DbSet<UserGroup> UserGroups { get; }
 
         DbSet<UserAllGroup> UserAllGroups { get; }
+
+        DatabaseFacade Database { get; }
 
         /// <summary>
         /// Persists pending changes across all sets; returns the number of state entries written.

@@ -7,7 +7,7 @@ using Xunit;
 namespace Tallarel.nVisionDotNet.WebApi.Tests.Api;
 
 /// <summary>
-/// Report templates, spaces, folders, parameter sets, favorites and event logs; a report run; the
+/// Report templates, spaces, folders, parameter sets, favorites, search and event logs; a report run; the
 /// report-occurrences job and the delivery to the nVision server's mail, through the running app.
 /// </summary>
 [Collection(nameof(RunningApp))]
@@ -84,6 +84,20 @@ public sealed class ReportingApiTests(RunningApp app)
         Assert.Contains("\"Anna Admin (admin)\" <admin@example.test>", (string?)mail["To"]);
         Assert.Contains("Daily device list", (string?)mail["Content"]);
         Assert.Contains("Workstation 1", Encoding.UTF8.GetString(Convert.FromBase64String((string)mail["Attachments"]![0]!["Content"]!)));
+    }
+
+    [Fact]
+    public async Task SearchFindsAPredefinedTemplateByItsNameAndNotAnUnrelatedOne()
+    {
+        var templateId = await AgentInformationTemplateId();
+        var name = await app.Scalar<string>("""select "Name" from dotnet."ReportTemplates" where "Id" = $1""", templateId);
+        var unrelatedId = await app.Scalar<Guid>("""select "Id" from dotnet."ReportTemplates" where "Url" = 'ClosedTicketsByDays'""");
+        Assert.NotEqual(Guid.Empty, unrelatedId);
+
+        var found = await RunningApp.Json(await app.Client.GetAsync($"api/report-search?phrase={Uri.EscapeDataString(name!)}&pageSize=100"));
+        var ids = found["items"]!.AsArray().Select(i => Guid.Parse((string)i!["template"]!["id"]!)).ToList();
+        Assert.Contains(templateId, ids);
+        Assert.DoesNotContain(unrelatedId, ids);
     }
 
     /// <summary>The predefined template whose layout reads the devices view, once the seed has written it.</summary>

@@ -1,3 +1,4 @@
+using Tallarel.nVisionDotNet.Common.App.Extensions;
 using Tallarel.nVisionDotNet.Common.App.Queries;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
 using Tallarel.nVisionDotNet.Common.Contracts.Queries.Pagination;
@@ -28,45 +29,27 @@ public sealed class SearchQueryHandler(INVisionDbContext dbContext, IMapper mapp
         var phrase = SearchSyntax.GetBaseWords(request.Phrase.Trim().Replace("*", "?").ToLower()) ?? "";
 
         // These group ids are read but not used by the query below.
-        var operatorGroupIds = await dbContext.Database.SqlQueryRaw<int>($@"SELECT operator_group_id FROM _operator_groups WHERE is_deleted = false").ToArrayAsync(cancellationToken: cancellationToken);
-        // The first key uses Contains on the name list, which is an exact match of the whole
-        // lowercased phrase, whereas the later keys lower-case each name before matching. For user
-        // 5 searching "tmp", the user's own template "tmp" outranks another user's "tmp report".
-        return await dbContext.ReportTemplates
-            .OrderByDescending(e => e.ReportTemplateHistories
-                .Select(e => e.Name)
-                .Contains(phrase) && e.CreatedByUserId == callContext.UserId)
-            .ThenByDescending(e => e.ReportTemplateHistories
-                .Select(e => e.Name)
-                .Any(e => e.ToLower().StartsWith(phrase)) && e.CreatedByUserId == callContext.UserId
-            )
-            .ThenByDescending(e => e.ReportTemplateHistories
-                .Select(e => e.Name)
-                .Any(e => EF.Functions.Like(e.ToLower(), $"%{phrase}%")) && e.CreatedByUserId == callContext.UserId)
-            .ThenByDescending(e => e.ReportTemplateHistories
-                .Select(e => e.Name)
-                .Any(e => e.ToLower().StartsWith(phrase))
-            )
-            .ThenByDescending(e => e.ReportTemplateHistories
-                .Select(e => e.Name)
-                .Any(e => EF.Functions.Like(e.ToLower(), $"%{phrase}%"))
-            )
+        var operatorGroupIds = await dbContext.Database.SqlQueryRaw<int>($@"SELECT ""Id"" AS ""Value"" FROM interoperability.""UserGroups"" WHERE ""Deleted"" = false").ToArrayAsync(cancellationToken: cancellationToken);
+        // The first key is an exact match of the name with the whole lowercased phrase, whereas
+        // the later keys lower-case the name before matching. For user 5 searching "tmp", the
+        // user's own template "tmp" outranks another user's "tmp report".
+        return (await dbContext.ReportTemplates
+            .OrderByDescending(e => e.Name == phrase && e.CreatedBy == callContext.UserId)
+            .ThenByDescending(e => e.Name.ToLower().StartsWith(phrase) && e.CreatedBy == callContext.UserId)
+            .ThenByDescending(e => EF.Functions.Like(e.Name.ToLower(), $"%{phrase}%") && e.CreatedBy == callContext.UserId)
+            .ThenByDescending(e => e.Name.ToLower().StartsWith(phrase))
+            .ThenByDescending(e => EF.Functions.Like(e.Name.ToLower(), $"%{phrase}%"))
             .Include(e => e.CreatedByUser)
             .Include(e => e.UpdatedByUser)
             .Include(e => e.Folder)
             .ThenInclude(e => e.Space)
-            .Include(e => e.ReportTemplateHistories)
-            .GroupJoin(
-                dbContext.ReportSchedules,
-                e => e.Id,
-                e => e.ReportTemplateHistory!.ReportTemplateId,
-                (template, schedules) => new { Template = template, Schedule = schedules.FirstOrDefault() })
-            .Ordered(e => request.OrderBy)
-            .Filtered(new() { e => e.Template.ReportTemplateHistories.Select(e => e.Name).Any(e => EF.Functions.Like(e.ToLower(), $"%{phrase}%")) })
-            .ToPageResultAsync(x => new SearchResult
+            .Select(template => new { Template = template, Schedule = dbContext.ReportSchedules.FirstOrDefault(e => e.TemplateId == template.Id) })
+            .Where(e => EF.Functions.Like(e.Template.Name.ToLower(), $"%{phrase}%"))
+            .ToPagesAsync(request.PageNumber, request.PageSize, cancellationToken))
+            .TransformResults(x => new SearchResult
             {
                 Template = userPermissionService.FillPermissions(mapper.Map<ReportTemplateSimpleDto>(x.Template)),
                 Schedule = x.Schedule is null ? null : mapper.Map<Contracts.ReportSchedules.ReportScheduleSimpleDto>(x.Schedule)
-            }, request, cancellationToken);
+            });
     }
 }
