@@ -18,7 +18,7 @@ namespace Tallarel.Helpdesk.Application.Tickets
     using Tallarel.nVision.Web.DomainCore;
     using Tallarel.nVision.Web.DomainCore.Repository;
 
-    using View = Tallarel.Helpdesk.CustomFiltering.Views.View;
+    using View = Tallarel.Helpdesk.DomainModel.CustomFiltering.View;
 
     /// <summary>
     /// Queries tickets visible to the current user, applying filters, views and ordering.
@@ -87,7 +87,7 @@ namespace Tallarel.Helpdesk.Application.Tickets
 
             // End users are always restricted to their own visible tickets. A view type narrows
             // them further; it never widens them.
-            if (currentUser.UserRoleHd == UserRoleHd.User)
+            if (currentUser.UserRoleHd == UserRoleHd.EndUser)
             {
                 // End user can see their own tickets without view filter
                 filters.Add(new VisibleForEndUserTicketsFilter(currentUser).Filter);
@@ -120,7 +120,7 @@ namespace Tallarel.Helpdesk.Application.Tickets
             // the unread check in TicketUpdatedSinceLastReadService.
             var order2 = order.AsOrder();
             if (order2 is LastUpdateDateOrder lastUpdateDateOrder)
-                lastUpdateDateOrder.IsEndUser = currentUser.UserRoleHd == UserRoleHd.User;
+                lastUpdateDateOrder.IsEndUser = currentUser.UserRoleHd == UserRoleHd.EndUser;
 
             return this._ticketRepository.Get(filters, order2);
         }
