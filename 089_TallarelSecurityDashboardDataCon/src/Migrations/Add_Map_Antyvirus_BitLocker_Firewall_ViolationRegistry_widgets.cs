@@ -6,9 +6,8 @@ namespace Tallarel.SecurityDashboard.DataContext.Migrations
     {
         public override void Up()
         {
-            // Both new columns are non-nullable, so existing widget rows get 0.
-            AddColumn("securitydashboard.Widgets", "MapId7", c => c.Int(nullable: false));
-            AddColumn("securitydashboard.Widgets", "SortField", c => c.Int(nullable: false));
+            AddColumn("securitydashboard.Widgets", "MapId7", c => c.Int());
+            AddColumn("securitydashboard.Widgets", "SortField", c => c.Int());
         }
         
         public override void Down()

@@ -4,12 +4,9 @@ namespace Tallarel.SecurityDashboard.DataContext.Migrations
     
     public partial class ExtensionForSlaWidgets : DbMigration
     {
-        /// <summary>
-        /// Every existing widget row starts at 0, since the column cannot be null.
-        /// </summary>
         public override void Up()
         {
-            AddColumn("securitydashboard.Widgets", "DataTimeColumnMode", c => c.Int(nullable: false));            
+            AddColumn("securitydashboard.Widgets", "DataTimeColumnMode", c => c.Int());            
         }
         
         /// <summary>

@@ -4,16 +4,13 @@ namespace Tallarel.SecurityDashboard.DataContext.Migrations
     
     public partial class TimeResolveTypeAddedToWidgetTableForUpcomingSLAMetricWarningSupport : DbMigration
     {
-        /// <summary>
-        /// Existing widget rows receive 0 because the column is non-nullable.
-        /// </summary>
         public override void Up()
         {
-            AddColumn("securitydashboard.Widgets", "TimeResolveType", c => c.Int(nullable: false));
+            AddColumn("securitydashboard.Widgets", "TimeResolveType", c => c.Int());
         }
         
         /// <summary>
-        /// Dropping the column discards every stored value. Re-running Up brings back only 0.
+        /// Dropping the column discards every stored value.
         /// </summary>
         public override void Down()
         {

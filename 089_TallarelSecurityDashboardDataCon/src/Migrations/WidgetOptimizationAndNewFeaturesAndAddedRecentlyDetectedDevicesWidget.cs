@@ -14,9 +14,9 @@ namespace Tallarel.SecurityDashboard.DataContext.Migrations
             // as new columns with new types.
             RenameColumn("securitydashboard.Widgets", "DeviceTrustLevel", "DeviceTrustLevel1");
             RenameColumn("securitydashboard.Widgets", "DeviceType", "DeviceType1");
-            // Because the column is non-nullable, existing rows get 0. The update below sets it
-            // again only for one widget kind.
-            AddColumn("securitydashboard.Widgets", "DeviceTrustLevel", c => c.Int(nullable: false));
+            // Widget kinds share the table, so the column is nullable; the update below sets it
+            // for the one widget kind that has it.
+            AddColumn("securitydashboard.Widgets", "DeviceTrustLevel", c => c.Int());
             AddColumn("securitydashboard.Widgets", "DeviceType", c => c.String());
             // Quoted identifiers keep the exact casing of the names. Widget kinds other than
             // RecentFileOperationsWidget keep 0 and null.
@@ -29,9 +29,8 @@ namespace Tallarel.SecurityDashboard.DataContext.Migrations
                 SET ""EventImportance""='Critical,Important,Normal,Low'
                 WHERE ""Discriminator""='EventsViewerWidget';
                 ");
-            // Non-nullable, so every existing widget row starts with 0.
-            AddColumn("securitydashboard.Widgets", "MapId5", c => c.Int(nullable: false));
-            AddColumn("securitydashboard.Widgets", "MapId6", c => c.Int(nullable: false));
+            AddColumn("securitydashboard.Widgets", "MapId5", c => c.Int());
+            AddColumn("securitydashboard.Widgets", "MapId6", c => c.Int());
 
         }
         

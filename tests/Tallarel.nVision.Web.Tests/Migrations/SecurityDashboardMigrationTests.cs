@@ -2,6 +2,8 @@ using System.Linq;
 using Tallarel.Core.Domain.Model;
 using Tallarel.SecurityDashboard.DataContext;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard;
+using Tallarel.SecurityDashboard.DomainModel.Dashboard.Network;
+using Tallarel.SecurityDashboard.Shared.Network;
 using Xunit;
 
 namespace Tallarel.nVision.Web.Tests.Migrations
@@ -9,7 +11,7 @@ namespace Tallarel.nVision.Web.Tests.Migrations
     public class SecurityDashboardMigrationTests
     {
         [Fact]
-        public void MigrationsBuildTheSchemaAfterInteroperabilityAndTheContextStoresADashboard()
+        public void MigrationsBuildTheSchemaAfterInteroperabilityAndTheContextStoresADashboardWithAWidget()
         {
             using (var db = new MigrationDb("securitydashboard", "nvision-public-securitydashboard.sql"))
             {
@@ -21,11 +23,15 @@ namespace Tallarel.nVision.Web.Tests.Migrations
                 Assert.Equal(0, migrations.PendingMigrationsCount());
                 using (var context = new RdbmsDataContext(null, db, ConnectionOriginType.System))
                 {
-                    context.Dashboards.Add(new Dashboard("Network") { ShareLink = "network" });
+                    var dashboard = context.Dashboards.Add(new Dashboard("Network") { ShareLink = "network" });
+                    context.Widgets.Add(new EventsViewerWidget { Dashboard = dashboard, MapId = 7, IncludedEventImportances = new EventImportance[0] });
                     context.SaveChanges();
                 }
                 using (var context = new RdbmsDataContext(null, db, ConnectionOriginType.System))
+                {
                     Assert.Equal(3, context.Dashboards.Single(d => d.Name == "Network").GridColumns);
+                    Assert.Equal(7, context.Widgets.OfType<EventsViewerWidget>().Single().MapId);
+                }
             }
         }
     }
