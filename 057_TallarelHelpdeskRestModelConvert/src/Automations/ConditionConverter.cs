@@ -43,7 +43,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations
                 case NewCondition<int[]> c:
                     return GetFactory<int[]>(conditionType).Create(automationTrigger, c.Operator, c.Argument);
                 default:
-                    throw new NotSupportedException();
+                    throw new Tallarel.nVision.Web.Exceptions.NotSupportedException();
             }
         }
 
@@ -53,18 +53,18 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations
             // not in TicketConditionType.
             TicketConditionType ticketConditionType = 
                 (TicketConditionType) Enum.Parse(typeof(TicketConditionType), newCondition.Type);
-            // ContainsAnyValue is shared by two kinds of rule; the operator decides which.
-            // OperatorIs is tried first, so a name defined in both enums stays ContainsAnyValue.
-            if (ticketConditionType == TicketConditionType.ContainsAnyValue)
+            // Updater is shared by two kinds of rule; the operator decides which.
+            // OperatorIs is tried first, so a name defined in both enums stays Updater.
+            if (ticketConditionType == TicketConditionType.Updater)
             {
                 if (Enum.TryParse<OperatorIs>(newCondition.Operator, true, out _))
                 {
-                    return TicketConditionType.ContainsAnyValue;
+                    return TicketConditionType.Updater;
                 }
 
                 if (Enum.TryParse<OperatorIsTicketRole>(newCondition.Operator, true, out _))
                 {
-                    return TicketConditionType.RoleTypeChanged;
+                    return TicketConditionType.UpdaterTicketRole;
                 }
 
                 throw new ArgumentException<TicketConditionType>("Unable to resolve the automation condition type",

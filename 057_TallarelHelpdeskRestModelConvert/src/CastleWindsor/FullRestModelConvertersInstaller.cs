@@ -67,31 +67,31 @@ namespace Tallarel.Helpdesk.RestModelConverters.CastleWindsor
       container.Register(Component.For<IDictionary<DomainModel.Automations.Tickets.Conditions.TicketConditionType, ISingleConditionFactory>>()
         .UsingFactoryMethod(() => new Dictionary<DomainModel.Automations.Tickets.Conditions.TicketConditionType, ISingleConditionFactory>
         {
-          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.Subject] = container.Resolve<SubjectConditionFactory>(),
-          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.Status] = container.Resolve<StatusConditionFactory>(),
-          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.Description] = container.Resolve<DescriptionConditionFactory>(),
-          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.Priority] = container.Resolve<PriorityConditionFactory>(),
-          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.Category] = container.Resolve<CategoryConditionFactory>(),
-          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.Requester] = container.Resolve<RequesterConditionFactory>(),
-          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.RequesterGroup] = container.Resolve<RequesterGroupConditionFactory>(),
-          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.RelatedDevice] = container.Resolve<RelatedDeviceConditionFactory>(),
-          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.RelatedDeviceDepartment] =
+          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.TicketSubject] = container.Resolve<SubjectConditionFactory>(),
+          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.TicketStatus] = container.Resolve<StatusConditionFactory>(),
+          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.TicketDescription] = container.Resolve<DescriptionConditionFactory>(),
+          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.TicketPriority] = container.Resolve<PriorityConditionFactory>(),
+          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.TicketCategory] = container.Resolve<CategoryConditionFactory>(),
+          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.TicketRequester] = container.Resolve<RequesterConditionFactory>(),
+          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.TicketRequesterGroup] = container.Resolve<RequesterGroupConditionFactory>(),
+          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.TicketRelatedDevice] = container.Resolve<RelatedDeviceConditionFactory>(),
+          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.TicketRelatedDeviceDepartment] =
             container.Resolve<RelatedDeviceDepartmentConditionFactory>(),
-          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.PublicCommentAdded] =
+          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.TicketPublicComment] =
             container.Resolve<PublicCommentAddedConditionFactory>(),
-          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.InternalCommentAdded] =
+          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.TicketInternalComment] =
             container.Resolve<InternalCommentAddedConditionFactory>(),
-          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.LastUpdated] =
+          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.LastTicketUpdated] =
             container.Resolve<LastUpdatedConditionFactory>(),
-          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.UserRole] =
+          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.Updater] =
             container.Resolve<UserRoleConditionFactory>(),
           [DomainModel.Automations.Tickets.Conditions.TicketConditionType.TicketSource] =
             container.Resolve<TicketSourceConditionFactory>(),
-          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.AssignedTo] =
+          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.TicketAssignee] =
             container.Resolve<AssigneeConditionFactory>(),
-          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.AssignedGroup] = 
+          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.TicketAssigneeGroup] = 
             container.Resolve<AssigneeGroupConditionFactory>(),
-          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.UserTicketRole] = 
+          [DomainModel.Automations.Tickets.Conditions.TicketConditionType.UpdaterTicketRole] = 
             container.Resolve<UserTicketRoleConditionFactory>(),
           [DomainModel.Automations.Tickets.Conditions.TicketConditionType.ApprovalPath] = 
             container.Resolve<ApprovalPathConditionFactory>(),

@@ -16,8 +16,8 @@ namespace Tallarel.Helpdesk.RestModelConverters.ServiceLevelAgreements
 
 		private bool AreConditionsExcludingItSelf<TArgument>(IEnumerable<IMetricMultipleCondition<TArgument, EqualConditionOperator>> conditions)
 		{
-			var withShowEqualsOperator = conditions.FirstOrDefault(c => c.Operator == EqualConditionOperator.Equals);
-			var withNotEqualOperator = conditions.FirstOrDefault(c => c.Operator == EqualConditionOperator.NotEquals);
+			var withShowEqualsOperator = conditions.FirstOrDefault(c => c.Operator == EqualConditionOperator.IsEqual);
+			var withNotEqualOperator = conditions.FirstOrDefault(c => c.Operator == EqualConditionOperator.IsNotEqual);
 
 			// Without both an "is" and an "is not" condition, nothing can contradict, so the group
 			// does not exclude itself.
@@ -59,40 +59,40 @@ namespace Tallarel.Helpdesk.RestModelConverters.ServiceLevelAgreements
 			// First() cannot fail here, because GroupBy never yields an empty group.
 			switch (conditionGroup.First().ConditionType)
 			{
-				case MetricConditionType.PriorityCondition:
+				case MetricConditionType.TicketPriority:
 					// Cast throws InvalidCastException if a condition's runtime type does not
 					// match its ConditionType.
 					var priorityCondition = conditionGroup.Cast<PriorityMetricCondition>();
 					return !AreMultipleSameOperatorConditions(priorityCondition) 
 						&& !AreConditionsExcludingItSelf(priorityCondition);
 
-				case MetricConditionType.CategoryCondition:
+				case MetricConditionType.TicketCategory:
 					var categoryCondition = conditionGroup.Cast<CategoryMetricCondition>();
 					return !AreMultipleSameOperatorConditions(categoryCondition) 
 						&& !AreConditionsExcludingItSelf(categoryCondition);
 
-				case MetricConditionType.RequestorCondition:
+				case MetricConditionType.TicketRequester:
 					var requestorCondition = conditionGroup.Cast<RequestorMetricCondition>();
 					return !AreMultipleSameOperatorConditions(requestorCondition) 
 						&& !AreConditionsExcludingItSelf(requestorCondition);
 
-				case MetricConditionType.AssigneeCondition:
+				case MetricConditionType.TicketAssignee:
 					var assigneeCondition = conditionGroup.Cast<AssigneeMetricCondition>();
 					return !AreMultipleSameOperatorConditions(assigneeCondition) 
 						&& !AreConditionsExcludingItSelf(assigneeCondition);
 
-				case MetricConditionType.SourceCondition:
+				case MetricConditionType.TicketSource:
 					var sourceCondition = conditionGroup.Cast<SourceMetricCondition>();
 					// Source conditions are checked only for repeated operators, not for values
 					// that exclude each other.
 					return !sourceCondition.GroupBy(c => c.Operator).All(gr => gr.Count() > 1);
 
-				case MetricConditionType.RequestorGroupCondition:
+				case MetricConditionType.TicketRequesterGroup:
 					var requestorGroupCondition = conditionGroup.Cast<RequestorGroupMetricCondition>();
 					return !AreMultipleSameOperatorConditions(requestorGroupCondition) 
 						&& !AreConditionsExcludingItSelf(requestorGroupCondition);
 
-				case MetricConditionType.AssigneeGroupCondition:
+				case MetricConditionType.TicketAssigneeGroup:
 					var assigneeGroupCondition = conditionGroup.Cast<AssigneeGroupMetricCondition>();
 					return !AreMultipleSameOperatorConditions(assigneeGroupCondition)
 						&& !AreConditionsExcludingItSelf(assigneeGroupCondition);

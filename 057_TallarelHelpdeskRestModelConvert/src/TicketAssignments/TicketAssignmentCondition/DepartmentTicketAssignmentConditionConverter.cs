@@ -29,8 +29,8 @@ namespace Tallarel.Helpdesk.RestModelConverters.TicketAssignments.TicketAssignme
             List<Department> departments = null;
 
             // For any other operator, Departments stays null and Arguments are ignored.
-            if (ticketAssignmentModel.Operator == TicketAssignmentDepartmentCondition.AssignedToADepartment ||
-                       ticketAssignmentModel.Operator == TicketAssignmentDepartmentCondition.NotAssignedToADepartment)
+            if (ticketAssignmentModel.Operator == TicketAssignmentDepartmentCondition.IsSetAndEqual ||
+                       ticketAssignmentModel.Operator == TicketAssignmentDepartmentCondition.IsNotSetOrSetAndEqual)
             {
                 var ids = new List<int>();
 

@@ -36,14 +36,14 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
 
             switch (trigger)
             {
-                case AutomationTrigger.Creation:
+                case AutomationTrigger.AfterCreation:
                     // Creation has its own operator enum; Schedule and Update share
                     // ApprovalPathOperator. Only Update yields a "changed" condition.
                     return new ApprovalPathCondition((ApprovalPathOperatorForCreation)Enum.Parse(typeof(ApprovalPathOperatorForCreation), @operator, true),
                         approver);
-                case AutomationTrigger.Schedule:
+                case AutomationTrigger.OnSchedule:
                     return new ApprovalPathCondition((ApprovalPathOperator)Enum.Parse(typeof(ApprovalPathOperator), @operator, true), approver);
-                case AutomationTrigger.Update:
+                case AutomationTrigger.AfterUpdate:
                     return new ApprovalPathChangedCondition((ApprovalPathOperator)Enum.Parse(typeof(ApprovalPathOperator), @operator, true), 
                         approver);
                 default:

@@ -16,7 +16,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
             _userService = userService;
         }
 
-        /// <param name="argument">Can be empty (unset) if trigger is AutomationTrigger.OnUpdate</param>
+        /// <param name="argument">Can be empty (unset) if trigger is AutomationTrigger.AfterUpdate</param>
         public AutomationCondition Create(AutomationTrigger trigger, string @operator, string argument)
         {
             // Stays null when the argument is null or empty, which an update condition uses to
@@ -34,11 +34,11 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
 
             switch (trigger)
             {
-                case AutomationTrigger.OnCreate:
+                case AutomationTrigger.AfterCreation:
                 case AutomationTrigger.OnSchedule:
                     return new AssigneeCondition((FullOperatorIs)Enum.Parse(typeof(FullOperatorIs), @operator, true), user);
 
-                case AutomationTrigger.OnUpdate:
+                case AutomationTrigger.AfterUpdate:
                     return new AssigneeChangedCondition((FullChangedWithSetOperator)Enum.Parse(typeof(FullChangedWithSetOperator), @operator, true), user);
 
                 default:

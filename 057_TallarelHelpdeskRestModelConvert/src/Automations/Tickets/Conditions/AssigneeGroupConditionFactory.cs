@@ -30,10 +30,10 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
             // "changed" variant.
             switch (trigger)
             {
-                case AutomationTrigger.Creation:
-                case AutomationTrigger.Schedule:
+                case AutomationTrigger.AfterCreation:
+                case AutomationTrigger.OnSchedule:
                     return new AssigneeGroupCondition((OperatorIsInGroup)Enum.Parse(typeof(OperatorIsInGroup), @operator, true), startGroup);
-                case AutomationTrigger.Update:
+                case AutomationTrigger.AfterUpdate:
                     return new AssigneeGroupChangedCondition((OperatorIsInGroup)Enum.Parse(typeof(OperatorIsInGroup), @operator, true),
                         startGroup);
                 default:

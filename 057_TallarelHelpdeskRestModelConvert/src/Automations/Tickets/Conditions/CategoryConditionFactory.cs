@@ -30,11 +30,11 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
             {
                 // The Update trigger uses a different operator enum, so a name valid for Creation
                 // or Schedule may fail to parse under Update.
-                case AutomationTrigger.Schedule:
-                case AutomationTrigger.Creation:
+                case AutomationTrigger.OnSchedule:
+                case AutomationTrigger.AfterCreation:
                     return new CategoryCondition((DefaultOperatorIs)Enum.Parse(typeof(DefaultOperatorIs), @operator, true),
                                                  category);
-                case AutomationTrigger.Update:
+                case AutomationTrigger.AfterUpdate:
                     return new CategoryChangedCondition((FullChangedWithDefaultOperator)Enum.Parse(typeof(FullChangedWithDefaultOperator), @operator, true),
                                            category);
                 default:

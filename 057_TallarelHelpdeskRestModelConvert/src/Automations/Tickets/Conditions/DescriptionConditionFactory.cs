@@ -15,12 +15,12 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
         {
             switch (trigger)
             {
-                case AutomationTrigger.Creation:
-                case AutomationTrigger.Schedule:
+                case AutomationTrigger.AfterCreation:
+                case AutomationTrigger.OnSchedule:
                     return new DescriptionCondition((ContainsOperator)Enum.Parse(typeof(ContainsOperator), @operator, true),
                         argument);
                 // Update falls through to default and always throws NotSupportedException.
-                case AutomationTrigger.Update:
+                case AutomationTrigger.AfterUpdate:
                 default:
                     throw new NotSupportedException();
             }

@@ -16,7 +16,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
     /// </summary>
     internal interface ISingleConditionFactory<in TArgument> : ISingleConditionFactory
     {
-        /// <param name="argument">Can be null/empty if trigger is AutomationTrigger.OnUpdate</param>
+        /// <param name="argument">Can be null/empty if trigger is AutomationTrigger.AfterUpdate</param>
         AutomationCondition Create(AutomationTrigger trigger, string @operator, TArgument argument);
     }
 }

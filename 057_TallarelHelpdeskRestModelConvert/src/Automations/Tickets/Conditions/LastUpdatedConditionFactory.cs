@@ -15,11 +15,11 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
         {
             switch (trigger)
             {
-                case AutomationTrigger.Schedule:
+                case AutomationTrigger.OnSchedule:
                     return new LastUpdatedCondition((ScheduleTimeOperator)Enum.Parse(typeof(ScheduleTimeOperator), @operator, true),
                         int.Parse(argument));
-                case AutomationTrigger.Creation:
-                case AutomationTrigger.Update:
+                case AutomationTrigger.AfterCreation:
+                case AutomationTrigger.AfterUpdate:
                 default:
                     throw new NotSupportedException();
             }

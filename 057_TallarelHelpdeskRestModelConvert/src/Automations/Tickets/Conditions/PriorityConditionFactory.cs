@@ -29,11 +29,11 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
             {
                 // Creation and Schedule compare with ComparisionOperator. Update uses a wider enum
                 // that also covers changed and default operators.
-                case AutomationTrigger.Creation:
-                case AutomationTrigger.Schedule:
+                case AutomationTrigger.AfterCreation:
+                case AutomationTrigger.OnSchedule:
                     return new PriorityCondition(
                         (ComparisionOperator) Enum.Parse(typeof(ComparisionOperator), @operator, true), priority);
-                case AutomationTrigger.Update:
+                case AutomationTrigger.AfterUpdate:
                     return new PriorityChangedCondition((FullChangedWithDefaultAndComparisionOperator)Enum.Parse(typeof(FullChangedWithDefaultAndComparisionOperator), @operator, true),
                         priority);
                 default:

@@ -12,11 +12,11 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
         {
             switch (trigger)
             {
-                case AutomationTrigger.Update:
+                case AutomationTrigger.AfterUpdate:
                     return new PublicCommentAddedCondition((AddedOperator)Enum.Parse(typeof(AddedOperator), @operator, true),
                         argument != null ? (UserRoleHd?)Enum.Parse(typeof(UserRoleHd), argument, true) : null);
-                case AutomationTrigger.Creation:
-                case AutomationTrigger.Schedule:
+                case AutomationTrigger.AfterCreation:
+                case AutomationTrigger.OnSchedule:
                 default:
                     throw new NotSupportedException();
             }

@@ -28,12 +28,12 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
 
             switch (trigger)
             {
-                case AutomationTrigger.Creation:
-                case AutomationTrigger.Schedule:
+                case AutomationTrigger.AfterCreation:
+                case AutomationTrigger.OnSchedule:
                     return new RelatedDeviceCondition((FullOperatorIs)Enum.Parse(typeof(FullOperatorIs), @operator, true),
                                                       device);
                 // Update uses FullChangedWithSetOperator; the other triggers use FullOperatorIs.
-                case AutomationTrigger.Update:
+                case AutomationTrigger.AfterUpdate:
                     return new RelatedDeviceChangedCondition((FullChangedWithSetOperator)Enum.Parse(typeof(FullChangedWithSetOperator), @operator, true),
                         device);
                 default:

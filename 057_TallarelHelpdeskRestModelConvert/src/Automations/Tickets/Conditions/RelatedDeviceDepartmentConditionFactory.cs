@@ -28,11 +28,11 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
 
             switch (trigger)
             {
-                case AutomationTrigger.Creation:
-                case AutomationTrigger.Schedule:
+                case AutomationTrigger.AfterCreation:
+                case AutomationTrigger.OnSchedule:
                     return new RelatedDeviceDepartmentCondition((FullOperatorIs)Enum.Parse(typeof(FullOperatorIs), @operator, true), department);
                 // Update falls through to default and always throws NotSupportedException.
-                case AutomationTrigger.Update:
+                case AutomationTrigger.AfterUpdate:
                 default:
                     throw new NotSupportedException();
             }

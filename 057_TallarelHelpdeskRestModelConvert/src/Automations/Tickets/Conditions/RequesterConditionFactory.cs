@@ -28,10 +28,10 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
             {
                 // Schedule and Creation share FullOperatorIs. Update parses
                 // FullChangedWithSetOperator, so operator names differ by trigger.
-                case AutomationTrigger.Schedule:
-                case AutomationTrigger.Creation:
+                case AutomationTrigger.OnSchedule:
+                case AutomationTrigger.AfterCreation:
                     return new RequesterCondition((FullOperatorIs)Enum.Parse(typeof(FullOperatorIs), @operator, true), user);
-                case AutomationTrigger.Update:
+                case AutomationTrigger.AfterUpdate:
                     return new RequesterChangedCondition((FullChangedWithSetOperator)Enum.Parse(typeof(FullChangedWithSetOperator), @operator, true), user);
                 default:
                     throw new NotSupportedException();

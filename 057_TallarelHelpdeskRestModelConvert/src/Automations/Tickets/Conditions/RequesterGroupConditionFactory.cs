@@ -30,10 +30,10 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
             // Every trigger parses OperatorIsInGroup; only the condition class differs for Update.
             switch (trigger)
             {
-                case AutomationTrigger.Creation:
-                case AutomationTrigger.Schedule:
+                case AutomationTrigger.AfterCreation:
+                case AutomationTrigger.OnSchedule:
                     return new RequesterGroupCondition((OperatorIsInGroup)Enum.Parse(typeof(OperatorIsInGroup), @operator, true), requesterGroup);
-                case AutomationTrigger.Update:
+                case AutomationTrigger.AfterUpdate:
                     return new RequesterGroupChangedCondition((OperatorIsInGroup)Enum.Parse(typeof(OperatorIsInGroup), @operator, true),
                         requesterGroup);
                 default:

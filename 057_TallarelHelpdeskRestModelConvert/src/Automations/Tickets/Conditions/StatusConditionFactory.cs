@@ -13,19 +13,19 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
     /// </summary>
     public class StatusConditionFactory : ISingleConditionFactory<string>
     {
-        /// <param name="argument">Can be null if trigger is AutomationTrigger.OnUpdate</param>
+        /// <param name="argument">Can be null if trigger is AutomationTrigger.AfterUpdate</param>
         public AutomationCondition Create(AutomationTrigger trigger, string @operator, string argument)
         {
             switch (trigger)
             {
-                case AutomationTrigger.OnUpdate:
+                case AutomationTrigger.AfterUpdate:
                     var updateOperator = (FullChangedWithIsOperator)Enum.Parse(typeof(FullChangedWithIsOperator), @operator, true);
                     // A null argument becomes a null status, so an update condition can match a
                     // change without naming the status; a non-null unknown name throws.
                     var ticketStatus = argument != null ? (TicketStatus?)Enum.Parse(typeof(TicketStatus), argument, true) : (TicketStatus?)null;
                     return new StatusChangedCondition(updateOperator, ticketStatus);
 
-                case AutomationTrigger.OnCreate:
+                case AutomationTrigger.AfterCreation:
                     return new StatusCondition(
                         (Operator)Enum.Parse(typeof(Operator), @operator, true),
                         (TicketStatus)Enum.Parse(typeof(TicketStatus), argument, true));

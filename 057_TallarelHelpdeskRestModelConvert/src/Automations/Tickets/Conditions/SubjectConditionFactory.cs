@@ -15,13 +15,13 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
         {
             switch (trigger)
             {
-                case AutomationTrigger.OnCreate:
+                case AutomationTrigger.AfterCreation:
                 case AutomationTrigger.OnSchedule:
                     // The subject text is passed through unparsed; only the operator name is
                     // checked.
                     return new SubjectCondition((ContainsOperator)Enum.Parse(typeof(ContainsOperator), @operator, true), argument);
 
-                case AutomationTrigger.OnUpdate:
+                case AutomationTrigger.AfterUpdate:
                     return new SubjectChangedCondition((SimpleChangedWithContainsOperator)Enum.Parse(typeof(SimpleChangedWithContainsOperator), @operator, true), argument);
 
                 default:

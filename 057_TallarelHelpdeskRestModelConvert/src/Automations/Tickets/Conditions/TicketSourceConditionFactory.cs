@@ -14,13 +14,13 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
         {
             switch (trigger)
             {
-                case AutomationTrigger.OnCreate:
+                case AutomationTrigger.AfterCreation:
                 case AutomationTrigger.OnSchedule:
                     // Create, schedule and update all parse the same operator enum; only the
                     // condition type differs.
                     return new TicketSourceCondition((TicketFromMailSourceOperator)Enum.Parse(typeof(TicketFromMailSourceOperator), @operator, true), argument);
 
-                case AutomationTrigger.OnUpdate:
+                case AutomationTrigger.AfterUpdate:
                     return new TicketSourceChangedCondition((TicketFromMailSourceOperator)Enum.Parse(typeof(TicketFromMailSourceOperator), @operator, true), argument);
 
                 default:

@@ -17,11 +17,11 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
         {
             switch (trigger)
             {
-                case AutomationTrigger.OnUpdate:
+                case AutomationTrigger.AfterUpdate:
                     return new UserRoleOnUpdateCondition(
                         (Operator)Enum.Parse(typeof(Operator), @operator, true),
                         (UserRoleHd)Enum.Parse(typeof(UserRoleHd), argument, true));
-                case AutomationTrigger.OnCreate:
+                case AutomationTrigger.AfterCreation:
                 case AutomationTrigger.OnSchedule:
                 default:
                     throw new NotSupportedException();

@@ -15,14 +15,14 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
         {
             switch (trigger)
             {
-                case AutomationTrigger.OnUpdate:
+                case AutomationTrigger.AfterUpdate:
                 {
                     var ticketRoleOperator = (OperatorIsTicketRole)Enum.Parse(typeof(OperatorIsTicketRole), @operator, true);
                     var ticketRole = (UserTicketRole)Enum.Parse(typeof(UserTicketRole), argument, true);
                     return new UserTicketRoleCondition(ticketRoleOperator, ticketRole);
                 }
 
-                case AutomationTrigger.OnCreate:
+                case AutomationTrigger.AfterCreation:
                 case AutomationTrigger.OnSchedule:
                 default:
                     throw new ArgumentOutOfRangeException(nameof(trigger), trigger, null);
