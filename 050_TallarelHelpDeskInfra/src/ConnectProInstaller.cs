@@ -18,7 +18,6 @@ using Tallarel.HelpDesk.CQHandle;
 using Tallarel.HelpDesk.Domain.DomainEvents.Settings;
 using Tallarel.HelpDesk.Domain.Model.EventBus;
 using Tallarel.HelpDesk.Handle.ConnectPro;
-using Tallarel.HelpDesk.Handle.DomainEvents.Settings;
 using Tallarel.nVision.Web.DomainCore.Host;
 using Tallarel.HelpDesk.Infra.Chat;
 using Tallarel.HelpDesk.Infra.EventBus;

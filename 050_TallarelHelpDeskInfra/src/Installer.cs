@@ -14,7 +14,6 @@ using Tallarel.Core.Infra.Schedule.Registration;
 using Tallarel.Helpdesk.DataContext.DataInitializer;
 using Tallarel.HelpDesk.Domain.DomainEvents.Settings;
 using Tallarel.HelpDesk.Domain.Model.EventBus;
-using Tallarel.HelpDesk.Handle.DomainEvents.Settings;
 using Tallarel.nVision.Web.DomainCore.Host;
 using Tallarel.HelpDesk.Infra.Chat;
 using Tallarel.HelpDesk.Infra.EventBus;
@@ -35,8 +34,6 @@ namespace Tallarel.HelpDesk.Infra
    using Tallarel.HelpDesk.CQHandle;
 
     using global::Castle.MicroKernel.SubSystems.Configuration;
-    using Handle.Decorators;
-    using HelpDesk.Handle.Decorators.Auth;
 
     /// <summary>
     /// Installer class.

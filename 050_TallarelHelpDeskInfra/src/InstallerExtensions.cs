@@ -15,7 +15,6 @@ using Tallarel.Core.Infra.Schedule.Registration;
 using Tallarel.Helpdesk.DataContext.DataInitializer;
 using Tallarel.HelpDesk.Domain.DomainEvents.Settings;
 using Tallarel.HelpDesk.Domain.Model.EventBus;
-using Tallarel.HelpDesk.Handle.DomainEvents.Settings;
 using Tallarel.nVision.Web.DomainCore.Host;
 using Tallarel.HelpDesk.Infra.Chat;
 using Tallarel.HelpDesk.Infra.EventBus;
