@@ -13,11 +13,11 @@ using Tallarel.Core.Infra.Schedule.Decorators;
 using Tallarel.Core.Infra.Schedule.Decorators.Validation;
 using Tallarel.Core.Infra.Schedule.Registration;
 using Tallarel.Core.Infra.Services.RemoteControl.Session.Registration;
-using Tallarel.Helpdesk.DataContext.DataInitializer;
+// using Tallarel.Helpdesk.DataContext.DataInitializer; (075's data initializers are not in the build yet)
 using Tallarel.HelpDesk.CQHandle;
 using Tallarel.HelpDesk.Domain.DomainEvents.Settings;
 using Tallarel.HelpDesk.Domain.Model.EventBus;
-using Tallarel.HelpDesk.Handle.ConnectPro;
+// using Tallarel.HelpDesk.Handle.ConnectPro; (048's handler is not in the build yet)
 using Tallarel.nVision.Web.DomainCore.Host;
 using Tallarel.HelpDesk.Infra.Chat;
 using Tallarel.HelpDesk.Infra.EventBus;
@@ -62,10 +62,10 @@ namespace Tallarel.HelpDesk.Infra
 
             // The complaint room startup initializer is registered only in this installer, not in
             // Installer.
-            container.RegisterStartupInitializer<ComplaintRoomStartupInitializer>();
+            // no file holds it yet: container.RegisterStartupInitializer<ComplaintRoomStartupInitializer>();
                       
             // ConnectPro uses its own data initializer in place of HelpdeskDbInitializer.
-            container.RegisterDataInitializer<ConnectProDataInitializer>();
+            // not in the build yet (075): container.RegisterDataInitializer<ConnectProDataInitializer>();
 
             // Exposes IConnectProModule as a courier module. The courier handlers listed in
             // ConnectProHandlersHostBootstrapper run alongside it.

@@ -12,7 +12,6 @@ using Tallarel.Core.Infra.EventBus.Registration;
 using Tallarel.Core.Infra.Schedule.Decorators;
 using Tallarel.Core.Infra.Schedule.Decorators.Validation;
 using Tallarel.Core.Infra.Schedule.Registration;
-using Tallarel.Helpdesk.DataContext.DataInitializer;
 using Tallarel.HelpDesk.Domain.DomainEvents.Settings;
 using Tallarel.HelpDesk.Domain.Model.EventBus;
 using Tallarel.nVision.Web.DomainCore.Host;

@@ -52,7 +52,7 @@ namespace Tallarel.HelpDesk.Infra.Chat
         /// A new array is built on every read. The order of the entries is the order in which
         /// handlers run for an event.
         /// </summary>
-        public IEnumerable<HandlerRegistration<ChatEventsHandlerGroups>> HandlersRegistrations => new[] {
+        public IEnumerable<HandlerRegistration<ChatEventsHandlerGroups>> HandlersRegistrations => new HandlerRegistration<ChatEventsHandlerGroups>[] {
             new ChatEventHandlerRegistration<NotifyViaSignalROnUserStatusChanged>(),
             new ChatEventHandlerRegistration<NotifyViaSignalRUserIsTyping>(),
             new ChatEventHandlerRegistration<NotifyViaSignalROnNewMessageAdded>(),

@@ -3,18 +3,14 @@ using Tallarel.Core.Domain.Interface.SignalR;
 using Tallarel.Core.Infra.Schedule;
 using Tallarel.HelpDesk.Domain.DomainEvents.Settings;
 using Tallarel.HelpDesk.Domain.Model.EventBus;
-using Tallarel.HelpDesk.Handle.ConnectPro;
-using HelpDesk.Domain.DomainEvents.Messages;
+// using Tallarel.HelpDesk.Handle.ConnectPro; (048's handler is not in the build yet)
 using Tallarel.HelpDesk.Handle.DomainEvents.Settings;
-using Tallarel.HelpDesk.Handle.Messages;
-using Tallarel.HelpDesk.Handle.Services.DemoSessionCloseChecker;
 using Tallarel.Helpdesk.Handlers.Messages;
 using Tallarel.Helpdesk.Handlers.Notifications;
 using Tallarel.Helpdesk.Handlers.RoomMembers;
 using Tallarel.Helpdesk.Handlers.RoomMessages;
 using Tallarel.Helpdesk.Handlers.Rooms;
 using Tallarel.Helpdesk.Handlers.Users;
-using Tallarel.HelpDesk.Handle.Services.OverdueTickets;
 using Tallarel.Core.Domain.Interface.Notification;
 using Tallarel.Core.Infra.EventBus;
 using Castle.Windsor;
@@ -22,19 +18,16 @@ using Castle.MicroKernel.Registration;
 using Castle.MicroKernel.Lifestyle;
 using NLog;
 using Tallarel.HelpDesk.Domain;
-using Tallarel.HelpDesk.Handle.TicketHistories;
-using Tallarel.Helpdesk.Handlers.FileStreams;
+// not in the build yet (116): using Tallarel.Helpdesk.Handlers.FileStreams;
 
 namespace Tallarel.HelpDesk.Infra.EventBus
 {
     using Tallarel.Core.Domain;
     using Tallarel.Core.Domain.Interface.Process;
-    using Tallarel.Common.Module;
     using global::Castle.Core;
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using nVision.Authentication.CoreContext.Configuration;
     using global::Castle.MicroKernel.Lifestyle;
 
     /// <summary>
@@ -65,50 +58,50 @@ namespace Tallarel.HelpDesk.Infra.EventBus
         /// </summary>
         public IEnumerable<Tallarel.Core.Infra.EventBus.Registration.HandlerRegistration<HandlerGroup>> HandlersRegistrations => new HandlerRegistration[]
             {
-                new HandlerRegistration(typeof(SetUserIsIssueOnMessageAddedToRoom)),
-                new HandlerRegistration(typeof(AddComplaintRoomOnUserAdded)),
-                new HandlerRegistration(typeof(ManageComplaintRoomOnUserRoleChanged)),
-                new HandlerRegistration(typeof(RemoveComplaintRoomOnUserRemoved)),
-                new HandlerRegistration(typeof(RemoveComplaintRoomOnUserAccountMerged)),
-                new HandlerRegistration(typeof(SyncComplaintRoomTitleOnUserUpdated)),
+                // not in the build yet: new HandlerRegistration(typeof(SetUserIsIssueOnMessageAddedToRoom)),
+                // not in the build yet: new HandlerRegistration(typeof(AddComplaintRoomOnUserAdded)),
+                // not in the build yet: new HandlerRegistration(typeof(ManageComplaintRoomOnUserRoleChanged)),
+                // not in the build yet: new HandlerRegistration(typeof(RemoveComplaintRoomOnUserRemoved)),
+                // not in the build yet: new HandlerRegistration(typeof(RemoveComplaintRoomOnUserAccountMerged)),
+                // not in the build yet: new HandlerRegistration(typeof(SyncComplaintRoomTitleOnUserUpdated)),
                 new HandlerRegistration<SettingsValueChangedEventHandler, SettingsValueChanged>(),
 
 
                 // BASIC
                 new HandlerRegistration(typeof(UpdateUserStatusesOnUsersRefreshed)),
-                new HandlerRegistration(typeof(UpdateUserStatusesOnNVisionDisconnected)),
+                // not in the build yet: new HandlerRegistration(typeof(UpdateUserStatusesOnNVisionDisconnected)),
                 //// Notification
-                new HandlerRegistration(typeof(NotifyViaSignalROnUserAdded), HandlerGroup.Notification),
-                new HandlerRegistration(typeof(NotifyViaSignalROnUserUpdated), HandlerGroup.Notification),
-                new HandlerRegistration(typeof(NotifyViaSignalROnRoomAdded), HandlerGroup.Notification),
-                new HandlerRegistration(typeof(NotifyViaSignalROnRoomMemberAdded), HandlerGroup.Notification),
-                new HandlerRegistration(typeof(CreateFileTransferMessageOnStartFileTransfer)),
-                new HandlerRegistration(typeof(NotifyViaSignalROnFileStreamUpdated), HandlerGroup.Notification),
+                new HandlerRegistration(typeof(NotifyViaSignalROnUserAdded), HandlerGroup.Notifications),
+                new HandlerRegistration(typeof(NotifyViaSignalROnUserUpdated), HandlerGroup.Notifications),
+                new HandlerRegistration(typeof(NotifyViaSignalROnRoomAdded), HandlerGroup.Notifications),
+                new HandlerRegistration(typeof(NotifyViaSignalROnRoomMemberAdded), HandlerGroup.Notifications),
+                // not in the build yet: new HandlerRegistration(typeof(CreateFileTransferMessageOnStartFileTransfer)),
+                // not in the build yet: new HandlerRegistration(typeof(NotifyViaSignalROnFileStreamUpdated), HandlerGroup.Notifications),
 
                 new HandlerRegistration(typeof(CreatePrivateConversationStatusOnNewMessageAdded)),
 
                 // chat rooms
-                new HandlerRegistration(typeof(CreateRoomConversationStatusOnRequestForConnectPro)),
-                new HandlerRegistration(typeof(CreateRoomConversationStatusOnMessageAddedToRoomForConnectPro)),
+                // not in the build yet: new HandlerRegistration(typeof(CreateRoomConversationStatusOnRequestForConnectPro)),
+                // not in the build yet: new HandlerRegistration(typeof(CreateRoomConversationStatusOnMessageAddedToRoomForConnectPro)),
                 // remove user from chat rooms
-                new HandlerRegistration(typeof(MarkAllMessagesAsReadOnUserRemoved)),
-                new HandlerRegistration(typeof(MarkPrevMessageAsReadOnPrivateMessageRead)),
-                new HandlerRegistration(typeof(MarkPrevMessageAsReadOnRoomMessageRead)),
-            new HandlerRegistration(typeof(RemoveUserFromChatRoomsOnUserRemoved)),
+                // not in the build yet: new HandlerRegistration(typeof(MarkAllMessagesAsReadOnUserRemoved)),
+                // not in the build yet: new HandlerRegistration(typeof(MarkPrevMessageAsReadOnPrivateMessageRead)),
+                // not in the build yet: new HandlerRegistration(typeof(MarkPrevMessageAsReadOnRoomMessageRead)),
+            // not in the build yet: new HandlerRegistration(typeof(RemoveUserFromChatRoomsOnUserRemoved)),
 
             //Notificationss
-            new HandlerRegistration(typeof(NotifyViaSignalROnNotificationAdded),HandlerGroup.AdminAndUser),
-            new HandlerRegistration(typeof(NotifyViaSignalROnNotificationRead), HandlerGroup.AdminAndUser),
-            new HandlerRegistration(typeof(NotifyViaSignalROnNotificationNotRead), HandlerGroup.AdminAndUser),
-            new HandlerRegistration(typeof(NotifyViaCourierOnNotificationAdded), HandlerGroup.AdminAndUser),
-            new HandlerRegistration(typeof(NotifyViaCourierOnNotificationRead), HandlerGroup.AdminAndUser),
+            // not in the build yet: new HandlerRegistration(typeof(NotifyViaSignalROnNotificationAdded),HandlerGroup.AdminAndUser),
+            // not in the build yet: new HandlerRegistration(typeof(NotifyViaSignalROnNotificationRead), HandlerGroup.AdminAndUser),
+            // not in the build yet: new HandlerRegistration(typeof(NotifyViaSignalROnNotificationNotRead), HandlerGroup.AdminAndUser),
+            // not in the build yet: new HandlerRegistration(typeof(NotifyViaCourierOnNotificationAdded), HandlerGroup.AdminAndUser),
+            // not in the build yet: new HandlerRegistration(typeof(NotifyViaCourierOnNotificationRead), HandlerGroup.AdminAndUser),
             new HandlerRegistration(typeof(NotifyViaCourierOnTicketRemoved), HandlerGroup.AdminAndUser),
 
             //Messages
             new HandlerRegistration(typeof(NotifyViaCourierOnNewMessageAdded), HandlerGroup.AdminAndUser),
             new HandlerRegistration(typeof(NotifyViaCourierOnMessageRead), HandlerGroup.AdminAndUser),
             new HandlerRegistration(typeof(NotifyViaCourierOnRoomMessageRead), HandlerGroup.AdminAndUser),
-            new HandlerRegistration(typeof(NotifyViaCourierOnRoomUpdated), HandlerGroup.AdminAndUser),
+            // not in the build yet: new HandlerRegistration(typeof(NotifyViaCourierOnRoomUpdated), HandlerGroup.AdminAndUser),
             };
 
         /// <summary>

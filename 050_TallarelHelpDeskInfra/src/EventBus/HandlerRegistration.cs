@@ -5,32 +5,18 @@ using Tallarel.HelpDesk.Domain.DomainEvents.FileStreams;
 using Tallarel.HelpDesk.Domain.DomainEvents.Settings;
 using Tallarel.HelpDesk.Domain.DomainEvents.TicketHistories;
 using Tallarel.HelpDesk.Domain.Model.EventBus;
-using Tallarel.HelpDesk.Handle.ConnectPro;
-using HelpDesk.Domain.DomainEvents.Messages;
-using Tallarel.HelpDesk.Handle.DomainEvents.Settings;
-using Tallarel.HelpDesk.Handle.FileStreams;
-using Tallarel.HelpDesk.Handle.Messages;
-using Tallarel.HelpDesk.Handle.Services.DemoSessionCloseChecker;
-using Tallarel.HelpDesk.Handle.TicketHistories;
-using Tallarel.Helpdesk.Handlers.FileStreams;
+// not in the build yet (116): using Tallarel.Helpdesk.Handlers.FileStreams;
 using Tallarel.Helpdesk.Handlers.Messages;
 using Tallarel.Helpdesk.Handlers.Notifications;
 using Tallarel.Helpdesk.Handlers.RoomMessages;
 using Tallarel.Helpdesk.Handlers.Rooms;
 using Tallarel.Helpdesk.Handlers.Users;
-using HelpDesk.Domain.DomainEvents.Notifications;
-using HelpDesk.Domain.DomainEvents.RoomMembers;
-using HelpDesk.Domain.DomainEvents.RoomMessages;
-using HelpDesk.Domain.DomainEvents.Rooms;
-using HelpDesk.Domain.DomainEvents.Users;
-using Tallarel.HelpDesk.Handle.DomainEvents.Users;
 using Tallarel.Core.Domain.Interface.Notification;
 
 namespace Tallarel.HelpDesk.Infra.EventBus
 {
     using System;
     using Tallarel.Core.Domain.Interface.Process;
-    using Tallarel.Common.Module;
 
     /// <summary>
     /// Binds the core registration to this service's HandlerGroup, so lists can be typed with it

@@ -20,5 +20,6 @@ namespace Tallarel.HelpDesk.Domain.Model.EventBus
         /// </summary>
         ServiceLevelAgreement = 7,
         Chat = 8,
+        AdminAndUser = 9,
     }
 }
