@@ -1,6 +1,7 @@
 using Tallarel.Courier;
-using Tallarel.Helpdesk.Chat.Users;
-using Tallarel.Helpdesk.Settings;
+using Tallarel.Core.Domain.Interface.Courier.Modules;
+using Tallarel.Core.Domain.Model.Courier.Settings;
+using Tallarel.HelpDesk.Domain.Interface.Chat;
 using Tallarel.Helpdesk.UnitOfWork;
 using Tallarel.Helpdesk.Users.LocalUserCache;
 
