@@ -42,7 +42,7 @@ namespace Tallarel.HelpDesk.App.Service.Automation
                         return t => t.Priority.Id == ((TicketPriorityFilter) filter).Priority.Id;
                     case TicketFilterType.Assignee:
                         return t => t.Assignee.Id == ((TicketAssigneeFilter) filter).Assignee.Id;
-                    case TicketFilterType.CreationDate:
+                    case TicketFilterType.Date:
                         return GetFilterFunc((TicketDateFilter) (object) filter);
                 }
             }
