@@ -2,6 +2,7 @@ using Tallarel.Helpdesk.DomainCore.Secure;
 using Tallarel.HelpDesk.App.Service.Tickets.Builder.TicketDescriptionBuilders;
 using Tallarel.HelpDesk.App.Service.Tickets.Builder.TicketDescriptionBuilders.Html.AutoContentRemovers;
 using Tallarel.HelpDesk.App.Service.Tickets.Builder.TicketDescriptionBuilders.Html.Sanitizer;
+using Tallarel.HelpDesk.Domain.Handlers.Courier.Email;
 using Tallarel.HelpDesk.Domain.Interface.Tickets.Builder;
 using Castle.MicroKernel.Registration;
 using Castle.Windsor;
@@ -18,6 +19,9 @@ namespace Tallarel.HelpDesk.App.Service.Tickets.Builder
             container.Register(
                 Component.For<ITicketFromEmailBuilder>()
                     .ImplementedBy<TicketFromEmailBuilder>()
+                    .LifestyleScoped(),
+                Component.For<IIncomingEmailCourierHandler>()
+                    .ImplementedBy<IncomingEmailCourierHandler>()
                     .LifestyleScoped(),
                 Component.For<IWithFormattingSanitizer>().ImplementedBy<WithFormattingSanitizer>()
                     .LifestyleTransient(),

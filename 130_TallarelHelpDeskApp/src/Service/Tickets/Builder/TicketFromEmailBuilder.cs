@@ -32,7 +32,7 @@ namespace Tallarel.HelpDesk.App.Service.Tickets.Builder
     /// <summary>
     /// Creates tickets, follow-up tickets and comments from incoming e-mail; each public entry
     /// point sets the origin context first, so everything built afterwards is attributed to the
-    /// sender as a system origin.
+    /// sender as a user origin.
     /// </summary>
     internal class TicketFromEmailBuilder : ITicketFromEmailBuilder
     {
@@ -120,7 +120,7 @@ namespace Tallarel.HelpDesk.App.Service.Tickets.Builder
             // to the repository before it is linked.
             _ticketLinkService.Add(new TicketLink(
                 _originContext.Origin.User,
-                TicketLinkType.AddedFromEmail,
+                TicketLinkType.Continuation,
                 ticket,
                 followUpTicket));
 
@@ -325,7 +325,7 @@ namespace Tallarel.HelpDesk.App.Service.Tickets.Builder
 
         private void SetOriginContext(User sender)
         {
-            _originContext.Origin = new Origin(OriginType.System)
+            _originContext.Origin = new Origin(OriginType.User)
             {
                 User = sender
             };

@@ -114,12 +114,12 @@ namespace Tallarel.HelpDesk.App.Service.Utils.Email {
         private void AddEmailStamp(EmailStamp emailStamp) {
             // Inbound stamps must name a sender; outbound ones need no further check.
             switch (emailStamp.Direction) {
-                case EmailStampDirection.Inbound:
+                case EmailStampDirection.Incoming:
                     Require.NotEmpty<ArgumentException<User>>(emailStamp.From,
                         () => new ArgumentException<User>("From User cannot be empty"));
                     _emailDbContext.EmailStamps.Add(emailStamp);
                     break;
-                case EmailStampDirection.Outbound:
+                case EmailStampDirection.Outgoing:
                     _emailDbContext.EmailStamps.Add(emailStamp);
                     break;
                 default:

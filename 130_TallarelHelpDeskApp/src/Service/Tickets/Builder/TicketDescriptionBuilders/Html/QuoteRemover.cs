@@ -82,7 +82,7 @@ namespace Tallarel.HelpDesk.App.Service.Tickets.Builder.TicketDescriptionBuilder
 			// StartsWith.
 			var nodeNoNewLine = textNode.InnerText.Replace("\r\n", " ").Replace("\n", " ").Trim();
 
-			var result = _separators.Any(s => nodeNoNewLine.StartsWith(s))
+			HtmlNode result = _separators.Any(s => nodeNoNewLine.StartsWith(s))
 				? textNode
 				: null;
 
