@@ -21,15 +21,15 @@ namespace Tallarel.Helpdesk.Handlers.CastleWindsor
                 Component.For<ISchedulerFactory>()
                     .UsingFactoryMethod(k => SchedulerFactoryFactory.GetFactory(), false),
                 Classes.FromAssembly(typeof(AutomationsRunner).Assembly)
-                    .InSameNamespaceAs<AutomationsRunner>()
                     .BasedOn<nVision.Web.DomainCore.IExecutable>()
+                    .If(Component.IsInSameNamespaceAs<AutomationsRunner>())
                     .WithServiceSelf()
                     .WithServiceFromInterface(typeof(nVision.Web.DomainCore.IExecutable))
                     .Configure(r => r.Named(r.Implementation.Name))
                     .LifestyleScoped(),
                 Classes.FromAssembly(typeof(MetricOverRunJob).Assembly)
-                    .InSameNamespaceAs<MetricOverRunJob>()
                     .BasedOn<nVision.Web.DomainCore.IExecutable>()
+                    .If(Component.IsInSameNamespaceAs<MetricOverRunJob>())
                     .WithServiceSelf()
                     .WithServiceFromInterface(typeof(nVision.Web.DomainCore.IExecutable))
                     .Configure(r => r.Named(r.Implementation.Name))

@@ -62,7 +62,7 @@ namespace Tallarel.Helpdesk.Handlers.Jobs
             var automations = _automationRepository.Get(new IFilter<Automation>[]
                 {
                     new IsActiveFilter(true),
-                    new AutomationTriggerFilter(new[] { AutomationTrigger.TimeBased })
+                    new AutomationTriggerFilter(new[] { AutomationTrigger.OnSchedule })
                 },
                 new CreationDateOrder(true)).ToList();
 
@@ -205,7 +205,7 @@ namespace Tallarel.Helpdesk.Handlers.Jobs
                     action,
                     automationActionFailed);
 
-                _eventBus.Trigger(new Automations.DomainEvents.AutomationActionFailed(
+                _eventBus.Trigger(new Helpdesk.Automations.DomainEvents.AutomationActionFailed(
                     automationActionRun,
                     target));
 
