@@ -34,7 +34,7 @@ namespace Tallarel.Helpdesk.Search.Filters.Tickets
 			{
 				List<int> displayIds = new List<int>();
 				Expression<Func<Ticket, bool>> phraseFilterWithIdCheck = new AndExpressionsAggregator<Ticket>(
-						SearchExpressionFactoryHelper.GetTokens(_phrase).Select(
+						SearchExpressionFactoryHelper.GetTokens(_phrase).Select<string, Expression<Func<Ticket, bool>>>(
 							p =>
 							{
 								// A numeric token is still searched as text as well, so "42" also
