@@ -37,9 +37,10 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations.Tickets.Conditions
             switch (trigger)
             {
                 case AutomationTrigger.AfterCreation:
-                    // Creation has its own operator enum; Schedule and Update share
-                    // ApprovalPathOperator. Only Update yields a "changed" condition.
-                    return new ApprovalPathCondition((ApprovalPathOperatorForCreation)Enum.Parse(typeof(ApprovalPathOperatorForCreation), @operator, true),
+                    // Creation has its own operator enum, whose members have the same values in
+                    // ApprovalPathOperator; Schedule and Update share ApprovalPathOperator. Only
+                    // Update yields a "changed" condition.
+                    return new ApprovalPathCondition((ApprovalPathOperator)(ApprovalPathOperatorForCreation)Enum.Parse(typeof(ApprovalPathOperatorForCreation), @operator, true),
                         approver);
                 case AutomationTrigger.OnSchedule:
                     return new ApprovalPathCondition((ApprovalPathOperator)Enum.Parse(typeof(ApprovalPathOperator), @operator, true), approver);
