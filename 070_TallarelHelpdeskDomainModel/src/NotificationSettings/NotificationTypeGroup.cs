@@ -27,6 +27,21 @@ namespace Tallarel.Helpdesk.DomainModel.NotificationSettings
         StatusChangedSolved,
         CategoryChanged,
         PriorityChanged,
-        SubjectChanged
+        SubjectChanged,
+        /// <summary>
+        /// The groups below are read by 075's data initializers: the combined approval group that
+        /// ApprovalFlowDataInitialize splits into the five after it, and the user group that
+        /// NotificationSettingsDataInitialize extends by its three finer groups.
+        /// </summary>
+        ApprovalOfTicketRequired,
+        ApproveNotApproved,
+        ApprovalApproved,
+        ApprovalDenied,
+        ApprovalCancel,
+        DeniedApproval,
+        User,
+        User_CustomField,
+        User_Department,
+        User_Category
     }
 }

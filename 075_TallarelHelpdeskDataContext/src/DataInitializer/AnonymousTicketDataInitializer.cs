@@ -47,7 +47,7 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
         {
             // Only the Disabled state is reconsidered, so a mode that is already enabled is never
             // overwritten.
-            if (await _localSettingsService.GetAnonymousTicketState() == AnonymousTicketStateEnum.Disabled)
+            if (await _localSettingsService.GetAnonymousTicketState() == AnonymousTicketStateEnum.NotSet)
             {
                 var anyTicketEvent = await _ticketEventRepository.GetAll().AnyAsync();
                 var anyRoomEvent = await _chatContext.RoomEvents.AnyAsync();
@@ -57,11 +57,11 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
                 // Disabled.
                 if (anyTicketEvent || anyRoomEvent)
                 {
-                    command.State = AnonymousTicketStateEnum.Disabled;
+                    command.State = AnonymousTicketStateEnum.NotSet;
                 }
                 else
                 {
-                    command.State = AnonymousTicketStateEnum.Enabled;
+                    command.State = AnonymousTicketStateEnum.On;
                 }
             
                 // The command reports whether it changed anything, and saving is skipped

@@ -72,7 +72,7 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
             {
                 var containsApprovalView = await _customFilteringContext.Views.AnyAsync(
                     v => v.UserCustomFiltering.Id == userCustomFiltering.Id &&
-                         v.ViewType == ViewType.Approval);
+                         v.ViewType == ViewType.NeedsMyApproval);
                 // Users who already have an approval view are left alone, so a second run never
                 // adds a duplicate.
                 if (containsApprovalView) continue;
@@ -87,7 +87,7 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
                     ++view.Order;
                 }
 
-                var view1 = new View(ViewType.Approval)
+                var view1 = new View(ViewType.NeedsMyApproval)
                 {
                     UserCustomFiltering = userCustomFiltering,
                     Order = 3,
@@ -97,7 +97,7 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
                         {
                             // The view lists tickets whose approval path contains this filtering's
                             // own user.
-                            Operator = ApprovalPathOperator.Contains,
+                            Operator = ApprovalPathOperator.NeedsApproverDecisionFrom,
                             Argument = new List<User> { userCustomFiltering.User }
                         }
                     }
@@ -121,12 +121,12 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
                     Subject = automationName,
                     Description = await translationService.GetTranslation("InitialMigration.DefaultAutomation.ApprovalFlowOpeningTicket.Description"),
                     IsActive = true,
-                    Quantifier = Quantifier.SomeWith,
-                    AutomationTrigger = AutomationTrigger.Creating,
+                    Quantifier = Quantifier.All,
+                    AutomationTrigger = AutomationTrigger.AfterCreation,
                     Conditions = new List<AutomationCondition>
                     {
-                        new StatusChangedCondition(FullChangedWithIsOperator.Is, TicketStatus.Approve),
-                        new ApprovalPathChangedCondition(ApprovalPathOperator.AtLeastOneAppeared, null),
+                        new StatusChangedCondition(FullChangedWithIsOperator.Is, TicketStatus.InApproval),
+                        new ApprovalPathChangedCondition(ApprovalPathOperator.IsSet, null),
                     },
                     Actions = new List<AutomationAction>
                     {

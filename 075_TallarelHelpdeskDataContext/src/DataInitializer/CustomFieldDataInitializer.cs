@@ -19,6 +19,8 @@ using NpgsqlTypes;
 
 namespace Tallarel.Helpdesk.DataContext.DataInitializer
 {
+    using CustomFieldForm = Tallarel.Helpdesk.DomainModel.CustomFieldForms.CustomFieldForm;
+
     /// <summary>
     /// Moves legacy form fields, stored as serialized JSON on each form, into the custom-field
     /// entities. Ticket values are then migrated by an embedded SQL script.

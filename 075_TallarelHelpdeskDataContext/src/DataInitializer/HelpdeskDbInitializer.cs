@@ -60,7 +60,7 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
             if (!_dataContext.Categories.Any(category => category.Default))
             {
                 _logger.Info("Adding default category");
-                _dataContext.Categories.Add(new Category("Default Category", customFieldForm: null, parent: null, isDefault: true));
+                _dataContext.Categories.Add(new Category("Default Category", customFieldForm: null, categoryFolder: null, isDefault: true));
             }
 
             // The five priorities are added together only when no default priority exists. Order
@@ -113,12 +113,12 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
                     Description =
                         "When public comment was added by Admin or Agent and ticket status is Open then change ticket status to Waiting for response",
                     IsActive = true,
-                    Quantifier = Quantifier.AND,
-                    AutomationTrigger = AutomationTrigger.OnUpdate,
+                    Quantifier = Quantifier.All,
+                    AutomationTrigger = AutomationTrigger.AfterUpdate,
                     Conditions = new List<AutomationCondition>
                     {
-                        new PublicCommentAddedCondition(AddedOperator.Internal, UserRoleHd.EndUser),
-                        new StatusChangedCondition(FullChangedWithIsOperator.From, TicketStatus.Open)
+                        new PublicCommentAddedCondition(AddedOperator.NotAddedBy, UserRoleHd.EndUser),
+                        new StatusChangedCondition(FullChangedWithIsOperator.Is, TicketStatus.Open)
                     },
                     Actions = new List<AutomationAction>
                     {
@@ -132,12 +132,12 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
                     Description =
                         "When public comment was added by EndUser and ticket status is Waiting for response then change ticket status to Open",
                     IsActive = true,
-                    Quantifier = Quantifier.AND,
-                    AutomationTrigger = AutomationTrigger.OnUpdate,
+                    Quantifier = Quantifier.All,
+                    AutomationTrigger = AutomationTrigger.AfterUpdate,
                     Conditions = new List<AutomationCondition>
                     {
-                        new PublicCommentAddedCondition(AddedOperator.Public, UserRoleHd.EndUser),
-                        new StatusChangedCondition(FullChangedWithIsOperator.From, TicketStatus.WaitingForResponse)
+                        new PublicCommentAddedCondition(AddedOperator.AddedBy, UserRoleHd.EndUser),
+                        new StatusChangedCondition(FullChangedWithIsOperator.Is, TicketStatus.WaitingForResponse)
                     },
                     Actions = new List<AutomationAction>
                     {
@@ -151,13 +151,13 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
                     Description =
                         "When admin or agent edited ticket and ticket status is New then change status to Open",
                     IsActive = true,
-                    Quantifier = Quantifier.AND,
-                    AutomationTrigger = AutomationTrigger.OnUpdate,
+                    Quantifier = Quantifier.All,
+                    AutomationTrigger = AutomationTrigger.AfterUpdate,
                     Conditions = new List<AutomationCondition>
                     {
                         new UserRoleOnUpdateCondition(OperatorIs.Is, UserRoleHd.EndUser),
-                        new InternalCommentAddedCondition(AddedOperator.IsNot),
-                        new StatusChangedCondition(FullChangedWithIsOperator.From, TicketStatus.New)
+                        new InternalCommentAddedCondition(AddedOperator.NotAdded, null),
+                        new StatusChangedCondition(FullChangedWithIsOperator.Is, TicketStatus.New)
                     },
                     Actions = new List<AutomationAction>
                     {

@@ -45,7 +45,7 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer.CustomFields
             var customField = new CustomTextField(oldCustomField.DefaultValue,
                 oldCustomField.Name.Trim() + suffixName,
                 oldCustomField.Placeholder?.Trim(),
-                CustomFieldVisibility.Everywhere, creatorUser, creationDate);
+                CustomFieldVisibility.Public, creatorUser, creationDate);
             // LegacyName keeps the untrimmed, unsuffixed name so the legacy field can still be
             // matched.
             customField.LegacyName = oldCustomField.Name;
@@ -59,7 +59,7 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer.CustomFields
             var customField = new CustomDateField(oldCustomField.DefaultValue == "today" ? CustomDateFieldDefaultValueEnum.Today : CustomDateFieldDefaultValueEnum.None,
                 oldCustomField.Name.Trim() + suffixName,
                 oldCustomField.Placeholder?.Trim(),
-                CustomFieldVisibility.Everywhere, creatorUser, creationDate);
+                CustomFieldVisibility.Public, creatorUser, creationDate);
             customField.LegacyName = oldCustomField.Name;
             return customField;
         }
@@ -74,7 +74,7 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer.CustomFields
                     oldCustomField.DefaultValue,
                     oldCustomField.Name.Trim() + suffixName,
                     oldCustomField.Placeholder?.Trim(),
-                    CustomFieldVisibility.Everywhere, creatorUser, creationDate);
+                    CustomFieldVisibility.Public, creatorUser, creationDate);
                 customField.LegacyName = oldCustomField.Name;
                 return customField;
             }
@@ -84,7 +84,7 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer.CustomFields
                    oldCustomField.DefaultValue?.FirstOrDefault(),
                    oldCustomField.Name.Trim() + suffixName,
                    oldCustomField.Placeholder?.Trim(),
-                   CustomFieldVisibility.Everywhere, creatorUser, creationDate);
+                   CustomFieldVisibility.Public, creatorUser, creationDate);
                 customField.LegacyName = oldCustomField.Name;
                 return customField;
             }

@@ -5,6 +5,8 @@ using Tallarel.Helpdesk.DomainModel.CustomFields;
 
 namespace Tallarel.Helpdesk.DataContext.DataInitializer.CustomFields
 {
+    using CustomFieldForm = Tallarel.Helpdesk.DomainModel.CustomFieldForms.CustomFieldForm;
+
     /// <summary>
     /// Builds the form item that places a converted field on a form.
     /// </summary>

@@ -81,21 +81,21 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer.CustomFields.Store
                 return false;
             }
 
-            if (oldCustomField.Type == OldCustomFieldType.text && newCustomField.Type != CustomFieldType.text)
+            if (oldCustomField.Type == OldCustomFieldType.text && newCustomField.Type != CustomFieldType.Text)
             {
                 return false;
             }
 
             if (oldCustomField.Type == OldCustomFieldType.date &&
-                newCustomField.Type != CustomFieldType.date)
+                newCustomField.Type != CustomFieldType.Date)
             {
                 return false;
             }
 
             // A select may map to either select kind here; the option check below narrows it.
             if (oldCustomField.Type == OldCustomFieldType.select &&
-                newCustomField.Type != CustomFieldType.select &&
-                newCustomField.Type != CustomFieldType.multi_select)
+                newCustomField.Type != CustomFieldType.Select &&
+                newCustomField.Type != CustomFieldType.MultiSelect)
             {
                 return false;
             }
@@ -124,7 +124,7 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer.CustomFields.Store
                 // included, demands a single select.
                 if (oldSelect.Option == "multiple")
                 {
-                    if (newCustomField.Type != CustomFieldType.multi_select)
+                    if (newCustomField.Type != CustomFieldType.MultiSelect)
                     {
                         return false;
                     }
@@ -150,7 +150,7 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer.CustomFields.Store
                 }
                 else
                 {
-                    if (newCustomField.Type != CustomFieldType.select)
+                    if (newCustomField.Type != CustomFieldType.Select)
                     {
                         return false;
                     }
