@@ -95,8 +95,11 @@ namespace Tallarel.Helpdesk.DataContext
         IEventsPersistenceContext<HandlerEvent, HandlerGroup>, IFileContext, ICategoriesContext, IPrioritiesContext, IReportsContext, IAutomationContext,
         ILocalUserContext, IChatContext, IEmailDbContext, ITicketAssignmentContext,
         IDeviceContext, ICacheContext,
-        ICustomFilteringContext, IAbsenceContext, ILocalSettingsContext, INotificationContext, IServiceLevelAgreementContext, IFreeWorkDaysContext, IIgnoreNotificationSettingsContext, ICustomFieldFormContext, ITicketVisibilitySettingsContext, IApprovalContext
+        ICustomFilteringContext, IAbsenceContext, ILocalSettingsContext, INotificationContext, IServiceLevelAgreementContext, IFreeWorkDaysContext, IIgnoreNotificationSettingsContext, ICustomFieldFormContext, ITicketVisibilitySettingsContext, IApprovalContext,
+        Tallarel.nVision.Web.DomainCore.IDbContextSettingsService
     {
+        public void DisableChangeDetection() => Configuration.AutoDetectChangesEnabled = false;
+
         /// <summary>
         /// Some sets are DbSet and others IDbSet. Both are mapped the same way, and an entity type
         /// is part of the model whether or not it has a set here, so dropping a set can leave its
