@@ -13,7 +13,7 @@ using Tallarel.Core.Infra.Schedule.Decorators;
 using Tallarel.Core.Infra.Schedule.Decorators.Validation;
 using Tallarel.Core.Infra.Schedule.Registration;
 using Tallarel.Core.Infra.Services.RemoteControl.Session.Registration;
-// using Tallarel.Helpdesk.DataContext.DataInitializer; (075's data initializers are not in the build yet)
+using Tallarel.Helpdesk.DataContext.DataInitializer;
 using Tallarel.HelpDesk.CQHandle;
 using Tallarel.HelpDesk.Domain.DomainEvents.Settings;
 using Tallarel.HelpDesk.Domain.Model.EventBus;
@@ -65,7 +65,7 @@ namespace Tallarel.HelpDesk.Infra
             // no file holds it yet: container.RegisterStartupInitializer<ComplaintRoomStartupInitializer>();
                       
             // ConnectPro uses its own data initializer in place of HelpdeskDbInitializer.
-            // not in the build yet (075): container.RegisterDataInitializer<ConnectProDataInitializer>();
+            container.RegisterDataInitializer<ConnectProDataInitializer>();
 
             // Exposes IConnectProModule as a courier module. The courier handlers listed in
             // ConnectProHandlersHostBootstrapper run alongside it.

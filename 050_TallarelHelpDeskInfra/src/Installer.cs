@@ -11,7 +11,7 @@ using Tallarel.Core.Infra.EventBus.Registration;
 using Tallarel.Core.Infra.Schedule.Decorators;
 using Tallarel.Core.Infra.Schedule.Decorators.Validation;
 using Tallarel.Core.Infra.Schedule.Registration;
-// using Tallarel.Helpdesk.DataContext.DataInitializer; (075's data initializers are not in the build yet)
+using Tallarel.Helpdesk.DataContext.DataInitializer;
 using Tallarel.HelpDesk.Domain.DomainEvents.Settings;
 using Tallarel.HelpDesk.Domain.Model.EventBus;
 using Tallarel.nVision.Web.DomainCore.Host;
@@ -68,7 +68,7 @@ namespace Tallarel.HelpDesk.Infra
 
             // Registers the help desk data initializer. Unlike ConnectProInstaller, no startup
             // initializer or courier module is registered here.
-            // not in the build yet (075): container.RegisterDataInitializer<HelpdeskDbInitializer>();
+            container.RegisterDataInitializer<HelpdeskDbInitializer>();
         }
     }
     

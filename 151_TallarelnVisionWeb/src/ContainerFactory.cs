@@ -406,8 +406,9 @@ namespace Tallarel.nVision.Web
                     new Tallarel.Helpdesk.CustomFiltering.CastleWindsor.BaseInstaller());
                 rootContainer.Install(
                     new Tallarel.HelpDesk.Infra.ConnectProInstaller());
-                rootContainer.Install(
-                    new FullAppInstaller());
+                // waits for 130's FullAppInstaller (not in the build yet):
+                // rootContainer.Install(
+                //     new FullAppInstaller());
             }
             else
             {
@@ -420,8 +421,9 @@ namespace Tallarel.nVision.Web
 
                 rootContainer.Install(
                     new Tallarel.HelpDesk.Infra.Installer());
-                rootContainer.Install(
-                    new FullAppInstaller());
+                // waits for 130's FullAppInstaller (not in the build yet):
+                // rootContainer.Install(
+                //     new FullAppInstaller());
                 rootContainer.Install(
                     new HelpdeskInstaller());
 
