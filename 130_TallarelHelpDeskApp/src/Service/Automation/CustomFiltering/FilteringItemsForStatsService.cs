@@ -95,11 +95,11 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering
         {
             switch (filterType)
             {
-                case AutomationFilterType.IsActive:
-                    return t == typeof (IsActiveFilter);
-                case AutomationFilterType.AutomationTrigger:
+                case AutomationFilterType.Status:
+                    return t == typeof (Tallarel.Helpdesk.Automations.Filters.IsActiveFilter);
+                case AutomationFilterType.Trigger:
                     return t == typeof (AutomationTriggerFilter);
-                case AutomationFilterType.TicketAction:
+                case AutomationFilterType.Action:
                     return t == typeof (TicketActionFilter);
             }
             throw new ArgumentOutOfRangeException("AutomationFilterType", filterType.ToString());
@@ -123,9 +123,9 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering
         {
             switch (filterType)
             {
-                case TicketAssignmentFilterType.IsActive:
+                case TicketAssignmentFilterType.Status:
                     return t == typeof (TicketAssignmentActiveFilter);
-                case TicketAssignmentFilterType.CategoryId:
+                case TicketAssignmentFilterType.Category:
                     return t == typeof (CategoryIdFilter);
                 case TicketAssignmentFilterType.Department:
                     // Both the department-equals and without-department filters count as the
@@ -140,11 +140,11 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering
         {
             switch (filterType)
             {
-                case TicketEventFilterType.CreationDateFrom:
+                case TicketEventFilterType.Date:
                     return t == typeof (TicketEventCreationDateFromFilter);
                 case TicketEventFilterType.Initiator:
                     return t == typeof (TicketEventInitiatorFilter);
-                case TicketEventFilterType.Type:
+                case TicketEventFilterType.EventType:
                     return t == typeof (TicketEventTypeFilter);
             }
             throw new ArgumentOutOfRangeException("TicketEventFilterType", filterType.ToString());
@@ -159,7 +159,7 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering
                     // Same-named filter classes live in several namespaces. The full names pick
                     // the ticket versions rather than the knowledge-base ones.
                     return t == typeof (TicketFilters.TicketFilters.CategoryFilter);
-                case TicketFilterType.CreationDate:
+                case TicketFilterType.Date:
                     return t == typeof (CreationDateFilter);
                 case TicketFilterType.Priority:
                     return t == typeof (PriorityFilter);

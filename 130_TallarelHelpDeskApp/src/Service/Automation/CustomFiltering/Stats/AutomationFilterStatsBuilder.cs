@@ -70,12 +70,12 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
                         .ToDictionary(f => f.Id, f => statsOfAutomationTriggers.ContainsKey(f.Trigger) ? statsOfAutomationTriggers[f.Trigger] : 0);
                 // Unlike the other cases, the supplied conditions are ignored here and an empty
                 // set is passed instead.
-                case AutomationFilterType.ActionRun:
+                case AutomationFilterType.Action:
                     // Distinct per automation makes each count the number of automations using an
                     // action type, not the number of actions: a rule with two actions of one type
                     // adds 1 to that type.
                     var statsOfAutomationActionRuns = new FilteringItemsForStatsService<Tallarel.Helpdesk.DomainModel.Automations.Automation>(_automationRepository)
-                        .GetItems(Enumerable.Empty<Expression<Func<Tallarel.Helpdesk.DomainModel.Automations.Automation, bool>>>(), _filters, AutomationFilterType.ActionRun)
+                        .GetItems(Enumerable.Empty<Expression<Func<Tallarel.Helpdesk.DomainModel.Automations.Automation, bool>>>(), _filters, AutomationFilterType.Action)
                         .ToList()
                         .SelectMany(x => x.Actions.Select(action => action.Type).Distinct())
                         .ToList()
@@ -90,7 +90,7 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
                         .ToDictionary(f => f.Id, f => statsOfAutomationActionRuns.ContainsKey(f.ActionType) ? statsOfAutomationActionRuns[f.ActionType] : 0);
             }
 
-            // Reached for any automation filter type other than Status, Trigger or ActionRun.
+            // Reached for any automation filter type other than Status, Trigger or Action.
             throw new ArgumentOutOfRangeException("Invalid ticket event filter type");
         }
     }

@@ -66,7 +66,7 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
             var items = GetCategoryFilterToStatistics().ToList();
 
             var allCategoryFiltersCount =
-                items.Count(ta => ta.QuantifierTicketAssignment == QuantifierTicketAssignment.OR);
+                items.Count(ta => ta.QuantifierTicketAssignment == QuantifierTicketAssignment.All);
 
             var categoryStats = items
                 .SelectMany(ta => ta.TicketAssignmentConditions.OfType<CategoryTicketAssignmentCondition>()
@@ -75,8 +75,8 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
                 .Select(grouping => new { grouping.Key, Count = grouping.Count() })
                 .ToDictionary(grouping => grouping.Key, grouping => grouping.Count);
 
-            // Each category's count is the rules that list it plus every OR rule, which is added
-            // to every option. Example: 3 OR rules and category X listed by 2 rules gives X a
+            // Each category's count is the rules that list it plus every All rule, which is added
+            // to every option. Example: 3 All rules and category X listed by 2 rules gives X a
             // count of 5. The grouping counts rule/category pairs, so a rule listing X in two
             // conditions adds 2.
             var categoriesWithCountingTickets = _filterGroup.Value.OfType<TicketAssignmentCategoryFilter>()
@@ -87,11 +87,11 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
                         : allCategoryFiltersCount);
 
             // Single throws unless exactly one filter has WithCategory set. Its entry is
-            // overwritten by indexer: AND rules with no category at all. A WithCategory filter
+            // overwritten by indexer: Selected rules with no category at all. A WithCategory filter
             // with a Category set loses the count it got above.
             var filterWithCategory = _filterGroup.Value.OfType<TicketAssignmentCategoryFilter>().Single(f => f.WithCategory);
             categoriesWithCountingTickets[filterWithCategory.Id] = items
-                .Where(c => c.QuantifierTicketAssignment == QuantifierTicketAssignment.AND &&
+                .Where(c => c.QuantifierTicketAssignment == QuantifierTicketAssignment.Selected &&
                             !c.TicketAssignmentConditions.OfType<CategoryTicketAssignmentCondition>()
                                 .SelectMany(x => x.Categories).Any()).Select(c => c.Id).Count();
 
@@ -102,11 +102,11 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
         {
             var filtered = GetDepartmentFilterToStatistics().ToList();
 
-            // The base added to every department: all OR rules, plus AND rules with a department
+            // The base added to every department: all All rules, plus Selected rules with a department
             // condition whose AssignmentDepartmentCondition is the enum default.
             var allDepartmentsFiltersCount = filtered.Count(ta =>
-                ta.QuantifierTicketAssignment == QuantifierTicketAssignment.OR ||
-                ta.QuantifierTicketAssignment == QuantifierTicketAssignment.AND &&
+                ta.QuantifierTicketAssignment == QuantifierTicketAssignment.All ||
+                ta.QuantifierTicketAssignment == QuantifierTicketAssignment.Selected &&
                 ta.TicketAssignmentConditions.OfType<DepartmentTicketAssignmentCondition>().Any(x =>
                     x.AssignmentDepartmentCondition ==
                     default(TicketAssignmentDepartmentCondition)));
@@ -128,23 +128,23 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
                     : allDepartmentsFiltersCount);
 
             // Only a WithDepartment of exactly false matches here; null does not, and Single
-            // throws unless exactly one filter matches. Its count is OR rules plus rules with a Me
-            // or RelationWithDepartmentParentPerson condition.
+            // throws unless exactly one filter matches. Its count is All rules plus rules with an
+            // IsNotSet or IsNotSetOrSetAndEqual condition.
             var filterWithDepartmentFalse = _filterGroup.Value.OfType<TicketAssignmentDepartmentFilter>()
                 .Single(f => f.WithDepartment == false);
             departments[filterWithDepartmentFalse.Id] = filtered.Count(ta =>
-                ta.QuantifierTicketAssignment == QuantifierTicketAssignment.OR || ta.TicketAssignmentConditions
+                ta.QuantifierTicketAssignment == QuantifierTicketAssignment.All || ta.TicketAssignmentConditions
                     .OfType<DepartmentTicketAssignmentCondition>().Any(x =>
-                        x.AssignmentDepartmentCondition == TicketAssignmentDepartmentCondition.Me ||
+                        x.AssignmentDepartmentCondition == TicketAssignmentDepartmentCondition.IsNotSet ||
                         x.AssignmentDepartmentCondition ==
-                        TicketAssignmentDepartmentCondition.RelationWithDepartmentParentPerson));
+                        TicketAssignmentDepartmentCondition.IsNotSetOrSetAndEqual));
 
             // GetValueOrDefault treats a null WithDepartment as false, so only an explicit true
-            // matches. This entry counts AND rules that have no department condition.
+            // matches. This entry counts Selected rules that have no department condition.
             var filterWithDepartmentTrue = _filterGroup.Value.OfType<TicketAssignmentDepartmentFilter>().Single(f => f.WithDepartment.GetValueOrDefault());
 
             departments[filterWithDepartmentTrue.Id] = filtered.Count(
-                ta => ta.QuantifierTicketAssignment == QuantifierTicketAssignment.AND &&
+                ta => ta.QuantifierTicketAssignment == QuantifierTicketAssignment.Selected &&
                       !ta.TicketAssignmentConditions.OfType<DepartmentTicketAssignmentCondition>().Any());
 
             return departments;

@@ -12,6 +12,7 @@ using Tallarel.Helpdesk.DomainModel.TicketEvents;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.Helpdesk.Tickets.Filters.TicketEventFilters;
 using Tallarel.nVision.Web.DomainCore;
+using TicketEventInitiatorFilter = Tallarel.Helpdesk.DomainModel.CustomFiltering.Filters.TicketEvent.TicketEventInitiatorFilter;
 
 namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
 {
@@ -55,12 +56,12 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
                                                          .Where(GetFilterFunc(f))
                                                          .Count());
 
-                case TicketEventFilterType.Action:
+                case TicketEventFilterType.Initiator:
                     // Initiator, origin-user and origin-type filters are left out so every
                     // initiator gets a count regardless of which of those filters is currently
                     // selected.
-                    var initiatorStats = GetItemsToStatisticsOfType(TicketEventFilterType.Action,
-                                                                    typeof(TicketEventInitiatorFilter),
+                    var initiatorStats = GetItemsToStatisticsOfType(TicketEventFilterType.Initiator,
+                                                                    typeof(Tallarel.Helpdesk.Tickets.Filters.TicketEventFilters.TicketEventInitiatorFilter),
                                                                     typeof(OriginUserFilter),
                                                                     typeof(OriginTypeFilter))
                                          .Where(x => (int)x._originType == 0)
@@ -92,9 +93,9 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
                     // dropping the initiator and origin-user filters but keeping the origin-type
                     // filter, so it counts per event rather than per user.
                     initiatorFiltersStats[othersInitiatorsFilter.Id] = GetItemsToStatisticsOfType(
-                                                                                                   TicketEventFilterType.Action,
+                                                                                                   TicketEventFilterType.Initiator,
                                                                                                    typeof(
-                                                                                                       TicketEventInitiatorFilter),
+                                                                                                       Tallarel.Helpdesk.Tickets.Filters.TicketEventFilters.TicketEventInitiatorFilter),
                                                                                                    typeof(
                                                                                                        OriginUserFilter))
                                                                        .Where(x => (int)x._originType != 0)
@@ -102,10 +103,10 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
                                                                        .Count();
                     return initiatorFiltersStats;
 
-                case TicketEventFilterType.TheEvent:
+                case TicketEventFilterType.EventType:
                     // Events are grouped by type once, then each filter looks up its type; a type
                     // with no events gives 0.
-                    var eventTypesStats = GetItemsToStatisticsOfType(TicketEventFilterType.TheEvent)
+                    var eventTypesStats = GetItemsToStatisticsOfType(TicketEventFilterType.EventType)
                                           .Select(x => x.Type)
                                           .GroupBy(t => t)
                                           .Select(grouping => new {grouping.Key, Count = grouping.Count()})

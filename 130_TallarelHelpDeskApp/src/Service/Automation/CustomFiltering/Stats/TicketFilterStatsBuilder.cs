@@ -45,12 +45,12 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
       {
         switch (_filterGroup.Key.TicketFilterType.Value)
         {
-          case TicketFilterType.TicketStatus:
+          case TicketFilterType.Status:
             // GetItems is given the current filter type, so the other applied filters narrow the
             // tickets first; grouping then counts tickets per status, e.g. three Open and one
             // Closed give {Open: 3, Closed: 1}.
             var statusStats = new FilteringItemsForStatsService<Ticket>(_ticketRepository)
-              .GetItems(_conditions, _filters, TicketFilterType.TicketStatus).GroupBy(t => t.Status)
+              .GetItems(_conditions, _filters, TicketFilterType.Status).GroupBy(t => t.Status)
               .Select(grouping => new {grouping.Key, Count = grouping.Count()})
               .ToDictionary(grouping => grouping.Key, grouping => grouping.Count);
             // Only filters of the matching subtype are kept; a filter whose value had no tickets
@@ -59,9 +59,9 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
             return _filterGroup.Value.OfType<TicketStatusFilter>().ToDictionary(f => f.Id,
               f => statusStats.ContainsKey(f.TicketStatus) ? statusStats[f.TicketStatus] : 0);
 
-          case TicketFilterType.TicketApprovalDecision:
+          case TicketFilterType.ApprovalDecision:
             var approvalDecisionStats = new FilteringItemsForStatsService<Ticket>(_ticketRepository)
-              .GetItems(_conditions, _filters, TicketFilterType.TicketApprovalDecision)
+              .GetItems(_conditions, _filters, TicketFilterType.ApprovalDecision)
               .GroupBy(t => t.ApprovalDecisionResult)
               .Select(grouping => new
               {
@@ -74,37 +74,37 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
                     ? approvalDecisionStats[f.ApprovalResultType]
                     : 0);
 
-          case TicketFilterType.TicketCategory:
+          case TicketFilterType.Category:
             var categoryStats = new FilteringItemsForStatsService<Ticket>(_ticketRepository)
-              .GetItems(_conditions, _filters, TicketFilterType.TicketCategory).
+              .GetItems(_conditions, _filters, TicketFilterType.Category).
               GroupBy(t => t.Category.Id)
               .Select(grouping => new {grouping.Key, Count = grouping.Count()})
               .ToDictionary(grouping => grouping.Key, grouping => grouping.Count);
             return _filterGroup.Value.OfType<TicketCategoryFilter>().ToDictionary(f => f.Id,
               f => categoryStats.ContainsKey(f.Category.Id) ? categoryStats[f.Category.Id] : 0);
 
-          case TicketFilterType.TicketPriority:
+          case TicketFilterType.Priority:
             var priorityStats = new FilteringItemsForStatsService<Ticket>(_ticketRepository)
-              .GetItems(_conditions, _filters, TicketFilterType.TicketPriority).GroupBy(t => t.Priority.Id)
+              .GetItems(_conditions, _filters, TicketFilterType.Priority).GroupBy(t => t.Priority.Id)
               .Select(grouping => new {grouping.Key, Count = grouping.Count()})
               .ToDictionary(grouping => grouping.Key, grouping => grouping.Count);
             return _filterGroup.Value.OfType<TicketPriorityFilter>().ToDictionary(f => f.Id,
               f => priorityStats.ContainsKey(f.Priority.Id) ? priorityStats[f.Priority.Id] : 0);
 
-          case TicketFilterType.TicketAssignee:
+          case TicketFilterType.Assignee:
             // Unassigned tickets are dropped before grouping because t.Assignee.Id would fail on
             // them; they are never counted for any assignee filter.
             var assigneeStats = new FilteringItemsForStatsService<Ticket>(_ticketRepository)
-              .GetItems(_conditions, _filters,TicketFilterType.TicketAssignee).Where(t=>t.Assignee!=null).GroupBy(t => t.Assignee.Id)
+              .GetItems(_conditions, _filters,TicketFilterType.Assignee).Where(t=>t.Assignee!=null).GroupBy(t => t.Assignee.Id)
               .Select(grouping => new {grouping.Key, Count = grouping.Count()})
               .ToDictionary(grouping => grouping.Key, grouping => grouping.Count);
             return _filterGroup.Value.OfType<TicketAssigneeFilter>().ToDictionary(f => f.Id,
               f => assigneeStats.ContainsKey(f.Assignee.Id) ? assigneeStats[f.Assignee.Id] : 0);
               // Date filters have no single ticket field to group on, so each filter runs its own
               // query from the factory over the same base set, one count per filter.
-              case TicketFilterType.TicketDate:
+              case TicketFilterType.Date:
                   var allTickets = new FilteringItemsForStatsService<Ticket>(_ticketRepository).
-                      GetItems(_conditions, _filters, TicketFilterType.TicketDate);
+                      GetItems(_conditions, _filters, TicketFilterType.Date);
               return _filterGroup.Value.OfType<TicketDateFilter>().
                   ToDictionary(f => f.Id,
                   f => allTickets.Where(
