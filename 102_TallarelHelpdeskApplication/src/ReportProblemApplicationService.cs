@@ -34,10 +34,10 @@ namespace Tallarel.Helpdesk.Application
         /// <inheritdoc />
         public void SendFeedback(User reporter, string description, string version, string subject = null, string viewUrl = null)
         {
-            // Only the end-user role is rejected here; agents and super agents may send feedback.
+            // Only the end-user role is rejected here; agents and admins may send feedback.
             // The role check runs before the description check, so an end user gets Forbidden even
             // with an empty description.
-            if (reporter.UserRoleHd == UserRoleHd.User)
+            if (reporter.UserRoleHd == UserRoleHd.EndUser)
                 throw new ForbiddenException();
             Require.NotEmpty(description, () => new ArgumentException<string>("Description is empty"));
 

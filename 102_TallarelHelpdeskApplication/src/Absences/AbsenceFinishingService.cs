@@ -33,9 +33,9 @@ namespace Tallarel.Helpdesk.Application.Absences
         {
             var absence = _absenceRepository.Get(absenceId);
             User user = _originContext.CurrentUser();
-            // Administrators may finish any absence; normal users only their own. Other roles are
+            // Administrators may finish any absence; agents only their own. Other roles are
             // always refused.
-            Require.IsTrue(user.UserRoleHd == UserRoleHd.Administrator || (user.UserRoleHd == UserRoleHd.NormalUser && absence.AbsentUser.Id == user.Id), () => new ForbiddenException());
+            Require.IsTrue(user.UserRoleHd == UserRoleHd.Admin || (user.UserRoleHd == UserRoleHd.Agent && absence.AbsentUser.Id == user.Id), () => new ForbiddenException());
             // Only a running absence qualifies: already started and not yet ended.
             Require.IsTrue(absence.StartDate < DateTime.UtcNow,
                 () => new ArgumentException<Absence>("cannot finish unstarted absence"));

@@ -33,9 +33,9 @@ namespace Tallarel.Helpdesk.Application.Absences
         {
             var absence = _absenceRepository.Get(absenceId);
             User user = _originContext.CurrentUser();
-            // Same rule as finishing: administrators for any absence, normal users only for their
+            // Same rule as finishing: administrators for any absence, agents only for their
             // own.
-            Require.IsTrue(user.UserRoleHd == UserRoleHd.Administrator || (user.UserRoleHd == UserRoleHd.NormalUser && absence.AbsentUser.Id == user.Id), () => new ForbiddenException());
+            Require.IsTrue(user.UserRoleHd == UserRoleHd.Admin || (user.UserRoleHd == UserRoleHd.Agent && absence.AbsentUser.Id == user.Id), () => new ForbiddenException());
             // Started or finished absences cannot be deleted; finishing them early is the way to
             // shorten them.
             Require.IsTrue(absence.StartDate > DateTime.UtcNow, () => new ForbiddenException());

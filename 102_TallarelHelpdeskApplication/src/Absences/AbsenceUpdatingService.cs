@@ -53,7 +53,7 @@ namespace Tallarel.Helpdesk.Application.Absences
             Require.IsTrue(absence.StartDate > DateTime.UtcNow,
                 () => new ArgumentException<Absence>("cannot update started absence"));
             User user = _originContext.CurrentUser();
-            Require.IsTrue(user.UserRoleHd == UserRoleHd.Administrator || (user.UserRoleHd == UserRoleHd.NormalUser && absence.AbsentUser.Id == user.Id), () => new ForbiddenException());
+            Require.IsTrue(user.UserRoleHd == UserRoleHd.Admin || (user.UserRoleHd == UserRoleHd.Agent && absence.AbsentUser.Id == user.Id), () => new ForbiddenException());
             if (updater.StartDate.NeedsUpdate)
             {
                 Require.IsTrue(absence.StartDate > DateTime.UtcNow, 

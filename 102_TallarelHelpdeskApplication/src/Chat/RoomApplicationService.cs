@@ -54,7 +54,7 @@ namespace Tallarel.Helpdesk.Application.Chat
             int userId = _originContext.CurrentUser().Id;
             // Access rests on a UserAddedEvent ever existing for this user, so someone added and
             // later removed still passes.
-            Require.IsTrue(_roomEventRepository.Get()
+            Require.IsTrue(_roomEventRepository.GetAll()
                                .OfType<UserAddedEvent>()
                                .Any(x => x.Room.Id == id && x.UserAdded.Id == userId),
                 () => new ForbiddenException());

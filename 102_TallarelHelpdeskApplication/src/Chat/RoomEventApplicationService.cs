@@ -105,7 +105,7 @@ namespace Tallarel.Helpdesk.Application.Chat
 			User user = _originContext.CurrentUser();
 
 			ISpecification<RoomEvent> spec = null;
-			if (user.UserRoleHd == UserRoleHd.User)
+			if (user.UserRoleHd == UserRoleHd.EndUser)
 			{
 				spec = new RoomEventSpecification(roomId, filter);
 			}
@@ -153,7 +153,7 @@ namespace Tallarel.Helpdesk.Application.Chat
 			// the list is materialized before matching on UserAdded.
 			UserAddedEvent addedEvent =
 				_repository.Get(new[] { new RoomFilter(roomId) },
-						new CreationDateOrder(descending: true))
+						new CreationDateOrder(asc: false))
 					.OfType<UserAddedEvent>()
 					.ToList()
 					.FirstOrDefault(x => x.UserAdded.Id == userId);

@@ -30,6 +30,7 @@ using Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats;
 using Tallarel.HelpDesk.Domain;
 using Tallarel.HelpDesk.Domain.Users;
 using Tallarel.nVision.Web.DomainCore;
+using TicketEventInitiatorFilter = Tallarel.Helpdesk.DomainModel.CustomFiltering.Filters.TicketEvent.TicketEventInitiatorFilter;
 
 namespace Tallarel.Helpdesk.Application.CustomFiltering
 {

@@ -47,11 +47,11 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                 case Subject.Requester: return GetFilterFunc((TicketRequesterViewCondition)condition);
                 case Subject.Assignee: return GetFilterFunc((TicketAssigneeViewCondition)condition);
                 case Subject.RelatedDevice: return GetFilterFunc((TicketRelatedDeviceViewCondition)condition);
-                case Subject.RelatedDepartment: return GetFilterFunc((TicketRelatedDeviceDepartmentViewCondition)condition);
+                case Subject.RelatedDeviceDepartment: return GetFilterFunc((TicketRelatedDeviceDepartmentViewCondition)condition);
                 // Dispatched the same way as CreationDate: a fixed-date condition and a
                 // within-range condition share this subject.
-                case Subject.LastUpdateDate: return GetFilterFunc((dynamic)condition);
-                case Subject.IWatch: return GetFilterFunc((TicketWatchedViewCondition)condition);
+                case Subject.LastUpdate: return GetFilterFunc((dynamic)condition);
+                case Subject.Watched: return GetFilterFunc((TicketWatchedViewCondition)condition);
                 case Subject.AssigneeGroup: return GetFilterFunc((TicketAssigneeGroupViewCondition)condition);
                 case Subject.RequesterGroup: return GetFilterFunc((TicketRequesterGroupViewCondition)condition);
                 case Subject.ApprovalPath: return GetFilterFunc((ApprovalPathViewCondition)condition);
@@ -77,7 +77,7 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
         }
 
         /// <summary>
-        /// Matches when any of the requester's groups is among the chosen ones. The DoesNotContain
+        /// Matches when any of the requester's groups is among the chosen ones. The IsNotInGroup
         /// case is its exact negation.
         /// </summary>
         public Expression<Func<Ticket, bool>> GetFilterFunc(TicketRequesterGroupViewCondition condition)
@@ -87,11 +87,11 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
             var conditionRequesterGroupIds = condition.Argument.Select(u => u.Id);
             switch (condition.Operator)
             {
-                case UserGroupOperator.Contains:
+                case UserGroupOperator.IsInGroup:
                     return ticket => ticket.Requester.AllGroups
                         .Select(gr => gr.UserGroupId)
                         .Any(ug => conditionRequesterGroupIds.Contains(ug));
-                case UserGroupOperator.DoesNotContain:
+                case UserGroupOperator.IsNotInGroup:
                     return ticket => !ticket.Requester.AllGroups
                         .Select(gr => gr.UserGroupId)
                         .Any(ug => conditionRequesterGroupIds.Contains(ug));
@@ -101,7 +101,7 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
         }
 
         /// <summary>
-        /// An unassigned ticket never matches Contains and always matches DoesNotContain, so the
+        /// An unassigned ticket never matches IsInGroup and always matches IsNotInGroup, so the
         /// two cases split all tickets between them.
         /// </summary>
         public Expression<Func<Ticket, bool>> GetFilterFunc(TicketAssigneeGroupViewCondition condition)
@@ -111,11 +111,11 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
             var conditionAssigneeGroupIds = condition.Argument.Select(u => u.Id).ToList();
             switch (condition.Operator)
             {
-                case UserGroupOperator.Contains:
+                case UserGroupOperator.IsInGroup:
                     return ticket => ticket.Assignee != null && ticket.Assignee.AllGroups
                         .Select(gr => gr.UserGroupId)
                         .Any(ug => conditionAssigneeGroupIds.Contains(ug));
-                case UserGroupOperator.DoesNotContain:
+                case UserGroupOperator.IsNotInGroup:
                     return ticket => ticket.Assignee == null || !ticket.Assignee.AllGroups
                         .Select(gr => gr.UserGroupId)
                         .Any(ug => conditionAssigneeGroupIds.Contains(ug));
@@ -125,7 +125,7 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
         }
 
         /// <summary>
-        /// Counts back from the current UTC time. For example, DaysToNow with argument 7 at 12:00
+        /// Counts back from the current UTC time. For example, IsWithinLastDays with argument 7 at 12:00
         /// UTC on some day gives 12:00 UTC seven days earlier. A negative argument moves the cutoff
         /// into the future.
         /// </summary>
@@ -133,11 +133,11 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
         {
             switch (conditionOperator)
             {
-                case Operators.DateOperator.MinutesToNow:
+                case Operators.DateOperator.IsWithinLastMinutes:
                     return SystemTime.UtcNow.AddMinutes(-argument);
-                case Operators.DateOperator.HoursToNow:
+                case Operators.DateOperator.IsWithinLastHours:
                     return SystemTime.UtcNow.AddHours(-argument);
-                case Operators.DateOperator.DaysToNow:
+                case Operators.DateOperator.IsWithinLastDays:
                     return SystemTime.UtcNow.AddDays(-argument);
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -149,8 +149,8 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
             switch (condition.Operator)
             {
                 // Both comparisons are strict, so the argument's own ticket number never matches.
-                case DisplayIdOperator.LessThan: return t => t.DisplayId < condition.Argument;
-                case DisplayIdOperator.GreaterThan: return t => t.DisplayId > condition.Argument;
+                case DisplayIdOperator.IsLessThan: return t => t.DisplayId < condition.Argument;
+                case DisplayIdOperator.IsGreaterThan: return t => t.DisplayId > condition.Argument;
                 default: throw new ArgumentOutOfRangeException();
             }
         }
@@ -159,13 +159,13 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
         {
             switch (condition.Operator)
             {
-                case Operators.StatusOperator.AnyOf:
+                case Operators.StatusOperator.Is:
                     // Enums are compared as ints on both sides so the comparison translates to a
                     // plain column comparison in SQL. An empty status list matches no ticket.
                     return t => condition.Argument.Any(s => (int)s == (int)t.Status);
-                case Operators.StatusOperator.NoneOf:
+                case Operators.StatusOperator.IsNot:
                     // An empty status list matches every ticket, so this stays the complement of
-                    // AnyOf.
+                    // Is.
                     return t => condition.Argument.All(s => (int)s != (int)t.Status);
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -176,7 +176,7 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
         {
             switch (condition.Operator)
             {
-                case Operators.PriorityOperator.AnyOf:
+                case Operators.PriorityOperator.Is:
                     {
                         // A null Argument leaves the id array null, and that is handled by the
                         // check on the next line.
@@ -194,7 +194,7 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                         // An empty id array matches no ticket.
                         return t => prioritiesIds.Contains(t.Priority.Id);
                     }
-                case Operators.PriorityOperator.NoneOf:
+                case Operators.PriorityOperator.IsNot:
                     {
                         var prioritiesIds = condition.Argument?.Select(priority => priority.Id).ToArray();
                         if (prioritiesIds == null) return t => false;
@@ -208,7 +208,7 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                         // An empty id array matches every ticket.
                         return t => !prioritiesIds.Contains(t.Priority.Id);
                     }
-                case Operators.PriorityOperator.LowerThan:
+                case Operators.PriorityOperator.IsLessThan:
                     try
                     {
                         // Compares on the priority's Order, not on its Id. An empty Argument gives
@@ -220,7 +220,7 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                     {
                         return t => true;
                     }
-                case Operators.PriorityOperator.GreaterThan:
+                case Operators.PriorityOperator.IsGreaterThan:
                     try
                     {
                         var priority = condition.Argument.Select(p => p.Order).SingleOrDefault();
@@ -230,10 +230,10 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                     {
                         return t => true;
                     }
-                case Operators.PriorityOperator.Default:
+                case Operators.PriorityOperator.IsDefault:
                     // Selects tickets whose priority is the one flagged as default.
                     return t => t.Priority.Default;
-                case Operators.PriorityOperator.NotDefault:
+                case Operators.PriorityOperator.IsNotDefault:
                     return t => !t.Priority.Default;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -248,10 +248,10 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
             var searchStrings = condition.Strings.Select(s => s.ToLower());
             switch (condition.Operator)
             {
-                case Operators.SubjectOperator.ContainsAnyOf:
+                case Operators.SubjectOperator.ContainsAtLeastOne:
                     // With no search terms this matches no ticket.
                     return t => searchStrings.Any(s => t.Subject.ToLower().Contains(s));
-                case Operators.SubjectOperator.DoesNotContainAnyOf:
+                case Operators.SubjectOperator.DoesNotContainAny:
                     // With no search terms, both this case and ContainsAll match every ticket,
                     // since All over an empty set is true.
                     return t => searchStrings.All(s => !t.Subject.ToLower().Contains(s));
@@ -266,9 +266,9 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
         {
             switch (condition.Operator)
             {
-                case Operators.CategoryOperator.AnyOf:
-                    // A null argument means no categories were chosen: AnyOf matches nothing and
-                    // NoneOf matches everything.
+                case Operators.CategoryOperator.Is:
+                    // A null argument means no categories were chosen: Is matches nothing and
+                    // IsNot matches everything.
                     var categoryIds = condition.Argument?.Select(category => category.Id).ToArray();
                     if (categoryIds == null) return t => false;
 
@@ -281,7 +281,7 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                     }
 
                     return t => categoryIds.Contains(t.Category.Id);
-                case Operators.CategoryOperator.NoneOf:
+                case Operators.CategoryOperator.IsNot:
                     var categoryIds2 = condition.Argument?.Select(category => category.Id).ToArray();
                     if (categoryIds2 == null) return t => true;
 
@@ -291,9 +291,9 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                         return t => t.Category.Id != categoryId;
                     }
                     return t => !categoryIds2.Contains(t.Category.Id);
-                case Operators.CategoryOperator.Default:
+                case Operators.CategoryOperator.IsDefault:
                     return t => t.Category.Default;
-                case Operators.CategoryOperator.NotDefault:
+                case Operators.CategoryOperator.IsNotDefault:
                     return t => !t.Category.Default;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -304,11 +304,11 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
         {
             switch (condition.Operator)
             {
-                case Operators.DateOperator.Before:
+                case Operators.DateOperator.IsEarlierThan:
                     // The comparison is against the stored date argument as given, with no
                     // conversion to UTC here. Both bounds are strict.
                     return t => t.LastUpdateDate < condition.Argument;
-                case Operators.DateOperator.After:
+                case Operators.DateOperator.IsLaterThan:
                     return t => t.LastUpdateDate > condition.Argument;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -323,7 +323,7 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
 
             switch (condition.Operator)
             {
-                case Operators.RequesterOperator.AnyOf:
+                case Operators.RequesterOperator.Is:
                     {
                         // Each user is cast to CoreUser to read its Id. An element of another type
                         // throws InvalidCastException while the array is built.
@@ -333,13 +333,13 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                         if (userIds.Length == 1) //optimization for Linq2Entity
                         {
                             userId = userIds[0];
-                            // Tickets with no requester never match AnyOf.
+                            // Tickets with no requester never match Is.
                             return t => t.Requester != null && t.Requester.Id == userId;
                         }
 
                         return t => t.Requester != null && userIds.Contains(t.Requester.Id);
                     }
-                case Operators.RequesterOperator.NoneOf:
+                case Operators.RequesterOperator.IsNot:
                     {
                         var userIds = condition.Argument?.Select(u => ((CoreUser)u).Id).ToArray();
                         if (userIds == null) return t => true;
@@ -347,8 +347,8 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                         if (userIds.Length == 1) //optimization for Linq2Entity
                         {
                             userId = userIds[0];
-                            // Tickets with no requester always match NoneOf, keeping it the
-                            // complement of AnyOf.
+                            // Tickets with no requester always match IsNot, keeping it the
+                            // complement of Is.
                             return t => t.Requester == null || t.Requester.Id != userId;
                         }
 
@@ -360,7 +360,7 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                     // Deleted requesters are excluded, so IsDisabled and IsDeleted never select
                     // the same ticket.
                     return t => t.Requester != null && !t.Requester.Enabled && !t.Requester.Deleted;
-                case Operators.RequesterOperator.IsNotSet:
+                case Operators.RequesterOperator.IsAnonymous:
                     return t => t.Requester == null;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -374,7 +374,7 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
 
             switch (condition.Operator)
             {
-                case Operators.AssigneeOperator.AnyOf:
+                case Operators.AssigneeOperator.Is:
                     {
                         var userIds = condition.Argument?.Select(u => ((CoreUser)u).Id).ToArray();
                         if (userIds == null) return t => false;
@@ -382,13 +382,13 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                         if (userIds.Length == 1) //optimization for Linq2Entity
                         {
                             userId = userIds[0];
-                            // Unassigned tickets never match AnyOf.
+                            // Unassigned tickets never match Is.
                             return t => t.Assignee != null && t.Assignee.Id == userId;
                         }
 
                         return t => t.Assignee != null && userIds.Contains(t.Assignee.Id);
                     }
-                case Operators.AssigneeOperator.NoneOf:
+                case Operators.AssigneeOperator.IsNot:
                     {
                         var userIds = condition.Argument?.Select(u => ((CoreUser)u).Id).ToArray();
                         if (userIds == null) return t => true;
@@ -396,15 +396,15 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                         if (userIds.Length == 1) //optimization for Linq2Entity
                         {
                             userId = userIds[0];
-                            // Unassigned tickets always match NoneOf.
+                            // Unassigned tickets always match IsNot.
                             return t => t.Assignee == null || t.Assignee.Id != userId;
                         }
 
                         return t => t.Assignee == null || !userIds.Contains(t.Assignee.Id);
                     }
-                case Operators.AssigneeOperator.IsNotNone:
+                case Operators.AssigneeOperator.IsSet:
                     return t => t.Assignee != null;
-                case Operators.AssigneeOperator.IsNone:
+                case Operators.AssigneeOperator.IsNotSet:
                     return t => t.Assignee == null;
                 case Operators.AssigneeOperator.IsDeleted:
                     return t => t.Assignee.Deleted;
@@ -426,8 +426,8 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
 
             switch (condition.Operator)
             {
-                case Operators.RelatedDeviceOperator.AnyOf:
-                    // Tickets without a related device never match AnyOf.
+                case Operators.RelatedDeviceOperator.Is:
+                    // Tickets without a related device never match Is.
                     if (deviceIds == null) return t => false;
 
                     if (deviceIds.Length == 1) //optimization for Linq2Entity
@@ -436,8 +436,8 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                     }
 
                     return t => t.RelatedDevice != null && deviceIds.Contains(t.RelatedDevice.Id);
-                case Operators.RelatedDeviceOperator.NoneOf:
-                    // Tickets without a related device always match NoneOf.
+                case Operators.RelatedDeviceOperator.IsNot:
+                    // Tickets without a related device always match IsNot.
                     if (deviceIds == null) return t => true;
 
                     if (deviceIds.Length == 1) //optimization for Linq2Entity
@@ -461,7 +461,7 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
 
             switch (condition.Operator)
             {
-                case Operators.RelatedDeviceDepartmentOperator.AnyOf:
+                case Operators.RelatedDeviceDepartmentOperator.Is:
                     if (departmentIds == null) return t => false;
 
                     if (departmentIds.Length == 1) //optimization for Linq2Entity
@@ -471,13 +471,13 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                     }
 
                     return t => t.RelatedDevice != null && t.RelatedDevice.Department != null && departmentIds.Contains(t.RelatedDevice.Department.Id);
-                case Operators.RelatedDeviceDepartmentOperator.NoneOf:
+                case Operators.RelatedDeviceDepartmentOperator.IsNot:
                     if (departmentIds == null) return t => true;
 
                     if (departmentIds.Length == 1) //optimization for Linq2Entity
                     {
-                        // Both missing links count as a match for NoneOf, making it the complement
-                        // of AnyOf.
+                        // Both missing links count as a match for IsNot, making it the complement
+                        // of Is.
                         return t => t.RelatedDevice == null || t.RelatedDevice.Department == null || t.RelatedDevice.Department.Id != departmentId;
                     }
 
@@ -491,9 +491,9 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
         {
             switch (condition.Operator)
             {
-                case Operators.DateOperator.Before:
+                case Operators.DateOperator.IsEarlierThan:
                     return t => t.CreationDate < condition.Argument;
-                case Operators.DateOperator.After:
+                case Operators.DateOperator.IsLaterThan:
                     return t => t.CreationDate > condition.Argument;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -510,19 +510,19 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
 
         private Expression<Func<Ticket, bool>> GetFilterFunc(ApprovalPathViewCondition condition)
         {
-            // The current user's id is only a starting value. The ApproverIs and ApproverApproved
+            // The current user's id is only a starting value. The HasApprover and NeedsApproverDecisionFrom
             // branches overwrite it with the chosen approver before using it.
             var userId = ((CoreUser)_originContext.CurrentUser()).Id;
 
             switch (condition.Operator)
             {
-                case ApprovalPathOperator.IsActive:
+                case ApprovalPathOperator.IsSet:
                     // A ticket counts as being on an approval path whenever it has any decision
                     // result, including a pending one.
                     return t => t.ApprovalDecisionResult != null;
-                case ApprovalPathOperator.IsNotActive:
+                case ApprovalPathOperator.IsNotSet:
                     return t => t.ApprovalDecisionResult == null;
-                case ApprovalPathOperator.ApproverIs:
+                case ApprovalPathOperator.HasApprover:
                     {
                         // A null approver list matches no ticket.
                         var userIds = condition.Argument?.Select(u => ((CoreUser)u).Id).ToArray();
@@ -539,7 +539,7 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                         return t => t.ApprovalDecisionResult != null &&
                             t.Approvers.Any(p => p.User != null && userIds.Contains(p.User.Id));
                     }
-                case ApprovalPathOperator.ApproverApproved:
+                case ApprovalPathOperator.NeedsApproverDecisionFrom:
                     {
                         var userIds = condition.Argument?.Select(u => ((CoreUser)u).Id).ToArray();
                         if (userIds == null) return t => false;
@@ -547,31 +547,32 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                         if (userIds.Length == 1) //optimization for Linq2Entity
                         {
                             userId = userIds[0];
-                            // Also requires the AwaitingApproval status, so tickets that have left
-                            // approval drop out even if this approver approved them.
-                            return t => (int)t.Status == (int)TicketStatus.AwaitingApproval &&
+                            // Also requires the InApproval status, so tickets that have left
+                            // approval drop out even if this approver is still pending on them.
+                            return t => (int)t.Status == (int)TicketStatus.InApproval &&
                                 t.ApprovalDecisionResult != null &&
-                                t.Approvers.Any(p => p.User != null && p.User.Id == userId && p.Result == ApprovalResultType.Approved);
+                                t.Approvers.Any(p => p.User != null && p.User.Id == userId && p.Result == ApprovalResultType.Pending);
                         }
 
-                        return t => (int)t.Status == (int)TicketStatus.AwaitingApproval &&
+                        return t => (int)t.Status == (int)TicketStatus.InApproval &&
                             t.ApprovalDecisionResult != null &&
-                            t.Approvers.Any(p => p.User != null && userIds.Contains(p.User.Id) && p.Result == ApprovalResultType.Approved);
+                            t.Approvers.Any(p => p.User != null && userIds.Contains(p.User.Id) && p.Result == ApprovalResultType.Pending);
                     }
-                case ApprovalPathOperator.ApproverApprove:
+                case ApprovalPathOperator.IsAccepted:
                     // The null check comes first so that tickets with no approval path are never
                     // counted under any decision.
                     return t => t.ApprovalDecisionResult != null &&
-                        t.ApprovalDecisionResult == ApprovalResultType.Approved;
-                case ApprovalPathOperator.ApproverReject:
+                        t.ApprovalDecisionResult == ApprovalResultType.Accepted;
+                case ApprovalPathOperator.IsRejected:
                     return t => t.ApprovalDecisionResult != null &&
                         t.ApprovalDecisionResult == ApprovalResultType.Rejected;
-                case ApprovalPathOperator.ApproverCancel:
+                case ApprovalPathOperator.IsPending:
                     return t => t.ApprovalDecisionResult != null &&
-                        t.ApprovalDecisionResult == ApprovalResultType.Cancelled;
-                case ApprovalPathOperator.ApproverDecidedNothing:
+                        t.ApprovalDecisionResult == ApprovalResultType.Pending;
+                case ApprovalPathOperator.IsAcceptedOrRejected:
                     return t => t.ApprovalDecisionResult != null &&
-                        t.ApprovalDecisionResult != ApprovalResultType.Approved;
+                        (t.ApprovalDecisionResult == ApprovalResultType.Accepted ||
+                         t.ApprovalDecisionResult == ApprovalResultType.Rejected);
                 default:
                     throw new ArgumentOutOfRangeException();
             }

@@ -28,7 +28,7 @@ namespace Tallarel.Helpdesk.Application.KnowledgeBase
                 
                 // Plain users may count views only on published articles; every other role also
                 // accepts internal ones, any other status throws.
-                if (userContext.UserRoleHd == Core.Domain.Model.Users.Helpdesk.UserRoleHd.User)
+                if (userContext.UserRoleHd == Core.Domain.Model.Users.Helpdesk.UserRoleHd.EndUser)
                 {
                     if (article.Status != PermittedRole.Published)
                     {

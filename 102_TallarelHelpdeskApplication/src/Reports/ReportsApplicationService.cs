@@ -54,20 +54,20 @@ namespace Tallarel.Helpdesk.Application.Reports
             // check, and types not listed here fall back to the 100-day limit.
             switch (parameters.ReportType)
             {
-                case ReportType.MonthlyActivitiesReport:
+                case ReportType.ReactionTimeMonths:
                     // The limit of 92 days is three 31-day months minus one, so three whole months
                     // can pass only when at least one of them is shorter.
                     Require.IsTrue<ArgumentException<Report>>(days <= 92, () =>
                         new ArgumentException<Report>("date range cannot exceed 3 months",
                                                         ExceptionType.Undefined));
                     break;
-                case ReportType.WeeklyActivitiesReport:
+                case ReportType.ReactionTimeWeeks:
                     // A limit of 105 days is exactly 15 weeks of 7 days.
                     Require.IsTrue<ArgumentException<Report>>(days <= 105, () =>
                         new ArgumentException<Report>("date range cannot exceed 15 weeks",
                                                         ExceptionType.Undefined));
                     break;
-                case ReportType.CurrentTicketsReport:
+                case ReportType.CurrentTicketsSummary:
                     break;
                 default:
                     Require.IsTrue<ArgumentException<Report>>(days <= 100, () =>
@@ -101,12 +101,12 @@ namespace Tallarel.Helpdesk.Application.Reports
             var days = GetDateRange(parameters.EndDate, parameters.StartDate);
             switch (parameters.ReportType)
             {
-                case ReportType.MonthlyClosedTicketsReport:
+                case ReportType.ClosedTicketsMonths:
                     Require.IsTrue<ArgumentException<Report>>(days <= 92, () =>
                         new ArgumentException<Report>("date range cannot exceed 3 months",
                                                         ExceptionType.Undefined));
                     break;
-                case ReportType.WeeklyClosedTicketsReport:
+                case ReportType.ClosedTicketsWeeks:
                     Require.IsTrue<ArgumentException<Report>>(days <= 105, () =>
                         new ArgumentException<Report>("date range cannot exceed 15 weeks",
                                                         ExceptionType.Undefined));
@@ -122,7 +122,7 @@ namespace Tallarel.Helpdesk.Application.Reports
 
         /// <summary>
         /// No time zone or date checks apply here. The force flag sends an existing report back to
-        /// Creating, because current-ticket data changes over time.
+        /// ToDo, because current-ticket data changes over time.
         /// </summary>
         public Report DemandReportForCurrentTickets(Tallarel.Helpdesk.Reports.CurrentTicketReport.Parameters parameters)
         {
@@ -155,12 +155,12 @@ namespace Tallarel.Helpdesk.Application.Reports
         }
 
         /// <summary>
-        /// Only reports still in Creating are deleted; finished or failed reports stay. The
+        /// Only reports still in ToDo are deleted; finished or failed reports stay. The
         /// repository's Get is dereferenced directly, so the checksum is expected to exist.
         /// </summary>
         public void Remove(string reportCheckSum)
         {
-            if (_reportRepository.Get(reportCheckSum).ReportStatus == ReportStatus.Creating)
+            if (_reportRepository.Get(reportCheckSum).ReportStatus == ReportStatus.ToDo)
             {
                 _reportRepository.Delete(reportCheckSum);
             }
@@ -183,14 +183,14 @@ namespace Tallarel.Helpdesk.Application.Reports
                 return newReport;
             }
 
-            // A failed report is always reset to Creating, even without force, so a repeated
+            // A failed report is always reset to ToDo, even without force, so a repeated
             // request retries it.
             if (force || report.ReportStatus == ReportStatus.Failed)
             {
                 _reportRepository.Update(new ReportUpdater
                     {
                         Id = report.CheckSum,
-                        ReportStatus = ReportStatus.Creating
+                        ReportStatus = ReportStatus.ToDo
                     });
             }
             // The report returned is the object read before the update, so its status still shows

@@ -1,3 +1,4 @@
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.Search;
 using Tallarel.Helpdesk.Search.Models;
@@ -41,7 +42,7 @@ namespace Tallarel.Helpdesk.Application.Search
 
             // Only roles other than User may search by article status; users are pinned to public
             // articles by the filters anyway.
-            if (_currentUserContext.CurrentUser.UserRole != UserRole.User)
+            if (_currentUserContext.CurrentUser.UserRoleHd != UserRoleHd.EndUser)
                 fields.Add(article => article.Status);
 
             var searchQuery = ArticleQuery(query, CreateSimpleArticleFilters(filters), fields.ToArray());
@@ -130,19 +131,19 @@ namespace Tallarel.Helpdesk.Application.Search
         private IDictionary<string, string> CreateSimpleTicketFilters(IDictionary<string, string> filters = null)
         {
             filters = filters ?? new Dictionary<string, string>();
-            if (_currentUserContext.CurrentUser.UserRole == UserRole.User)
+            if (_currentUserContext.CurrentUser.UserRoleHd == UserRoleHd.EndUser)
                 filters["requesterId"] = _currentUserContext.CurrentUser.Id.ToString();
             return filters;
         }
 
         /// <summary>
-        /// For the User role any status the caller supplied is overwritten with Public.
+        /// For the User role any status the caller supplied is overwritten with Published.
         /// </summary>
         private IDictionary<string, string> CreateSimpleArticleFilters(IDictionary<string, string> filters = null)
         {
             filters = filters ?? new Dictionary<string, string>();
-            if (_currentUserContext.CurrentUser.UserRole == UserRole.User)
-                filters["status"] = ArticleStatus.Public.ToString();
+            if (_currentUserContext.CurrentUser.UserRoleHd == UserRoleHd.EndUser)
+                filters["status"] = ArticleStatus.Published.ToString();
             return filters;
         }
 
@@ -150,7 +151,7 @@ namespace Tallarel.Helpdesk.Application.Search
         {
             var commentFilters = new Dictionary<string, string>();
 
-            if (_currentUserContext.CurrentUser.UserRole == UserRole.User)
+            if (_currentUserContext.CurrentUser.UserRoleHd == UserRoleHd.EndUser)
             {
                 // Users must not match text in internal comments.
                 commentFilters["isInternal"] = "false";

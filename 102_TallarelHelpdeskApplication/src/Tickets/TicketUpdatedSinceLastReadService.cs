@@ -51,7 +51,7 @@ namespace Tallarel.Helpdesk.Application.Tickets
         /// </summary>
         private DateTime LastUpdate(Ticket ticket)
         {
-            if (this._originContext.CurrentUser().UserRoleHd == UserRoleHd.User)
+            if (this._originContext.CurrentUser().UserRoleHd == UserRoleHd.EndUser)
                 return ticket.LastUpdateDateForEndUser;
             return ticket.LastUpdateDate;
         }

@@ -61,12 +61,12 @@ namespace Tallarel.Helpdesk.Application.Vnc
         public VncUserSessionsRes GetSessions(int deviceId, User userContext)
         {
             // Both checks must pass before the remote module is called; only the Agent and
-            // SuperAgent roles may list device sessions.
+            // Admin roles may list device sessions.
             Require.NotEmpty(
                 userContext,
                 () => new ArgumentException<User>(message: "User context is empty"));
             Require.IsTrue<ForbiddenException>(
-                userContext.UserRoleHd == UserRoleHd.Agent || userContext.UserRoleHd == UserRoleHd.SuperAgent,
+                userContext.UserRoleHd == UserRoleHd.Agent || userContext.UserRoleHd == UserRoleHd.Admin,
                 () => new ForbiddenException());
             return this._vncRemoteModule.GetUserSessions(userContext.Id, deviceId);
         }
@@ -84,7 +84,7 @@ namespace Tallarel.Helpdesk.Application.Vnc
                 userContext,
                 () => new ArgumentException<User>(message: "User context is empty"));
             Require.IsTrue<ForbiddenException>(
-                userContext.UserRoleHd == UserRoleHd.Agent || userContext.UserRoleHd == UserRoleHd.SuperAgent,
+                userContext.UserRoleHd == UserRoleHd.Agent || userContext.UserRoleHd == UserRoleHd.Admin,
                 () => new ForbiddenException());
             // The mode is passed to the remote module as its underlying integer value, so the enum
             // values must keep matching what the module expects.
@@ -114,7 +114,7 @@ namespace Tallarel.Helpdesk.Application.Vnc
             // The role check comes after both lookups, so a forbidden caller still costs two
             // repository reads.
             Require.IsTrue<ForbiddenException>(
-                userContext.UserRoleHd == UserRoleHd.Agent || userContext.UserRoleHd == UserRoleHd.SuperAgent,
+                userContext.UserRoleHd == UserRoleHd.Agent || userContext.UserRoleHd == UserRoleHd.Admin,
                 () => new ForbiddenException());
             Require.NotEmpty(
                 ticket,
@@ -128,7 +128,7 @@ namespace Tallarel.Helpdesk.Application.Vnc
                 // The origin snapshot carries the user reloaded from the user service, not the
                 // caller-supplied context. It is used both for the ticket history entry and for
                 // the bus event.
-                var originSnapshot = new Origin(OriginType.Frontend) { User = curentUser };
+                var originSnapshot = new Origin(OriginType.User) { User = curentUser };
                 // The history event is only added to the ticket's collection here; nothing in this
                 // method saves it.
                 ticket.Events.Add(new TicketStartedVncSessionEvent(originSnapshot, ticket));

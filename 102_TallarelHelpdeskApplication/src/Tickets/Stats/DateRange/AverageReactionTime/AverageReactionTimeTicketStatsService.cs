@@ -24,9 +24,9 @@ namespace Tallarel.Helpdesk.Application.Tickets.Stats.DateRange.AverageReactionT
         public override IList<BaseReactionTimeTicketStatsModel> Get(DateTime from, DateTime to)
         {
             var role = _originContext.CurrentUser().UserRoleHd;
-            // Only system administrators and technicians may read these stats; any other role gets
+            // Only administrators and agents may read these stats; any other role gets
             // ForbiddenException.
-            Require.IsTrue<ForbiddenException>(role == UserRoleHd.SystemAdministrator || role == UserRoleHd.Technician, () => new ForbiddenException("Staff roleHd required"));
+            Require.IsTrue<ForbiddenException>(role == UserRoleHd.Admin || role == UserRoleHd.Agent, () => new ForbiddenException("Staff roleHd required"));
 
             // Tickets created exactly at from or to are excluded, since both bounds are strict.
             // Migrated tickets and tickets with no public comment from a non-requester user are
@@ -34,12 +34,12 @@ namespace Tallarel.Helpdesk.Application.Tickets.Stats.DateRange.AverageReactionT
             var tickets = TicketRepository.GetAllWithDeleted()
                 .Where(t => t.CreationDate > from && t.CreationDate < to &&
                     !t.Events.OfType<TicketMigratedEvent>().Any() &&
-                            t.Events.OfType<TicketCommentAddedEvent>().Any(c => c.IsInternal.HasValue && !c.IsInternal.Value && c.User != default && c.User.UserRoleHd != UserRoleHd.Requester))
+                            t.Events.OfType<TicketCommentAddedEvent>().Any(c => c.IsInternal.HasValue && !c.IsInternal.Value && c.User != default && c.User.UserRoleHd != UserRoleHd.EndUser))
                 .Select(t => new
                 {
                     t.CreationDate,
                     FirstPublicCommentAddedDate = t.Events.OfType<TicketCommentAddedEvent>()
-                        .Where(c => c.IsInternal.HasValue && !c.IsInternal.Value && c.User != default && c.User.UserRoleHd != UserRoleHd.Requester).OrderBy(e => e.CreationDate).FirstOrDefault().CreationDate
+                        .Where(c => c.IsInternal.HasValue && !c.IsInternal.Value && c.User != default && c.User.UserRoleHd != UserRoleHd.EndUser).OrderBy(e => e.CreationDate).FirstOrDefault().CreationDate
                 }).ToList().Select(t => new
                 {
                     ReactionTime = t.FirstPublicCommentAddedDate - t.CreationDate

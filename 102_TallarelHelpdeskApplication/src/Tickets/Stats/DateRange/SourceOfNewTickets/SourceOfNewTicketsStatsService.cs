@@ -40,7 +40,7 @@ namespace Tallarel.Helpdesk.Application.Tickets.Stats.DateRange.SourceOfNewTicke
 		}
 
 		/// <summary>
-		/// Only Admin and Tech roles may read this. Both bounds are exclusive. The result is null
+		/// Only Admin and Agent roles may read this. Both bounds are exclusive. The result is null
 		/// when no ticket falls in the range, which also keeps the division below away from a zero
 		/// total.
 		/// </summary>
@@ -48,7 +48,7 @@ namespace Tallarel.Helpdesk.Application.Tickets.Stats.DateRange.SourceOfNewTicke
 		{
 			var userRole = _originContext.CurrentUser().UserRoleHd;
 			Require.IsTrue<ForbiddenException>(
-				userRole == UserRoleHd.Admin || userRole == UserRoleHd.Tech,
+				userRole == UserRoleHd.Admin || userRole == UserRoleHd.Agent,
 				() => new ForbiddenException("Staff roleHd required"));
 
 			var tickets = TicketRepository.GetAllWithDeleted()
