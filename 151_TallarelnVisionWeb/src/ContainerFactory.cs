@@ -406,9 +406,8 @@ namespace Tallarel.nVision.Web
                     new Tallarel.Helpdesk.CustomFiltering.CastleWindsor.BaseInstaller());
                 rootContainer.Install(
                     new Tallarel.HelpDesk.Infra.ConnectProInstaller());
-                // waits for 130's FullAppInstaller (not in the build yet):
-                // rootContainer.Install(
-                //     new FullAppInstaller());
+                rootContainer.Install(
+                    new FullAppInstaller());
             }
             else
             {
@@ -421,9 +420,8 @@ namespace Tallarel.nVision.Web
 
                 rootContainer.Install(
                     new Tallarel.HelpDesk.Infra.Installer());
-                // waits for 130's FullAppInstaller (not in the build yet):
-                // rootContainer.Install(
-                //     new FullAppInstaller());
+                rootContainer.Install(
+                    new FullAppInstaller());
                 rootContainer.Install(
                     new HelpdeskInstaller());
 
