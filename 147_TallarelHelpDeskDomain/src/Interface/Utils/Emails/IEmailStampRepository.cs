@@ -3,9 +3,10 @@ using Tallarel.Helpdesk.DomainModel.Email;
 namespace Tallarel.HelpDesk.Domain.Interface.Utils.Emails
 {
     /// <summary>
-    /// Only adding stamps is part of this contract.
+    /// The Helpdesk's outgoing-mail queue (IEmailRepository, which the e-mail host and the unit
+    /// of work take) that also stores the e-mail stamps.
     /// </summary>
-    public interface IEmailStampRepository
+    public interface IEmailStampRepository : Tallarel.Core.Domain.Interface.Utils.Email.IEmailRepository
     {
         void Add(EmailStamp emailStamp);
     }
