@@ -70,14 +70,13 @@ namespace Tallarel.Helpdesk.Scheduler
         }
 
         /// <summary>
-        /// The job store's tables are made before the first scheduler, which checks them. Jobs
+        /// One scheduler, made on first use (its provider makes the job store's tables first). Jobs
         /// planned before the start are stored and fire once it runs.
         /// </summary>
         private IScheduler Scheduler()
         {
             if (_scheduler == null)
             {
-                QuartzTables.Create(_rdbmsConfig.ToConnectionString(ConnectionOriginType.Scheduler, true));
                 _scheduler = _schedulerProvider.CreateScheduler();
             }
 

@@ -28,7 +28,9 @@ namespace Tallarel.nVision.Web.Scheduler
         public IScheduler CreateScheduler()
         {
             // Blocks on the async factory call; each call builds a scheduler from these
-            // properties, with the job factory set before the caller can start it.
+            // properties, with the job factory set before the caller can start it. The job
+            // store's tables are made first, as the scheduler checks them.
+            QuartzTables.Create(_quartzConnectionString);
             var scheduler = new StdSchedulerFactory(GetProperties()).GetScheduler().Result;
             scheduler.JobFactory = _jobFactory;
             return scheduler;

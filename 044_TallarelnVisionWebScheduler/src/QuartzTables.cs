@@ -1,10 +1,10 @@
 using Npgsql;
 
-namespace Tallarel.Helpdesk.Scheduler
+namespace Tallarel.nVision.Web.Scheduler
 {
     /// <summary>
     /// The tables of Quartz's database job store, made in the connection's search path (the
-    /// Helpdesk schema) when they are missing.
+    /// module's schema) when they are missing.
     /// </summary>
     internal static class QuartzTables
     {
