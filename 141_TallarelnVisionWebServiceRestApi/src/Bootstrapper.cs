@@ -116,14 +116,15 @@ namespace Tallarel.nVision.Web.Service.RestApiHost
         }
 
         /// <summary>
-        /// Registers every JsonConverter from both assemblies as a singleton, plus a shared
+        /// Registers every JsonConverter of the shared REST layer (the modules share one assembly,
+        /// so it is told apart by namespace) and of Newtonsoft.Json as a singleton, plus a shared
         /// serializer that is built from them.
         /// </summary>
         private void ConfigureResolvers()
         {
             _container.Register(
                 Classes.FromAssemblyContaining<PropertyUpdaterJsonConverter>().BasedOn<JsonConverter>()
-                    .WithServices(typeof(JsonConverter)).LifestyleSingleton(),
+                    .If(t => t.Namespace.StartsWith("Tallarel.nVision.Web.RestApi.")).WithServices(typeof(JsonConverter)).LifestyleSingleton(),
                 Classes.FromAssemblyContaining<StringEnumConverter>().BasedOn<JsonConverter>().WithServices(typeof(JsonConverter))
                     .LifestyleSingleton(),
                 Component.For<JsonSerializer>().UsingFactoryMethod(CreateSerializer).LifestyleSingleton());

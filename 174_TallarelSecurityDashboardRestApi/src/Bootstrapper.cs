@@ -74,15 +74,18 @@ namespace Tallarel.SecurityDashboard.RestApiHost
 
         private void ConfigureResolvers()
         {
-            // All converters from these three assemblies are singletons and shared by every
-            // request and by the JsonSerializer below.
+            // All converters of the SecurityDashboard REST API, the shared REST layer (the modules
+            // share one assembly, so they are told apart by namespace) and Newtonsoft.Json are
+            // singletons and shared by every request and by the JsonSerializer below.
             _container.Register(
                 Classes.FromAssemblyContaining<JsonNewWidgetConverter>()
                     .BasedOn<JsonConverter>()
+                    .If(t => t.Namespace.StartsWith("Tallarel.SecurityDashboard.RestApi."))
                     .WithServices(typeof(JsonConverter))
                     .LifestyleSingleton(),
                 Classes.FromAssemblyContaining<PropertyUpdaterJsonConverter>()
                     .BasedOn<JsonConverter>()
+                    .If(t => t.Namespace.StartsWith("Tallarel.nVision.Web.RestApi."))
                     .WithServices(typeof(JsonConverter))
                     .LifestyleSingleton(),
                 Classes.FromAssemblyContaining<StringEnumConverter>()
