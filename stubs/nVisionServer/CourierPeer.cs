@@ -103,7 +103,7 @@ public sealed class CourierPeer
                 Console.WriteLine($"courier: connection refused: {message["error"]}");
                 break;
             case "ping":
-                await SendAsync(new JObject { ["msg"] = "pong", ["id"] = message["id"] });
+                await SendAsync(new JObject { ["msg"] = "pong", ["pingId"] = message["id"] });
                 break;
             case "method":
                 var method = (string)message["method"]!;
