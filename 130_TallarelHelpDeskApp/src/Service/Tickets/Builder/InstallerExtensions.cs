@@ -4,6 +4,8 @@ using Tallarel.HelpDesk.App.Service.Tickets.Builder.TicketDescriptionBuilders.Ht
 using Tallarel.HelpDesk.App.Service.Tickets.Builder.TicketDescriptionBuilders.Html.Sanitizer;
 using Tallarel.HelpDesk.Domain.Handlers.Courier.Email;
 using Tallarel.HelpDesk.Domain.Interface.Tickets.Builder;
+using Tallarel.HelpDesk.Domain.Interface.Utils.Emails;
+using Tallarel.HelpDesk.App.Service.Utils.Email;
 using Castle.MicroKernel.Registration;
 using Castle.Windsor;
 
@@ -19,6 +21,9 @@ namespace Tallarel.HelpDesk.App.Service.Tickets.Builder
             container.Register(
                 Component.For<ITicketFromEmailBuilder>()
                     .ImplementedBy<TicketFromEmailBuilder>()
+                    .LifestyleScoped(),
+                Component.For<IEmailStampRepository>()
+                    .ImplementedBy<EmailRepository>()
                     .LifestyleScoped(),
                 Component.For<IIncomingEmailCourierHandler>()
                     .ImplementedBy<IncomingEmailCourierHandler>()

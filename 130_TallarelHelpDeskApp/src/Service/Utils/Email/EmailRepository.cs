@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Tallarel.Core.App.Helper.Email.Serialization;
 using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Entity.Utils.Email;
+using Tallarel.Core.Domain.Interface.Utils.Email;
 using Tallarel.Core.Domain.Model.Utils.Email;
 using Tallarel.HelpDesk.Domain.Interface.Utils.Emails;
 using Tallarel.nVision.Web.Exceptions;
@@ -18,7 +19,7 @@ namespace Tallarel.HelpDesk.App.Service.Utils.Email {
     /// Queues outgoing messages as serialized JSON rows and stores e-mail stamps; nothing here
     /// saves changes, so the caller must commit.
     /// </summary>
-    public class EmailRepository : IEmailStampRepository {
+    public class EmailRepository : IEmailRepository, IEmailStampRepository {
         private readonly IEmailDbContext _emailDbContext;
 
         public EmailRepository(IEmailDbContext emailDbContext) {
