@@ -11,5 +11,13 @@ namespace Tallarel.Helpdesk.DomainModel.Users
         {
             return x.UserName?.ToLower() == AdministratorName;
         }
+
+        /// <summary>
+        /// The name the e-mails greet a user by: the full name, or the user name when it is blank.
+        /// </summary>
+        public static string GetFullNameOrUserName(this User user)
+        {
+            return string.IsNullOrWhiteSpace(user.FullName) ? user.UserName : user.FullName;
+        }
     }
 }

@@ -4,6 +4,7 @@ using Tallarel.Core.Domain;
 using Tallarel.Helpdesk.AbsencePlanner;
 using Tallarel.Helpdesk.AbsencePlanner.Filters.AbsenceFilters;
 using Tallarel.Helpdesk.DomainModel.Absences;
+using Tallarel.nVision.Web.DomainCore;
 
 namespace Tallarel.Helpdesk.Handlers.Absences
 {
@@ -25,8 +26,8 @@ namespace Tallarel.Helpdesk.Handlers.Absences
             // One timestamp is used for filtering, the in-progress test and the new end date, so
             // they agree.
             var nowDateTime = Core.Domain.Model.Utils.Time.SystemTime.UtcNow;
-            var absences = _absenceRepository.Get(new AbsentUserFilter(new[] {userId}),
-                new MinEndDateFilter(nowDateTime)).ToArray();
+            var absences = _absenceRepository.Get(new IFilter<Absence>[] {new AbsentUserFilter(new[] {userId}),
+                new MinEndDateFilter(nowDateTime)}).ToArray();
 
             // SingleOrDefault throws if more than one fetched absence has already started, so at
             // most one absence per user may be in progress.

@@ -15,9 +15,9 @@ namespace Tallarel.Helpdesk.Handlers.Absences
 
         public void Handle(UserRoleChanged domainEvent)
         {
-            // Only a change to the plain User role triggers cleanup; other role changes keep
+            // Only a change to the end-user role triggers cleanup; other role changes keep
             // absences.
-            if (domainEvent.NewUserRoleHd == UserRoleHd.User)
+            if (domainEvent.NewUserRoleHd == UserRoleHd.EndUser)
             {
                 DeleteFutureAbsences(domainEvent.UserId);
             }

@@ -47,7 +47,7 @@ namespace Tallarel.Helpdesk.Handlers.Messages
         {
             //create new origin object and save it into the context
             //if origin's user comes from the chat, then we shouldn't filter it 
-            _originContext.Origin = domainEvent.Origin.Type == OriginType.Chat ?
+            _originContext.Origin = domainEvent.Origin.Type == OriginType.User ?
                 new Origin(domainEvent.Origin.Type)
                 {
                     User = _userService.GetWithDeleted(domainEvent.Origin.User.Id)

@@ -38,6 +38,10 @@ namespace Tallarel.Helpdesk.Handlers.Rooms
         public void Handle(RoomUpdated domainEvent)
         {
             var room = _roomRepository.Get(domainEvent.RoomId);
+            // The newest of this update's room events dates the entries; with none, no new entry
+            // is made and existing ones keep their date.
+            var eventDate = room.Events.Where(e => domainEvent.RoomEvents.Any(re => re.Id == e.Id))
+                .Select(e => (System.DateTime?)e.CreationDate).Max();
 
             // Members is copied with ToList so that adding or updating conversation entries cannot
             // change the collection while it is being iterated.
@@ -45,7 +49,7 @@ namespace Tallarel.Helpdesk.Handlers.Rooms
             {
                 if (user.CanReceiveAnnotation())
                 {
-                    _lastConversationAddingService.AddOrUpdateForNVision(room, user);
+                    _lastConversationAddingService.AddOrUpdateForNVision(room, user, eventDate, false);
                 }
             }
             

@@ -76,14 +76,14 @@ namespace Tallarel.Helpdesk.Handlers.Rooms
                 // below is its exact opposite, so each unread user ends up in one set or the
                 // other.
                 var recievers = notReadUsers.Where(u => u.Enabled && !u.Deleted)
-                          .Where(u => u.ChatPermission == ChatPermission.All)
+                          .Where(u => u.ChatPermission == ChatPermission.Full)
                           .Select(x => x.Id).ToArray();
 
                 _remoteModule.NotifyNewRoomMessage(recievers, newMessageEvent.Sender.Id, room.Title, domainEvent.RoomId, newMessageEvent.Id, content);
 
                 //remove users with no chat permission from the list
                 var youShallNotChat = notReadUsers
-                    .Where(u => !u.Enabled || u.Deleted || u.ChatPermission != ChatPermission.All).ToArray();
+                    .Where(u => !u.Enabled || u.Deleted || u.ChatPermission != ChatPermission.Full).ToArray();
                 // Saves only when someone was actually removed, which avoids an empty save.
                 if (youShallNotChat.Any())
                 {

@@ -58,22 +58,22 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
                 // history never triggers a second link.
                 var ticketMergedEvent = ticket.Events
                                               .Where(e => domainEvent.EventIds.Contains(e.Id))
-                                              .FirstOrDefault(e => e.Type == TicketEventType.TicketMergedWithAnother);
+                                              .FirstOrDefault(e => e.Type == TicketEventType.MergedWithAnother);
 
                 if (ticketMergedEvent == null)
                 {
                     return;
                 }
 
-                // Relies on every event of type TicketMergedWithAnother being a
+                // Relies on every event of type MergedWithAnother being a
                 // TicketMergedWithAnotherEvent; any other runtime type throws an
                 // InvalidCastException here, which the catch below does not handle.
                 var mergedEvent = (TicketMergedWithAnotherEvent)ticketMergedEvent;
 
-                // Sets the shared origin to a backend origin acting as the user who caused the
+                // Sets the shared origin to a user origin of the user who caused the
                 // update. The link below records that user as its creator, so this must come
                 // first.
-                _originContext.Origin = new Origin(OriginType.Backend)
+                _originContext.Origin = new Origin(OriginType.User)
                                         {
                                             User = _userService.Get(domainEvent.Origin.User.Id)
                                         };
@@ -84,7 +84,7 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
                     if (_ticketLinkService.Get(ticket).Any(link => link.Target.Id == ticket.Id && link.Source.Id == anotherTicket.Id))
                         return;
 
-                    _ticketLinkService.Add(new TicketLink(_originContext.Origin.User, TicketLinkType.Parent, anotherTicket, ticket));
+                    _ticketLinkService.Add(new TicketLink(_originContext.Origin.User, TicketLinkType.Duplication, anotherTicket, ticket));
                     _unitOfWork.SaveChanges();
                 }
             }

@@ -10,8 +10,8 @@ using System.Linq;
 namespace Tallarel.Helpdesk.Handlers.Tickets
 {
     /// <summary>
-    /// Step of a sequence for TicketUpdated. It recomputes metrics when priority, SLA solution
-    /// level, assignee or SLA changed in this update.
+    /// Step of a sequence for TicketUpdated. It recomputes metrics when priority, category,
+    /// assignee or requester changed in this update.
     /// </summary>
     public class CheckSLAMetricOnTicketUpdated : ISequenceElement<TicketUpdated>
     {
@@ -38,9 +38,9 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
             foreach (var ticketEvent in _ticketEventRepository.GetAll()
                                                               .Where(e => domainEvent.EventIds.Contains(e.Id) &&
                                                                           (e.Type == TicketEventType.PriorityChanged ||
-                                                                           e.Type == TicketEventType.ServiceLevelAgreementSolutionLevelChanged ||
+                                                                           e.Type == TicketEventType.CategoryChanged ||
                                                                            e.Type == TicketEventType.AssigneeChanged ||
-                                                                           e.Type == TicketEventType.ServiceLevelAgreementChanged))
+                                                                           e.Type == TicketEventType.RequesterChanged))
                                                               .Where(e => e.Ticket.Id == domainEvent.Id)
                                                               .ToList())
             {

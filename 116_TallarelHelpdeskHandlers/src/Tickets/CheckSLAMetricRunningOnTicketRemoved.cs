@@ -37,9 +37,9 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
             // Must read through the with-deleted repository because the ticket is already marked
             // removed. Single throws if the id is absent.
             var ticket = _ticketRepository.GetAllWithDeleted().Single(t => t.Id == domainEvent.Id);
-            // Expects exactly one Removed event. None, or a second one from a repeated removal,
+            // Expects exactly one TicketDeleted event. None, or a second one from a repeated removal,
             // makes Single throw.
-            var ticketEvent = ticket.Events.Single(e => e.Type == TicketEventType.Removed);
+            var ticketEvent = ticket.Events.Single(e => e.Type == TicketEventType.TicketDeleted);
 
             _serviceLevelAgreementMetricRunningProcessor.CurrentTicketMetricEventOrigin = _ticketMetricEventOriginFactory.Create(ticketEvent);
             _serviceLevelAgreementMetricRunningProcessor.Process(ticket);

@@ -3,6 +3,8 @@ using Tallarel.Helpdesk.ServiceLevelAgreements;
 using Tallarel.Helpdesk.ServiceLevelAgreements.Processors;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.Helpdesk.Tickets.DomainEvents;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
+using Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar;
 using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;
 using Tallarel.Helpdesk.DomainModel.TicketMetricEvents.TicketMetricEventOrigins;
@@ -41,7 +43,7 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
             // with no user.
             var lastCommentFromAgent = _ticketEventRepository.GetAll()
                                                              .OfType<TicketCommentAddedEvent>()
-                                                             .Where(e => e.Ticket.Id == domainEvent.TicketId && (e.IsInternal.HasValue && !e.IsInternal.Value) && e.User != null && e.User.UserRoleHd != UserRoleHd.Customer)
+                                                             .Where(e => e.Ticket.Id == domainEvent.TicketId && (e.IsInternal.HasValue && !e.IsInternal.Value) && e.User != null && e.User.UserRoleHd != UserRoleHd.EndUser)
                                                              .OrderBy(c => c.CreationDate)
                                                              .FirstOrDefault();
 
@@ -55,9 +57,9 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
             var ticket = lastCommentFromAgent.Ticket;
             // Picks metrics that are valid at the ticket's creation: created on or before it and
             // not archived by then. For example, a metric archived before the ticket existed is
-            // skipped. Only InBusinessHoursOnly metrics are processed.
+            // skipped. Only first-response metrics are processed.
             var metrics = _metricRepository.GetAll()
-                                           .Where(m => m.CreationDate <= ticket.CreationDate && m.TimeResolveType == TimeResolveType.InBusinessHoursOnly &&
+                                           .Where(m => m.CreationDate <= ticket.CreationDate && m.TimeResolveType == TimeResolveType.FirstRespond &&
                                                        (m.ArchiveDate == null || m.ArchiveDate > ticket.CreationDate))
                                            .ToList();
 

@@ -20,10 +20,9 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
 
         public void Handle(TicketAdded domainEvent)
         {
-            var ticket = _ticketRepository.TryGet(domainEvent.Id);
-            // TryGet signals a missing ticket with null rather than an exception. The handler then
+            // TryGet signals a missing ticket with false rather than an exception. The handler then
             // returns silently, with no index entry and no log line.
-            if (ticket == null) return;
+            if (!_ticketRepository.TryGet(domainEvent.TicketId, out var ticket)) return;
             _searchContext.Index(new Ticket(ticket));
         }
     }

@@ -37,7 +37,7 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
             // whatever order the repository returns.
             var ticketEvents = _ticketEventRepository.Get(new IFilter<TicketEvent>[] { new IdFilter(domainEvent.EventIds) }, new TicketEventOrdering().AsOrder()).OrderBy(x => x.CreationDate).ToArray();
             // Deferred query; it is enumerated only in NotifyTicketUserRelationUpdated.
-            var affectsAssigneeOrRequester = ticketEvents.Where(t => t.Type == TicketEventType.TicketAssigneeChanged || t.Type == TicketEventType.TicketRequesterChanged);
+            var affectsAssigneeOrRequester = ticketEvents.Where(t => t.Type == TicketEventType.AssigneeChanged || t.Type == TicketEventType.RequesterChanged);
 
             // Only events that change the end user's last-update date go to end users; despite its
             // name, this array holds that subset.
@@ -82,7 +82,7 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
                 var userIdRelations = new List<int>();
                 switch (item.Type)
                 {
-                    case TicketEventType.TicketAssigneeChanged:
+                    case TicketEventType.AssigneeChanged:
                         // An event whose type says assignee change but that is not a
                         // TicketAssigneeChangedEvent adds no user and is silently skipped.
                         if (item is TicketAssigneeChangedEvent assigneeChangedEvent)
@@ -101,7 +101,7 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
                         }
                         break;
 
-                    case TicketEventType.TicketRequesterChanged:
+                    case TicketEventType.RequesterChanged:
                         if (item is TicketRequesterChangedEvent requesterChangedEvent)
                         {
                             if (requesterChangedEvent.OldRequester != null)

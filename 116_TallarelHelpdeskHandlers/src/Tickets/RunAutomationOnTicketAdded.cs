@@ -65,9 +65,9 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
 
         public void Handle(TicketAdded ticketAdded)
         {
-            // Changes made by automation itself arrive with an Internal origin; returning here
+            // Changes made by automation itself arrive with an Automation origin; returning here
             // keeps an automation's own edits from starting another round of automations.
-            if (ticketAdded.Origin.Type == OriginType.Internal)
+            if (ticketAdded.Origin.Type == OriginType.Automation)
                 return;
 
             // The ticket can be gone by the time the event is handled, so a missing ticket is
@@ -81,7 +81,7 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
             var filters = new IFilter<Automation>[]
             {
                 new IsActiveFilter(true),
-                new AutomationTriggerFilter(AutomationTrigger.Added)
+                new AutomationTriggerFilter(new[] { AutomationTrigger.AfterCreation })
             };
             // ToList loads the matching automations before any run starts, so tickets or events
             // added during the loop cannot change which automations run. With no matching
@@ -92,7 +92,7 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
             {
                 var automationRun = new AutomationRun(automation);
                 // The origin context is switched to this run's id before executing, so changes the
-                // actions make are attributed to this run and show the Internal origin checked
+                // actions make are attributed to this run and show the Automation origin checked
                 // above.
                 _automationContextProvider.SetOriginContext(automationRun.Id);
                 var actionRuns = _automationExecutor.ApplyForTicket(ticket, automation, automationRun,

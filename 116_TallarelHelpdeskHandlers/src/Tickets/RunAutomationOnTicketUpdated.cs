@@ -64,12 +64,12 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
 
         public void Handle(TicketUpdated ticketUpdated)
         {
-            // Internal, Rest and Server origins are skipped. The Internal check matters most: this
+            // Automation, user-merging and job origins are skipped. The Automation check matters most: this
             // handler raises TicketUpdated itself, and without it each failure or run note would
             // start automations again without end.
-            if (ticketUpdated.Origin.Type == OriginType.Internal
-                || ticketUpdated.Origin.Type == OriginType.Rest
-                || ticketUpdated.Origin.Type == OriginType.Server)
+            if (ticketUpdated.Origin.Type == OriginType.Automation
+                || ticketUpdated.Origin.Type == OriginType.UserMerging
+                || ticketUpdated.Origin.Type == OriginType.Job)
                 return;
 
             if (!_ticketEventRepository.TryGet(ticketUpdated.Id, out Ticket ticket))
@@ -85,14 +85,14 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
             var automations = _automationRepository.Get(new IFilter<Automation>[]
             {
                 new IsActiveFilter(true),
-                new AutomationTriggerFilter(AutomationTrigger.Updated),
+                new AutomationTriggerFilter(new[] { AutomationTrigger.AfterUpdate }),
             }, new CreationDateOrder(true)).ToList();
 
             foreach (var automation in automations)
             {
                 var automationRun = new AutomationRun(automation);
                 // Sets the origin to this run's id, so the TicketUpdated events raised by the
-                // callbacks below carry the Internal origin and are skipped above.
+                // callbacks below carry the Automation origin and are skipped above.
                 _automationContextProvider.SetOriginContext(automationRun.Id);
 
                 var actionRuns = _automationExecutor.ApplyForTicketEvents(ticketEvents.AsEnumerable(),

@@ -85,7 +85,7 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
             // Only rules whose user is an administrator or an agent count. The query is lazy and
             // is evaluated again for each candidate in the Contains below.
             var users = assignments
-                .Where(u => u.User.UserRoleHd == UserRoleHd.Administrator || u.User.UserRoleHd == UserRoleHd.Agent)
+                .Where(u => u.User.UserRoleHd == UserRoleHd.Admin || u.User.UserRoleHd == UserRoleHd.Agent)
                 .Select(x => x.User.Id);
 
             // A user who is disabled or not activated is never picked, even when a rule names
@@ -127,16 +127,16 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
             }
         }
         /// <summary>
-        /// Only users with Full visibility whose rule is missing or set to Anyone are checked
+        /// Only users with specified (limited) visibility whose rule is missing or set to All are checked
         /// against ticket access. Everyone else is treated as having access.
         /// </summary>
         private bool HasAgentAccessToTicket(Ticket ticket, User user, List<TicketAssignment> ticketAssignments)
         {
             TicketAssignment ticketAssignment = ticketAssignments.FirstOrDefault(x => x.User.Id == user.Id);
 
-            var everyAgents = ticketAssignment == null || ticketAssignment.QuantifierTicketAssignment == QuantifierTicketAssignment.Anyone;
+            var everyAgents = ticketAssignment == null || ticketAssignment.QuantifierTicketAssignment == QuantifierTicketAssignment.All;
 
-            if (user.TicketVisibilitySettings?.Mode == TicketVisibilityMode.Full && everyAgents)
+            if (user.TicketVisibilitySettings?.Mode == TicketVisibilityMode.Specified && everyAgents)
             {
                 return _ticketAccessValidateService.HasAgentAccessToTicket(ticket.Id, user);
             }

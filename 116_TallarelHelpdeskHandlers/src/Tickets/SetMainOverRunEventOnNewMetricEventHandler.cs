@@ -14,8 +14,8 @@ using System.Linq;
 namespace Tallarel.Helpdesk.Handlers.Tickets
 {
     /// <summary>
-    /// Keeps at most two main overrun events per ticket, one for ticket-calendar metrics and one
-    /// for all-calendars metrics.
+    /// Keeps at most two main overrun events per ticket, one for first-response metrics and one
+    /// for summary-open-time metrics.
     /// </summary>
     public class SetMainOverRunEventOnNewMetricEventHandler : IHandle<NewTicketMetricEventsEvent>
     {
@@ -50,10 +50,10 @@ namespace Tallarel.Helpdesk.Handlers.Tickets
                                                             .Where(new MetricCanceledFilter(true).Filter.Compile());
 
             var calendarMetricEvents = notCanceledMetricEventsGroupedByMetrics
-                                        .Where(m => m.Key.TimeResolveType == TimeResolveType.TicketCalendar);
+                                        .Where(m => m.Key.TimeResolveType == TimeResolveType.FirstRespond);
 
             var allCalendarsMetricEvents = notCanceledMetricEventsGroupedByMetrics
-                                             .Where(m => m.Key.TimeResolveType == TimeResolveType.AllCalendars);
+                                             .Where(m => m.Key.TimeResolveType == TimeResolveType.SummaryOpenTime);
 
             // Each metric contributes only its newest event by creation date. Running events sort
             // first, then the earliest overrun date, then the largest transgression time, then the

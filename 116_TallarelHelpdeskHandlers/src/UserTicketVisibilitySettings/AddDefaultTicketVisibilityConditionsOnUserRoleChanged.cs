@@ -21,7 +21,7 @@ namespace Tallarel.Helpdesk.Handlers.UserTicketVisibilitySettings
 
         /// <summary>
         /// Defaults are added for every role change, but changes are saved here only when the new
-        /// role is PowerUser.
+        /// role is Agent.
         /// </summary>
         public void Handle(UserRoleChanged domainEvent)
         {
@@ -29,7 +29,7 @@ namespace Tallarel.Helpdesk.Handlers.UserTicketVisibilitySettings
 
             // For any other role the added defaults stay unsaved until some later SaveChanges on
             // the same unit of work.
-            if (domainEvent.NewUserRoleHd == UserRoleHd.PowerUser)
+            if (domainEvent.NewUserRoleHd == UserRoleHd.Agent)
             {
                 _unitOfWork.SaveChanges();
             }

@@ -47,7 +47,7 @@ namespace Tallarel.Helpdesk.Handlers.Users
 
             var filters = new IFilter<Ticket>[]
             {
-                new WatchedFilter(domainEvent.UserId)
+                new WatchedFilter(new[] { domainEvent.UserId })
             };
 
             // Ids are in a fixed order and the list is loaded up front, so the watcher changes do

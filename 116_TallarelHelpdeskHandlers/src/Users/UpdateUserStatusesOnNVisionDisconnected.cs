@@ -21,11 +21,11 @@ namespace Tallarel.Helpdesk.Handlers.Users
             // write.
             var users = _chatUserDomainService.Get().ToList();
 
-            // Each known user is marked OFFLINE with a default third value; this handler never
+            // Each known user is marked Offline with a default third value; this handler never
             // calls SaveChanges.
             _chatUserDomainService.AddOrUpdate(users
                 .Select(u => new
-                ChatUser(u.Id, Status.OFFLINE, default)));
+                ChatUser(u.Id, Status.Offline, default)));
         }
     }
 }

@@ -58,7 +58,7 @@ namespace Tallarel.Helpdesk.Handlers.CustomFiltering.GlobalViews
 
             foreach (User admin in adminsAndAgentsWithoutGlobalView)
             {
-                var viewFromGlobalUserView = new View(ViewType.Global, null)
+                var viewFromGlobalUserView = new View(ViewType.GlobalAdminsCustom, null)
                 {
                     Name = newGlobalViewAggregator.View.Name,
                     Show = true,

@@ -19,9 +19,9 @@ public class AddGlobalViewsOnUserPromoted : GlobalViewsHandler, IHandle<UserRole
 
     public void Handle(UserRoleChanged domainEvent)
     {
-        // Changes between staff roles already have global views, so only a change from User
+        // Changes between staff roles already have global views, so only a change from EndUser
         // proceeds.
-        if (domainEvent.OldUserRoleHd != UserRoleHd.User)
+        if (domainEvent.OldUserRoleHd != UserRoleHd.EndUser)
         {
             return;
         }

@@ -43,7 +43,7 @@ namespace Tallarel.Helpdesk.Handlers.CustomFiltering.GlobalViews
                 // First throws on an aggregation with no views.
                 GlobalUserViews newGlobalViewAggregator = globalViews.GlobalViews.First();
 
-                var viewFromGlobalUserView = new View(ViewType.Global, null)
+                var viewFromGlobalUserView = new View(ViewType.GlobalAdminsCustom, null)
                 {
                     Name = newGlobalViewAggregator.View.Name,
                     Conditions = newGlobalViewAggregator.View.Conditions.Select(c => c.CloneWithNewId()).ToList()

@@ -22,7 +22,7 @@ namespace Tallarel.Helpdesk.Handlers.CustomFiltering.GlobalViews
         public void Handle(UserRoleChanged domainEvent)
         {
             // Any other role change, including promotion, leaves views untouched.
-            if (domainEvent.NewUserRoleHd == UserRoleHd.User)
+            if (domainEvent.NewUserRoleHd == UserRoleHd.EndUser)
             {
                 var degradedUser = UserService.Get(domainEvent.UserId);
 

@@ -30,8 +30,8 @@ public class AddUserCustomFilteringOnAgentOrAdminAdded : IHandle<UserAdded>
             return;
         }
 
-        // Every role except User counts as staff here, so any new staff role also gets filtering.
-        if (user.UserRoleHd == Core.Domain.Model.Users.Helpdesk.UserRoleHd.User)
+        // Every role except EndUser counts as staff here, so any new staff role also gets filtering.
+        if (user.UserRoleHd == Core.Domain.Model.Users.Helpdesk.UserRoleHd.EndUser)
         {
             return;
         }

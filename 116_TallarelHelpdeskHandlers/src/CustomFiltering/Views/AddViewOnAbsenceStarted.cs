@@ -44,7 +44,7 @@ public class AddViewOnAbsenceStarted : IHandle<AbsenceStarted>
         // not absent.
         DomainModel.Users.User lastReplacementUser = replacementUser.GetReplacementUser();
 
-        var viewToAdd = new View(ViewType.ForAbsentUser, null) { Conditions = new List<ViewCondition> { viewCondition } };
+        var viewToAdd = new View(ViewType.AbsentUserTickets, null) { Conditions = new List<ViewCondition> { viewCondition } };
         _viewRepository.AddView(replacementUser.Id, viewToAdd);
 
         if (replacementUser.Id != lastReplacementUser.Id)
@@ -71,7 +71,7 @@ public class AddViewOnAbsenceStarted : IHandle<AbsenceStarted>
         return new TicketAssigneeViewCondition
         {
             Argument = new List<User> { absentUser },
-            Operator = AssigneeOperator.Contains
+            Operator = AssigneeOperator.Is
         };
     }
 }

@@ -4,6 +4,7 @@ using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Core.Domain.Interface.Settings;
 using Tallarel.Core.Domain.Model.Courier.Settings;
 using Tallarel.Helpdesk.DomainModel.Notifications;
+using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.Email.Templates.Users;
 using Tallarel.Helpdesk.Email.Url;
 using Tallarel.Helpdesk.Users;

@@ -38,7 +38,7 @@ namespace Tallarel.Helpdesk.Handlers.CustomFiltering.Filters.UserFilter
         {
             // Only device-origin tickets add an initiator filter; other origins leave filters
             // unchanged.
-            if (domainEvent.Origin.Type == OriginType.Devices)
+            if (domainEvent.Origin.Type == OriginType.NVision)
             {
                 AddInitiatorFilter(domainEvent.Origin.User.Id);
             }

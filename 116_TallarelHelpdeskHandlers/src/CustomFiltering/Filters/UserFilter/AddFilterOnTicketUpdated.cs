@@ -37,7 +37,7 @@ namespace Tallarel.Helpdesk.Handlers.CustomFiltering.Filters.UserFilter
         public void Handle(TicketUpdated domainEvent)
         {
             // Non-device origins are ignored.
-            if (domainEvent.Origin.Type == OriginType.Devices)
+            if (domainEvent.Origin.Type == OriginType.NVision)
             {
                 AddInitiatorFilter(domainEvent.Origin.User.Id);
             }
