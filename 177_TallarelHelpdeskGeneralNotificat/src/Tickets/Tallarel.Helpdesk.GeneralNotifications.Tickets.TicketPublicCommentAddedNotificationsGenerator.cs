@@ -75,7 +75,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			// Only agent and automation origins are accepted; any other origin throws before
 			// anything is loaded.
 			Require.IsTrue(
-				ticketCommentAdded.Origin.Type == OriginType.Agent || ticketCommentAdded.Origin.Type == OriginType.Automation,
+				ticketCommentAdded.Origin.Type == OriginType.User || ticketCommentAdded.Origin.Type == OriginType.Automation,
 				() => new ArgumentException<Origin>($"Invalid origin type: {ticketCommentAdded.Origin.Type}"));
 
 			// A ticket that can no longer be found produces no notifications and no error.
@@ -91,11 +91,11 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			AutomationRun automationRun = null;
 			// These defaults apply to agent comments; the automation branch swaps both for the
 			// automation-activity types.
-			var notificationTypeForAgent = NotificationType.SolutionOrTicketCommentAdded;
-			var notificationTypeForAdminOrAgent = NotificationType.TicketCommentReceivedAsAgent;
+			var notificationTypeForAgent = NotificationType.TicketPublicCommentAddedByUser_Requester;
+			var notificationTypeForAdminOrAgent = NotificationType.TicketPublicCommentAddedByUser_Watcher;
 			switch (ticketCommentAdded.Origin.Type)
 			{
-				case OriginType.Agent:
+				case OriginType.User:
 					var ticketCommentCreator = _userService.GetWithDeleted(ticketCommentAddedEvent.Origin.User.Id);
 					// The agent who wrote the comment is excluded so they are not notified of
 					// their own comment.
@@ -106,8 +106,8 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 					// An automation origin without a run id throws here instead of sending
 					// notifications without an automation name.
 					automationRun = _automationRunRepository.Get(ticketCommentAdded.Origin.AutomationRunId ?? throw new nVision.Web.Exceptions.NotSupportedException());
-					notificationTypeForAgent = NotificationType.NotifyAgentAutomationActivity;
-					notificationTypeForAdminOrAgent = NotificationType.NotifyAdminAgentAutomationActivity;
+					notificationTypeForAgent = NotificationType.TicketPublicCommentAddedByAutomation_Requester;
+					notificationTypeForAdminOrAgent = NotificationType.TicketPublicCommentAddedByAutomation_Watcher;
 					break;
 			}
 
@@ -183,7 +183,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 				receiver,
 				templateData.Ticket,
 				ticketCommentCreator,
-				templateData.TicketCommentAddedEvent.Content ?? templateData.TicketCommentAddedEvent.ContentSearchPhrases);
+				templateData.TicketCommentAddedEvent.Content ?? templateData.TicketCommentAddedEvent.ContentSearchPhrases, false);
 
 			_notificationRepository.Add(notification);
 		}

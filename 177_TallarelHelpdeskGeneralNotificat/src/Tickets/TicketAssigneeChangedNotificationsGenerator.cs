@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Attributes.DI;
 using Tallarel.Core.Domain.DomainEvents;
@@ -59,7 +60,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 
         public void CreateNotifications(TicketAssigneeChanged ticketAssigneeChanged)
         {
-            if (ticketAssigneeChanged.Origin.Type == OriginType.ByMerging)
+            if (ticketAssigneeChanged.Origin.Type == OriginType.UserMerging)
             {
 
                 // A ticket that can no longer be loaded ends the work silently, so no recipient
@@ -87,7 +88,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
                 ProcessUser<TicketAssigneeChangedByMergingNewAssigneeTemplate>(
                     templateData.NewAssignee,
                     templateData,
-                    NotificationType.TicketAssigneeChangedToNewAssignee,
+                    NotificationType.TicketAssigneeChanged_NewAssignee,
                     false);
 
                 if (_unitOfWork.HasReplacementUserAccessTo(templateData.NewAssignee, ticket).Result)
@@ -99,7 +100,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
                     ProcessUser<TicketAssigneeChangedByMergingWatcherTemplate>(
                         templatedata,
                         templateData,
-                        NotificationType.TicketAssigneeChangedToWatcher,
+                        NotificationType.TicketAssigneeChanged_Watcher,
                         false);
                 }
                 // Only admins and agents among the watchers are notified. ToArray takes the list
@@ -116,7 +117,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
                     ProcessUser<TicketAssigneeChangedByMergingWatcherTemplate>(
                         watcher,
                         templateData,
-                        NotificationType.TicketAssigneeChangedToWatcher,
+                        NotificationType.TicketAssigneeChanged_Watcher,
                         false);
                 }
 
@@ -151,7 +152,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
                 ProcessAdminOrAgent<TicketAssigneeChangedNewAssigneeTemplate>(
                     templateData.NewAssignee,
                     templateData,
-                    NotificationType.TicketAssigneeChangedToNewAssignee);
+                    NotificationType.TicketAssigneeChanged_NewAssignee);
 
                 if (_unitOfWork.HasReplacementUserAccessTo(templateData.NewAssignee, ticket).Result)
                 {
@@ -160,13 +161,13 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
                     ProcessAdminOrAgent<TicketAssigneeChangedWatcherTemplate>(
                         templatedata,
                         templateData,
-                        NotificationType.TicketAssigneeChangedToWatcher);
+                        NotificationType.TicketAssigneeChanged_Watcher);
                 }
 
                 ProcessAdminOrAgent<TicketAssigneeChangedOldAssigneeTemplate>(
                     templateData.OldAssignee,
                     templateData,
-                    NotificationType.TicketAssigneeChangedToOldAssignee);
+                    NotificationType.TicketAssigneeChanged_OldAssignee);
 
                 if (_unitOfWork.HasReplacementUserAccessTo(templateData.OldAssignee, ticket).Result)
                 {
@@ -175,7 +176,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
                     ProcessAdminOrAgent<TicketAssigneeChangedWatcherTemplate>(
                         templatedata,
                         templateData,
-                        NotificationType.TicketAssigneeChangedToWatcher);
+                        NotificationType.TicketAssigneeChanged_Watcher);
                 }
 
                 var wathcers = _watcherService
@@ -190,7 +191,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
                     ProcessUser<TicketAssigneeChangedWatcherTemplate>(
                         watcher,
                         templateData,
-                        NotificationType.TicketAssigneeChangedToWatcher,
+                        NotificationType.TicketAssigneeChanged_Watcher,
                         false);
                 }
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Interface.Utils;
 using Tallarel.Helpdesk.DomainModel;
@@ -96,10 +97,10 @@ public class TicketAssigneeRemovedNotificationsGenerator :
         ExcludeUserFromNotifications(templateData.OriginUser);
 
         ProcessAdminOrAgent<TicketAssigneeRemovedRootAdminTemplate>(superAdmin, templateData,
-            NotificationType.TicketWithdrawn);
+            NotificationType.TicketAssigneeRemoved_RootAdmin);
         ProcessAdminOrAgent<TicketAssigneeRemovedOldAssigneeTemplate>(templateData.OldAssignee,
             templateData,
-            NotificationType.OwnTicketWithdrawn);
+            NotificationType.TicketAssigneeRemoved_OldAssignee);
 
         if (_unitOfWork.HasReplacementUserAccessTo(templateData.OldAssignee, ticket).Result)
         {
@@ -107,18 +108,18 @@ public class TicketAssigneeRemovedNotificationsGenerator :
             templateData.Watcher = assigneeReplacement;
 
             ProcessAdminOrAgent<TicketAssigneeRemovedWatcherTemplate>(assigneeReplacement, templateData,
-                NotificationType.ImportantTicketWithdrawnForWatchers);
+                NotificationType.TicketAssigneeRemoved_Watcher);
         }
 
         // Only root admin and agent watchers are notified, each with Watcher set to that receiver
         // first.
         var watchers = _watcherService.Get(ticket)
-            .Where(u => u.UserRoleHd == UserRoleHd.RootAdmin || u.UserRoleHd == UserRoleHd.Agent).ToArray();
+            .Where(u => u.UserRoleHd == UserRoleHd.Admin || u.UserRoleHd == UserRoleHd.Agent).ToArray();
         foreach (var watcher in watchers)
         {
             templateData.Watcher = watcher;
             ProcessUser<TicketAssigneeRemovedWatcherTemplate>(watcher, templateData,
-                NotificationType.ImportantTicketWithdrawnForWatchers);
+                NotificationType.TicketAssigneeRemoved_Watcher);
         }
     }
 

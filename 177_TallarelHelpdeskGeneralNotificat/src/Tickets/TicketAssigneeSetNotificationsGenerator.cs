@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Attributes.DI;
 using Tallarel.Core.Domain.DomainEvents;
@@ -90,7 +91,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
             ProcessAdminOrAgent<TicketAssigneeSetNewAssigneeTemplate>(
                 templateData.NewAssignee,
                 templateData,
-                NotificationType.TicketAssigneSetToNewAssignee);
+                NotificationType.TicketAssigneeSet_NewAssignee);
 
             if (_unitOfWork.HasReplacementUserAccessTo(templateData.NewAssignee, ticket).Result)
             {
@@ -101,7 +102,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
                 ProcessAdminOrAgent<TicketAssigneeSetWatcherTemplate>(
                     templatedata,
                     templateData,
-                    NotificationType.TicketAssigneeSetToWatcher);
+                    NotificationType.TicketAssigneeSet_Watcher);
             }
 
             // Only admins and agents among the watchers are notified. The list is taken once with
@@ -118,7 +119,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
                 ProcessUser<TicketAssigneeSetWatcherTemplate>(
                     watcher,
                     templateData,
-                    NotificationType.TicketAssigneeSetToWatcher,
+                    NotificationType.TicketAssigneeSet_Watcher,
                     false);
             }
         }

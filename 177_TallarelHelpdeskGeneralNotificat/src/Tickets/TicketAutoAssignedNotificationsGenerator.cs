@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Attributes.DI;
 using Tallarel.Core.Domain.DomainEvents;
@@ -89,7 +90,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
                 ProcessAdminOrAgent<TicketAutoAssignedAssigneeTemplate>(
             templateData.Assignee,
             templateData,
-            NotificationType.TicketAutoAssignedToAssignee);
+            NotificationType.TicketAutoAssigned_Assignee);
 
                 if (_unitOfWork.HasReplacementUserAccessTo(templateData.Assignee, ticket).Result)
                 {
@@ -100,7 +101,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
                     ProcessAdminOrAgent<TicketAutoAssignedWatcherTemplate>(
                         templatedata,
                         templateData,
-                        NotificationType.TicketAutoAssignedToWatcher);
+                        NotificationType.TicketAutoAssigned_Watcher);
                 }
             }
 
@@ -118,7 +119,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
                 ProcessUser<TicketAutoAssignedWatcherTemplate>(
                     watcher,
                     templateData,
-                    NotificationType.TicketAutoAssignedToWatcher,
+                    NotificationType.TicketAutoAssigned_Watcher,
                     false);
             }
         }

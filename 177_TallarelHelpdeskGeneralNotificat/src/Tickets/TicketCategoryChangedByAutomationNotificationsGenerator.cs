@@ -95,7 +95,7 @@ public class TicketCategoryChangedByAutomationNotificationsGenerator : ANotifica
             // The assignee gets an e-mail here only as an admin or agent. If they are an end user,
             // they can still be reached later as requester or watcher.
             ProcessAdminOrAgent<TicketCategoryChangedByAutomationWatcherTemplate>(ticket.Assignee, templateData,
-                NotificationType.TicketCategoryChanged);
+                NotificationType.CategoryChangedChangedByAutomation_Watcher);
 
             // This blocks on the async check. The replacement is read only when it reports access,
             // which relies on an ongoing absence existing.
@@ -106,7 +106,7 @@ public class TicketCategoryChangedByAutomationNotificationsGenerator : ANotifica
 
                 templateData.Watcher = replacementUser;
                 ProcessAdminOrAgent<TicketCategoryChangedByAutomationWatcherTemplate>(replacementUser, templateData,
-                    NotificationType.TicketCategoryChanged);
+                    NotificationType.CategoryChangedChangedByAutomation_Watcher);
             }
         }
 
@@ -114,7 +114,7 @@ public class TicketCategoryChangedByAutomationNotificationsGenerator : ANotifica
         // No origin user is excluded in this class. The requester is notified whenever eligible,
         // and any role is accepted.
         ProcessUser<TicketCategoryChangedByAutomationWatcherTemplate>(ticket.Requester, templateData,
-            NotificationType.TicketCategoryChanged);
+            NotificationType.CategoryChangedChangedByAutomation_Watcher);
 
         // Snapshot the watchers before iterating. Users notified earlier are skipped by the set in
         // the base class.
@@ -122,7 +122,7 @@ public class TicketCategoryChangedByAutomationNotificationsGenerator : ANotifica
         {
             templateData.Watcher = watcher;
             ProcessUser<TicketCategoryChangedByAutomationWatcherTemplate>(watcher, templateData,
-                NotificationType.TicketCategoryChanged);
+                NotificationType.CategoryChangedChangedByAutomation_Watcher);
         }
     }
 

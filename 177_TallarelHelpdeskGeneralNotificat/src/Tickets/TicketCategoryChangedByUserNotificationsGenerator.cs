@@ -81,14 +81,14 @@ public class TicketCategoryChangedByUserNotificationsGenerator : ANotificationsG
         // Here the requester comes first, unlike the automation variant. Order only decides which
         // role's pass reaches a shared user, since each user is notified once.
         ProcessUser<TicketCategoryChangedByUserWatcherTemplate>(templateData.Watcher, templateData,
-            NotificationType.TicketCategoryChanged);
+            NotificationType.CategoryChangedChangedByUser_Watcher);
 
         // Watchers
         if (ticket.Assignee != null)
         {
             templateData.Watcher = ticket.Assignee;
             ProcessAdminOrAgent<TicketCategoryChangedByUserWatcherTemplate>(templateData.Watcher, templateData,
-                NotificationType.TicketCategoryChanged);
+                NotificationType.CategoryChangedChangedByUser_Watcher);
 
             // This blocks on the async check. The replacement is read only when access is
             // reported.
@@ -99,7 +99,7 @@ public class TicketCategoryChangedByUserNotificationsGenerator : ANotificationsG
 
                 templateData.Watcher = replacementUser;
                 ProcessAdminOrAgent<TicketCategoryChangedByUserWatcherTemplate>(replacementUser, templateData,
-                    NotificationType.TicketCategoryChanged);
+                    NotificationType.CategoryChangedChangedByUser_Watcher);
             }
         }
 
@@ -108,7 +108,7 @@ public class TicketCategoryChangedByUserNotificationsGenerator : ANotificationsG
         {
             templateData.Watcher = watcher;
             ProcessUser<TicketCategoryChangedByUserWatcherTemplate>(templateData.Watcher, templateData,
-                NotificationType.TicketCategoryChanged);
+                NotificationType.CategoryChangedChangedByUser_Watcher);
         }
     }
 

@@ -60,7 +60,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 
 			// Tickets raised by the approvals integration never notify anyone, even when the
 			// ticket exists.
-			if (ticketAdded.Origin.Type == OriginType.ApprovalsIntegratedSystem)
+			if (ticketAdded.Origin.Type == OriginType.ApprovalFlow)
 			{
 				return;
 			}
@@ -89,7 +89,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 
 			// E-mail-sourced tickets notify only the creator and skip the assignee, replacement
 			// and requester branches.
-			if (ticket.Source == TicketSource.Email)
+			if (ticket.Source == TicketSource.Mail)
 			{
 				SendEmailNotificationToCreator(templateData);
 
@@ -113,7 +113,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 					// This relies on OngoingAbsence being non-null whenever the replacement check
 					// above returned true.
 					var employeeReplacement = templateData.Assignee.OngoingAbsence.ReplacementUser;
-					ProcessAdminOrAgent<TicketCreatedAssigneeReplacementTemplate>(employeeReplacement, templateData, NotificationType.AssigneeReplacement);
+					ProcessAdminOrAgent<TicketCreatedAssigneeReplacementTemplate>(employeeReplacement, templateData, NotificationType.TicketCreated_Assignee);
 				}
 			}
 
@@ -154,7 +154,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			// Receiver must be set before Process, because the template is rendered for whoever is
 			// in Receiver.
 			templateData.Receiver = templateData.Creator;
-			Process<TicketCreatedViaEmailRequesterTemplate>(templateData, NotificationType.Requester);
+			_emailGenerator.Process<TicketCreatedViaEmailRequesterTemplate>(templateData, NotificationType.TicketCreatedViaEmail_Creator);
 		}
 	}
 }

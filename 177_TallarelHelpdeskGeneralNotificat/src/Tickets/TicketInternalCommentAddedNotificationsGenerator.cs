@@ -94,8 +94,8 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			AutomationRun automationRun = null;
 			// These defaults apply to user-origin comments. The automation branch replaces both
 			// with the ByAutomation types.
-			var adminOrAgentType = NotificationType.TicketInternalCommentAdded;
-			var notAdminOrAgentType = NotificationType.WatchedTicketInternalCommentAdded;
+			var adminOrAgentType = NotificationType.TicketInternalCommentAddedByUser_Requester;
+			var notAdminOrAgentType = NotificationType.TicketInternalCommentAddedByUser_Watcher;
 
 			TicketInternalCommentAddedTemplateData templateData;
 			User originUser;
@@ -113,8 +113,8 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 					// notification is produced.
 					automationRun = _automationRunRepository.Get(ticketCommentAdded.Origin.AutomationRunId ??
 						throw new NotSupportedException());
-					adminOrAgentType = NotificationType.TicketInternalCommentAddedByAutomation;
-					notAdminOrAgentType = NotificationType.WatchedTicketInternalCommentAddedByAutomation;
+					adminOrAgentType = NotificationType.TicketInternalCommentAddedByAutomation_Requester;
+					notAdminOrAgentType = NotificationType.TicketInternalCommentAddedByAutomation_Watcher;
 					break;
 			}
 

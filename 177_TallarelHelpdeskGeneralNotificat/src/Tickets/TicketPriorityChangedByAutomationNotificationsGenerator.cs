@@ -109,7 +109,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			{
 				templateData.Watcher = ticket.Assignee;
 				ProcessAdminOrAgent<TicketPriorityChangedByAutomationWatcherTemplate>(ticket.Assignee, templateData,
-					NotificationType.TicketPriorityChangedByAutomation);
+					NotificationType.PriorityChangedChangedByAutomation_Watcher);
 
 				// OngoingAbsence is assumed to be non-null whenever replacement access is
 				// reported.
@@ -118,7 +118,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 					var replacementUser = ticket.Assignee.OngoingAbsence.ReplacementUser;
 					templateData.Watcher = replacementUser;
 					ProcessAdminOrAgent<TicketPriorityChangedByAutomationWatcherTemplate>(replacementUser, templateData,
-						NotificationType.TicketPriorityChangedByAutomation);
+						NotificationType.PriorityChangedChangedByAutomation_Watcher);
 				}
 			}
 
@@ -127,14 +127,14 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			// so non-staff users are notified too. The assignee and the replacement are limited to
 			// admins or agents.
 			ProcessUser<TicketPriorityChangedByAutomationWatcherTemplate>(ticket.Requester, templateData,
-				NotificationType.TicketPriorityChangedByAutomation, adminOrAgentOnly: false);
+				NotificationType.PriorityChangedChangedByAutomation_Watcher);
 
 			// ToArray snapshots the watchers before notifying them.
 			foreach (var watcher in _watcherService.Get(ticket).ToArray())
 			{
 				templateData.Watcher = watcher;
 				ProcessUser<TicketPriorityChangedByAutomationWatcherTemplate>(watcher, templateData,
-					NotificationType.TicketPriorityChangedByAutomation, adminOrAgentOnly: false);
+					NotificationType.PriorityChangedChangedByAutomation_Watcher);
 			}
 		}
 

@@ -97,13 +97,13 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			// The requester is processed first and is not limited to admins or agents.
 			templateData.Watcher = ticket.Requester;
 			ProcessUser<TicketPriorityChangedByUserWatcherTemplate>(templateData.Watcher, templateData,
-				NotificationType.TicketPriorityChangedByUser, adminOrAgentOnly: false);
+				NotificationType.PriorityChangedChangedByUser_Watcher);
 
 			if (ticket.Assignee is not null)
 			{
 				templateData.Watcher = ticket.Assignee;
 				ProcessAdminOrAgent<TicketPriorityChangedByUserWatcherTemplate>(templateData.Watcher, templateData,
-					NotificationType.TicketPriorityChangedByUser);
+					NotificationType.PriorityChangedChangedByUser_Watcher);
 
 				// The replacement path assumes Assignee.OngoingAbsence is set whenever access is
 				// reported. The call blocks on the async result.
@@ -112,7 +112,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 					var replacementUser = ticket.Assignee.OngoingAbsence.ReplacementUser;
 					templateData.Watcher = replacementUser;
 					ProcessAdminOrAgent<TicketPriorityChangedByUserWatcherTemplate>(templateData.Watcher, templateData,
-						NotificationType.TicketPriorityChangedByUser);
+						NotificationType.PriorityChangedChangedByUser_Watcher);
 				}
 			}
 
@@ -121,7 +121,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			{
 				templateData.Watcher = watcher;
 				ProcessUser<TicketPriorityChangedByUserWatcherTemplate>(templateData.Watcher, templateData,
-					NotificationType.TicketPriorityChangedByUser, adminOrAgentOnly: false);
+					NotificationType.PriorityChangedChangedByUser_Watcher);
 			}
 		}
 

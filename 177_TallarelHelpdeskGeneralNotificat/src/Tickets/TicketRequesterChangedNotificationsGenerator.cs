@@ -1,4 +1,5 @@
 using System.Linq;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Interface.Utils;
 using Tallarel.Helpdesk.DomainModel;
@@ -78,7 +79,7 @@ public class TicketRequesterChangedNotificationsGenerator : ANotificationsGenera
                 ? _userService.GetUsersWithDeleted().Single(
                     u => u.Id == ticketRequesterChanged.OldRequesterId)
                 : _translationServiceProvider.AnonymousUser().Result,
-            OriginUser = ticketRequesterChanged.Origin.Type != OriginType.Merging
+            OriginUser = ticketRequesterChanged.Origin.Type != OriginType.UserMerging
                 ? _userService.GetUsersWithDeleted().Single(u =>
                     u.Id == ticketRequesterChanged.Origin.User.Id)
                 : null,
@@ -89,7 +90,7 @@ public class TicketRequesterChangedNotificationsGenerator : ANotificationsGenera
 
         // On a merge the old requester is excluded and hears nothing, and the flow returns before
         // the user-origin branch.
-        if (ticketRequesterChanged.Origin.Type == OriginType.Merging)
+        if (ticketRequesterChanged.Origin.Type == OriginType.UserMerging)
         {
             ExcludeUserFromNotifications(templateData.OldRequester);
             CreateNotificationForMergingOrigin(templateData, ticket);
@@ -119,7 +120,7 @@ public class TicketRequesterChangedNotificationsGenerator : ANotificationsGenera
     private void CreateNotificationForMergingOrigin(TicketRequesterChangedTemplateData templateData, Ticket ticket)
     {
         ProcessUser<TicketRequesterChangedByMergingNewRequesterTemplate>(templateData.NewRequester,
-            templateData, NotificationType.ImportantTicketAssignedNewRequester);
+            templateData, NotificationType.TicketRequesterChanged_NewRequester);
 
         if (ticket.Assignee is not null)
         {
@@ -128,7 +129,7 @@ public class TicketRequesterChangedNotificationsGenerator : ANotificationsGenera
             templateData.Watcher = ticket.Assignee;
 
             ProcessAdminOrAgent<TicketRequesterChangedByMergingWatcherTemplate>(ticket.Assignee,
-                templateData, NotificationType.ImportantTicketReassignedForWatchers);
+                templateData, NotificationType.TicketRequesterChanged_Watcher);
 
             if (_unitOfWork.HasReplacementUserAccessTo(ticket).Result)
             {
@@ -136,18 +137,18 @@ public class TicketRequesterChangedNotificationsGenerator : ANotificationsGenera
                 templateData.Watcher = assigneeReplacement;
 
                 ProcessAdminOrAgent<TicketRequesterChangedByMergingWatcherTemplate>(assigneeReplacement,
-                    templateData, NotificationType.ImportantTicketReassignedForWatchers);
+                    templateData, NotificationType.TicketRequesterChanged_Watcher);
             }
         }
 
         // Only root admins and agents among the watchers are notified; other roles are left out.
         var watchers = _watcherService.Get(ticket)
-            .Where(u => u.UserRoleHd == UserRoleHd.RootAdmin || u.UserRoleHd == UserRoleHd.Agent).ToArray();
+            .Where(u => u.UserRoleHd == UserRoleHd.Admin || u.UserRoleHd == UserRoleHd.Agent).ToArray();
         foreach (var watcher in watchers)
         {
             templateData.Watcher = watcher;
             ProcessUser<TicketRequesterChangedByMergingWatcherTemplate>(watcher, templateData,
-                NotificationType.ImportantTicketReassignedForWatchers);
+                NotificationType.TicketRequesterChanged_Watcher);
         }
     }
 
@@ -158,19 +159,19 @@ public class TicketRequesterChangedNotificationsGenerator : ANotificationsGenera
     private void CreateNotificationForUserOrigin(TicketRequesterChangedTemplateData templateData, Ticket ticket)
     {
         ProcessUser<TicketRequesterChangedNewRequesterTemplate>(templateData.NewRequester,
-            templateData, NotificationType.ImportantTicketAssignedNewRequester);
+            templateData, NotificationType.TicketRequesterChanged_NewRequester);
 
         // When the old requester is the anonymous placeholder it is still passed through, so
         // ProcessUser decides what happens to it.
         ProcessUser<TicketRequesterChangedOldRequesterTemplate>(templateData.OldRequester, templateData,
-            NotificationType.ImportantTicketReassignedForOldRequester);
+            NotificationType.TicketRequesterChanged_OldRequester);
 
         if (ticket.Assignee is not null)
         {
             templateData.Watcher = ticket.Assignee;
 
             ProcessAdminOrAgent<TicketRequesterChangedWatcherTemplate>(ticket.Assignee, templateData,
-                NotificationType.ImportantTicketReassignedForWatchers);
+                NotificationType.TicketRequesterChanged_Watcher);
 
             if (_unitOfWork.HasReplacementUserAccessTo(ticket).Result)
             {
@@ -178,18 +179,18 @@ public class TicketRequesterChangedNotificationsGenerator : ANotificationsGenera
                 templateData.Watcher = assigneeReplacement;
 
                 ProcessAdminOrAgent<TicketRequesterChangedWatcherTemplate>(assigneeReplacement, templateData,
-                    NotificationType.ImportantTicketReassignedForWatchers);
+                    NotificationType.TicketRequesterChanged_Watcher);
             }
         }
 
         var watchers = _watcherService.Get(ticket)
-            .Where(u => u.UserRoleHd == UserRoleHd.RootAdmin || u.UserRoleHd == UserRoleHd.Agent).ToArray();
+            .Where(u => u.UserRoleHd == UserRoleHd.Admin || u.UserRoleHd == UserRoleHd.Agent).ToArray();
         foreach (var watcher in watchers)
         {
             templateData.Watcher = watcher;
 
             ProcessUser<TicketRequesterChangedWatcherTemplate>(watcher, templateData,
-                NotificationType.ImportantTicketReassignedForWatchers);
+                NotificationType.TicketRequesterChanged_Watcher);
         }
     }
 }

@@ -101,7 +101,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 				// templateData is shared across all recipients. Watcher must be reassigned before
 				// every Process call, or the previous recipient's data would be rendered.
 				templateData.Watcher = ticket.Assignee;
-				ProcessAdminOrAgent<TicketSubjectChangedByAutomationWatcherTemplate>(ticket.Assignee, templateData, NotificationType.TicketSubjectChangedByAutomation);
+				ProcessAdminOrAgent<TicketSubjectChangedByAutomationWatcherTemplate>(ticket.Assignee, templateData, NotificationType.SubjectChangedChangedByAutomation_Watcher);
 
 				// if it has replacement - assignee is out of office
 				if (_unitOfWork.HasReplacementUserAccessTo(ticket).Result)
@@ -110,7 +110,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 					// returned true.
 					var replacement = ticket.Assignee.OngoingAbsence.ReplacementUser;
 					templateData.Watcher = replacement;
-					ProcessAdminOrAgent<TicketSubjectChangedByAutomationWatcherTemplate>(replacement, templateData, NotificationType.TicketSubjectChangedByAutomation);
+					ProcessAdminOrAgent<TicketSubjectChangedByAutomationWatcherTemplate>(replacement, templateData, NotificationType.SubjectChangedChangedByAutomation_Watcher);
 				}
 			}
 
@@ -120,7 +120,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			templateData.Watcher = ticket.Requester;
 			// Unlike the user-origin generator, no user is excluded here, since an automation has
 			// no acting person. The requester is always processed.
-			ProcessUser<TicketSubjectChangedByAutomationWatcherTemplate>(ticket.Requester, templateData, NotificationType.TicketSubjectChangedByAutomation);
+			ProcessUser<TicketSubjectChangedByAutomationWatcherTemplate>(ticket.Requester, templateData, NotificationType.SubjectChangedChangedByAutomation_Watcher);
 
 			// ---------------------------------------------------------------------------------
 			// WATCHERS NOTIFICATION
@@ -132,7 +132,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			foreach (var watcher in watchers)
 			{
 				templateData.Watcher = watcher;
-				ProcessUser<TicketSubjectChangedByAutomationWatcherTemplate>(watcher, templateData, NotificationType.TicketSubjectChangedByAutomation);
+				ProcessUser<TicketSubjectChangedByAutomationWatcherTemplate>(watcher, templateData, NotificationType.SubjectChangedChangedByAutomation_Watcher);
 			}
 		}
 

@@ -92,7 +92,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			templateData.Watcher = ticket.Requester;
 			// Here the requester is processed before the assignee, which is the reverse of the
 			// automation generator's order.
-			ProcessUser<TicketSubjectChangedByUserWatcherTemplate>(templateData.Watcher, templateData, NotificationType.TicketSubjectChangedByUser);
+			ProcessUser<TicketSubjectChangedByUserWatcherTemplate>(templateData.Watcher, templateData, NotificationType.SubjectChangedChangedByUser_Watcher);
 
 			// ---------------------------------------------------------------------------------
 			// ASSIGNEE NOTIFICATION
@@ -102,7 +102,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 				// Watcher is reassigned before each Process call because templateData is shared
 				// and the template reads the current recipient.
 				templateData.Watcher = ticket.Assignee;
-				ProcessAdminOrAgent<TicketSubjectChangedByUserWatcherTemplate>(templateData.Watcher, templateData, NotificationType.TicketSubjectChangedByUser);
+				ProcessAdminOrAgent<TicketSubjectChangedByUserWatcherTemplate>(templateData.Watcher, templateData, NotificationType.SubjectChangedChangedByUser_Watcher);
 
 				// if it has replacement - assignee is out of office
 				if (_unitOfWork.HasReplacementUserAccessTo(ticket).Result)
@@ -111,7 +111,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 					// true.
 					var replacement = ticket.Assignee.OngoingAbsence.ReplacementUser;
 					templateData.Watcher = replacement;
-					ProcessAdminOrAgent<TicketSubjectChangedByUserWatcherTemplate>(templateData.Watcher, templateData, NotificationType.TicketSubjectChangedByUser);
+					ProcessAdminOrAgent<TicketSubjectChangedByUserWatcherTemplate>(templateData.Watcher, templateData, NotificationType.SubjectChangedChangedByUser_Watcher);
 				}
 			}
 
@@ -124,7 +124,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			foreach (var watcher in watchers)
 			{
 				templateData.Watcher = watcher;
-				ProcessUser<TicketSubjectChangedByUserWatcherTemplate>(templateData.Watcher, templateData, NotificationType.TicketSubjectChangedByUser);
+				ProcessUser<TicketSubjectChangedByUserWatcherTemplate>(templateData.Watcher, templateData, NotificationType.SubjectChangedChangedByUser_Watcher);
 			}
 		}
 

@@ -77,10 +77,10 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets.Approval
                 || ticket.Approvers == null)
                 return;
 
-            if (ticket.ApprovalDecisionResult != DomainModel.Approvals.ApprovalResultType.InProgress)
+            if (ticket.ApprovalDecisionResult != DomainModel.Approvals.ApprovalResultType.Pending)
                 return;
 
-            if (ticket.Status != DomainModel.Tickets.TicketStatus.ApprovalInProgress)
+            if (ticket.Status != DomainModel.Tickets.TicketStatus.InApproval)
                 return;
 
             var ticketUrl = _urlGenerator.GetTicketUri(ticket);
@@ -92,12 +92,12 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets.Approval
 
             // In parallel mode every open approver is told at once; MessageHasBeenSent makes
             // repeated calls skip approvers already told, so each is notified once.
-            if (ticket.ApprovalPathType == DomainModel.Approvals.ApprovalPathTypeEnum.Parallel)
+            if (ticket.ApprovalPathType == DomainModel.Approvals.ApprovalPathTypeEnum.All)
             {
                 foreach (var approver in ticket.Approvers)
                 {
                     // Approvers with no user or with a decision already given are skipped.
-                    if (!approver.MessageHasBeenSent && approver.User != null && approver.Result == DomainModel.Approvals.ApprovalResultType.InProgress)
+                    if (!approver.MessageHasBeenSent && approver.User != null && approver.Result == DomainModel.Approvals.ApprovalResultType.Pending)
                     {
                         templateData.Receiver = approver.User;
                         ProcessUser<TicketAwaitsYourApprovalTemplate>(approver.User, templateData, NotificationType.TicketAwaitsYourApproval);
@@ -114,7 +114,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets.Approval
 
                 foreach (var approver in orderedApprovers)
                 {
-                    if (approver.User != null && approver.Result == DomainModel.Approvals.ApprovalResultType.InProgress)
+                    if (approver.User != null && approver.Result == DomainModel.Approvals.ApprovalResultType.Pending)
                     {
                         // If the next approver in line was already told, stop instead of moving
                         // on, so later approvers are not reached out of turn.
@@ -177,7 +177,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets.Approval
                 // Someone removed after already deciding gets the notice that covers removal and
                 // withdrawal; someone removed while still undecided is only told they were
                 // removed.
-                if (domainEvent.OldPosition.Result != DomainModel.Approvals.ApprovalResultType.InProgress)
+                if (domainEvent.OldPosition.Result != DomainModel.Approvals.ApprovalResultType.Pending)
                 {
                     if (originUserId == null || originUserId.Value != templateData.Receiver.Id)
                         ProcessUser<YouWereRemovedFromTheApprovalListAndYourDecisionWasWithdrawnTemplate>(templateData.Receiver, templateData, NotificationType.YouWereRemovedFromTheApprovalListAndYourDecisionWasWithdrawn);

@@ -24,7 +24,7 @@ namespace Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.TicketSource
                     return t => t is Ticket && (int)(t as Ticket).Source == 1;
                 case TicketFromMailSourceOperator.IsNot:
                     return t => t is Ticket && (int)(t as Ticket).Source == 0;
-                case TicketFromMailSourceOperator.MailFromAddressEqualsTo:
+                case TicketFromMailSourceOperator.IsToAddress:
                     var arrayAsArgument = condition.GetArgumentAsArray();
 
                     // A null or empty address list matches no ticket.
