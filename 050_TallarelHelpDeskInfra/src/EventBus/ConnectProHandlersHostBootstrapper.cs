@@ -69,7 +69,7 @@ namespace Tallarel.HelpDesk.Infra.EventBus
 
                 // BASIC
                 new HandlerRegistration(typeof(UpdateUserStatusesOnUsersRefreshed)),
-                // not in the build yet: new HandlerRegistration(typeof(UpdateUserStatusesOnNVisionDisconnected)),
+                new HandlerRegistration(typeof(UpdateUserStatusesOnNVisionDisconnected)),
                 //// Notification
                 new HandlerRegistration(typeof(NotifyViaSignalROnUserAdded), HandlerGroup.Notifications),
                 new HandlerRegistration(typeof(NotifyViaSignalROnUserUpdated), HandlerGroup.Notifications),
@@ -85,7 +85,7 @@ namespace Tallarel.HelpDesk.Infra.EventBus
                 // not in the build yet: new HandlerRegistration(typeof(CreateRoomConversationStatusOnMessageAddedToRoomForConnectPro)),
                 // remove user from chat rooms
                 // not in the build yet: new HandlerRegistration(typeof(MarkAllMessagesAsReadOnUserRemoved)),
-                // not in the build yet: new HandlerRegistration(typeof(MarkPrevMessageAsReadOnPrivateMessageRead)),
+                new HandlerRegistration(typeof(MarkPrevMessageAsReadOnPrivateMessageRead)),
                 // not in the build yet: new HandlerRegistration(typeof(MarkPrevMessageAsReadOnRoomMessageRead)),
             // not in the build yet: new HandlerRegistration(typeof(RemoveUserFromChatRoomsOnUserRemoved)),
 
@@ -101,7 +101,7 @@ namespace Tallarel.HelpDesk.Infra.EventBus
             new HandlerRegistration(typeof(NotifyViaCourierOnNewMessageAdded), HandlerGroup.AdminAndUser),
             new HandlerRegistration(typeof(NotifyViaCourierOnMessageRead), HandlerGroup.AdminAndUser),
             new HandlerRegistration(typeof(NotifyViaCourierOnRoomMessageRead), HandlerGroup.AdminAndUser),
-            // not in the build yet: new HandlerRegistration(typeof(NotifyViaCourierOnRoomUpdated), HandlerGroup.AdminAndUser),
+            new HandlerRegistration(typeof(NotifyViaCourierOnRoomUpdated), HandlerGroup.AdminAndUser),
             };
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace Tallarel.Helpdesk.Handlers.GeneralNotifications.Tickets
 
             // Runs after the origin-specific notifications, and only for user or automation
             // changes that set the status to awaiting approval.
-            if(domainEvent.NewStatus == TicketStatus.AwaitingApproval)
+            if(domainEvent.NewStatus == TicketStatus.InApproval)
             {
                 _ticketAwaitsYourApprovalNotificationGenerator.CreateFirstNotifications(domainEvent.TicketId);
                 wasTicketUpdated = true;
