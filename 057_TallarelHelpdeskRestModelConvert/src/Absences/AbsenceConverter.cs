@@ -43,7 +43,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Absences
                     // An agent may only record their own absence, whatever the request names.
                     return CreateAbsenceAsAgent(restModel);
 
-                case UserRoleHd.Agent: //Admin+
+                case UserRoleHd.Admin:
                     // If the request is not a NewAbsenceByAdmin, the cast yields null and the
                     // admin path fails on its first field access.
                     return CreateAbsenceAsAdmin(restModel as NewAbsenceByAdmin);

@@ -20,7 +20,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations
   /// Holds the repositories, user service and sanitizer needed to turn REST actions into domain
   /// actions.
   /// </summary>
-  internal class ActionConverter
+  internal partial class ActionConverter
   {
     private readonly ICategoryRepository _categoryRepository;
     private readonly IDeviceRepository _deviceRepository;

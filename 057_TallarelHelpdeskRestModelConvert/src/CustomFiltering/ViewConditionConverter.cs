@@ -7,6 +7,7 @@ using Tallarel.Helpdesk.DomainModel.CustomFiltering.ViewConditions;
 using Tallarel.Helpdesk.DomainModel.CustomFiltering.ViewConditions.Operators;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.DomainModel.Users;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Helpdesk.RestModels.New;
 using Tallarel.nVision.Web.Exceptions;
 using Tallarel.nVision.Web.DomainCore.Repository;
@@ -72,7 +73,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.CustomFiltering
                     return ConvertTicketRelatedDeviceDepartmentViewCondition((NewViewConditionMultipleArguments<RelatedDeviceDepartmentOperator, int>)restModel);
                 case Subject.CreationDate:
                     return ConvertTicketCreationDateViewCondition((NewViewConditionSingleArgument<DateOperator, object>)restModel);
-                case Subject.IAmWatching:
+                case Subject.Watched:
                     // This subject takes no operator or argument, so nothing from the request is
                     // read.
                     return new TicketWatchedViewCondition();
@@ -101,10 +102,10 @@ namespace Tallarel.Helpdesk.RestModelConverters.CustomFiltering
             // ids give duplicate entries, and a null list stays null.
             var assignee = restModel.Argument?.Select(x => _userService.Get(x)).ToArray();
 
-            if (op == AssigneeOperator.Is || op == AssigneeOperator.NotIs)
+            if (op == AssigneeOperator.Is || op == AssigneeOperator.IsNot)
             {
                 // End users may not appear as assignees, but this is only checked for Is and
-                // NotIs. Other operators accept any user. A null argument list passes because of
+                // IsNot. Other operators accept any user. A null argument list passes because of
                 // the ?? false.
                 Require.IsTrue(!(assignee?.Any(u => u.UserRoleHd == UserRoleHd.EndUser) ?? false), () => new ArgumentException<User>("All assignees in assignee view can not be end users"));
             }
@@ -124,18 +125,18 @@ namespace Tallarel.Helpdesk.RestModelConverters.CustomFiltering
         {
             switch (restModel.Operator)
             {
-                case DateOperator.Before:
-                case DateOperator.After:
+                case DateOperator.IsEarlierThan:
+                case DateOperator.IsLaterThan:
                     // SpecifyKind relabels the value as UTC without shifting it, so 10:00 stays
                     // 10:00. The argument must be a boxed DateTime or the cast throws.
                     return new TicketCreationDateViewCondition{Operator = restModel.Operator, Argument = DateTime.SpecifyKind((DateTime)restModel.Argument, DateTimeKind.Utc) };
-                case DateOperator.LessThanMinutesAgo:
+                case DateOperator.IsWithinLastMinutes:
                     // Relative ranges keep a whole-number count and use a different condition type
                     // from absolute dates.
                     return new TicketCreationWithinRangeViewCondition { Operator = restModel.Operator, Argument = ParseMinutes(restModel.Argument) };
-                case DateOperator.LessThanHoursAgo:
+                case DateOperator.IsWithinLastHours:
                     return new TicketCreationWithinRangeViewCondition { Operator = restModel.Operator, Argument = ParseHours(restModel.Argument) };
-                case DateOperator.LessThanDaysAgo:
+                case DateOperator.IsWithinLastDays:
                     return new TicketCreationWithinRangeViewCondition { Operator = restModel.Operator, Argument = ParseDays(restModel.Argument) };
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -152,16 +153,16 @@ namespace Tallarel.Helpdesk.RestModelConverters.CustomFiltering
         {
             switch (restModel.Operator)
             {
-                case DateOperator.Before:
-                case DateOperator.After:
+                case DateOperator.IsEarlierThan:
+                case DateOperator.IsLaterThan:
                     // As with creation date, SpecifyKind marks the value as UTC without converting
                     // the clock time.
                     return new TicketLastUpdateViewCondition { Operator = restModel.Operator, Argument = DateTime.SpecifyKind((DateTime)restModel.Argument, DateTimeKind.Utc) };
-                case DateOperator.LessThanMinutesAgo:
+                case DateOperator.IsWithinLastMinutes:
                     return new TicketLastUpdateWithinRangeViewCondition { Operator = restModel.Operator, Argument = ParseMinutes(restModel.Argument) };
-                case DateOperator.LessThanHoursAgo:
+                case DateOperator.IsWithinLastHours:
                     return new TicketLastUpdateWithinRangeViewCondition { Operator = restModel.Operator, Argument = ParseHours(restModel.Argument) };
-                case DateOperator.LessThanDaysAgo:
+                case DateOperator.IsWithinLastDays:
                     return new TicketLastUpdateWithinRangeViewCondition { Operator = restModel.Operator, Argument = ParseDays(restModel.Argument) };
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -175,9 +176,9 @@ namespace Tallarel.Helpdesk.RestModelConverters.CustomFiltering
             // Lookups happen before the operator check, so an unknown id fails before the count
             // rule is applied.
             var arg = restModel.Argument?.Select(x => _priorityRepository.Get(x)).ToArray();
-            if (op == PriorityOperator.Higher || op == PriorityOperator.Lower)
+            if (op == PriorityOperator.IsGreaterThan || op == PriorityOperator.IsLessThan)
             {
-                // Higher and Lower compare against a single reference priority, so exactly one is
+                // IsGreaterThan and IsLessThan compare against a single reference priority, so exactly one is
                 // required. A null argument also fails here, because null == 1 is false.
                 Require.IsTrue(arg?.Length == 1,
                     () =>

@@ -7,7 +7,8 @@ using System.Linq;
 namespace Tallarel.Helpdesk.RestModelConverters.CustomFiltering
 {
     /// <summary>
-    /// Builds a new view from the request; only ticket and private views may be created this way.
+    /// Builds a new view from the request; only custom views, the user's own or global ones, may be
+    /// created this way.
     /// </summary>
     internal class ViewConverter : IRestModelConverter<NewView, View>
     {
@@ -38,11 +39,11 @@ namespace Tallarel.Helpdesk.RestModelConverters.CustomFiltering
         }
 
         /// <summary>
-        /// Throws for any view type other than Ticket or Private, before the view is built.
+        /// Throws for any view type other than Custom or GlobalAdminsCustom, before the view is built.
         /// </summary>
         private static ViewType ValidateViewType(ViewType viewType)
         {
-            Require.IsTrue<ArgumentException<ViewType>>(viewType == ViewType.Ticket || viewType == ViewType.Private,
+            Require.IsTrue<ArgumentException<ViewType>>(viewType == ViewType.Custom || viewType == ViewType.GlobalAdminsCustom,
                 () => new ArgumentException<ViewType>($"{viewType} is not correct value for new view type"));
             
             return viewType;

@@ -1,3 +1,4 @@
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using System;
 using System.Linq;
 using Tallarel.Core.Domain;
@@ -52,13 +53,13 @@ namespace Tallarel.Helpdesk.RestModelConverters.Reports
             // Only these report types are accepted here; the open-ticket types go through the
             // current-ticket converter.
             Require.IsTrue(
-                reportType == ReportType.ClosedByTechnician
-                || reportType == ReportType.ClosedByUser
-                || reportType == ReportType.CloseStatusesPerPriority
-                || reportType == ReportType.CloseStatusesPerCategory
-                || reportType == ReportType.ClosedByFirstContactRatio
-                || reportType == ReportType.ApprovalStatus
-                || reportType == ReportType.AverageTimeToApproveTickets, () =>
+                reportType == ReportType.ClosedTicketsDays
+                || reportType == ReportType.ClosedTicketsWeeks
+                || reportType == ReportType.ClosedTicketsMonths
+                || reportType == ReportType.ClosedTicketsAssignees
+                || reportType == ReportType.ClosedTicketsCategories
+                || reportType == ReportType.ClosedTicketsPriorities
+                || reportType == ReportType.ClosedTicketsDepartments, () =>
                     new ArgumentException<Report>("incorect report type"));
             // The "all" flags are copied alongside the expanded id lists, so consumers receive
             // both.
@@ -89,7 +90,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Reports
             if (model.AllAssignees)
             {
                 var technicianIds = this._userService.GetUsersWithDeleted()
-                    .Where(u => u.UserRoleHd == Domain.User.UserRoleHd.Agent || u.UserRoleHd == Domain.User.UserRoleHd.Admin)
+                    .Where(u => u.UserRoleHd == UserRoleHd.Agent || u.UserRoleHd == UserRoleHd.Admin)
                     .Select(u => u.Id);
                 // Assignees are added because a ticket can be assigned to a user who no longer
                 // holds a technician or admin role.

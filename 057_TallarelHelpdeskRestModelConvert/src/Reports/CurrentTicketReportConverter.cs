@@ -1,3 +1,4 @@
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using System;
 using System.Linq;
 using Tallarel.Core.Domain;
@@ -52,11 +53,11 @@ namespace Tallarel.Helpdesk.RestModelConverters.Reports
 
             // Only open-ticket report types are accepted; closed-ticket types are rejected here.
             Require.IsTrue(
-                reportType == ReportType.CurrentTicketsByStatus
-                || reportType == ReportType.CurrentTicketsByPriority
-                || reportType == ReportType.TicketAgeing
-                || reportType == ReportType.CurrentTicketsByCategory
-                || reportType == ReportType.NumberOfTicketsOnHold, () =>
+                reportType == ReportType.CurrentTicketsSummary
+                || reportType == ReportType.CurrentTicketsAssignees
+                || reportType == ReportType.CurrentTicketsCategories
+                || reportType == ReportType.CurrentTicketsPriorities
+                || reportType == ReportType.CurrentTicketsDepartments, () =>
                     new ArgumentException<Report>("incorrect report type"));
             return new Parameters
             {
@@ -83,7 +84,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Reports
             if (model.AllAssignees)
             {
                 var technicianIds = this._userService.GetUsersWithDeleted()
-                    .Where(u => u.UserRoleHd == User.UserRoleHd.Agent || u.UserRoleHd == User.UserRoleHd.Admin)
+                    .Where(u => u.UserRoleHd == UserRoleHd.Agent || u.UserRoleHd == UserRoleHd.Admin)
                     .Select(u => u.Id);
                 // Assignees are included because a ticket's assignee may no longer have a
                 // technician or admin role.

@@ -1,3 +1,4 @@
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using System;
 using System.Linq;
 using Tallarel.Helpdesk.DomainModel.Reports;
@@ -34,12 +35,12 @@ namespace Tallarel.Helpdesk.RestModelConverters.Reports
 			// Enum.TryParse also accepts numeric strings and is case-sensitive here, so the
 			// allow-list check below is what actually limits the type.
 			Require.IsTrue<ArgumentException<ReportType>>(Enum.TryParse(model.ReportType, out reportType), () => new ArgumentException<ReportType>("Unable to resolve the report type."));
-			Require.IsTrue<ArgumentException<Report>>(reportType == ReportType.TicketActivityTimeType ||
-													  reportType == ReportType.TicketActivityTimeDetailed ||
-													  reportType == ReportType.TicketActivityCountType ||
-													  reportType == ReportType.TicketActivityCountDetailed ||
-													  reportType == ReportType.TicketActivityTicketCountType  ||
-													  reportType == ReportType.TicketActivityTicketCountTypeDetailed
+			Require.IsTrue<ArgumentException<Report>>(reportType == ReportType.ActivitiesSummary ||
+													  reportType == ReportType.UserActivities ||
+													  reportType == ReportType.ReactionTimeDays ||
+													  reportType == ReportType.ReactionTimeWeeks ||
+													  reportType == ReportType.ReactionTimeMonths  ||
+													  reportType == ReportType.UserReactionTime
 													  , () => new ArgumentException<Report>("incorrect report type"));
 
 			return new Parameters

@@ -88,19 +88,19 @@ namespace Tallarel.Helpdesk.RestModelConverters.ServiceLevelAgreements
             // the overload receives null and fails on member access.
             switch (restModel.Type)
             {
-                case MetricConditionType.Source:
+                case MetricConditionType.TicketSource:
                     return Convert(restModel as NewSourceCondition);
-                case MetricConditionType.Priority:
+                case MetricConditionType.TicketPriority:
                     return Convert(restModel as NewTicketPriority);
-                case MetricConditionType.Category:
+                case MetricConditionType.TicketCategory:
                     return Convert(restModel as NewTicketCategory);
-                case MetricConditionType.Requester:
+                case MetricConditionType.TicketRequester:
                     return Convert(restModel as NewTicketRequester);
-                case MetricConditionType.RequesterGroup:
+                case MetricConditionType.TicketRequesterGroup:
                     return Convert(restModel as NewTicketRequesterGroup);
-                case MetricConditionType.Assignee:
+                case MetricConditionType.TicketAssignee:
                     return Convert(restModel as NewTicketAssignee);
-                case MetricConditionType.AssigneeGroup:
+                case MetricConditionType.TicketAssigneeGroup:
                     return Convert(restModel as NewTicketAssigneeGroup);
                 default:
                     // Any type without a case here, including one newly added to the enum, is

@@ -51,11 +51,11 @@ namespace Tallarel.Helpdesk.RestModelConverters.TicketAssignments
             {
                 // Only presence per type is checked; the counts are not otherwise used.
                 var conditionsCount = newTicketAssignment.Conditions.GroupBy(x => x.Type).ToDictionary(x => x.Key, x => x.Count());
-                Require.IsTrue<ArgumentException<TicketAssignment>>(!conditionsCount.ContainsKey(TicketAssignmentConditionType.CategoryId),
+                Require.IsTrue<ArgumentException<TicketAssignment>>(!conditionsCount.ContainsKey(TicketAssignmentConditionType.Category),
                     () => new ArgumentException<TicketAssignment>("Ticket assignment conditions sets to all, cannot send categories"));
-                Require.IsTrue<ArgumentException<TicketAssignment>>(!conditionsCount.ContainsKey(TicketAssignmentConditionType.DepartmentId),
+                Require.IsTrue<ArgumentException<TicketAssignment>>(!conditionsCount.ContainsKey(TicketAssignmentConditionType.Department),
                     () => new ArgumentException<TicketAssignment>($"Ticket assignment conditions sets to all, cannot send departments"));
-                Require.IsTrue<ArgumentException<TicketAssignment>>(!conditionsCount.ContainsKey(TicketAssignmentConditionType.UserGroupId),
+                Require.IsTrue<ArgumentException<TicketAssignment>>(!conditionsCount.ContainsKey(TicketAssignmentConditionType.RequesterUserGroup),
                     () => new ArgumentException<TicketAssignment>("Ticket assignment conditions sets to all, cannot send user groups"));
             }
             return new TicketAssignment(user, newTicketAssignment.IsActive,

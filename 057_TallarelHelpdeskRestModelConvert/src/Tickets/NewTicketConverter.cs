@@ -122,7 +122,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Tickets
             return _originContext.CurrentUser().UserRoleHd switch
             {
                 UserRoleHd.EndUser => CreateTicketAsEndUser(newTicket as NewTicketByEndUser),
-                UserRoleHd.Admin or UserRoleHd.Admin => CreateTicketAsAgent(newTicket as NewTicketByAgent),
+                UserRoleHd.Agent or UserRoleHd.Admin => CreateTicketAsAgent(newTicket as NewTicketByAgent),
                 _ => throw new ArgumentOutOfRangeException(),
             };
         }
@@ -256,13 +256,13 @@ namespace Tallarel.Helpdesk.RestModelConverters.Tickets
             var noIds = fixedAssetIds == null || fixedAssetIds.Count == 0;
             switch (mode)
             {
-                case RelatedAssetsOnNewTicketFormMode.NotShown:
+                case RelatedAssetsOnNewTicketFormMode.DoNotDisplayRelatedAssets:
                     if (!noIds)
                         throw new System.ArgumentException("Related assets cannot be set for this category");
 
                     return Array.Empty<FixedAsset>();
 
-                case RelatedAssetsOnNewTicketFormMode.Mandatory:
+                case RelatedAssetsOnNewTicketFormMode.RequireAddingRelatedAsset:
                     if (noIds)
                         throw new System.ArgumentException("At least one related asset must be set for this category");
                     break;

@@ -71,7 +71,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Users
                 };
             }
 
-            throw new NotSupportedException("Condition type not supported!");
+            throw new Tallarel.nVision.Web.Exceptions.NotSupportedException("Condition type not supported!");
         }
     }
 }

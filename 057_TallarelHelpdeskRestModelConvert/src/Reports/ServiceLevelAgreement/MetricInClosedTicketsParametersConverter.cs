@@ -32,13 +32,13 @@ namespace Tallarel.Helpdesk.RestModelConverters.Reports.ServiceLevelAgreement
 			base.ValidateModel(restModel);
 			switch (convertedReportType)
 			{
-				case ReportType.SLAMetricInClosedTickets_ToDate:
-				case ReportType.SLAMetricInClosedTickets_RangeDate:
-				case ReportType.SLAMetricIsClosedTickets_RangeDate:
-				case ReportType.SLAMetricsIsClosedTickets_ToDate:
+				case ReportType.SlaInClosedTicketsSummary:
+				case ReportType.SlaInClosedTicketsDays:
+				case ReportType.SlaInClosedTicketsAssignees:
+				case ReportType.SlaInClosedTicketsDepartments:
 					Require.IsFalse<ArgumentException<DateTime>>(SystemTime.UtcNow.Date == restModel.EndDate.Date, () => new ArgumentException<DateTime>($"Date for report {convertedReportType} can not by set to today"));
 					break;
-				case ReportType.SLAMetricInClosedTickets_ByWeek:
+				case ReportType.SlaInClosedTicketsWeeks:
 					// Weeks start on Monday and week 1 is the week holding January 1, so
 					// late-December dates can fall in week 53.
 					var currentWeek = CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(SystemTime.UtcNow, CalendarWeekRule.FirstDay, DayOfWeek.Monday);
@@ -47,7 +47,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Reports.ServiceLevelAgreement
 					// earlier week numbers pass.
 					Require.IsTrue<ArgumentException<DateTime>>(currentWeek > reportWeek || restModel.EndDate.Year < SystemTime.UtcNow.Year, () => new ArgumentException<DateTime>($"Date for report {convertedReportType} can not by set to current week"));
 					break;
-				case ReportType.SLAMetricInClosedTickets_ByMonth:
+				case ReportType.SlaInClosedTicketsMonths:
 					Require.IsFalse<ArgumentException<DateTime>>(SystemTime.UtcNow.Month == restModel.EndDate.Month && SystemTime.UtcNow.Year == restModel.EndDate.Year, () => new ArgumentException<DateTime>($"Date for report {convertedReportType} can not by set to current month"));
 					break;
 				default:

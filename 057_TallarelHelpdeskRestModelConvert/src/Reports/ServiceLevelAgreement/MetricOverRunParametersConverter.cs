@@ -8,7 +8,7 @@ using Tallarel.Helpdesk.Users;
 namespace Tallarel.Helpdesk.RestModelConverters.Reports.ServiceLevelAgreement
 {
 	/// <summary>
-	/// Accepts only the by-day and by-week overrun report types.
+	/// Accepts only the overrun report types, by overrun date and by metric closing date.
 	/// </summary>
 	internal class MetricOverRunParametersConverter : ServiceLevelAgreementParametersConverter, IRestModelConverter<MetricsOverRunReportParameters, Parameters>
 	{
@@ -17,7 +17,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Reports.ServiceLevelAgreement
 		{
 		}
 
-		protected override ReportType[] PossibleTypes => new[] {ReportType.SLAMetricOverruns_ByDay, ReportType.SLAMetricOverruns_ByWeek};
+		protected override ReportType[] PossibleTypes => new[] {ReportType.SlaMetricOverRunByOverRunDate, ReportType.SlaMetricOverRunByMetricClosedDate};
 
 		/// <summary>
 		/// Delegates entirely to the shared base conversion.

@@ -138,7 +138,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Tickets.Extensions
                 case TicketCustomDateFieldModel dateFieldModel:
                     // Date-only and date-time inputs use different UTC conversions, so they must
                     // not share a branch.
-                    ticketCustomField.DateTimeValue = dateFieldModel.Value?.ToUtcDateTime();
+                    ticketCustomField.DateTimeValue = dateFieldModel.Value?.ToString().ToUtcDateTime();
                     break;
                 case TicketCustomDateTimeFieldModel dateTimeFieldModel:
                     ticketCustomField.DateTimeValue = dateTimeFieldModel.Value?.ToLocalDateInUtc();
