@@ -6,7 +6,6 @@ using Tallarel.Helpdesk.DomainModel;
 using Tallarel.Helpdesk.DomainModel.Articles;
 using Tallarel.Helpdesk.Files;
 using Tallarel.Helpdesk.KnowledgeBase;
-using Tallarel.Helpdesk.RestModels.Converters;
 using Tallarel.Helpdesk.RestModels.New;
 using Tallarel.HelpDesk.Domain;
 using Tallarel.nVision.Web.Exceptions;

@@ -10,7 +10,6 @@ using Tallarel.Helpdesk.KnowledgeBase;
 using Tallarel.Helpdesk.RestModels.New;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.nVision.Web.Exceptions;
-using Tallarel.nVision.Web.Exceptions.Helpers;
 using Tallarel.HelpDesk.Domain;
 using Tallarel.Helpdesk.DomainCore.Secure;
 
