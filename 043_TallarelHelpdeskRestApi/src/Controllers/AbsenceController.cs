@@ -61,7 +61,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         [HttpPost]
         [Route("")]
-        [SwaggerResponse(HttpStatusCode.Created, type : typeof(RestModels.Resources.Users.Absence), Description = "Object has been created")]
+        [SwaggerResponse(HttpStatusCode.Created, typeof(RestModels.Resources.Users.Absence), Description = "Object has been created")]
         public IHttpActionResult AddNewAbsence([FromBody] NewAbsenceByAdmin param)
         {
             NewAbsence model = this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Agent).User.UserRoleHd ==

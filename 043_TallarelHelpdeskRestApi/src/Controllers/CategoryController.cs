@@ -10,7 +10,6 @@ using Tallarel.Helpdesk.Application.Categories;
 using Tallarel.Helpdesk.Categories;
 using Tallarel.Helpdesk.CategoryFolders;
 using Tallarel.Helpdesk.RestApi.Attributes;
-using Tallarel.Helpdesk.RestApi.Models.Categories;
 using Tallarel.Helpdesk.RestModelConverters;
 using Tallarel.Helpdesk.RestModels.New;
 using Tallarel.Helpdesk.RestModels.Resources.Categories;

@@ -66,7 +66,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [Route("messages/{id}")]
     [TallarelChatAuthorize]
     [SwaggerResponse(HttpStatusCode.OK, typeof(PrivateMessage))]
-    public IHttpActionResult GetMessage([FromUri] GetItem<Guid> model)
+    public IHttpActionResult GetMessage([FromUri] Core.Domain.Model.Rest.GetItem<Guid> model)
     {
       this.RequireChatAuthentication();
 
@@ -88,7 +88,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [Route("messages/{id}/readers")]
     [TallarelChatAuthorize]
     [SwaggerResponse(HttpStatusCode.OK, typeof(PrivateMessageRead))]
-    public IHttpActionResult GetMessageReaders([FromUri] GetItem<Guid> model)
+    public IHttpActionResult GetMessageReaders([FromUri] Core.Domain.Model.Rest.GetItem<Guid> model)
     {
       this.RequireChatAuthentication();
 
@@ -173,7 +173,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [Route("users/{id}/mark-all-messages-as-read")]
     [TallarelChatAuthorize]
     [SwaggerResponse(HttpStatusCode.NoContent, null)]
-    public IHttpActionResult GetUsersWithNewMessages([FromUri] GetItem<int> model)
+    public IHttpActionResult GetUsersWithNewMessages([FromUri] Core.Domain.Model.Rest.GetItem<int> model)
     {
       this.RequireChatAuthentication();
       if(!_chatConfig.ChatIsEnabled)
@@ -222,7 +222,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [HttpPost]
     [Route("users/{id}/send-message")]
     [TallarelChatAuthorize]
-    [SwaggerResponse(HttpStatusCode.OK, typeof(GetItem<Guid>))]
+    [SwaggerResponse(HttpStatusCode.OK, typeof(Core.Domain.Model.Rest.GetItem<Guid>))]
     public IHttpActionResult SendMessage(
             [FromUri] [Required] int id,
             [FromBodyAndUri] NewPrivateMessage model)
@@ -247,7 +247,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
       // caller with status 201 even though the Swagger attribute lists 200.
       Guid messageId = _messageApplicationService.SendPrivateMessage(model.Content, model.Id, model.Attachments);
       _unitOfWork.SaveChanges();
-      return Content(HttpStatusCode.Created, new GetItem<Guid>
+      return Content(HttpStatusCode.Created, new Core.Domain.Model.Rest.GetItem<Guid>
       {
         Id = messageId
       });
@@ -261,7 +261,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     [Route("messages/{id}/set-as-read")]
     [TallarelChatAuthorize]
     [SwaggerResponse(HttpStatusCode.NoContent, null)]
-    public IHttpActionResult SetMessagesAsRead([FromUri] GetItem<Guid> model)
+    public IHttpActionResult SetMessagesAsRead([FromUri] Core.Domain.Model.Rest.GetItem<Guid> model)
     {
       this.RequireChatAuthentication();
       if(!_chatConfig.ChatIsEnabled)

@@ -59,7 +59,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     /// <param name="id">Group message ID</param>
     [HttpGet]
     [Route("room-events/{id}/readers")]
-    [TallarelChatAuthorize(useGroupChat: true)]
+    [TallarelChatAuthorize]
     [SwaggerResponse(HttpStatusCode.OK, typeof(GroupMessageRead))]
     public IHttpActionResult GetMessageReaders([FromUri][Required] Guid id)
     {
@@ -76,7 +76,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     /// <param name="id">Room event ID</param>
     [HttpGet]
     [Route("room-events/{id}")]
-    [TallarelChatAuthorize(useGroupChat: true)]
+    [TallarelChatAuthorize]
     [SwaggerResponse(HttpStatusCode.OK, typeof(RoomEvent))]
     public IHttpActionResult GetRoomEventById([FromUri] Guid id)
     {
@@ -156,7 +156,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     /// <param name="model">Body</param>
     [HttpPost]
     [Route("rooms/{id}/create-issue")]
-    [TallarelChatAuthorize(isAgent: true)]
+    [TallarelChatAuthorize]
     [SwaggerResponse(HttpStatusCode.Created, typeof(RestModels.Resources.Chat.RoomEvents.IssueCreatedEvent))]
     public IHttpActionResult CreateIssue([FromUri][Required] Guid id, [FromBodyAndUri] NewRoomMessage model)
     {
@@ -174,7 +174,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     /// <param name="id">Group message ID</param>
     [HttpPost]
     [Route("rooms/messages/{id}/resolve-issue")]
-    [TallarelChatAuthorize(isAgent: true)]
+    [TallarelChatAuthorize]
     [SwaggerResponse(HttpStatusCode.Created, typeof(RestModels.Resources.Chat.RoomEvents.IssueResolvedEvent))]
     [SwaggerResponse(HttpStatusCode.NoContent, null)]
     public IHttpActionResult ResolveIssue([FromUri][Required] Guid id)
@@ -192,7 +192,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     /// <param name="id">Group message ID</param>
     [HttpPost]
     [Route("rooms/messages/{id}/close-issue")]
-    [TallarelChatAuthorize(isAgent: true)]
+    [TallarelChatAuthorize]
     [SwaggerResponse(HttpStatusCode.Created, typeof(RestModels.Resources.Chat.RoomEvents.IssueClosedEvent))]
     [SwaggerResponse(HttpStatusCode.NoContent, null)]
     public IHttpActionResult CloseIssue([FromUri][Required] Guid id)
@@ -209,7 +209,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     /// <param name="id">Group message ID</param>
     [HttpPost]
     [Route("rooms/messages/{id}/reopen-issue")]
-    [TallarelChatAuthorize(isAgent: true)]
+    [TallarelChatAuthorize]
     [SwaggerResponse(HttpStatusCode.Created, typeof(RestModels.Resources.Chat.RoomEvents.IssueReopenEvent))]
     [SwaggerResponse(HttpStatusCode.NoContent, null)]
     public IHttpActionResult ReopenIssue([FromUri][Required] Guid id)
@@ -226,7 +226,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     /// <param name="model">URI parameters</param>
     [HttpGet]
     [Route("rooms/{id}/issues")]
-    [TallarelChatAuthorize(useGroupChat: true)]
+    [TallarelChatAuthorize]
     [SwaggerResponse(HttpStatusCode.OK, typeof(PaginationResult<Tallarel.Helpdesk.RestModels.Resources.Chat.RoomIssue>))]
     public IHttpActionResult GetRoomIssues([FromUri] GetRoomIssueCollectionQueryParams model)
     {

@@ -2,7 +2,6 @@ using System.Net.Http;
 using System.Web.Http;
 using Tallarel.Core.Domain.Model.Rest;
 using Tallarel.Helpdesk.DevicesAndDepartments.Departments;
-using Tallarel.Helpdesk.DevicesAndDepartments.Filtering;
 using Tallarel.Helpdesk.RestApi.Attributes;
 using Tallarel.HelpDesk.Domain.Model.Departments.Rest;
 using Tallarel.Core.Domain.Model.Users.Helpdesk;

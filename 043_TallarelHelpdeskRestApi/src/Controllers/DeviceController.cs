@@ -5,7 +5,6 @@ using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Model.Rest;
 using Tallarel.Helpdesk.Application.Vnc;
 using Tallarel.Helpdesk.DevicesAndDepartments.Devices;
-using Tallarel.Helpdesk.DevicesAndDepartments.Filtering;
 using Tallarel.Helpdesk.RestApi.Attributes;
 using Tallarel.HelpDesk.Domain.Interface.Courier;
 using Tallarel.HelpDesk.Domain.Model.Courier;
@@ -17,6 +16,7 @@ using Tallarel.nVision.Web.Exceptions;
 using Tallarel.nVision.Web.RestApi.Binders;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
 using NSwag.Annotations;
+using VncSessionMode = Tallarel.Helpdesk.RestModels.Resources.Vncs.VncSessionMode;
 
 namespace Tallarel.Helpdesk.RestApi.Controllers
 {

@@ -8,8 +8,6 @@ using Tallarel.Core.Domain.Interface.Users;
 using Tallarel.Core.Domain.Model.Rest;
 using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Helpdesk.Users;
-using Tallarel.Helpdesk.Users.UserRoleMappings;
-using Tallarel.Helpdesk.RestApi.Auth;
 using Tallarel.nVision.Web.Exceptions;
 using NSwag.Annotations;
 

@@ -9,6 +9,7 @@ using Tallarel.Helpdesk.DomainModel.CustomFiltering;
 using Tallarel.Helpdesk.KnowledgeBase;
 using Tallarel.Helpdesk.Notifications.Filters;
 using Tallarel.Helpdesk.RestApi.Attributes;
+using Tallarel.Helpdesk.RestApi.Models;
 using Tallarel.Helpdesk.RestModels.Resources.CustomFiltering;
 using Tallarel.Helpdesk.TicketAssignments;
 using Tallarel.Helpdesk.Tickets;

@@ -55,7 +55,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [HttpPost]
         [Route("")]
         [TallarelAuthorize(UserRoleHd.Admin)]
-        [SwaggerResponse(HttpStatusCode.Created, typeof(GetItem<Guid>), Description = "Object has been created")]
+        [SwaggerResponse(HttpStatusCode.Created, typeof(Core.Domain.Model.Rest.GetItem<Guid>), Description = "Object has been created")]
         public IHttpActionResult AddPriority([FromBody] AddPriorityModel model)
         {
             // The adding service creates the priority from the name alone. No SaveChanges is
@@ -63,14 +63,14 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             // service.
             var priority = _priorityAddingService.AddPriority(model.Name);
 
-            return Content(HttpStatusCode.Created, new GetItem<Guid> { Id = priority.Id });
+            return Content(HttpStatusCode.Created, new Core.Domain.Model.Rest.GetItem<Guid> { Id = priority.Id });
         }
 
         [HttpGet]
         [Route("{id}")]
         [TallarelAuthorize]
         [SwaggerResponse(HttpStatusCode.OK, typeof(RestModels.Resources.Priorities.Priority))]
-        public IHttpActionResult GetById([FromUri] GetItem<Guid> param)
+        public IHttpActionResult GetById([FromUri] Core.Domain.Model.Rest.GetItem<Guid> param)
         {
             var data = _priorityRepository.Get(param.Id);
 
@@ -83,7 +83,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [Route("{id}/usages")]
         [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.OK, typeof(RestModels.Resources.Priorities.PriorityUsage))]
-        public IHttpActionResult GetUsages([FromUri] GetItem<Guid> param)
+        public IHttpActionResult GetUsages([FromUri] Core.Domain.Model.Rest.GetItem<Guid> param)
         {
             // Reports where the priority is in use, so a client can check before calling delete.
             var data = _priorityUsagesService.CheckUsage(param.Id);
@@ -117,7 +117,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [Route("{id}/put-first")]
         [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.NoContent, null)]
-        public IHttpActionResult PutFirst([FromUri] GetItem<Guid> param)
+        public IHttpActionResult PutFirst([FromUri] Core.Domain.Model.Rest.GetItem<Guid> param)
         {
             // The lookup comes before the reorder, as in PutAfter, and again no SaveChanges is
             // called here.
@@ -132,7 +132,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [Route("{id}/set-as-default")]
         [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.NoContent, null)]
-        public IHttpActionResult SetDefaultPriority([FromUri] GetItem<Guid> param)
+        public IHttpActionResult SetDefaultPriority([FromUri] Core.Domain.Model.Rest.GetItem<Guid> param)
         {
             // The repository handles switching the default over to this priority; the change is
             // committed by the save below.
@@ -163,7 +163,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [Route("{id}")]
         [TallarelAuthorize(UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.NoContent, null)]
-        public IHttpActionResult RemovePriority([FromUri] GetItem<Guid> param)
+        public IHttpActionResult RemovePriority([FromUri] Core.Domain.Model.Rest.GetItem<Guid> param)
         {
             // The removal service applies the deletion rules for a priority; the controller then
             // commits the change.

@@ -24,12 +24,12 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpPost]
         [Route("")]
-        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.TechnicianL3)]
+        [TallarelAuthorize(UserRoleHd.Admin, UserRoleHd.Agent)]
         [SwaggerResponse(HttpStatusCode.OK, null)]
         public IHttpActionResult SendUserFeedBack([FromBody] ReportProblemModel model)
         {
             // The returned identity supplies the User passed along as the sender of the report.
-            var identity = this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.TechnicianL3);
+            var identity = this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Agent);
 
             _reportProblemApplicationService.SendFeedback(identity.User, model.Description, model.Version, model.Subject, model.ViewUrl);
 

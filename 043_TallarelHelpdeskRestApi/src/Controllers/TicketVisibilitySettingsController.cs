@@ -15,7 +15,6 @@ using Tallarel.Helpdesk.RestModelConverters;
 using Tallarel.Helpdesk.RestModels;
 using Tallarel.Helpdesk.RestModels.TicketVisibility;
 using Tallarel.Helpdesk.TicketVisibilityConditions;
-using Tallarel.Helpdesk.TicketVisibilityConditions.Configuration;
 using Tallarel.Helpdesk.TicketVisibilityConditions.Filtering;
 using Tallarel.Helpdesk.TicketVisibilityConditions.Ordering;
 using NSwag.Annotations;

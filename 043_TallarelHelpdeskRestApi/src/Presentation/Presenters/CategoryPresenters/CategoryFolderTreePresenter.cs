@@ -11,11 +11,11 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CategoryPresenters
         IPresenter<CategoryFolderTree, global::Tallarel.Helpdesk.RestModels.Resources.Categories.CategoryFolderTree>
     {
         private readonly ICategoryFoldersConfig _config;
-        private readonly IPresenter<CustomFieldForm, CustomFieldFormModelWithoutCategories> _customFieldFormPresenter;
+        private readonly IPresenter<DomainModel.CustomFieldForms.CustomFieldForm, CustomFieldFormModelWithoutCategories> _customFieldFormPresenter;
 
         public CategoryFolderTreePresenter(
             ICategoryFoldersConfig config,
-            IPresenter<CustomFieldForm, CustomFieldFormModelWithoutCategories> customFieldFormPresenter)
+            IPresenter<DomainModel.CustomFieldForms.CustomFieldForm, CustomFieldFormModelWithoutCategories> customFieldFormPresenter)
         {
             _config = config;
             _customFieldFormPresenter = customFieldFormPresenter;

@@ -12,7 +12,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CategoryPresenters
         private readonly IPresenter<DomainModel.CategoryFolder.CategoryFolder, RestModels.Resources.CategoryFolders.CategoryFolder> _categoryFolderPresenter;
 
         public CategoryWithCategoryFolderPresenter(
-            IPresenter<CustomFieldForm, CustomFieldFormModelWithoutCategories> customFieldPresenter,
+            IPresenter<DomainModel.CustomFieldForms.CustomFieldForm, CustomFieldFormModelWithoutCategories> customFieldPresenter,
             IPresenter<DomainModel.CategoryFolder.CategoryFolder, RestModels.Resources.CategoryFolders.CategoryFolder> categoryFolderPresenter)
             : base(customFieldPresenter)
         {

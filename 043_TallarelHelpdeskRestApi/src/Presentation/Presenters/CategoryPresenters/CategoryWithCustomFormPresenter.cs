@@ -9,9 +9,9 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CategoryPresenters
     public abstract class CategoryWithCustomFormPresenter<TCategoryWithCustomForm> : CategoryPresenter<TCategoryWithCustomForm>
         where TCategoryWithCustomForm : CategoryWithCustomForm, new()
     {
-        private readonly IPresenter<CustomFieldForm, CustomFieldFormModelWithoutCategories> _customFieldPresenter;
+        private readonly IPresenter<DomainModel.CustomFieldForms.CustomFieldForm, CustomFieldFormModelWithoutCategories> _customFieldPresenter;
 
-        protected CategoryWithCustomFormPresenter(IPresenter<CustomFieldForm, CustomFieldFormModelWithoutCategories> customFieldPresenter)
+        protected CategoryWithCustomFormPresenter(IPresenter<DomainModel.CustomFieldForms.CustomFieldForm, CustomFieldFormModelWithoutCategories> customFieldPresenter)
         {
             _customFieldPresenter = customFieldPresenter;
         }
@@ -30,7 +30,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CategoryPresenters
     public class CategoryWithCustomFormPresenter : CategoryWithCustomFormPresenter<CategoryWithCustomForm>
     {
         public CategoryWithCustomFormPresenter(
-            IPresenter<CustomFieldForm, CustomFieldFormModelWithoutCategories> customFieldPresenter
+            IPresenter<DomainModel.CustomFieldForms.CustomFieldForm, CustomFieldFormModelWithoutCategories> customFieldPresenter
             ) : base(customFieldPresenter)
         {
         }

@@ -7,7 +7,6 @@ using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.RestModels.Resources.Chat;
 using Tallarel.Helpdesk.RestModels.Resources.Chat.RoomEvents;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
-using RestApiRoom = Tallarel.Helpdesk.RestModels.Resources.Chat.Room;
 using RestApiUser = Tallarel.HelpDesk.Domain.Model.Users.Rest.User;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters

@@ -5,6 +5,7 @@ using Tallarel.Helpdesk.RestModels.Resources.Chat.RoomEvents;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
 using IssueCreatedEvent = Tallarel.Helpdesk.DomainModel.Chat.RoomEvents.IssueCreatedEvent;
 using RestApiUser = Tallarel.HelpDesk.Domain.Model.Users.Rest.User;
+using MessageEvent = Tallarel.Helpdesk.DomainModel.Chat.RoomEvents.MessageEvent;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
 {

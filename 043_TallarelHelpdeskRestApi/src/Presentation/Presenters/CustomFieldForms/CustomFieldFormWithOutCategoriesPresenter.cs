@@ -13,7 +13,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFieldForms
     /// Builds the form model without category ids; technician-only fields are dropped for callers
     /// who are not technicians.
     /// </summary>
-    public class CustomFieldFormWithOutCategoriesPresenter : IPresenter<CustomFieldForm, CustomFieldFormModelWithoutCategories>
+    public class CustomFieldFormWithOutCategoriesPresenter : IPresenter<DomainModel.CustomFieldForms.CustomFieldForm, CustomFieldFormModelWithoutCategories>
     {
         private readonly IPresenter<CustomFieldFormItem, CustomFieldFormItemBaseGetModel> _itemPresenter;
         private readonly IOriginContext _originContext;
@@ -29,7 +29,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFieldForms
         /// A null Items collection yields an empty Fields array rather than null; items are sorted
         /// by Order before presenting.
         /// </summary>
-        public CustomFieldFormModelWithoutCategories Present(CustomFieldForm presentable)
+        public CustomFieldFormModelWithoutCategories Present(DomainModel.CustomFieldForms.CustomFieldForm presentable)
         {
             if (presentable == null)
             {

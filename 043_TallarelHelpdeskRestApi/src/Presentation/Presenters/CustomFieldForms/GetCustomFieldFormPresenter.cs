@@ -14,7 +14,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFieldForms
     /// Builds the full form model, including author, last update and the ids of categories that are
     /// not deleted.
     /// </summary>
-    public class GetCustomFieldFormPresenter : IPresenter<CustomFieldForm, CustomFieldFormGetModel>
+    public class GetCustomFieldFormPresenter : IPresenter<DomainModel.CustomFieldForms.CustomFieldForm, CustomFieldFormGetModel>
     {
         private readonly IPresenter<User, Tallarel.HelpDesk.Domain.Model.Users.Rest.User> _userPresenter;
         private readonly IPresenter<CustomFieldFormItem, CustomFieldFormItemBaseGetModel> _itemPresenter;
@@ -33,7 +33,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFieldForms
         /// Categories is not null-guarded like Items, so a null Categories collection throws here;
         /// deleted categories are excluded from CategoriesIds.
         /// </summary>
-        public CustomFieldFormGetModel Present(CustomFieldForm presentable)
+        public CustomFieldFormGetModel Present(DomainModel.CustomFieldForms.CustomFieldForm presentable)
         {
             if (presentable == null)
             {

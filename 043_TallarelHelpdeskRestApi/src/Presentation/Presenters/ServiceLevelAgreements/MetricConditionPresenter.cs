@@ -6,6 +6,8 @@ using Tallarel.Helpdesk.RestModels.Resources.ServiceLevelAgreements;
 using Tallarel.Helpdesk.RestModels.Resources.Users;
 using Tallarel.HelpDesk.Domain.Model.Users.Rest;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
+using MetricCondition = Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements.Condition.MetricCondition;
+using SourceMetricCondition = Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements.Condition.SourceMetricCondition;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ServiceLevelAgreements
 {

@@ -2,6 +2,7 @@ using Tallarel.Helpdesk.DomainModel.Automations;
 using Tallarel.Helpdesk.DomainModel.Automations.Tickets;
 using Tallarel.Helpdesk.RestModels.Resources.Automation;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
+using Action = Tallarel.Helpdesk.RestModels.Resources.Automation.Action;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketAutomationPresenters
 {

@@ -2,6 +2,7 @@ using Tallarel.Helpdesk.DomainModel.Automations;
 using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Conditions;
 using Tallarel.Helpdesk.RestModels.Resources.Automation;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
+using Condition = Tallarel.Helpdesk.RestModels.Resources.Automation.Condition;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketAutomationPresenters
 {

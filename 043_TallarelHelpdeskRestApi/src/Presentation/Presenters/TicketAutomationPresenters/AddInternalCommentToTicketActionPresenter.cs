@@ -7,6 +7,7 @@ using Tallarel.Helpdesk.RestModels.Resources.Automation;
 using Tallarel.Helpdesk.RestModels.Resources.Files;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
 using Action = Tallarel.Helpdesk.RestModels.Resources.Automation.Action;
+using Article = Tallarel.Helpdesk.DomainModel.Articles.Article;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketAutomationPresenters
 {

@@ -4,6 +4,7 @@ using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Conditions.Operators;
 using Tallarel.Helpdesk.RestModels.Resources.Automation;
 using Tallarel.Helpdesk.RestModels.Resources.Categories;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
+using Category = Tallarel.Helpdesk.DomainModel.Category;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketAutomationPresenters
 {

@@ -1,6 +1,5 @@
-using Tallarel.Helpdesk.Automations.Tickets.TicketCondititions;
+using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Conditions;
 using Tallarel.Helpdesk.RestApi.Presentation.Attributes;
-using System;
 using ResourcesAutomation = Tallarel.Helpdesk.RestModels.Resources.Automation;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketAutomationPresenters
@@ -15,9 +14,8 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketAutomationPres
         {
             var result = base.Present(condition);
             result.Operator = condition.Operator.ToString();
-            // Guid.Empty means no priority was chosen and is sent as null rather than the all-zero
-            // string.
-            result.Argument = condition.Argument != Guid.Empty ? condition.Argument.ToString() : null;
+            // A condition without a priority sends a null argument, otherwise the priority's id.
+            result.Argument = condition.Argument?.Id.ToString();
             return result;
         }
     }

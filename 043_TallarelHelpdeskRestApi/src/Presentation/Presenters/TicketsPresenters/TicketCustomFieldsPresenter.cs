@@ -10,6 +10,7 @@ using Tallarel.Helpdesk.Tickets;
 using Tallarel.HelpDesk.Domain;
 using Tallarel.HelpDesk.Domain.Model.Users;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
+using Ticket = Tallarel.Helpdesk.DomainModel.Tickets.Ticket;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters
 {

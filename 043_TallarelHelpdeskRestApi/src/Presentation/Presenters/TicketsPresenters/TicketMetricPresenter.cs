@@ -4,7 +4,6 @@ using Tallarel.Helpdesk.DomainModel.TicketMetricEvents;
 using Tallarel.Helpdesk.RestModels.Resources.ServiceLevelAgreements;
 using Tallarel.Helpdesk.RestModels.Resources.Tickets;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
-using Tallarel.Helpdesk.RestApi.Json.Deserializers.TicketMetrics;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters
 {

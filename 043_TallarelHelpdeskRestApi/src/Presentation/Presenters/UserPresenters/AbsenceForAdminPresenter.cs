@@ -3,6 +3,7 @@ using Tallarel.Helpdesk.DomainModel.Absences;
 using Tallarel.Helpdesk.RestModels.Resources.Users;
 using Tallarel.Helpdesk.TicketVisibilityConditions;
 using Tallarel.HelpDesk.Domain.Model.Users.Rest;
+using Absence = Tallarel.Helpdesk.DomainModel.Absences.Absence;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.UserPresenters
 {

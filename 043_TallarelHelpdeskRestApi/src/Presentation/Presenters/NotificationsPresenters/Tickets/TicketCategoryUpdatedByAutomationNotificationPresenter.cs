@@ -3,7 +3,6 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.NotificationsPresent
     using DomainModel;
     using RestModels.Resources.Categories;
     using DomainModel.Notifications.Tickets;
-    using Presenters.Categories;
 
     /// <summary>
     /// Builds the category-change notification for changes made by an automation. It has no origin

@@ -3,7 +3,6 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.NotificationsPresent
     using DomainModel;
     using RestModels.Resources.Categories;
     using DomainModel.Notifications.Tickets;
-    using Presenters.Categories;
     using HelpDesk.Domain.Model.Users.Rest;
 
     /// <summary>

@@ -2,7 +2,6 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.NotificationsPresent
 {
     using DomainModel;
     using DomainModel.Notifications.Tickets;
-    using Presenters.Priorities;
 
     /// <summary>
     /// Builds the priority-change notification for changes made by an automation. It sends old and

@@ -10,6 +10,7 @@ using Tallarel.Helpdesk.RestModels.Resources;
 using Tallarel.Helpdesk.Users;
 using Tallarel.HelpDesk.Domain.Model.Users.Rest;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
+using Category = Tallarel.Helpdesk.DomainModel.Category;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ReportPresenters.ParametersPresenters
 {

@@ -10,6 +10,7 @@ using Tallarel.Helpdesk.RestModels.Resources.Tickets.TicketEvent;
 using Tallarel.HelpDesk.Domain.Model.Users.Rest;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
 using File = Tallarel.Helpdesk.RestModels.Resources.Files.File;
+using Article = Tallarel.Helpdesk.DomainModel.Articles.Article;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters.TicketEventPresenters
 {

@@ -5,7 +5,6 @@ using Tallarel.Helpdesk.DomainModel.Origins;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.DomainModel.Users;
-using Tallarel.Helpdesk.RestModels.Resources.Devices;
 using Tallarel.Helpdesk.RestModels.Resources.Tickets;
 using Tallarel.Helpdesk.RestModels.Resources.Users;
 using Tallarel.HelpDesk.Domain.Model.Devices.Rest;

@@ -10,7 +10,6 @@ using Tallarel.Helpdesk.DomainModel.TicketMetricEvents;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.RestModels.FixedAssets;
-using Tallarel.Helpdesk.RestModels.Resources.Devices;
 using Tallarel.Helpdesk.RestModels.Resources.Tickets;
 using Tallarel.Helpdesk.RestModels.Resources.Users;
 using Tallarel.HelpDesk.Domain.Model.Devices.Rest;
