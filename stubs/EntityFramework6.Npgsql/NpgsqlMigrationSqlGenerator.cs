@@ -31,13 +31,13 @@ namespace Npgsql
         }
 
         /// <summary>
-        /// Two foreign keys of one table whose names differ only past the 63rd byte would meet in
-        /// one name once cut; the later ones are cut shorter and numbered ("..._2"), as the given
+        /// Two foreign keys of one table whose names differ only past the 61st byte could meet in
+        /// one name once cut or numbered; the later ones are cut shorter and numbered ("..._2"), as the given
         /// migrations name such keys by hand.
         /// </summary>
         private static void DistinguishCutNames(IEnumerable<AddForeignKeyOperation> foreignKeys)
         {
-            foreach (var group in foreignKeys.GroupBy(fk => fk.DependentTable + "|" + Cut(fk.Name)))
+            foreach (var group in foreignKeys.GroupBy(fk => fk.DependentTable + "|" + Cut(fk.Name.Length > 61 ? fk.Name.Substring(0, 61) : fk.Name)))
             {
                 var number = 1;
                 foreach (var fk in group.Skip(1))
@@ -64,6 +64,14 @@ namespace Npgsql
                     Statement("ALTER INDEX " + SchemaPrefix(o.Table) + Quote(IndexName(o.Table, o.Name)) + " RENAME TO " + Quote(IndexName(o.Table, o.NewName)));
                     break;
                 case AddForeignKeyOperation o: Generate(o); break;
+                case DropForeignKeyOperation o when Encoding.UTF8.GetByteCount(o.Name) > 63 && o.DependentColumns.Any():
+                    // A cut name may have been numbered apart from another; the key is found by its columns.
+                    var table = Table(o.DependentTable).Replace("'", "''");
+                    Statement("DO $$DECLARE c name; BEGIN FOR c IN SELECT conname FROM pg_constraint, (SELECT ARRAY(SELECT attnum FROM pg_attribute WHERE attrelid = to_regclass('"
+                              + table + "') AND attname IN (" + string.Join(", ", o.DependentColumns.Select(c => "'" + c.Replace("'", "''") + "'")) + "))::int2[] AS k) keys"
+                              + " WHERE contype = 'f' AND conrelid = to_regclass('" + table + "') AND conkey @> k AND conkey <@ k"
+                              + " LOOP EXECUTE 'ALTER TABLE " + table.Replace("'", "''") + " DROP CONSTRAINT ' || quote_ident(c); END LOOP; END$$");
+                    break;
                 case DropForeignKeyOperation o: Statement("ALTER TABLE " + Table(o.DependentTable) + " DROP CONSTRAINT IF EXISTS " + Quote(Cut(o.Name))); break;
                 case AddPrimaryKeyOperation o:
                     Statement("ALTER TABLE " + Table(o.Table) + " ADD CONSTRAINT " + Quote(Cut(o.Name)) + " PRIMARY KEY (" + Columns(o.Columns) + ")");

@@ -50,12 +50,12 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
 			{
 				_logger.Info("Adding priorities");
 				
-				_dataContext.Priorities.Add(new Priority { Name = GetTranslation("Priority_1"), Order = 1, Default = false });
-				_dataContext.Priorities.Add(new Priority { Name = GetTranslation("Priority_2"), Order = 2, Default = false });
+				_dataContext.Priorities.Add(new Priority(System.Guid.NewGuid()) { Name = GetTranslation("Priority_1"), Order = 1, Default = false });
+				_dataContext.Priorities.Add(new Priority(System.Guid.NewGuid()) { Name = GetTranslation("Priority_2"), Order = 2, Default = false });
 				// The middle of five priorities, order 3, is the default.
-				_dataContext.Priorities.Add(new Priority { Name = GetTranslation("Priority_3"), Order = 3, Default = true });
-				_dataContext.Priorities.Add(new Priority { Name = GetTranslation("Priority_4"), Order = 4, Default = false });
-				_dataContext.Priorities.Add(new Priority { Name = GetTranslation("Priority_5"), Order = 5, Default = false });
+				_dataContext.Priorities.Add(new Priority(System.Guid.NewGuid()) { Name = GetTranslation("Priority_3"), Order = 3, Default = true });
+				_dataContext.Priorities.Add(new Priority(System.Guid.NewGuid()) { Name = GetTranslation("Priority_4"), Order = 4, Default = false });
+				_dataContext.Priorities.Add(new Priority(System.Guid.NewGuid()) { Name = GetTranslation("Priority_5"), Order = 5, Default = false });
 			}
 
 			// One save covers both the category and the priorities.

@@ -69,11 +69,11 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
             {
                 _logger.Info("Adding priorities");
 
-                _dataContext.Priorities.Add(new Priority { Name = "Critical", Order = 1, Default = false });
-                _dataContext.Priorities.Add(new Priority { Name = "Major", Order = 2, Default = false });
-                _dataContext.Priorities.Add(new Priority { Name = "Normal", Order = 3, Default = true });
-                _dataContext.Priorities.Add(new Priority { Name = "Minor", Order = 4, Default = false });
-                _dataContext.Priorities.Add(new Priority { Name = "Trivial", Order = 5, Default = false });
+                _dataContext.Priorities.Add(new Priority(System.Guid.NewGuid()) { Name = "Critical", Order = 1, Default = false });
+                _dataContext.Priorities.Add(new Priority(System.Guid.NewGuid()) { Name = "Major", Order = 2, Default = false });
+                _dataContext.Priorities.Add(new Priority(System.Guid.NewGuid()) { Name = "Normal", Order = 3, Default = true });
+                _dataContext.Priorities.Add(new Priority(System.Guid.NewGuid()) { Name = "Minor", Order = 4, Default = false });
+                _dataContext.Priorities.Add(new Priority(System.Guid.NewGuid()) { Name = "Trivial", Order = 5, Default = false });
             }
         }
 

@@ -92,14 +92,14 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
             Sql($@"INSERT INTO helpdesk.""TicketVisibilitySettings""(
                 ""Id"", ""Mode"", ""Quantifier"", ""Discriminator"", 
                 ""User_Id"")
-                VALUES ('{Guid.NewGuid()}', {(int)TicketVisibilitySettingMode.Condition}, {(int)TicketVisibilitySettingQuantifier.Any}, '{nameof(DefaultTicketVisibilitySettings)}',  NULL);
+                VALUES ('{Guid.NewGuid()}', {(int)TicketVisibilityMode.Specified}, {(int)ConditionOperator.Or}, '{nameof(DefaultTicketVisibilitySettings)}',  NULL);
             ");
 
             Sql($@"INSERT INTO helpdesk.""TicketVisibilitySettings""(
                  ""Id"", ""Mode"", ""Quantifier"", ""Discriminator"", 
                  ""User_Id"")
-                 SELECT uuid_generate_v4(), {(int)TicketVisibilitySettingMode.Condition}, {(int)TicketVisibilitySettingQuantifier.Any}, '{nameof(UserTicketVisibilitySettings)}',  ""Id"" 
-                 FROM helpdesk.""Users"" WHERE ""UserRole""={(int)UserRole.IT_Specialist} AND NOT ""Deleted""
+                 SELECT uuid_generate_v4(), {(int)TicketVisibilityMode.Specified}, {(int)ConditionOperator.Or}, '{nameof(UserTicketVisibilitySettings)}',  ""Id"" 
+                 FROM helpdesk.""Users"" WHERE ""UserRole""={(int)DomainModel.Users.UserRole.Agent} AND NOT ""Deleted""
              ");
         }
 

@@ -66,7 +66,7 @@ namespace Tallarel.nVision.Web.Tests.Migrations
         public int Port => Server.Port;
         public TimeSpan RawCommandTimeout => TimeSpan.FromMinutes(1);
         public bool SeedAutomationData => false;
-        public bool SeedInitialData => false;
+        public bool SeedInitialData { get; set; }
         public string UserName => Server.Username;
         public TimeSpan DbCommandTimeout => TimeSpan.FromSeconds(60);
         public int DbConnectionTimeout => 15;
