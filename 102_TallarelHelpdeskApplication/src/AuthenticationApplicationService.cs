@@ -8,9 +8,9 @@ namespace Tallarel.Helpdesk.Application
     /// </summary>
     public class AuthenticationApplicationService : IAuthenticationApplicationService
     {
-        private readonly IAuthenticationModule _authenticationRemoteModule;
+        private readonly IAuthenticationModule<string> _authenticationRemoteModule;
 
-        public AuthenticationApplicationService(IAuthenticationModule authenticationRemoteModule)
+        public AuthenticationApplicationService(IAuthenticationModule<string> authenticationRemoteModule)
         {
             _authenticationRemoteModule = authenticationRemoteModule;
         }

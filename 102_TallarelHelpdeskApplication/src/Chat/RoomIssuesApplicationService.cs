@@ -9,10 +9,10 @@ using Tallarel.Helpdesk.DomainModel.Chat.RoomEvents;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.Files;
-using Tallarel.Helpdesk.Files.Models;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.nVision.Web.Exceptions;
 using Tallarel.HelpDesk.Domain;
+using NotSupportedException = Tallarel.nVision.Web.Exceptions.NotSupportedException;
 
 namespace Tallarel.Helpdesk.Application.Chat
 {
@@ -55,13 +55,13 @@ namespace Tallarel.Helpdesk.Application.Chat
 			IssueReopenEvent response = complaintRoom.ReopenIssue(issueCreatedEvent, user);
 
 			// The room records the reopen even when the ticket is Closed; only a ticket not yet
-			// Closed is moved back to Pending.
+			// Closed is moved back to Open.
 			if (issueCreatedEvent.Ticket.Status != TicketStatus.Closed)
 			{
 				_ticketUpdateService.UpdateTicket(new TicketUpdater
 				{
 					Id = issueCreatedEvent.Ticket.Id,
-					Status = TicketStatus.Pending
+					Status = TicketStatus.Open
 				});
 				issueCreatedEvent.Ticket.LastUpdateDate = response.CreationDate;
 			}
@@ -79,10 +79,10 @@ namespace Tallarel.Helpdesk.Application.Chat
 			var complaintRoom = issueCreatedEvent.Room as ComplaintRoom;
 			Require.IsTrue(complaintRoom != null, () => new NotSupportedException());
 			// Resolving is limited to staff; plain users are refused.
-			Require.IsTrue(user.UserRoleHd != UserRoleHd.User, () => new ForbiddenException());
-			// Resolving is allowed only while the room is in Created status; otherwise null is
+			Require.IsTrue(user.UserRoleHd != UserRoleHd.EndUser, () => new ForbiddenException());
+			// Resolving is allowed only while the room has an open issue; otherwise null is
 			// returned and nothing is changed or announced.
-			if (complaintRoom.RoomStatus == ComplaintRoomStatus.Created)
+			if (complaintRoom.RoomStatus == ComplaintRoomStatus.IssueOpen)
 			{
 				// Resolves the latest create or reopen event for the ticket, which after a reopen
 				// is not the event passed in.
@@ -93,7 +93,7 @@ namespace Tallarel.Helpdesk.Application.Chat
 					_ticketUpdateService.UpdateTicket(new TicketUpdater
 					{
 						Id = issueCreatedEvent.Ticket.Id,
-						Status = TicketStatus.Resolved
+						Status = TicketStatus.Solved
 					});
 					// FinishDate takes the resolve event's time, keeping ticket and room history
 					// aligned.
@@ -115,9 +115,9 @@ namespace Tallarel.Helpdesk.Application.Chat
 			var complaintRoom = issueCreatedEvent.Room as ComplaintRoom;
 			Require.IsTrue(complaintRoom != null, () => new NotSupportedException());
 			Require.IsTrue(complaintRoom.Complainant.Id == user.Id, () => new ForbiddenException());
-			// Closing requires the room to be Resolved first; in any other status null is returned
+			// Closing requires the room's issue to be solved first; in any other status null is returned
 			// with no event.
-			if (complaintRoom.RoomStatus == ComplaintRoomStatus.Resolved)
+			if (complaintRoom.RoomStatus == ComplaintRoomStatus.IssueSolved)
 			{
 				IssueClosedEvent closedEvent = complaintRoom.CloseIssue(issueCreatedEvent, user);
 				// A ticket already Closed is left untouched, but the close event is still recorded
