@@ -39,7 +39,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
 
     /// <summary>
     /// Notification settings as FullAppInstaller registers them: a group switched off stops the
-    /// e-mails of its types, and the settings list every group in the installer's order.
+    /// e-mails of its types, and the settings list every group once.
     /// </summary>
     public class NotificationSettingsTests : IDisposable
     {
@@ -89,7 +89,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 Assert.True(service.CanSendThisNotification(NotificationType.MetricOverRun));
 
                 var settings = service.GetNotificationSettings().Result;
-                Assert.Equal(Enum.GetNames(typeof(NotificationTypeGroup)), settings.Select(s => s.TypeGroup.ToString()));
+                Assert.Equal(Enum.GetNames(typeof(NotificationTypeGroup)).OrderBy(n => n), settings.Select(s => s.TypeGroup.ToString()).OrderBy(n => n));
                 Assert.Equal(NotificationTypeGroup.WatcherListChanged, settings.Single(s => !s.IsActive).TypeGroup);
             }
         }

@@ -22,8 +22,11 @@ namespace Tallarel.HelpDesk.App.Service.Tickets.Builder
                 Component.For<ITicketFromEmailBuilder>()
                     .ImplementedBy<TicketFromEmailBuilder>()
                     .LifestyleScoped(),
+                // Named, since the core installer already registers EmailRepository (as the
+                // IEmailRepository) under its type name.
                 Component.For<IEmailStampRepository>()
                     .ImplementedBy<EmailRepository>()
+                    .Named("EmailStampRepository")
                     .LifestyleScoped(),
                 Component.For<IIncomingEmailCourierHandler>()
                     .ImplementedBy<IncomingEmailCourierHandler>()
