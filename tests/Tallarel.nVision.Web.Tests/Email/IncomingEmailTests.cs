@@ -40,6 +40,12 @@ using Tallarel.nVision.Web.DomainCore;
 using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.nVision.Web.Tests.Helpdesk;
 using Xunit;
+using System.Net.Http;
+using System.Text;
+using Tallarel.Core.Domain;
+using Tallarel.Helpdesk.CourierApi;
+using Tallarel.Helpdesk.CourierApi.Modules;
+using Tallarel.nVision.Web.Tests.Courier;
 using DomainModelUser = Tallarel.Helpdesk.DomainModel.Users.User;
 
 namespace Tallarel.nVision.Web.Tests.Email
@@ -62,24 +68,36 @@ namespace Tallarel.nVision.Web.Tests.Email
 
         public IncomingEmailTests()
         {
-            _container.Kernel.Resolver.AddSubResolver(new CollectionResolver(_container.Kernel, false));
             _context.Categories.Add(new Category("General", isDefault: true));
             _context.Priorities.Add(new Priority(name: "Normal") { Default = true });
-            _container.Install(new global::Tallarel.Helpdesk.Tickets.CastleWindsor.Installer(), new global::Tallarel.Helpdesk.Categories.CastleWindsor.Installer(),
+            Install(_container);
+            _scope = _container.BeginScope();
+        }
+
+        /// <summary>
+        /// What the Helpdesk container holds for incoming mail: the handler and builder of
+        /// InstallTicketFromEmailBuilder, the repositories of their modules' installers, and the
+        /// data context, event bus and nVision's users as the test keeps them.
+        /// </summary>
+        private void Install(IWindsorContainer container)
+        {
+            container.Kernel.Resolver.AddSubResolver(new CollectionResolver(container.Kernel, false));
+            container.Install(new global::Tallarel.Helpdesk.Tickets.CastleWindsor.Installer(), new global::Tallarel.Helpdesk.Categories.CastleWindsor.Installer(),
                 new global::Tallarel.Helpdesk.Priorities.CastleWindsor.Installer(), new global::Tallarel.Helpdesk.Files.CastleWindsor.Installer(),
                 new global::Tallarel.Helpdesk.DevicesAndDepartments.CastleWindsor.Installer());
-            _container.InstallTicketFromEmailBuilder();
-            _container.Register(
+            container.InstallTicketFromEmailBuilder();
+            container.Register(
                 Component.For<ITicketContext>().Forward<ITicketLinkContext, ICategoriesContext, IPrioritiesContext, IFileContext>()
                     .Forward<IEmailDbContext, IDeviceContext>().Instance(_context),
                 Component.For<IEventBus>().Instance(_bus),
                 Component.For<IUserService>().Instance(new Users(_anna, _bob)),
                 Component.For<IFileConfiguration>().Instance(new FileConfiguration()),
-                Component.For<HelpDesk.Domain.IOriginContext>().ImplementedBy<HelpDesk.Domain.OriginContext>().LifestyleScoped(),
+                Component.For<HelpDesk.Domain.IOriginContext, IOriginCoreContext>().ImplementedBy<HelpDesk.Domain.OriginContext>().LifestyleScoped(),
+                Component.For<IUnitOfWork>().Instance(new OutgoingEmailTests.Saves()),
                 Component.For<IHDModuleConfig, ICoreModuleConfig>().ImplementedBy<HDModuleConfig>(),
-                Component.For<ILoggerFactory>().ImplementedBy<NLogLoggerFactory>(),
                 Component.For<IUserEmailService>().ImplementedBy<UserEmailService>().LifestyleScoped());
-            _scope = _container.BeginScope();
+            if (!container.Kernel.HasComponent(typeof(ILoggerFactory)))
+                container.Register(Component.For<ILoggerFactory>().ImplementedBy<NLogLoggerFactory>());
         }
 
         public void Dispose()
@@ -98,6 +116,27 @@ namespace Tallarel.nVision.Web.Tests.Email
             };
 
         [Fact]
+        public void MailThatNVisionHandsOver_BecomesATicketThroughTheCourierModule()
+        {
+            using (var peer = new NVisionPeer())
+            using (var http = new HttpClient())
+            {
+                Install(peer.Container);
+                CourierContext.Init(peer.Container);
+                var mail = "[{\"from\":\"Anna <anna@example.test>\",\"to\":[\"helpdesk@example.test\"],\"messageId\":\"<m1@example.test>\"," +
+                           "\"subject\":\"Printer is broken\",\"content\":\"It prints nothing.\"}]";
+                var answer = http.PostAsync(peer.PeerUrl + "/courier/" + typeof(IIncomingEmailHandlerModule).FullName + ".OnNewMessage",
+                    new StringContent(mail, Encoding.UTF8)).Result;
+
+                Assert.True(answer.IsSuccessStatusCode, answer.Content.ReadAsStringAsync().Result);
+                var ticket = _context.Tickets.Single();
+                Assert.Equal(("Printer is broken", "General", "Normal"), (ticket.Subject, ticket.Category.Name, ticket.Priority.Name));
+                Assert.Same(_anna, ticket.Requester);
+                Assert.Contains("It prints nothing.", ticket.Description);
+            }
+        }
+
+        [Fact]
         public void MailFromAUser_BecomesATicket_AndTheSameMailAgainIsSkipped()
         {
             var mail = Mail("Anna <anna@example.test>", "<m1@example.test>", "Printer is broken", "It prints nothing.");
@@ -106,9 +145,6 @@ namespace Tallarel.nVision.Web.Tests.Email
             Receive(mail);
 
             var ticket = _context.Tickets.Single();
-            Assert.Equal(("Printer is broken", "General", "Normal"), (ticket.Subject, ticket.Category.Name, ticket.Priority.Name));
-            Assert.Same(_anna, ticket.Requester);
-            Assert.Contains("It prints nothing.", ticket.Description);
             Assert.Equal("Printer is broken.eml", ticket.Attachments.Single().Name);
             var stamp = Assert.IsType<TicketEmailStamp>(_context.EmailStamps.Single());
             Assert.Equal((EmailStampDirection.Incoming, "<m1@example.test>"), (stamp.Direction, stamp.MessageId));

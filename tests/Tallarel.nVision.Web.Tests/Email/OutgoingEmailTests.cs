@@ -108,7 +108,7 @@ namespace Tallarel.nVision.Web.Tests.Email
             }
             finally
             {
-                Task.WaitAll(host.Stop().ToArray());
+                Task.WaitAll(host.Stop().Where(loop => loop != null).ToArray());
             }
         }
 
@@ -142,7 +142,7 @@ namespace Tallarel.nVision.Web.Tests.Email
         }
 
         /// <summary>The queue lives in memory, so there is nothing to save.</summary>
-        private class Saves : IUnitOfWork
+        internal class Saves : IUnitOfWork
         {
             public ICoreEventBus EventBus => null;
             public Task<bool> ExecuteCommand<TCommand>(TCommand cmd) where TCommand : ICommand => throw new NotSupportedException();
