@@ -185,7 +185,7 @@ namespace Tallarel.nVision.Web.Tests.Email
         }
 
         [Fact]
-        public void MailFromAnUnknownOrDisabledSender_MakesNoTicket_ButRaisesItsErrorEvent()
+        public void MailFromAnUnknownOrDisabledSender_MakesNoTicket_ButRaisesItsErrorEvent_AndAReplyToASystemMailIsDropped()
         {
             Receive(Mail("eve@example.test", "<m1@example.test>", "Hello", "Spam"));
             Receive(Mail("bob@example.test", "<m2@example.test>", "Hi", "From a disabled agent"));
@@ -195,6 +195,10 @@ namespace Tallarel.nVision.Web.Tests.Email
             var unknown = _bus.Events.OfType<MessageFromUnknownUser>().Single();
             Assert.Equal(("eve@example.test", "Hello"), (unknown.FromEmailAddress, unknown.Subject));
             Assert.Equal(2, _bus.Events.OfType<MessageFromDisabledOrNotActivatedUser>().Single().DisabledOrNotActivatedUserId);
+
+            _context.EmailStamps.Add(new ErrorEmailStamp(_anna, "<error@example.test>"));
+            Receive(Mail("anna@example.test", "<m3@example.test>", "RE: Cannot create ticket", "Thanks", inReplyTo: "<error@example.test>"));
+            Assert.Empty(_context.Tickets);
         }
 
         private class Context : ITicketContext, ITicketLinkContext, ICategoriesContext, IPrioritiesContext, IFileContext, IEmailDbContext, IDeviceContext
