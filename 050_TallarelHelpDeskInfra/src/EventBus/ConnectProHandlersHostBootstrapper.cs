@@ -18,7 +18,7 @@ using Castle.MicroKernel.Registration;
 using Castle.MicroKernel.Lifestyle;
 using NLog;
 using Tallarel.HelpDesk.Domain;
-// not in the build yet (116): using Tallarel.Helpdesk.Handlers.FileStreams;
+using Tallarel.Helpdesk.Handlers.FileStreams;
 
 namespace Tallarel.HelpDesk.Infra.EventBus
 {
@@ -75,8 +75,8 @@ namespace Tallarel.HelpDesk.Infra.EventBus
                 new HandlerRegistration(typeof(NotifyViaSignalROnUserUpdated), HandlerGroup.Notifications),
                 new HandlerRegistration(typeof(NotifyViaSignalROnRoomAdded), HandlerGroup.Notifications),
                 new HandlerRegistration(typeof(NotifyViaSignalROnRoomMemberAdded), HandlerGroup.Notifications),
-                // not in the build yet: new HandlerRegistration(typeof(CreateFileTransferMessageOnStartFileTransfer)),
-                // not in the build yet: new HandlerRegistration(typeof(NotifyViaSignalROnFileStreamUpdated), HandlerGroup.Notifications),
+                new HandlerRegistration(typeof(CreateFileTransferMessageOnStartFileTransfer)),
+                new HandlerRegistration(typeof(NotifyViaSignalROnFileStreamUpdated), HandlerGroup.Notifications),
 
                 new HandlerRegistration(typeof(CreatePrivateConversationStatusOnNewMessageAdded)),
 

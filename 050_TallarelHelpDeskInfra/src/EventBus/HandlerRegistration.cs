@@ -5,7 +5,7 @@ using Tallarel.HelpDesk.Domain.DomainEvents.FileStreams;
 using Tallarel.HelpDesk.Domain.DomainEvents.Settings;
 using Tallarel.HelpDesk.Domain.DomainEvents.TicketHistories;
 using Tallarel.HelpDesk.Domain.Model.EventBus;
-// not in the build yet (116): using Tallarel.Helpdesk.Handlers.FileStreams;
+using Tallarel.Helpdesk.Handlers.FileStreams;
 using Tallarel.Helpdesk.Handlers.Messages;
 using Tallarel.Helpdesk.Handlers.Notifications;
 using Tallarel.Helpdesk.Handlers.RoomMessages;

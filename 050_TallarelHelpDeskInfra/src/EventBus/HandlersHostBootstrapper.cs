@@ -26,7 +26,7 @@ using Tallarel.Helpdesk.Handlers.DepartmentsAndDevices;
 using Tallarel.Helpdesk.Handlers.Emails;
 using Tallarel.Helpdesk.Handlers.Emails.Automations;
 using Tallarel.Helpdesk.Handlers.Emails.Users;
-// not in the build yet (116): using Tallarel.Helpdesk.Handlers.FileStreams;
+using Tallarel.Helpdesk.Handlers.FileStreams;
 using Tallarel.Helpdesk.Handlers.FreeWorkDays;
 using Tallarel.Helpdesk.Handlers.GeneralNotifications.Absences;
 using Tallarel.Helpdesk.Handlers.GeneralNotifications.Automations;
@@ -148,14 +148,14 @@ namespace Tallarel.HelpDesk.Infra.EventBus
                 new HandlerRegistration(typeof(NotifyViaSignalROnRoomAdded), HandlerGroup.SignalR),
                 new HandlerRegistration(typeof(NotifyViaSignalROnDeviceUpdated), HandlerGroup.SignalR),
                 new HandlerRegistration(typeof(NotifyViaSignalROnRoomMemberAdded), HandlerGroup.SignalR),
-                // not in the build yet: new HandlerRegistration(typeof(CreateFileTransferMessageOnStartFileTransfer), HandlerGroup.Default),
-                // not in the build yet: new HandlerRegistration(typeof(NotifyViaSignalROnFileStreamUpdated), HandlerGroup.SignalR),
+                new HandlerRegistration(typeof(CreateFileTransferMessageOnStartFileTransfer), HandlerGroup.Default),
+                new HandlerRegistration(typeof(NotifyViaSignalROnFileStreamUpdated), HandlerGroup.SignalR),
                 new HandlerRegistration(typeof(NotifyViaSignalROnAbsenceStarted), HandlerGroup.SignalR), 
                 new HandlerRegistration(typeof(NotifyViaSignalROnAbsenceEnded), HandlerGroup.SignalR), 
                 new HandlerRegistration(typeof(NotifyViaSignalROnUserMerged), HandlerGroup.SignalR),
                 new HandlerRegistration(typeof(CreatePrivateConversationStatusOnNewMessageAdded), HandlerGroup.Chat),
                 new HandlerRegistration(typeof(CreateRoomConversationStatusOnRoomUpdatedForNVision), HandlerGroup.Chat),
-                // held by no file: new HandlerRegistration(typeof(CreateRoomConversationStatusOnMessageAddedToRoomForNVision), HandlerGroup.Chat),
+                new HandlerRegistration(typeof(CreateRoomConversationStatusOnMessageAddedToRoomForNVision), HandlerGroup.Chat),
                 // held by no file: new HandlerRegistration(typeof(MarkAllMessagesAsReadOnUserRemoved), HandlerGroup.Chat),
                 new HandlerRegistration(typeof(MarkPrevMessageAsReadOnPrivateMessageRead), HandlerGroup.Chat),
                 // held by no file: new HandlerRegistration(typeof(MarkPrevMessageAsReadOnRoomMessageRead), HandlerGroup.Chat),

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using Tallarel.nVision.Web.Exceptions;
 using Tallarel.nVision.Web.Scheduler;
 
@@ -20,7 +21,11 @@ namespace Tallarel.Helpdesk.Handlers.Jobs
                 { typeof(FileCleanerRunner), config.FileCleanerRunnerCronExpression },
                 { typeof(AbsenceEventWatcherRunner), config.AbsenceEventWatcherRunnerCronExpression },
                 { typeof(NotificationCleanerRunner), config.NotificationCleanerRunnerCronExpression },
-                { typeof(StatisticsRunner), config.StatisticsRunnerCronExpression }
+                { typeof(StatisticsRunner), config.StatisticsRunnerCronExpression },
+                // The file stream cleaners have no key in ISchedulerConfig: pending transfers are
+                // closed every minute, finished ones removed nightly after the other cleaners.
+                { typeof(PendingFileStreamCleanerRunner), ConfigurationManager.AppSettings["PendingFileStreamCleanerRunner_CronTriggerExpression"] ?? "0 * * * * ?" },
+                { typeof(FinishedFileStreamCleanerRunner), ConfigurationManager.AppSettings["FinishedFileStreamCleanerRunner_CronTriggerExpression"] ?? "0 0 4 * * ?" }
             };
         }
 

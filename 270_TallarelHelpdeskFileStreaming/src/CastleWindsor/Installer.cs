@@ -5,13 +5,17 @@ using Castle.Windsor;
 namespace Tallarel.Helpdesk.FileStreaming.CastleWindsor
 {
     /// <summary>
-    /// The file-streaming installer the Helpdesk container runs. The module's own classes (the
-    /// stream channels and their cleaner) are in no file of this tree, so it has nothing to register.
+    /// The file-streaming installer the Helpdesk container runs: one channel store for the service,
+    /// the transfer service and the cleaner its runners call.
     /// </summary>
     public class Installer : IWindsorInstaller
     {
         public void Install(IWindsorContainer container, IConfigurationStore store)
         {
+            container.Register(
+                Component.For<FileStreamChannels>().LifestyleSingleton(),
+                Component.For<IFileStreamService>().ImplementedBy<FileStreamService>().LifestyleScoped(),
+                Component.For<FileStreamCleaner>().LifestyleScoped());
         }
     }
 }

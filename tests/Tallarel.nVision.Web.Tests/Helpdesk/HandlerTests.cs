@@ -204,7 +204,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         /// <summary>
         /// An interface whose named methods answer as given and whose others return defaults.
         /// </summary>
-        private static class Fake
+        internal static class Fake
         {
             private static readonly ProxyGenerator Generator = new ProxyGenerator();
 
