@@ -50,7 +50,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations
         }
         case TicketActionType.AddTicketWatcher:
           var watcherIds = (newAction as NewAddTicketWatcherAction)?.Argument ?? new int[0];
-          return new AddTicketWatcherAction(watcherIds.Distinct().Select(id => _userService.Get(id)));
+          return new AddTicketWatcherAction(watcherIds.Select(id => _userService.Get(id)));
         case TicketActionType.SendEmailNotification:
           return CreateEmailAction(newAction);
         default:
@@ -93,9 +93,9 @@ namespace Tallarel.Helpdesk.RestModelConverters.Automations
       Require.IsTrue(email != null, () => new ArgumentException<AutomationAction>("E-mail notification needs its subject, content and receivers"));
 
       var receivers = email.Receivers ?? new BaseEmailNotificationArgument[0];
-      var addresses = receivers.OfType<ToAddressesEmailNotificationArgument>().SelectMany(r => r.Value ?? Enumerable.Empty<string>()).Distinct().ToList();
+      var addresses = receivers.OfType<ToAddressesEmailNotificationArgument>().SelectMany(r => r.Value ?? Enumerable.Empty<string>()).ToList();
       var userIds = receivers.OfType<ToUsersEmailNotificationArgument<int>>().SelectMany(r => r.Value ?? Enumerable.Empty<int>())
-        .Distinct().Select(id => _userService.Get(id).Id).ToList();
+        .Select(id => _userService.Get(id).Id).ToList();
 
       return new SendTicketEmailNotificationAction(email.Subject, _sanitizer.Sanitize(email.Content), addresses, userIds,
         receivers.OfType<ToAssigneeEmailNotificationArgument>().Any(), receivers.OfType<ToRequesterEmailNotificationArgument>().Any());

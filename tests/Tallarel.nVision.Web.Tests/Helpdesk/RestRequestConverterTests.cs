@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Castle.DynamicProxy;
+using Newtonsoft.Json;
+using Tallarel.Helpdesk.Categories;
+using Tallarel.Helpdesk.CustomFiltering.Configuration;
+using Tallarel.Helpdesk.DevicesAndDepartments.Departments;
+using Tallarel.Helpdesk.DevicesAndDepartments.Devices;
+using Tallarel.Helpdesk.DomainCore.Secure;
+using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Actions;
+using Tallarel.Helpdesk.DomainModel.CustomFiltering;
+using Tallarel.Helpdesk.DomainModel.CustomFiltering.ViewConditions;
+using Tallarel.Helpdesk.DomainModel.CustomFiltering.ViewConditions.Operators;
+using Tallarel.Helpdesk.DomainModel.Reports;
+using Tallarel.Helpdesk.DomainModel.Tickets;
+using Tallarel.Helpdesk.Files;
+using Tallarel.Helpdesk.KnowledgeBase;
+using Tallarel.Helpdesk.Priorities;
+using Tallarel.Helpdesk.RestApi.Serialization.Automation;
+using Tallarel.Helpdesk.RestModelConverters.Automations;
+using Tallarel.Helpdesk.RestModelConverters.CustomFiltering;
+using Tallarel.Helpdesk.RestModelConverters.Reports;
+using Tallarel.Helpdesk.RestModels.New;
+using Tallarel.Helpdesk.RestModels.Resources.Reports;
+using Tallarel.Helpdesk.Tickets;
+using Tallarel.Helpdesk.Users;
+using Tallarel.Helpdesk.Users.Groups;
+using Tallarel.nVision.Web.Exceptions;
+using Xunit;
+using User = Tallarel.Helpdesk.DomainModel.Users.User;
+
+namespace Tallarel.nVision.Web.Tests.Helpdesk
+{
+    /// <summary>
+    /// Requests as the REST controllers hand them to 057's converters: automation actions read
+    /// from JSON, report parameters and new views.
+    /// </summary>
+    public class RestRequestConverterTests
+    {
+        private static readonly ProxyGenerator Proxies = new ProxyGenerator();
+
+        [Fact]
+        public void AutomationActions_ReadFromJson_BecomeTheNamedTicketActions()
+        {
+            var json = "[{\"type\":\"SetTicketStatus\",\"argument\":\"Closed\"}," +
+                       "{\"type\":\"SendEmailNotification\",\"argument\":{\"subject\":\"Hi\",\"content\":\"<b>x</b>\",\"receivers\":[" +
+                       "{\"type\":\"ToRequester\"},{\"type\":\"ToAddresses\",\"value\":[\"a@b.c\"]},{\"type\":\"ToUsers\",\"value\":[7]}]}}]";
+            var actions = JsonConvert.DeserializeObject<List<BaseNewAction>>(json,
+                new JsonActionConverter(), new JsonEmailNotificationActionArgumentConverter());
+
+            var converted = actions.Select(ActionConverter().CreateAction).ToList();
+
+            Assert.Equal(TicketStatus.Closed, Assert.IsType<SetTicketStatusAction>(converted[0]).TicketStatus);
+            var email = Assert.IsType<SendTicketEmailNotificationAction>(converted[1]);
+            Assert.Equal(new[] { "a@b.c" }, email.Addresses);
+            Assert.Equal(new[] { 7 }, email.UserIds);
+            Assert.True(email.ToRequester);
+            Assert.False(email.ToAssignee);
+        }
+
+        [Theory]
+        [InlineData("{\"type\":\"Reboot\",\"argument\":\"x\"}")]
+        [InlineData("{\"type\":\"SetTicketStatus\",\"argument\":\"Lost\"}")]
+        [InlineData("{\"type\":\"ExtendTicketSubject\"}")]
+        public void AutomationActions_OfAnUnknownTypeOrWithoutAValidArgument_AreRefused(string json)
+        {
+            var action = JsonConvert.DeserializeObject<BaseNewAction>(json, new JsonActionConverter());
+
+            Assert.ThrowsAny<ArgumentExceptions>(() => ActionConverter().CreateAction(action));
+        }
+
+        [Fact]
+        public void ClosedTicketReport_TakesTheClosedTicketTypes_AndRefusesTheOthers()
+        {
+            var converter = new ClosedTicketsReportConverter(Fake<IUserService>(), Fake<IPriorityRepositoryWithDeleted>(),
+                Fake<ICategoryRepositoryWithDeleted>(), Fake<IDepartmentRepositoryWithDeleted>(), Fake<ITicketRepositoryWithDeleted>());
+
+            var parameters = converter.Convert(new ClosedTicketParameters { ReportType = "ClosedTicketsWeeks", AssigneeIds = new List<int> { 3 } });
+
+            Assert.Equal(ReportType.ClosedTicketsWeeks, parameters.ReportType);
+            Assert.Equal(new[] { 3 }, parameters.AssigneeIds);
+            Assert.Throws<ArgumentException<Report>>(() => converter.Convert(new ClosedTicketParameters { ReportType = "CurrentTicketsSummary" }));
+        }
+
+        [Fact]
+        public void NewView_IsACustomViewWithItsConditionsInOrder_AndNoOtherTypeIsCreated()
+        {
+            var converter = new ViewConverter(new ViewConditionConverter(Fake<IPriorityRepository>(), Fake<ICategoryRepository>(),
+                Fake<IUserService>(), Fake<ILocalUserGroupRepository>(), Fake<IDeviceRepository>(), Fake<IDepartmentRepository>(),
+                Fake<IViewConfig>(i => 24)));
+            var lastHours = new NewViewConditionSingleArgument<DateOperator, object> { Subject = Subject.LastUpdate, Operator = DateOperator.IsWithinLastHours, Argument = 5L };
+
+            var view = converter.Convert(new NewView { ViewType = ViewType.Custom, Name = "Recent", Conditions = new List<NewBaseViewCondition> { lastHours } });
+
+            var condition = Assert.IsType<TicketLastUpdateWithinRangeViewCondition>(Assert.Single(view.Conditions));
+            Assert.Equal(5, condition.Argument);
+            Assert.Equal(1, condition.Order);
+            Assert.Throws<ArgumentException<ViewType>>(() => converter.Convert(new NewView { ViewType = ViewType.AllTickets, Conditions = new List<NewBaseViewCondition>() }));
+        }
+
+        private static ActionConverter ActionConverter()
+        {
+            var users = Fake<IUserService>(i => i.Method.Name == "Get" ? new User { Id = (int)i.Arguments[0] } : null);
+            var sanitizer = Fake<IWithFormattingSanitizer>(i => i.Arguments[0]);
+            return new ActionConverter(users, Fake<IDeviceRepository>(), Fake<ICategoryRepository>(), Fake<IPriorityRepository>(),
+                Fake<IFileRepository>(), Fake<IArticleRepository>(), sanitizer);
+        }
+
+        /// <summary>
+        /// An interface whose calls return what the answer gives, else the return type's default.
+        /// </summary>
+        private static T Fake<T>(Func<IInvocation, object> answer = null) where T : class
+        {
+            return Proxies.CreateInterfaceProxyWithoutTarget<T>(new Answer(answer));
+        }
+
+        private class Answer : IInterceptor
+        {
+            private readonly Func<IInvocation, object> _answer;
+
+            public Answer(Func<IInvocation, object> answer)
+            {
+                _answer = answer;
+            }
+
+            public void Intercept(IInvocation invocation)
+            {
+                var type = invocation.Method.ReturnType;
+                invocation.ReturnValue = _answer?.Invoke(invocation)
+                    ?? (type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null);
+            }
+        }
+    }
+}
