@@ -2,13 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Castle.DynamicProxy;
+using Castle.MicroKernel;
+using Castle.MicroKernel.Lifestyle;
+using Castle.MicroKernel.Registration;
+using Castle.MicroKernel.Resolvers;
+using Castle.Windsor;
 using Newtonsoft.Json;
 using Tallarel.Helpdesk.Categories;
 using Tallarel.Helpdesk.CustomFiltering.Configuration;
 using Tallarel.Helpdesk.DevicesAndDepartments.Departments;
 using Tallarel.Helpdesk.DevicesAndDepartments.Devices;
 using Tallarel.Helpdesk.DomainCore.Secure;
+using Tallarel.Helpdesk.DomainModel.Automations;
 using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Actions;
+using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Conditions;
 using Tallarel.Helpdesk.DomainModel.CustomFiltering;
 using Tallarel.Helpdesk.DomainModel.CustomFiltering.ViewConditions;
 using Tallarel.Helpdesk.DomainModel.CustomFiltering.ViewConditions.Operators;
@@ -18,7 +25,9 @@ using Tallarel.Helpdesk.Files;
 using Tallarel.Helpdesk.KnowledgeBase;
 using Tallarel.Helpdesk.Priorities;
 using Tallarel.Helpdesk.RestApi.Serialization.Automation;
+using Tallarel.Helpdesk.RestModelConverters;
 using Tallarel.Helpdesk.RestModelConverters.Automations;
+using Tallarel.Helpdesk.RestModelConverters.CastleWindsor;
 using Tallarel.Helpdesk.RestModelConverters.CustomFiltering;
 using Tallarel.Helpdesk.RestModelConverters.Reports;
 using Tallarel.Helpdesk.RestModels.New;
@@ -39,6 +48,30 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
     public class RestRequestConverterTests
     {
         private static readonly ProxyGenerator Proxies = new ProxyGenerator();
+
+        [Fact]
+        public void NewAutomation_ConvertedByTheInstalledConverters_GetsItsConditionsAndActions()
+        {
+            using (var container = new WindsorContainer())
+            {
+                container.Register(Component.For<ILazyComponentLoader>().Instance(new FakeLoader()));
+                container.Install(new FullRestModelConvertersInstaller());
+                var json = "{\"automationTrigger\":\"AfterCreation\",\"quantifier\":\"All\",\"subject\":\"Printers\",\"isActive\":true," +
+                           "\"conditions\":[{\"type\":\"TicketSubject\",\"operator\":\"ContainsAny\",\"argument\":\"printer, toner\"}]," +
+                           "\"actions\":[{\"type\":\"ExtendTicketSubject\",\"argument\":\"[HW]\"}]}";
+                var request = JsonConvert.DeserializeObject<NewAutomation>(json, new JsonConditionConverter(), new JsonActionConverter());
+
+                using (container.BeginScope())
+                {
+                    var automation = container.Resolve<IRestModelConverter<NewAutomation, Automation>>().Convert(request);
+
+                    Assert.Equal(Quantifier.All, automation.Quantifier);
+                    var condition = Assert.IsType<SubjectCondition>(Assert.Single(automation.Conditions));
+                    Assert.Equal(new[] { "printer", "toner" }, condition.Argument);
+                    Assert.Equal("[HW]", Assert.IsType<ExtendTicketSubjectAction>(Assert.Single(automation.Actions)).ExtendSubject);
+                }
+            }
+        }
 
         [Fact]
         public void AutomationActions_ReadFromJson_BecomeTheNamedTicketActions()
@@ -113,6 +146,20 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         private static T Fake<T>(Func<IInvocation, object> answer = null) where T : class
         {
             return Proxies.CreateInterfaceProxyWithoutTarget<T>(new Answer(answer));
+        }
+
+        /// <summary>
+        /// Hands the container a fake for each interface the converters need and no installer
+        /// registers (repositories, services, the sanitizer).
+        /// </summary>
+        private class FakeLoader : ILazyComponentLoader
+        {
+            public IRegistration Load(string name, Type service, Arguments arguments)
+            {
+                return service != null && service.IsInterface
+                    ? Component.For(service).Instance(Proxies.CreateInterfaceProxyWithoutTarget(service, new Answer(null)))
+                    : null;
+            }
         }
 
         private class Answer : IInterceptor
