@@ -8,10 +8,13 @@ using Castle.MicroKernel.Registration;
 using Castle.MicroKernel.Resolvers;
 using Castle.Windsor;
 using Newtonsoft.Json;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Helpdesk.Categories;
 using Tallarel.Helpdesk.CustomFiltering.Configuration;
 using Tallarel.Helpdesk.DevicesAndDepartments.Departments;
 using Tallarel.Helpdesk.DevicesAndDepartments.Devices;
+using Tallarel.Helpdesk.DevicesAndDepartments.FixedAssets;
+using Tallarel.Helpdesk.DomainModel;
 using Tallarel.Helpdesk.DomainCore.Secure;
 using Tallarel.Helpdesk.DomainModel.Automations;
 using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Actions;
@@ -30,13 +33,17 @@ using Tallarel.Helpdesk.RestModelConverters.Automations;
 using Tallarel.Helpdesk.RestModelConverters.CastleWindsor;
 using Tallarel.Helpdesk.RestModelConverters.CustomFiltering;
 using Tallarel.Helpdesk.RestModelConverters.Reports;
+using Tallarel.Helpdesk.RestModelConverters.Tickets;
 using Tallarel.Helpdesk.RestModels.New;
 using Tallarel.Helpdesk.RestModels.Resources.Reports;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.Helpdesk.Users;
 using Tallarel.Helpdesk.Users.Groups;
+using Tallarel.HelpDesk.Domain;
+using Tallarel.HelpDesk.Domain.Interface.Categories;
 using Tallarel.nVision.Web.Exceptions;
 using Xunit;
+using Ticket = Tallarel.Helpdesk.DomainModel.Tickets.Ticket;
 using User = Tallarel.Helpdesk.DomainModel.Users.User;
 
 namespace Tallarel.nVision.Web.Tests.Helpdesk
@@ -130,6 +137,47 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             Assert.Equal(5, condition.Argument);
             Assert.Equal(1, condition.Order);
             Assert.Throws<ArgumentException<ViewType>>(() => converter.Convert(new NewView { ViewType = ViewType.AllTickets, Conditions = new List<NewBaseViewCondition>() }));
+        }
+
+        [Fact]
+        public void NewTicket_FromAnAgent_HasTheNamedRequesterAndAssignee_AndTheDefaultPriority()
+        {
+            var agent = new User { Id = 1, UserRoleHd = UserRoleHd.Agent };
+
+            var ticket = (Ticket)NewTicketConverter(agent, visibleCategory: true).Convert(new NewTicketByAgent
+            {
+                Subject = "Printer", Description = "jammed", CategoryId = Hardware.Id.ToString(), RequesterId = 5, AssigneeId = 6
+            });
+
+            Assert.Same(agent, ticket.CreatorUser);
+            Assert.Equal(5, ticket.Requester.Id);
+            Assert.Equal(6, ticket.Assignee.Id);
+            Assert.Same(Normal, ticket.Priority);
+            Assert.Same(Hardware, ticket.Category);
+        }
+
+        [Fact]
+        public void NewTicket_FromAnEndUser_InACategoryHiddenFromThem_IsRefused()
+        {
+            var endUser = new User { Id = 2, UserRoleHd = UserRoleHd.EndUser };
+
+            Assert.Throws<ArgumentException<Category>>(() => NewTicketConverter(endUser, visibleCategory: false)
+                .Convert(new NewTicketByEndUser { Subject = "Printer", CategoryId = Hardware.Id.ToString() }));
+        }
+
+        private static readonly Category Hardware = new Category("Hardware", Guid.NewGuid());
+        private static readonly Priority Normal = new Priority(Guid.NewGuid(), "Normal");
+
+        private static NewTicketConverter NewTicketConverter(User currentUser, bool visibleCategory)
+        {
+            return new NewTicketConverter(
+                new OriginContext { Origin = new Origin(OriginType.User) { User = currentUser } },
+                Fake<ICategoryRepository>(i => i.Method.Name == "Get" ? Hardware : null),
+                Fake<IPriorityRepository>(i => i.Method.Name == "get_Default" ? Normal : null),
+                Fake<IFileRepository>(), Fake<IDeviceRepository>(),
+                Fake<IUserService>(i => i.Method.Name == "Get" ? new User { Id = (int)i.Arguments[0] } : null),
+                Fake<ICategoryVisibilityService>(i => visibleCategory),
+                Fake<IFixedAssetRepository>(), Fake<ITicketApprovalService>(), Fake<IWithFormattingSanitizer>(i => i.Arguments[0]));
         }
 
         private static ActionConverter ActionConverter()
