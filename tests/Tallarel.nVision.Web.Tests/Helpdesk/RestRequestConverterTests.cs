@@ -33,9 +33,13 @@ using Tallarel.Helpdesk.RestModelConverters.Automations;
 using Tallarel.Helpdesk.RestModelConverters.CastleWindsor;
 using Tallarel.Helpdesk.RestModelConverters.CustomFiltering;
 using Tallarel.Helpdesk.RestModelConverters.Reports;
+using Tallarel.Helpdesk.RestModelConverters.Reports.ServiceLevelAgreement;
 using Tallarel.Helpdesk.RestModelConverters.Tickets;
 using Tallarel.Helpdesk.RestModels.New;
 using Tallarel.Helpdesk.RestModels.Resources.Reports;
+using Tallarel.Helpdesk.RestModels.Resources.Reports.ServiceLevelAgreement;
+using Tallarel.Helpdesk.ServiceLevelAgreements;
+using Tallarel.Helpdesk.ServiceLevelAgreements.Configuration;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.Helpdesk.Users;
 using Tallarel.Helpdesk.Users.Groups;
@@ -121,6 +125,21 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             Assert.Equal(ReportType.ClosedTicketsWeeks, parameters.ReportType);
             Assert.Equal(new[] { 3 }, parameters.AssigneeIds);
             Assert.Throws<ArgumentException<Report>>(() => converter.Convert(new ClosedTicketParameters { ReportType = "CurrentTicketsSummary" }));
+        }
+
+        [Fact]
+        public void MetricInClosedTicketsReport_EndsBeforeTheCurrentPeriod_AndTakesNoOtherReportType()
+        {
+            var converter = new MetricInClosedTicketsParametersConverter(Fake<IMetricRepository>(),
+                Fake<IServiceLevelAgreementReportsConfig>(i => 400), Fake<IUserService>());
+            var today = DateTime.UtcNow.Date;
+            MetricInClosedTicketsReportParameters Request(string type, DateTime end) =>
+                new MetricInClosedTicketsReportParameters { ReportType = type, StartDate = end.AddDays(-60), EndDate = end };
+
+            Assert.Equal(ReportType.SlaInClosedTicketsMonths, converter.Convert(Request("SlaInClosedTicketsMonths", today.AddDays(-today.Day))).ReportType);
+            Assert.Throws<ArgumentException<DateTime>>(() => converter.Convert(Request("SlaInClosedTicketsMonths", today)));
+            Assert.Throws<ArgumentException<DateTime>>(() => converter.Convert(Request("SlaInClosedTicketsDays", today)));
+            Assert.Throws<ArgumentException<ReportType>>(() => converter.Convert(Request("SlaCourseMonths", today.AddDays(-today.Day))));
         }
 
         [Fact]
