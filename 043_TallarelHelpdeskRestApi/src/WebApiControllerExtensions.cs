@@ -35,7 +35,7 @@ namespace Tallarel.Helpdesk.RestApi
         }
 
         internal static UserIdentity RequireChatAuthentication(
-            this ApiController controller, bool requireFull)
+            this ApiController controller, bool requireFull = false)
         {
             var user = controller.Request.GetOwinContext().GetUserIdentity<UserIdentity>();
             if (user == null)

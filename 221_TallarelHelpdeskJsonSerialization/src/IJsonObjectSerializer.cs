@@ -25,5 +25,10 @@ namespace Tallarel.Helpdesk.JsonSerialization
         /// As SerializeClean, but properties without a value are left out.
         /// </summary>
         string SerializeCleanWithoutIgnoredProperties(object value);
+
+        /// <summary>
+        /// The same serializer, writing dates of its clean JSON in the given format.
+        /// </summary>
+        IJsonObjectSerializer WithDateFormat(string dateFormat);
     }
 }

@@ -26,6 +26,22 @@ namespace Tallarel.Helpdesk.JsonSerialization
             NullValueHandling = NullValueHandling.Ignore
         };
 
+        private readonly string _dateFormat;
+
+        public JsonObjectSerializer()
+        {
+        }
+
+        private JsonObjectSerializer(string dateFormat)
+        {
+            _dateFormat = dateFormat;
+        }
+
+        public IJsonObjectSerializer WithDateFormat(string dateFormat)
+        {
+            return new JsonObjectSerializer(dateFormat);
+        }
+
         public string SerializeWithTypes(object value)
         {
             return JsonConvert.SerializeObject(value, WithTypes);
@@ -38,7 +54,9 @@ namespace Tallarel.Helpdesk.JsonSerialization
 
         public string SerializeClean(object value)
         {
-            return JsonConvert.SerializeObject(value, Clean);
+            return _dateFormat == null
+                ? JsonConvert.SerializeObject(value, Clean)
+                : JsonConvert.SerializeObject(value, new JsonSerializerSettings { ContractResolver = Clean.ContractResolver, DateFormatString = _dateFormat });
         }
 
         public string SerializeCleanWithoutIgnoredProperties(object value)

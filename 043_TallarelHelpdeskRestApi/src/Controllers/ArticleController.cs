@@ -135,16 +135,16 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         {
             var userIdentity = this.RequireAuthentication();
             var article = GetArticle(id);
-            // Only users with role New are restricted: they see public articles in categories
+            // Only end users are restricted: they see published articles in categories
             // visible to them. Every other role sees any status.
-            if (userIdentity.User.UserRoleHd == UserRoleHd.New)
+            if (userIdentity.User.UserRoleHd == UserRoleHd.EndUser)
             {
-                if (article.Status != ArticleStatus.Public)
+                if (article.Status != ArticleStatus.Published)
                 {
                     return StatusCode(HttpStatusCode.Forbidden);
                 }
                 // Reads article.Category.Id, so an article without a category would fail here for
-                // New users only.
+                // end users only.
                 if (!_categoryVisibilityService.IsVisibleForArticles(article.Category.Id, userIdentity.User.Id))
                 {
                     return StatusCode(HttpStatusCode.Forbidden);

@@ -80,9 +80,9 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             // Operators and administrators get counts over all visible items; every other role
             // falls to the end-user branch, which counts only items scoped to that user's id.
             var stats = user.User.UserRoleHd == UserRoleHd.Agent || user.User.UserRoleHd == UserRoleHd.Admin
-                ? _filterStatsService.GetVisibleFilterStats<DomainModel.Articles.Article>(filters: (model.Filter ?? new ArticleSpecification()).AsEnumerableFilters())
+                ? _filterStatsService.GetVisibleFilterStats<DomainModel.Articles.Article>(viewId: null, filters: (model.Filter ?? new ArticleSpecification()).AsEnumerableFilters())
                 : _filterStatsService.GetEndUserFilterStats<DomainModel.Articles.Article>(
-                    filters: (model.Filter ?? new ArticleSpecification()).AsEnumerableFilters(),
+                    viewType: null, filters: (model.Filter ?? new ArticleSpecification()).AsEnumerableFilters(),
                     userId: user.User.Id);
 
             return Ok(stats);
@@ -98,7 +98,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             // even if the attribute is left off.
             this.RequireUserRole(UserRoleHd.Admin);
 
-            var stats = _filterStatsService.GetVisibleFilterStats<DomainModel.Automations.Automation>(filters: (model.Filter ?? new TicketAutomationSpecification()).AsEnumerableFilters());
+            var stats = _filterStatsService.GetVisibleFilterStats<DomainModel.Automations.Automation>(viewId: null, filters: (model.Filter ?? new TicketAutomationSpecification()).AsEnumerableFilters());
 
             return Ok(stats);
         }
@@ -146,9 +146,9 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             var user = this.RequireAuthentication();
 
             var stats = user.User.UserRoleHd == UserRoleHd.Agent || user.User.UserRoleHd == UserRoleHd.Admin
-                ? _filterStatsService.GetVisibleFilterStats<DomainModel.Notifications.Notification>(filters: (model.Filter ?? new NotificationSpecification()).AsEnumerableFilters())
+                ? _filterStatsService.GetVisibleFilterStats<DomainModel.Notifications.Notification>(viewId: null, filters: (model.Filter ?? new NotificationSpecification()).AsEnumerableFilters())
                 : _filterStatsService.GetEndUserFilterStats<DomainModel.Notifications.Notification>(
-                    filters: (model.Filter ?? new NotificationSpecification()).AsEnumerableFilters(),
+                    viewType: null, filters: (model.Filter ?? new NotificationSpecification()).AsEnumerableFilters(),
                     userId: user.User.Id);
 
             return Ok(stats);
@@ -162,7 +162,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         {
             this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Agent);
 
-            var stats = _filterStatsService.GetVisibleFilterStats<DomainModel.TicketAssignments.TicketAssignment>(filters: (model.Filter ?? new TicketAssignmentSpecification()).AsEnumerableFilters());
+            var stats = _filterStatsService.GetVisibleFilterStats<DomainModel.TicketAssignments.TicketAssignment>(viewId: null, filters: (model.Filter ?? new TicketAssignmentSpecification()).AsEnumerableFilters());
 
             return Ok(stats);
         }
@@ -175,7 +175,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         {
             this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Agent);
 
-            var stats = _filterStatsService.GetVisibleFilterStats<DomainModel.TicketEvents.TicketEvent>(filters: (model.Filter ?? new TicketEventSpecification()).AsEnumerableFilters());
+            var stats = _filterStatsService.GetVisibleFilterStats<DomainModel.TicketEvents.TicketEvent>(viewId: null, filters: (model.Filter ?? new TicketEventSpecification()).AsEnumerableFilters());
 
             return Ok(stats);
         }

@@ -142,7 +142,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 			// report it; it must be registered before ExecuteCommand runs or the event is missed.
 			_unitOfWork.EventBus.Register(new DomainScopeEvent<TicketApprovePathEvent>(e =>
 			{
-				if (e.Type == TicketApprovePathEventTypeEnum.AddApprovePosition)
+				if (e.Type == TicketApprovePathEventTypeEnum.TicketApproverAdded)
 				{
 					// A missing NewPosition yields 0, and 0 is also returned when the command
 					// reports no change, so 0 means no position was reported.
@@ -227,12 +227,12 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 			// hold a position.
 			var user = this.RequireAuthentication();
 			
-			// Accept true maps to Approved and false to ApprovalRejected; None is kept for
+			// Accept true maps to Accepted and false to Rejected; Pending is kept for
 			// withdrawal.
 			if (await _unitOfWork.ExecuteCommand(new MakeDecisionCommand()
 			{
 				UserId = user.User.Id,
-				Decision = decision.Accept ? ApprovalResultType.Approved : ApprovalResultType.ApprovalRejected,
+				Decision = decision.Accept ? ApprovalResultType.Accepted : ApprovalResultType.Rejected,
 				TicketId = ticketId,
 				Content = decision.Content,
 			}))
@@ -251,13 +251,13 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 		{
 			this.RequireAuthentication();
 
-			// Withdrawing reuses MakeDecisionCommand with Decision None and a PositionOrder
+			// Withdrawing reuses MakeDecisionCommand with Decision Pending and a PositionOrder
 			// instead of a UserId, so the position is picked by order rather than by the calling
 			// user.
 			if (await _unitOfWork.ExecuteCommand(new MakeDecisionCommand()
 			{
 				PositionOrder = positionOrder,
-				Decision = ApprovalResultType.None,
+				Decision = ApprovalResultType.Pending,
 				TicketId = ticketId,
 			}))
 			{

@@ -79,7 +79,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             [FromBodyAndUri] TicketVisibilitySettingsComparisionModel model)
         {
             // The model check must come first, because the checks that follow dereference model.
-            Require.IsTrue(model != null, () => new nVision.Web.Exceptions.ArgumentException<TicketVisibilitySettingsComparisionModel>());
+            Require.IsTrue(model != null, () => new nVision.Web.Exceptions.ArgumentException<TicketVisibilitySettingsComparisionModel>("Model is required"));
             // NeedsUpdate is used here as "the value was supplied"; without it, NewValue would
             // hold whatever an absent field defaults to.
             Require.IsTrue(model.UserIdToCompare.NeedsUpdate,
@@ -106,7 +106,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             // The caller's identity decides whose visibility is checked, so a technician cannot
             // test this way on behalf of another user.
             var identity = this.RequireAuthentication();
-            Require.IsTrue(model!= null, () => new nVision.Web.Exceptions.ArgumentException<ConditionValidateModel>());
+            Require.IsTrue(model!= null, () => new nVision.Web.Exceptions.ArgumentException<ConditionValidateModel>("Model is required"));
             // The query result is returned unchanged, and its Result carries the yes/no answer.
             var result = await _unitOfWork.GetQueryResult<
                 HelpDesk.Domain.Query.TicketVisibilitySettings.DoUserSeeTicketsWithConditionsQuery, BaseResult>(
@@ -130,7 +130,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         {
             // For GET requests the conditions come from the query string, and this check rejects a
             // request where they were not bound.
-            Require.IsTrue(conditions!= null, () => new nVision.Web.Exceptions.ArgumentException<ConditionValidateModel>());
+            Require.IsTrue(conditions!= null, () => new nVision.Web.Exceptions.ArgumentException<ConditionValidateModel>("Model is required"));
             // The target user comes from the route, not from the caller, so administrators and
             // technicians can check any user id.
             var result = await _unitOfWork.GetQueryResult<

@@ -204,7 +204,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
                 // PaginationResult constructor.
                 IQueryable<Tallarel.Helpdesk.RestModels.Resources.CustomFiltering.BaseView> viewRestModels = views.Select(_viewSimplePresenter.Present).ToList()
                     .AsQueryable();
-                return Ok(new PaginationResult<Tallarel.Helpdesk.RestModels.Resources.CustomFiltering.BaseView>(viewRestModels));
+                return Ok(new PaginationResult<Tallarel.Helpdesk.RestModels.Resources.CustomFiltering.BaseView>(viewRestModels, 0, null));
             }
 
             // Views outside the end-user filter are dropped before presenting, so users without
@@ -212,7 +212,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             IQueryable<EndUserView> result = views.Where(new EndUserViewFilter().Filter.Compile())
                 .Select(_endUserViewPresenter.Present).ToList().AsQueryable();
 
-            return Ok(new PaginationResult<EndUserView>(result));
+            return Ok(new PaginationResult<EndUserView>(result, 0, null));
         }
 
         /// <summary>
@@ -248,7 +248,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             // role. Single throws if an id is missing from views or appears twice, and
             // ToDictionary throws if two views share a type, so each counted view needs a unique
             // id and type.
-            Dictionary<EndUserViewType, int> result = viewStatsMap.ToDictionary(pair => views.Single(v => v.Id == pair.Key).ViewType, pair => pair.Value);
+            Dictionary<EndUserViewType, int> result = viewStatsMap.ToDictionary(pair => (EndUserViewType)views.Single(v => v.Id == pair.Key).ViewType, pair => pair.Value);
 
             return Ok(result);
         }

@@ -54,7 +54,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers.Diagnostics
 				query.StartValue(),
 				query.StopValue(),
 				query.Interval,
-				BusEventType.BusEvent
+				BusEventType.BusEvents
 			);
 			// The query goes back beside the timeline so the client sees the start, stop and
 			// interval that were actually used.
@@ -84,7 +84,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers.Diagnostics
 				query.StartValue(),
 				query.StopValue(),
 				query.Interval,
-				BusEventType.Handler
+				BusEventType.HandlerEvents
 			);
 			// Echoes the query, as the bus timeline does, so both timelines have the same response
 			// shape.

@@ -21,9 +21,9 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters {
                 return presentable.TicketAssignmentFilterType.ToString();
             case FilterSubject.TicketEvent:
                 return presentable.TicketEventFilterType.ToString();
-            case FilterSubject.Automations:
+            case FilterSubject.Automation:
                 return presentable.AutomationFilterType.ToString();
-            case FilterSubject.Notifications:
+            case FilterSubject.Notification:
                 return presentable.NotificationFilterType.ToString();
             // A subject without a case throws, so every new FilterSubject value needs a case here.
             default:

@@ -55,7 +55,7 @@ namespace Tallarel.Helpdesk.RestApi.Serialization.CustomFiltering
             // changes what JSON the client must send.
             switch (subject)
             {
-                case Subject.TicketNumber:
+                case Subject.DisplayId:
                     return new NewViewConditionSingleArgument<DisplayIdOperator, int>();
                 case Subject.Status:
                     return new NewViewConditionMultipleArguments<StatusOperator, TicketStatus>();
@@ -65,7 +65,7 @@ namespace Tallarel.Helpdesk.RestApi.Serialization.CustomFiltering
                     return new NewViewConditionSingleArgument<SubjectOperator, string>();
                 case Subject.Category:
                     return new NewViewConditionMultipleArguments<CategoryOperator, Guid>();
-                case Subject.DueDate:
+                case Subject.CreationDate:
                     // Date subjects take an untyped argument, so the value is bound as whatever
                     // JSON holds.
                     return new NewViewConditionSingleArgument<DateOperator, object>();
@@ -73,18 +73,18 @@ namespace Tallarel.Helpdesk.RestApi.Serialization.CustomFiltering
                     return new NewViewConditionMultipleArguments<RequesterOperator, int>();
                 case Subject.Assignee:
                     return new NewViewConditionMultipleArguments<AssigneeOperator, int>();
-                case Subject.Device:
+                case Subject.RelatedDevice:
                     return new NewViewConditionMultipleArguments<RelatedDeviceOperator, int>();
-                case Subject.DeviceDepartment:
+                case Subject.RelatedDeviceDepartment:
                     return new NewViewConditionMultipleArguments<RelatedDeviceDepartmentOperator, int>();
-                case Subject.LastModified:
+                case Subject.LastUpdate:
                     return new NewViewConditionSingleArgument<DateOperator, object>();
-                case Subject.FullSearch:
-                    // Full search carries no operator or argument.
+                case Subject.Watched:
+                    // The watched condition carries no operator or argument.
                     return new NewEmptyViewCondition();
-                case Subject.ResponsibleGroup:
+                case Subject.AssigneeGroup:
                     return new NewViewConditionMultipleArguments<UserGroupOperator, int>();
-                case Subject.WatchingGroup:
+                case Subject.RequesterGroup:
                     return new NewViewConditionMultipleArguments<UserGroupOperator, int>();
                 case Subject.ApprovalPath:
                     return new NewViewConditionMultipleArguments<ApprovalPathOperator, int>();

@@ -1,10 +1,11 @@
 namespace Tallarel.Helpdesk.RestModels.Resources.Automation
 {
     /// <summary>
-    /// Condition that carries a single string value.
+    /// Condition that carries its operator and a single value as strings.
     /// </summary>
     public class ConditionWithArgument : Condition
     {
+        public string Operator { get; set; }
         public string Argument { get; set; }
     }
 }

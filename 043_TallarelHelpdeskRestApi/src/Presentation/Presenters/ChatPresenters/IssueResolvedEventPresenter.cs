@@ -39,7 +39,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
             // that ticket. Any older resolve event of the same ticket presents as false.
             bool needUserConfirmation = false;
             if (presentable.Room is ComplaintRoom complaintRoom &&
-                complaintRoom.RoomStatus == ComplaintRoomStatus.InProgress) {
+                complaintRoom.RoomStatus == ComplaintRoomStatus.IssueOpen) {
                 // Reads CurrentIssue without a null check, so an in-progress complaint room is
                 // expected to have a current issue here.
                 var issueDisplayId = complaintRoom.CurrentIssue.Ticket.DisplayId;

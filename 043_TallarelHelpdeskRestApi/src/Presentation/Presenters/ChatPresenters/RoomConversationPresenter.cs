@@ -57,7 +57,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
                 // Stays null unless the room is in progress and has a current issue, so ResolvedBy
                 // is only filled for an open issue awaiting confirmation.
                 DomainModel.Chat.RoomEvents.IssueResolvedEvent complaintRoomLastResolveDataEvent = null;
-                if (complaintRoom.RoomStatus == ComplaintRoomStatus.InProgress && complaintRoom.CurrentIssue != null)
+                if (complaintRoom.RoomStatus == ComplaintRoomStatus.IssueOpen && complaintRoom.CurrentIssue != null)
                 {
                     complaintRoomLastResolveDataEvent = _roomEventRepository.GetLastResolveEvent(complaintRoom.CurrentIssue.Ticket);
                 }
@@ -71,7 +71,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
                     Manager = _userPresenter.Present(complaintRoom.Manager),
                     Complainant = _userPresenter.Present(complaintRoom.Complainant),
                     RoomStatus = complaintRoom.RoomStatus,
-                    CurrentIssue = complaintRoom.RoomStatus == ComplaintRoomStatus.Opened ? null : _issueCreatedEventPresenter.Present(complaintRoom.CurrentIssue),
+                    CurrentIssue = complaintRoom.RoomStatus == ComplaintRoomStatus.NoIssue ? null : _issueCreatedEventPresenter.Present(complaintRoom.CurrentIssue),
                     ResolvedBy = complaintRoomLastResolveDataEvent == null ? null : _issueResolvedEventPresenter.Present(complaintRoomLastResolveDataEvent)
                 };
             }

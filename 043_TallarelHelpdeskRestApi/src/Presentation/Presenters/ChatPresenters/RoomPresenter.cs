@@ -37,7 +37,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
                 DomainModel.Chat.RoomEvents.IssueResolvedEvent solvedEvent = null;
                 // The resolving event is looked up only when the room is resolved and has a
                 // current issue, which avoids a repository call for open rooms.
-                var isResolved = complaintRoom.RoomStatus == ComplaintRoomStatus.Resolved;
+                var isResolved = complaintRoom.RoomStatus == ComplaintRoomStatus.IssueSolved;
                 if(isResolved && complaintRoom.CurrentIssue != null)
                 {
                     solvedEvent = _roomEventRepository.GetLastResolveEvent(complaintRoom.CurrentIssue.Ticket);

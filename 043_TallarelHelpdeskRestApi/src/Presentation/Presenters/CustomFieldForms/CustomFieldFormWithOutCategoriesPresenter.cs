@@ -57,7 +57,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFieldForms
                 Fields = (presentable.Items ?? new List<CustomFieldFormItem>())
                     .Where(x =>
                         x.CustomField == null ||
-                        x.CustomField.Visibility == CustomFieldVisibility.Everyone)
+                        x.CustomField.Visibility == CustomFieldVisibility.Public)
                     .OrderBy(x => x.Order).Select(x => _itemPresenter.Present(x)).ToArray(),
                 Id = presentable.Id,
                 Name = presentable.Name,

@@ -67,7 +67,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFieldForms
                 Id = presentable.Id,
                 CustomFields = (presentable.Items ?? new List<CustomFieldFormItem>())
                     .Where(x =>
-                        x.CustomField == null || x.CustomField.Visibility == CustomFieldVisibility.Everyone)
+                        x.CustomField == null || x.CustomField.Visibility == CustomFieldVisibility.Public)
                     .OrderBy(x => x.Order).Select(x => _itemPresenter.Present(x)).ToArray(),
                 Name = presentable.Name,
                 ShowDescription = !presentable.DescriptionHidden,

@@ -17,7 +17,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFieldForms
         {
             // Any type other than Field is treated as an information item with label and content
             // only.
-            if (presentable.Type == CustomFieldFormItemType.Field)
+            if (presentable.Type == CustomFieldFormItemType.CustomField)
             {
                 return CreateModel(presentable.CustomField, presentable.IsRequired);
             }

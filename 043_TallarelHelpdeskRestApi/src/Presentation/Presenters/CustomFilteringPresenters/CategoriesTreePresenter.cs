@@ -45,7 +45,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFilteringPrese
                 return filterFolder;
             }
 
-            return _userFilterPresenter.Present(((CategoryTreeItem)presentable).Filter);
+            return _userFilterPresenter.Present((Tallarel.Helpdesk.DomainModel.CustomFiltering.Filter)((CategoryTreeItem)presentable).Filter);
         }
     }
 }

@@ -103,7 +103,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFilteringPrese
         {
             switch (filter.FilterType.TicketFilterType)
             {
-                case TicketFilterType.TicketStatus:
+                case TicketFilterType.Status:
                     return new EndUserFilter
                     {
                         FilterType = filter.FilterType.TicketFilterType.ToString(),
@@ -135,7 +135,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFilteringPrese
         {
             switch (filter.FilterType.ArticleFilterType)
             {
-                case ArticleFilterType.ArticleStatus:
+                case ArticleFilterType.Status:
                     return new EndUserFilter
                     {
                         FilterType = filter.FilterType.ArticleFilterType.ToString(),

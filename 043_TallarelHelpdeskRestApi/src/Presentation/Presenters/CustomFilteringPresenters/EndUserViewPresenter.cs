@@ -7,7 +7,7 @@ using EndUserViewType = Tallarel.Helpdesk.RestModels.Resources.CustomFiltering.E
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFilteringPresenters
 {
     /// <summary>
-    /// Maps domain list views one-to-one onto end-user view types. Any other view type throws
+    /// Maps the end user's ticket views one-to-one onto end-user view types. Any other view type throws
     /// NotSupportedException, not the ArgumentOutOfRangeException the filter presenter uses.
     /// </summary>
     public class EndUserViewPresenter : IPresenter<View, EndUserView>
@@ -16,12 +16,12 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFilteringPrese
         {
             switch (presentable.ViewType)
             {
-                case DomainModel.CustomFiltering.ViewType.ArticleListView:
-                    return new EndUserView {ViewType = EndUserViewType.ArticleListView};
-                case DomainModel.CustomFiltering.ViewType.TicketListView:
-                    return new EndUserView { ViewType = EndUserViewType.TicketListView };
-                case DomainModel.CustomFiltering.ViewType.NotificationListView:
-                    return new EndUserView { ViewType = EndUserViewType.NotificationListView };
+                case DomainModel.CustomFiltering.ViewType.WatchedTickets:
+                    return new EndUserView {ViewType = EndUserViewType.WatchedTickets};
+                case DomainModel.CustomFiltering.ViewType.MyTickets:
+                    return new EndUserView { ViewType = EndUserViewType.MyTickets };
+                case DomainModel.CustomFiltering.ViewType.NeedsMyApproval:
+                    return new EndUserView { ViewType = EndUserViewType.NeedsMyApproval };
                 default:
                     throw new NotSupportedException(string.Format("ViewType {0} is not supported in EndUserViewPresenter", presentable.ViewType));
             }

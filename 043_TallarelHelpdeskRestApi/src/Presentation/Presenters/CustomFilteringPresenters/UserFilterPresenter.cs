@@ -11,6 +11,7 @@ using Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFilteringPresenter
 using Tallarel.Helpdesk.RestModels.Resources.CustomFiltering;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
 using Filter = Tallarel.Helpdesk.DomainModel.CustomFiltering.Filter;
+using TicketAssignmentCategoryFilter = Tallarel.Helpdesk.DomainModel.CustomFiltering.Filters.TicketAssignments.TicketAssignmentCategoryFilter;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFilteringPresenters
 {
@@ -157,7 +158,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFilteringPrese
 
         /// <summary>
         /// The Enabled type is handled by the presenter for enabled-user filters, not by a
-        /// presenter named after the Enabled type.
+        /// presenter named after the Enabled filter.
         /// </summary>
         private RestModels.Resources.CustomFiltering.Filter PresentTicketAssignmentFilter(Filter presentable)
         {
@@ -169,7 +170,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFilteringPrese
                     return _ticketAssignmentDepartmentUserFilterPresenter.Present(presentable as TicketAssignmentDepartmentFilter);
                 case TicketAssignmentFilterType.Status:
                     return _ticketAssignmentStatusUserFilterPresenter.Present(presentable as TicketAssignmentStatusFilter);
-                case TicketAssignmentFilterType.Enabled:
+                case TicketAssignmentFilterType.User:
                     return _ticketAssignmentUserFilterPresenter.Present(presentable as TicketAssignmentEnabledUserFilter);
                 default:
                     throw new NotSupportedException("Filter type not supported: " + presentable.FilterType.TicketAssignmentFilterType);
@@ -188,7 +189,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFilteringPrese
                     return _ticketEventDateFilterPresenter.Present(presentable as TicketEventDateFilter);
                 case TicketEventFilterType.Initiator:
                     return _ticketEventInitiatorFilterPresenter.Present(presentable as TicketEventInitiatorFilter);
-                case TicketEventFilterType.Event:
+                case TicketEventFilterType.EventType:
                     return _ticketEventTheEventFilterPresenter.Present(presentable as TicketEventTheEventFilter);
                 default:
                     throw new NotSupportedException("Filter type not supported: " + presentable.FilterType.TicketEventFilterType);

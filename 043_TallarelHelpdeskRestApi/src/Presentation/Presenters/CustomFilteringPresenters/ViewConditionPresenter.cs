@@ -46,17 +46,17 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFilteringPrese
         {
             switch (presentable.Subject)
             {
-                case Subject.TicketDisplayId:
+                case Subject.DisplayId:
                     return PresentViewCondition((TicketDisplayIdViewCondition)presentable);
-                case Subject.TicketStatus:
+                case Subject.Status:
                     return PresentViewCondition((TicketStatusViewCondition)presentable);
-                case Subject.TicketPriority:
+                case Subject.Priority:
                     return PresentViewCondition((TicketPriorityViewCondition)presentable);
-                case Subject.TicketSubject:
+                case Subject.Subject:
                     return PresentViewCondition((TicketSubjectViewCondition)presentable);
-                case Subject.TicketCategory:
+                case Subject.Category:
                     return PresentViewCondition((TicketCategoryViewCondition)presentable);
-                case Subject.TicketLastUpdate:
+                case Subject.LastUpdate:
                     // The cast to dynamic defers overload choice to run time, so a last-update
                     // condition reaches either the TicketLastUpdateViewCondition overload or the
                     // TicketLastUpdateWithinRangeViewCondition overload, depending on its actual
@@ -64,28 +64,28 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFilteringPrese
                     // If the runtime type matches neither overload, the binder throws at run time
                     // rather than at compile time.
                     return PresentViewCondition((dynamic)presentable);
-                case Subject.TicketRequester:
+                case Subject.Requester:
                     return PresentViewCondition((TicketRequesterViewCondition)presentable);
-                case Subject.TicketAssignee:
+                case Subject.Assignee:
                     return PresentViewCondition((TicketAssigneeViewCondition)presentable);
-                case Subject.TicketRelatedDevice:
+                case Subject.RelatedDevice:
                     return PresentViewCondition((TicketRelatedDeviceViewCondition)presentable);
-                case Subject.TicketRelatedDeviceDepartment:
+                case Subject.RelatedDeviceDepartment:
                     return PresentViewCondition((TicketRelatedDeviceDepartmentViewCondition)presentable);
-                case Subject.TicketCreationDate:
+                case Subject.CreationDate:
                     // Dynamic dispatch here works the same way as for last update: it picks
                     // between TicketCreationDateViewCondition and
                     // TicketCreationWithinRangeViewCondition at run time.
                     return PresentViewCondition((dynamic)presentable);
-                case Subject.TicketAssigneeGroup:
+                case Subject.AssigneeGroup:
                     return PresentViewCondition((TicketAssigneeGroupViewCondition)presentable);
-                case Subject.TicketRequesterGroup:
+                case Subject.RequesterGroup:
                     return PresentViewCondition((TicketRequesterGroupViewCondition)presentable);
                 case Subject.ApprovalPath:
                     return PresentViewCondition((ApprovalPathViewCondition)presentable);
-                // Hidden conditions keep their Subject, so the client still sees the slot, but
-                // they carry no operator or argument.
-                case Subject.Hidden:
+                // The watched condition keeps its Subject, so the client still sees the slot, but
+                // it carries no operator or argument.
+                case Subject.Watched:
                     return new EmptyViewCondition { Subject = presentable.Subject };
                 // Any Subject value not listed here, including one added to the enum later,
                 // throws. Each new subject needs its own case.

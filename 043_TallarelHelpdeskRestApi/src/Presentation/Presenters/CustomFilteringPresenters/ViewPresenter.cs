@@ -19,15 +19,15 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFilteringPrese
         {
             switch (presentable.ViewType)
             {
-                case ViewType.UnassignedTickets:
-                case ViewType.ResolvedTickets:
-                case ViewType.ClosedTickets:
-                case ViewType.SummarizedByCategory:
-                case ViewType.SummarizedByDepartment:
-                case ViewType.NotificationDateSummarized:
-                case ViewType.AutomationTriggerSummarized:
+                case ViewType.Custom:
+                case ViewType.AllTickets:
+                case ViewType.AssignedToMe:
+                case ViewType.WatchedTickets:
+                case ViewType.MyTickets:
+                case ViewType.GlobalAdminsCustom:
+                case ViewType.NeedsMyApproval:
                     return new ViewSimple {Id = presentable.Id, ViewType = presentable.ViewType,Name = presentable.Name, Show = presentable.Show, Order = presentable.Order};
-                case ViewType.TicketsOfAbsentUser:
+                case ViewType.AbsentUserTickets:
                     // Only the first assignee condition is read; any further assignee conditions
                     // on the view are ignored.
                     var conditions = presentable.Conditions.OfType<TicketAssigneeViewCondition>().FirstOrDefault();

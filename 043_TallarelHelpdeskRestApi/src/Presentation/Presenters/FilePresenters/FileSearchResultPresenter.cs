@@ -30,7 +30,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.FilePresenters
                 return new TicketCommentAttachmentSearchResult
                 {
                     Id = presentable.Id,
-                    AttachmentSearchType = AttachmentSearchType.TicketComment,
+                    AttachmentSearchType = AttachmentSearchType.TicketCommentAttachment,
                     Name = FileExtensions.SanitizeFileName(presentable.Name),
                     Size = presentable.ContentLength,
                     Creator = creator,
@@ -47,7 +47,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.FilePresenters
                 return new TicketAttachmentSearchResult
                 {
                     Id = presentable.Id,
-                    AttachmentSearchType = AttachmentSearchType.Ticket,
+                    AttachmentSearchType = AttachmentSearchType.TicketAttachment,
                     Name = FileExtensions.SanitizeFileName(presentable.Name),
                     Size = presentable.ContentLength,
                     Creator = presentable.Ticket.CreatorUser.FullName ?? presentable.Ticket.CreatorUser.UserName,
@@ -62,7 +62,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.FilePresenters
                 return new ArticleAttachmentSearchResult
                 {
                     Id = presentable.Id,
-                    AttachmentSearchType = AttachmentSearchType.Article,
+                    AttachmentSearchType = AttachmentSearchType.ArticleAttachment,
                     Name = FileExtensions.SanitizeFileName(presentable.Name),
                     Size = presentable.ContentLength,
                     Creator = presentable.ArticleAttachment.LastUpdateUser.FullName ?? presentable.ArticleAttachment.LastUpdateUser.UserName,

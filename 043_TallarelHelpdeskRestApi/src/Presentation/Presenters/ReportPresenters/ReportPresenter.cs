@@ -122,53 +122,51 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ReportPresenters
         {
             switch (report.ReportType)
             {
-                // CurrentTickets_ByAssignee and Activities_Summary sit in this group, so they are
-                // read as closed-ticket parameters. Moving a type to another group changes how its
-                // stored requests are read.
-                case ReportType.ClosedTickets_InCategories:
-                case ReportType.ClosedTickets_InDepartments:
-                case ReportType.ClosedTickets_InPriorities:
-                case ReportType.ClosedTickets_OnlyTotalNumber:
-                case ReportType.ClosedTickets_ByAssignees:
-                case ReportType.CurrentTickets_ByAssignee:
-                case ReportType.Activities_Summary:
+                // Moving a type to another group changes how its stored requests are read.
+                case ReportType.ClosedTicketsDays:
+                case ReportType.ClosedTicketsWeeks:
+                case ReportType.ClosedTicketsMonths:
+                case ReportType.ClosedTicketsAssignees:
+                case ReportType.ClosedTicketsCategories:
+                case ReportType.ClosedTicketsPriorities:
+                case ReportType.ClosedTicketsDepartments:
                     return _jsonObjectSerializer.SerializeClean(_closedTicketsPresenter.Present(
                             _jsonObjectSerializer.Deserialize<Reports.ClosedTicketsReport.Parameters>(report.RequestJson)));
 
                 // Activity reports and user reaction times share the activities parameter shape.
-                case ReportType.Activities_ByUser:
-                case ReportType.UserReactionTimes_ByAssignee:
-                case ReportType.UserActivity_Course:
-                case ReportType.UserActivity_ByDay:
-                case ReportType.UserActivity_ByWeek:
-                case ReportType.UserActivity_ByMonth:
+                case ReportType.ActivitiesSummary:
+                case ReportType.UserActivities:
+                case ReportType.ReactionTimeDays:
+                case ReportType.ReactionTimeWeeks:
+                case ReportType.ReactionTimeMonths:
+                case ReportType.UserReactionTime:
                     return _jsonObjectSerializer.SerializeClean(_activitiesPresenter.Present(
                         _jsonObjectSerializer.Deserialize<Reports.ActivitiesReport.Parameters>(report.RequestJson)));
 
-                case ReportType.CurrentTickets_Amount_InCategories:
-                case ReportType.CurrentTickets_Amount_InDepartments:
-                case ReportType.CurrentTickets_Amount_InPriorities:
-                case ReportType.CurrentTickets_Amount_ByAssignees:
-                case ReportType.CurrentTickets_Amount_OnlyTotalNumber:
+                case ReportType.CurrentTicketsSummary:
+                case ReportType.CurrentTicketsAssignees:
+                case ReportType.CurrentTicketsCategories:
+                case ReportType.CurrentTicketsPriorities:
+                case ReportType.CurrentTicketsDepartments:
                     return _jsonObjectSerializer.SerializeClean(_currentTicketsPresenter.Present(
                         _jsonObjectSerializer.Deserialize<Reports.CurrentTicketReport.Parameters>(report.RequestJson)));
 
                 // Metric overrun and both summary-metric families share the
                 // service-level-agreement parameter shape.
-                case ReportType.MetricOverRun_ByDepartments:
-                case ReportType.MetricOverRun_ByAssignees:
-                case ReportType.SummaryMetricInClosedTickets_Summary:
-                case ReportType.SummaryMetricInClosedTickets_ByDay:
-                case ReportType.SummaryMetricInClosedTickets_ByWeek:
-                case ReportType.SummaryMetricInClosedTickets_ByMonth:
-                case ReportType.SummaryMetricInClosedTickets_ByDepartments:
-                case ReportType.SummaryMetricInClosedTickets_ByAssignees:
-                case ReportType.SummaryMetricCourse_Summary:
-                case ReportType.SummaryMetricCourse_ByDay:
-                case ReportType.SummaryMetricCourse_ByWeek:
-                case ReportType.SummaryMetricCourse_ByMonth:
-                case ReportType.SummaryMetricCourse_ByDepartments:
-                case ReportType.SummaryMetricCourse_ByAssignees:
+                case ReportType.SlaMetricOverRunByOverRunDate:
+                case ReportType.SlaMetricOverRunByMetricClosedDate:
+                case ReportType.SlaInClosedTicketsSummary:
+                case ReportType.SlaInClosedTicketsDays:
+                case ReportType.SlaInClosedTicketsWeeks:
+                case ReportType.SlaInClosedTicketsMonths:
+                case ReportType.SlaInClosedTicketsDepartments:
+                case ReportType.SlaInClosedTicketsAssignees:
+                case ReportType.SlaCourseSummary:
+                case ReportType.SlaCourseDays:
+                case ReportType.SlaCourseWeeks:
+                case ReportType.SlaCourseMonths:
+                case ReportType.SlaCourseDepartments:
+                case ReportType.SlaCourseAssignees:
                     return _jsonObjectSerializer.SerializeClean(_metricOverRunPresenter.Present(
                         _jsonObjectSerializer.Deserialize<Reports.ServiceLevelAgreementReports.Parameters>(report.RequestJson)));
                 // A new ReportType value must be added here, or presenting any report of that type
@@ -193,56 +191,56 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ReportPresenters
 
             switch (report.ReportType)
             {
-                case ReportType.ClosedTickets_ByAssignees:
+                case ReportType.ClosedTicketsAssignees:
                     return _closedTicketByAssigneeResultPresenter.Present(report.ResultJson);
-                case ReportType.ClosedTickets_InCategories:
+                case ReportType.ClosedTicketsCategories:
                     return _closedTicketByCategoryResultPresenter.Present(report.ResultJson);
-                case ReportType.ClosedTickets_InPriorities:
+                case ReportType.ClosedTicketsPriorities:
                     return _closedTicketByPriorityResultPresenter.Present(report.ResultJson);
-                case ReportType.ClosedTickets_InDepartments:
+                case ReportType.ClosedTicketsDepartments:
                     return _closedTicketByDepartmentResultPresenter.Present(report.ResultJson);
 
-                case ReportType.UserActivity_Course:
+                case ReportType.UserActivities:
                     return _userActivityResultPresenter.Present(report.ResultJson);
-                case ReportType.UserReactionTimes_ByAssignee:
+                case ReportType.UserReactionTime:
                     return _userReactionTimeResultPresenter.Present(report.ResultJson);
 
-                case ReportType.CurrentTickets_Amount_ByAssignees:
+                case ReportType.CurrentTicketsAssignees:
                     return _currentTicketByAssigneeResultPresenter.Present(report.ResultJson);
-                case ReportType.CurrentTickets_Amount_InCategories:
+                case ReportType.CurrentTicketsCategories:
                     return _currentTicketByCategoryResultPresenter.Present(report.ResultJson);
-                case ReportType.CurrentTickets_Amount_InPriorities:
+                case ReportType.CurrentTicketsPriorities:
                     return _currentTicketByPriorityResultPresenter.Present(report.ResultJson);
-                case ReportType.CurrentTickets_Amount_InDepartments:
+                case ReportType.CurrentTicketsDepartments:
                     return _currentTicketByDepartmentResultPresenter.Present(report.ResultJson);
 
 
-                // Both overrun groupings share one result shape and one presenter.
-                case ReportType.MetricOverRun_ByDepartments:
-                case ReportType.MetricOverRun_ByAssignees:
+                // Both overrun reports share one result shape and one presenter.
+                case ReportType.SlaMetricOverRunByOverRunDate:
+                case ReportType.SlaMetricOverRunByMetricClosedDate:
                     return _metricOverRunResultPresenter.Present(report.ResultJson);
 
-                case ReportType.SummaryMetricInClosedTickets_Summary:
+                case ReportType.SlaInClosedTicketsSummary:
                     return _summaryMetricInClosedTicketsResultPresenter.Present(report.ResultJson);
                 // Day, week and month groupings differ only in bucket size, so they share the date
                 // presenter.
-                case ReportType.SummaryMetricInClosedTickets_ByDay:
-                case ReportType.SummaryMetricInClosedTickets_ByWeek:
-                case ReportType.SummaryMetricInClosedTickets_ByMonth:
+                case ReportType.SlaInClosedTicketsDays:
+                case ReportType.SlaInClosedTicketsWeeks:
+                case ReportType.SlaInClosedTicketsMonths:
                     return _metricInClosedTicketsByDateResultPresenter.Present(report.ResultJson);
-                case ReportType.SummaryMetricInClosedTickets_ByAssignees:
+                case ReportType.SlaInClosedTicketsAssignees:
                     return _metricInClosedTicketsByAssigneeResultPresenter.Present(report.ResultJson);
-                case ReportType.SummaryMetricInClosedTickets_ByDepartments:
+                case ReportType.SlaInClosedTicketsDepartments:
                     return _metricInClosedTicketsByDepartmentResultPresenter.Present(report.ResultJson);
-                case ReportType.SummaryMetricCourse_Summary:
+                case ReportType.SlaCourseSummary:
                     return _summaryMetricCourseResultPresenter.Present(report.ResultJson);
-                case ReportType.SummaryMetricCourse_ByDay:
-                case ReportType.SummaryMetricCourse_ByWeek:
-                case ReportType.SummaryMetricCourse_ByMonth:
+                case ReportType.SlaCourseDays:
+                case ReportType.SlaCourseWeeks:
+                case ReportType.SlaCourseMonths:
                     return _metricCourseByDateResultPresenter.Present(report.ResultJson);
-                case ReportType.SummaryMetricCourse_ByAssignees:
+                case ReportType.SlaCourseAssignees:
                     return _metricCourseByAssigneeResultPresenter.Present(report.ResultJson);
-                case ReportType.SummaryMetricCourse_ByDepartments:
+                case ReportType.SlaCourseDepartments:
                     return _metricCourseByDepartmentResultPresenter.Present(report.ResultJson);
                 // Types without a dedicated presenter are round-tripped as IReportResult with no
                 // enrichment. The stored JSON must carry enough type information to deserialize

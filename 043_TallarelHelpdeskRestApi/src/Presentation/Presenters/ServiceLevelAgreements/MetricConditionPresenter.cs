@@ -41,19 +41,19 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ServiceLevelAgreemen
             // throws NullReferenceException on presentable.Id.
             switch (presentable.ConditionType)
             {
-                case MetricConditionType.Source:
+                case MetricConditionType.TicketSource:
                     return PresentRest(presentable as SourceMetricCondition);
-                case MetricConditionType.Priority:
+                case MetricConditionType.TicketPriority:
                     return PresentRest(presentable as PriorityMetricCondition);
-                case MetricConditionType.Category:
+                case MetricConditionType.TicketCategory:
                     return PresentRest(presentable as CategoryMetricCondition);
-                case MetricConditionType.Requestor:
+                case MetricConditionType.TicketRequester:
                     return PresentRest(presentable as RequestorMetricCondition);
-                case MetricConditionType.Assignee:
+                case MetricConditionType.TicketAssignee:
                     return PresentRest(presentable as AssigneeMetricCondition);
-                case MetricConditionType.RequestorGroup:
+                case MetricConditionType.TicketRequesterGroup:
                     return PresentRest(presentable as RequestorGroupMetricCondition);
-                case MetricConditionType.AssigneeGroup:
+                case MetricConditionType.TicketAssigneeGroup:
                     return PresentRest(presentable as AssigneeGroupMetricCondition);
                 // A ConditionType value with no case here, such as a newly added kind, ends in
                 // ArgumentOutOfRangeException, so new kinds need a case and an overload.

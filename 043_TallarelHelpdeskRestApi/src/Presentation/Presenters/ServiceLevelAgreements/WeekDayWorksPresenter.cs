@@ -2,6 +2,8 @@ using Tallarel.Helpdesk.RestModels.Resources.ServiceLevelAgreements;
 using Tallarel.nVision.Web.DateAndTime;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
 using System;
+using Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar;
+using WeekDayWorkHours = Tallarel.Helpdesk.RestModels.Resources.ServiceLevelAgreements.WeekDayWorkHours;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ServiceLevelAgreements
 {

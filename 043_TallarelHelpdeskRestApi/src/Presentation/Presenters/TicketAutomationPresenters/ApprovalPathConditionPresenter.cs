@@ -38,10 +38,9 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketAutomationPres
 		public override ApprovalPathConditionForCreationRest Present(ApprovalPathCondition condition)
 		{
 			var result = base.Present(condition);
-			// Assigns ApprovalPathCondition.Operator to a field typed
-			// ApprovalPathOperatorForCreation, so the two types must stay compatible for this to
-			// compile.
-			result.Operator = condition.Operator;
+			// ApprovalPathOperatorForCreation holds the first values of ApprovalPathOperator, so
+			// the operator is cast across.
+			result.Operator = (ApprovalPathOperatorForCreation)condition.Operator;
 			result.Argument = condition.Argument?.ToRest();
 			return result;
 		}

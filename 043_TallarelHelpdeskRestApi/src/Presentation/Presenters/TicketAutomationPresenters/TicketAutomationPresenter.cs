@@ -23,36 +23,25 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketAutomationPres
         {
             // Deleted actions are filtered out, so the response never lists them; each action is
             // presented with its automation as context.
-            var actions = automation.Actions.Where(a => !a.Deleted).Select(a => _presenterFascade.PresentTicketAction(a, automation))
-                .ToArray();
+            // Deleted actions are filtered out, so the response never lists them.
+            var actions = automation.Actions.Where(a => !a.Deleted).Select(a => _presenterFascade.PresentTicketAction(a))
+                .ToList();
             // Conditions are not filtered by any deleted flag and are all presented in their
-            // stored order.
-            var conditions = automation.Conditions.Select(c => _presenterFascade.PresentTicketCondition(c, automation)).ToArray();
+            // stored order, each with its automation as context.
+            var conditions = automation.Conditions.Select(c => _presenterFascade.PresentTicketCondition(c, automation)).ToList();
 
             var automationRest = new RestModels.Resources.Automation.Automation
                                      {
-                                         Assignee = automation.Assignee != null
-                                                        ? _presenterFascade.PresentUser(automation.Assignee).AsUserExtended()
-                                                        : null,
-                                         Category = automation.Category != null
-                                                        ? _presenterFascade.PresentCategoryWithCategoryFolder(automation.Category)
-                                                        : null,
-                                         RelatedDevice =
-                                             automation.RelatedDevice != null
-                                                 ? _presenterFascade.PresentDevice(automation.RelatedDevice)
-                                                 : null,
-                                         Priority = automation.Priority != null ? _presenterFascade.PresentPriority(automation.Priority) : null,
                                          Actions = actions,
+                                         AutomationTrigger = automation.AutomationTrigger,
                                          Conditions = conditions,
-                                         AutomationId = automation.AutomationId.ToString(),
                                          CreationDate = automation.CreationDate,
-                                         EntityType = automation.EntityType,
+                                         Deleted = automation.Deleted,
+                                         Description = automation.Description,
+                                         Id = automation.Id.ToString(),
                                          IsActive = automation.IsActive,
-                                         OrderPosition = automation.OrderPosition,
-                                         RestCategoriesIds = automation.CategoryIds.ToRestModels(),
-                                         Subject = automation.Subject,
-                                         TicketCreationSource = automation.CreationSource,
-                                         TicketStatus = automation.TicketStatus
+                                         Quantifier = automation.Quantifier.ToString(),
+                                         Subject = automation.Subject
                                      };
 
             return automationRest;

@@ -28,7 +28,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketAutomationPres
 
             // This is set after base.Present, so it overrides whatever type the base presenter
             // assigned.
-            restCondition.Type = TicketConditionType.UserTicketRole;
+            restCondition.Type = TicketConditionType.UpdaterTicketRole;
             restCondition.Operator = condition.Operator;
             restCondition.Argument = condition.Argument;
 

@@ -18,7 +18,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters
                     ? string.Empty
                     : presentable.User.FullName ?? presentable.User.UserName,
                 CommentStatus = presentable.IsInternal ?? true
-                    ? DomainModel.Tickets.CommentStatus.Private
+                    ? DomainModel.Tickets.CommentStatus.Internal
                     : DomainModel.Tickets.CommentStatus.Public,
                 CommentAdded = presentable.CreationDate,
                 TicketDisplayId = presentable.Ticket.DisplayId,

@@ -34,7 +34,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters
             // does not lazy-load per row.
             var ticketCustomFields = _ticketContext.TicketCustomFields
             .Include(x => x.CustomField)
-            .Where(x => x.TicketId == presentable.Id && !x.CustomField.IsDeleted && (hasInternalVisibility || x.CustomField.Visibility == CustomFieldVisibility.All))
+            .Where(x => x.TicketId == presentable.Id && !x.CustomField.IsDeleted && (hasInternalVisibility || x.CustomField.Visibility == CustomFieldVisibility.Public))
             .ToList();
 
             return new TicketCustomFieldsModel()

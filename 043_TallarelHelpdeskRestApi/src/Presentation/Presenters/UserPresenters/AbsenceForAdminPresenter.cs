@@ -41,8 +41,8 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.UserPresenters
             else
             {
                 // Without explicit access, the substitute has access only if both users are
-                // active, both have a role other than None, and the substitute's visibility
-                // settings equal or exceed the absent user's.
+                // active and the substitute's visibility settings equal or exceed the absent
+                // user's.
                 return new AbsenceForAdmin
                 {
                     Id = presentable.Id.ToString(),
@@ -52,7 +52,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.UserPresenters
                     AbsentUser = presentable.AbsentUser.ToRest().AsUserExtended(),
                     ReplacementUser = presentable.ReplacementUser.ToRest().AsUserExtended(),
                     ExtendedAccessToTickets = presentable.AccessToAbsentUserTickets,
-                    ReplacementUserHasAccessToTickets = presentable.ReplacementUser.Deleted || presentable.AbsentUser.Deleted || presentable.ReplacementUser.UserRoleHd == UserRoleHd.None || presentable.AbsentUser.UserRoleHd == UserRoleHd.None ? 
+                    ReplacementUserHasAccessToTickets = presentable.ReplacementUser.Deleted || presentable.AbsentUser.Deleted ? 
                                                         false : _ticketVisibilitySettingsCompareService.AreEqualOrHigher(presentable.AbsentUser.Id, presentable.ReplacementUser.Id),
                 };
             }

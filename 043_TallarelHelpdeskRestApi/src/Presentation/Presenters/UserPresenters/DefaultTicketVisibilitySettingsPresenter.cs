@@ -23,7 +23,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.UserPresenters
             return new RestModels.Resources.Users.DefaultTicketVisibilitySettings
             {
                 Mode = presentable.Mode,
-                Settings = presentable.Mode == TicketVisibilityMode.ComplexVisibilityConditionVisibility ? _ticketVisibilityConditionsPresenter.Present(presentable) : null
+                Settings = presentable.Mode == TicketVisibilityMode.Specified ? _ticketVisibilityConditionsPresenter.Present(presentable) : null
             };
         }
     }

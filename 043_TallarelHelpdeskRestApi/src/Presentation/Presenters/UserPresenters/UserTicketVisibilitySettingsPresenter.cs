@@ -28,14 +28,14 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.UserPresenters
 
         public UserTicketVisibilitySettings_REST Present(UserTicketVisibilitySettings presentable)
         {
-            // Settings are filled only in Conditions mode; in every other mode the client receives
+            // Settings are filled only in Specified mode; in every other mode the client receives
             // null there even if conditions are stored.
             return new UserTicketVisibilitySettings_REST
             {
                 Id = presentable.Id,
                 Mode = presentable.Mode,
                 User = _userPresenter.Present(presentable.User),
-                Settings = presentable.Mode == TicketVisibilityMode.Conditions ? _ticketVisibilityConditionsPresenter.Present(presentable) : null
+                Settings = presentable.Mode == TicketVisibilityMode.Specified ? _ticketVisibilityConditionsPresenter.Present(presentable) : null
             };
         }
     }

@@ -6,6 +6,8 @@ using System.ComponentModel.DataAnnotations;
 
 namespace Tallarel.Helpdesk.RestModels.Resources.Tickets.TicketEvent
 {
+    using ArticleSimple = Tallarel.Helpdesk.RestModels.Resources.Articles.ArticleSimple;
+
     public class TicketCommentAddedEventRest : TicketEventRest
     {
         /// <summary>

@@ -3,6 +3,8 @@ using Tallarel.HelpDesk.Domain.Model.Devices.Rest;
 
 namespace Tallarel.Helpdesk.RestModels.Resources.Tickets.TicketEvent
 {
+    using Device = Tallarel.HelpDesk.Domain.Model.Devices.Rest.Device;
+
     public class TicketRelatedDeviceChangedEventRest : TicketEventRest
     {
         /// <summary>

@@ -31,7 +31,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters.Ti
 			{
 				return new RestModels.Resources.Tickets.TicketEvent.TicketAutomationActionError()
 				{
-					Type = RestModels.Resources.Tickets.TicketEvent.TicketAutomationActionErrorType.SendEmailFailed,
+					Type = RestModels.Resources.Tickets.TicketEvent.TicketAutomationActionErrorType.TicketAutomationActionEmailSendError,
 					Argument = PresentUser(((TicketAutomationActionEmailSendError)presentable).UserId),
 				};
 			}
@@ -39,7 +39,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters.Ti
 			{
 				return new RestModels.Resources.Tickets.TicketEvent.TicketAutomationActionError()
 				{
-					Type = RestModels.Resources.Tickets.TicketEvent.TicketAutomationActionErrorType.UserDeleted,
+					Type = RestModels.Resources.Tickets.TicketEvent.TicketAutomationActionErrorType.TicketAutomationActionUserDeletedError,
 					Argument = PresentUser(((TicketAutomationActionUserDeletedError)presentable).UserId)
 				};
 			}

@@ -64,7 +64,6 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters.Ti
             // A null internal flag is reported as false, i.e. the comment is treated as visible to
             // the end user.
             presented.IsInternal = e.IsInternal.GetValueOrDefault();
-            presented.IsChat = e.IsChat;
 
             return presented;
         }

@@ -46,7 +46,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters.Ti
             // InvalidCastException before any refresh.
             switch (presentable.EventOriginType)
             {
-                case TicketMetricEventOriginType.NullOrigin:
+                case TicketMetricEventOriginType.Null:
                     return Present((NullEventOrigin) presentable);
                 case TicketMetricEventOriginType.TicketCreated:
                     return Present((TicketCreatedOrigin) presentable);
@@ -54,9 +54,9 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters.Ti
                     return Present((FreeWorkDayStartedOrigin) presentable);
                 case TicketMetricEventOriginType.FreeWorkDayFinished:
                     return Present((FreeWorkDayFinishedOrigin)presentable);
-                case TicketMetricEventOriginType.WeekWorkDayStarted:
+                case TicketMetricEventOriginType.WorkingWeekDayStarted:
                     return Present((WeekWorkDayStartedOrigin) presentable);
-                case TicketMetricEventOriginType.WeekWorkDayFinished:
+                case TicketMetricEventOriginType.WorkingWeekDayFinished:
                     return Present((WeekWorkDayFinishedOrigin)presentable);
                 case TicketMetricEventOriginType.TicketCategoryChanged:
                     return Present((TicketCategoryChangedOrigin)presentable);
@@ -64,7 +64,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters.Ti
                     return Present((TicketPriorityChangedOrigin)presentable);
                 case TicketMetricEventOriginType.TicketAssigneeChanged:
                     return Present((TicketAssigneeChangedOrigin)presentable);
-                case TicketMetricEventOriginType.TicketRequestorChanged:
+                case TicketMetricEventOriginType.TicketRequesterChanged:
                     return Present((TicketRequestorChangedOrigin) presentable);
                 case TicketMetricEventOriginType.UserAddedToUserGroup:
                     return Present((UserAddedToUserGroupOrigin)presentable);

@@ -46,9 +46,8 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters.Ti
         /// </summary>
         protected RestModels.Resources.Tickets.TicketMetricEvent GetMetricOverRunEvent(Ticket ticket)
         {
-            // Only the Completed status suppresses the event, despite the variable name also
-            // mentioning closed.
-            var isTicketClosedOrCompleted = ticket.Status == TicketStatus.Completed;
+            // Only the Closed status suppresses the event.
+            var isTicketClosedOrCompleted = ticket.Status == TicketStatus.Closed;
             if (isTicketClosedOrCompleted)
             {
                 return null;

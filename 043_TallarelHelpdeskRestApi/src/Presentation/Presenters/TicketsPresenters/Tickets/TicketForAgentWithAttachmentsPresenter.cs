@@ -102,7 +102,6 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters.Ti
                 UpdatedSinceLastRead = _ticketUpdatedSinceLastReadService.UpdatedSinceLastRead(ticket),
                 OverRunMetricEvent = GetMetricOverRunEvent(ticket),
                 CustomFields = _ticketCustomFieldsPresenter.Present(ticket),
-                TicketCategoryLock = ticket.TicketCategoryLock,
                 FixedAssets = ticket.TicketAssets.OrderBy(x => x.Order).Select(x => new TicketFixedAssetModel
                 {
                     HasAccess = currentUser.HasAccessToAsset(x.FixedAsset),

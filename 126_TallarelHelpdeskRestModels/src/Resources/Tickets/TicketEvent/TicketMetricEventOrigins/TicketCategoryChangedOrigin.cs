@@ -3,6 +3,8 @@ using System.ComponentModel.DataAnnotations;
 
 namespace Tallarel.Helpdesk.RestModels.Resources.Tickets.TicketEvent.TicketMetricEventOrigins
 {
+    using Category = Tallarel.Helpdesk.RestModels.Resources.Categories.Category;
+
     public class TicketCategoryChangedOrigin : TicketMetricEventOrigin
     {
         /// <summary>
