@@ -7,7 +7,6 @@ using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.RestModels.Resources.Chat;
 using Tallarel.Helpdesk.RestModels.Resources.Chat.RoomEvents;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
-using RestApiRoom = Tallarel.Helpdesk.RestModels.Resources.Chat.Room;
 using RestApiUser = Tallarel.HelpDesk.Domain.Model.Users.Rest.User;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
@@ -58,7 +57,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
                 // Stays null unless the room is in progress and has a current issue, so ResolvedBy
                 // is only filled for an open issue awaiting confirmation.
                 DomainModel.Chat.RoomEvents.IssueResolvedEvent complaintRoomLastResolveDataEvent = null;
-                if (complaintRoom.RoomStatus == ComplaintRoomStatus.InProgress && complaintRoom.CurrentIssue != null)
+                if (complaintRoom.RoomStatus == ComplaintRoomStatus.IssueOpen && complaintRoom.CurrentIssue != null)
                 {
                     complaintRoomLastResolveDataEvent = _roomEventRepository.GetLastResolveEvent(complaintRoom.CurrentIssue.Ticket);
                 }
@@ -72,7 +71,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
                     Manager = _userPresenter.Present(complaintRoom.Manager),
                     Complainant = _userPresenter.Present(complaintRoom.Complainant),
                     RoomStatus = complaintRoom.RoomStatus,
-                    CurrentIssue = complaintRoom.RoomStatus == ComplaintRoomStatus.Opened ? null : _issueCreatedEventPresenter.Present(complaintRoom.CurrentIssue),
+                    CurrentIssue = complaintRoom.RoomStatus == ComplaintRoomStatus.NoIssue ? null : _issueCreatedEventPresenter.Present(complaintRoom.CurrentIssue),
                     ResolvedBy = complaintRoomLastResolveDataEvent == null ? null : _issueResolvedEventPresenter.Present(complaintRoomLastResolveDataEvent)
                 };
             }

@@ -14,7 +14,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFieldForms
     /// Builds the full form model, including author, last update and the ids of categories that are
     /// not deleted.
     /// </summary>
-    public class GetCustomFieldFormPresenter : IPresenter<CustomFieldForm, CustomFieldFormGetModel>
+    public class GetCustomFieldFormPresenter : IPresenter<DomainModel.CustomFieldForms.CustomFieldForm, CustomFieldFormGetModel>
     {
         private readonly IPresenter<User, Tallarel.HelpDesk.Domain.Model.Users.Rest.User> _userPresenter;
         private readonly IPresenter<CustomFieldFormItem, CustomFieldFormItemBaseGetModel> _itemPresenter;
@@ -33,7 +33,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFieldForms
         /// Categories is not null-guarded like Items, so a null Categories collection throws here;
         /// deleted categories are excluded from CategoriesIds.
         /// </summary>
-        public CustomFieldFormGetModel Present(CustomFieldForm presentable)
+        public CustomFieldFormGetModel Present(DomainModel.CustomFieldForms.CustomFieldForm presentable)
         {
             if (presentable == null)
             {
@@ -67,7 +67,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFieldForms
                 Id = presentable.Id,
                 CustomFields = (presentable.Items ?? new List<CustomFieldFormItem>())
                     .Where(x =>
-                        x.CustomField == null || x.CustomField.Visibility == CustomFieldVisibility.Everyone)
+                        x.CustomField == null || x.CustomField.Visibility == CustomFieldVisibility.Public)
                     .OrderBy(x => x.Order).Select(x => _itemPresenter.Present(x)).ToArray(),
                 Name = presentable.Name,
                 ShowDescription = !presentable.DescriptionHidden,

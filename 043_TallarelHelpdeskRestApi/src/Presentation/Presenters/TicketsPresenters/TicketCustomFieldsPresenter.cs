@@ -10,6 +10,7 @@ using Tallarel.Helpdesk.Tickets;
 using Tallarel.HelpDesk.Domain;
 using Tallarel.HelpDesk.Domain.Model.Users;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
+using Ticket = Tallarel.Helpdesk.DomainModel.Tickets.Ticket;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters
 {
@@ -33,7 +34,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters
             // does not lazy-load per row.
             var ticketCustomFields = _ticketContext.TicketCustomFields
             .Include(x => x.CustomField)
-            .Where(x => x.TicketId == presentable.Id && !x.CustomField.IsDeleted && (hasInternalVisibility || x.CustomField.Visibility == CustomFieldVisibility.All))
+            .Where(x => x.TicketId == presentable.Id && !x.CustomField.IsDeleted && (hasInternalVisibility || x.CustomField.Visibility == CustomFieldVisibility.Public))
             .ToList();
 
             return new TicketCustomFieldsModel()

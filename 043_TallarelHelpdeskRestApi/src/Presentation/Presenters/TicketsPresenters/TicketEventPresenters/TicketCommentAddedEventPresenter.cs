@@ -10,6 +10,7 @@ using Tallarel.Helpdesk.RestModels.Resources.Tickets.TicketEvent;
 using Tallarel.HelpDesk.Domain.Model.Users.Rest;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
 using File = Tallarel.Helpdesk.RestModels.Resources.Files.File;
+using Article = Tallarel.Helpdesk.DomainModel.Articles.Article;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters.TicketEventPresenters
 {
@@ -63,7 +64,6 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters.Ti
             // A null internal flag is reported as false, i.e. the comment is treated as visible to
             // the end user.
             presented.IsInternal = e.IsInternal.GetValueOrDefault();
-            presented.IsChat = e.IsChat;
 
             return presented;
         }

@@ -10,7 +10,6 @@ using Tallarel.Helpdesk.DomainModel.TicketMetricEvents;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.RestModels.FixedAssets;
-using Tallarel.Helpdesk.RestModels.Resources.Devices;
 using Tallarel.Helpdesk.RestModels.Resources.Tickets;
 using Tallarel.Helpdesk.RestModels.Resources.Users;
 using Tallarel.HelpDesk.Domain.Model.Devices.Rest;
@@ -103,7 +102,6 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters.Ti
                 UpdatedSinceLastRead = _ticketUpdatedSinceLastReadService.UpdatedSinceLastRead(ticket),
                 OverRunMetricEvent = GetMetricOverRunEvent(ticket),
                 CustomFields = _ticketCustomFieldsPresenter.Present(ticket),
-                TicketCategoryLock = ticket.TicketCategoryLock,
                 FixedAssets = ticket.TicketAssets.OrderBy(x => x.Order).Select(x => new TicketFixedAssetModel
                 {
                     HasAccess = currentUser.HasAccessToAsset(x.FixedAsset),
