@@ -615,6 +615,8 @@ CREATE INDEX "Files_IX_Name_Normalized" ON helpdesk."Files" USING gin (to_tsvect
 CREATE INDEX "Files_IX_Name_Normalized_Trgm" ON helpdesk."Files" USING gin (helpdesk."NormalizeText"("Name") gin_trgm_ops);
 CREATE INDEX "TicketEvents_IX_Content_Normalized" ON helpdesk."TicketEvents" USING gin (to_tsvector('simple'::regconfig, helpdesk."NormalizeText"("TicketCommentAddedEvent_Content")));
 CREATE INDEX "TicketEvents_IX_Content_Normalized_Trgm" ON helpdesk."TicketEvents" USING gin (helpdesk."NormalizeText"("TicketCommentAddedEvent_Content") gin_trgm_ops);
+-- The nVision stand-in's SQL (stubs/nVisionServer) may hold it as a plain table for the Web API.
+DO $$ BEGIN IF EXISTS (SELECT 1 FROM pg_tables WHERE schemaname = 'helpdesk' AND tablename = 'OngoingAbsences') THEN DROP TABLE helpdesk."OngoingAbsences"; END IF; END $$;
 CREATE OR REPLACE VIEW helpdesk."OngoingAbsences" AS 
 WITH RECURSIVE rec AS (
         SELECT ab."Id",

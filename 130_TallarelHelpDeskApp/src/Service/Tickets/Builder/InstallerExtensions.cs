@@ -22,8 +22,11 @@ namespace Tallarel.HelpDesk.App.Service.Tickets.Builder
                 Component.For<ITicketFromEmailBuilder>()
                     .ImplementedBy<TicketFromEmailBuilder>()
                     .LifestyleScoped(),
+                // Named apart from the IEmailRepository registration of the same class (Core's App
+                // installer), which Windsor would otherwise refuse under the class's name.
                 Component.For<IEmailStampRepository>()
                     .ImplementedBy<EmailRepository>()
+                    .Named(nameof(IEmailStampRepository))
                     .LifestyleScoped(),
                 Component.For<IIncomingEmailCourierHandler>()
                     .ImplementedBy<IncomingEmailCourierHandler>()
