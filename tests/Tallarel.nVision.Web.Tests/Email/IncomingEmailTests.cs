@@ -123,12 +123,20 @@ namespace Tallarel.nVision.Web.Tests.Email
             {
                 Install(peer.Container);
                 CourierContext.Init(peer.Container);
-                var mail = "[{\"from\":\"Anna <anna@example.test>\",\"to\":[\"helpdesk@example.test\"],\"messageId\":\"<m1@example.test>\"," +
-                           "\"subject\":\"Printer is broken\",\"content\":\"It prints nothing.\"}]";
-                var answer = http.PostAsync(peer.PeerUrl + "/courier/" + typeof(IIncomingEmailHandlerModule).FullName + ".OnNewMessage",
-                    new StringContent(mail, Encoding.UTF8)).Result;
+                try
+                {
+                    var mail = "[{\"from\":\"Anna <anna@example.test>\",\"to\":[\"helpdesk@example.test\"],\"messageId\":\"<m1@example.test>\"," +
+                               "\"subject\":\"Printer is broken\",\"content\":\"It prints nothing.\"}]";
+                    var answer = http.PostAsync(peer.PeerUrl + "/courier/" + typeof(IIncomingEmailHandlerModule).FullName + ".OnNewMessage",
+                        new StringContent(mail, Encoding.UTF8)).Result;
 
-                Assert.True(answer.IsSuccessStatusCode, answer.Content.ReadAsStringAsync().Result);
+                    Assert.True(answer.IsSuccessStatusCode, answer.Content.ReadAsStringAsync().Result);
+                }
+                finally
+                {
+                    // As the service does when it stops, so that no later Courier call reaches this container.
+                    CourierContext.Init((IWindsorContainer)null);
+                }
                 var ticket = _context.Tickets.Single();
                 Assert.Equal(("Printer is broken", "General", "Normal"), (ticket.Subject, ticket.Category.Name, ticket.Priority.Name));
                 Assert.Same(_anna, ticket.Requester);
