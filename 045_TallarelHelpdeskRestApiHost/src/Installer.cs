@@ -52,9 +52,13 @@ namespace Tallarel.Helpdesk.RestApiHost
                     .WithServiceSelect((type, baseType) =>
                         type.FindInterfaces((i, crit) => i.IsGenericType && i.GetGenericTypeDefinition() == entityFromPrimitiveConverterType, null)).LifestyleScoped());
 
+            // The Helpdesk IPresenter<,> is a name for the shared one, and presenters implement
+            // either; the assembly also holds the other modules' presenters, so only the
+            // Helpdesk's are taken.
             var controllerPresentationServiceType = typeof(Tallarel.Helpdesk.RestApi.Presentation.Presenters.IPresenter<,>);
             container.Register(
-                Classes.FromAssembly(controllerPresentationServiceType.Assembly).BasedOn(controllerPresentationServiceType)
+                Classes.FromAssembly(controllerPresentationServiceType.Assembly).BasedOn(typeof(IPresenter<,>))
+                .If(t => t.Namespace != null && t.Namespace.StartsWith("Tallarel.Helpdesk"))
                 .WithServiceAllInterfaces().LifestyleScoped());
 
             // Picks presenters in this assembly that implement the aliased presenter interface and

@@ -20,7 +20,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         public T Remove(T entity) { _items.Remove(entity); return entity; }
         public T Create() => Activator.CreateInstance<T>();
         public TDerived Create<TDerived>() where TDerived : class, T => Activator.CreateInstance<TDerived>();
-        public T Find(params object[] keyValues) => throw new NotSupportedException();
+        public T Find(params object[] keyValues) => _items.FirstOrDefault(i => Equals(typeof(T).GetProperty("Id").GetValue(i), keyValues[0]));
         public ObservableCollection<T> Local => _items;
         public Type ElementType => typeof(T);
         public Expression Expression => _items.AsQueryable().Expression;

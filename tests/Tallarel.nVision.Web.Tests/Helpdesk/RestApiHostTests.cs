@@ -1,4 +1,6 @@
 using System;
+using System.Data.Entity;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -10,10 +12,15 @@ using Castle.Windsor;
 using Microsoft.Owin.Hosting;
 using Newtonsoft.Json.Linq;
 using Owin;
+using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Interface.Users;
 using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Core.Domain.Model.Utils.Settings;
+using Tallarel.Helpdesk.Application.Priorities;
+using Tallarel.Helpdesk.DomainModel;
+using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.DomainModel.Users;
+using Tallarel.Helpdesk.Priorities;
 using Tallarel.Helpdesk.RestApi;
 using Tallarel.HelpDesk.Domain;
 using Tallarel.nVision.Web.Diagnostics;
@@ -34,10 +41,13 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
     public sealed class RestApiHostTests : IDisposable
     {
         private const string Token = "session42";
+        private const string AdminToken = "admin42";
         private readonly WindsorContainer _container = new WindsorContainer();
         private readonly IDisposable _host;
         private readonly HttpClient _client = new HttpClient();
         private readonly NVisionSignIn _signIn = new NVisionSignIn();
+        private readonly Store _store = new Store();
+        private readonly ServiceLevelAgreementTests.RecordingBus _bus = new ServiceLevelAgreementTests.RecordingBus();
 
         public RestApiHostTests()
         {
@@ -49,7 +59,14 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 Component.For<IActiveModulesConfig>().Instance(new ModulesConfig()),
                 Component.For<ICultureContext>().ImplementedBy<CultureContext>().LifestyleScoped(),
                 Component.For<UserLanguageContextProvider>().LifestyleScoped(),
-                Component.For<IOriginContext>().ImplementedBy<OriginContext>().LifestyleScoped());
+                Component.For<IOriginContext>().ImplementedBy<OriginContext>().LifestyleScoped(),
+                Component.For<IPrioritiesContext, IUnitOfWork>().Instance(_store),
+                Component.For<IEventBus>().Instance(_bus),
+                Component.For<IPriorityRepository, IPriorityRepositoryWithDeleted>().ImplementedBy<PriorityRepository>().LifestyleScoped(),
+                Component.For<IPriorityAddingService>().ImplementedBy<PriorityAddingService>().LifestyleScoped(),
+                Component.For<IPriorityOrderingService>().ImplementedBy<PriorityOrderingService>().LifestyleScoped(),
+                Component.For<IPriorityRemovalService>().ImplementedBy<PriorityRemovalService>().LifestyleScoped(),
+                Component.For<IPriorityUsagesService>().Instance(new NoUsages()));
             _container.Install(new Tallarel.Helpdesk.RestApiHost.Installer(false));
 
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -87,11 +104,62 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             Assert.Equal(Token, _signIn.LoggedOut);
         }
 
-        private Task<HttpResponseMessage> Send(HttpMethod method, string uri)
+        [Fact]
+        public async Task Priorities_AdminAddsOneAfterTheLast_AndReadsItBack()
+        {
+            _store.Priorities.Add(new Priority(name: "Normal") { Order = 3 });
+
+            var added = await Send(HttpMethod.Post, "priorities", "{\"name\":\"Urgent\"}", AdminToken);
+            Assert.Equal(HttpStatusCode.Created, added.StatusCode);
+            var id = (string)JObject.Parse(await added.Content.ReadAsStringAsync())["id"];
+
+            var read = JObject.Parse(await (await Send(HttpMethod.Get, "priorities/" + id)).Content.ReadAsStringAsync());
+            Assert.Equal("Urgent", (string)read["name"]);
+            Assert.Equal(4, (int)read["order"]);
+            Assert.Equal(1, _store.Saves);
+            Assert.Single(_bus.Events);
+        }
+
+        [Fact]
+        public async Task Priorities_RefuseARepeatedName_AnUnknownId_AndCallersWithoutTheRole()
+        {
+            _store.Priorities.Add(new Priority(name: "Normal"));
+
+            Assert.Equal(HttpStatusCode.BadRequest, (await Send(HttpMethod.Post, "priorities", "{\"name\":\"Normal\"}", AdminToken)).StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, (await Send(HttpMethod.Get, "priorities/" + Guid.NewGuid())).StatusCode);
+            Assert.Equal(HttpStatusCode.Forbidden, (await Send(HttpMethod.Post, "priorities", "{\"name\":\"Low\"}")).StatusCode);
+            Assert.Equal(HttpStatusCode.Unauthorized, (await _client.GetAsync("priorities/" + _store.Priorities.Single().Id)).StatusCode);
+            Assert.Equal(0, _store.Saves);
+        }
+
+        private Task<HttpResponseMessage> Send(HttpMethod method, string uri, string json = null, string token = Token)
         {
             var request = new HttpRequestMessage(method, uri);
-            request.Headers.TryAddWithoutValidation("Authorization", "Bearer " + Token);
+            request.Headers.TryAddWithoutValidation("Authorization", "Bearer " + token);
+            if (json != null)
+            {
+                request.Content = new StringContent(json, Encoding.UTF8, "application/json");
+            }
             return _client.SendAsync(request);
+        }
+
+        /// <summary>The Helpdesk data context's priorities and its unit of work.</summary>
+        private class Store : IPrioritiesContext, IUnitOfWork
+        {
+            public IDbSet<Priority> Priorities { get; } = new InMemoryDbSet<Priority>();
+            public int Saves { get; private set; }
+            public ICoreEventBus EventBus => null;
+            public void SaveChanges() => Saves++;
+            public Task SaveChangesAsync() { Saves++; return Task.CompletedTask; }
+            public Task<bool> ExecuteCommand<TCommand>(TCommand cmd) where TCommand : ICommand => throw new System.NotSupportedException();
+            public Task<TResult> GetQueryResult<TQuery, TResult>(TQuery cmd) where TQuery : IQuery<TResult> => throw new System.NotSupportedException();
+        }
+
+        /// <summary>Usages are read from tickets and automations, which these tests do not hold.</summary>
+        private class NoUsages : IPriorityUsagesService
+        {
+            public PriorityUsage CheckUsage(Guid priorityId) => throw new System.NotSupportedException();
+            public System.Collections.Generic.IEnumerable<Ticket> GetUnclosedTicketsWithPriorityUsage(Guid priorityId) => throw new System.NotSupportedException();
         }
 
         /// <summary>nVision's sign-in, which the service reaches over Courier.</summary>
@@ -115,7 +183,9 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             public Task<IUserIdentity> Resolve(string authenticationToken) => Task.FromResult<IUserIdentity>(
                 authenticationToken == Token
                     ? new UserIdentity(new User { Id = 7, UserName = "agent", UserRoleHd = UserRoleHd.Agent }, authenticationToken)
-                    : null);
+                    : authenticationToken == AdminToken
+                        ? new UserIdentity(new User { Id = 1, UserName = "admin", UserRoleHd = UserRoleHd.Admin }, authenticationToken)
+                        : null);
         }
 
         private class ModulesConfig : IActiveModulesConfig
