@@ -18,7 +18,7 @@ using Castle.MicroKernel.Registration;
 using Castle.MicroKernel.Lifestyle;
 using NLog;
 using Tallarel.HelpDesk.Domain;
-// not in the build yet (116): using Tallarel.Helpdesk.Handlers.FileStreams;
+using Tallarel.Helpdesk.Handlers.FileStreams;
 
 namespace Tallarel.HelpDesk.Infra.EventBus
 {
@@ -69,14 +69,14 @@ namespace Tallarel.HelpDesk.Infra.EventBus
 
                 // BASIC
                 new HandlerRegistration(typeof(UpdateUserStatusesOnUsersRefreshed)),
-                // not in the build yet: new HandlerRegistration(typeof(UpdateUserStatusesOnNVisionDisconnected)),
+                new HandlerRegistration(typeof(UpdateUserStatusesOnNVisionDisconnected)),
                 //// Notification
                 new HandlerRegistration(typeof(NotifyViaSignalROnUserAdded), HandlerGroup.Notifications),
                 new HandlerRegistration(typeof(NotifyViaSignalROnUserUpdated), HandlerGroup.Notifications),
                 new HandlerRegistration(typeof(NotifyViaSignalROnRoomAdded), HandlerGroup.Notifications),
                 new HandlerRegistration(typeof(NotifyViaSignalROnRoomMemberAdded), HandlerGroup.Notifications),
-                // not in the build yet: new HandlerRegistration(typeof(CreateFileTransferMessageOnStartFileTransfer)),
-                // not in the build yet: new HandlerRegistration(typeof(NotifyViaSignalROnFileStreamUpdated), HandlerGroup.Notifications),
+                new HandlerRegistration(typeof(CreateFileTransferMessageOnStartFileTransfer)),
+                new HandlerRegistration(typeof(NotifyViaSignalROnFileStreamUpdated), HandlerGroup.Notifications),
 
                 new HandlerRegistration(typeof(CreatePrivateConversationStatusOnNewMessageAdded)),
 
@@ -85,7 +85,7 @@ namespace Tallarel.HelpDesk.Infra.EventBus
                 // not in the build yet: new HandlerRegistration(typeof(CreateRoomConversationStatusOnMessageAddedToRoomForConnectPro)),
                 // remove user from chat rooms
                 // not in the build yet: new HandlerRegistration(typeof(MarkAllMessagesAsReadOnUserRemoved)),
-                // not in the build yet: new HandlerRegistration(typeof(MarkPrevMessageAsReadOnPrivateMessageRead)),
+                new HandlerRegistration(typeof(MarkPrevMessageAsReadOnPrivateMessageRead)),
                 // not in the build yet: new HandlerRegistration(typeof(MarkPrevMessageAsReadOnRoomMessageRead)),
             // not in the build yet: new HandlerRegistration(typeof(RemoveUserFromChatRoomsOnUserRemoved)),
 
@@ -101,7 +101,7 @@ namespace Tallarel.HelpDesk.Infra.EventBus
             new HandlerRegistration(typeof(NotifyViaCourierOnNewMessageAdded), HandlerGroup.AdminAndUser),
             new HandlerRegistration(typeof(NotifyViaCourierOnMessageRead), HandlerGroup.AdminAndUser),
             new HandlerRegistration(typeof(NotifyViaCourierOnRoomMessageRead), HandlerGroup.AdminAndUser),
-            // not in the build yet: new HandlerRegistration(typeof(NotifyViaCourierOnRoomUpdated), HandlerGroup.AdminAndUser),
+            new HandlerRegistration(typeof(NotifyViaCourierOnRoomUpdated), HandlerGroup.AdminAndUser),
             };
 
         /// <summary>
