@@ -105,6 +105,14 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         }
 
         [Fact]
+        public async Task Domains_AreListedBeforeSignIn()
+        {
+            var domains = await _client.GetAsync("domains");
+            Assert.Equal(HttpStatusCode.OK, domains.StatusCode);
+            Assert.Equal(new[] { "local" }, JArray.Parse(await domains.Content.ReadAsStringAsync()).Values<string>());
+        }
+
+        [Fact]
         public async Task Priorities_AdminAddsOneAfterTheLast_AndReadsItBack()
         {
             _store.Priorities.Add(new Priority(name: "Normal") { Order = 3 });
