@@ -40,6 +40,7 @@ using Tallarel.nVision.Web.DomainCore;
 using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.nVision.Web.Tests.Helpdesk;
 using Xunit;
+using Tallarel.Core.Domain.Interface.Utils.Email;
 using System.Net.Http;
 using System.Text;
 using Tallarel.Core.Domain;
@@ -94,6 +95,7 @@ namespace Tallarel.nVision.Web.Tests.Email
                 Component.For<IFileConfiguration>().Instance(new FileConfiguration()),
                 Component.For<HelpDesk.Domain.IOriginContext, IOriginCoreContext>().ImplementedBy<HelpDesk.Domain.OriginContext>().LifestyleScoped(),
                 Component.For<IUnitOfWork>().Instance(new OutgoingEmailTests.Saves()),
+                Component.For<IEmailRepository>().ImplementedBy<EmailRepository>().LifestyleScoped(),
                 Component.For<IHDModuleConfig, ICoreModuleConfig>().ImplementedBy<HDModuleConfig>(),
                 Component.For<IUserEmailService>().ImplementedBy<UserEmailService>().LifestyleScoped());
             if (!container.Kernel.HasComponent(typeof(ILoggerFactory)))

@@ -6,6 +6,7 @@ using Tallarel.HelpDesk.Domain.Handlers.Courier.Email;
 using Tallarel.HelpDesk.Domain.Interface.Tickets.Builder;
 using Tallarel.HelpDesk.Domain.Interface.Utils.Emails;
 using Tallarel.HelpDesk.App.Service.Utils.Email;
+using Tallarel.Core.Domain.Interface.Utils.Email;
 using Castle.MicroKernel.Registration;
 using Castle.Windsor;
 
