@@ -13,13 +13,16 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
     /// </summary>
     public class SecurityDashboardDatabase : IDisposable
     {
-        private readonly MigrationDb _db = new MigrationDb(Config.DefaultSchema, "nvision-public-securitydashboard.sql");
+        private readonly MigrationDb _db = new MigrationDb(Config.DefaultSchema, "nvision-public.sql", "nvision-public-securitydashboard.sql");
 
         public SecurityDashboardDatabase()
         {
             new Interoperability.DataContext.MigrationService(MigrationDb.Logs, _db.Container, _db).ApplyPendingMigrations();
             new MigrationService(MigrationDb.Logs, _db.Container, _db).ApplyPendingMigrations();
         }
+
+        /// <summary>The database settings, as the service reads them for the module.</summary>
+        public IRdbmsConfig Settings => _db;
 
         public RdbmsDataContext Open() => new RdbmsDataContext(null, _db, ConnectionOriginType.User);
 
