@@ -60,7 +60,8 @@ namespace Npgsql
 
         internal static NpgsqlDbType? GetNpgsqlDbType(TypeUsage type)
         {
-            if (!(type?.EdmType is PrimitiveType primitive))
+            var edmType = type?.EdmType is EnumType enumType ? enumType.UnderlyingType : type?.EdmType;
+            if (!(edmType is PrimitiveType primitive))
                 return null;
             if (primitive.NamespaceName == NpgsqlProviderManifest.StoreNamespace)
             {
@@ -95,6 +96,9 @@ namespace Npgsql
 
         protected override void SetDbParameterValue(DbParameter parameter, TypeUsage parameterType, object value)
         {
+            // An enum goes as its number, as the column stores it.
+            if (value is Enum)
+                value = Convert.ChangeType(value, Enum.GetUnderlyingType(value.GetType()));
             parameter.Value = value ?? DBNull.Value;
         }
 
