@@ -43,9 +43,9 @@ namespace Tallarel.HelpDesk.Handle.ConnectPro
                 return;
             }
 
-            // Only staff users have complaint rooms; updates to any other role leave rooms
-            // untouched.
-            if (userDto.UserRoleHd == Core.Domain.Model.Users.Helpdesk.UserRoleHd.STAFF)    
+            // Only staff users (the Helpdesk's end users) have complaint rooms; updates to any
+            // other role leave rooms untouched.
+            if (userDto.UserRoleHd == Core.Domain.Model.Users.Helpdesk.UserRoleHd.EndUser)    
             {
                 var room = _complaintRoomApplicationService.GetComplaintRoom(userDto);
 

@@ -9,7 +9,6 @@ using System.Web.Http;
 using System.Web.Http.Results;
 using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Model.Users.Helpdesk;
-using Tallarel.Helpdesk.Application.Files;
 using Tallarel.Helpdesk.DomainCore.File;
 using Tallarel.Helpdesk.DomainModel.Files;
 using Tallarel.Helpdesk.Files;

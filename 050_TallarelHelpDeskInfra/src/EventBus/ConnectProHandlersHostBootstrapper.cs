@@ -3,7 +3,7 @@ using Tallarel.Core.Domain.Interface.SignalR;
 using Tallarel.Core.Infra.Schedule;
 using Tallarel.HelpDesk.Domain.DomainEvents.Settings;
 using Tallarel.HelpDesk.Domain.Model.EventBus;
-// using Tallarel.HelpDesk.Handle.ConnectPro; (048's handler is not in the build yet)
+using Tallarel.HelpDesk.Handle.ConnectPro;
 using Tallarel.HelpDesk.Handle.DomainEvents.Settings;
 using Tallarel.Helpdesk.Handlers.Messages;
 using Tallarel.Helpdesk.Handlers.Notifications;
@@ -63,7 +63,7 @@ namespace Tallarel.HelpDesk.Infra.EventBus
                 // not in the build yet: new HandlerRegistration(typeof(ManageComplaintRoomOnUserRoleChanged)),
                 // not in the build yet: new HandlerRegistration(typeof(RemoveComplaintRoomOnUserRemoved)),
                 // not in the build yet: new HandlerRegistration(typeof(RemoveComplaintRoomOnUserAccountMerged)),
-                // not in the build yet: new HandlerRegistration(typeof(SyncComplaintRoomTitleOnUserUpdated)),
+                new HandlerRegistration(typeof(SyncComplaintRoomTitleOnUserUpdated)),
                 new HandlerRegistration<SettingsValueChangedEventHandler, SettingsValueChanged>(),
 
 
@@ -87,7 +87,7 @@ namespace Tallarel.HelpDesk.Infra.EventBus
                 // not in the build yet: new HandlerRegistration(typeof(MarkAllMessagesAsReadOnUserRemoved)),
                 new HandlerRegistration(typeof(MarkPrevMessageAsReadOnPrivateMessageRead)),
                 // not in the build yet: new HandlerRegistration(typeof(MarkPrevMessageAsReadOnRoomMessageRead)),
-            // not in the build yet: new HandlerRegistration(typeof(RemoveUserFromChatRoomsOnUserRemoved)),
+            new HandlerRegistration(typeof(RemoveUserFromChatRoomsOnUserRemoved)),
 
             //Notificationss
             // not in the build yet: new HandlerRegistration(typeof(NotifyViaSignalROnNotificationAdded),HandlerGroup.AdminAndUser),

@@ -35,6 +35,23 @@ namespace Tallarel.Helpdesk.Application.Chat
             _eventBus = eventBus;
         }
 
+        /// <summary>
+        /// Sends a message from the current user; attachments are file ids. The repository
+        /// announces it with NewMessageAdded.
+        /// </summary>
+        public Guid SendPrivateMessage(string content, int receiverId, IEnumerable<string> attachments)
+        {
+            User sender = _userService.Get(_originContext.CurrentUser().Id);
+            User receiver = _userService.Get(receiverId);
+            Require.NotEmpty(receiver, () => new ArgumentException<User>("Receiver is empty"));
+
+            var files = (attachments ?? Enumerable.Empty<string>()).Select(id => _fileRepository.Get(new Guid(id))).ToList();
+            var message = new ConversationMessage(sender, receiver, content, files);
+            _privateMessageRepository.Add(message);
+
+            return message.Id;
+        }
+
         public ConversationMessage GetMessageRead(Guid messageId)
         {
             // The cast yields null for any private message that is not a ConversationMessage, so

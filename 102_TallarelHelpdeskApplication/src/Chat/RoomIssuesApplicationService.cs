@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Helpdesk.Application.Tickets;
@@ -41,6 +43,25 @@ namespace Tallarel.Helpdesk.Application.Chat
 			_repository = repository;
 			_ticketUpdateService = ticketUpdateService;
 			_eventBus = eventBus;
+		}
+
+		/// <summary>
+		/// The complainant raises an issue in the room: a ticket is created from the message and
+		/// its attachments (file ids), and the room opens the issue on it.
+		/// </summary>
+		public IssueCreatedEvent CreateIssueEvent(Guid roomId, string content, IEnumerable<string> attachments)
+		{
+			var complaintRoom = _roomRepository.Get(roomId) as ComplaintRoom;
+			Require.IsTrue(complaintRoom != null, () => new NotSupportedException());
+			User user = _originContext.CurrentUser();
+			Require.IsTrue(complaintRoom.Complainant.Id == user.Id, () => new ForbiddenException());
+
+			var files = (attachments ?? Enumerable.Empty<string>()).Select(id => _fileRepository.Get(new Guid(id))).ToList();
+			Ticket ticket = _ticketAddingService.CreateIssueTicket(content, files, complaintRoom.Complainant);
+			IssueCreatedEvent issue = complaintRoom.OpenIssue(content, files, ticket);
+
+			_eventBus.Trigger(new MessageAddedToRoom(issue, _originContext.Origin));
+			return issue;
 		}
 
 		public IssueReopenEvent ReopenIssueEvent(Guid issueEventId)

@@ -138,7 +138,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                     Component.For<UrlGenerator>().LifestyleScoped());
                 foreach (var instance in instances)
                     container.Register(Component.For(instance.GetType().GetInterfaces()).Instance(instance));
-                foreach (var unused in new[] { typeof(IEventBus), typeof(Tallarel.Core.Domain.IUnitOfWork), typeof(IUserRemoteModule), typeof(IDeviceRepository), typeof(ITicketVisibilityLimitationFilterBuilder) })
+                foreach (var unused in new[] { typeof(IEventBus), typeof(Tallarel.Core.Domain.IUnitOfWork), typeof(IUserRemoteModule), typeof(IDeviceRepository), typeof(ITicketVisibilityLimitationFilterBuilder), typeof(Tallarel.Helpdesk.Files.IFileRepository) })
                     container.Register(Component.For(unused).Instance(new ProxyGenerator().CreateInterfaceProxyWithoutTarget(unused, new Unused())));
                 container.Install(new Tallarel.Helpdesk.Search.CastleWindsor.Installer(),
                     new Tallarel.Helpdesk.Tickets.CastleWindsor.Installer(),
@@ -147,6 +147,9 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                     new Tallarel.Helpdesk.Notifications.CastleWindsor.Installer(),
                     new Tallarel.Helpdesk.CustomFiltering.CastleWindsor.BaseInstaller(),
                     new Tallarel.Helpdesk.GeneralNotifications.CastleWindsor.Installer());
+                // The application services, as ContainerFactory registers them.
+                container.Register(Classes.FromAssembly(typeof(Tallarel.Helpdesk.Application.Chat.MessageApplicationService).Assembly)
+                    .InNamespace("Tallarel.Helpdesk.Application", true).WithService.DefaultInterfaces().LifestyleScoped());
                 using (container.BeginScope())
                 {
                     var result = job(container.Resolve<TService>());
