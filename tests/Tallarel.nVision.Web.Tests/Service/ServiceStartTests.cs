@@ -1,43 +1,45 @@
 using System;
 using System.Net;
 using System.Net.Http;
-using Npgsql;
 using Xunit;
 
 namespace Tallarel.nVision.Web.Tests.Service
 {
     /// <summary>
-    /// The service's start itself, on its own instance (the stop ends it): the migrations run on
-    /// start, every active module answers at its path, the nVision stand-in is accepted as the
-    /// Courier peer, and Stop ends the hosts.
+    /// The service's start itself, on its own instance (the stop ends it): every module migrated
+    /// on start, the nVision stand-in accepted as the Courier peer, sign-in through the Helpdesk
+    /// against the stand-in's logins, every module answering at its path, and Stop ending the hosts.
     /// </summary>
     public class ServiceStartTests
     {
         [Fact]
-        public void Start_MigratesAndEveryActiveModuleAnswers_TheNVisionPeerIsAccepted_StopEndsIt()
+        public void Start_EveryModuleAnswersAtItsPathForTheSignedInUser_StopEndsIt()
         {
             using (var service = new StartedService())
             {
                 Assert.True(service.Started);
                 Assert.True(service.PeerConnected, "the nVision stand-in was not accepted");
+                Assert.Equal(4L, service.Scalar(
+                    "select count(*) from information_schema.tables where table_name = '__MigrationHistory' " +
+                    "and table_schema in ('interoperability', 'helpdesk', 'businessview', 'securitydashboard')"));
 
-                using (var http = service.Client())
+                Assert.Null(service.SignIn("admin", "wrong"));
+                var token = service.SignIn();
+                Assert.NotNull(token);
+                using (var anonymous = service.Client())
+                using (var admin = service.Client(token))
                 {
-                    // Every module host sits behind its authentication: answering 401 without a
-                    // session shows the module's Web API pipeline runs at its path.
-                    Assert.Equal(HttpStatusCode.Unauthorized, http.GetAsync("st/settings").Result.StatusCode);
-                    Assert.Equal(HttpStatusCode.Unauthorized, http.GetAsync("ac/dashboards").Result.StatusCode);
-                }
+                    foreach (var path in new[] { "users/me", "st/settings", "ac/dashboards" })
+                    {
+                        Assert.Equal(HttpStatusCode.Unauthorized, anonymous.GetAsync(path).Result.StatusCode);
+                        Assert.Equal(HttpStatusCode.OK, admin.GetAsync(path).Result.StatusCode);
+                    }
 
-                using (var connection = new NpgsqlConnection(service.ConnectionString))
-                {
-                    connection.Open();
-                    var schemas = new NpgsqlCommand("select count(*) from information_schema.tables where table_name = '__MigrationHistory'", connection).ExecuteScalar();
-                    Assert.Equal(3L, schemas); // interoperability, businessview, securitydashboard
+                    Assert.Contains("\"userName\":\"admin\"", admin.GetStringAsync("users/me").Result);
                 }
 
                 Assert.True(service.Stop());
-                Assert.ThrowsAny<Exception>(() => new HttpClient().GetAsync(service.ApiAddress + "st/settings").Result);
+                Assert.ThrowsAny<Exception>(() => new HttpClient().GetAsync(service.ApiAddress + "users/me").Result);
             }
         }
     }

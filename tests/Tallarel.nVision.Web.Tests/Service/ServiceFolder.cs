@@ -1,0 +1,190 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Reflection.Emit;
+using Npgsql;
+using Tallarel.Core.DataContext;
+using Topshelf;
+
+namespace Tallarel.nVision.Web.Tests.Service
+{
+    /// <summary>
+    /// The service's output folder as a run sees it, in an AppDomain set up as the exe: its
+    /// App.config reading a Global.config (the shipped one, with the given settings changed and
+    /// the DB_ settings of a fresh database that holds nVision's public objects from the
+    /// stand-in's SQL). <see cref="Runner"/> runs Program's own sub-programs and the service there.
+    /// </summary>
+    public class ServiceFolder : IDisposable
+    {
+        public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+        private readonly NpgsqlConnectionStringBuilder _server = new NpgsqlConnectionStringBuilder(
+            Environment.GetEnvironmentVariable("TALLAREL_TEST_DB") ?? "Host=localhost;Port=5432;Username=tallarel;Password=tallarel;Database=nvision_test");
+        private readonly AppDomain _domain;
+
+        /// <param name="settings">Replacements in the shipped Global.config, pairs of old and new text.</param>
+        public ServiceFolder(params string[] settings)
+        {
+            Database = "nvision_test_svc_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ConnectionString = DatabaseConnection(Database);
+            CreateDatabase();
+            WriteExe(settings);
+            _domain = AppDomain.CreateDomain("service", null, new AppDomainSetup
+            {
+                ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
+                ConfigurationFile = Path.Combine(Folder, "host.exe.config")
+            });
+            _domain.ExecuteAssembly(Path.Combine(Folder, "host.exe"));
+            Runner = (Runner)_domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+        }
+
+        public string Folder { get; } = Path.Combine(Path.GetTempPath(), "nvision-service-" + Guid.NewGuid().ToString("N"));
+
+        public string Database { get; }
+
+        public string ConnectionString { get; }
+
+        public Runner Runner { get; }
+
+        public string GlobalConfig => File.ReadAllText(Path.Combine(Folder, "Global.config"));
+
+        public void Dispose()
+        {
+            AppDomain.Unload(_domain);
+            NpgsqlConnection.ClearAllPools();
+            using (var connection = new NpgsqlConnection(DatabaseConnection("postgres")))
+            {
+                connection.Open();
+                new NpgsqlCommand($"drop database if exists {Database} with (force)", connection).ExecuteNonQuery();
+            }
+
+            Directory.Delete(Folder, true);
+        }
+
+        public object Scalar(string sql)
+        {
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            {
+                connection.Open();
+                return new NpgsqlCommand(sql, connection).ExecuteScalar();
+            }
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private void CreateDatabase()
+        {
+            using (var connection = new NpgsqlConnection(DatabaseConnection("postgres")))
+            {
+                connection.Open();
+                new NpgsqlCommand($"create database {Database}", connection).ExecuteNonQuery();
+            }
+
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            {
+                connection.Open();
+                foreach (var script in Directory.GetFiles(Path.Combine(Root, "stubs/nVisionServer/sql"), "*.sql").OrderBy(f => f))
+                {
+                    new NpgsqlCommand(File.ReadAllText(script), connection).ExecuteNonQuery();
+                }
+            }
+        }
+
+        private void WriteExe(string[] replacements)
+        {
+            Directory.CreateDirectory(Folder);
+            var assembly = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("host"), AssemblyBuilderAccess.Save, Folder);
+            var type = assembly.DefineDynamicModule("host", "host.exe").DefineType("Host");
+            type.DefineMethod("Main", MethodAttributes.Static | MethodAttributes.Public).GetILGenerator().Emit(OpCodes.Ret);
+            assembly.SetEntryPoint(type.CreateType().GetMethod("Main"));
+            assembly.Save("host.exe");
+            File.Copy(Path.Combine(Root, "build/Tallarel.nVision.Web/App.config"), Path.Combine(Folder, "host.exe.config"));
+
+            var settings = File.ReadAllText(Path.Combine(Root, "build/Tallarel.nVision.Web/Global.config"));
+            for (var i = 0; i < replacements.Length; i += 2)
+            {
+                settings = settings.Replace(replacements[i], replacements[i + 1]);
+            }
+
+            settings = settings.Replace("</appSettings>",
+                $"  <add key=\"DB_server\" value=\"{_server.Host.Encrypt()}\" />\n" +
+                $"  <add key=\"DB_port\" value=\"{_server.Port.ToString().Encrypt()}\" />\n" +
+                $"  <add key=\"DB_database\" value=\"{Database.Encrypt()}\" />\n" +
+                $"  <add key=\"DB_user_name\" value=\"{_server.Username.Encrypt()}\" />\n" +
+                $"  <add key=\"DB_password\" value=\"{_server.Password.Encrypt()}\" />\n</appSettings>");
+            File.WriteAllText(Path.Combine(Folder, "Global.config"), settings);
+        }
+
+        private string DatabaseConnection(string database) =>
+            new NpgsqlConnectionStringBuilder(_server.ConnectionString) { Database = database }.ConnectionString;
+    }
+
+    /// <summary>Runs in the service's AppDomain: Program's sub-programs, and the service as Topshelf starts and stops it.</summary>
+    public class Runner : MarshalByRefObject, HostControl
+    {
+        private static readonly Type Program = typeof(nVisionWebService).Assembly.GetType("Tallarel.nVision.Web.Program");
+        private nVisionWebService _service;
+        private bool _stopped;
+
+        /// <summary>
+        /// Program's sub-program of that name run as Main runs it (RunSubProgram: 0, or -1 on
+        /// failure); one that returns its own code (the pending count) is returned as is.
+        /// </summary>
+        public int Run(string subProgram, params string[] args)
+        {
+            var method = Program.GetMethod(subProgram, BindingFlags.NonPublic | BindingFlags.Static);
+            object Call() => method.Invoke(null, method.GetParameters().Length == 0 ? null : new object[] { args });
+            if (method.ReturnType == typeof(int))
+            {
+                return (int)Call();
+            }
+
+            if (method.ReturnType == typeof(Func<int>))
+            {
+                return (int)Invoke("RunSubProgramWithExitCode", (Func<int>)Call());
+            }
+
+            return (int)Invoke("RunSubProgram", (Action)(() => Call()));
+        }
+
+        public bool Start()
+        {
+            _service = new nVisionWebService();
+            return _service.Start(this);
+        }
+
+        public bool Stop()
+        {
+            if (_stopped || _service == null) return true;
+            _stopped = true;
+            return _service.Stop(this);
+        }
+
+        public void RequestAdditionalTime(TimeSpan timeRemaining)
+        {
+        }
+
+        public override object InitializeLifetimeService() => null;
+
+        private static object Invoke(string name, object argument)
+        {
+            try
+            {
+                return Program.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new[] { argument });
+            }
+            catch (TargetInvocationException e)
+            {
+                throw new InvalidOperationException(e.InnerException?.ToString());
+            }
+        }
+    }
+}
