@@ -5,6 +5,7 @@ using Tallarel.Helpdesk.DomainModel.Chat.RoomEvents;
 using Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketAutomationPresenters;
 using Tallarel.Helpdesk.RestModels.Resources.Automation;
 using Tallarel.nVision.Web.Exceptions;
+using NotSupportedException = Tallarel.nVision.Web.Exceptions.NotSupportedException;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
 using System;
 using Tallarel.Helpdesk.DomainModel.Automations;
@@ -106,17 +107,17 @@ namespace Tallarel.Helpdesk.RestApi
                     return presenter.Present<SetTicketPriorityAction, ActionWithArgument>(action as SetTicketPriorityAction);
                 case TicketActionType.SetTicketCategory:
                     return presenter.Present<SetTicketCategoryAction, ActionWithArgument>(action as SetTicketCategoryAction);
-                case TicketActionType.SetRelatedDevice:
+                case TicketActionType.SetTicketRelatedDevice:
                     return presenter.Present<SetTicketRelatedDeviceAction, Tallarel.Helpdesk.RestModels.Resources.Automation.ActionWithArgument>(action as SetTicketRelatedDeviceAction);
                 case TicketActionType.ExtendTicketSubject:
                     return presenter.Present<ExtendTicketSubjectAction, ActionWithArgument>(action as ExtendTicketSubjectAction);
-                case TicketActionType.AddInternalComment:
+                case TicketActionType.AddTicketInternalComment:
                     return presenter.Present<AddInternalCommentToTicketAction, RestModels.Resources.Automation.Action<CommentArgument>>(action as AddInternalCommentToTicketAction);
-                case TicketActionType.AddPublicComment:
+                case TicketActionType.AddTicketPublicComment:
                     return presenter.Present<AddPublicCommentToTicketAction, RestModels.Resources.Automation.Action<CommentArgument>>(action as AddPublicCommentToTicketAction);
                 case TicketActionType.SendEmailNotification:
                     return presenter.Present<SendTicketEmailNotificationAction, RestModels.Resources.Automation.Action<Tallarel.Helpdesk.RestModels.Resources.EmailDataModel>>(action as SendTicketEmailNotificationAction);
-                case TicketActionType.AddWatcher:
+                case TicketActionType.AddTicketWatcher:
                     // This branch uses a direct cast, so a tag/class mismatch throws
                     // InvalidCastException here, whereas the other branches pass null on.
                     return presenter.Present<AddTicketWatcherAction, ActionWithArrayArgument<Tallarel.HelpDesk.Domain.Model.Users.Rest.User>>((AddTicketWatcherAction) action);
@@ -136,130 +137,130 @@ namespace Tallarel.Helpdesk.RestApi
             // means SubjectCondition on creation and periodic automations but
             // SubjectChangedCondition on update automations. A new trigger needs its own branch,
             // otherwise every condition of it ends in the NotSupportedException at the bottom.
-            if (automation.AutomationTrigger == AutomationTrigger.TicketCreation)
+            if (automation.AutomationTrigger == AutomationTrigger.AfterCreation)
             {
                 switch (ticketConditionType.Type)
                 {
-                    case TicketConditionType.Subject:
+                    case TicketConditionType.TicketSubject:
                         return presenter.Present<SubjectCondition, SubjectConditionRest>(condition as SubjectCondition);
-                    case TicketConditionType.Description:
+                    case TicketConditionType.TicketDescription:
                         return presenter.Present<DescriptionCondition, DescriptionConditionRest>(condition as DescriptionCondition);
-                    case TicketConditionType.Priority:
+                    case TicketConditionType.TicketPriority:
                         return presenter.Present<PriorityCondition, PriorityConditionRest>(condition as PriorityCondition);
-                    case TicketConditionType.Category:
+                    case TicketConditionType.TicketCategory:
                         return presenter.Present<CategoryCondition, CategoryConditionRest>(condition as CategoryCondition);
-                    case TicketConditionType.Requester:
+                    case TicketConditionType.TicketRequester:
                         return presenter.Present<RequesterCondition, RequesterConditionRest>(condition as RequesterCondition);
-                    case TicketConditionType.RequesterGroup:
+                    case TicketConditionType.TicketRequesterGroup:
                         return presenter.Present<RequesterGroupCondition, RequesterGroupConditionRest>(condition as RequesterGroupCondition);
-                    case TicketConditionType.RelatedDevice:
+                    case TicketConditionType.TicketRelatedDevice:
                         return presenter.Present<RelatedDeviceCondition, RelatedDeviceConditionRest>(condition as RelatedDeviceCondition);
-                    case TicketConditionType.RelatedDeviceDepartment:
+                    case TicketConditionType.TicketRelatedDeviceDepartment:
                         return presenter.Present<RelatedDeviceDepartmentCondition, RelatedDeviceDepartmentConditionRest>(condition as RelatedDeviceDepartmentCondition);
-                    case TicketConditionType.Source:
+                    case TicketConditionType.TicketSource:
                         return presenter.Present<TicketSourceCondition, SourceConditionRest>(condition as TicketSourceCondition);
-                    case TicketConditionType.Assignee:
+                    case TicketConditionType.TicketAssignee:
                         return presenter.Present<AssigneeCondition, AssigneeConditionRest>(condition as AssigneeCondition);
-                    case TicketConditionType.AssigneeGroup:
+                    case TicketConditionType.TicketAssigneeGroup:
                         return presenter.Present<AssigneeGroupCondition, AssigneeGroupConditionRest>(condition as AssigneeGroupCondition);
                     case TicketConditionType.ApprovalPath:
                         return presenter.Present<ApprovalPathCondition, ApprovalPathConditionRest>(condition as ApprovalPathCondition);
                     // These types exist in the enum but have no creation-time representation, so
                     // they are rejected with NotSupportedException, kept apart from the
                     // ArgumentOutOfRangeException used for values the enum does not list.
-                    case TicketConditionType.Status:
-                    case TicketConditionType.PublicCommentAdded:
-                    case TicketConditionType.InternalCommentAdded:
+                    case TicketConditionType.TicketStatus:
+                    case TicketConditionType.TicketPublicComment:
+                    case TicketConditionType.TicketInternalComment:
                     case TicketConditionType.Updater:
-                    case TicketConditionType.LastUpdatedCondition:
+                    case TicketConditionType.LastTicketUpdated:
                     case TicketConditionType.UpdaterTicketRole:
                         throw new NotSupportedException();
                     default:
                         throw new ArgumentOutOfRangeException();
                 }
             }
-            if (automation.AutomationTrigger == AutomationTrigger.TicketUpdate)
+            if (automation.AutomationTrigger == AutomationTrigger.AfterUpdate)
             {
                 switch (ticketConditionType.Type)
                 {
-                    case TicketConditionType.Subject:
+                    case TicketConditionType.TicketSubject:
                         return presenter.Present<SubjectChangedCondition, SubjectChangedConditionRest>(condition as SubjectChangedCondition);
-                    case TicketConditionType.Status:
+                    case TicketConditionType.TicketStatus:
                         return presenter.Present<StatusChangedCondition, StatusChangedConditionRest>(condition as StatusChangedCondition);
-                    case TicketConditionType.Priority:
+                    case TicketConditionType.TicketPriority:
                         return presenter.Present<PriorityChangedCondition, PriorityChangedConditionRest>(condition as PriorityChangedCondition);
-                    case TicketConditionType.Category:
+                    case TicketConditionType.TicketCategory:
                         return presenter.Present<CategoryChangedCondition, CategoryChangedConditionRest>(condition as CategoryChangedCondition);
-                    case TicketConditionType.Requester:
+                    case TicketConditionType.TicketRequester:
                         return presenter.Present<RequesterChangedCondition, RequesterChangedConditionRest>(condition as RequesterChangedCondition);
-                    case TicketConditionType.RequesterGroup:
+                    case TicketConditionType.TicketRequesterGroup:
                         return presenter.Present<RequesterGroupChangedCondition, RequesterGroupChangedConditionRest>(condition as RequesterGroupChangedCondition);
-                    case TicketConditionType.RelatedDevice:
+                    case TicketConditionType.TicketRelatedDevice:
                         return presenter.Present<RelatedDeviceChangedCondition, RelatedDeviceChangedConditionRest>(condition as RelatedDeviceChangedCondition);
-                    case TicketConditionType.PublicCommentAdded:
+                    case TicketConditionType.TicketPublicComment:
                         return presenter.Present<PublicCommentAddedCondition, PublicCommentChangedConditionRest>(condition as PublicCommentAddedCondition);
-                    case TicketConditionType.InternalCommentAdded:
+                    case TicketConditionType.TicketInternalComment:
                         return presenter.Present<InternalCommentAddedCondition, InternalCommentChangedConditionRest>(condition as InternalCommentAddedCondition);
-                    case TicketConditionType.Source:
+                    case TicketConditionType.TicketSource:
                         return presenter.Present<TicketSourceChangedCondition, SourceChangedConditionRest>(condition as TicketSourceChangedCondition);
                     case TicketConditionType.Updater:
                         return presenter.Present<UserRoleOnUpdateCondition, UpdaterChangedConditionRest>(condition as UserRoleOnUpdateCondition);
                     case TicketConditionType.UpdaterTicketRole:
                         return presenter.Present<UserTicketRoleCondition, UpdaterTicketRoleChangedConditionRest>(condition as UserTicketRoleCondition);
-                    case TicketConditionType.Assignee:
+                    case TicketConditionType.TicketAssignee:
                         return presenter.Present<AssigneeChangedCondition, AssigneeChangedConditionRest>(condition as AssigneeChangedCondition);
                     case TicketConditionType.ApprovalPath:
                         return presenter.Present<ApprovalPathChangedCondition, ApprovalPathChangedConditionRest>(condition as ApprovalPathChangedCondition);
-                    case TicketConditionType.AssigneeGroup:
+                    case TicketConditionType.TicketAssigneeGroup:
                         return presenter.Present<AssigneeGroupChangedCondition, AssigneeGroupChangedConditionRest>(condition as AssigneeGroupChangedCondition);
                     // Description and LastUpdatedCondition have no update-time form here; an
                     // automation triggered by update that carries one of them cannot be presented.
-                    case TicketConditionType.Description:
-                    case TicketConditionType.LastUpdatedCondition:
+                    case TicketConditionType.TicketDescription:
+                    case TicketConditionType.LastTicketUpdated:
                         throw new NotSupportedException();
                     default:
                         throw new ArgumentOutOfRangeException();
                 }
             }
-            if (automation.AutomationTrigger == AutomationTrigger.Periodic)
+            if (automation.AutomationTrigger == AutomationTrigger.OnSchedule)
             {
                 switch (ticketConditionType.Type)
                 {
-                    case TicketConditionType.Subject:
+                    case TicketConditionType.TicketSubject:
                         return presenter.Present<SubjectCondition, SubjectConditionRest>(condition as SubjectCondition);
-                    case TicketConditionType.Status:
+                    case TicketConditionType.TicketStatus:
                         return presenter.Present<StatusCondition, StatusConditionRest>(condition as StatusCondition);
-                    case TicketConditionType.Description:
+                    case TicketConditionType.TicketDescription:
                         return presenter.Present<DescriptionCondition, DescriptionConditionRest>(condition as DescriptionCondition);
-                    case TicketConditionType.Priority:
+                    case TicketConditionType.TicketPriority:
                         return presenter.Present<PriorityCondition, PriorityConditionRest>(condition as PriorityCondition);
-                    case TicketConditionType.Category:
+                    case TicketConditionType.TicketCategory:
                         return presenter.Present<CategoryCondition, CategoryConditionRest>(condition as CategoryCondition);
-                    case TicketConditionType.Requester:
+                    case TicketConditionType.TicketRequester:
                         return presenter.Present<RequesterCondition, RequesterConditionRest>(condition as RequesterCondition);
-                    case TicketConditionType.RequesterGroup:
+                    case TicketConditionType.TicketRequesterGroup:
                         return presenter.Present<RequesterGroupCondition, RequesterGroupConditionRest>(condition as RequesterGroupCondition);
-                    case TicketConditionType.RelatedDevice:
+                    case TicketConditionType.TicketRelatedDevice:
                         return presenter.Present<RelatedDeviceCondition, RelatedDeviceConditionRest>(condition as RelatedDeviceCondition);
-                    case TicketConditionType.RelatedDeviceDepartment:
+                    case TicketConditionType.TicketRelatedDeviceDepartment:
                         return presenter.Present<RelatedDeviceDepartmentCondition, RelatedDeviceDepartmentConditionRest>(condition as RelatedDeviceDepartmentCondition);
-                    case TicketConditionType.Assignee:
+                    case TicketConditionType.TicketAssignee:
                         return presenter.Present<AssigneeCondition, AssigneeConditionRest>(condition as AssigneeCondition);
-                    case TicketConditionType.AssigneeGroup:
+                    case TicketConditionType.TicketAssigneeGroup:
                         return presenter.Present<AssigneeGroupCondition, AssigneeGroupConditionRest>(condition as AssigneeGroupCondition);
                     case TicketConditionType.ApprovalPath:
                         return presenter.Present<ApprovalPathCondition, ApprovalPathConditionRest>(condition as ApprovalPathCondition);
-                    case TicketConditionType.Source:
+                    case TicketConditionType.TicketSource:
                         return presenter.Present<TicketSourceCondition, SourceConditionRest>(condition as TicketSourceCondition);
                     // Only periodic automations present LastUpdatedCondition, and unlike the other
                     // triggers they also accept Status as a plain StatusCondition; the comment and
                     // updater conditions exist only for update automations.
-                    case TicketConditionType.PublicCommentAdded:
+                    case TicketConditionType.TicketPublicComment:
                     case TicketConditionType.Updater:
-                    case TicketConditionType.InternalCommentAdded:
+                    case TicketConditionType.TicketInternalComment:
                     case TicketConditionType.UpdaterTicketRole:
                         throw new NotSupportedException();
-                    case TicketConditionType.LastUpdatedCondition:
+                    case TicketConditionType.LastTicketUpdated:
                         return presenter.Present<LastUpdatedCondition, LastTicketUpdatedConditionRest>(condition as LastUpdatedCondition);
                     default:
                         throw new ArgumentOutOfRangeException();
@@ -285,47 +286,47 @@ namespace Tallarel.Helpdesk.RestApi
                 // Some events convert themselves through ToRest extensions while others go through
                 // the presenter facade; which route an event takes depends on where its mapping is
                 // registered, so moving one means providing the mapping in the other place.
-                case TicketEventType.TicketCreated:
+                case TicketEventType.Created:
                     return (ticketEvent as TicketCreatedEvent).ToRest();
-                case TicketEventType.TicketStatusChanged:
+                case TicketEventType.StatusChanged:
                     return (ticketEvent as TicketStatusChangedEvent).ToRest();
-                case TicketEventType.TicketRelatedDeviceChanged:
+                case TicketEventType.RelatedDeviceChanged:
                     return presenter.Present<TicketRelatedDeviceChangedEvent, TicketRelatedDeviceChangedEventRest>(ticketEvent as TicketRelatedDeviceChangedEvent);
-                case TicketEventType.TicketAssigneeChanged:
+                case TicketEventType.AssigneeChanged:
                     return (ticketEvent as TicketAssigneeChangedEvent).ToRest();
-                case TicketEventType.TicketCategoryChanged:
+                case TicketEventType.CategoryChanged:
                     return presenter.Present<TicketCategoryChangedEvent, TicketCategoryChangedEventRest>(ticketEvent as TicketCategoryChangedEvent);
-                case TicketEventType.TicketPriorityChanged:
+                case TicketEventType.PriorityChanged:
                     return presenter.Present<TicketPriorityChangedEvent, TicketPriorityChangedEventRest>(ticketEvent as TicketPriorityChangedEvent);
-                case TicketEventType.TicketWorkingTimeChanged:
+                case TicketEventType.WorkingTimeChanged:
                     return (ticketEvent as TicketWorkingTimeChangedEvent).ToRest();
-                case TicketEventType.TicketCommentAdded:
+                case TicketEventType.CommentAdded:
                     return presenter.Present<TicketCommentAddedEvent, TicketCommentAddedEventRest>(ticketEvent as TicketCommentAddedEvent);
-                case TicketEventType.TicketSubjectChanged:
+                case TicketEventType.SubjectChanged:
                     return (ticketEvent as TicketSubjectChangedEvent).ToRest();
-                case TicketEventType.TicketDescriptionChanged:
+                case TicketEventType.DescriptionChanged:
                     return (ticketEvent as TicketDescriptionChangedEvent).ToRest();
-                case TicketEventType.TicketRequesterChanged:
+                case TicketEventType.RequesterChanged:
                     return (ticketEvent as TicketRequesterChangedEvent).ToRest();
-                case TicketEventType.TicketAutomationRunEvent:
+                case TicketEventType.AutomationRun:
                     return presenter.Present<TicketAutomationRunEvent, TicketAutomationRunEventRest>(ticketEvent as TicketAutomationRunEvent);
-                case TicketEventType.TicketAutomationActionFailed:
+                case TicketEventType.AutomationActionFailed:
                     return presenter.Present<TicketAutomationActionFailed, TicketAutomationActionFailedRest>(ticketEvent as TicketAutomationActionFailed);
-                case TicketEventType.TicketMergedWithAnother:
+                case TicketEventType.MergedWithAnother:
                     return presenter.Present<TicketMergedWithAnotherEvent, TicketMergedWithAnotherEventRest>(ticketEvent as TicketMergedWithAnotherEvent);
-                case TicketEventType.TicketMergedWithThis:
+                case TicketEventType.MergedWithThis:
                     return presenter.Present<TicketMergedWithThisEvent, TicketMergedWithThisEventRest>(ticketEvent as TicketMergedWithThisEvent);
-                case TicketEventType.TicketMigrated:
+                case TicketEventType.Migrated:
                     return (ticketEvent as TicketMigratedEvent).ToRest();
                 case TicketEventType.TicketDeleted:
                     return (ticketEvent as TicketDeletedEvent).ToRest();
                 case TicketEventType.TicketLinkChanged:
                     return (ticketEvent as TicketLinkChangedEvent).ToRest();
-                case TicketEventType.TicketWatcherAdded:
+                case TicketEventType.WatcherAdded:
                     return (ticketEvent as TicketWatcherAddedEvent).ToRest();
-                case TicketEventType.TicketWatcherRemoved:
+                case TicketEventType.WatcherRemoved:
                     return (ticketEvent as TicketWatcherRemovedEvent).ToRest();
-                case TicketEventType.TicketStartedVncSession:
+                case TicketEventType.VncSessionStarted:
                     return (ticketEvent as TicketStartedVncSessionEvent).ToRest();
 
                 // Approval path
@@ -333,7 +334,7 @@ namespace Tallarel.Helpdesk.RestApi
                     return (ticketEvent as TicketApprovalPathAddedEvent).ToRest();
                 case TicketEventType.TicketApprovalPathDeleted:
                     return (ticketEvent as TicketApprovalPathDeletedEvent).ToRest();
-                case TicketEventType.TicketApprovalTypeChanged:
+                case TicketEventType.ChangedApprovalType:
                     return (ticketEvent as ChangedApprovalTypeEvent).ToRest();
                 case TicketEventType.TicketApproverAdded:
                     return (ticketEvent as TicketApproverAddedEvent).ToRest();
@@ -357,7 +358,7 @@ namespace Tallarel.Helpdesk.RestApi
                     return (ticketEvent as ApproverDecisionWithdrawnEvent).ToRest();
 
                 // Custom field
-                case TicketEventType.TicketCustomFieldValueChanged:
+                case TicketEventType.CustomFieldValueChanged:
                     return (ticketEvent as TicketCustomFieldValueChangedEvent).ToRest();
 
                 // Asset

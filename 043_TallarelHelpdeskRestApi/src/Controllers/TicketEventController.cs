@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Http;
 using Tallarel.Core.Domain;
@@ -7,6 +8,8 @@ using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Helpdesk.RestApi.Attributes;
 using Tallarel.Helpdesk.Tickets;
 using Tallarel.Helpdesk.Tickets.Filters.TicketEventFilters;
+using Tallarel.Helpdesk.Tickets.Filters.TicketFilters;
+using Tallarel.nVision.Web.DomainCore;
 using Tallarel.Helpdesk.Tickets.Ordering;
 using Tallarel.Helpdesk.TicketVisibilityConditions;
 using Tallarel.Helpdesk.Users;
@@ -54,20 +57,19 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [SwaggerResponse(HttpStatusCode.OK, typeof(PaginationResult<RestModels.Resources.Tickets.TicketEvent.TicketEventRest>))]
         public async Task<IHttpActionResult> GetAll([FromUri] GetCollectionQueryParams<TicketEventSpecification, TicketEventOrdering> queryParams)
         {
-            var requestedProjections = queryParams.Projection.MapToTicketEventProjections();
-            var postponedProjections = requestedProjections.GetPostponedProjections();
-            var initialProjections = requestedProjections | postponedProjections;
+            // The filter, order and page of the request go through the shared collection query;
+            // end users see the events of their own tickets and the others those of the tickets
+            // their visibility allows, as in the ticket list.
+            var currentUser = _userService.Get(this.RequireAuthentication().User.Id);
+            var visibleTickets = currentUser.UserRoleHd == UserRoleHd.EndUser
+                ? new VisibleForEndUserTicketsFilter(currentUser)
+                : _ticketVisibilityLimitationFilterBuilder.BuildFilter(currentUser);
 
-            var specification = queryParams.Filter.BuildTicketEventFilters();
-            var paginationSettings = queryParams.Paging.MapToPaginationSettings();
-            var ordering = new TicketEventOrderingSettings(queryParams.Ordering, _ticketVisibilityLimitationFilterBuilder);
-            
             var data = await _ticketEventRepository.GetAll()
-                .GetProjectedEntitiesAsync(
-                    paginationSettings,
-                    initialProjections,
-                    specification,
-                    ordering
+                .Where(new TicketEventByTicketFilter(visibleTickets).Filter)
+                .ToPaginationResult(
+                    queryParams ?? new GetCollectionQueryParams<TicketEventSpecification, TicketEventOrdering>(),
+                    ticketEvent => _presenter.PresentTicketEvent(ticketEvent)
                 );
 
             return Ok(data);

@@ -8,9 +8,9 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketAutomationPres
 {
     public class TicketAutomationPresenter : IPresenter<Automation, RestModels.Resources.Automation.Automation>
     {
-        private readonly IPresenterFacade _presenterFascade;
+        private readonly Tallarel.nVision.Web.RestApi.Presentation.Presenters.IPresenterFacade _presenterFascade;
 
-        public TicketAutomationPresenter(IPresenterFacade presenterFascade)
+        public TicketAutomationPresenter(Tallarel.nVision.Web.RestApi.Presentation.Presenters.IPresenterFacade presenterFascade)
         {
             _presenterFascade = presenterFascade;
         }

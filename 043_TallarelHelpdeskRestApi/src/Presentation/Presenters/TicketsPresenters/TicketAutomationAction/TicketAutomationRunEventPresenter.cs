@@ -14,10 +14,10 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.TicketsPresenters.Ti
 	public class TicketAutomationRunEventPresenter : IPresenter<TicketAutomationRunEvent, TicketAutomationRunEventRest>
 	{
 		private readonly IPresenter<DomainModel.Automations.Automation, AutomationSimple> _automationPresenter;
-		private readonly IPresenterFacade _presenterFascade;
+		private readonly Tallarel.nVision.Web.RestApi.Presentation.Presenters.IPresenterFacade _presenterFascade;
 		private readonly ITicketEventRepository _ticketEventRepository;
 
-		public TicketAutomationRunEventPresenter(IPresenter<DomainModel.Automations.Automation, AutomationSimple> automationPresenter, ITicketEventRepository ticketEventRepository, IPresenterFacade presenter)
+		public TicketAutomationRunEventPresenter(IPresenter<DomainModel.Automations.Automation, AutomationSimple> automationPresenter, ITicketEventRepository ticketEventRepository, Tallarel.nVision.Web.RestApi.Presentation.Presenters.IPresenterFacade presenter)
 		{
 			_automationPresenter = automationPresenter;
 			_ticketEventRepository = ticketEventRepository;
