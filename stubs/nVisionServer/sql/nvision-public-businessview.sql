@@ -42,7 +42,7 @@ create table if not exists public.icons (
 );
 
 create table if not exists public.applicationstimeline (
-    uniqueid bigint primary key,
+    uniqueid uuid primary key,
     userid integer,
     exeid integer,
     date date,
@@ -56,8 +56,8 @@ create table if not exists public.applicationstimeline (
 );
 
 create table if not exists public.pagestimeline (
-    uniqueid bigint primary key,
-    applicationstimelineuniqueid bigint,
+    uniqueid uuid primary key,
+    applicationstimelineuniqueid uuid,
     userid integer,
     addressid integer,
     date date,
