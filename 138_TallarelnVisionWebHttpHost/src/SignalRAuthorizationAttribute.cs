@@ -37,7 +37,7 @@ namespace Tallarel.nVision.Web.HttpHost
             {
                 var activeModulesConfig = _container.Resolve<IActiveModulesConfig>();
 
-                var loginRepository = _container.Resolve<ILocalUserRepository>();
+                var loginRepository = _container.Kernel.HasComponent(typeof(ILocalUserRepository)) ? _container.Resolve<ILocalUserRepository>() : null;
                 var userSession = _container.Resolve<IUserSession>();
                 var showSmartTimeTab =
                         activeModulesConfig.NVisionActiveModules?.IsModuleActiveInApp(NVisionActiveModules.BusinessView) == true;
@@ -52,10 +52,12 @@ namespace Tallarel.nVision.Web.HttpHost
                         return false;
                     }
 
-                    var userEntity = loginRepository.Get(userId.Value);
-                    bool accessToSmartTime = userEntity.HasAccessToSmartTime && showSmartTimeTab;
+                    var userEntity = loginRepository?.Get(userId.Value);
+                    // With the Helpdesk off the container is BusinessView's, whose users carry the same flags.
+                    var businessViewUser = loginRepository == null ? _container.Resolve<Tallarel.BusinessView.Domain.Interface.Users.ILocalUserRepository>().Get(userId.Value) : null;
+                    bool accessToSmartTime = (userEntity?.HasAccessToSmartTime ?? businessViewUser.HasAccessToSmartTime) && showSmartTimeTab;
                     request.SetAccessToSmartTime(accessToSmartTime);
-                    request.SetUserRole(userEntity.UserRoleHd);
+                    request.SetUserRole(userEntity?.UserRoleHd ?? businessViewUser.UserRoleHd);
 
                     return showSmartTimeTab || showHelpdesk || connectProMode;
                 }
