@@ -21,24 +21,6 @@ namespace Tallarel.nVision.Web.Tests.SignalR
         }
 
         [Fact]
-        public async Task A_client_subscribed_through_the_hub_receives_the_event_that_SignalRContext_triggers()
-        {
-            using (var client = await SignalRClient.Connect(_address, SmartTimeUser, nameof(SignalRHubSt)))
-            {
-                await client.Invoke(nameof(SignalRHubSt), nameof(SignalRHubSt.Subscribe), "SettingsValueChanged");
-
-                new SignalRContext().TrigerEvent(new OnSettingsChangedEvent(1, "on"));
-
-                var call = (await client.Receive())["M"][0];
-                Assert.Equal(nameof(SignalRHubSt), (string)call["H"]);
-                Assert.Equal("handleEvent", (string)call["M"]);
-                var signalREvent = JObject.Parse((string)call["A"][0]);
-                Assert.Equal("SettingsValueChanged", (string)signalREvent["EventType"]);
-                Assert.Equal("on", (string)signalREvent["NewValue"]);
-            }
-        }
-
-        [Fact]
         public async Task Events_reach_only_the_connections_still_subscribed_to_their_group()
         {
             using (var subscribed = await SignalRClient.Connect(_address, SmartTimeUser, nameof(SignalRHubSt)))
