@@ -1,0 +1,186 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Tallarel.nVision.Web.Tests.Service
+{
+    /// <summary>
+    /// The tests that need the running service: <c>[Collection("service")]</c> on the test class and a
+    /// <see cref="StartedService"/> taken in its constructor. The service starts once for them all.
+    /// </summary>
+    [CollectionDefinition("service")]
+    public class ServiceCollection : ICollectionFixture<StartedService>
+    {
+    }
+
+    /// <summary>
+    /// The nVision Web service started once, in-process, as Program.Main hands it to Topshelf
+    /// (nVisionWebService.Start in an AppDomain set up as the exe, see <see cref="ServiceFolder"/>):
+    /// every module of the shipped Global.config active, migrations on start, loopback addresses,
+    /// a fresh database. Beside it, as in an installation with nVision and the nVisionDotNet
+    /// modules: the nVision stand-in (stubs/nVisionServer, built) as Courier peer, sign-in source
+    /// and mail sender, and the nVisionDotNet Web API (built), which owns the Interoperability
+    /// schema past the service's own migrations and fills its users from the stand-in.
+    /// What a test uses:
+    /// <list type="bullet">
+    /// <item><see cref="ApiAddress"/>: "http://localhost:PORT/api/" (RestApiPath): Helpdesk routes at it,
+    /// BusinessView under "st/", SecurityDashboard under "ac/", the service API under "service/".</item>
+    /// <item><see cref="ConnectionString"/>: the service's database (schemas interoperability, helpdesk,
+    /// businessview, securitydashboard, nVision's public, and the Web API's).</item>
+    /// <item><see cref="MailFolder"/>: where the stand-in writes each mail the service sends (one JSON file each).</item>
+    /// <item><see cref="NVisionAddress"/>: the stand-in's HTTP address; POST "courier/&lt;full module
+    /// method name&gt;" with the parameters as a JSON array calls the service's Courier module as nVision does.</item>
+    /// <item><see cref="Scalar"/>: one value read from that database.</item>
+    /// <item><see cref="DataFile"/>: the stand-in's data file (users, logins, answers), read again on each call.</item>
+    /// <item><see cref="SignIn"/>: the session token of "admin"/"secret" (or the login given) from the Helpdesk
+    /// "authentications" route; <see cref="Client"/>: an HttpClient at <see cref="ApiAddress"/> sending
+    /// it as "Authorization: Bearer &lt;token&gt;", as every module's host reads it. "admin" may use the
+    /// Helpdesk, BusinessView and SecurityDashboard; "eve" is a Helpdesk end user.</item>
+    /// </list>
+    /// Dispose stops the service as Topshelf does, ends the two processes and drops the database.
+    /// </summary>
+    public class StartedService : IDisposable
+    {
+        private readonly ServiceFolder _folder;
+        private readonly Process _peer;
+        private readonly Process _webApi;
+        private readonly ManualResetEventSlim _connected = new ManualResetEventSlim();
+
+        public StartedService()
+        {
+            var httpPort = ServiceFolder.FreePort();
+            var courier = $"ws://localhost:{ServiceFolder.FreePort()}/";
+            var webApi = $"127.0.0.1:{ServiceFolder.FreePort()}";
+            _folder = new ServiceFolder(
+                "value=\"3590\"", $"value=\"{httpPort}\"",
+                "value=\"ws://localhost:3591\"", $"value=\"{courier}\"",
+                "value=\"localhost:5080\"", $"value=\"{webApi}\"");
+            ApiAddress = $"http://localhost:{httpPort}/api/";
+            NVisionAddress = $"http://127.0.0.1:{ServiceFolder.FreePort()}/";
+            MailFolder = Path.Combine(_folder.Folder, "mail");
+            DataFile = Path.Combine(_folder.Folder, "nvision-data.json");
+            WriteDataFile();
+
+            _peer = Start(Path.Combine(ServiceFolder.Root, "stubs/nVisionServer/bin/Debug/net10.0/nVisionServer.dll"),
+                $"--courier {courier} --data \"{DataFile}\" --mail \"{MailFolder}\" --urls {NVisionAddress.TrimEnd('/')}");
+            _peer.OutputDataReceived += (_, e) => { if (e.Data?.StartsWith("courier: connected") == true) _connected.Set(); };
+            _peer.BeginOutputReadLine();
+
+            // The service's Interoperability schema first (migration:interoperability), then the
+            // Web API takes it over and fills the users, then the service starts.
+            if (_folder.Runner.Run("PerformInteroperabilityMigration") != 0)
+            {
+                throw new InvalidOperationException("migration:interoperability failed");
+            }
+
+            _webApi = Start(Path.Combine(ServiceFolder.Root, "build/Tallarel.nVisionDotNet.WebApi/bin/Debug/net10.0/Tallarel.nVisionDotNet.WebApi.dll"),
+                $"--environment Development --JsonRpcSettings:BaseServerUri=ws{NVisionAddress.Substring(4)} " +
+                $"--JsonRpcSettings:ConfigurationEndpoint:Token=start --urls http://{webApi}");
+            _webApi.BeginOutputReadLine();
+            var deadline = DateTime.UtcNow.AddMinutes(3);
+            while (!AdminFromNVision() && DateTime.UtcNow < deadline)
+            {
+                Thread.Sleep(1000);
+            }
+
+            Started = _folder.Runner.Start();
+            PeerConnected = _connected.Wait(TimeSpan.FromSeconds(60));
+        }
+
+        public string ApiAddress { get; }
+
+        public string ConnectionString => _folder.ConnectionString;
+
+        public string MailFolder { get; }
+
+        public string NVisionAddress { get; }
+
+        public string DataFile { get; }
+
+        /// <summary>What nVisionWebService.Start returned.</summary>
+        public bool Started { get; }
+
+        /// <summary>Whether the service accepted the stand-in as its Courier peer after the start.</summary>
+        public bool PeerConnected { get; }
+
+        /// <summary>Signs in through the Helpdesk "authentications" route; null when refused.</summary>
+        public string SignIn(string login = "admin", string password = "secret", string domain = "local")
+        {
+            using (var http = new HttpClient())
+            {
+                var body = new JObject { ["login"] = login, ["password"] = password, ["domain"] = domain }.ToString();
+                var response = http.PostAsync(ApiAddress + "authentications", new StringContent(body, Encoding.UTF8, "application/json")).Result;
+                return response.StatusCode == HttpStatusCode.Created
+                    ? (string)JObject.Parse(response.Content.ReadAsStringAsync().Result)["id"]
+                    : null;
+            }
+        }
+
+        /// <summary>An HttpClient at <see cref="ApiAddress"/>, sending the token when one is given.</summary>
+        public HttpClient Client(string token = null)
+        {
+            var http = new HttpClient { BaseAddress = new Uri(ApiAddress) };
+            if (token != null)
+            {
+                http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
+            }
+
+            return http;
+        }
+
+        /// <summary>The first column of the first row the query gives on the service's database.</summary>
+        public object Scalar(string sql) => _folder.Scalar(sql);
+
+        /// <summary>Stops the service as Topshelf does; what nVisionWebService.Stop returned.</summary>
+        public bool Stop() => _folder.Runner.Stop();
+
+        public void Dispose()
+        {
+            try
+            {
+                _folder.Runner.Stop();
+            }
+            finally
+            {
+                foreach (var process in new[] { _webApi, _peer })
+                {
+                    if (process != null && !process.HasExited) process.Kill();
+                }
+
+                _folder.Dispose();
+            }
+        }
+
+        private bool AdminFromNVision() => (long)_folder.Scalar(
+            "select count(*) from information_schema.columns where table_schema = 'interoperability' and column_name = 'UserRoleNv'") > 0
+            && (long)_folder.Scalar("select count(*) from interoperability.\"Users\" where \"Id\" = 1") > 0;
+
+        private static Process Start(string dll, string arguments) => Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" {arguments}")
+        {
+            UseShellExecute = false,
+            RedirectStandardOutput = true,
+            WorkingDirectory = Path.GetDirectoryName(dll),
+        });
+
+        /// <summary>The stand-in's sample data, naming the fresh database as nVision's own.</summary>
+        private void WriteDataFile()
+        {
+            var data = JObject.Parse(File.ReadAllText(Path.Combine(ServiceFolder.Root, "stubs/nVisionServer/nvision-data.json")));
+            var appSettings = (JObject)data["configuration"]["GetAppConfiguration"]["AppSettings"];
+            foreach (var setting in appSettings.Properties().Where(p => p.Name.EndsWith(":Database")).ToList())
+            {
+                setting.Value = _folder.Database;
+            }
+
+            File.WriteAllText(DataFile, data.ToString());
+        }
+    }
+}
