@@ -45,6 +45,7 @@ namespace Tallarel.nVision.Web.Tests.Service
     /// it as "Authorization: Bearer &lt;token&gt;", as every module's host reads it. "admin" may use the
     /// Helpdesk, BusinessView and SecurityDashboard; "eve" is a Helpdesk end user.</item>
     /// </list>
+    /// Chat is switched on (Chat_IsEnabled), as config:set does.
     /// Dispose stops the service as Topshelf does, ends the two processes and drops the database.
     /// </summary>
     public class StartedService : IDisposable
@@ -62,7 +63,8 @@ namespace Tallarel.nVision.Web.Tests.Service
             _folder = new ServiceFolder(
                 "value=\"3590\"", $"value=\"{httpPort}\"",
                 "value=\"ws://localhost:3591\"", $"value=\"{courier}\"",
-                "value=\"localhost:5080\"", $"value=\"{webApi}\"");
+                "value=\"localhost:5080\"", $"value=\"{webApi}\"",
+                "<add key=\"Service_ConnectProMode\" value=\"false\" />", "<add key=\"Service_ConnectProMode\" value=\"false\" /><add key=\"Chat_IsEnabled\" value=\"true\" />");
             ApiAddress = $"http://localhost:{httpPort}/api/";
             NVisionAddress = $"http://127.0.0.1:{ServiceFolder.FreePort()}/";
             MailFolder = Path.Combine(_folder.Folder, "mail");
