@@ -17,7 +17,7 @@ using Tallarel.Helpdesk.DataContext.DataInitializer;
 using Tallarel.HelpDesk.CQHandle;
 using Tallarel.HelpDesk.Domain.DomainEvents.Settings;
 using Tallarel.HelpDesk.Domain.Model.EventBus;
-// using Tallarel.HelpDesk.Handle.ConnectPro; (048's handler is not in the build yet)
+using Tallarel.HelpDesk.Handle.ConnectPro;
 using Tallarel.nVision.Web.DomainCore.Host;
 using Tallarel.HelpDesk.Infra.Chat;
 using Tallarel.HelpDesk.Infra.EventBus;
@@ -62,7 +62,7 @@ namespace Tallarel.HelpDesk.Infra
 
             // The complaint room startup initializer is registered only in this installer, not in
             // Installer.
-            // no file holds it yet: container.RegisterStartupInitializer<ComplaintRoomStartupInitializer>();
+            container.RegisterStartupInitializer<ComplaintRoomStartupInitializer>();
                       
             // ConnectPro uses its own data initializer in place of HelpdeskDbInitializer.
             container.RegisterDataInitializer<ConnectProDataInitializer>();

@@ -59,10 +59,10 @@ namespace Tallarel.HelpDesk.Infra.EventBus
         public IEnumerable<Tallarel.Core.Infra.EventBus.Registration.HandlerRegistration<HandlerGroup>> HandlersRegistrations => new HandlerRegistration[]
             {
                 // not in the build yet: new HandlerRegistration(typeof(SetUserIsIssueOnMessageAddedToRoom)),
-                // not in the build yet: new HandlerRegistration(typeof(AddComplaintRoomOnUserAdded)),
-                // not in the build yet: new HandlerRegistration(typeof(ManageComplaintRoomOnUserRoleChanged)),
-                // not in the build yet: new HandlerRegistration(typeof(RemoveComplaintRoomOnUserRemoved)),
-                // not in the build yet: new HandlerRegistration(typeof(RemoveComplaintRoomOnUserAccountMerged)),
+                new HandlerRegistration(typeof(AddComplaintRoomOnUserAdded)),
+                new HandlerRegistration(typeof(ManageComplaintRoomOnUserRoleChanged)),
+                new HandlerRegistration(typeof(RemoveComplaintRoomOnUserRemoved)),
+                new HandlerRegistration(typeof(RemoveComplaintRoomOnUserAccountMerged)),
                 new HandlerRegistration(typeof(SyncComplaintRoomTitleOnUserUpdated)),
                 new HandlerRegistration<SettingsValueChangedEventHandler, SettingsValueChanged>(),
 

@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
 using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Helpdesk.Chat.Filters;
+using Tallarel.Helpdesk.Chat.Filters.RoomFilters;
 using Tallarel.Helpdesk.Chat.Rooms;
 using Tallarel.Helpdesk.DomainModel.Chat;
 using Tallarel.Helpdesk.DomainModel.Users;
@@ -38,6 +40,28 @@ namespace Tallarel.Helpdesk.Application.Chat
 
             var room = new ComplaintRoom(manager, user, staff);
             _roomRepository.Add(room);
+
+            return room;
+        }
+
+        /// <summary>
+        /// Gives every end user without a complaint room one.
+        /// </summary>
+        public IList<ComplaintRoom> CreateMissingComplaintRooms()
+        {
+            var withoutRoom = new UsersWithoutComplaintRoomFilter(_roomRepository.GetAll().ToList()).Filter.Compile();
+
+            return _userService.GetUsersByRole(UserRoleHd.EndUser).ToList().Where(withoutRoom).Select(CreateComplaintRoom).ToList();
+        }
+
+        /// <summary>
+        /// Marks the user's complaint room deleted; null when the user has none.
+        /// </summary>
+        public ComplaintRoom RemoveComplaintRoom(int userId)
+        {
+            var room = _roomRepository.Get(new ComplaintRoomSpecification { Complainant = userId }.AsEnumerableFilters()).FirstOrDefault();
+            if (room != null)
+                room.Deleted = true;
 
             return room;
         }

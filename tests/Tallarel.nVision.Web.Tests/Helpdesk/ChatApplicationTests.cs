@@ -4,6 +4,8 @@ using Tallarel.Helpdesk.Application.Chat;
 using Tallarel.Helpdesk.Application.Tickets.Stats.DateRange.Daily;
 using Tallarel.Helpdesk.Chat.DomainEvents;
 using Tallarel.Helpdesk.Chat.Filters;
+using Tallarel.Core.Domain.Interface.Courier.Modules;
+using Tallarel.Helpdesk.DomainModel.Chat;
 using Tallarel.Helpdesk.DomainModel.Chat.PrivateMessages;
 using Tallarel.nVision.Web.Exceptions;
 using Xunit;
@@ -83,6 +85,28 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 Assert.True(context.Rooms.Single(r => r.Title == "Other").Deleted);
             }
             Assert.Equal(2, _bus.Events.OfType<RoomMemberRemoved>().Count(e => e.UserId == anna.Id));
+        }
+
+        [Fact]
+        public void ComplaintRooms_EveryEndUserGetsOneOnce_ManagedByTheSuperAdmin_AndARemovedUsersRoomIsDeleted()
+        {
+            var (admin, _, _, _) = _database.Tickets;
+            var (anna, bob, _) = _database.Chat;
+            var nVision = HandlerTests.Fake.Of<IUserRemoteModule>(("GetSuperadminId", i => admin.Id));
+            int[] CreateMissing() => _database.Run<ComplaintRoomApplicationService, int[]>(admin, s => s.CreateMissingComplaintRooms().Select(r => r.Complainant.Id).ToArray(), _bus, nVision);
+
+            Assert.Equal(new[] { 2, anna.Id, bob.Id, 5 }, CreateMissing().OrderBy(id => id).ToArray());
+            Assert.Empty(CreateMissing());
+            Assert.True(_database.Run<ComplaintRoomApplicationService, bool>(admin, s => s.RemoveComplaintRoom(anna.Id) != null, _bus, nVision));
+
+            using (var context = _database.Open())
+            {
+                var rooms = context.Rooms.OfType<ComplaintRoom>().ToList();
+                Assert.True(rooms.Single(r => r.Complainant.Id == anna.Id).Deleted);
+                var bobs = rooms.Single(r => r.Complainant.Id == bob.Id);
+                Assert.Equal(admin.Id, bobs.Manager.Id);
+                Assert.Equal(new[] { admin.Id, bob.Id }, bobs.Members.Select(m => m.Id).OrderBy(id => id).ToArray());
+            }
         }
 
         [Fact]

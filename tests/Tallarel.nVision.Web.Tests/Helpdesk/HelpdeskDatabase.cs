@@ -139,7 +139,8 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 foreach (var instance in instances)
                     container.Register(Component.For(instance.GetType().GetInterfaces()).Instance(instance));
                 foreach (var unused in new[] { typeof(IEventBus), typeof(Tallarel.Core.Domain.IUnitOfWork), typeof(IUserRemoteModule), typeof(IDeviceRepository), typeof(ITicketVisibilityLimitationFilterBuilder), typeof(Tallarel.Helpdesk.Files.IFileRepository) })
-                    container.Register(Component.For(unused).Instance(new ProxyGenerator().CreateInterfaceProxyWithoutTarget(unused, new Unused())));
+                    if (!container.Kernel.HasComponent(unused))
+                        container.Register(Component.For(unused).Instance(new ProxyGenerator().CreateInterfaceProxyWithoutTarget(unused, new Unused())));
                 container.Install(new Tallarel.Helpdesk.Search.CastleWindsor.Installer(),
                     new Tallarel.Helpdesk.Tickets.CastleWindsor.Installer(),
                     new Tallarel.Helpdesk.Chat.CastleWindsor.Installer(true),

@@ -1,0 +1,56 @@
+using Tallarel.Core.Domain;
+using Tallarel.Core.Domain.Interface.EventBus;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
+using Tallarel.Helpdesk.Application.Chat;
+using Tallarel.Helpdesk.Chat.DomainEvents;
+using Tallarel.Helpdesk.Users;
+using Tallarel.Helpdesk.Users.DomainEvents;
+using Tallarel.HelpDesk.Domain;
+using Tallarel.HelpDesk.Domain.Interface.Chat;
+
+namespace Tallarel.HelpDesk.Handle.ConnectPro
+{
+    /// <summary>
+    /// A user who becomes staff (the Helpdesk's end user) gets a complaint room; one who stops
+    /// being staff loses it.
+    /// </summary>
+    public class ManageComplaintRoomOnUserRoleChanged : IHandle<UserRoleChanged>
+    {
+        private readonly ComplaintRoomApplicationService _complaintRoomApplicationService;
+        private readonly IUnitOfWork _unitOfWork;
+        private readonly IUserService _userService;
+        private readonly IChatEventsContext _chatEventsContext;
+        private readonly IOriginContext _originContext;
+
+        public ManageComplaintRoomOnUserRoleChanged(ComplaintRoomApplicationService complaintRoomApplicationService, IUnitOfWork unitOfWork,
+            IUserService userService, IChatEventsContext chatEventsContext, IOriginContext originContext)
+        {
+            _complaintRoomApplicationService = complaintRoomApplicationService;
+            _unitOfWork = unitOfWork;
+            _userService = userService;
+            _chatEventsContext = chatEventsContext;
+            _originContext = originContext;
+        }
+
+        public void Handle(UserRoleChanged domainEvent)
+        {
+            if (domainEvent.OldUserRoleHd == UserRoleHd.EndUser && domainEvent.NewUserRoleHd != UserRoleHd.EndUser)
+            {
+                _complaintRoomApplicationService.RemoveComplaintRoom(domainEvent.UserId);
+                _unitOfWork.SaveChanges();
+                return;
+            }
+
+            if (domainEvent.NewUserRoleHd != UserRoleHd.EndUser || !_userService.TryGetUser(domainEvent.UserId, out var user)
+                || _complaintRoomApplicationService.GetComplaintRoom(user) != null)
+            {
+                return;
+            }
+
+            var room = _complaintRoomApplicationService.CreateComplaintRoom(user);
+            _unitOfWork.SaveChanges();
+
+            _chatEventsContext.Enqueue(new RoomAdded(room, _originContext.Origin));
+        }
+    }
+}
