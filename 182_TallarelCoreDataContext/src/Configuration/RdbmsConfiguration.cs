@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure.DependencyResolution;
 using Npgsql;
+using Tallarel.Helpdesk.DataContext.Collation.Interceptors;
 
 namespace Tallarel.Core.DataContext.Configuration
 {
     /// <summary>
     /// The Entity Framework configuration of every module's context: PostgreSQL through Npgsql, and
-    /// no database initializer, since the schemas are made by the migrations alone.
+    /// no database initializer, since the schemas are made by the migrations alone. The Helpdesk
+    /// context's text sorts get the collation of the request's culture through 075's interceptors.
     /// </summary>
     public class RdbmsConfiguration : DbConfiguration
     {
@@ -19,6 +21,8 @@ namespace Tallarel.Core.DataContext.Configuration
             SetDefaultConnectionFactory(new NpgsqlConnectionFactory());
             SetMigrationSqlGenerator(NpgsqlServices.ProviderInvariantName, () => new SqlGenerator());
             AddDependencyResolver(new NullDatabaseInitializerResolver());
+            AddInterceptor(new InjectCollationCommandTreeInterceptor());
+            AddInterceptor(new InjectCollationCommandInterceptor());
         }
 
         /// <summary>Answers every context type's initializer with the null one.</summary>
