@@ -7,7 +7,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ArticlePresenters {
     using Tallarel.HelpDesk.Domain;
     using Tallarel.HelpDesk.Domain.Interface.Categories;
 
-    public class ArticleSimplePresenter : IPresenter<DomainModel.Articles.Article,Helpdesk.RestModels.Resources.Articles.ArticleSimple> {
+    public class ArticleSimplePresenter : Presentation.Presenters.IPresenter<DomainModel.Articles.Article,Helpdesk.RestModels.Resources.Articles.ArticleSimple> {
         private readonly IOriginContext _originContext;
 
         private readonly ICategoryVisibilityService _categoryVisibilityService;

@@ -5,7 +5,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ServiceLevelAgreemen
     using System;
     using System.Web;
 
-    public class FreeWorkDayPresenter : IPresenter<Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar.FreeWorkDay, Tallarel.Helpdesk.RestModels.Resources.ServiceLevelAgreements.FreeWorkDay> {
+    public class FreeWorkDayPresenter : Presentation.Presenters.IPresenter<Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar.FreeWorkDay, Tallarel.Helpdesk.RestModels.Resources.ServiceLevelAgreements.FreeWorkDay> {
         public Tallarel.Helpdesk.RestModels.Resources.ServiceLevelAgreements.FreeWorkDay Present(Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar.FreeWorkDay presentable) {
             // Only the id, date and title from the unified result are copied into the returned
             // object.

@@ -63,6 +63,8 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
             var approvalDecisionStats = new FilteringItemsForStatsService<Ticket>(_ticketRepository)
               .GetItems(_conditions, _filters, TicketFilterType.ApprovalDecision)
               .GroupBy(t => t.ApprovalDecisionResult)
+              // ToFilter has no SQL form, so the groups are read before their keys are mapped.
+              .AsEnumerable()
               .Select(grouping => new
               {
                 Key = grouping.Key.ToFilter(),                
