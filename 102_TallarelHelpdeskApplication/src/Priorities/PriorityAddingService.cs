@@ -25,7 +25,7 @@ namespace Tallarel.Helpdesk.Application.Priorities
                 // Max throws on an empty set, so at least one priority must already exist; the new
                 // one goes last, e.g. existing orders 0..4 give 5.
                 var maxOrder = _priorityRepository.GetAll().Max(p => p.Order);
-                var priority = new Priority { Name = name, Order = maxOrder + 1 };
+                var priority = new Priority(name: name) { Order = maxOrder + 1 };
             
                 _priorityRepository.Add(priority);
                 _unitOfWork.SaveChanges();
