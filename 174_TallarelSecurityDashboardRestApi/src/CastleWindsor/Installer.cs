@@ -51,10 +51,12 @@ namespace Tallarel.SecurityDashboard.RestApiHost.CastleWindsor
 
             var presenterType = typeof(RestApi.Presentation.Presenters.IPresenter<,>);
 
-            // Every type in the IPresenter assembly implementing it is exposed under all its
-            // interfaces, one instance per request.
+            // Every dashboard type in the IPresenter assembly implementing it, or the shared
+            // IPresenter it names (as the widget presenters do), is exposed under all its
+            // interfaces, one instance per request; the assembly also holds the other modules'.
             container.Register(Classes.FromAssembly(presenterType.Assembly)
-                .BasedOn(presenterType)
+                .BasedOn(typeof(Tallarel.nVision.Web.RestApi.Presentation.Presenters.IPresenter<,>))
+                .If(t => t.Namespace != null && t.Namespace.StartsWith("Tallarel.SecurityDashboard"))
                 .WithServiceAllInterfaces()
                 .LifestyleScoped());
 

@@ -99,6 +99,7 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
                 $"{{\"type\":\"EventsViewerWidget\",\"dashboardId\":\"{dashboardId}\",\"column\":0,\"row\":0,\"importance\":[\"Critical\"]}}");
             Assert.Equal(HttpStatusCode.Created, widget.StatusCode);
             var widgetId = (string)JObject.Parse(await widget.Content.ReadAsStringAsync())["id"];
+            Assert.Equal("EventsViewerWidget", (string)JObject.Parse(await (await Send(HttpMethod.Get, "widgets/" + widgetId)).Content.ReadAsStringAsync())["type"]);
 
             var data = await Send(HttpMethod.Get, $"widgets/{widgetId}/data");
             Assert.Equal(HttpStatusCode.OK, data.StatusCode);
