@@ -55,8 +55,11 @@ namespace Tallarel.Core.Infra.EventBus.Internals
             try
             {
                 // Throwing on an unresolvable type lets the catch record the failure instead of
-                // looping on the same row forever.
-                domainEventType = Type.GetType(@event.DomainEventType, true);
+                // looping on the same row forever. The nVisionDotNet Web API stores its events
+                // under the product's assembly names (e.g. Tallarel.BusinessView.Users); the
+                // service holds those types in its one assembly.
+                domainEventType = Type.GetType(@event.DomainEventType, name => AppDomain.CurrentDomain.GetAssemblies()
+                    .FirstOrDefault(assembly => assembly.GetName().Name == name.Name) ?? typeof(IHandle<>).Assembly, null, true);
             }
             catch (Exception e)
             {
@@ -89,7 +92,7 @@ namespace Tallarel.Core.Infra.EventBus.Internals
                 {
                     EventId = @event.Id,
                     BusEvent = @event,
-                    DomainEventType = @event.DomainEventType,
+                    DomainEventType = domainEventType.AssemblyQualifiedName,
                     DomainEventPayload = @event.DomainEventPayload,
                     CreationDate = DateTime.UtcNow,
                     HandlerType = handlerType.AssemblyQualifiedName,
