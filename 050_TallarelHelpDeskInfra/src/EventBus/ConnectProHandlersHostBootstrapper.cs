@@ -86,7 +86,7 @@ namespace Tallarel.HelpDesk.Infra.EventBus
                 // remove user from chat rooms
                 // not in the build yet: new HandlerRegistration(typeof(MarkAllMessagesAsReadOnUserRemoved)),
                 new HandlerRegistration(typeof(MarkPrevMessageAsReadOnPrivateMessageRead)),
-                // not in the build yet: new HandlerRegistration(typeof(MarkPrevMessageAsReadOnRoomMessageRead)),
+                new HandlerRegistration(typeof(MarkPrevMessageAsReadOnRoomMessageRead)),
             new HandlerRegistration(typeof(RemoveUserFromChatRoomsOnUserRemoved)),
 
             //Notificationss

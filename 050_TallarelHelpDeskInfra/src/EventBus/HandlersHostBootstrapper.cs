@@ -158,7 +158,7 @@ namespace Tallarel.HelpDesk.Infra.EventBus
                 new HandlerRegistration(typeof(CreateRoomConversationStatusOnMessageAddedToRoomForNVision), HandlerGroup.Chat),
                 // held by no file: new HandlerRegistration(typeof(MarkAllMessagesAsReadOnUserRemoved), HandlerGroup.Chat),
                 new HandlerRegistration(typeof(MarkPrevMessageAsReadOnPrivateMessageRead), HandlerGroup.Chat),
-                // held by no file: new HandlerRegistration(typeof(MarkPrevMessageAsReadOnRoomMessageRead), HandlerGroup.Chat),
+                new HandlerRegistration(typeof(MarkPrevMessageAsReadOnRoomMessageRead), HandlerGroup.Chat),
                 new HandlerRegistration(typeof(RemoveUserFromChatRoomsOnUserRemoved), HandlerGroup.Chat),
                 new HandlerRegistration(typeof(AddUserCustomFilteringOnAgentOrAdminAdded), HandlerGroup.CustomFiltering),
                 new HandlerRegistration(typeof(RemoveUserCustomFilteringOnAgentOrAdminRemoved), HandlerGroup.CustomFiltering),

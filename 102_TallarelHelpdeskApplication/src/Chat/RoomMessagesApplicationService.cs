@@ -63,7 +63,7 @@ namespace Tallarel.Helpdesk.Application.Chat
             var message = _roomEventRepository.Get(messageId) as MessageEvent;
             Require.NotEmpty(message, () => new NotFoundException<MessageEvent>(messageId));
 
-            return SetAsRead(message, _originContext.CurrentUser().Id);
+            return SetAsRead(message);
         }
 
         public IReadOnlyList<RoomMessageRead> MarkAllMessagesAsRead(Guid roomId)
@@ -75,7 +75,7 @@ namespace Tallarel.Helpdesk.Application.Chat
             return room.Events.OfType<MessageEvent>()
                 .Where(e => e.NotReadByUser.Any(u => u.Id == userId))
                 .ToList()
-                .Select(e => SetAsRead(e, userId))
+                .Select(SetAsRead)
                 .ToList();
         }
 
@@ -90,8 +90,12 @@ namespace Tallarel.Helpdesk.Application.Chat
                 .Where(r => r.Events.OfType<MessageEvent>().Any(e => e.NotReadByUser.Any(u => u.Id == userId)));
         }
 
-        private RoomMessageRead SetAsRead(MessageEvent message, int userId)
+        /// <summary>
+        /// Marks the message read by the current user; null when it already was.
+        /// </summary>
+        public RoomMessageRead SetAsRead(MessageEvent message)
         {
+            int userId = _originContext.CurrentUser().Id;
             User reader = message.NotReadByUser.SingleOrDefault(u => u.Id == userId);
             if (reader == null)
                 return null;

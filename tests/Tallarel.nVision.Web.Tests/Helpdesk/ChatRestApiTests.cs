@@ -39,6 +39,29 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         }
 
         [Fact]
+        public void RoomMessage_ReadByEve_AlsoMarksTheEarlierOnesRead_ThroughTheEventBus()
+        {
+            Assert.True(_service.Started);
+            using (var admin = _service.Client(_service.SignIn()))
+            using (var eve = _service.Client(_service.SignIn("eve")))
+            {
+                var room = (string)Json(Send(admin, HttpMethod.Post, "chat/rooms", new JObject { ["title"] = "Desk", ["membersToAdd"] = new JArray(2) }, HttpStatusCode.Created))["id"];
+                Send(admin, HttpMethod.Post, $"chat/rooms/{room}/send-message", new JObject { ["content"] = "First" }, HttpStatusCode.Created);
+                var last = (string)Json(Send(admin, HttpMethod.Post, $"chat/rooms/{room}/send-message", new JObject { ["content"] = "Second" }, HttpStatusCode.Created))["id"];
+                Assert.Contains(room, Send(eve, HttpMethod.Get, "chat/rooms/with-new-messages", null, HttpStatusCode.OK).Content.ReadAsStringAsync().Result);
+
+                Send(eve, HttpMethod.Post, $"chat/rooms/messages/{last}/set-as-read", null, HttpStatusCode.NoContent);
+
+                var deadline = DateTime.UtcNow.AddSeconds(60);
+                while (Send(eve, HttpMethod.Get, "chat/rooms/with-new-messages", null, HttpStatusCode.OK).Content.ReadAsStringAsync().Result.Contains(room))
+                {
+                    Assert.True(DateTime.UtcNow < deadline, "the earlier message stayed unread");
+                    System.Threading.Thread.Sleep(1000);
+                }
+            }
+        }
+
+        [Fact]
         public void File_UploadedAsBase64_IsServedBack_AndDeleted()
         {
             Assert.True(_service.Started);

@@ -72,6 +72,8 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             Execute(_builder.ConnectionString, @"CREATE OR REPLACE FUNCTION helpdesk.""NormalizeText""(input text) RETURNS text AS
                 $BODY$ BEGIN RETURN lower(regexp_replace(translate(input, 'ąćęłńóśżźĄĆĘŁŃÓŚŻŹ'::text, 'acelnoszzACELNOSZZ'::text), '<.*?>'::text, ''::text, 'g'::text)); END; $BODY$
                 LANGUAGE plpgsql IMMUTABLE");
+            // The collation text sorts take without a request culture, as the initial script creates it.
+            Execute(_builder.ConnectionString, @"CREATE COLLATION IF NOT EXISTS helpdesk.""En"" (LOCALE = 'English_United States')");
 
             using (var context = Open())
             {
