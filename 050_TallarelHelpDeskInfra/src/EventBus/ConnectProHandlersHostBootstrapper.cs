@@ -84,7 +84,7 @@ namespace Tallarel.HelpDesk.Infra.EventBus
                 // not in the build yet: new HandlerRegistration(typeof(CreateRoomConversationStatusOnRequestForConnectPro)),
                 // not in the build yet: new HandlerRegistration(typeof(CreateRoomConversationStatusOnMessageAddedToRoomForConnectPro)),
                 // remove user from chat rooms
-                // not in the build yet: new HandlerRegistration(typeof(MarkAllMessagesAsReadOnUserRemoved)),
+                new HandlerRegistration(typeof(MarkAllMessagesAsReadOnUserRemoved)),
                 new HandlerRegistration(typeof(MarkPrevMessageAsReadOnPrivateMessageRead)),
                 new HandlerRegistration(typeof(MarkPrevMessageAsReadOnRoomMessageRead)),
             new HandlerRegistration(typeof(RemoveUserFromChatRoomsOnUserRemoved)),

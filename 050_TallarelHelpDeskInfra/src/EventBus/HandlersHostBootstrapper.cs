@@ -156,7 +156,7 @@ namespace Tallarel.HelpDesk.Infra.EventBus
                 new HandlerRegistration(typeof(CreatePrivateConversationStatusOnNewMessageAdded), HandlerGroup.Chat),
                 new HandlerRegistration(typeof(CreateRoomConversationStatusOnRoomUpdatedForNVision), HandlerGroup.Chat),
                 new HandlerRegistration(typeof(CreateRoomConversationStatusOnMessageAddedToRoomForNVision), HandlerGroup.Chat),
-                // held by no file: new HandlerRegistration(typeof(MarkAllMessagesAsReadOnUserRemoved), HandlerGroup.Chat),
+                new HandlerRegistration(typeof(MarkAllMessagesAsReadOnUserRemoved), HandlerGroup.Chat),
                 new HandlerRegistration(typeof(MarkPrevMessageAsReadOnPrivateMessageRead), HandlerGroup.Chat),
                 new HandlerRegistration(typeof(MarkPrevMessageAsReadOnRoomMessageRead), HandlerGroup.Chat),
                 new HandlerRegistration(typeof(RemoveUserFromChatRoomsOnUserRemoved), HandlerGroup.Chat),

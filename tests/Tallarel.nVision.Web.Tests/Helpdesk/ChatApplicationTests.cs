@@ -6,7 +6,11 @@ using Tallarel.Helpdesk.Chat.DomainEvents;
 using Tallarel.Helpdesk.Chat.Filters;
 using Tallarel.Core.Domain.Interface.Courier.Modules;
 using Tallarel.Helpdesk.DomainModel.Chat;
+using Tallarel.Helpdesk.DomainModel;
 using Tallarel.Helpdesk.DomainModel.Chat.PrivateMessages;
+using Tallarel.Helpdesk.DomainModel.Chat.RoomEvents;
+using Tallarel.Helpdesk.Handlers.Messages;
+using Tallarel.Helpdesk.Users.DomainEvents;
 using Tallarel.nVision.Web.Exceptions;
 using Xunit;
 
@@ -85,6 +89,27 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 Assert.True(context.Rooms.Single(r => r.Title == "Other").Deleted);
             }
             Assert.Equal(2, _bus.Events.OfType<RoomMemberRemoved>().Count(e => e.UserId == anna.Id));
+        }
+
+        [Fact]
+        public void RemovedUser_HasNothingLeftToRead()
+        {
+            var (_, bob, _) = _database.Chat;
+
+            using (var context = _database.Open())
+            {
+                Assert.True(context.RoomEvents.OfType<MessageEvent>().Any(m => m.NotReadByUser.Any(u => u.Id == bob.Id)));
+                new MarkAllMessagesAsReadOnUserRemoved(context, HandlerTests.Fake.Of<Tallarel.Core.Domain.IUnitOfWork>())
+                    .Handle(new UserRemoved(bob.Id, new Origin(OriginType.Job)));
+                context.SaveChanges();
+            }
+
+            using (var context = _database.Open())
+            {
+                Assert.False(context.PrivateMessages.OfType<ConversationMessage>().Any(m => m.ReceiverId == bob.Id && !m.IsRead));
+                Assert.False(context.RoomEvents.OfType<MessageEvent>().Any(m => m.NotReadByUser.Any(u => u.Id == bob.Id)));
+                Assert.True(context.RoomEvents.OfType<MessageEvent>().Any(m => m.NotReadByUser.Any()));
+            }
         }
 
         [Fact]
