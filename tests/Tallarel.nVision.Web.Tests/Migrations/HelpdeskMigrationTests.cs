@@ -66,8 +66,8 @@ namespace Tallarel.nVision.Web.Tests.Migrations
         [Fact]
         public void TheCustomFieldInitializerMovesTheOlderFormFieldsAndTicketValuesIntoCustomFields()
         {
-            // The Helpdesk tables as the model maps them: the migrated Interoperability users
-            // still lack UserRoleNv, which the form query's Include of the creator reads.
+            // The Helpdesk tables as the model maps them: the form query's Include of the creator
+            // reads UserRoleNv, which the Web API's migrations add to the Interoperability users.
             using (var db = new Helpdesk.HelpdeskDatabase())
             {
                 Guid ticketId;
