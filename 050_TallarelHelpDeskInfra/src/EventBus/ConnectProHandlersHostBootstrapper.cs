@@ -81,8 +81,8 @@ namespace Tallarel.HelpDesk.Infra.EventBus
                 new HandlerRegistration(typeof(CreatePrivateConversationStatusOnNewMessageAdded)),
 
                 // chat rooms
-                // not in the build yet: new HandlerRegistration(typeof(CreateRoomConversationStatusOnRequestForConnectPro)),
-                // not in the build yet: new HandlerRegistration(typeof(CreateRoomConversationStatusOnMessageAddedToRoomForConnectPro)),
+                new HandlerRegistration(typeof(CreateRoomConversationStatusOnRequestForConnectPro)),
+                new HandlerRegistration(typeof(CreateRoomConversationStatusOnMessageAddedToRoomForConnectPro)),
                 // remove user from chat rooms
                 new HandlerRegistration(typeof(MarkAllMessagesAsReadOnUserRemoved)),
                 new HandlerRegistration(typeof(MarkPrevMessageAsReadOnPrivateMessageRead)),

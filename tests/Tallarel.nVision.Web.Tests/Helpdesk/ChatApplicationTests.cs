@@ -10,6 +10,9 @@ using Tallarel.Helpdesk.DomainModel;
 using Tallarel.Helpdesk.DomainModel.Chat.PrivateMessages;
 using Tallarel.Helpdesk.DomainModel.Chat.RoomEvents;
 using Tallarel.Helpdesk.Handlers.Messages;
+using Tallarel.Helpdesk.Handlers.Rooms;
+using Tallarel.Helpdesk.DomainModel.Chat.LastConversations;
+using Tallarel.HelpDesk.Domain.Interface.Chat;
 using Tallarel.Helpdesk.Users.DomainEvents;
 using Tallarel.nVision.Web.Exceptions;
 using Xunit;
@@ -109,6 +112,29 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 Assert.False(context.PrivateMessages.OfType<ConversationMessage>().Any(m => m.ReceiverId == bob.Id && !m.IsRead));
                 Assert.False(context.RoomEvents.OfType<MessageEvent>().Any(m => m.NotReadByUser.Any(u => u.Id == bob.Id)));
                 Assert.True(context.RoomEvents.OfType<MessageEvent>().Any(m => m.NotReadByUser.Any()));
+            }
+        }
+
+        [Fact]
+        public void ConnectPro_RoomMessage_DatesTheConversationOfEveryMember()
+        {
+            var (anna, bob, _) = _database.Chat;
+            MessageEvent message;
+            MessageAddedToRoom added;
+            using (var context = _database.Open())
+            {
+                message = context.RoomEvents.OfType<MessageEvent>().First(m => m.RoomId == _database.Room.Id);
+                added = new MessageAddedToRoom(message, new Origin(OriginType.User));
+            }
+
+            _database.Run<CreateRoomConversationStatusOnMessageAddedToRoomForConnectPro, bool>(anna, h => { h.Handle(added); return true; },
+                typeof(CreateRoomConversationStatusOnMessageAddedToRoomForConnectPro), _bus, HandlerTests.Fake.Of<Tallarel.Core.Domain.IUnitOfWork>(), HandlerTests.Fake.Of<IChatEventsContext>());
+
+            using (var context = _database.Open())
+            {
+                var statuses = context.ConversationStatuses.OfType<RoomConversationStatus>().Where(c => c.Room.Id == _database.Room.Id).ToList();
+                Assert.Equal(new[] { anna.Id, bob.Id }, statuses.Select(c => c.User.Id).OrderBy(id => id).ToArray());
+                Assert.All(statuses, c => Assert.Equal(message.CreationDate, c.LastEventDate, TimeSpan.FromMilliseconds(1)));
             }
         }
 

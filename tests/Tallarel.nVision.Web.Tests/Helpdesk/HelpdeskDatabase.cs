@@ -125,7 +125,8 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
 
         /// <summary>
         /// Runs a job in one container scope over a fresh context, the way the service resolves
-        /// it, and saves what it changed.
+        /// it, and saves what it changed. Instances are registered under their interfaces, types
+        /// (such as handlers) as components.
         /// </summary>
         public TResult Run<TService, TResult>(User currentUser, Func<TService, TResult> job, params object[] instances)
         {
@@ -139,7 +140,12 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                     Component.For<ILocalUserRepository>().ImplementedBy<LocalUserRepository>().LifestyleScoped(),
                     Component.For<UrlGenerator>().LifestyleScoped());
                 foreach (var instance in instances)
-                    container.Register(Component.For(instance.GetType().GetInterfaces()).Instance(instance));
+                {
+                    if (instance is Type handler)
+                        container.Register(Component.For(handler).LifestyleScoped());
+                    else
+                        container.Register(Component.For(instance.GetType().GetInterfaces()).Instance(instance));
+                }
                 foreach (var unused in new[] { typeof(IEventBus), typeof(Tallarel.Core.Domain.IUnitOfWork), typeof(IUserRemoteModule), typeof(IDeviceRepository), typeof(ITicketVisibilityLimitationFilterBuilder), typeof(Tallarel.Helpdesk.Files.IFileRepository) })
                     if (!container.Kernel.HasComponent(unused))
                         container.Register(Component.For(unused).Instance(new ProxyGenerator().CreateInterfaceProxyWithoutTarget(unused, new Unused())));
