@@ -1,10 +1,12 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Reflection.Emit;
+using Newtonsoft.Json.Linq;
 using Npgsql;
 using Tallarel.Core.DataContext;
 using Topshelf;
@@ -22,7 +24,6 @@ namespace Tallarel.nVision.Web.Tests.Service
         public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
         private readonly NpgsqlConnectionStringBuilder _server = new NpgsqlConnectionStringBuilder(
             Environment.GetEnvironmentVariable("TALLAREL_TEST_DB") ?? "Host=localhost;Port=5432;Username=tallarel;Password=tallarel;Database=nvision_test");
-        private readonly AppDomain _domain;
 
         /// <param name="settings">Replacements in the shipped Global.config, pairs of old and new text.</param>
         public ServiceFolder(params string[] settings)
@@ -31,13 +32,13 @@ namespace Tallarel.nVision.Web.Tests.Service
             ConnectionString = DatabaseConnection(Database);
             CreateDatabase();
             WriteExe(settings);
-            _domain = AppDomain.CreateDomain("service", null, new AppDomainSetup
+            var domain = AppDomain.CreateDomain("service", null, new AppDomainSetup
             {
                 ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
                 ConfigurationFile = Path.Combine(Folder, "host.exe.config")
             });
-            _domain.ExecuteAssembly(Path.Combine(Folder, "host.exe"));
-            Runner = (Runner)_domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            domain.ExecuteAssembly(Path.Combine(Folder, "host.exe"));
+            Runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
         }
 
         public string Folder { get; } = Path.Combine(Path.GetTempPath(), "nvision-service-" + Guid.NewGuid().ToString("N"));
@@ -50,9 +51,12 @@ namespace Tallarel.nVision.Web.Tests.Service
 
         public string GlobalConfig => File.ReadAllText(Path.Combine(Folder, "Global.config"));
 
+        /// <summary>
+        /// Drops the database and the folder. The AppDomain stays loaded: under Mono a domain made
+        /// after one that ran the service was unloaded can abort the runtime.
+        /// </summary>
         public void Dispose()
         {
-            AppDomain.Unload(_domain);
             NpgsqlConnection.ClearAllPools();
             using (var connection = new NpgsqlConnection(DatabaseConnection("postgres")))
             {
@@ -71,6 +75,73 @@ namespace Tallarel.nVision.Web.Tests.Service
                 return new NpgsqlCommand(sql, connection).ExecuteScalar();
             }
         }
+
+        /// <summary>
+        /// The stand-in's sample data file (stubs/nVisionServer) in the folder, naming this
+        /// database as nVision's own; its path.
+        /// </summary>
+        public string WriteDataFile()
+        {
+            var data = JObject.Parse(File.ReadAllText(Path.Combine(Root, "stubs/nVisionServer/nvision-data.json")));
+            var appSettings = (JObject)data["configuration"]["GetAppConfiguration"]["AppSettings"];
+            foreach (var setting in appSettings.Properties().Where(p => p.Name.EndsWith(":Database")).ToList())
+            {
+                setting.Value = Database;
+            }
+
+            var file = Path.Combine(Folder, "nvision-data.json");
+            File.WriteAllText(file, data.ToString());
+            return file;
+        }
+
+        /// <summary>The nVision stand-in (built), answering from that data file at the address given.</summary>
+        public Process StartNVision(string address, string arguments = "") =>
+            Dotnet(Path.Combine(Root, "stubs/nVisionServer/bin/Debug/net10.0/nVisionServer.dll"),
+                $"--data \"{WriteDataFile()}\" --urls {address.TrimEnd('/')} {arguments}");
+
+        /// <summary>
+        /// As an installation with the nVisionDotNet modules does it: the service's Interoperability
+        /// schema (migration:interoperability), then the nVisionDotNet Web API (started at the
+        /// given address against the stand-in) takes it over and fills its users from the stand-in.
+        /// The Web API keeps running; its process.
+        /// </summary>
+        public Process InstallNVisionDotNet(string nVisionAddress, string webApiAddress)
+        {
+            if (Runner.Run("PerformInteroperabilityMigration") != 0)
+            {
+                throw new InvalidOperationException("migration:interoperability failed");
+            }
+
+            var webApi = StartWebApi(nVisionAddress, $"--urls http://{webApiAddress}");
+            webApi.BeginOutputReadLine();
+            var deadline = DateTime.UtcNow.AddMinutes(3);
+            while (!((long)Scalar("select count(*) from information_schema.columns where table_schema = 'interoperability' and column_name = 'UserRoleNv'") > 0
+                     && (long)Scalar("select count(*) from interoperability.\"Users\" where \"Id\" = 1") > 0))
+            {
+                if (DateTime.UtcNow > deadline || webApi.HasExited)
+                {
+                    if (!webApi.HasExited) webApi.Kill();
+                    throw new InvalidOperationException("the nVisionDotNet Web API filled no users");
+                }
+
+                System.Threading.Thread.Sleep(1000);
+            }
+
+            return webApi;
+        }
+
+        /// <summary>The nVisionDotNet Web API (built) against the stand-in at that address.</summary>
+        public static Process StartWebApi(string nVisionAddress, string arguments) =>
+            Dotnet(Path.Combine(Root, "build/Tallarel.nVisionDotNet.WebApi/bin/Debug/net10.0/Tallarel.nVisionDotNet.WebApi.dll"),
+                $"--environment Development --JsonRpcSettings:BaseServerUri=ws{nVisionAddress.Substring(4)} " +
+                $"--JsonRpcSettings:ConfigurationEndpoint:Token=start {arguments}");
+
+        private static Process Dotnet(string dll, string arguments) => Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" {arguments}")
+        {
+            UseShellExecute = false,
+            RedirectStandardOutput = true,
+            WorkingDirectory = Path.GetDirectoryName(dll),
+        });
 
         public static int FreePort()
         {
@@ -108,7 +179,6 @@ namespace Tallarel.nVision.Web.Tests.Service
             assembly.SetEntryPoint(type.CreateType().GetMethod("Main"));
             assembly.Save("host.exe");
             File.Copy(Path.Combine(Root, "build/Tallarel.nVision.Web/App.config"), Path.Combine(Folder, "host.exe.config"));
-
             var settings = File.ReadAllText(Path.Combine(Root, "build/Tallarel.nVision.Web/Global.config"));
             for (var i = 0; i < replacements.Length; i += 2)
             {
@@ -141,7 +211,24 @@ namespace Tallarel.nVision.Web.Tests.Service
         /// </summary>
         public int Run(string subProgram, params string[] args)
         {
-            var method = Program.GetMethod(subProgram, BindingFlags.NonPublic | BindingFlags.Static);
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                return Run(Program.GetMethod(subProgram, BindingFlags.NonPublic | BindingFlags.Static), args);
+            }
+            finally
+            {
+                Output = output.ToString();
+                Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+            }
+        }
+
+        /// <summary>What the last sub-program wrote to the console.</summary>
+        public string Output { get; private set; }
+
+        private static int Run(MethodInfo method, string[] args)
+        {
             object Call() => method.Invoke(null, method.GetParameters().Length == 0 ? null : new object[] { args });
             if (method.ReturnType == typeof(int))
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -67,34 +66,23 @@ namespace Tallarel.nVision.Web.Tests.Service
             NVisionAddress = $"http://127.0.0.1:{ServiceFolder.FreePort()}/";
             MailFolder = Path.Combine(_folder.Folder, "mail");
             DataFile = Path.Combine(_folder.Folder, "nvision-data.json");
-            WriteDataFile();
 
-            _peer = Start(Path.Combine(ServiceFolder.Root, "stubs/nVisionServer/bin/Debug/net10.0/nVisionServer.dll"),
-                $"--courier {courier} --data \"{DataFile}\" --mail \"{MailFolder}\" --urls {NVisionAddress.TrimEnd('/')}");
+            _peer = _folder.StartNVision(NVisionAddress, $"--courier {courier} --mail \"{MailFolder}\"");
             _peer.OutputDataReceived += (_, e) => { if (e.Data?.StartsWith("courier: connected") == true) _connected.Set(); };
             _peer.BeginOutputReadLine();
 
-            // The service's Interoperability schema first (migration:interoperability), then the
-            // Web API takes it over and fills the users, then the service starts.
-            if (_folder.Runner.Run("PerformInteroperabilityMigration") != 0)
+            try
             {
-                throw new InvalidOperationException("migration:interoperability failed");
+                _webApi = _folder.InstallNVisionDotNet(NVisionAddress, webApi);
+                Started = _folder.Runner.Start();
+                PeerConnected = _connected.Wait(TimeSpan.FromSeconds(60));
             }
-
-            _webApi = Start(Path.Combine(ServiceFolder.Root, "build/Tallarel.nVisionDotNet.WebApi/bin/Debug/net10.0/Tallarel.nVisionDotNet.WebApi.dll"),
-                $"--environment Development --JsonRpcSettings:BaseServerUri=ws{NVisionAddress.Substring(4)} " +
-                $"--JsonRpcSettings:ConfigurationEndpoint:Token=start --urls http://{webApi}");
-            _webApi.BeginOutputReadLine();
-            var deadline = DateTime.UtcNow.AddMinutes(3);
-            while (!AdminFromNVision() && DateTime.UtcNow < deadline)
+            catch
             {
-                Thread.Sleep(1000);
+                Dispose();
+                throw;
             }
-
-            Started = _folder.Runner.Start();
-            PeerConnected = _connected.Wait(TimeSpan.FromSeconds(60));
         }
-
         public string ApiAddress { get; }
 
         public string ConnectionString => _folder.ConnectionString;
@@ -152,35 +140,15 @@ namespace Tallarel.nVision.Web.Tests.Service
             {
                 foreach (var process in new[] { _webApi, _peer })
                 {
-                    if (process != null && !process.HasExited) process.Kill();
+                    if (process != null && !process.HasExited)
+                    {
+                        process.Kill();
+                        process.WaitForExit();
+                    }
                 }
 
                 _folder.Dispose();
             }
-        }
-
-        private bool AdminFromNVision() => (long)_folder.Scalar(
-            "select count(*) from information_schema.columns where table_schema = 'interoperability' and column_name = 'UserRoleNv'") > 0
-            && (long)_folder.Scalar("select count(*) from interoperability.\"Users\" where \"Id\" = 1") > 0;
-
-        private static Process Start(string dll, string arguments) => Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" {arguments}")
-        {
-            UseShellExecute = false,
-            RedirectStandardOutput = true,
-            WorkingDirectory = Path.GetDirectoryName(dll),
-        });
-
-        /// <summary>The stand-in's sample data, naming the fresh database as nVision's own.</summary>
-        private void WriteDataFile()
-        {
-            var data = JObject.Parse(File.ReadAllText(Path.Combine(ServiceFolder.Root, "stubs/nVisionServer/nvision-data.json")));
-            var appSettings = (JObject)data["configuration"]["GetAppConfiguration"]["AppSettings"];
-            foreach (var setting in appSettings.Properties().Where(p => p.Name.EndsWith(":Database")).ToList())
-            {
-                setting.Value = _folder.Database;
-            }
-
-            File.WriteAllText(DataFile, data.ToString());
         }
     }
 }
