@@ -7,7 +7,7 @@
 //     first argument; every other answer is returned as it stands;
 //   - IAuthenticationRemoteModule.LoginUser checks the name and password against "logins" and the
 //     account of the user with that name or email in "users", and opens a session row for it in
-//     nVision's public.sessions;
+//     nVision's public.sessions; IAuthenticationRemoteModule.Logout ends that session;
 //     IUserRemoteModule.GetUserById / IGroupRemoteModule.GetGroupById look in GetUsers / GetGroups;
 //   - IEmailSenderRemoteModule.Send writes each message it receives to the mail folder;
 //   - ILicenseRemoteModule.GetLicenseInfo always answers that there is no valid licence;
@@ -188,6 +188,9 @@ public sealed class CourierPeer
                 if ((bool?)user["Enabled"] != true) return new JObject { ["error"] = "UserDisabled" };
                 if ((bool?)user["Activated"] != true) return new JObject { ["error"] = "UserNotActive" };
                 return new JObject { ["error"] = null, ["result"] = await Database!.StartSession((int)user["Id"]!) };
+            case "IAuthenticationRemoteModule.Logout":
+                await Database!.EndSession((string)first!);
+                return null;
             case "IEmailSenderRemoteModule.Send":
                 Directory.CreateDirectory(_mailFolder);
                 File.WriteAllText(Path.Combine(_mailFolder, $"{DateTime.UtcNow:yyyyMMddHHmmssfff}-{Guid.NewGuid():N}.json"), first?.ToString() ?? "null");

@@ -1,0 +1,194 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using Tallarel.nVision.Web.Tests.Service;
+using Xunit;
+
+namespace Tallarel.nVision.Web.Tests.Helpdesk
+{
+    /// <summary>
+    /// The Helpdesk REST API at the started service's RestApiPath, signed in against the nVision
+    /// stand-in's logins: "admin" is a Helpdesk administrator, "eve" an end user.
+    /// </summary>
+    [Collection("service")]
+    public class RestApiTests
+    {
+        private readonly StartedService _service;
+
+        public RestApiTests(StartedService service)
+        {
+            _service = service;
+            Assert.True(service.Started);
+        }
+
+        [Fact]
+        public async Task SignIn_OpensASessionForTheUser_LogoutEndsIt_TheDomainsAreListedBefore()
+        {
+            using (var anonymous = _service.Client())
+            {
+                Assert.Equal(new[] { "local" }, JArray.Parse(await anonymous.GetStringAsync("domains")).Values<string>());
+            }
+
+            var token = _service.SignIn("eve");
+            using (var eve = _service.Client(token))
+            {
+                Assert.Equal("eve", (string)(await Send(eve, HttpMethod.Get, "users/me"))["userName"]);
+                Assert.Equal(HttpStatusCode.BadRequest, (await eve.DeleteAsync("authentications/other")).StatusCode);
+                Assert.Equal(HttpStatusCode.NoContent, (await eve.DeleteAsync("authentications/" + token)).StatusCode);
+                Assert.Equal(HttpStatusCode.Unauthorized, (await eve.GetAsync("users/me")).StatusCode);
+            }
+        }
+
+        [Fact]
+        public async Task Priorities_AdminAddsThemAfterTheLast_ARepeatedNameAnUnknownIdAndEndUsersAreRefused()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            using (var eve = _service.Client(_service.SignIn("eve")))
+            {
+                var last = Convert.ToInt32(_service.Scalar("select max(\"Order\") from helpdesk.\"Priorities\""));
+                var first = await Send(admin, HttpMethod.Post, "priorities", new JObject { ["name"] = "Urgent" }, HttpStatusCode.Created);
+                var second = await Send(admin, HttpMethod.Post, "priorities", new JObject { ["name"] = "Blocking" }, HttpStatusCode.Created);
+
+                var read = await Send(admin, HttpMethod.Get, "priorities/" + second["id"]);
+                Assert.Equal("Blocking", (string)read["name"]);
+                Assert.Equal(last + 2, (int)read["order"]);
+                Assert.NotEqual((string)first["id"], (string)second["id"]);
+
+                await Send(admin, HttpMethod.Post, "priorities", new JObject { ["name"] = "Urgent" }, HttpStatusCode.BadRequest);
+                await Send(admin, HttpMethod.Get, "priorities/" + Guid.NewGuid(), expected: HttpStatusCode.NotFound);
+                await Send(eve, HttpMethod.Post, "priorities", new JObject { ["name"] = "Low" }, HttpStatusCode.Forbidden);
+            }
+        }
+
+        [Fact]
+        public async Task Categories_AdminAddsOne_AndReadsItBack()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            {
+                var added = await Send(admin, HttpMethod.Post, "categories",
+                    new JObject { ["name"] = "Printers", ["description"] = "Printing and scanning" }, HttpStatusCode.Created);
+
+                var read = await Send(admin, HttpMethod.Get, "categories/" + added["id"]);
+                Assert.Equal("Printers", (string)read["name"]);
+                Assert.Equal("Printing and scanning", (string)read["description"]);
+            }
+        }
+
+        [Fact]
+        public async Task Tickets_AnAgentOpensOneForARequester_CommentsAndUpdatesIt_TheRequesterReadsIt()
+        {
+            var eveId = Convert.ToInt32(_service.Scalar("select \"Id\" from interoperability.\"Users\" where \"UserName\" = 'eve'"));
+            var adminId = Convert.ToInt32(_service.Scalar("select \"Id\" from interoperability.\"Users\" where \"UserName\" = 'admin'"));
+            var category = _service.Scalar("select \"Id\" from helpdesk.\"Categories\" where \"Default\"").ToString();
+            using (var admin = _service.Client(_service.SignIn()))
+            using (var eve = _service.Client(_service.SignIn("eve")))
+            {
+                var ticket = await Send(admin, HttpMethod.Post, "tickets", new JObject
+                {
+                    ["subject"] = "Printer jam",
+                    ["description"] = "Paper stuck in tray 2",
+                    ["categoryId"] = category,
+                    ["requesterId"] = eveId,
+                }, HttpStatusCode.Created);
+                var id = (string)ticket["id"];
+                Assert.Equal("New", (string)ticket["status"]);
+
+                var comment = await Send(admin, HttpMethod.Post, $"tickets/{id}/events",
+                    new JObject { ["content"] = "Tray 2 opened", ["isInternal"] = false }, HttpStatusCode.Created);
+                Assert.Equal("Tray 2 opened", (string)comment["content"]);
+                await Send(admin, HttpMethod.Put, "tickets",
+                    new JObject { ["ids"] = new JArray(id), ["status"] = "Open", ["assigneeId"] = adminId }, HttpStatusCode.NoContent);
+
+                var read = await Send(eve, HttpMethod.Get, "tickets/" + id);
+                Assert.Equal("Printer jam", (string)read["subject"]);
+                Assert.Equal("Open", (string)read["status"]);
+                Assert.Equal(eveId, (int)read["requester"]["id"]);
+            }
+        }
+
+        [Fact]
+        public async Task Users_TheHelpdeskUsersAreListed()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            {
+                var users = await Send(admin, HttpMethod.Get, "users?offset=0&limit=50");
+                Assert.Superset(new[] { "admin", "eve" }.ToHashSet(), users["items"].Select(u => (string)u["userName"]).ToHashSet());
+            }
+        }
+
+        [Fact]
+        public async Task Articles_APublishedArticleIsReadBack_AndCounted()
+        {
+            var category = _service.Scalar("select \"Id\" from helpdesk.\"Categories\" where \"Default\"").ToString();
+            using (var admin = _service.Client(_service.SignIn()))
+            {
+                var added = await Send(admin, HttpMethod.Post, "articles", new JObject
+                {
+                    ["categoryId"] = category,
+                    ["title"] = "Clearing a paper jam",
+                    ["content"] = "<p>Open tray 2.</p>",
+                    ["status"] = "Published",
+                }, HttpStatusCode.Created);
+
+                var read = await Send(admin, HttpMethod.Get, "articles/" + added["id"]);
+                Assert.Equal("Clearing a paper jam", (string)read["title"]);
+                Assert.True((int)(await Send(admin, HttpMethod.Get, "articles/stats"))["byStatus"]["published"] >= 1);
+            }
+        }
+
+        [Fact]
+        public async Task Reports_TheCurrentTicketsSummaryIsDemanded_AndReadWhenFinished()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            {
+                var report = await Send(admin, HttpMethod.Post, "reports/current-tickets", new JObject
+                {
+                    ["reportType"] = "CurrentTicketsSummary",
+                    ["allAssignees"] = true, ["unassigned"] = true, ["allCategories"] = true,
+                    ["allPriorities"] = true, ["allDepartments"] = true, ["noDepartments"] = true,
+                }, HttpStatusCode.Created);
+
+                var read = report;
+                for (var i = 0; i < 60 && read["finishDate"].Type == JTokenType.Null; i++)
+                {
+                    await Task.Delay(500);
+                    read = await Send(admin, HttpMethod.Get, "reports/" + report["id"]);
+                }
+
+                Assert.Equal("Finished", (string)read["reportStatus"]);
+                Assert.Equal("sum", (string)JObject.Parse((string)read["result"])["items"][0]["identifier"]);
+            }
+        }
+
+        [Fact]
+        public async Task Views_TheAgentViewsAreVisible_WithTheirTicketCounts()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            {
+                var views = (await Send(admin, HttpMethod.Get, "views/visible"))["items"];
+                Assert.Contains("AllTickets", views.Select(v => (string)v["viewType"]));
+
+                var stats = await Send(admin, HttpMethod.Get, "views/visible/stats");
+                Assert.Equal(views.Select(v => (string)v["id"]).OrderBy(v => v), stats.Properties().Select(p => p.Name).OrderBy(p => p));
+            }
+        }
+
+        /// <summary>Sends the request, checks its status and reads the JSON answer (null when empty).</summary>
+        private static async Task<JObject> Send(HttpClient client, HttpMethod method, string path, JObject body = null,
+            HttpStatusCode expected = HttpStatusCode.OK)
+        {
+            var request = new HttpRequestMessage(method, path)
+            {
+                Content = body == null ? null : new StringContent(body.ToString(), Encoding.UTF8, "application/json")
+            };
+            var response = await client.SendAsync(request);
+            var text = await response.Content.ReadAsStringAsync();
+            Assert.True(expected == response.StatusCode, $"{method} {path}: {(int)response.StatusCode} {text}");
+            return string.IsNullOrEmpty(text) ? null : JObject.Parse(text);
+        }
+    }
+}
