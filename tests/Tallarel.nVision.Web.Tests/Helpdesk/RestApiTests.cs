@@ -81,19 +81,10 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         [Fact]
         public async Task Tickets_AnAgentOpensOneForARequester_CommentsAndUpdatesIt_TheRequesterReadsIt()
         {
-            var eveId = Convert.ToInt32(_service.Scalar("select \"Id\" from interoperability.\"Users\" where \"UserName\" = 'eve'"));
-            var adminId = Convert.ToInt32(_service.Scalar("select \"Id\" from interoperability.\"Users\" where \"UserName\" = 'admin'"));
-            var category = _service.Scalar("select \"Id\" from helpdesk.\"Categories\" where \"Default\"").ToString();
             using (var admin = _service.Client(_service.SignIn()))
             using (var eve = _service.Client(_service.SignIn("eve")))
             {
-                var ticket = await Send(admin, HttpMethod.Post, "tickets", new JObject
-                {
-                    ["subject"] = "Printer jam",
-                    ["description"] = "Paper stuck in tray 2",
-                    ["categoryId"] = category,
-                    ["requesterId"] = eveId,
-                }, HttpStatusCode.Created);
+                var ticket = await NewTicket(admin, "Printer jam", "Paper stuck in tray 2", Id("eve"));
                 var id = (string)ticket["id"];
                 Assert.Equal("New", (string)ticket["status"]);
 
@@ -101,12 +92,55 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                     new JObject { ["content"] = "Tray 2 opened", ["isInternal"] = false }, HttpStatusCode.Created);
                 Assert.Equal("Tray 2 opened", (string)comment["content"]);
                 await Send(admin, HttpMethod.Put, "tickets",
-                    new JObject { ["ids"] = new JArray(id), ["status"] = "Open", ["assigneeId"] = adminId }, HttpStatusCode.NoContent);
+                    new JObject { ["ids"] = new JArray(id), ["status"] = "Open", ["assigneeId"] = Id("admin") }, HttpStatusCode.NoContent);
 
                 var read = await Send(eve, HttpMethod.Get, "tickets/" + id);
                 Assert.Equal("Printer jam", (string)read["subject"]);
                 Assert.Equal("Open", (string)read["status"]);
-                Assert.Equal(eveId, (int)read["requester"]["id"]);
+                Assert.Equal(Id("eve"), (int)read["requester"]["id"]);
+            }
+        }
+
+        [Fact]
+        public async Task TicketEvents_TheRequesterListsTheEventsOfHerTickets_NotThoseOfOthers()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            using (var eve = _service.Client(_service.SignIn("eve")))
+            {
+                var hers = (string)(await NewTicket(admin, "Scanner", "It scans nothing", Id("eve")))["id"];
+                var other = (string)(await NewTicket(admin, "Monitor", "It flickers", Id("admin")))["id"];
+                await Send(admin, HttpMethod.Post, $"tickets/{hers}/events",
+                    new JObject { ["content"] = "Cable replaced", ["isInternal"] = false }, HttpStatusCode.Created);
+
+                var events = await Send(eve, HttpMethod.Get, $"ticket-events?offset=0&limit=50&filter.ticketId={hers}");
+                Assert.Contains("CommentAdded", events["items"].Select(e => (string)e["type"]));
+                Assert.All(events["items"], e => Assert.Equal(hers, (string)e["ticketId"]));
+
+                var all = await Send(eve, HttpMethod.Get, "ticket-events?offset=0&limit=500");
+                Assert.DoesNotContain(other, all["items"].Select(e => (string)e["ticketId"]));
+                Assert.Contains(hers, all["items"].Select(e => (string)e["ticketId"]));
+            }
+        }
+
+        [Fact]
+        public async Task Automations_TheAdminAddsARule_AndGetsItBackPresented()
+        {
+            var critical = _service.Scalar("select \"Id\" from helpdesk.\"Priorities\" where \"Name\" = 'Critical'").ToString();
+            using (var admin = _service.Client(_service.SignIn()))
+            {
+                var rule = await Send(admin, HttpMethod.Post, "automations", new JObject
+                {
+                    ["subject"] = "Toner first",
+                    ["isActive"] = true,
+                    ["quantifier"] = "All",
+                    ["automationTrigger"] = "AfterCreation",
+                    ["conditions"] = new JArray(new JObject { ["type"] = "TicketDescription", ["operator"] = "ContainsAny", ["argument"] = "toner" }),
+                    ["actions"] = new JArray(new JObject { ["type"] = "SetTicketPriority", ["argument"] = critical }),
+                }, HttpStatusCode.Created);
+
+                Assert.Equal("Toner first", (string)rule["subject"]);
+                Assert.Equal("ContainsAny", (string)rule["conditions"].Single()["operator"]);
+                Assert.Equal("Critical", (string)rule["actions"].Single()["argument"]["name"]);
             }
         }
 
@@ -176,6 +210,19 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 Assert.Equal(views.Select(v => (string)v["id"]).OrderBy(v => v), stats.Properties().Select(p => p.Name).OrderBy(p => p));
             }
         }
+
+        private int Id(string userName) =>
+            Convert.ToInt32(_service.Scalar($"select \"Id\" from interoperability.\"Users\" where \"UserName\" = '{userName}'"));
+
+        /// <summary>A ticket in the default category, opened by an agent for the requester.</summary>
+        private Task<JObject> NewTicket(HttpClient agent, string subject, string description, int requester) =>
+            Send(agent, HttpMethod.Post, "tickets", new JObject
+            {
+                ["subject"] = subject,
+                ["description"] = description,
+                ["categoryId"] = _service.Scalar("select \"Id\" from helpdesk.\"Categories\" where \"Default\"").ToString(),
+                ["requesterId"] = requester,
+            }, HttpStatusCode.Created);
 
         /// <summary>Sends the request, checks its status and reads the JSON answer (null when empty).</summary>
         private static async Task<JObject> Send(HttpClient client, HttpMethod method, string path, JObject body = null,
