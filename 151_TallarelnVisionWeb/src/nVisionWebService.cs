@@ -62,11 +62,6 @@ namespace Tallarel.nVision.Web
 
         public nVisionWebService()
         {
-            // Bus events that the nVisionDotNet Web API writes name the type by the part assembly
-            // it came from (Tallarel.SecurityDashboard.Users, ...); every part is built into this one.
-            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
-                args.Name.StartsWith("Tallarel.") && !args.Name.Contains(".resources") ? typeof(nVisionWebService).Assembly : null;
-
             var configContainer = ContainerFactory.CreateConfigurationContainer();
             _config = configContainer.Resolve<Config>();
 

@@ -56,7 +56,10 @@ namespace Tallarel.Core.Infra.EventBus.Internals
             {
                 // Throwing on an unresolvable type lets the catch record the failure instead of
                 // looping on the same row forever.
-                domainEventType = Type.GetType(@event.DomainEventType, true);
+                // The nVisionDotNet Web API names the part assembly the event came from
+                // (Tallarel.SecurityDashboard.Users, ...); every part is built into this one.
+                domainEventType = Type.GetType(@event.DomainEventType, name => AppDomain.CurrentDomain.GetAssemblies()
+                    .FirstOrDefault(a => a.GetName().Name == name.Name) ?? typeof(HandlersTaskEngine<,>).Assembly, null, true);
             }
             catch (Exception e)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Tallarel.Core.Domain.Interface.EventBus;
 using Tallarel.Core.Domain.Model.EventBus;
 using Tallarel.Core.App.Helper.EventBus;
@@ -21,7 +22,9 @@ namespace Tallarel.Core.App.Service.EventBus
                 // DomainEventType is expected to hold an assembly-qualified name, as EventBusBase
                 // stores. Otherwise GetType can return null, and the payload is then read without
                 // a target type.
-                var type = Type.GetType(handlerEvent.DomainEventType);
+                // A part assembly that another program names resolves to this one, as the engine does.
+                var type = Type.GetType(handlerEvent.DomainEventType, name => AppDomain.CurrentDomain.GetAssemblies()
+                    .FirstOrDefault(a => a.GetName().Name == name.Name) ?? typeof(DomainEventSerializer).Assembly, null);
                 var settings = SerializerSettings();
                 // Non-public properties and non-public default constructors are allowed so events
                 // with private setters can be rebuilt.
