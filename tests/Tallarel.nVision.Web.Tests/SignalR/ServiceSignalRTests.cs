@@ -5,7 +5,6 @@ using System.Net.WebSockets;
 using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
-using Npgsql;
 using Tallarel.BusinessView.SignalR;
 using Tallarel.nVision.Web.Tests.Service;
 using Xunit;
@@ -32,7 +31,7 @@ namespace Tallarel.nVision.Web.Tests.SignalR
         public async Task A_BusinessView_settings_change_reaches_the_clients_subscribed_to_it()
         {
             Assert.True(_service.Started);
-            var token = SignInToBusinessView();
+            var token = _service.SignIn();
             using (var client = await SignalRClient.Connect(_address, "authenticationToken=" + token, nameof(SignalRHubSt)))
             using (var http = _service.Client(token))
             {
@@ -56,31 +55,6 @@ namespace Tallarel.nVision.Web.Tests.SignalR
         {
             Assert.True(_service.Started);
             await Assert.ThrowsAnyAsync<WebSocketException>(() => SignalRClient.Connect(_address, "authenticationToken=no-such-session", nameof(SignalRHubSt)));
-        }
-
-        /// <summary>
-        /// Signs "admin" in at BusinessView, which admits users with access to SmartTime; with the
-        /// Helpdesk off nothing copies nVision's users into the service, so the row is written here.
-        /// </summary>
-        private string SignInToBusinessView()
-        {
-            using (var connection = new NpgsqlConnection(_service.ConnectionString))
-            {
-                connection.Open();
-                new NpgsqlCommand(@"
-                    insert into interoperability.""Users"" (""Id"", ""UserName"", ""HasAccessToSecurityDashboard"", ""UserRoleSd"", ""UserRoleHd"", ""UserRoleBv"",
-                        ""Deleted"", ""Activated"", ""Enabled"", ""IsImportedFromActiveDirectory"", ""Merged"", ""ChatPermission"", ""AccessDeniedToOthersUsers"", ""HasAccessToSmartTime"")
-                    values (1, 'admin', false, 0, 2, 1, false, true, true, false, false, 0, false, true)
-                    on conflict (""Id"") do update set ""HasAccessToSmartTime"" = true, ""UserRoleBv"" = 1", connection).ExecuteNonQuery();
-            }
-
-            using (var http = _service.Client())
-            {
-                var body = new JObject { ["login"] = "admin", ["password"] = "secret", ["domain"] = "local" }.ToString();
-                var response = http.PostAsync("st/authentications", new StringContent(body, Encoding.UTF8, "application/json")).Result;
-                Assert.Equal(HttpStatusCode.Created, response.StatusCode);
-                return (string)JObject.Parse(response.Content.ReadAsStringAsync().Result)["token"];
-            }
         }
     }
 }
