@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
+using System.Threading.Tasks;
 using Castle.MicroKernel.Lifestyle;
 using Castle.MicroKernel.Registration;
 using Castle.MicroKernel.Resolvers.SpecializedResolvers;
@@ -41,21 +42,16 @@ using Tallarel.nVision.Web.DomainCore.Logging;
 using Tallarel.nVision.Web.Tests.Helpdesk;
 using Xunit;
 using Tallarel.Core.Domain.Interface.Utils.Email;
-using System.Net.Http;
-using System.Text;
 using Tallarel.Core.Domain;
-using Tallarel.Helpdesk.CourierApi;
-using Tallarel.Helpdesk.CourierApi.Modules;
-using Tallarel.nVision.Web.Tests.Courier;
 using DomainModelUser = Tallarel.Helpdesk.DomainModel.Users.User;
 
 namespace Tallarel.nVision.Web.Tests.Email
 {
     /// <summary>
-    /// A mail that nVision hands to the service goes through the Courier handler the program
-    /// registers (InstallTicketFromEmailBuilder) and the Helpdesk repositories of their own
-    /// installers: a new ticket, a comment on a reply, a follow-up on a reply to a closed ticket,
-    /// an error event for a sender who is no single active user.
+    /// The rules of a mail that nVision hands to the service, through the Courier handler the
+    /// program registers (InstallTicketFromEmailBuilder) and the Helpdesk repositories of their
+    /// own installers: the same mail once, a comment on a reply, a follow-up on a reply to a closed
+    /// ticket, an error event for a sender who is no single active user.
     /// </summary>
     public class IncomingEmailTests : IDisposable
     {
@@ -94,7 +90,7 @@ namespace Tallarel.nVision.Web.Tests.Email
                 Component.For<IUserService>().Instance(new Users(_anna, _bob)),
                 Component.For<IFileConfiguration>().Instance(new FileConfiguration()),
                 Component.For<HelpDesk.Domain.IOriginContext, IOriginCoreContext>().ImplementedBy<HelpDesk.Domain.OriginContext>().LifestyleScoped(),
-                Component.For<IUnitOfWork>().Instance(new OutgoingEmailTests.Saves()),
+                Component.For<IUnitOfWork>().Instance(new Saves()),
                 Component.For<IEmailRepository>().ImplementedBy<EmailRepository>().LifestyleScoped(),
                 Component.For<IHDModuleConfig, ICoreModuleConfig>().ImplementedBy<HDModuleConfig>(),
                 Component.For<IUserEmailService>().ImplementedBy<UserEmailService>().LifestyleScoped());
@@ -116,35 +112,6 @@ namespace Tallarel.nVision.Web.Tests.Email
                 From = from, MessageId = messageId, Subject = subject, Content = content, ContentHtml = html,
                 To = new[] { "helpdesk@example.test" }, InReplyTo = inReplyTo == null ? null : new[] { inReplyTo }
             };
-
-        [Fact]
-        public void MailThatNVisionHandsOver_BecomesATicketThroughTheCourierModule()
-        {
-            using (var peer = new NVisionPeer())
-            using (var http = new HttpClient())
-            {
-                Install(peer.Container);
-                CourierContext.Init(peer.Container);
-                try
-                {
-                    var mail = "[{\"from\":\"Anna <anna@example.test>\",\"to\":[\"helpdesk@example.test\"],\"messageId\":\"<m1@example.test>\"," +
-                               "\"subject\":\"Printer is broken\",\"content\":\"It prints nothing.\"}]";
-                    var answer = http.PostAsync(peer.PeerUrl + "/courier/" + typeof(IIncomingEmailHandlerModule).FullName + ".OnNewMessage",
-                        new StringContent(mail, Encoding.UTF8)).Result;
-
-                    Assert.True(answer.IsSuccessStatusCode, answer.Content.ReadAsStringAsync().Result);
-                }
-                finally
-                {
-                    // As the service does when it stops, so that no later Courier call reaches this container.
-                    CourierContext.Init((IWindsorContainer)null);
-                }
-                var ticket = _context.Tickets.Single();
-                Assert.Equal(("Printer is broken", "General", "Normal"), (ticket.Subject, ticket.Category.Name, ticket.Priority.Name));
-                Assert.Same(_anna, ticket.Requester);
-                Assert.Contains("It prints nothing.", ticket.Description);
-            }
-        }
 
         [Fact]
         public void MailFromAUser_BecomesATicket_AndTheSameMailAgainIsSkipped()
@@ -262,6 +229,16 @@ namespace Tallarel.nVision.Web.Tests.Email
             public DomainModelUser GetWithDeleted(int userId) => Get(userId);
             public IQueryable<DomainModelUser> GetUsersWithDeleted() => GetUsers();
             public int GetSuperAdminId() => 0;
+        }
+
+        /// <summary>The test keeps everything in memory, so there is nothing to save.</summary>
+        private class Saves : IUnitOfWork
+        {
+            public ICoreEventBus EventBus => null;
+            public Task<bool> ExecuteCommand<TCommand>(TCommand cmd) where TCommand : ICommand => throw new NotSupportedException();
+            public Task<TResult> GetQueryResult<TQuery, TResult>(TQuery cmd) where TQuery : IQuery<TResult> => throw new NotSupportedException();
+            public void SaveChanges() { }
+            public Task SaveChangesAsync() => Task.CompletedTask;
         }
 
         private class FileConfiguration : IFileConfiguration

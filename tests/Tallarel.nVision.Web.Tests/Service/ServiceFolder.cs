@@ -158,6 +158,11 @@ namespace Tallarel.nVision.Web.Tests.Service
 
         public bool Start()
         {
+            // Mono's System.Web, asked for its HTML encoder in an AppDomain that is not the
+            // process's first (the e-mail templates encode through HttpUtility), reads it from the
+            // web configuration and puts that in place of the exe's configuration, so the
+            // service's settings would be gone; the encoder set here needs no configuration.
+            System.Web.Util.HttpEncoder.Current = new System.Web.Util.HttpEncoder();
             _service = new nVisionWebService();
             return _service.Start(this);
         }
