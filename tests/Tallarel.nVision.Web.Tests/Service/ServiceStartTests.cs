@@ -22,6 +22,7 @@ namespace Tallarel.nVision.Web.Tests.Service
                 Assert.Equal(4L, service.Scalar(
                     "select count(*) from information_schema.tables where table_name = '__MigrationHistory' " +
                     "and table_schema in ('interoperability', 'helpdesk', 'businessview', 'securitydashboard')"));
+                Assert.Equal("Normal", service.Scalar("select \"Name\" from helpdesk.\"Priorities\" where \"Default\""));
 
                 Assert.Null(service.SignIn("admin", "wrong"));
                 var token = service.SignIn();
