@@ -99,6 +99,10 @@ namespace Tallarel.nVision.Web.HttpHost.HttpReverseProxy
         {
             foreach (var header in context.Request.Headers)
             {
+                // The target's Host is set with the request; Mono's client would send the caller's
+                // Host beside it in one header, which the target refuses.
+                if (string.Equals(header.Key, "Host", System.StringComparison.OrdinalIgnoreCase))
+                    continue;
                 requestMessage.Headers.TryAddWithoutValidation(header.Key, header.Value);
             }
         }

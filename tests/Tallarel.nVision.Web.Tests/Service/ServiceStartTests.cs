@@ -37,6 +37,8 @@ namespace Tallarel.nVision.Web.Tests.Service
                     }
 
                     Assert.Contains("\"userName\":\"admin\"", admin.GetStringAsync("users/me").Result);
+                    // The reverse proxy hands /nVision/... to the nVisionDotNet Web API, which knows the same session.
+                    Assert.Equal(HttpStatusCode.OK, admin.GetAsync(new Uri(new Uri(service.ApiAddress), "/nVision/api/users/me")).Result.StatusCode);
                 }
 
                 Assert.True(service.Stop());
