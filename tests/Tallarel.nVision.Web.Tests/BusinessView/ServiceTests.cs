@@ -20,7 +20,7 @@ namespace Tallarel.nVision.Web.Tests.BusinessView
     [Collection("service")]
     public class ServiceTests
     {
-        private const int Worker = 1302, Player = 1303, Group = 1310;
+        private const int Worker = 1302, Player = 1303, Chatter = 1304, Group = 1310;
         private static readonly DateTime Today = DateTime.UtcNow.Date;
         private readonly StartedService _service;
 
@@ -30,7 +30,8 @@ namespace Tallarel.nVision.Web.Tests.BusinessView
             Sql($@"insert into interoperability.""Users"" (""Id"", ""UserName"", ""FullName"", ""Email"", ""UserRoleHd"", ""UserRoleBv"", ""Deleted"", ""Activated"",
                     ""Enabled"", ""IsImportedFromActiveDirectory"", ""Merged"", ""ChatPermission"", ""AccessDeniedToOthersUsers"", ""HasAccessToSmartTime"")
                 values ({Worker}, 'walter', 'Walter Worker', null, 0, 0, false, true, true, false, false, 0, false, true),
-                    ({Player}, 'olga', 'Olga Player', null, 0, 0, false, true, true, false, false, 0, false, true)
+                    ({Player}, 'olga', 'Olga Player', null, 0, 0, false, true, true, false, false, 0, false, true),
+                    ({Chatter}, 'chris', 'Chris Chatter', null, 0, 0, false, true, true, false, false, 0, false, true)
                 on conflict do nothing;
                 insert into interoperability.""UserGroups"" values ({Group}, 'Sales', null, false, false, false, null) on conflict do nothing;
                 insert into interoperability.""UserUserGroups"" values ({Worker}, {Group}) on conflict do nothing;
@@ -44,11 +45,14 @@ namespace Tallarel.nVision.Web.Tests.BusinessView
             Assert.Equal(HttpStatusCode.Unauthorized, Send(HttpMethod.Get, "settings", token: "no-such-session").Status);
             Assert.Equal(HttpStatusCode.Unauthorized, Send(HttpMethod.Post, "authentications", new { login = "admin", password = "wrong", domain = "local" }, null).Status);
             Assert.Equal(HttpStatusCode.Forbidden, Send(HttpMethod.Post, "authentications", new { login = "eve", password = "secret", domain = "local" }, null).Status);
+            Assert.Equal(HttpStatusCode.Created, Send(HttpMethod.Post, "frontend-logger", new { jsonLog = new { message = "before sign-in" } }, null).Status);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "frontend-logger", new { jsonLog = (object)null }, null).Status);
 
             var me = Send(HttpMethod.Get, "users/me");
             Assert.Equal(HttpStatusCode.OK, me.Status);
             Assert.Equal("admin", (string)me.Body["userName"]);
             Assert.Equal("Admin", (string)me.Body["userRole"]);
+            Assert.Contains(Send(HttpMethod.Get, "contacts?limit=100").Body["items"], c => (string)c["userName"] == "walter");
         }
 
         [Fact]
@@ -105,8 +109,11 @@ namespace Tallarel.nVision.Web.Tests.BusinessView
             var summary = Send(HttpMethod.Get, $"users/{Worker}/productivity/summary?{range}").Body;
             Assert.Equal(480, (int)summary["productiveTime"]);
             Assert.Equal(120, (int)summary["neutralTime"]);
+            var day = Send(HttpMethod.Get, $"users/{Worker}/productivity/timeline/period?{range}").Body.Single(d => (DateTime)d["startOfUnit"] == Today);
+            Assert.Equal(600, (int)day["activityTime"]);
             Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "applications/999999").Status);
             Assert.Equal(0, (int)Courier("GetActivitiesProcessingStatus")["websiteAcitivityRecordsUnprocessedCount"]);
+            Assert.Equal(0, (int)Send(HttpMethod.Get, "diagnostics/raw-activities/processing-status").Body["websiteActivityRecordsUnprocessedCount"]);
         }
 
         [Fact]
@@ -118,6 +125,29 @@ namespace Tallarel.nVision.Web.Tests.BusinessView
             Assert.Equal(HttpStatusCode.OK, summary.Status);
             Assert.NotNull(summary.Body["productivityIndex"]);
             Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "user-groups/999999").Status);
+        }
+
+        /// <summary>
+        /// An exception a group's supervisor sets on an application reaches the group's members
+        /// only; the same application twice and an unknown kind are refused; deleting ends it.
+        /// </summary>
+        [Fact]
+        public void ActivityExceptions_AGroupsExceptionReachesItsMembers_RefusedTwice_Deleted()
+        {
+            Courier("AddNewRawApplicationActivity", Chatter, Today.AddHours(14), 60, "chat", "chat.exe", "Chat", "Tallarel", "Chat", null, false);
+            Wait(() => Count(@"select count(*) from businessview.""Applications"" where ""OriginalFileName"" = 'chat.exe'") == 1);
+            var chat = Count(@"select ""Id"" from businessview.""Applications"" where ""OriginalFileName"" = 'chat.exe'");
+            bool HasException(int user) => Send(HttpMethod.Get, $"users/{user}/exceptions").Body["items"].Any(e => (int)e["application"]["id"] == chat);
+
+            var added = Send(HttpMethod.Post, $"user-groups/{Group}/exceptions", new { id = chat, applicationType = "Application" });
+            Assert.Equal(HttpStatusCode.Created, added.Status);
+            Assert.True(HasException(Worker));
+            Assert.False(HasException(Player));
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, $"user-groups/{Group}/exceptions", new { id = chat, applicationType = "Application" }).Status);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, $"user-groups/{Group}/exceptions", new { id = chat, applicationType = 7 }).Status);
+
+            Assert.Equal(HttpStatusCode.NoContent, Send(HttpMethod.Delete, $"user-groups/{Group}/exceptions/{added.Body["id"]}").Status);
+            Assert.False(HasException(Worker));
         }
 
         [Fact]
