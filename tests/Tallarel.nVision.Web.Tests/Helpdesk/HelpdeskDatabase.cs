@@ -72,6 +72,8 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             Execute(_builder.ConnectionString, @"CREATE OR REPLACE FUNCTION helpdesk.""NormalizeText""(input text) RETURNS text AS
                 $BODY$ BEGIN RETURN lower(regexp_replace(translate(input, 'ąćęłńóśżźĄĆĘŁŃÓŚŻŹ'::text, 'acelnoszzACELNOSZZ'::text), '<.*?>'::text, ''::text, 'g'::text)); END; $BODY$
                 LANGUAGE plpgsql IMMUTABLE");
+            // The collation text sorts take without a request culture, as the initial script creates it.
+            Execute(_builder.ConnectionString, @"CREATE COLLATION IF NOT EXISTS helpdesk.""En"" (LOCALE = 'English_United States')");
 
             using (var context = Open())
             {
@@ -138,8 +140,9 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                     Component.For<UrlGenerator>().LifestyleScoped());
                 foreach (var instance in instances)
                     container.Register(Component.For(instance.GetType().GetInterfaces()).Instance(instance));
-                foreach (var unused in new[] { typeof(IEventBus), typeof(Tallarel.Core.Domain.IUnitOfWork), typeof(IUserRemoteModule), typeof(IDeviceRepository), typeof(ITicketVisibilityLimitationFilterBuilder) })
-                    container.Register(Component.For(unused).Instance(new ProxyGenerator().CreateInterfaceProxyWithoutTarget(unused, new Unused())));
+                foreach (var unused in new[] { typeof(IEventBus), typeof(Tallarel.Core.Domain.IUnitOfWork), typeof(IUserRemoteModule), typeof(IDeviceRepository), typeof(ITicketVisibilityLimitationFilterBuilder), typeof(Tallarel.Helpdesk.Files.IFileRepository) })
+                    if (!container.Kernel.HasComponent(unused))
+                        container.Register(Component.For(unused).Instance(new ProxyGenerator().CreateInterfaceProxyWithoutTarget(unused, new Unused())));
                 container.Install(new Tallarel.Helpdesk.Search.CastleWindsor.Installer(),
                     new Tallarel.Helpdesk.Tickets.CastleWindsor.Installer(),
                     new Tallarel.Helpdesk.Chat.CastleWindsor.Installer(true),
@@ -147,6 +150,9 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                     new Tallarel.Helpdesk.Notifications.CastleWindsor.Installer(),
                     new Tallarel.Helpdesk.CustomFiltering.CastleWindsor.BaseInstaller(),
                     new Tallarel.Helpdesk.GeneralNotifications.CastleWindsor.Installer());
+                // The application services, as ContainerFactory registers them.
+                container.Register(Classes.FromAssembly(typeof(Tallarel.Helpdesk.Application.Chat.MessageApplicationService).Assembly)
+                    .InNamespace("Tallarel.Helpdesk.Application", true).WithService.DefaultInterfaces().LifestyleScoped());
                 using (container.BeginScope())
                 {
                     var result = job(container.Resolve<TService>());
