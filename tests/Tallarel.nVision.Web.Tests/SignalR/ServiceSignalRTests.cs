@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Tallarel.BusinessView.SignalR;
+using Tallarel.Helpdesk.SignalR;
 using Tallarel.nVision.Web.Tests.Service;
 using Xunit;
 
@@ -51,10 +52,51 @@ namespace Tallarel.nVision.Web.Tests.SignalR
         }
 
         [Fact]
+        public async Task A_change_of_a_users_ticket_reaches_that_user_subscribed_as_an_end_user()
+        {
+            Assert.True(_service.Started);
+            using (var agent = _service.Client(_service.SignIn()))
+            {
+                using (var requester = await SignalRClient.Connect(_address, "authenticationToken=" + _service.SignIn("eve"), nameof(SignalRHub)))
+                {
+                    var ticketId = await AddTicket(agent, "eve");
+                    await requester.Invoke(nameof(SignalRHub), nameof(SignalRHub.Subscribe), "TicketUpdated" + ticketId);
+
+                    var update = new JObject { ["ids"] = new JArray(ticketId), ["status"] = "Open" }.ToString();
+                    var response = await agent.PutAsync("tickets", new StringContent(update, Encoding.UTF8, "application/json"));
+                    Assert.Equal(HttpStatusCode.NoContent, response.StatusCode);
+
+                    // The Helpdesk's handlers run on the event bus's own threads, which wait up to 10 s.
+                    var call = (await requester.Receive(30000))["M"][0];
+                    Assert.Equal("handleEvent", (string)call["M"]);
+                    var signalREvent = JObject.Parse((string)call["A"][0]);
+                    // Sent to the end users' copy of the ticket's group, which the hub joined for her role.
+                    Assert.Equal("TicketUpdated", (string)signalREvent["EventType"]);
+                    Assert.Equal(ticketId, (string)signalREvent["TicketId"]);
+                    Assert.Equal("StatusChanged", (string)signalREvent["Events"][0]["Type"]);
+                }
+            }
+        }
+
+        [Fact]
         public async Task A_connection_without_a_session_is_refused()
         {
             Assert.True(_service.Started);
             await Assert.ThrowsAnyAsync<WebSocketException>(() => SignalRClient.Connect(_address, "authenticationToken=no-such-session", nameof(SignalRHubSt)));
+        }
+
+        /// <summary>A ticket in the default category, opened by the agent for the requester.</summary>
+        private async Task<string> AddTicket(HttpClient agent, string requester)
+        {
+            var ticket = new JObject
+            {
+                ["subject"] = "Printer", ["description"] = "It prints nothing.",
+                ["categoryId"] = (string)_service.Scalar("select \"Id\"::text from helpdesk.\"Categories\" where \"Default\""),
+                ["requesterId"] = Convert.ToInt32(_service.Scalar($"select \"Id\" from interoperability.\"Users\" where \"UserName\" = '{requester}'"))
+            };
+            var response = await agent.PostAsync("tickets", new StringContent(ticket.ToString(), Encoding.UTF8, "application/json"));
+            Assert.Equal(HttpStatusCode.Created, response.StatusCode);
+            return (string)JObject.Parse(await response.Content.ReadAsStringAsync())["id"];
         }
     }
 }
