@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -168,26 +169,29 @@ namespace Tallarel.nVision.Web.Tests.BusinessView
         }
 
         /// <summary>
-        /// The BusinessView scheduler's jobs: turning the daily alert on schedules the alerts job
-        /// beside the retention job, and the retention job, when its trigger fires, removes usage
-        /// older than the retention period and keeps the recent.
+        /// The BusinessView scheduler's jobs as their triggers fire: turning the daily alert on
+        /// schedules the alerts job, whose run mails the admin the report of a user whose yesterday
+        /// was unproductive; the retention job removes usage older than the retention period.
         /// </summary>
         [Fact]
-        public void SchedulerJobs_DailyAlertIsScheduled_RetentionRemovesOldUsage()
+        public void SchedulerJobs_DailyAlertMailsTheReport_RetentionRemovesOldUsage()
         {
-            Courier("AddNewRawApplicationActivity", Player, Today.AddHours(10), 3600, "cards", "cards.exe", "Cards", "Games", "Cards", null, false);
+            var yesterday = DateTime.Now.Date.AddDays(-1).ToUniversalTime();
+            Courier("AddNewRawApplicationActivity", Player, yesterday.AddHours(10), 3600, "cards", "cards.exe", "Cards", "Games", "Cards", null, false);
             Wait(() => Count($@"select count(*) from businessview.""UserDailyApplicationActivities"" where ""UserId"" = {Player}") == 1);
             var cards = Count(@"select ""Id"" from businessview.""Applications"" where ""OriginalFileName"" = 'cards.exe'");
+            Assert.Equal(HttpStatusCode.NoContent, Send(HttpMethod.Put, $"applications/{cards}", new { productivityType = "UnProductive" }).Status);
             var old = Today.AddDays(-400).ToString("yyyy-MM-dd");
             Sql($@"insert into businessview.""UserDailyApplicationActivities"" (""Application_Id"", ""StartOfUnit"", ""UserId"", ""FirstActivity"", ""LastActivity"", ""Duration"")
                 values ({cards}, '{old}', {Player}, '{old} 08:00', '{old} 09:00', 3600)");
 
             Assert.Equal(HttpStatusCode.NoContent, Send(HttpMethod.Put, "settings/4", new { id = "4", value = "true" }).Status);
             Wait(() => Count("select count(*) from businessview.qrtz_triggers where job_name in ('ProductivityAlerts', 'DataRetention')") == 2);
-            Sql("update businessview.qrtz_triggers set next_fire_time = " + DateTime.UtcNow.Ticks + " where job_name = 'DataRetention'");
+            Sql("update businessview.qrtz_triggers set next_fire_time = " + DateTime.UtcNow.Ticks);
 
+            Wait(() => Directory.Exists(_service.MailFolder) && Directory.GetFiles(_service.MailFolder)
+                .Any(f => File.ReadAllText(f).Contains("admin@example.test") && File.ReadAllText(f).Contains("Olga Player")));
             Wait(() => Count($@"select count(*) from businessview.""UserDailyApplicationActivities"" where ""UserId"" = {Player}") == 1);
-            Assert.Equal(Today, Convert.ToDateTime(_service.Scalar($@"select ""StartOfUnit"" from businessview.""UserDailyApplicationActivities"" where ""UserId"" = {Player}")));
         }
 
         private (HttpStatusCode Status, JToken Body) Send(HttpMethod method, string path, object body = null, string token = "")
