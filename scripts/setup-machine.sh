@@ -36,6 +36,13 @@ PGUSER_NAME=${TALLAREL_DB_USER:-tallarel}
 PGPASS=${TALLAREL_DB_PASSWORD:-tallarel}
 as_postgres() { if [ "$(id -u)" = 0 ]; then su postgres -c "$1"; else sudo -u postgres sh -c "$1"; fi; }
 as_postgres "psql -tAc \"SELECT 1 FROM pg_roles WHERE rolname='$PGUSER_NAME'\" | grep -q 1 || psql -c \"CREATE ROLE $PGUSER_NAME LOGIN SUPERUSER PASSWORD '$PGPASS'\""
+# The tests start the service (four contexts, its schedulers and hosts, about 30 connections each
+# time) beside the other tests: more than PostgreSQL's default of 100 connections.
+if [ "$(as_postgres "psql -tAc 'SHOW max_connections'")" -lt 300 ]; then
+  as_postgres "psql -qc 'ALTER SYSTEM SET max_connections = 300'"
+  $SUDO pg_ctlcluster 15 main restart
+  for i in $(seq 30); do pg_isready -q -h localhost && break; sleep 1; done
+fi
 for db in nvision nvision_test; do
   as_postgres "psql -tAc \"SELECT 1 FROM pg_database WHERE datname='$db'\" | grep -q 1 || createdb -O $PGUSER_NAME $db"
 done
