@@ -30,11 +30,18 @@ namespace Tallarel.nVision.Web.Tests.Migrations
                 using (var context = new RdbmsDataContext(db, ConnectionOriginType.System))
                 {
                     Assert.Equal(9, context.Settings.Count());
-                    context.Applications.Add(new Application { FriendlyName = "Word", OriginalFileName = "winword.exe", ProductName = "Word", Company = "Office Inc.", Category = new Category { Name = "Office" } });
+                    var office = new Category { Name = "Office" };
+                    context.Applications.Add(new Application { FriendlyName = "Word", OriginalFileName = "winword.exe", ProductName = "Word", Company = "Office Inc.", Category = office });
+                    context.Applications.Add(new Application { FriendlyName = "Excel", OriginalFileName = "excel.exe", ProductName = "Excel", Company = "Office Inc.", Category = office });
                     context.SaveChanges();
                 }
                 using (var context = new RdbmsDataContext(db, ConnectionOriginType.System))
+                {
                     Assert.Equal("Office", context.Applications.Include(a => a.Category).Single(a => a.OriginalFileName == "winword.exe").Category.Name);
+                    // A GroupBy taking each group's first row (APPLY in the command tree).
+                    Assert.Equal(new[] { "Excel" }, context.Applications.Where(a => a.Company == "Office Inc.").GroupBy(a => a.Category.Name)
+                        .Select(g => g.OrderBy(a => a.FriendlyName).FirstOrDefault().FriendlyName).ToArray());
+                }
             }
         }
     }
