@@ -1,0 +1,162 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+using Tallarel.nVision.Web.Tests.Service;
+using Xunit;
+
+namespace Tallarel.nVision.Web.Tests.Helpdesk
+{
+    /// <summary>
+    /// The Helpdesk's Courier modules as nVision calls them on the started service, each checked by
+    /// its answer or by what it leaves in the database.
+    /// </summary>
+    [Collection("service")]
+    public class CourierModuleTests
+    {
+        private const string Modules = "Tallarel.Helpdesk.CourierApi.Modules.";
+        private readonly StartedService _service;
+
+        public CourierModuleTests(StartedService service)
+        {
+            _service = service;
+        }
+
+        [Fact]
+        public void AnyPublishedArticleExist_IsTrueOnceAnArticleIsPublished()
+        {
+            Assert.True(_service.Started);
+            Assert.Equal(0L, _service.Scalar("select count(*) from helpdesk.\"Articles\" where \"Status\" = 1"));
+            Assert.False((bool)Call("IArticleModule.AnyPublishedArticleExist"));
+
+            using (var admin = _service.Client(_service.SignIn()))
+            {
+                var article = new JObject
+                {
+                    ["title"] = "Restart the printer", ["content"] = "<p>Switch it off and on.</p>", ["status"] = 1,
+                    ["categoryId"] = DefaultCategory()
+                };
+                Assert.Equal(HttpStatusCode.Created, Post(admin, "articles", article).StatusCode);
+            }
+
+            Assert.True((bool)Call("IArticleModule.AnyPublishedArticleExist"));
+        }
+
+        [Fact]
+        public void NotifySettingsChanged_IsAnswered()
+        {
+            Assert.True(_service.Started);
+
+            Assert.Equal(JTokenType.Null, Call("ISettingsModule.NotifySettingsChanged").Type);
+        }
+
+        [Fact]
+        public void UnreadCommentNotificationOfTheRequester_IsListedUntilMarkedAsRead()
+        {
+            Assert.True(_service.Started);
+            var ticket = AddTicket("Monitor flickers", "Since Monday.");
+            using (var admin = _service.Client(_service.SignIn()))
+            {
+                var comment = new JObject { ["content"] = "<p>Cable replaced</p>", ["isInternal"] = false };
+                Assert.Equal(HttpStatusCode.Created, Post(admin, $"tickets/{ticket}/events", comment).StatusCode);
+            }
+
+            var displayId = Convert.ToInt32(_service.Scalar($"select \"DisplayId\" from helpdesk.\"Tickets\" where \"Id\" = '{ticket}'"));
+            JToken unread = null;
+            for (var i = 0; i < 30 && unread == null; i++)
+            {
+                Thread.Sleep(i == 0 ? 0 : 1000);
+                unread = Call("ITicketModule.GetUnreadTicketCommentNotificationForUser", 2).SingleOrDefault(n => (int)G(n, "ticketDisplayId") == displayId);
+            }
+
+            Assert.NotNull(unread);
+            Assert.Equal("Monitor flickers", (string)G(unread, "ticketSubject"));
+            Assert.Equal(2, (int)G(unread, "requesterId"));
+
+            foreach (var id in G(unread, "ticketNotificationIds"))
+            {
+                Call("ITicketModule.MarkTicketCommentNotificationAsRead", 2, (string)id);
+            }
+
+            Assert.DoesNotContain(((JArray)Call("ITicketModule.GetUnreadTicketCommentNotificationForUser", 2)),
+                n => (int)G(n, "ticketDisplayId") == displayId);
+        }
+
+        /// <summary>
+        /// A user that nVision changes, and that the nVisionDotNet Web API has already taken into the
+        /// users of the Interoperability schema (here a copy of eve's row), is changed in the Helpdesk's
+        /// users when nVision tells of the change, and marked deleted when it tells of the deletion.
+        /// </summary>
+        [Fact]
+        public void NotifyUserChangedAndDeleted_UpdateAndRemoveTheHelpdeskUser()
+        {
+            Assert.True(_service.Started);
+            _service.Scalar("create temp table zoe as select * from interoperability.\"Users\" where \"Id\" = 2; " +
+                "update zoe set \"Id\" = 3, \"UserName\" = 'zoe', \"FullName\" = 'Zoe', \"Email\" = 'zoe@example.test'; " +
+                "insert into interoperability.\"Users\" select * from zoe; select 1");
+            var original = File.ReadAllText(_service.DataFile);
+            try
+            {
+                var data = JObject.Parse(original);
+                var users = (JArray)data["courier"]["IUserRemoteModule.GetUsers"];
+                var zoe = (JObject)users[0].DeepClone();
+                zoe["id"] = 3;
+                zoe["userName"] = "zoe";
+                zoe["fullName"] = "Zoe Zimmer";
+                zoe["email"] = "zoe@example.test";
+                users.Add(zoe);
+                File.WriteAllText(_service.DataFile, data.ToString());
+
+                Call("IUserChangeNotificationsModule.NotifyUserChanged", 3);
+                Assert.Equal("Zoe Zimmer", _service.Scalar("select \"FullName\" from interoperability.\"Users\" where \"Id\" = 3 and not \"Deleted\""));
+
+                Call("IUserChangeNotificationsModule.NotifyUserDeleted", 3);
+                Assert.Equal(true, _service.Scalar("select \"Deleted\" from interoperability.\"Users\" where \"Id\" = 3"));
+            }
+            finally
+            {
+                File.WriteAllText(_service.DataFile, original);
+            }
+        }
+
+        /// <summary>Calls the Helpdesk's Courier module method as nVision does; its answer.</summary>
+        private JToken Call(string method, params object[] parameters)
+        {
+            using (var http = new HttpClient())
+            {
+                var answer = http.PostAsync(_service.NVisionAddress + "courier/" + Modules + method,
+                    new StringContent(new JArray(parameters).ToString(), Encoding.UTF8)).Result;
+                var content = answer.Content.ReadAsStringAsync().Result;
+                Assert.True(answer.IsSuccessStatusCode, content);
+                // The stand-in writes a plain answer as its text: "" for none, "True"/"False" for a bool.
+                return content == "" ? JValue.CreateNull() : bool.TryParse(content, out var flag) ? new JValue(flag) : JToken.Parse(content);
+            }
+        }
+
+        /// <summary>A ticket of eve in the default category, opened by the admin through REST; its id.</summary>
+        private string AddTicket(string subject, string description)
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            {
+                var response = Post(admin, "tickets", new JObject
+                {
+                    ["subject"] = subject, ["description"] = description, ["categoryId"] = DefaultCategory(), ["requesterId"] = 2
+                });
+                Assert.Equal(HttpStatusCode.Created, response.StatusCode);
+                return (string)JObject.Parse(response.Content.ReadAsStringAsync().Result)["id"];
+            }
+        }
+
+        private string DefaultCategory() => (string)_service.Scalar("select \"Id\"::text from helpdesk.\"Categories\" where \"Default\"");
+
+        /// <summary>The value of the name in the object, whatever the case of the name; null if none.</summary>
+        private static JToken G(JToken token, string name) => (token as JObject)?.GetValue(name, StringComparison.OrdinalIgnoreCase);
+
+        private static HttpResponseMessage Post(HttpClient client, string route, JObject body) =>
+            client.PostAsync(route, new StringContent(body.ToString(), Encoding.UTF8, "application/json")).Result;
+    }
+}
