@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Tallarel.Helpdesk.Automations;
 using Tallarel.Helpdesk.Automations.Base;
+using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders;
 using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Description;
+using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Status;
 using Tallarel.Helpdesk.Automations.Tickets.TicketActions;
 using Tallarel.Helpdesk.Automations.Tickets.TicketActions.Exceptions;
 using Tallarel.Helpdesk.Automations.Tickets.TicketActions.TargetConverters;
@@ -19,8 +21,12 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
     /// An automation picks its tickets by its conditions, runs its actions with the e-mail last,
     /// and is refused by a closed ticket.
     /// </summary>
-    public class AutomationRunTests
+    public class AutomationRunTests : IClassFixture<HelpdeskDatabase>
     {
+        private readonly HelpdeskDatabase _database;
+
+        public AutomationRunTests(HelpdeskDatabase database) => _database = database;
+
         private static Ticket Ticket(string description) => new Ticket(null, null, "subject", description, null, null);
 
         /// <summary>
@@ -56,6 +62,32 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
 
             automation.Quantifier = Quantifier.Any;
             Assert.Equal(new[] { printer, mail }, provider.GetFilteredTargets(automation, tickets).ToArray());
+        }
+
+        [Fact]
+        public void StoredStatusCondition_LoadedAsProxy_PicksTicketsByStatus()
+        {
+            using (var context = _database.Open())
+            {
+                context.Automations.Add(new Automation
+                {
+                    Subject = "status", Quantifier = Quantifier.All, AutomationTrigger = AutomationTrigger.AfterCreation,
+                    Conditions = new List<AutomationCondition> { new StatusChangedCondition(FullChangedWithIsOperator.Is, TicketStatus.New) }
+                });
+                context.SaveChanges();
+            }
+            using (var context = _database.Open())
+            {
+                var automation = context.Automations.Single(a => a.Subject == "status");
+                var ticket = context.Tickets.Single(t => t.Id == _database.Tickets.Printer.Id);
+                var provider = new AutomationTargetsProvider(new IFilterBuilder[] { new FromDescriptionConditionFilterBuilder(), new FromStatusChangedConditionFilterBuilder() });
+                Assert.NotEqual(typeof(StatusChangedCondition), automation.Conditions.Single().GetType());
+
+                Assert.Equal(new[] { ticket }, provider.GetFilteredTargets(automation, new[] { ticket }.AsQueryable()).ToArray());
+
+                ticket.Status = TicketStatus.Open;
+                Assert.Empty(provider.GetFilteredTargets(automation, new[] { ticket }.AsQueryable()));
+            }
         }
 
         [Fact]
