@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Entity.Core.Objects;
 using System.Linq;
 using System.Linq.Expressions;
 using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders;
@@ -42,10 +43,10 @@ namespace Tallarel.Helpdesk.Automations
         private Expression<Func<TTarget, bool>> ConditionToFilter<TTarget>(AutomationCondition condition)
         {
             var conditionType = condition.GetType();
-            // Builders are matched on the condition's base type, not its exact type, so each
-            // builder serves one family of condition subclasses.
+            // Builders are matched on the condition's entity type, looking through an Entity
+            // Framework proxy of a stored condition.
             var filterBuilder = _allFilterBuilders
-                .FirstOrDefault(builder => builder.ConditionType == conditionType.BaseType);
+                .FirstOrDefault(builder => builder.ConditionType == ObjectContext.GetObjectType(conditionType));
 
             // A condition with no matching builder fails the whole rule rather than being skipped.
             if (filterBuilder == null)

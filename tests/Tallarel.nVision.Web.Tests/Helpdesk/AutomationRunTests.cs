@@ -4,10 +4,13 @@ using Tallarel.Helpdesk.Automations;
 using Tallarel.Helpdesk.Automations.Base;
 using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders;
 using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Description;
+using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Category;
 using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Status;
+using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Subject;
 using Tallarel.Helpdesk.Automations.Tickets.TicketActions;
 using Tallarel.Helpdesk.Automations.Tickets.TicketActions.Exceptions;
 using Tallarel.Helpdesk.Automations.Tickets.TicketActions.TargetConverters;
+using Tallarel.Helpdesk.DomainModel;
 using Tallarel.Helpdesk.DomainModel.Automations;
 using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Actions;
 using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Conditions;
@@ -29,15 +32,6 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
 
         private static Ticket Ticket(string description) => new Ticket(null, null, "subject", description, null, null);
 
-        /// <summary>
-        /// Stored conditions come back as Entity Framework proxies, which the targets provider
-        /// looks through to the condition type.
-        /// </summary>
-        private class StoredDescriptionCondition : DescriptionCondition
-        {
-            public StoredDescriptionCondition(ContainsOperator @operator, string subject) : base(@operator, subject) { }
-        }
-
         [Fact]
         public void Targets_MatchDescriptionConditions_AllOfThemOrAnyOfThem()
         {
@@ -50,14 +44,14 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 Quantifier = Quantifier.All,
                 Conditions = new List<AutomationCondition>
                 {
-                    new StoredDescriptionCondition(ContainsOperator.ContainsAny, "printer, scanner"),
-                    new StoredDescriptionCondition(ContainsOperator.ContainsAll, "toner,floor"),
+                    new DescriptionCondition(ContainsOperator.ContainsAny, "printer, scanner"),
+                    new DescriptionCondition(ContainsOperator.ContainsAll, "toner,floor"),
                 }
             };
 
             Assert.Equal(new[] { printer }, provider.GetFilteredTargets(automation, tickets).ToArray());
 
-            automation.Conditions.Add(new StoredDescriptionCondition(ContainsOperator.ContainsAny, "mail"));
+            automation.Conditions.Add(new DescriptionCondition(ContainsOperator.ContainsAny, "mail"));
             Assert.Empty(provider.GetFilteredTargets(automation, tickets));
 
             automation.Quantifier = Quantifier.Any;
@@ -88,6 +82,22 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 ticket.Status = TicketStatus.Open;
                 Assert.Empty(provider.GetFilteredTargets(automation, new[] { ticket }.AsQueryable()));
             }
+        }
+
+        [Fact]
+        public void Targets_MatchSubjectAndCategoryConditions()
+        {
+            var hardware = new Category("Hardware");
+            var printer = new Ticket(null, null, "PRINTER jam", "d", hardware, null);
+            var mail = new Ticket(null, null, "Mail", "d", new Category("Other", isDefault: true), null);
+            var tickets = new[] { printer, mail }.AsQueryable();
+            var provider = new AutomationTargetsProvider(new IFilterBuilder[] { new FromSubjectConditionFilterBuilder(), new FromCategoryConditionFilterBuilder() });
+            Automation Rule(AutomationCondition condition) => new Automation { Quantifier = Quantifier.All, Conditions = new List<AutomationCondition> { condition } };
+
+            Assert.Equal(new[] { printer }, provider.GetFilteredTargets(Rule(new SubjectCondition(ContainsOperator.ContainsAny, "printer, scanner")), tickets).ToArray());
+            Assert.Equal(new[] { mail }, provider.GetFilteredTargets(Rule(new SubjectCondition(ContainsOperator.NotContainsAny, "printer, scanner")), tickets).ToArray());
+            Assert.Equal(new[] { printer }, provider.GetFilteredTargets(Rule(new CategoryCondition(DefaultOperatorIs.Is, hardware)), tickets).ToArray());
+            Assert.Equal(new[] { mail }, provider.GetFilteredTargets(Rule(new CategoryCondition(DefaultOperatorIs.IsDefault, null)), tickets).ToArray());
         }
 
         [Fact]
