@@ -5,6 +5,7 @@ using Tallarel.Helpdesk.Automations.Base;
 using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders;
 using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Description;
 using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Category;
+using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Priority;
 using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Status;
 using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Subject;
 using Tallarel.Helpdesk.Automations.Tickets.TicketActions;
@@ -85,19 +86,21 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         }
 
         [Fact]
-        public void Targets_MatchSubjectAndCategoryConditions()
+        public void Targets_MatchSubjectCategoryAndPriorityConditions()
         {
             var hardware = new Category("Hardware");
-            var printer = new Ticket(null, null, "PRINTER jam", "d", hardware, null);
-            var mail = new Ticket(null, null, "Mail", "d", new Category("Other", isDefault: true), null);
+            var urgent = new Priority { Order = 1 };
+            var printer = new Ticket(null, null, "PRINTER jam", "d", hardware, urgent);
+            var mail = new Ticket(null, null, "Mail", "d", new Category("Other", isDefault: true), new Priority { Order = 3 });
             var tickets = new[] { printer, mail }.AsQueryable();
-            var provider = new AutomationTargetsProvider(new IFilterBuilder[] { new FromSubjectConditionFilterBuilder(), new FromCategoryConditionFilterBuilder() });
+            var provider = new AutomationTargetsProvider(new IFilterBuilder[] { new FromSubjectConditionFilterBuilder(), new FromCategoryConditionFilterBuilder(), new FromPriorityConditionFilterBuilder() });
             Automation Rule(AutomationCondition condition) => new Automation { Quantifier = Quantifier.All, Conditions = new List<AutomationCondition> { condition } };
 
             Assert.Equal(new[] { printer }, provider.GetFilteredTargets(Rule(new SubjectCondition(ContainsOperator.ContainsAny, "printer, scanner")), tickets).ToArray());
             Assert.Equal(new[] { mail }, provider.GetFilteredTargets(Rule(new SubjectCondition(ContainsOperator.NotContainsAny, "printer, scanner")), tickets).ToArray());
             Assert.Equal(new[] { printer }, provider.GetFilteredTargets(Rule(new CategoryCondition(DefaultOperatorIs.Is, hardware)), tickets).ToArray());
             Assert.Equal(new[] { mail }, provider.GetFilteredTargets(Rule(new CategoryCondition(DefaultOperatorIs.IsDefault, null)), tickets).ToArray());
+            Assert.Equal(new[] { mail }, provider.GetFilteredTargets(Rule(new PriorityCondition(ComparisionOperator.IsLowerThan, new Priority { Order = 2 })), tickets).ToArray());
         }
 
         [Fact]
