@@ -2,10 +2,16 @@ using System.Collections.Generic;
 using System.Linq;
 using Tallarel.Helpdesk.Automations;
 using Tallarel.Helpdesk.Automations.Base;
+using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders;
 using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Description;
+using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Category;
+using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Priority;
+using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Status;
+using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Subject;
 using Tallarel.Helpdesk.Automations.Tickets.TicketActions;
 using Tallarel.Helpdesk.Automations.Tickets.TicketActions.Exceptions;
 using Tallarel.Helpdesk.Automations.Tickets.TicketActions.TargetConverters;
+using Tallarel.Helpdesk.DomainModel;
 using Tallarel.Helpdesk.DomainModel.Automations;
 using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Actions;
 using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Conditions;
@@ -19,18 +25,13 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
     /// An automation picks its tickets by its conditions, runs its actions with the e-mail last,
     /// and is refused by a closed ticket.
     /// </summary>
-    public class AutomationRunTests
+    public class AutomationRunTests : IClassFixture<HelpdeskDatabase>
     {
-        private static Ticket Ticket(string description) => new Ticket(null, null, "subject", description, null, null);
+        private readonly HelpdeskDatabase _database;
 
-        /// <summary>
-        /// Stored conditions come back as Entity Framework proxies, which the targets provider
-        /// looks through to the condition type.
-        /// </summary>
-        private class StoredDescriptionCondition : DescriptionCondition
-        {
-            public StoredDescriptionCondition(ContainsOperator @operator, string subject) : base(@operator, subject) { }
-        }
+        public AutomationRunTests(HelpdeskDatabase database) => _database = database;
+
+        private static Ticket Ticket(string description) => new Ticket(null, null, "subject", description, null, null);
 
         [Fact]
         public void Targets_MatchDescriptionConditions_AllOfThemOrAnyOfThem()
@@ -44,18 +45,62 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 Quantifier = Quantifier.All,
                 Conditions = new List<AutomationCondition>
                 {
-                    new StoredDescriptionCondition(ContainsOperator.ContainsAny, "printer, scanner"),
-                    new StoredDescriptionCondition(ContainsOperator.ContainsAll, "toner,floor"),
+                    new DescriptionCondition(ContainsOperator.ContainsAny, "printer, scanner"),
+                    new DescriptionCondition(ContainsOperator.ContainsAll, "toner,floor"),
                 }
             };
 
             Assert.Equal(new[] { printer }, provider.GetFilteredTargets(automation, tickets).ToArray());
 
-            automation.Conditions.Add(new StoredDescriptionCondition(ContainsOperator.ContainsAny, "mail"));
+            automation.Conditions.Add(new DescriptionCondition(ContainsOperator.ContainsAny, "mail"));
             Assert.Empty(provider.GetFilteredTargets(automation, tickets));
 
             automation.Quantifier = Quantifier.Any;
             Assert.Equal(new[] { printer, mail }, provider.GetFilteredTargets(automation, tickets).ToArray());
+        }
+
+        [Fact]
+        public void StoredStatusCondition_LoadedAsProxy_PicksTicketsByStatus()
+        {
+            using (var context = _database.Open())
+            {
+                context.Automations.Add(new Automation
+                {
+                    Subject = "status", Quantifier = Quantifier.All, AutomationTrigger = AutomationTrigger.AfterCreation,
+                    Conditions = new List<AutomationCondition> { new StatusChangedCondition(FullChangedWithIsOperator.Is, TicketStatus.New) }
+                });
+                context.SaveChanges();
+            }
+            using (var context = _database.Open())
+            {
+                var automation = context.Automations.Single(a => a.Subject == "status");
+                var ticket = context.Tickets.Single(t => t.Id == _database.Tickets.Printer.Id);
+                var provider = new AutomationTargetsProvider(new IFilterBuilder[] { new FromDescriptionConditionFilterBuilder(), new FromStatusChangedConditionFilterBuilder() });
+                Assert.NotEqual(typeof(StatusChangedCondition), automation.Conditions.Single().GetType());
+
+                Assert.Equal(new[] { ticket }, provider.GetFilteredTargets(automation, new[] { ticket }.AsQueryable()).ToArray());
+
+                ticket.Status = TicketStatus.Open;
+                Assert.Empty(provider.GetFilteredTargets(automation, new[] { ticket }.AsQueryable()));
+            }
+        }
+
+        [Fact]
+        public void Targets_MatchSubjectCategoryAndPriorityConditions()
+        {
+            var hardware = new Category("Hardware");
+            var urgent = new Priority { Order = 1 };
+            var printer = new Ticket(null, null, "PRINTER jam", "d", hardware, urgent);
+            var mail = new Ticket(null, null, "Mail", "d", new Category("Other", isDefault: true), new Priority { Order = 3 });
+            var tickets = new[] { printer, mail }.AsQueryable();
+            var provider = new AutomationTargetsProvider(new IFilterBuilder[] { new FromSubjectConditionFilterBuilder(), new FromCategoryConditionFilterBuilder(), new FromPriorityConditionFilterBuilder() });
+            Automation Rule(AutomationCondition condition) => new Automation { Quantifier = Quantifier.All, Conditions = new List<AutomationCondition> { condition } };
+
+            Assert.Equal(new[] { printer }, provider.GetFilteredTargets(Rule(new SubjectCondition(ContainsOperator.ContainsAny, "printer, scanner")), tickets).ToArray());
+            Assert.Equal(new[] { mail }, provider.GetFilteredTargets(Rule(new SubjectCondition(ContainsOperator.NotContainsAny, "printer, scanner")), tickets).ToArray());
+            Assert.Equal(new[] { printer }, provider.GetFilteredTargets(Rule(new CategoryCondition(DefaultOperatorIs.Is, hardware)), tickets).ToArray());
+            Assert.Equal(new[] { mail }, provider.GetFilteredTargets(Rule(new CategoryCondition(DefaultOperatorIs.IsDefault, null)), tickets).ToArray());
+            Assert.Equal(new[] { mail }, provider.GetFilteredTargets(Rule(new PriorityCondition(ComparisionOperator.IsLowerThan, new Priority { Order = 2 })), tickets).ToArray());
         }
 
         [Fact]
