@@ -15,6 +15,7 @@
 // message to the folder "<data file>.mail".
 using System.Collections.Concurrent;
 using System.Net.WebSockets;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using StreamJsonRpc;
 
@@ -59,7 +60,7 @@ public static class NVisionServer
                 try
                 {
                     var result = await peer.CallAsync(method, parameters, TimeSpan.FromSeconds(30));
-                    return Results.Content(result?.ToString() ?? "null", "application/json");
+                    return Results.Content(result?.ToString(Formatting.None) ?? "null", "application/json");
                 }
                 catch (Exception e)
                 {

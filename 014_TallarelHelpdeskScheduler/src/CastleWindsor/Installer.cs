@@ -26,8 +26,10 @@ namespace Tallarel.Helpdesk.Scheduler.CastleWindsor
                 Component.For<IDBSchedulerService>().ImplementedBy<DBSchedulerService>(),
                 Component.For<InMemorySchedulerService>());
 
+            // The cron runners are served as ICronExecutable, the one-off jobs as IExecutable.
             RegisterExecutablesAsJobs(container, container.Kernel
                 .GetHandlers(typeof(IExecutable))
+                .Concat(container.Kernel.GetHandlers(typeof(ICronExecutable)))
                 .Select(h => h.ComponentModel.Implementation)
                 .Distinct());
         }

@@ -54,6 +54,10 @@ namespace Tallarel.Helpdesk.DomainModel.Users
 
         public UserRoleHd UserRoleHd { get; set; }
 
+        public Core.Domain.Model.Users.BusinessView.UserRoleSt UserRoleBv { get; set; }
+
+        public bool AccessDeniedToOthersUsers { get; set; }
+
         public bool VncEnabled { get; set; }
 
         /// <summary>

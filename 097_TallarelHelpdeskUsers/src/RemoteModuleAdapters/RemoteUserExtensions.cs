@@ -25,6 +25,8 @@ namespace Tallarel.Helpdesk.Users.RemoteModuleAdapters
                 Activated = user.Activated,
                 ThumbnailPhotoHash = user.ThumbnailPhotoHash,
                 UserRoleHd = user.UserRoleHd,
+                UserRoleBv = user.UserRoleSt,
+                AccessDeniedToOthersUsers = user.AccessDeniedToOthersUsers,
                 IsImportedFromActiveDirectory = user.IsImportedFromActiveDirectory,
                 ChatPermission = user.ChatPermission,
                 IdSupervisor = user.IdSupervisor,

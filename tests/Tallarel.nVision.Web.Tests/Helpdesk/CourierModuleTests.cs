@@ -27,11 +27,11 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         }
 
         [Fact]
-        public void AnyPublishedArticleExist_IsTrueOnceAnArticleIsPublished()
+        public void AnyPublishedArticleExist_AnswersFromTheDatabase_TrueOnceAnArticleIsPublished()
         {
             Assert.True(_service.Started);
-            Assert.Equal(0L, _service.Scalar("select count(*) from helpdesk.\"Articles\" where \"Status\" = 1"));
-            Assert.False((bool)Call("IArticleModule.AnyPublishedArticleExist"));
+            var published = (long)_service.Scalar("select count(*) from helpdesk.\"Articles\" where \"Status\" = 1 and not \"Deleted\"");
+            Assert.Equal(published > 0, (bool)Call("IArticleModule.AnyPublishedArticleExist"));
 
             using (var admin = _service.Client(_service.SignIn()))
             {
@@ -52,6 +52,24 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             Assert.True(_service.Started);
 
             Assert.Equal(JTokenType.Null, Call("ISettingsModule.NotifySettingsChanged").Type);
+        }
+
+        /// <summary>The statistics nVision reads are what the statistics job counted when its trigger last fired.</summary>
+        [Fact]
+        public void GetStatisticsData_AnswersWhatTheStatisticsJobCounted()
+        {
+            Assert.True(_service.Started);
+            AddTicket("Printer jammed", "Tray 2.");
+            var tickets = Convert.ToInt32(_service.Scalar("select count(*) from helpdesk.\"Tickets\""));
+
+            _service.FireHelpdeskJob("StatisticsRunner");
+            int? Counted() => (int?)G(G(G(Call("IStatisticsModule.GetStatisticsData"), "db"), "count"), "Tickets");
+            for (var i = 0; i < 30 && Counted() != tickets; i++)
+            {
+                Thread.Sleep(1000);
+            }
+
+            Assert.Equal(tickets, Counted());
         }
 
         [Fact]
@@ -87,17 +105,14 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         }
 
         /// <summary>
-        /// A user that nVision changes, and that the nVisionDotNet Web API has already taken into the
-        /// users of the Interoperability schema (here a copy of eve's row), is changed in the Helpdesk's
-        /// users when nVision tells of the change, and marked deleted when it tells of the deletion.
+        /// A user that nVision tells of is taken into the Helpdesk's users (the Interoperability
+        /// schema's) when it is not there yet, changed when it is, and marked deleted when nVision
+        /// tells of the deletion.
         /// </summary>
         [Fact]
-        public void NotifyUserChangedAndDeleted_UpdateAndRemoveTheHelpdeskUser()
+        public void NotifyUserChangedAndDeleted_AddUpdateAndRemoveTheHelpdeskUser()
         {
             Assert.True(_service.Started);
-            _service.Scalar("create temp table zoe as select * from interoperability.\"Users\" where \"Id\" = 2; " +
-                "update zoe set \"Id\" = 3, \"UserName\" = 'zoe', \"FullName\" = 'Zoe', \"Email\" = 'zoe@example.test'; " +
-                "insert into interoperability.\"Users\" select * from zoe; select 1");
             var original = File.ReadAllText(_service.DataFile);
             try
             {
@@ -106,11 +121,15 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 var zoe = (JObject)users[0].DeepClone();
                 zoe["id"] = 3;
                 zoe["userName"] = "zoe";
-                zoe["fullName"] = "Zoe Zimmer";
+                zoe["fullName"] = "Zoe";
                 zoe["email"] = "zoe@example.test";
                 users.Add(zoe);
                 File.WriteAllText(_service.DataFile, data.ToString());
+                Call("IUserChangeNotificationsModule.NotifyUserChanged", 3);
+                Assert.Equal("zoe", _service.Scalar("select \"UserName\" from interoperability.\"Users\" where \"Id\" = 3 and not \"Deleted\""));
 
+                zoe["fullName"] = "Zoe Zimmer";
+                File.WriteAllText(_service.DataFile, data.ToString());
                 Call("IUserChangeNotificationsModule.NotifyUserChanged", 3);
                 Assert.Equal("Zoe Zimmer", _service.Scalar("select \"FullName\" from interoperability.\"Users\" where \"Id\" = 3 and not \"Deleted\""));
 
@@ -132,8 +151,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                     new StringContent(new JArray(parameters).ToString(), Encoding.UTF8)).Result;
                 var content = answer.Content.ReadAsStringAsync().Result;
                 Assert.True(answer.IsSuccessStatusCode, content);
-                // The stand-in writes a plain answer as its text: "" for none, "True"/"False" for a bool.
-                return content == "" ? JValue.CreateNull() : bool.TryParse(content, out var flag) ? new JValue(flag) : JToken.Parse(content);
+                return JToken.Parse(content);
             }
         }
 

@@ -8,6 +8,9 @@ using System.Reflection;
 using System.Reflection.Emit;
 using Newtonsoft.Json.Linq;
 using Npgsql;
+using Quartz;
+using Quartz.Impl;
+using Quartz.Impl.Matchers;
 using Tallarel.Core.DataContext;
 using Topshelf;
 
@@ -259,6 +262,18 @@ namespace Tallarel.nVision.Web.Tests.Service
             if (_stopped || _service == null) return true;
             _stopped = true;
             return _service.Stop(this);
+        }
+
+        /// <summary>
+        /// Fires now, as its cron trigger does, the job of the named executable in the started
+        /// service's Helpdesk in-memory scheduler.
+        /// </summary>
+        public void FireHelpdeskJob(string executable)
+        {
+            var scheduler = SchedulerRepository.Instance.Lookup("Scheduler_Helpdesk").Result;
+            var job = scheduler.GetJobKeys(GroupMatcher<JobKey>.AnyGroup()).Result
+                .Single(key => scheduler.GetJobDetail(key).Result.JobType.GenericTypeArguments[0].Name == executable);
+            scheduler.TriggerJob(job).Wait();
         }
 
         public void RequestAdditionalTime(TimeSpan timeRemaining)

@@ -129,6 +129,9 @@ namespace Tallarel.nVision.Web.Tests.Service
         /// <summary>The first column of the first row the query gives on the service's database.</summary>
         public object Scalar(string sql) => _folder.Scalar(sql);
 
+        /// <summary>Fires the Helpdesk scheduler's job of the named executable now, as its cron trigger does.</summary>
+        public void FireHelpdeskJob(string executable) => _folder.Runner.FireHelpdeskJob(executable);
+
         /// <summary>Stops the service as Topshelf does; what nVisionWebService.Stop returned.</summary>
         public bool Stop() => _folder.Runner.Stop();
 
