@@ -61,9 +61,10 @@ namespace Tallarel.nVision.Web.Configuration
         };
 
         /// <summary>
-        /// Fixed value that ignores VNC_ProxyURI.
+        /// The nVisionDotNet server, at NVisionDotNetServerHost as the reverse proxy reaches it
+        /// (127.0.0.1:4436 when unset); VNC_ProxyURI is not read here.
         /// </summary>
-        public string NVisionDotNetProxyURI => "ws://127.0.0.1:4436";
+        public string NVisionDotNetProxyURI => "ws://" + global::Tallarel.nVision.Web.HttpHost.Config.NVisionDotNetServerHost;
         #endregion
 
         #region Service
