@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -6,6 +7,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Threading;
+using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Npgsql;
 using Quartz;
@@ -108,14 +111,14 @@ namespace Tallarel.nVision.Web.Tests.Service
         /// given address against the stand-in) takes it over and fills its users from the stand-in.
         /// The Web API keeps running; its process.
         /// </summary>
-        public Process InstallNVisionDotNet(string nVisionAddress, string webApiAddress)
+        public Process InstallNVisionDotNet(string nVisionAddress, string webApiAddress, string arguments = "")
         {
             if (Runner.Run("PerformInteroperabilityMigration") != 0)
             {
                 throw new InvalidOperationException("migration:interoperability failed");
             }
 
-            var webApi = StartWebApi(nVisionAddress, $"--urls http://{webApiAddress}");
+            var webApi = StartWebApi(nVisionAddress, $"--urls http://{webApiAddress} {arguments}");
             webApi.BeginOutputReadLine();
             var deadline = DateTime.UtcNow.AddMinutes(3);
             while (!((long)Scalar("select count(*) from information_schema.columns where table_schema = 'interoperability' and column_name = 'UserRoleNv'") > 0
@@ -127,7 +130,7 @@ namespace Tallarel.nVision.Web.Tests.Service
                     throw new InvalidOperationException("the nVisionDotNet Web API filled no users");
                 }
 
-                System.Threading.Thread.Sleep(1000);
+                Thread.Sleep(1000);
             }
 
             return webApi;
@@ -278,6 +281,55 @@ namespace Tallarel.nVision.Web.Tests.Service
 
         public void RequestAdditionalTime(TimeSpan timeRemaining)
         {
+        }
+
+        /// <summary>
+        /// Fires every job of the running service's Quartz scheduler of that name at once, as its
+        /// triggers do; for each, its executable's name and "ok" or the failure, once all have run.
+        /// </summary>
+        public string[] FireJobs(string schedulerName)
+        {
+            var scheduler = SchedulerRepository.Instance.Lookup(schedulerName).Result;
+            var keys = scheduler.GetJobKeys(GroupMatcher<JobKey>.AnyGroup()).Result;
+            var listener = new RunListener();
+            scheduler.ListenerManager.AddJobListener(listener);
+            try
+            {
+                foreach (var key in keys)
+                {
+                    scheduler.TriggerJob(key).Wait();
+                }
+
+                var deadline = DateTime.UtcNow.AddMinutes(2);
+                while (listener.Runs.Count < keys.Count && DateTime.UtcNow < deadline)
+                {
+                    Thread.Sleep(200);
+                }
+
+                return listener.Runs.Values.OrderBy(r => r).ToArray();
+            }
+            finally
+            {
+                scheduler.ListenerManager.RemoveJobListener(listener.Name);
+            }
+        }
+
+        private class RunListener : IJobListener
+        {
+            public readonly ConcurrentDictionary<JobKey, string> Runs = new ConcurrentDictionary<JobKey, string>();
+
+            public string Name => "test runs";
+
+            public Task JobToBeExecuted(IJobExecutionContext context, CancellationToken token) => Task.CompletedTask;
+
+            public Task JobExecutionVetoed(IJobExecutionContext context, CancellationToken token) => Task.CompletedTask;
+
+            public Task JobWasExecuted(IJobExecutionContext context, JobExecutionException jobException, CancellationToken token)
+            {
+                var executable = context.JobDetail.JobType.GenericTypeArguments.Single().Name;
+                Runs.TryAdd(context.JobDetail.Key, executable + ": " + (jobException?.InnerException?.Message ?? jobException?.Message ?? "ok"));
+                return Task.CompletedTask;
+            }
         }
 
         public override object InitializeLifetimeService() => null;

@@ -59,7 +59,9 @@ namespace Tallarel.nVision.Web.Tests.Service
             var httpPort = ServiceFolder.FreePort();
             var courier = $"ws://localhost:{ServiceFolder.FreePort()}/";
             var webApi = $"127.0.0.1:{ServiceFolder.FreePort()}";
+            Directory.CreateDirectory(Path.Combine(StaticContent, "hd"));
             _folder = new ServiceFolder(
+                "value=\"www\"", $"value=\"{StaticContent}\"",
                 "value=\"3590\"", $"value=\"{httpPort}\"",
                 "value=\"ws://localhost:3591\"", $"value=\"{courier}\"",
                 "value=\"localhost:5080\"", $"value=\"{webApi}\"",
@@ -75,7 +77,8 @@ namespace Tallarel.nVision.Web.Tests.Service
 
             try
             {
-                _webApi = _folder.InstallNVisionDotNet(NVisionAddress, webApi);
+                _webApi = _folder.InstallNVisionDotNet(NVisionAddress, webApi, "--ReverseProxy:Routes:vnc:ClusterId=vnc --ReverseProxy:Routes:vnc:Match:Path=/ws/{**rest} " +
+                    $"--ReverseProxy:Clusters:vnc:Destinations:vnc:Address=http://127.0.0.1:{VncPort}/");
                 Started = _folder.Runner.Start();
                 PeerConnected = _connected.Wait(TimeSpan.FromSeconds(60));
             }
@@ -132,6 +135,21 @@ namespace Tallarel.nVision.Web.Tests.Service
         /// <summary>Fires the Helpdesk scheduler's job of the named executable now, as its cron trigger does.</summary>
         public void FireHelpdeskJob(string executable) => _folder.Runner.FireHelpdeskJob(executable);
 
+        /// <summary>
+        /// Where the nVisionDotNet Web API hands on the WebSockets it gets at /nVision/ws/... (a route
+        /// of its reverse proxy): a free port at the start, for a test's listener.
+        /// </summary>
+        public int VncPort { get; } = ServiceFolder.FreePort();
+
+        /// <summary>
+        /// FrontEnd_StaticContentPath_Web, made before the start: its "hd" folder is served at the
+        /// root, "st" at /st, "ac" at /ac.
+        /// </summary>
+        public string StaticContent { get; } = Path.Combine(Path.GetTempPath(), "nvision-www-" + Guid.NewGuid().ToString("N"));
+
+        /// <summary>Fires every job of the service's Quartz scheduler of that name; see <see cref="Runner.FireJobs"/>.</summary>
+        public string[] FireJobs(string schedulerName) => _folder.Runner.FireJobs(schedulerName);
+
         /// <summary>Stops the service as Topshelf does; what nVisionWebService.Stop returned.</summary>
         public bool Stop() => _folder.Runner.Stop();
 
@@ -153,6 +171,7 @@ namespace Tallarel.nVision.Web.Tests.Service
                 }
 
                 _folder.Dispose();
+                Directory.Delete(StaticContent, true);
             }
         }
     }
