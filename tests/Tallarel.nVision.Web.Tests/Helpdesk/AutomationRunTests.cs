@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
+using Tallarel.Helpdesk.AbsencePlanner;
 using Tallarel.Helpdesk.Automations;
 using Tallarel.Helpdesk.Automations.Base;
 using Tallarel.Helpdesk.Automations.Tickets.FilterBuilders;
@@ -16,7 +19,14 @@ using Tallarel.Helpdesk.DomainModel.Automations;
 using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Actions;
 using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Conditions;
 using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Conditions.Operators;
+using Tallarel.Helpdesk.DomainModel.TicketEvents;
 using Tallarel.Helpdesk.DomainModel.Tickets;
+using Tallarel.Helpdesk.DomainModel.Users;
+using Tallarel.Helpdesk.Automations.CastleWindsor;
+using Tallarel.Helpdesk.Handlers.Jobs;
+using Tallarel.Helpdesk.Handlers.Tickets;
+using Tallarel.Helpdesk.Logging;
+using Tallarel.Helpdesk.Tickets.DomainEvents;
 using Xunit;
 
 namespace Tallarel.nVision.Web.Tests.Helpdesk
@@ -32,6 +42,67 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         public AutomationRunTests(HelpdeskDatabase database) => _database = database;
 
         private static Ticket Ticket(string description) => new Ticket(null, null, "subject", description, null, null);
+
+        private readonly ServiceLevelAgreementTests.RecordingBus _bus = new ServiceLevelAgreementTests.RecordingBus();
+
+        /// <summary>An active automation that prefixes the subject of each ticket it acts on.</summary>
+        private static Automation Prefixing(string prefix, AutomationTrigger trigger, Quantifier quantifier, params AutomationCondition[] conditions) => new Automation
+        {
+            Subject = prefix, IsActive = true, AutomationTrigger = trigger, Quantifier = quantifier, Conditions = conditions.ToList(),
+            Actions = new List<AutomationAction> { new ExtendTicketSubjectAction(prefix) }
+        };
+
+        /// <summary>
+        /// Runs the stored automations as the service does: 116's scheduled runner over the database,
+        /// or, given ticket updates, its handler of each update. Then switches the prefixing
+        /// automation off and names the tickets it acted on.
+        /// </summary>
+        private Guid[] Run(string prefix, Ticket[] tickets, params TicketEvent[] updates)
+        {
+            var services = new object[] { new AutomationDomainInstaller(), new NLogLoggerFactory(), _bus, HandlerTests.Fake.Of<IOngoingAbsenceService>(), typeof(AutomationsRunner.AutomationExecutorWrapper) };
+            if (updates.Length == 0)
+                _database.Run<AutomationsRunner, bool>(_database.Tickets.Admin, r => { r.Execute(); return true; }, services.Append(typeof(AutomationsRunner)).ToArray());
+            foreach (var update in updates)
+                _database.Run<RunAutomationOnTicketUpdated, bool>(update.User, h => { h.Handle(new TicketUpdated(update.Ticket, update)); return true; }, services.Append(typeof(RunAutomationOnTicketUpdated)).ToArray());
+            using (var context = _database.Open())
+            {
+                context.Automations.Single(a => a.Subject == prefix).IsActive = false;
+                context.SaveChanges();
+                var ids = tickets.Select(t => t.Id).ToArray();
+                return context.Tickets.Where(t => ids.Contains(t.Id) && t.Subject.Contains(prefix)).Select(t => t.Id).ToArray();
+            }
+        }
+
+        [Fact]
+        public void AssigneeAndRequesterConditions_ScheduledAndOnUpdate_ActOnTheirTickets()
+        {
+            var dave = new User { Id = 3011, UserName = "dave", Activated = true, Enabled = true };
+            var assigned = new Ticket(dave, dave, "assigned", "d", new Category("Assignee"), new Priority(name: "Normal")) { Assignee = dave };
+            var unassigned = new Ticket(dave, dave, "unassigned", "d", assigned.Category, assigned.Priority);
+            using (var context = _database.Open())
+            {
+                context.Tickets.Add(assigned);
+                context.Tickets.Add(unassigned);
+                context.Automations.Add(Prefixing("[assignee] ", AutomationTrigger.OnSchedule, Quantifier.All,
+                    new AssigneeCondition(FullOperatorIs.Is, dave), new RequesterCondition(FullOperatorIs.Is, dave)));
+                context.Automations.Add(Prefixing("[reassigned] ", AutomationTrigger.AfterUpdate, Quantifier.All,
+                    new AssigneeChangedCondition(FullChangedWithSetOperator.ChangedTo, dave), new RequesterChangedCondition(FullChangedWithSetOperator.Is, dave)));
+                context.SaveChanges();
+            }
+
+            Assert.Equal(new[] { assigned.Id }, Run("[assignee] ", new[] { assigned, unassigned }));
+
+            TicketEvent reassigned;
+            using (var context = _database.Open())
+            {
+                var ticket = context.Tickets.Single(t => t.Id == unassigned.Id);
+                ticket.Assignee = ticket.Requester;
+                ticket.Events.Add(reassigned = new TicketAssigneeChangedEvent(new Origin(OriginType.User) { User = ticket.Requester }, ticket, null));
+                context.SaveChanges();
+            }
+
+            Assert.Equal(new[] { unassigned.Id }, Run("[reassigned] ", new[] { assigned, unassigned }, reassigned));
+        }
 
         [Fact]
         public void Targets_MatchDescriptionConditions_AllOfThemOrAnyOfThem()

@@ -125,16 +125,20 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
 
         /// <summary>
         /// Runs a job in one container scope over a fresh context, the way the service resolves
-        /// it, and saves what it changed. Instances are registered under their interfaces, types
-        /// (such as handlers) as components.
+        /// it, and saves what it changed (also where the job saves through its unit of work).
+        /// Instances are registered under their interfaces, types (such as handlers) as components,
+        /// installers installed.
         /// </summary>
         public TResult Run<TService, TResult>(User currentUser, Func<TService, TResult> job, params object[] instances)
         {
             using (var container = new WindsorContainer())
             using (var context = Open())
             {
+                // As ContainerFactory sets up each container.
+                container.Kernel.Resolver.AddSubResolver(new Castle.MicroKernel.Resolvers.SpecializedResolvers.CollectionResolver(container.Kernel, false));
                 container.Register(
-                    Component.For<ITicketContext, IChatContext, ICustomFilteringContext, INotificationContext, ILocalUserContext>().Instance(context),
+                    Component.For<IWindsorContainer>().Instance(container),
+                    Component.For<ITicketContext, IChatContext, ICustomFilteringContext, INotificationContext, ILocalUserContext>().Forward<Tallarel.Helpdesk.Automations.IAutomationContext>().Instance(context),
                     Component.For<IOriginContext>().Instance(new OriginContext { Origin = new Origin(OriginType.User) { User = currentUser } }),
                     Component.For<INVisionLicenseService, IActiveModulesConfig, ICoreModuleConfig>().Instance(this),
                     Component.For<ILocalUserRepository>().ImplementedBy<LocalUserRepository>().LifestyleScoped(),
@@ -143,10 +147,14 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 {
                     if (instance is Type handler)
                         container.Register(Component.For(handler).LifestyleScoped());
+                    else if (instance is IWindsorInstaller installer)
+                        container.Install(installer);
                     else
                         container.Register(Component.For(instance.GetType().GetInterfaces()).Instance(instance));
                 }
-                foreach (var unused in new[] { typeof(IEventBus), typeof(Tallarel.Core.Domain.IUnitOfWork), typeof(IUserRemoteModule), typeof(IDeviceRepository), typeof(ITicketVisibilityLimitationFilterBuilder), typeof(Tallarel.Helpdesk.Files.IFileRepository) })
+                if (!container.Kernel.HasComponent(typeof(Tallarel.Core.Domain.IUnitOfWork)))
+                    container.Register(Component.For<Tallarel.Core.Domain.IUnitOfWork>().Instance(HandlerTests.Fake.Of<Tallarel.Core.Domain.IUnitOfWork>(("SaveChanges", i => context.SaveChanges()))));
+                foreach (var unused in new[] { typeof(IEventBus), typeof(IUserRemoteModule), typeof(IDeviceRepository), typeof(ITicketVisibilityLimitationFilterBuilder), typeof(Tallarel.Helpdesk.Files.IFileRepository) })
                     if (!container.Kernel.HasComponent(unused))
                         container.Register(Component.For(unused).Instance(new ProxyGenerator().CreateInterfaceProxyWithoutTarget(unused, new Unused())));
                 container.Install(new Tallarel.Helpdesk.Search.CastleWindsor.Installer(),
