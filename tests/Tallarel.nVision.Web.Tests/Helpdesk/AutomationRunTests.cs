@@ -22,7 +22,6 @@ using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Conditions.Operators;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.DomainModel.Users;
-using Tallarel.Helpdesk.Automations.CastleWindsor;
 using Tallarel.Helpdesk.Handlers.Jobs;
 using Tallarel.Helpdesk.Handlers.Tickets;
 using Tallarel.Helpdesk.Logging;
@@ -59,7 +58,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         /// </summary>
         private Guid[] Run(string prefix, Ticket[] tickets, params TicketEvent[] updates)
         {
-            var services = new object[] { new AutomationDomainInstaller(), new NLogLoggerFactory(), _bus, HandlerTests.Fake.Of<IOngoingAbsenceService>(), typeof(AutomationsRunner.AutomationExecutorWrapper) };
+            var services = new object[] { new NLogLoggerFactory(), _bus, HandlerTests.Fake.Of<IOngoingAbsenceService>(), typeof(AutomationsRunner.AutomationExecutorWrapper) };
             if (updates.Length == 0)
                 _database.Run<AutomationsRunner, bool>(_database.Tickets.Admin, r => { r.Execute(); return true; }, services.Append(typeof(AutomationsRunner)).ToArray());
             foreach (var update in updates)
@@ -69,7 +68,8 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 context.Automations.Single(a => a.Subject == prefix).IsActive = false;
                 context.SaveChanges();
                 var ids = tickets.Select(t => t.Id).ToArray();
-                return context.Tickets.Where(t => ids.Contains(t.Id) && t.Subject.Contains(prefix)).Select(t => t.Id).ToArray();
+                var acted = context.Tickets.Where(t => ids.Contains(t.Id) && t.Subject.Contains(prefix)).Select(t => t.Id).ToList();
+                return ids.Where(acted.Contains).ToArray();
             }
         }
 
@@ -102,6 +102,68 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             }
 
             Assert.Equal(new[] { unassigned.Id }, Run("[reassigned] ", new[] { assigned, unassigned }, reassigned));
+        }
+
+        [Fact]
+        public void GroupConditions_ScheduledRun_TestTheUsersGroups()
+        {
+            var printers = new UserGroup { Id = 3021, Name = "Printers" };
+            var erin = new User { Id = 3022, UserName = "erin", Activated = true, Enabled = true, AllGroups = new List<SimpleUserUserGroup> { new SimpleUserUserGroup { UserGroupId = printers.Id } } };
+            var frank = new User { Id = 3023, UserName = "frank", Activated = true, Enabled = true };
+            var forOutsider = new Ticket(frank, frank, "outsider", "d", new Category("Groups"), new Priority(name: "Groups")) { Assignee = erin };
+            var forMember = new Ticket(erin, erin, "member", "d", forOutsider.Category, forOutsider.Priority) { Assignee = erin };
+            using (var context = _database.Open())
+            {
+                context.UserGroups.Add(printers);
+                context.Tickets.Add(forOutsider);
+                context.Tickets.Add(forMember);
+                context.Automations.Add(Prefixing("[groups] ", AutomationTrigger.OnSchedule, Quantifier.All,
+                    new AssigneeGroupCondition(OperatorIsInGroup.IsInGroup, printers), new RequesterGroupCondition(OperatorIsInGroup.IsNotInGroup, printers)));
+                context.SaveChanges();
+            }
+
+            Assert.Equal(new[] { forOutsider.Id }, Run("[groups] ", new[] { forOutsider, forMember }));
+        }
+
+        [Fact]
+        public void CommentAddedConditions_OnUpdate_TellPublicFromInternalAndTheAuthorsRole()
+        {
+            var gina = new User { Id = 3031, UserName = "gina", UserRoleHd = UserRoleHd.Agent, Activated = true, Enabled = true };
+            var hank = new User { Id = 3032, UserName = "hank", UserRoleHd = UserRoleHd.Admin, Activated = true, Enabled = true };
+            var tickets = new[] { "public by agent", "internal by admin", "internal by agent" }
+                .Select(subject => new Ticket(gina, gina, subject, "d", new Category("Comments"), new Priority(name: subject))).ToArray();
+            var comments = new[] { (gina, false), (hank, true), (gina, true) }
+                .Select((c, i) => new TicketCommentAddedEvent(new Origin(OriginType.User) { User = c.Item1 }, tickets[i], "comment", isInternal: c.Item2)).ToArray();
+            using (var context = _database.Open())
+            {
+                for (var i = 0; i < tickets.Length; i++)
+                {
+                    tickets[i].Events.Add(comments[i]);
+                    context.Tickets.Add(tickets[i]);
+                }
+                context.Automations.Add(Prefixing("[comment] ", AutomationTrigger.AfterUpdate, Quantifier.Any,
+                    new PublicCommentAddedCondition(AddedOperator.AddedBy, UserRoleHd.Agent), new InternalCommentAddedCondition(AddedOperator.AddedBy, UserRoleHd.Admin)));
+                context.SaveChanges();
+            }
+
+            Assert.Equal(new[] { tickets[0].Id, tickets[1].Id }, Run("[comment] ", tickets, comments));
+        }
+
+        [Fact]
+        public void LastUpdatedCondition_ScheduledRun_PicksTicketsUntouchedForLonger()
+        {
+            var ivy = new User { Id = 3041, UserName = "ivy", Activated = true, Enabled = true };
+            var stale = new Ticket(ivy, ivy, "stale", "d", new Category("Stale"), new Priority(name: "Stale")) { LastUpdateDate = DateTime.UtcNow.AddDays(-3) };
+            var fresh = new Ticket(ivy, ivy, "fresh", "d", stale.Category, stale.Priority);
+            using (var context = _database.Open())
+            {
+                context.Tickets.Add(stale);
+                context.Tickets.Add(fresh);
+                context.Automations.Add(Prefixing("[stale] ", AutomationTrigger.OnSchedule, Quantifier.All, new LastUpdatedCondition(ScheduleTimeOperator.Days, 2)));
+                context.SaveChanges();
+            }
+
+            Assert.Equal(new[] { stale.Id }, Run("[stale] ", new[] { stale, fresh }));
         }
 
         [Fact]

@@ -126,8 +126,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         /// <summary>
         /// Runs a job in one container scope over a fresh context, the way the service resolves
         /// it, and saves what it changed (also where the job saves through its unit of work).
-        /// Instances are registered under their interfaces, types (such as handlers) as components,
-        /// installers installed.
+        /// Instances are registered under their interfaces, types (such as handlers) as components.
         /// </summary>
         public TResult Run<TService, TResult>(User currentUser, Func<TService, TResult> job, params object[] instances)
         {
@@ -147,8 +146,6 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 {
                     if (instance is Type handler)
                         container.Register(Component.For(handler).LifestyleScoped());
-                    else if (instance is IWindsorInstaller installer)
-                        container.Install(installer);
                     else
                         container.Register(Component.For(instance.GetType().GetInterfaces()).Instance(instance));
                 }
@@ -163,7 +160,8 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                     new Tallarel.Helpdesk.Users.CastleWindsor.Installer(),
                     new Tallarel.Helpdesk.Notifications.CastleWindsor.Installer(),
                     new Tallarel.Helpdesk.CustomFiltering.CastleWindsor.BaseInstaller(),
-                    new Tallarel.Helpdesk.GeneralNotifications.CastleWindsor.Installer());
+                    new Tallarel.Helpdesk.GeneralNotifications.CastleWindsor.Installer(),
+                    new Tallarel.Helpdesk.Automations.CastleWindsor.AutomationDomainInstaller());
                 // The application services, as ContainerFactory registers them.
                 container.Register(Classes.FromAssembly(typeof(Tallarel.Helpdesk.Application.Chat.MessageApplicationService).Assembly)
                     .InNamespace("Tallarel.Helpdesk.Application", true).WithService.DefaultInterfaces().LifestyleScoped());
