@@ -163,6 +163,12 @@ namespace Tallarel.Helpdesk.RestApi
                         return presenter.Present<AssigneeCondition, AssigneeConditionRest>(condition as AssigneeCondition);
                     case TicketConditionType.TicketAssigneeGroup:
                         return presenter.Present<AssigneeGroupCondition, AssigneeGroupConditionRest>(condition as AssigneeGroupCondition);
+                    // The approval automation the data initializer seeds holds the changed forms
+                    // of the status and approval path conditions; they are presented as such.
+                    case TicketConditionType.ApprovalPath when condition is ApprovalPathChangedCondition changed:
+                        return presenter.Present<ApprovalPathChangedCondition, ApprovalPathChangedConditionRest>(changed);
+                    case TicketConditionType.TicketStatus when condition is StatusChangedCondition changed:
+                        return presenter.Present<StatusChangedCondition, StatusChangedConditionRest>(changed);
                     case TicketConditionType.ApprovalPath:
                         return presenter.Present<ApprovalPathCondition, ApprovalPathConditionRest>(condition as ApprovalPathCondition);
                     // These types exist in the enum but have no creation-time representation, so

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Entity.Core.Objects;
 using System.Linq;
 using Tallarel.Helpdesk.DomainModel.Automations;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;
@@ -46,9 +47,9 @@ namespace Tallarel.Helpdesk.Automations.Base
                     {
                         try
                         {
-                            // Executors are keyed by the action's base type, so an action subclass
-                            // that is one level deeper still finds its executor.
-                            var result = _allActionExecutors.GetActionExecutor<Ticket, TResult>(action.GetType().BaseType)
+                            // Executors are keyed by the action's entity type, looking through an
+                            // Entity Framework proxy of a stored action.
+                            var result = _allActionExecutors.GetActionExecutor<Ticket, TResult>(ObjectContext.GetObjectType(action.GetType()))
                                 .Execute(action, t);
                             results.Add(result);
                         }
@@ -104,7 +105,7 @@ namespace Tallarel.Helpdesk.Automations.Base
                     {
                         try
                         {
-                            var result = _allActionExecutors.GetActionExecutor<Ticket, TResult>(action.GetType().BaseType)
+                            var result = _allActionExecutors.GetActionExecutor<Ticket, TResult>(ObjectContext.GetObjectType(action.GetType()))
                                 .Execute(action, ticket);
                             results.Add(result);
                         }

@@ -8,6 +8,7 @@ using System.Reflection;
 using Castle.DynamicProxy;
 using Castle.MicroKernel.Lifestyle;
 using Castle.MicroKernel.Registration;
+using Castle.MicroKernel.Resolvers.SpecializedResolvers;
 using Castle.Windsor;
 using Npgsql;
 using Tallarel.Core.App;
@@ -17,6 +18,7 @@ using Tallarel.Core.Domain.Model.Courier.Settings.License;
 using Tallarel.Core.Domain.Model.Utils;
 using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Core.Domain.Model.Utils.Settings;
+using Tallarel.Helpdesk.Automations;
 using Tallarel.Helpdesk.Chat;
 using Tallarel.Helpdesk.CustomFiltering;
 using Tallarel.Helpdesk.DataContext;
@@ -133,8 +135,10 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             using (var container = new WindsorContainer())
             using (var context = Open())
             {
-                container.Register(
-                    Component.For<ITicketContext, IChatContext, ICustomFilteringContext, INotificationContext, ILocalUserContext>().Instance(context),
+                // As ContainerFactory sets the root container up.
+                container.Kernel.Resolver.AddSubResolver(new CollectionResolver(container.Kernel, false));
+                container.Register(Component.For<IWindsorContainer>().Instance(container),
+                    Component.For<ITicketContext, IChatContext, ICustomFilteringContext, INotificationContext, ILocalUserContext>().Forward<IAutomationContext>().Instance(context),
                     Component.For<IOriginContext>().Instance(new OriginContext { Origin = new Origin(OriginType.User) { User = currentUser } }),
                     Component.For<INVisionLicenseService, IActiveModulesConfig, ICoreModuleConfig>().Instance(this),
                     Component.For<ILocalUserRepository>().ImplementedBy<LocalUserRepository>().LifestyleScoped(),
@@ -146,7 +150,9 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                     else
                         container.Register(Component.For(instance.GetType().GetInterfaces()).Instance(instance));
                 }
-                foreach (var unused in new[] { typeof(IEventBus), typeof(Tallarel.Core.Domain.IUnitOfWork), typeof(IUserRemoteModule), typeof(IDeviceRepository), typeof(ITicketVisibilityLimitationFilterBuilder), typeof(Tallarel.Helpdesk.Files.IFileRepository) })
+                if (!container.Kernel.HasComponent(typeof(Tallarel.Core.Domain.IUnitOfWork)))
+                    container.Register(Component.For<Tallarel.Core.Domain.IUnitOfWork>().Instance(HandlerTests.Fake.Of<Tallarel.Core.Domain.IUnitOfWork>(("SaveChanges", i => context.SaveChanges()))));
+                foreach (var unused in new[] { typeof(IEventBus), typeof(IUserRemoteModule), typeof(IDeviceRepository), typeof(ITicketVisibilityLimitationFilterBuilder), typeof(Tallarel.Helpdesk.Files.IFileRepository), typeof(Tallarel.Helpdesk.AbsencePlanner.IOngoingAbsenceService) })
                     if (!container.Kernel.HasComponent(unused))
                         container.Register(Component.For(unused).Instance(new ProxyGenerator().CreateInterfaceProxyWithoutTarget(unused, new Unused())));
                 container.Install(new Tallarel.Helpdesk.Search.CastleWindsor.Installer(),
@@ -155,7 +161,8 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                     new Tallarel.Helpdesk.Users.CastleWindsor.Installer(),
                     new Tallarel.Helpdesk.Notifications.CastleWindsor.Installer(),
                     new Tallarel.Helpdesk.CustomFiltering.CastleWindsor.BaseInstaller(),
-                    new Tallarel.Helpdesk.GeneralNotifications.CastleWindsor.Installer());
+                    new Tallarel.Helpdesk.GeneralNotifications.CastleWindsor.Installer(),
+                    new Tallarel.Helpdesk.Automations.CastleWindsor.AutomationDomainInstaller());
                 // The application services, as ContainerFactory registers them.
                 container.Register(Classes.FromAssembly(typeof(Tallarel.Helpdesk.Application.Chat.MessageApplicationService).Assembly)
                     .InNamespace("Tallarel.Helpdesk.Application", true).WithService.DefaultInterfaces().LifestyleScoped());

@@ -123,7 +123,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         }
 
         [Fact]
-        public async Task Automations_TheAdminAddsARule_AndGetsItBackPresented()
+        public async Task Automations_TheAdminAddsARule_AndGetsItBackPresented_BesideTheSeededOnes()
         {
             var critical = _service.Scalar("select \"Id\" from helpdesk.\"Priorities\" where \"Name\" = 'Critical'").ToString();
             using (var admin = _service.Client(_service.SignIn()))
@@ -141,6 +141,10 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 Assert.Equal("Toner first", (string)rule["subject"]);
                 Assert.Equal("ContainsAny", (string)rule["conditions"].Single()["operator"]);
                 Assert.Equal("Critical", (string)rule["actions"].Single()["argument"]["name"]);
+
+                // The list holds the approval automation the fresh database was seeded with.
+                var all = await Send(admin, HttpMethod.Get, "automations?offset=0&limit=500");
+                Assert.Contains(all["items"], a => a["conditions"].Any(c => (string)c["type"] == "ApprovalPath"));
             }
         }
 
