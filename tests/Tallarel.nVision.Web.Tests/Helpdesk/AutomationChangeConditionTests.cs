@@ -5,6 +5,7 @@ using Castle.MicroKernel.Lifestyle;
 using Castle.Windsor;
 using Npgsql;
 using Tallarel.Core.Domain.Model.Users.Helpdesk;
+using Tallarel.Helpdesk.AbsencePlanner;
 using Tallarel.Helpdesk.Automations;
 using Tallarel.Helpdesk.Automations.Base;
 using Tallarel.Helpdesk.Automations.CastleWindsor;
@@ -224,12 +225,12 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             }
 
             _database.Run<RunAutomationOnTicketUpdated, bool>(user, h => { h.Handle(updated); return true; },
-                typeof(RunAutomationOnTicketUpdated), Fake.Of<IEventBus>(), Logs());
+                typeof(RunAutomationOnTicketUpdated), Fake.Of<IEventBus>(), Fake.Of<IOngoingAbsenceService>(), Logs());
         }
 
         /// <summary>The scheduled automations run, as the service's job runs them.</summary>
         private void RunScheduled() => _database.Run<AutomationsRunner, bool>(_database.Tickets.Admin, r => { r.Execute(); return true; },
-            typeof(AutomationsRunner), typeof(AutomationsRunner.AutomationExecutorWrapper), Fake.Of<IEventBus>(), Logs());
+            typeof(AutomationsRunner), typeof(AutomationsRunner.AutomationExecutorWrapper), Fake.Of<IEventBus>(), Fake.Of<IOngoingAbsenceService>(), Logs());
 
         /// <summary>Loggers that fail the test on an error the runners catch and log.</summary>
         private static ILoggerFactory Logs() => Fake.Of<ILoggerFactory>(("Get", i => Fake.Of<ILogger>(("Error", e => throw e.Arguments.OfType<Exception>().FirstOrDefault() ?? new Exception(string.Join(" ", e.Arguments))))));

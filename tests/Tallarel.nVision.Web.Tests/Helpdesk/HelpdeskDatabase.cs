@@ -8,7 +8,6 @@ using System.Reflection;
 using Castle.DynamicProxy;
 using Castle.MicroKernel.Lifestyle;
 using Castle.MicroKernel.Registration;
-using Castle.MicroKernel.Resolvers.SpecializedResolvers;
 using Castle.Windsor;
 using Npgsql;
 using Tallarel.Core.App;
@@ -18,7 +17,6 @@ using Tallarel.Core.Domain.Model.Courier.Settings.License;
 using Tallarel.Core.Domain.Model.Utils;
 using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Core.Domain.Model.Utils.Settings;
-using Tallarel.Helpdesk.Automations;
 using Tallarel.Helpdesk.Chat;
 using Tallarel.Helpdesk.CustomFiltering;
 using Tallarel.Helpdesk.DataContext;
@@ -127,18 +125,19 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
 
         /// <summary>
         /// Runs a job in one container scope over a fresh context, the way the service resolves
-        /// it, and saves what it changed. Instances are registered under their interfaces, types
-        /// (such as handlers) as components.
+        /// it, and saves what it changed (also where the job saves through its unit of work).
+        /// Instances are registered under their interfaces, types (such as handlers) as components.
         /// </summary>
         public TResult Run<TService, TResult>(User currentUser, Func<TService, TResult> job, params object[] instances)
         {
             using (var container = new WindsorContainer())
             using (var context = Open())
             {
-                // As ContainerFactory sets the root container up.
-                container.Kernel.Resolver.AddSubResolver(new CollectionResolver(container.Kernel, false));
-                container.Register(Component.For<IWindsorContainer>().Instance(container),
-                    Component.For<ITicketContext, IChatContext, ICustomFilteringContext, INotificationContext, ILocalUserContext>().Forward<IAutomationContext>().Instance(context),
+                // As ContainerFactory sets up each container.
+                container.Kernel.Resolver.AddSubResolver(new Castle.MicroKernel.Resolvers.SpecializedResolvers.CollectionResolver(container.Kernel, false));
+                container.Register(
+                    Component.For<IWindsorContainer>().Instance(container),
+                    Component.For<ITicketContext, IChatContext, ICustomFilteringContext, INotificationContext, ILocalUserContext>().Forward<Tallarel.Helpdesk.Automations.IAutomationContext>().Instance(context),
                     Component.For<IOriginContext>().Instance(new OriginContext { Origin = new Origin(OriginType.User) { User = currentUser } }),
                     Component.For<INVisionLicenseService, IActiveModulesConfig, ICoreModuleConfig>().Instance(this),
                     Component.For<ILocalUserRepository>().ImplementedBy<LocalUserRepository>().LifestyleScoped(),
@@ -152,7 +151,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 }
                 if (!container.Kernel.HasComponent(typeof(Tallarel.Core.Domain.IUnitOfWork)))
                     container.Register(Component.For<Tallarel.Core.Domain.IUnitOfWork>().Instance(HandlerTests.Fake.Of<Tallarel.Core.Domain.IUnitOfWork>(("SaveChanges", i => context.SaveChanges()))));
-                foreach (var unused in new[] { typeof(IEventBus), typeof(IUserRemoteModule), typeof(IDeviceRepository), typeof(ITicketVisibilityLimitationFilterBuilder), typeof(Tallarel.Helpdesk.Files.IFileRepository), typeof(Tallarel.Helpdesk.AbsencePlanner.IOngoingAbsenceService) })
+                foreach (var unused in new[] { typeof(IEventBus), typeof(IUserRemoteModule), typeof(IDeviceRepository), typeof(ITicketVisibilityLimitationFilterBuilder), typeof(Tallarel.Helpdesk.Files.IFileRepository) })
                     if (!container.Kernel.HasComponent(unused))
                         container.Register(Component.For(unused).Instance(new ProxyGenerator().CreateInterfaceProxyWithoutTarget(unused, new Unused())));
                 container.Install(new Tallarel.Helpdesk.Search.CastleWindsor.Installer(),
