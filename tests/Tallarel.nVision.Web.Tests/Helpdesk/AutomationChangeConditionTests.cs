@@ -150,7 +150,8 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             using (container.BeginScope())
             using (var context = new RdbmsDataContext(new NpgsqlConnection(_service.ConnectionString)))
             {
-                var seeded = context.Automations.Single(a => a.Conditions.Any(c => c is ApprovalPathChangedCondition));
+                var seeded = context.Automations.Where(a => a.AutomationTrigger == AutomationTrigger.AfterCreation && a.Conditions.Any(c => c is ApprovalPathChangedCondition))
+                    .OrderBy(a => a.CreationDate).First();
                 var executor = new AutomationExecutor(new AllActionExecutors(ticketRepository, null, null, null, null, null, null, null),
                     new AutomationTargetsProvider(container.ResolveAll<IFilterBuilder>()), new AutomationActionOrder());
                 Assert.NotEqual(typeof(SetTicketStatusAction), seeded.Actions.Single().GetType());
