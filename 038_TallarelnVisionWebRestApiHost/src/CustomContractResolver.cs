@@ -37,7 +37,13 @@ namespace Tallarel.nVision.Web.RestApiHost
         protected override List<MemberInfo> GetSerializableMembers(Type objectType)
         {
             // Only properties are returned, so fields never take part in serialization, whatever
-            // their visibility.
+            // their visibility, but for a value tuple's items (the event-bus timelines answer one),
+            // which are fields alone.
+            if (objectType.IsGenericType && objectType.FullName.StartsWith("System.ValueTuple`"))
+            {
+                return objectType.GetFields().Cast<MemberInfo>().ToList();
+            }
+
             return objectType.GetProperties(IncludeNonPublic).Cast<MemberInfo>().ToList();
         }
 

@@ -19,6 +19,17 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering.EndUser
       private readonly ICategoryVisibilityService _categoryVisibilityService;
 
       /// <summary>
+      /// End users are stored notifications about tickets and watchers only; the other subjects
+      /// reach admins and agents alone.
+      /// </summary>
+      public EndUserFiltersProvider(IFilterService filterService, ICategoryVisibilityService categoryVisibilityService)
+      {
+         _filterService = filterService;
+         _categoryVisibilityService = categoryVisibilityService;
+         _excludedNotificationSubType = new[] { NotificationSubjectType.Absences, NotificationSubjectType.Automations, NotificationSubjectType.Errors, NotificationSubjectType.ServiceLevelAgreement };
+      }
+
+      /// <summary>
       /// Returns the filter choices an end user may pick for the given subject; categories the user
       /// cannot see are left out.
       /// </summary>
