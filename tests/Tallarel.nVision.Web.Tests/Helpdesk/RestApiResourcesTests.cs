@@ -49,7 +49,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         }
 
         [Fact]
-        public async Task Devices_AgentsListThemInTheirDepartment_AndReadTheirUserSessions_EndUsersMayNotList()
+        public async Task Devices_AgentsListThemInTheirDepartment_AndReadTheirUserSessions_VncNeedsItsPermission_EndUsersMayNotList()
         {
             using (var admin = _service.Client(_service.SignIn()))
             using (var eve = _service.Client(_service.SignIn("eve")))
@@ -57,6 +57,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 var device = (await Send(admin, HttpMethod.Get, "devices?offset=0&limit=50"))["items"].Single(d => (string)d["name"] == "Workstation 1");
                 Assert.Equal("Headquarters", (string)device["department"]["name"]);
                 Assert.Equal("admin", (string)(await Send(admin, HttpMethod.Get, $"devices/{device["id"]}/user-sessions"))["sessions"][0]["userName"]);
+                await Send(admin, HttpMethod.Put, $"devices/{device["id"]}/set-vnc-session-mode", new JObject { ["sessionMode"] = "View" }, HttpStatusCode.Forbidden);
 
                 await Send(eve, HttpMethod.Get, "devices?offset=0&limit=50", expected: HttpStatusCode.Forbidden);
                 await Send(eve, HttpMethod.Get, "devices/999999", expected: HttpStatusCode.NotFound);
