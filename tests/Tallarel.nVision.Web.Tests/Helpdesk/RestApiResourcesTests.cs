@@ -65,7 +65,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         }
 
         [Fact]
-        public async Task NotificationsAndSettings_TheAdminSwitchesAGroupOff_TheRequesterMarksHerStatusNotificationRead()
+        public async Task NotificationsAndSettings_TheAdminSwitchesAGroupOff_TheRequesterMarksHerStatusNotificationReadAndUnread()
         {
             using (var admin = _service.Client(_service.SignIn()))
             using (var eve = _service.Client(_service.SignIn("eve")))
@@ -89,8 +89,10 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
 
                 Assert.NotNull(notification);
                 await Send(admin, HttpMethod.Post, $"notifications/{notification}/mark-as-read", expected: HttpStatusCode.NotFound);
-                await Send(eve, HttpMethod.Post, $"notifications/{notification}/mark-as-read", expected: HttpStatusCode.NoContent);
+                await Send(eve, HttpMethod.Post, $"tickets/{ticket["displayId"]}/notifications/mark-as-read", expected: HttpStatusCode.NoContent);
                 Assert.Equal(true, _service.Scalar("select \"IsRead\" " + query));
+                await Send(eve, HttpMethod.Post, $"notifications/{notification}/mark-as-not-read", expected: HttpStatusCode.NoContent);
+                Assert.Equal(false, _service.Scalar("select \"IsRead\" " + query));
             }
         }
 
