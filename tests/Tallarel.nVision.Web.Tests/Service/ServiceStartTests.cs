@@ -22,6 +22,7 @@ namespace Tallarel.nVision.Web.Tests.Service
                 Assert.Equal(4L, service.Scalar(
                     "select count(*) from information_schema.tables where table_name = '__MigrationHistory' " +
                     "and table_schema in ('interoperability', 'helpdesk', 'businessview', 'securitydashboard')"));
+                Assert.Equal("Normal", service.Scalar("select \"Name\" from helpdesk.\"Priorities\" where \"Default\""));
 
                 Assert.Null(service.SignIn("admin", "wrong"));
                 var token = service.SignIn();
@@ -36,6 +37,8 @@ namespace Tallarel.nVision.Web.Tests.Service
                     }
 
                     Assert.Contains("\"userName\":\"admin\"", admin.GetStringAsync("users/me").Result);
+                    // The reverse proxy hands /nVision/... to the nVisionDotNet Web API, which knows the same session.
+                    Assert.Equal(HttpStatusCode.OK, admin.GetAsync(new Uri(new Uri(service.ApiAddress), "/nVision/api/users/me")).Result.StatusCode);
                 }
 
                 Assert.True(service.Stop());

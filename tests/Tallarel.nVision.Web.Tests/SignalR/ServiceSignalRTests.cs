@@ -5,8 +5,8 @@ using System.Net.WebSockets;
 using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
-using Npgsql;
 using Tallarel.BusinessView.SignalR;
+using Tallarel.Helpdesk.SignalR;
 using Tallarel.nVision.Web.Tests.Service;
 using Xunit;
 
@@ -32,7 +32,7 @@ namespace Tallarel.nVision.Web.Tests.SignalR
         public async Task A_BusinessView_settings_change_reaches_the_clients_subscribed_to_it()
         {
             Assert.True(_service.Started);
-            var token = SignInToBusinessView();
+            var token = _service.SignIn();
             using (var client = await SignalRClient.Connect(_address, "authenticationToken=" + token, nameof(SignalRHubSt)))
             using (var http = _service.Client(token))
             {
@@ -52,35 +52,51 @@ namespace Tallarel.nVision.Web.Tests.SignalR
         }
 
         [Fact]
+        public async Task A_change_of_a_users_ticket_reaches_that_user_subscribed_as_an_end_user()
+        {
+            Assert.True(_service.Started);
+            using (var agent = _service.Client(_service.SignIn()))
+            {
+                using (var requester = await SignalRClient.Connect(_address, "authenticationToken=" + _service.SignIn("eve"), nameof(SignalRHub)))
+                {
+                    var ticketId = await AddTicket(agent, "eve");
+                    await requester.Invoke(nameof(SignalRHub), nameof(SignalRHub.Subscribe), "TicketUpdated" + ticketId);
+
+                    var update = new JObject { ["ids"] = new JArray(ticketId), ["status"] = "Open" }.ToString();
+                    var response = await agent.PutAsync("tickets", new StringContent(update, Encoding.UTF8, "application/json"));
+                    Assert.Equal(HttpStatusCode.NoContent, response.StatusCode);
+
+                    // The Helpdesk's handlers run on the event bus's own threads, which wait up to 10 s.
+                    var call = (await requester.Receive(30000))["M"][0];
+                    Assert.Equal("handleEvent", (string)call["M"]);
+                    var signalREvent = JObject.Parse((string)call["A"][0]);
+                    // Sent to the end users' copy of the ticket's group, which the hub joined for her role.
+                    Assert.Equal("TicketUpdated", (string)signalREvent["EventType"]);
+                    Assert.Equal(ticketId, (string)signalREvent["TicketId"]);
+                    Assert.Equal("StatusChanged", (string)signalREvent["Events"][0]["Type"]);
+                }
+            }
+        }
+
+        [Fact]
         public async Task A_connection_without_a_session_is_refused()
         {
             Assert.True(_service.Started);
             await Assert.ThrowsAnyAsync<WebSocketException>(() => SignalRClient.Connect(_address, "authenticationToken=no-such-session", nameof(SignalRHubSt)));
         }
 
-        /// <summary>
-        /// Signs "admin" in at BusinessView, which admits users with access to SmartTime; with the
-        /// Helpdesk off nothing copies nVision's users into the service, so the row is written here.
-        /// </summary>
-        private string SignInToBusinessView()
+        /// <summary>A ticket in the default category, opened by the agent for the requester.</summary>
+        private async Task<string> AddTicket(HttpClient agent, string requester)
         {
-            using (var connection = new NpgsqlConnection(_service.ConnectionString))
+            var ticket = new JObject
             {
-                connection.Open();
-                new NpgsqlCommand(@"
-                    insert into interoperability.""Users"" (""Id"", ""UserName"", ""HasAccessToSecurityDashboard"", ""UserRoleSd"", ""UserRoleHd"", ""UserRoleBv"",
-                        ""Deleted"", ""Activated"", ""Enabled"", ""IsImportedFromActiveDirectory"", ""Merged"", ""ChatPermission"", ""AccessDeniedToOthersUsers"", ""HasAccessToSmartTime"")
-                    values (1, 'admin', false, 0, 2, 1, false, true, true, false, false, 0, false, true)
-                    on conflict (""Id"") do update set ""HasAccessToSmartTime"" = true, ""UserRoleBv"" = 1", connection).ExecuteNonQuery();
-            }
-
-            using (var http = _service.Client())
-            {
-                var body = new JObject { ["login"] = "admin", ["password"] = "secret", ["domain"] = "local" }.ToString();
-                var response = http.PostAsync("st/authentications", new StringContent(body, Encoding.UTF8, "application/json")).Result;
-                Assert.Equal(HttpStatusCode.Created, response.StatusCode);
-                return (string)JObject.Parse(response.Content.ReadAsStringAsync().Result)["token"];
-            }
+                ["subject"] = "Printer", ["description"] = "It prints nothing.",
+                ["categoryId"] = (string)_service.Scalar("select \"Id\"::text from helpdesk.\"Categories\" where \"Default\""),
+                ["requesterId"] = Convert.ToInt32(_service.Scalar($"select \"Id\" from interoperability.\"Users\" where \"UserName\" = '{requester}'"))
+            };
+            var response = await agent.PostAsync("tickets", new StringContent(ticket.ToString(), Encoding.UTF8, "application/json"));
+            Assert.Equal(HttpStatusCode.Created, response.StatusCode);
+            return (string)JObject.Parse(await response.Content.ReadAsStringAsync())["id"];
         }
     }
 }
