@@ -645,6 +645,8 @@ SELECT rec."Id" AS "Absence_Id",
    rec."ReplacementUser_Id",
    rec."AccessToAbsentUserTickets"
   FROM rec;
+-- AddedTicketVisibilitySettings' seed: the default ticket visibility (Specified, Or) that new agents' settings copy.
+INSERT INTO "helpdesk"."TicketVisibilitySettings" ("Id", "Mode", "Quantifier", "Discriminator", "User_Id") VALUES (uuid_generate_v4(), 1, 1, 'DefaultTicketVisibilitySettings', NULL);
 INSERT INTO "helpdesk"."__MigrationHistory" ("MigrationId", "ContextKey", "Model", "ProductVersion") VALUES
 ('201512151018119_InitialCreation', 'Tallarel.Helpdesk.DataContext.RdbmsDataContext', @Model, '6.4.4'),
 ('201512151637369_AddContentLengthToFile', 'Tallarel.Helpdesk.DataContext.RdbmsDataContext', @Model, '6.4.4'),

@@ -225,7 +225,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             }, HttpStatusCode.Created);
 
         /// <summary>Sends the request, checks its status and reads the JSON answer (null when empty).</summary>
-        private static async Task<JObject> Send(HttpClient client, HttpMethod method, string path, JObject body = null,
+        internal static async Task<JObject> Send(HttpClient client, HttpMethod method, string path, JObject body = null,
             HttpStatusCode expected = HttpStatusCode.OK)
         {
             var request = new HttpRequestMessage(method, path)

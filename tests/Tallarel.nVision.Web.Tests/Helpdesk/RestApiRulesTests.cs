@@ -1,0 +1,184 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using Tallarel.nVision.Web.Tests.Service;
+using Xunit;
+using static Tallarel.nVision.Web.Tests.Helpdesk.RestApiTests;
+
+namespace Tallarel.nVision.Web.Tests.Helpdesk
+{
+    /// <summary>
+    /// The Helpdesk REST API's rules at the started service: approval paths, assignment rules and
+    /// ticket visibility, custom field forms, absences and service level agreements.
+    /// </summary>
+    [Collection("service")]
+    public class RestApiRulesTests
+    {
+        private readonly StartedService _service;
+
+        public RestApiRulesTests(StartedService service)
+        {
+            _service = service;
+            Assert.True(service.Started);
+        }
+
+        [Fact]
+        public async Task Approval_TheApproverOnThePathAcceptsTheTicket_AUserWithoutAPositionCannotDecide()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            using (var eve = _service.Client(_service.SignIn("eve")))
+            {
+                var id = await NewTicket(admin, "Laptop for the new hire", DefaultCategory);
+                await Send(admin, HttpMethod.Post, $"tickets/{id}/approval-path", new JObject
+                {
+                    ["approvalPathType"] = "All",
+                    ["positions"] = new JArray(new JObject { ["mode"] = "UserIsSet", ["userId"] = Id("admin") }),
+                }, HttpStatusCode.NoContent);
+                await Send(admin, HttpMethod.Put, "tickets", new JObject { ["ids"] = new JArray(id), ["status"] = "InApproval" }, HttpStatusCode.NoContent);
+
+                var decision = new JObject { ["accept"] = true, ["content"] = "Approved" };
+                await Send(eve, HttpMethod.Put, $"tickets/{id}/approval-path/decision", decision, HttpStatusCode.NotFound);
+                await Send(admin, HttpMethod.Put, $"tickets/{id}/approval-path/decision", decision, HttpStatusCode.NoContent);
+
+                var path = await Send(admin, HttpMethod.Get, $"tickets/{id}/approval-path");
+                Assert.Equal("Accepted", (string)path["positions"].Single()["result"]);
+                Assert.Equal("Accepted", (string)path["decisionResult"]);
+            }
+        }
+
+        [Fact]
+        public async Task TicketAssignments_ARuleForSelectedCategoriesIsPresented_ARuleForAllCategoriesTakesNone()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            {
+                var category = await NewCategory(admin, "Docking stations");
+                var rule = new JObject
+                {
+                    ["isActive"] = true,
+                    ["quantifier"] = "Selected",
+                    ["userId"] = Id("admin"),
+                    ["conditions"] = new JArray(new JObject { ["type"] = "Category", ["arguments"] = new JArray(category) }),
+                };
+                var added = await Send(admin, HttpMethod.Post, "ticket-assignments", rule, HttpStatusCode.Created);
+
+                var read = await Send(admin, HttpMethod.Get, "ticket-assignments/" + added["id"]);
+                Assert.Equal("admin", (string)read["user"]["userName"]);
+                Assert.Equal("Docking stations", (string)read["conditions"].Single()["arguments"].Single()["name"]);
+
+                rule["quantifier"] = "All";
+                await Send(admin, HttpMethod.Post, "ticket-assignments", rule, HttpStatusCode.BadRequest);
+            }
+        }
+
+        [Fact]
+        public async Task TicketVisibility_TheDefaultOfAFreshDatabaseIsRead_SpecifiedNeedsConditions_EndUsersAreRefused()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            using (var eve = _service.Client(_service.SignIn("eve")))
+            {
+                var standard = await Send(admin, HttpMethod.Get, "ticket-visibility/default");
+                Assert.Equal("Specified", (string)standard["mode"]);
+                Assert.Equal("Or", (string)standard["settings"]["quantifier"]);
+
+                await Send(admin, HttpMethod.Put, "ticket-visibility/default", new JObject { ["mode"] = "Specified", ["conditions"] = new JArray() }, HttpStatusCode.BadRequest);
+                await Send(eve, HttpMethod.Get, "ticket-visibility/default", expected: HttpStatusCode.Forbidden);
+                var check = new JObject { ["categoryId"] = DefaultCategory, ["requesterId"] = Id("eve") };
+                Assert.True((bool)(await Send(admin, HttpMethod.Post, "ticket-visibility/conditions-validator", check))["result"]);
+            }
+        }
+
+        [Fact]
+        public async Task CustomFields_AFormOfItsCategoryRequiresTheField_TheTicketKeepsTheValue()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            {
+                var field = (string)(await Send(admin, HttpMethod.Post, "custom-fields/fields", new JObject
+                {
+                    ["type"] = "Text", ["visibility"] = "Public", ["name"] = "Asset tag",
+                }))["id"];
+                var category = await NewCategory(admin, "Desk phones");
+                var form = await Send(admin, HttpMethod.Post, "custom-fields/forms", new JObject
+                {
+                    ["name"] = "Phone form", ["categoriesIds"] = new JArray(category), ["showDescription"] = true,
+                    ["customFields"] = new JArray(new JObject { ["type"] = "Text", ["customFieldId"] = field, ["required"] = true }),
+                });
+                Assert.Equal("Asset tag", (string)form["customFields"].Single()["name"]);
+
+                var ticket = new JObject { ["subject"] = "Phone dead", ["description"] = "Battery", ["categoryId"] = category, ["requesterId"] = Id("eve") };
+                await Send(admin, HttpMethod.Post, "tickets", ticket, HttpStatusCode.BadRequest);
+                ticket["customFields"] = new JObject { ["fields"] = new JArray(new JObject { ["type"] = "Text", ["customFieldId"] = field, ["value"] = "AT-42" }) };
+                var added = await Send(admin, HttpMethod.Post, "tickets", ticket, HttpStatusCode.Created);
+                Assert.Equal("AT-42", (string)added["customFields"]["fields"].Single()["value"]);
+                Assert.Equal(1, (int)(await Send(admin, HttpMethod.Get, $"custom-fields/fields/{field}/usage"))["unclosedTickets"]);
+            }
+        }
+
+        [Fact]
+        public async Task Absences_APlannedAbsenceIsChanged_CannotBeFinishedBeforeItStarts_AndIsRemoved()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            {
+                var absence = new JObject
+                {
+                    ["absentUserId"] = Id("admin"), ["replacementUserId"] = Id("eve"), ["color"] = "#ff0000",
+                    ["startDate"] = DateTime.UtcNow.AddDays(30), ["endDate"] = DateTime.UtcNow.AddDays(35),
+                };
+                await Send(admin, HttpMethod.Post, "absences", absence, HttpStatusCode.BadRequest);
+                absence["replacementUserId"] = Id("admin");
+                var id = (string)(await Send(admin, HttpMethod.Post, "absences", absence, HttpStatusCode.Created))["id"];
+
+                await Send(admin, HttpMethod.Put, "absences/" + id, new JObject { ["color"] = "#00ff00" }, HttpStatusCode.NoContent);
+                Assert.Equal("#00ff00", (string)(await Send(admin, HttpMethod.Get, "absences/" + id))["color"]);
+                await Send(admin, HttpMethod.Post, $"absences/{id}/finish", expected: HttpStatusCode.BadRequest);
+                await Send(admin, HttpMethod.Delete, "absences/" + id, expected: HttpStatusCode.NoContent);
+                await Send(admin, HttpMethod.Get, "absences/" + id, expected: HttpStatusCode.NotFound);
+            }
+        }
+
+        [Fact]
+        public async Task ServiceLevelAgreements_AMetricOfACategoryRunsOnItsNewTicket_ANamelessAgreementIsRefused()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            using (var eve = _service.Client(_service.SignIn("eve")))
+            {
+                var category = await NewCategory(admin, "Database servers");
+                var metric = new JObject
+                {
+                    ["timeLimit"] = 60, ["timeResolveType"] = "FirstRespond",
+                    ["conditions"] = new JArray(new JObject { ["type"] = "TicketCategory", ["operator"] = "IsEqual", ["argument"] = new JArray(category) }),
+                };
+                await Send(admin, HttpMethod.Post, "sla", new JObject { ["name"] = "", ["metric"] = metric }, HttpStatusCode.BadRequest);
+                await Send(admin, HttpMethod.Post, "sla", new JObject { ["name"] = "Servers first", ["metric"] = metric }, HttpStatusCode.Created);
+
+                var ticket = await NewTicket(admin, "Database server down", category);
+                var metrics = new JArray();
+                for (var i = 0; i < 60 && metrics.Count == 0; i++, await Task.Delay(500))
+                {
+                    metrics = (JArray)(await Send(eve, HttpMethod.Get, $"tickets/{ticket}/metrics"))["items"];
+                }
+
+                var running = metrics.Single()["group"].Single();
+                Assert.Equal("Servers first", (string)running["metric"]["name"]);
+                Assert.InRange(((DateTime)running["metricOverRunDate"] - (DateTime)running["startDate"]).TotalMinutes, 59, 60);
+            }
+        }
+
+        private string DefaultCategory => _service.Scalar("select \"Id\" from helpdesk.\"Categories\" where \"Default\"").ToString();
+
+        private int Id(string userName) =>
+            Convert.ToInt32(_service.Scalar($"select \"Id\" from interoperability.\"Users\" where \"UserName\" = '{userName}'"));
+
+        private static async Task<string> NewCategory(HttpClient admin, string name) =>
+            (string)(await Send(admin, HttpMethod.Post, "categories", new JObject { ["name"] = name }, HttpStatusCode.Created))["id"];
+
+        /// <summary>A ticket opened by the agent for "eve" in the category; its id.</summary>
+        private async Task<string> NewTicket(HttpClient agent, string subject, string category) =>
+            (string)(await Send(agent, HttpMethod.Post, "tickets", new JObject
+            {
+                ["subject"] = subject, ["description"] = subject, ["categoryId"] = category, ["requesterId"] = Id("eve"),
+            }, HttpStatusCode.Created))["id"];
+    }
+}
