@@ -26,7 +26,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         }
 
         [Fact]
-        public async Task Approval_TheApproverOnThePathAcceptsTheTicket_AUserWithoutAPositionCannotDecide()
+        public async Task Approval_AnEmptySeatIsRemoved_TheApproverOnThePathAcceptsTheTicket_AUserWithoutAPositionCannotDecide()
         {
             using (var admin = _service.Client(_service.SignIn()))
             using (var eve = _service.Client(_service.SignIn("eve")))
@@ -35,8 +35,9 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 await Send(admin, HttpMethod.Post, $"tickets/{id}/approval-path", new JObject
                 {
                     ["approvalPathType"] = "All",
-                    ["positions"] = new JArray(new JObject { ["mode"] = "UserIsSet", ["userId"] = Id("admin") }),
+                    ["positions"] = new JArray(new JObject { ["mode"] = "UserIsSet", ["userId"] = Id("admin") }, new JObject { ["mode"] = "UserToSet" }),
                 }, HttpStatusCode.NoContent);
+                await Send(admin, HttpMethod.Delete, $"tickets/{id}/approval-path/approver/1", expected: HttpStatusCode.NoContent);
                 await Send(admin, HttpMethod.Put, "tickets", new JObject { ["ids"] = new JArray(id), ["status"] = "InApproval" }, HttpStatusCode.NoContent);
 
                 var decision = new JObject { ["accept"] = true, ["content"] = "Approved" };
@@ -58,18 +59,21 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 var rule = new JObject
                 {
                     ["isActive"] = true,
-                    ["quantifier"] = "Selected",
+                    ["quantifier"] = "All",
                     ["userId"] = Id("admin"),
                     ["conditions"] = new JArray(new JObject { ["type"] = "Category", ["arguments"] = new JArray(category) }),
                 };
-                var added = await Send(admin, HttpMethod.Post, "ticket-assignments", rule, HttpStatusCode.Created);
+                await Send(admin, HttpMethod.Post, "ticket-assignments", rule, HttpStatusCode.BadRequest);
+                rule["quantifier"] = "Selected";
+                var id = (string)(await Send(admin, HttpMethod.Post, "ticket-assignments", rule, HttpStatusCode.Created))["id"];
 
-                var read = await Send(admin, HttpMethod.Get, "ticket-assignments/" + added["id"]);
+                var read = await Send(admin, HttpMethod.Get, "ticket-assignments/" + id);
                 Assert.Equal("admin", (string)read["user"]["userName"]);
                 Assert.Equal("Docking stations", (string)read["conditions"].Single()["arguments"].Single()["name"]);
 
-                rule["quantifier"] = "All";
-                await Send(admin, HttpMethod.Post, "ticket-assignments", rule, HttpStatusCode.BadRequest);
+                // One rule a user: the next test's rule for the admin may be added once this one is gone.
+                await Send(admin, HttpMethod.Delete, "ticket-assignments/" + id, expected: HttpStatusCode.NoContent);
+                await Send(admin, HttpMethod.Get, "ticket-assignments/" + id, expected: HttpStatusCode.NotFound);
             }
         }
 
@@ -91,27 +95,35 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         }
 
         [Fact]
-        public async Task CustomFields_AFormOfItsCategoryRequiresTheField_TheTicketKeepsTheValue()
+        public async Task CustomFields_AFormOfItsCategoryRequiresTheField_TheTicketKeepsTheValue_InternalFieldsAreStaffOnly()
         {
             using (var admin = _service.Client(_service.SignIn()))
+            using (var eve = _service.Client(_service.SignIn("eve")))
             {
                 var field = (string)(await Send(admin, HttpMethod.Post, "custom-fields/fields", new JObject
                 {
                     ["type"] = "Text", ["visibility"] = "Public", ["name"] = "Asset tag",
                 }))["id"];
+                var cost = (string)(await Send(admin, HttpMethod.Post, "custom-fields/fields", new JObject
+                {
+                    ["type"] = "Text", ["visibility"] = "Internal", ["name"] = "Cost centre",
+                }))["id"];
                 var category = await NewCategory(admin, "Desk phones");
                 var form = await Send(admin, HttpMethod.Post, "custom-fields/forms", new JObject
                 {
                     ["name"] = "Phone form", ["categoriesIds"] = new JArray(category), ["showDescription"] = true,
-                    ["customFields"] = new JArray(new JObject { ["type"] = "Text", ["customFieldId"] = field, ["required"] = true }),
+                    ["customFields"] = new JArray(
+                        new JObject { ["type"] = "Text", ["customFieldId"] = field, ["required"] = true },
+                        new JObject { ["type"] = "Text", ["customFieldId"] = cost, ["required"] = false }),
                 });
-                Assert.Equal("Asset tag", (string)form["customFields"].Single()["name"]);
+                Assert.Equal(new[] { "Asset tag", "Cost centre" }, form["customFields"].Select(f => (string)f["name"]));
+                Assert.Equal("Asset tag", (string)(await Send(eve, HttpMethod.Get, "custom-fields/forms/" + form["id"]))["customFields"].Single()["name"]);
 
                 var ticket = new JObject { ["subject"] = "Phone dead", ["description"] = "Battery", ["categoryId"] = category, ["requesterId"] = Id("eve") };
                 await Send(admin, HttpMethod.Post, "tickets", ticket, HttpStatusCode.BadRequest);
                 ticket["customFields"] = new JObject { ["fields"] = new JArray(new JObject { ["type"] = "Text", ["customFieldId"] = field, ["value"] = "AT-42" }) };
                 var added = await Send(admin, HttpMethod.Post, "tickets", ticket, HttpStatusCode.Created);
-                Assert.Equal("AT-42", (string)added["customFields"]["fields"].Single()["value"]);
+                Assert.Equal("AT-42", (string)added["customFields"]["fields"].Single(f => (string)f["customFieldId"] == field)["value"]);
                 Assert.Equal(1, (int)(await Send(admin, HttpMethod.Get, $"custom-fields/fields/{field}/usage"))["unclosedTickets"]);
             }
         }

@@ -50,6 +50,8 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
             if (position == null)
                 throw new NotFoundException<TicketApprovalPathPosition>();
 
+            // Its user is read before the position is deleted: a deleted position loads no user.
+            var user = position.User;
             // The position is detached from the ticket, dropped from the collection and deleted
             // through the context so it is not left orphaned.
             position.Ticket = null;
@@ -65,11 +67,9 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
             TicketEvent finalDecisionEvent = null;
             // The final decision is recalculated because removing a pending or rejecting approver
             // can change the overall outcome.
-            var ticketId = TicketUpdated(ticket, new[] {new TicketApproverRemovedEvent(_originContext.Origin, ticket, position.User), finalDecisionEvent = ticket.CalcFinalDecisionTicketEvent()});
+            var ticketId = TicketUpdated(ticket, new[] {new TicketApproverRemovedEvent(_originContext.Origin, ticket, user), finalDecisionEvent = ticket.CalcFinalDecisionTicketEvent()});
 
-            // position.User is dereferenced here, so a position without a user would throw at this
-            // point after the removal has been staged.
-            _eventBus.Trigger(new TicketApprovePathEvent(ticketId, TicketApprovePathEventTypeEnum.TicketApproverRemoved, finalDecisionEvent?.Id, _originContext.Origin) { OldPosition = new TicketApprovePathEventPositionSnapshot { ApproverId = position.User.Id, MessageHasBeenSent = position.MessageHasBeenSent, Order = position.Order, Result = position.Result } });
+            _eventBus.Trigger(new TicketApprovePathEvent(ticketId, TicketApprovePathEventTypeEnum.TicketApproverRemoved, finalDecisionEvent?.Id, _originContext.Origin) { OldPosition = new TicketApprovePathEventPositionSnapshot { ApproverId = user?.Id, MessageHasBeenSent = position.MessageHasBeenSent, Order = position.Order, Result = position.Result } });
 
             return Task.FromResult(true);
         }

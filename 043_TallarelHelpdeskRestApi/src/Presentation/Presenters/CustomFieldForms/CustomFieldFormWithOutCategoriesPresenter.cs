@@ -37,7 +37,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFieldForms
             }
 
             // Either technician role sees every item regardless of its custom field's visibility.
-            if (_originContext.HasRole(UserRoleHd.Agent, UserRoleHd.Agent))
+            if (_originContext.HasRole(UserRoleHd.Agent, UserRoleHd.Admin))
             {
                 return new CustomFieldFormModelWithoutCategories
                 {

@@ -42,7 +42,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.CustomFieldForms
 
             // Technicians see every item; the branch below filters items and is otherwise
             // identical, so a new property must be set in both.
-            if (_originContext.HasRole(UserRoleHd.Agent, UserRoleHd.Agent))
+            if (_originContext.HasRole(UserRoleHd.Agent, UserRoleHd.Admin))
             {
                 return new CustomFieldFormGetModel
                 {
