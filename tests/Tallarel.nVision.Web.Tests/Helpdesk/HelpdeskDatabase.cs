@@ -125,16 +125,19 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
 
         /// <summary>
         /// Runs a job in one container scope over a fresh context, the way the service resolves
-        /// it, and saves what it changed. Instances are registered under their interfaces, types
-        /// (such as handlers) as components.
+        /// it, and saves what it changed (also where the job saves through its unit of work).
+        /// Instances are registered under their interfaces, types (such as handlers) as components.
         /// </summary>
         public TResult Run<TService, TResult>(User currentUser, Func<TService, TResult> job, params object[] instances)
         {
             using (var container = new WindsorContainer())
             using (var context = Open())
             {
+                // As ContainerFactory sets up each container.
+                container.Kernel.Resolver.AddSubResolver(new Castle.MicroKernel.Resolvers.SpecializedResolvers.CollectionResolver(container.Kernel, false));
                 container.Register(
-                    Component.For<ITicketContext, IChatContext, ICustomFilteringContext, INotificationContext, ILocalUserContext>().Instance(context),
+                    Component.For<IWindsorContainer>().Instance(container),
+                    Component.For<ITicketContext, IChatContext, ICustomFilteringContext, INotificationContext, ILocalUserContext>().Forward<Tallarel.Helpdesk.Automations.IAutomationContext>().Instance(context),
                     Component.For<IOriginContext>().Instance(new OriginContext { Origin = new Origin(OriginType.User) { User = currentUser } }),
                     Component.For<INVisionLicenseService, IActiveModulesConfig, ICoreModuleConfig>().Instance(this),
                     Component.For<ILocalUserRepository>().ImplementedBy<LocalUserRepository>().LifestyleScoped(),
@@ -146,7 +149,9 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                     else
                         container.Register(Component.For(instance.GetType().GetInterfaces()).Instance(instance));
                 }
-                foreach (var unused in new[] { typeof(IEventBus), typeof(Tallarel.Core.Domain.IUnitOfWork), typeof(IUserRemoteModule), typeof(IDeviceRepository), typeof(ITicketVisibilityLimitationFilterBuilder), typeof(Tallarel.Helpdesk.Files.IFileRepository) })
+                if (!container.Kernel.HasComponent(typeof(Tallarel.Core.Domain.IUnitOfWork)))
+                    container.Register(Component.For<Tallarel.Core.Domain.IUnitOfWork>().Instance(HandlerTests.Fake.Of<Tallarel.Core.Domain.IUnitOfWork>(("SaveChanges", i => context.SaveChanges()))));
+                foreach (var unused in new[] { typeof(IEventBus), typeof(IUserRemoteModule), typeof(IDeviceRepository), typeof(ITicketVisibilityLimitationFilterBuilder), typeof(Tallarel.Helpdesk.Files.IFileRepository) })
                     if (!container.Kernel.HasComponent(unused))
                         container.Register(Component.For(unused).Instance(new ProxyGenerator().CreateInterfaceProxyWithoutTarget(unused, new Unused())));
                 container.Install(new Tallarel.Helpdesk.Search.CastleWindsor.Installer(),
@@ -155,7 +160,8 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                     new Tallarel.Helpdesk.Users.CastleWindsor.Installer(),
                     new Tallarel.Helpdesk.Notifications.CastleWindsor.Installer(),
                     new Tallarel.Helpdesk.CustomFiltering.CastleWindsor.BaseInstaller(),
-                    new Tallarel.Helpdesk.GeneralNotifications.CastleWindsor.Installer());
+                    new Tallarel.Helpdesk.GeneralNotifications.CastleWindsor.Installer(),
+                    new Tallarel.Helpdesk.Automations.CastleWindsor.AutomationDomainInstaller());
                 // The application services, as ContainerFactory registers them.
                 container.Register(Classes.FromAssembly(typeof(Tallarel.Helpdesk.Application.Chat.MessageApplicationService).Assembly)
                     .InNamespace("Tallarel.Helpdesk.Application", true).WithService.DefaultInterfaces().LifestyleScoped());
