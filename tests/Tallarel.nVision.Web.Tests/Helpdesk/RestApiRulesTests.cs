@@ -51,7 +51,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         }
 
         [Fact]
-        public async Task TicketAssignments_ARuleForSelectedCategoriesIsPresented_ARuleForAllCategoriesTakesNone()
+        public async Task TicketAssignments_ARuleForSelectedCategoriesAssignsTheirNewTickets_ARuleForAllCategoriesTakesNone()
         {
             using (var admin = _service.Client(_service.SignIn()))
             {
@@ -70,6 +70,15 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 var read = await Send(admin, HttpMethod.Get, "ticket-assignments/" + id);
                 Assert.Equal("admin", (string)read["user"]["userName"]);
                 Assert.Equal("Docking stations", (string)read["conditions"].Single()["arguments"].Single()["name"]);
+
+                var ticket = await NewTicket(admin, "Dock flickers", category);
+                object assignee = DBNull.Value;
+                for (var i = 0; i < 60 && assignee is DBNull; i++, await Task.Delay(500))
+                {
+                    assignee = _service.Scalar($"select \"Assignee_Id\" from helpdesk.\"Tickets\" where \"Id\" = '{ticket}'");
+                }
+
+                Assert.Equal(Id("admin"), Convert.ToInt32(assignee));
 
                 // One rule a user: the next test's rule for the admin may be added once this one is gone.
                 await Send(admin, HttpMethod.Delete, "ticket-assignments/" + id, expected: HttpStatusCode.NoContent);
