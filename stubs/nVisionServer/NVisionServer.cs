@@ -59,7 +59,7 @@ public static class NVisionServer
                 var parameters = JArray.Parse(await new StreamReader(request.Body).ReadToEndAsync());
                 try
                 {
-                    var result = await peer.CallAsync(method, parameters, TimeSpan.FromSeconds(30));
+                    var result = await peer.CallAsync(method, parameters, TimeSpan.FromSeconds(90));
                     return Results.Content(result?.ToString(Formatting.None) ?? "null", "application/json");
                 }
                 catch (Exception e)

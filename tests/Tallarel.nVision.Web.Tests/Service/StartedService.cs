@@ -56,6 +56,9 @@ namespace Tallarel.nVision.Web.Tests.Service
 
         public StartedService()
         {
+            // The tests, the started service and its hosts share this process's thread pool; on a
+            // two-core machine its minimum leaves Courier calls queued behind blocked threads.
+            ThreadPool.SetMinThreads(Math.Max(32, Environment.ProcessorCount), 32);
             var httpPort = ServiceFolder.FreePort();
             var courier = $"ws://localhost:{ServiceFolder.FreePort()}/";
             var webApi = $"127.0.0.1:{ServiceFolder.FreePort()}";
