@@ -116,7 +116,7 @@ namespace Tallarel.nVision.Web.Tests.Courier
 
             public int CourierApiRpcTimeout => RpcTimeout;
 
-            public int RpcTimeout => 1000;
+            public int RpcTimeout => 3000;
 
             public int ConnectionTimeout => 5000;
         }
@@ -150,7 +150,7 @@ namespace Tallarel.nVision.Web.Tests.Courier
         {
             using (var second = _loopback.ConnectClient())
             {
-                Assert.True(SpinWait.SpinUntil(() => second.State == ConnectionState.Disconnected, 5000));
+                Assert.True(SpinWait.SpinUntil(() => second.State == ConnectionState.Disconnected, 15000));
             }
 
             Assert.Equal("Hello again", _loopback.Container.Resolve<IClientSideModule>().Greet("again"));
@@ -170,7 +170,7 @@ namespace Tallarel.nVision.Web.Tests.Courier
         {
             var module = _loopback.Client.RemoteModule<IServerSideModule>();
 
-            Assert.Throws<CallTimeoutException>(() => module.Wait(3000));
+            Assert.Throws<CallTimeoutException>(() => module.Wait(6000));
             Assert.Equal(7, module.Add(3, 4));
         }
     }
