@@ -38,7 +38,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 var article = new JObject
                 {
                     ["title"] = "Restart the printer", ["content"] = "<p>Switch it off and on.</p>", ["status"] = 1,
-                    ["categoryId"] = DefaultCategory()
+                    ["categoryId"] = _service.DefaultCategory
                 };
                 Assert.Equal(HttpStatusCode.Created, Post(admin, "articles", article).StatusCode);
             }
@@ -162,14 +162,12 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             {
                 var response = Post(admin, "tickets", new JObject
                 {
-                    ["subject"] = subject, ["description"] = description, ["categoryId"] = DefaultCategory(), ["requesterId"] = 2
+                    ["subject"] = subject, ["description"] = description, ["categoryId"] = _service.DefaultCategory, ["requesterId"] = 2
                 });
                 Assert.Equal(HttpStatusCode.Created, response.StatusCode);
                 return (string)JObject.Parse(response.Content.ReadAsStringAsync().Result)["id"];
             }
         }
-
-        private string DefaultCategory() => (string)_service.Scalar("select \"Id\"::text from helpdesk.\"Categories\" where \"Default\"");
 
         /// <summary>The value of the name in the object, whatever the case of the name; null if none.</summary>
         private static JToken G(JToken token, string name) => (token as JObject)?.GetValue(name, StringComparison.OrdinalIgnoreCase);

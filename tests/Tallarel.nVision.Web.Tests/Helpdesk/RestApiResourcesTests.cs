@@ -40,7 +40,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 var attached = await Upload(eve, "log.txt", "paper jam at 9");
                 await Send(eve, HttpMethod.Post, "tickets", new JObject
                 {
-                    ["subject"] = "Jammed", ["description"] = "See the log", ["categoryId"] = DefaultCategory(), ["attachments"] = new JArray(attached["id"]),
+                    ["subject"] = "Jammed", ["description"] = "See the log", ["categoryId"] = _service.DefaultCategory, ["attachments"] = new JArray(attached["id"]),
                 }, HttpStatusCode.Created);
                 await Send(eve, HttpMethod.Delete, "files/" + attached["id"], expected: HttpStatusCode.Forbidden);
                 await Send(eve, HttpMethod.Delete, "files/" + loose["id"], expected: HttpStatusCode.NoContent);
@@ -142,13 +142,11 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             }
         }
 
-        private string DefaultCategory() => _service.Scalar("select \"Id\" from helpdesk.\"Categories\" where \"Default\"").ToString();
-
         /// <summary>A ticket in the default category, opened by the agent for "eve".</summary>
         private Task<JObject> NewTicket(HttpClient agent, string subject, string description) =>
             Send(agent, HttpMethod.Post, "tickets", new JObject
             {
-                ["subject"] = subject, ["description"] = description, ["categoryId"] = DefaultCategory(), ["requesterId"] = 2,
+                ["subject"] = subject, ["description"] = description, ["categoryId"] = _service.DefaultCategory, ["requesterId"] = 2,
             }, HttpStatusCode.Created);
 
         private static Task<JObject> Upload(HttpClient client, string name, string text) =>

@@ -31,11 +31,11 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             using (var admin = _service.Client(_service.SignIn()))
             using (var eve = _service.Client(_service.SignIn("eve")))
             {
-                var id = await NewTicket(admin, "Laptop for the new hire", DefaultCategory);
+                var id = await NewTicket(admin, "Laptop for the new hire", _service.DefaultCategory);
                 await Send(admin, HttpMethod.Post, $"tickets/{id}/approval-path", new JObject
                 {
                     ["approvalPathType"] = "All",
-                    ["positions"] = new JArray(new JObject { ["mode"] = "UserIsSet", ["userId"] = Id("admin") }, new JObject { ["mode"] = "UserToSet" }),
+                    ["positions"] = new JArray(new JObject { ["mode"] = "UserIsSet", ["userId"] = _service.UserId("admin") }, new JObject { ["mode"] = "UserToSet" }),
                 }, HttpStatusCode.NoContent);
                 await Send(admin, HttpMethod.Delete, $"tickets/{id}/approval-path/approver/1", expected: HttpStatusCode.NoContent);
                 await Send(admin, HttpMethod.Put, "tickets", new JObject { ["ids"] = new JArray(id), ["status"] = "InApproval" }, HttpStatusCode.NoContent);
@@ -60,7 +60,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 {
                     ["isActive"] = true,
                     ["quantifier"] = "All",
-                    ["userId"] = Id("admin"),
+                    ["userId"] = _service.UserId("admin"),
                     ["conditions"] = new JArray(new JObject { ["type"] = "Category", ["arguments"] = new JArray(category) }),
                 };
                 await Send(admin, HttpMethod.Post, "ticket-assignments", rule, HttpStatusCode.BadRequest);
@@ -78,7 +78,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                     assignee = _service.Scalar($"select \"Assignee_Id\" from helpdesk.\"Tickets\" where \"Id\" = '{ticket}'");
                 }
 
-                Assert.Equal(Id("admin"), Convert.ToInt32(assignee));
+                Assert.Equal(_service.UserId("admin"), Convert.ToInt32(assignee));
 
                 // One rule a user: the next test's rule for the admin may be added once this one is gone.
                 await Send(admin, HttpMethod.Delete, "ticket-assignments/" + id, expected: HttpStatusCode.NoContent);
@@ -98,7 +98,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
 
                 await Send(admin, HttpMethod.Put, "ticket-visibility/default", new JObject { ["mode"] = "Specified", ["conditions"] = new JArray() }, HttpStatusCode.BadRequest);
                 await Send(eve, HttpMethod.Get, "ticket-visibility/default", expected: HttpStatusCode.Forbidden);
-                var check = new JObject { ["categoryId"] = DefaultCategory, ["requesterId"] = Id("eve") };
+                var check = new JObject { ["categoryId"] = _service.DefaultCategory, ["requesterId"] = _service.UserId("eve") };
                 Assert.True((bool)(await Send(admin, HttpMethod.Post, "ticket-visibility/conditions-validator", check))["result"]);
             }
         }
@@ -128,7 +128,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 Assert.Equal(new[] { "Asset tag", "Cost centre" }, form["customFields"].Select(f => (string)f["name"]));
                 Assert.Equal("Asset tag", (string)(await Send(eve, HttpMethod.Get, "custom-fields/forms/" + form["id"]))["customFields"].Single()["name"]);
 
-                var ticket = new JObject { ["subject"] = "Phone dead", ["description"] = "Battery", ["categoryId"] = category, ["requesterId"] = Id("eve") };
+                var ticket = new JObject { ["subject"] = "Phone dead", ["description"] = "Battery", ["categoryId"] = category, ["requesterId"] = _service.UserId("eve") };
                 await Send(admin, HttpMethod.Post, "tickets", ticket, HttpStatusCode.BadRequest);
                 ticket["customFields"] = new JObject { ["fields"] = new JArray(new JObject { ["type"] = "Text", ["customFieldId"] = field, ["value"] = "AT-42" }) };
                 var added = await Send(admin, HttpMethod.Post, "tickets", ticket, HttpStatusCode.Created);
@@ -144,11 +144,11 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             {
                 var absence = new JObject
                 {
-                    ["absentUserId"] = Id("admin"), ["replacementUserId"] = Id("eve"), ["color"] = "#ff0000",
+                    ["absentUserId"] = _service.UserId("admin"), ["replacementUserId"] = _service.UserId("eve"), ["color"] = "#ff0000",
                     ["startDate"] = DateTime.UtcNow.AddDays(30), ["endDate"] = DateTime.UtcNow.AddDays(35),
                 };
                 await Send(admin, HttpMethod.Post, "absences", absence, HttpStatusCode.BadRequest);
-                absence["replacementUserId"] = Id("admin");
+                absence["replacementUserId"] = _service.UserId("admin");
                 var id = (string)(await Send(admin, HttpMethod.Post, "absences", absence, HttpStatusCode.Created))["id"];
 
                 await Send(admin, HttpMethod.Put, "absences/" + id, new JObject { ["color"] = "#00ff00" }, HttpStatusCode.NoContent);
@@ -187,11 +187,6 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             }
         }
 
-        private string DefaultCategory => _service.Scalar("select \"Id\" from helpdesk.\"Categories\" where \"Default\"").ToString();
-
-        private int Id(string userName) =>
-            Convert.ToInt32(_service.Scalar($"select \"Id\" from interoperability.\"Users\" where \"UserName\" = '{userName}'"));
-
         private static async Task<string> NewCategory(HttpClient admin, string name) =>
             (string)(await Send(admin, HttpMethod.Post, "categories", new JObject { ["name"] = name }, HttpStatusCode.Created))["id"];
 
@@ -199,7 +194,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         private async Task<string> NewTicket(HttpClient agent, string subject, string category) =>
             (string)(await Send(agent, HttpMethod.Post, "tickets", new JObject
             {
-                ["subject"] = subject, ["description"] = subject, ["categoryId"] = category, ["requesterId"] = Id("eve"),
+                ["subject"] = subject, ["description"] = subject, ["categoryId"] = category, ["requesterId"] = _service.UserId("eve"),
             }, HttpStatusCode.Created))["id"];
     }
 }

@@ -84,7 +84,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             using (var admin = _service.Client(_service.SignIn()))
             using (var eve = _service.Client(_service.SignIn("eve")))
             {
-                var ticket = await NewTicket(admin, "Printer jam", "Paper stuck in tray 2", Id("eve"));
+                var ticket = await NewTicket(admin, "Printer jam", "Paper stuck in tray 2", _service.UserId("eve"));
                 var id = (string)ticket["id"];
                 Assert.Equal("New", (string)ticket["status"]);
 
@@ -92,12 +92,12 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                     new JObject { ["content"] = "Tray 2 opened", ["isInternal"] = false }, HttpStatusCode.Created);
                 Assert.Equal("Tray 2 opened", (string)comment["content"]);
                 await Send(admin, HttpMethod.Put, "tickets",
-                    new JObject { ["ids"] = new JArray(id), ["status"] = "Open", ["assigneeId"] = Id("admin") }, HttpStatusCode.NoContent);
+                    new JObject { ["ids"] = new JArray(id), ["status"] = "Open", ["assigneeId"] = _service.UserId("admin") }, HttpStatusCode.NoContent);
 
                 var read = await Send(eve, HttpMethod.Get, "tickets/" + id);
                 Assert.Equal("Printer jam", (string)read["subject"]);
                 Assert.Equal("Open", (string)read["status"]);
-                Assert.Equal(Id("eve"), (int)read["requester"]["id"]);
+                Assert.Equal(_service.UserId("eve"), (int)read["requester"]["id"]);
             }
         }
 
@@ -107,8 +107,8 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             using (var admin = _service.Client(_service.SignIn()))
             using (var eve = _service.Client(_service.SignIn("eve")))
             {
-                var hers = (string)(await NewTicket(admin, "Scanner", "It scans nothing", Id("eve")))["id"];
-                var other = (string)(await NewTicket(admin, "Monitor", "It flickers", Id("admin")))["id"];
+                var hers = (string)(await NewTicket(admin, "Scanner", "It scans nothing", _service.UserId("eve")))["id"];
+                var other = (string)(await NewTicket(admin, "Monitor", "It flickers", _service.UserId("admin")))["id"];
                 await Send(admin, HttpMethod.Post, $"tickets/{hers}/events",
                     new JObject { ["content"] = "Cable replaced", ["isInternal"] = false }, HttpStatusCode.Created);
 
@@ -161,7 +161,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         [Fact]
         public async Task Articles_APublishedArticleIsReadBack_AndCounted()
         {
-            var category = _service.Scalar("select \"Id\" from helpdesk.\"Categories\" where \"Default\"").ToString();
+            var category = _service.DefaultCategory;
             using (var admin = _service.Client(_service.SignIn()))
             {
                 var added = await Send(admin, HttpMethod.Post, "articles", new JObject
@@ -215,16 +215,13 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             }
         }
 
-        private int Id(string userName) =>
-            Convert.ToInt32(_service.Scalar($"select \"Id\" from interoperability.\"Users\" where \"UserName\" = '{userName}'"));
-
         /// <summary>A ticket in the default category, opened by an agent for the requester.</summary>
         private Task<JObject> NewTicket(HttpClient agent, string subject, string description, int requester) =>
             Send(agent, HttpMethod.Post, "tickets", new JObject
             {
                 ["subject"] = subject,
                 ["description"] = description,
-                ["categoryId"] = _service.Scalar("select \"Id\" from helpdesk.\"Categories\" where \"Default\"").ToString(),
+                ["categoryId"] = _service.DefaultCategory,
                 ["requesterId"] = requester,
             }, HttpStatusCode.Created);
 

@@ -7,6 +7,7 @@ using System.Net.Http.Headers;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json.Linq;
+using Npgsql;
 using Xunit;
 
 namespace Tallarel.nVision.Web.Tests.Service
@@ -37,7 +38,8 @@ namespace Tallarel.nVision.Web.Tests.Service
     /// <item><see cref="MailFolder"/>: where the stand-in writes each mail the service sends (one JSON file each).</item>
     /// <item><see cref="NVisionAddress"/>: the stand-in's HTTP address; POST "courier/&lt;full module
     /// method name&gt;" with the parameters as a JSON array calls the service's Courier module as nVision does.</item>
-    /// <item><see cref="Scalar"/>: one value read from that database.</item>
+    /// <item><see cref="Scalar"/>: one value read from that database; <see cref="DefaultCategory"/> and
+    /// <see cref="UserId"/> two that tests often need.</item>
     /// <item><see cref="DataFile"/>: the stand-in's data file (users, logins, answers), read again on each call.</item>
     /// <item><see cref="SignIn"/>: the session token of "admin"/"secret" (or the login given) from the Helpdesk
     /// "authentications" route; <see cref="Client"/>: an HttpClient at <see cref="ApiAddress"/> sending
@@ -134,6 +136,21 @@ namespace Tallarel.nVision.Web.Tests.Service
 
         /// <summary>The first column of the first row the query gives on the service's database.</summary>
         public object Scalar(string sql) => _folder.Scalar(sql);
+
+        /// <summary>The id of the Helpdesk's default category.</summary>
+        public string DefaultCategory => Scalar("select \"Id\"::text from helpdesk.\"Categories\" where \"Default\"").ToString();
+
+        /// <summary>The id of the user of that name in interoperability.Users.</summary>
+        public int UserId(string userName)
+        {
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            {
+                connection.Open();
+                var command = new NpgsqlCommand("select \"Id\" from interoperability.\"Users\" where \"UserName\" = @name", connection);
+                command.Parameters.AddWithValue("name", userName);
+                return Convert.ToInt32(command.ExecuteScalar());
+            }
+        }
 
         /// <summary>Fires the Helpdesk scheduler's job of the named executable now, as its cron trigger does.</summary>
         public void FireHelpdeskJob(string executable) => _folder.Runner.FireHelpdeskJob(executable);

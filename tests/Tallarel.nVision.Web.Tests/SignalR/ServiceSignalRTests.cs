@@ -91,8 +91,8 @@ namespace Tallarel.nVision.Web.Tests.SignalR
             var ticket = new JObject
             {
                 ["subject"] = "Printer", ["description"] = "It prints nothing.",
-                ["categoryId"] = (string)_service.Scalar("select \"Id\"::text from helpdesk.\"Categories\" where \"Default\""),
-                ["requesterId"] = Convert.ToInt32(_service.Scalar($"select \"Id\" from interoperability.\"Users\" where \"UserName\" = '{requester}'"))
+                ["categoryId"] = _service.DefaultCategory,
+                ["requesterId"] = _service.UserId(requester)
             };
             var response = await agent.PostAsync("tickets", new StringContent(ticket.ToString(), Encoding.UTF8, "application/json"));
             Assert.Equal(HttpStatusCode.Created, response.StatusCode);
