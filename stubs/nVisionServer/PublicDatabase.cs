@@ -42,6 +42,10 @@ internal sealed class PublicDatabase(string connectionString)
 
     public Task EndSession(string token) => Execute("delete from public.sessions where token = $1", token);
 
+    /// <summary>The user whose session the token is; null when it is none.</summary>
+    public async Task<int?> SessionUser(string? token)
+        => (int?)(await Query("select public.get_session_user_id($1::text)", ["UserId"], token)).Single()["UserId"];
+
     public Task<JArray> Departments() => Query(
         "select companyid, coalesce(mapid, 0), coalesce(name, '') from public.companies order by companyid",
         ["Id", "MapId", "Name"]);
@@ -58,18 +62,32 @@ internal sealed class PublicDatabase(string connectionString)
     public Task DeleteDepartment(int id)
         => ExecuteOne("delete from public.companies where companyid = $1", $"No department {id}.", id);
 
-    /// <summary>The devices that are not deleted, with their primary address; one when an id is given.</summary>
+    /// <summary>
+    /// The devices that are not deleted, with their primary address, type and department's map; one
+    /// when an id is given.
+    /// </summary>
     public Task<JArray> Devices(int? id) => Query(
         """
-        select h.id, coalesce(h.name, ''), coalesce(h.displayname, ''), coalesce(a.dnsname, ''), coalesce(a.ipaddress, ''), h.companyid
+        select h.id, coalesce(h.name, ''), coalesce(h.displayname, ''), coalesce(a.dnsname, ''), coalesce(a.ipaddress, ''), h.companyid, c.mapid, coalesce(t.name, '')
         from public.hosts h left join public.addresses a on a.host_id = h.id and a.isprimary
+        left join public.companies c on c.companyid = h.companyid left join public.hosttypes t on t.typeid = h.hosttype
         where not coalesce(h.deleted, false) and ($1::integer is null or h.id = $1)
         order by h.id
         """,
-        ["Id", "Name", "FriendlyName", "Dns", "Ip", "DepartmentId"], id);
+        ["Id", "Name", "FriendlyName", "Dns", "Ip", "DepartmentId", "MapId", "Type"], id);
 
     public Task MoveDevice(int deviceId, int departmentId)
         => ExecuteOne("update public.hosts set companyid = $2 where id = $1 and not coalesce(deleted, false)", $"No device {deviceId}.", deviceId, departmentId);
+
+    /// <summary>Removes a device it holds with its addresses, inventory and permissions.</summary>
+    public Task DeleteDevice(int id) => ExecuteOne(
+        """
+        with addresses as (delete from public.addresses where host_id = $1),
+             inventory as (delete from public.hardwareinventory where nodeid = $1),
+             permissions as (delete from public.view_user_devices_permissions where host_id = $1)
+        delete from public.hosts where id = $1 and not coalesce(deleted, false)
+        """,
+        $"No device {id}.", id);
 
     private async Task Prepare(JObject data)
     {
