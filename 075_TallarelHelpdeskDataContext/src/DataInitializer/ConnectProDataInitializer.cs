@@ -41,7 +41,7 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
 			{
 				_logger.Info("Adding default category");
 				
-				_dataContext.Categories.Add(new Category(GetTranslation("DefaultCategory")));
+				_dataContext.Categories.Add(new Category(GetTranslation("DefaultCategory"), isDefault: true));
 			}
 
 			// Priorities are seeded only when every existing one is deleted; soft-deleted rows do
