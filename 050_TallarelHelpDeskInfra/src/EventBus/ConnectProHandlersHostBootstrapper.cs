@@ -58,7 +58,7 @@ namespace Tallarel.HelpDesk.Infra.EventBus
         /// </summary>
         public IEnumerable<Tallarel.Core.Infra.EventBus.Registration.HandlerRegistration<HandlerGroup>> HandlersRegistrations => new HandlerRegistration[]
             {
-                // not in the build yet: new HandlerRegistration(typeof(SetUserIsIssueOnMessageAddedToRoom)),
+                new HandlerRegistration(typeof(SetUserIsIssueOnMessageAddedToRoom)),
                 new HandlerRegistration(typeof(AddComplaintRoomOnUserAdded)),
                 new HandlerRegistration(typeof(ManageComplaintRoomOnUserRoleChanged)),
                 new HandlerRegistration(typeof(RemoveComplaintRoomOnUserRemoved)),
@@ -90,11 +90,11 @@ namespace Tallarel.HelpDesk.Infra.EventBus
             new HandlerRegistration(typeof(RemoveUserFromChatRoomsOnUserRemoved)),
 
             //Notificationss
-            // not in the build yet: new HandlerRegistration(typeof(NotifyViaSignalROnNotificationAdded),HandlerGroup.AdminAndUser),
-            // not in the build yet: new HandlerRegistration(typeof(NotifyViaSignalROnNotificationRead), HandlerGroup.AdminAndUser),
-            // not in the build yet: new HandlerRegistration(typeof(NotifyViaSignalROnNotificationNotRead), HandlerGroup.AdminAndUser),
-            // not in the build yet: new HandlerRegistration(typeof(NotifyViaCourierOnNotificationAdded), HandlerGroup.AdminAndUser),
-            // not in the build yet: new HandlerRegistration(typeof(NotifyViaCourierOnNotificationRead), HandlerGroup.AdminAndUser),
+            new HandlerRegistration(typeof(NotifyViaSignalROnNotificationAdded),HandlerGroup.AdminAndUser),
+            new HandlerRegistration(typeof(NotifyViaSignalROnNotificationRead), HandlerGroup.AdminAndUser),
+            new HandlerRegistration(typeof(NotifyViaSignalROnNotificationNotRead), HandlerGroup.AdminAndUser),
+            new HandlerRegistration(typeof(NotifyViaCourierOnNotificationAdded), HandlerGroup.AdminAndUser),
+            new HandlerRegistration(typeof(NotifyViaCourierOnNotificationRead), HandlerGroup.AdminAndUser),
             new HandlerRegistration(typeof(NotifyViaCourierOnTicketRemoved), HandlerGroup.AdminAndUser),
 
             //Messages

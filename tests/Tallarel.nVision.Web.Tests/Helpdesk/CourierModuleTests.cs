@@ -13,7 +13,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
 {
     /// <summary>
     /// The Helpdesk's Courier modules as nVision calls them on the started service, each checked by
-    /// its answer or by what it leaves in the database.
+    /// its answer or by what it leaves in the database, and the calls the service makes of nVision's.
     /// </summary>
     [Collection("service")]
     public class CourierModuleTests
@@ -102,6 +102,34 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
 
             Assert.DoesNotContain(((JArray)Call("ITicketModule.GetUnreadTicketCommentNotificationForUser", 2)),
                 n => (int)G(n, "ticketDisplayId") == displayId);
+        }
+
+        /// <summary>
+        /// nVision's agent is handed the requester's notification of a public comment, and told when
+        /// she read it.
+        /// </summary>
+        [Fact]
+        public void CommentNotificationOfTheRequester_IsHandedToNVision_AndItsReadingToo()
+        {
+            Assert.True(_service.Started);
+            var ticket = AddTicket("Keyboard sticks", "The space bar.");
+            var displayId = Convert.ToInt32(_service.Scalar($"select \"DisplayId\" from helpdesk.\"Tickets\" where \"Id\" = '{ticket}'"));
+            using (var admin = _service.Client(_service.SignIn()))
+            {
+                var comment = new JObject { ["content"] = "<p>Cleaned</p>", ["isInternal"] = false };
+                Assert.Equal(HttpStatusCode.Created, Post(admin, $"tickets/{ticket}/events", comment).StatusCode);
+            }
+
+            var added = _service.CourierCall("ITicketsRemoteModule.NotifyNewTicketCommentNotificationAdded", a => (int)a[0] == 2 && (int)a[3] == displayId);
+            Assert.NotNull(added);
+            Assert.Equal((2, "Keyboard sticks"), ((int)added[1], (string)added[2]));
+
+            using (var eve = _service.Client(_service.SignIn("eve")))
+            {
+                Assert.Equal(HttpStatusCode.NoContent, eve.PostAsync($"tickets/{displayId}/notifications/mark-as-read", null).Result.StatusCode);
+            }
+
+            Assert.NotNull(_service.CourierCall("ITicketsRemoteModule.NotificationRead", a => (int)a[0] == 2 && (string)a[1] == (string)added[4]));
         }
 
         /// <summary>

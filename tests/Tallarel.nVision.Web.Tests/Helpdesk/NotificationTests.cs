@@ -51,7 +51,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         public void Repository_MarksOnlyTheRecipientsNotifications_AndTheDeletedTicketsForEveryone()
         {
             var context = new Context();
-            var repository = new NotificationRepository(context);
+            var repository = new NotificationRepository(context, HandlerTests.Fake.Of<Tallarel.HelpDesk.Domain.IEventBus>(), HandlerTests.Fake.Of<Tallarel.HelpDesk.Domain.IOriginContext>());
             var ticket7 = NewTicket(7, "a");
             var annaOn7 = new TicketAssignmentFailedNotification(NotificationType.TicketAutoAssigned_Assignee, Anna, ticket7);
             var bobOn7 = new TicketAssignmentFailedNotification(NotificationType.TicketAutoAssigned_Assignee, Bob, ticket7);

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
+using System.Linq;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 using Npgsql;
@@ -41,12 +43,14 @@ namespace Tallarel.nVision.Web.Tests.Service
     /// <item><see cref="Scalar"/>: one value read from that database; <see cref="DefaultCategory"/> and
     /// <see cref="UserId"/> two that tests often need.</item>
     /// <item><see cref="DataFile"/>: the stand-in's data file (users, logins, answers), read again on each call.</item>
+    /// <item><see cref="CourierCall"/>: a call of nVision's remote modules that the stand-in received, with its arguments.</item>
     /// <item><see cref="SignIn"/>: the session token of "admin"/"secret" (or the login given) from the Helpdesk
     /// "authentications" route; <see cref="Client"/>: an HttpClient at <see cref="ApiAddress"/> sending
     /// it as "Authorization: Bearer &lt;token&gt;", as every module's host reads it. "admin" may use the
     /// Helpdesk, BusinessView and SecurityDashboard; "eve" is a Helpdesk end user.</item>
     /// </list>
-    /// Chat is switched on (Chat_IsEnabled), as config:set does.
+    /// Chat is switched on (Chat_IsEnabled), as config:set does; <see cref="InConnectProMode"/> starts
+    /// it with Service_ConnectProMode too.
     /// Dispose stops the service as Topshelf does, ends the two processes and drops the database.
     /// </summary>
     public class StartedService : IDisposable
@@ -55,8 +59,13 @@ namespace Tallarel.nVision.Web.Tests.Service
         private readonly Process _peer;
         private readonly Process _webApi;
         private readonly ManualResetEventSlim _connected = new ManualResetEventSlim();
+        private readonly ConcurrentQueue<(string Method, string Arguments)> _courierCalls = new ConcurrentQueue<(string, string)>();
 
-        public StartedService()
+        public StartedService() : this(false)
+        {
+        }
+
+        private StartedService(bool connectProMode)
         {
             // The tests, the started service and its hosts share this process's thread pool; on a
             // two-core machine its minimum leaves Courier calls queued behind blocked threads.
@@ -70,14 +79,19 @@ namespace Tallarel.nVision.Web.Tests.Service
                 "value=\"3590\"", $"value=\"{httpPort}\"",
                 "value=\"ws://localhost:3591\"", $"value=\"{courier}\"",
                 "value=\"localhost:5080\"", $"value=\"{webApi}\"",
-                "<add key=\"Service_ConnectProMode\" value=\"false\" />", "<add key=\"Service_ConnectProMode\" value=\"false\" /><add key=\"Chat_IsEnabled\" value=\"true\" />");
+                "<add key=\"Service_ConnectProMode\" value=\"false\" />", $"<add key=\"Service_ConnectProMode\" value=\"{connectProMode.ToString().ToLowerInvariant()}\" /><add key=\"Chat_IsEnabled\" value=\"true\" />");
             ApiAddress = $"http://localhost:{httpPort}/api/";
             NVisionAddress = $"http://127.0.0.1:{ServiceFolder.FreePort()}/";
             MailFolder = Path.Combine(_folder.Folder, "mail");
             DataFile = Path.Combine(_folder.Folder, "nvision-data.json");
 
             _peer = _folder.StartNVision(NVisionAddress, $"--courier {courier} --mail \"{MailFolder}\"");
-            _peer.OutputDataReceived += (_, e) => { if (e.Data?.StartsWith("courier: connected") == true) _connected.Set(); };
+            _peer.OutputDataReceived += (_, e) =>
+            {
+                if (e.Data?.StartsWith("courier: connected") == true) _connected.Set();
+                else if (e.Data?.StartsWith("courier: ") == true && e.Data.IndexOf(" [") > 0)
+                    _courierCalls.Enqueue(("." + e.Data.Substring(9, e.Data.IndexOf(" [") - 9), e.Data.Substring(e.Data.IndexOf(" [") + 1)));
+            };
             _peer.BeginOutputReadLine();
 
             try
@@ -102,6 +116,24 @@ namespace Tallarel.nVision.Web.Tests.Service
         public string NVisionAddress { get; }
 
         public string DataFile { get; }
+
+        /// <summary>The service in ConnectPro mode, with chat on.</summary>
+        public static StartedService InConnectProMode() => new StartedService(true);
+
+        /// <summary>
+        /// The arguments of a call of that remote module method ("IInterface.Method") that the
+        /// stand-in received and the condition accepts, waiting up to 30 s for it; null if none came.
+        /// </summary>
+        public JArray CourierCall(string method, Func<JArray, bool> accept)
+        {
+            for (var deadline = DateTime.UtcNow.AddSeconds(30); DateTime.UtcNow < deadline; Thread.Sleep(200))
+            {
+                var call = _courierCalls.Where(c => c.Method.EndsWith("." + method)).Select(c => JArray.Parse(c.Arguments)).FirstOrDefault(accept);
+                if (call != null) return call;
+            }
+
+            return null;
+        }
 
         /// <summary>What nVisionWebService.Start returned.</summary>
         public bool Started { get; }

@@ -79,10 +79,59 @@ namespace Tallarel.nVision.Web.Tests.SignalR
         }
 
         [Fact]
+        public async Task A_comment_notification_reaches_its_recipient_live_as_added_then_read_then_not_read()
+        {
+            Assert.True(_service.Started);
+            var token = _service.SignIn("eve");
+            var eve = _service.UserId("eve");
+            using (var agent = _service.Client(_service.SignIn()))
+            using (var requester = _service.Client(token))
+            using (var browser = await SignalRClient.Connect(_address, "authenticationToken=" + token, nameof(SignalRHub)))
+            {
+                var ticketId = await AddTicket(agent, "eve");
+                foreach (var group in new[] { "NotificationAdded", "NotificationRead", "NotificationNotRead" })
+                {
+                    await browser.Invoke(nameof(SignalRHub), nameof(SignalRHub.Subscribe), group + eve);
+                }
+
+                var comment = new JObject { ["content"] = "<p>Cable replaced</p>", ["isInternal"] = false }.ToString();
+                var response = await agent.PostAsync($"tickets/{ticketId}/events", new StringContent(comment, Encoding.UTF8, "application/json"));
+                Assert.Equal(HttpStatusCode.Created, response.StatusCode);
+                var added = await NextEvent(browser, "NotificationAdded", "NotificationType", "TicketPublicCommentAddedByUser_Requester");
+                var id = (string)added["NotificationId"];
+                Assert.Equal(eve, (int)added["UserId"]);
+
+                Assert.Equal(HttpStatusCode.NoContent, (await requester.PostAsync($"notifications/{id}/mark-as-read", null)).StatusCode);
+                await NextEvent(browser, "NotificationRead", "NotificationId", id);
+                Assert.Equal(HttpStatusCode.NoContent, (await requester.PostAsync($"notifications/{id}/mark-as-not-read", null)).StatusCode);
+                await NextEvent(browser, "NotificationNotRead", "NotificationId", id);
+            }
+        }
+
+        [Fact]
         public async Task A_connection_without_a_session_is_refused()
         {
             Assert.True(_service.Started);
             await Assert.ThrowsAnyAsync<WebSocketException>(() => SignalRClient.Connect(_address, "authenticationToken=no-such-session", nameof(SignalRHubSt)));
+        }
+
+        /// <summary>
+        /// The next SignalR event of that type with that value that the client receives, past the
+        /// others; the Helpdesk's handlers run on the event bus's own threads, which wait up to 10 s.
+        /// </summary>
+        private static async Task<JObject> NextEvent(SignalRClient client, string eventType, string name, string value)
+        {
+            while (true)
+            {
+                foreach (var call in (await client.Receive(30000))["M"] ?? new JArray())
+                {
+                    var signalREvent = JObject.Parse((string)call["A"][0]);
+                    if ((string)call["M"] == "handleEvent" && (string)signalREvent["EventType"] == eventType && (string)signalREvent[name] == value)
+                    {
+                        return signalREvent;
+                    }
+                }
+            }
         }
 
         /// <summary>A ticket in the default category, opened by the agent for the requester.</summary>
