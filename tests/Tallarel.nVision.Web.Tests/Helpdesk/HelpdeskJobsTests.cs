@@ -67,7 +67,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             var mails = new Mails<TicketTemplateData>();
 
             for (var i = 0; i < 2; i++)
-                _database.Run<TicketAwaitsYourApprovalNotificationGenerator, bool>(anna, g => { g.CreateFirstNotifications(ticket.Id); return true; }, mails);
+                _database.Run<TicketAwaitsYourApprovalNotificationGenerator, bool>(anna, g => { g.CreateFirstNotifications(ticket.Id); return true; }, mails, HandlerTests.Fake.Of<Tallarel.HelpDesk.Domain.IEventBus>());
 
             Assert.Equal(new[] { (anna.Id, (NotificationType?)NotificationType.TicketAwaitsYourApproval), (bob.Id, NotificationType.TicketAwaitsYourApproval) },
                 mails.Sent.OrderBy(m => m.Receiver));
@@ -83,7 +83,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             var mails = new Mails<TicketTemplateData>();
 
             for (var i = 0; i < 2; i++)
-                _database.Run<TicketAwaitsYourApprovalNotificationGenerator, bool>(anna, g => { g.CreateFirstNotifications(inApproval.Id); g.CreateFirstNotifications(open.Id); return true; }, mails);
+                _database.Run<TicketAwaitsYourApprovalNotificationGenerator, bool>(anna, g => { g.CreateFirstNotifications(inApproval.Id); g.CreateFirstNotifications(open.Id); return true; }, mails, HandlerTests.Fake.Of<Tallarel.HelpDesk.Domain.IEventBus>());
 
             Assert.Equal(new[] { bob.Id }, mails.Sent.Select(m => m.Receiver));
             Assert.Equal(new[] { bob.Id }, Notified(inApproval));
