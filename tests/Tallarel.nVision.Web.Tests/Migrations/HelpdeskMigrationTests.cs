@@ -146,12 +146,14 @@ namespace Tallarel.nVision.Web.Tests.Migrations
             }
         }
 
-        /// <summary>A database with the Interoperability and Helpdesk schemas as migration:initial makes them.</summary>
+        /// <summary>A database with the Interoperability and Helpdesk schemas as migration:initial and migration:apply make them.</summary>
         private static MigrationDb HelpdeskSchema()
         {
             var db = new MigrationDb("helpdesk");
             new Tallarel.Interoperability.DataContext.MigrationService(MigrationDb.Logs, new Castle.Windsor.WindsorContainer(), db).ApplyPendingMigrations();
-            new MigrationService(MigrationDb.Logs, db.Container, db).CreateInitialDatabaseSchema();
+            var migrations = new MigrationService(MigrationDb.Logs, db.Container, db);
+            migrations.CreateInitialDatabaseSchema();
+            migrations.ApplyPendingMigrations();
             return db;
         }
 

@@ -56,7 +56,12 @@ namespace Tallarel.nVision.Web.Tests.Service
         private readonly Process _webApi;
         private readonly ManualResetEventSlim _connected = new ManualResetEventSlim();
 
-        public StartedService()
+        public StartedService() : this(null)
+        {
+        }
+
+        /// <param name="beforeStart">Run on the folder after the Web API has filled the users, before the service starts.</param>
+        protected StartedService(Action<ServiceFolder> beforeStart)
         {
             // The tests, the started service and its hosts share this process's thread pool; on a
             // two-core machine its minimum leaves Courier calls queued behind blocked threads.
@@ -84,6 +89,7 @@ namespace Tallarel.nVision.Web.Tests.Service
             {
                 _webApi = _folder.InstallNVisionDotNet(NVisionAddress, webApi, "--ReverseProxy:Routes:vnc:ClusterId=vnc --ReverseProxy:Routes:vnc:Match:Path=/ws/{**rest} " +
                     $"--ReverseProxy:Clusters:vnc:Destinations:vnc:Address=http://127.0.0.1:{VncPort}/");
+                beforeStart?.Invoke(_folder);
                 Started = _folder.Runner.Start();
                 PeerConnected = _connected.Wait(TimeSpan.FromSeconds(60));
             }

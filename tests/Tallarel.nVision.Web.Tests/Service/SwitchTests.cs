@@ -21,10 +21,10 @@ namespace Tallarel.nVision.Web.Tests.Service
                 Assert.Equal(13L, folder.Scalar("select count(*) from interoperability.\"__MigrationHistory\""));
                 Assert.Equal(pending - 13, folder.Runner.Run("PendingMigrationsCount"));
 
-                // migration:initial: the Helpdesk schema in one step; BusinessView and the
-                // SecurityDashboard only prepare their migrators.
+                // migration:initial: the Helpdesk schema of its first migrations (to ChatRooms) in
+                // one step; BusinessView and the SecurityDashboard only prepare their migrators.
                 Assert.Equal(0, folder.Runner.Run("PerformInitialMigration"));
-                Assert.True((long)folder.Scalar("select count(*) from helpdesk.\"__MigrationHistory\"") > 100);
+                Assert.Equal(16L, folder.Scalar("select count(*) from helpdesk.\"__MigrationHistory\""));
                 var rest = folder.Runner.Run("PendingMigrationsCount");
                 Assert.True(rest > 0 && rest < pending - 13, $"pending after migration:initial: {rest}");
 
