@@ -61,11 +61,12 @@ namespace Tallarel.nVision.Web.Tests.Service
         private readonly ManualResetEventSlim _connected = new ManualResetEventSlim();
         private readonly ConcurrentQueue<(string Method, string Arguments)> _courierCalls = new ConcurrentQueue<(string, string)>();
 
-        public StartedService() : this(false)
+        public StartedService() : this(false, null)
         {
         }
 
-        private StartedService(bool connectProMode)
+        /// <param name="beforeStart">Run on the folder after the Web API has filled the users, before the service starts.</param>
+        protected StartedService(bool connectProMode, Action<ServiceFolder> beforeStart)
         {
             // The tests, the started service and its hosts share this process's thread pool; on a
             // two-core machine its minimum leaves Courier calls queued behind blocked threads.
@@ -98,6 +99,7 @@ namespace Tallarel.nVision.Web.Tests.Service
             {
                 _webApi = _folder.InstallNVisionDotNet(NVisionAddress, webApi, "--ReverseProxy:Routes:vnc:ClusterId=vnc --ReverseProxy:Routes:vnc:Match:Path=/ws/{**rest} " +
                     $"--ReverseProxy:Clusters:vnc:Destinations:vnc:Address=http://127.0.0.1:{VncPort}/");
+                beforeStart?.Invoke(_folder);
                 Started = _folder.Runner.Start();
                 PeerConnected = _connected.Wait(TimeSpan.FromSeconds(60));
             }
@@ -118,7 +120,7 @@ namespace Tallarel.nVision.Web.Tests.Service
         public string DataFile { get; }
 
         /// <summary>The service in ConnectPro mode, with chat on.</summary>
-        public static StartedService InConnectProMode() => new StartedService(true);
+        public static StartedService InConnectProMode() => new StartedService(true, null);
 
         /// <summary>
         /// The arguments of a call of that remote module method ("IInterface.Method") that the
