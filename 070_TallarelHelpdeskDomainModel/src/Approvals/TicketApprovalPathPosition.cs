@@ -13,6 +13,8 @@ namespace Tallarel.Helpdesk.DomainModel.Approvals
         /// Upper bound on the number of positions in a ticket's approval path.
         /// </summary>
         public const int MAX_PATH_POSITION_COUNT = 20;
+        /// <summary>Assigned by the store: the key, so that Order stays a column the handlers may change.</summary>
+        public int Id { get; private set; }
         public Guid TicketId { get; set; }
         public virtual Ticket Ticket { get; set; }
         public bool MessageHasBeenSent { get; set; }

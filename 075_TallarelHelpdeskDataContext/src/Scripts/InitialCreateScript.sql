@@ -823,3 +823,13 @@ INSERT INTO "helpdesk"."__MigrationHistory" ("MigrationId", "ContextKey", "Model
 ('202606241616286_SearchPhrasesFields', 'Tallarel.Helpdesk.DataContext.RdbmsDataContext', @Model, '6.4.4'),
 ('202607171540468_ForceToRescheduleSlaJob', 'Tallarel.Helpdesk.DataContext.RdbmsDataContext', @Model, '6.4.4'),
 ('202609031448417_FullTextSearchFix', 'Tallarel.Helpdesk.DataContext.RdbmsDataContext', @Model, '6.4.4');
+
+-- The ApprovalPathPositionId migration (202612201200000): the ticket approval path positions get a
+-- key of their own ("Id"), so that moving or removing an approver can change the others' "Order";
+-- each ticket still holds an order once, checked at the commit.
+ALTER TABLE "helpdesk"."TicketApprovalPathPositions" DROP CONSTRAINT "PK_helpdesk.TicketApprovalPathPositions";
+ALTER TABLE "helpdesk"."TicketApprovalPathPositions" ADD "Id" serial NOT NULL;
+ALTER TABLE "helpdesk"."TicketApprovalPathPositions" ADD CONSTRAINT "PK_helpdesk.TicketApprovalPathPositions" PRIMARY KEY ("Id");
+ALTER TABLE "helpdesk"."TicketApprovalPathPositions" ADD CONSTRAINT "TicketApprovalPathPositions_IX_TicketId_Order" UNIQUE ("TicketId", "Order") DEFERRABLE INITIALLY DEFERRED;
+INSERT INTO "helpdesk"."__MigrationHistory" ("MigrationId", "ContextKey", "Model", "ProductVersion") VALUES
+('202612201200000_ApprovalPathPositionId', 'Tallarel.Helpdesk.DataContext.RdbmsDataContext', @Model, '6.4.4');

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -47,6 +48,36 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 var path = await Send(admin, HttpMethod.Get, $"tickets/{id}/approval-path");
                 Assert.Equal("Accepted", (string)path["positions"].Single()["result"]);
                 Assert.Equal("Accepted", (string)path["decisionResult"]);
+            }
+        }
+
+        [Fact]
+        public async Task Approval_TheLastApproverMovedFirst_ShiftsTheOthersAndIsATicketEvent_AnOrderPastTheEndIsRefused()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            using (var eve = _service.Client(_service.SignIn("eve")))
+            {
+                var id = await TicketWithThreeApprovers(admin, "Monitor for the new hire");
+
+                await Send(admin, HttpMethod.Put, $"tickets/{id}/approval-path/approver/2/swap", new JObject { ["newPositionOrder"] = 0 }, HttpStatusCode.NoContent);
+
+                Assert.Equal(new[] { "0 carl", "1 admin", "2 eve" }, await Approvers(admin, id));
+                var events = await Send(eve, HttpMethod.Get, $"ticket-events?offset=0&limit=50&filter.ticketId={id}");
+                Assert.Contains("TicketApproverOrderChanged", events["items"].Select(e => (string)e["type"]));
+                await Send(admin, HttpMethod.Put, $"tickets/{id}/approval-path/approver/2/swap", new JObject { ["newPositionOrder"] = 3 }, HttpStatusCode.BadRequest);
+            }
+        }
+
+        [Fact]
+        public async Task Approval_TheFirstApproverRemoved_TheOthersMoveUpByOne()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            {
+                var id = await TicketWithThreeApprovers(admin, "Keyboard for the new hire");
+
+                await Send(admin, HttpMethod.Delete, $"tickets/{id}/approval-path/approver/0", expected: HttpStatusCode.NoContent);
+
+                Assert.Equal(new[] { "0 eve", "1 carl" }, await Approvers(admin, id));
             }
         }
 
@@ -186,6 +217,44 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 Assert.InRange(((DateTime)running["metricOverRunDate"] - (DateTime)running["startDate"]).TotalMinutes, 59, 60);
             }
         }
+
+        /// <summary>
+        /// A ticket for "eve" in a new category whose approval template names "admin", "eve" and
+        /// "carl", a user nVision tells the service of as it does of a new one; its id.
+        /// </summary>
+        private async Task<string> TicketWithThreeApprovers(HttpClient admin, string subject)
+        {
+            var original = File.ReadAllText(_service.DataFile);
+            try
+            {
+                var data = JObject.Parse(original);
+                var users = (JArray)data["courier"]["IUserRemoteModule.GetUsers"];
+                var carl = (JObject)users[0].DeepClone();
+                carl["id"] = 4;
+                carl["userName"] = "carl";
+                carl["email"] = "carl@example.test";
+                users.Add(carl);
+                File.WriteAllText(_service.DataFile, data.ToString());
+                using (var nVision = new HttpClient())
+                    Assert.True((await nVision.PostAsync(_service.NVisionAddress + "courier/Tallarel.Helpdesk.CourierApi.Modules.IUserChangeNotificationsModule.NotifyUserChanged", new StringContent("[4]"))).IsSuccessStatusCode);
+            }
+            finally
+            {
+                File.WriteAllText(_service.DataFile, original);
+            }
+
+            var category = await NewCategory(admin, subject);
+            await Send(admin, HttpMethod.Post, "approval-templates", new JObject
+            {
+                ["type"] = "All", ["name"] = subject, ["categories"] = new JArray(category),
+                ["positions"] = new JArray(new[] { "admin", "eve", "carl" }.Select(u => new JObject { ["mode"] = "UserIsSet", ["value"] = _service.UserId(u) })),
+            }, HttpStatusCode.Created);
+            return await NewTicket(admin, subject, category);
+        }
+
+        /// <summary>The ticket's approval path: "order userName" of each position.</summary>
+        private static async Task<string[]> Approvers(HttpClient admin, string ticket) =>
+            (await Send(admin, HttpMethod.Get, $"tickets/{ticket}/approval-path"))["positions"].Select(p => $"{p["order"]} {p["user"]["userName"]}").ToArray();
 
         private static async Task<string> NewCategory(HttpClient admin, string name) =>
             (string)(await Send(admin, HttpMethod.Post, "categories", new JObject { ["name"] = name }, HttpStatusCode.Created))["id"];

@@ -5,15 +5,15 @@ using System.Data.Entity.ModelConfiguration;
 namespace Tallarel.Helpdesk.DataContext.Configurations.Approval;
 
 /// <summary>
-/// A ticket's approval path position: one per ticket and order, as the ApprovalPath migration
-/// keys it, with its row version read from xmin.
+/// A ticket's approval path position, keyed by its own Id (the ApprovalPathPositionId migration)
+/// so that its Order can change; one per ticket and order, with its row version read from xmin.
 /// </summary>
 public class TicketApprovalPositionConfiguration
 	: EntityTypeConfiguration<TicketApprovalPathPosition>
 {
 	public TicketApprovalPositionConfiguration()
 	{
-		HasKey(a => new { a.TicketId, a.Order });
+		HasKey(a => a.Id);
 
 		HasOptional(a => a.User)
 			.WithMany()
