@@ -3628,6 +3628,11 @@ ALTER INDEX helpdesk."IX_renamed_30" RENAME TO "TicketMetricEventOrigins_IX_From
 ALTER INDEX helpdesk."IX_renamed_31" RENAME TO "TicketMetricEventOrigins_IX_ToUserGroup_Id";
 CREATE INDEX "Files_IX_Id" ON helpdesk."Files" USING btree ("Id");
 CREATE INDEX "TicketCommentAddedEventArticles_IX_Article_Id" ON helpdesk."TicketCommentAddedEventArticles" USING btree ("Article_Id");
+-- 202612201200000_ApprovalPathPositionId
+ALTER TABLE "helpdesk"."TicketApprovalPathPositions" DROP CONSTRAINT "PK_helpdesk.TicketApprovalPathPositions";
+ALTER TABLE "helpdesk"."TicketApprovalPathPositions" ADD "Id" serial NOT NULL;
+ALTER TABLE "helpdesk"."TicketApprovalPathPositions" ADD CONSTRAINT "PK_helpdesk.TicketApprovalPathPositions" PRIMARY KEY ("Id");
+ALTER TABLE "helpdesk"."TicketApprovalPathPositions" ADD CONSTRAINT "TicketApprovalPathPositions_IX_TicketId_Order" UNIQUE ("TicketId", "Order") DEFERRABLE INITIALLY DEFERRED;
 INSERT INTO "helpdesk"."__MigrationHistory" ("MigrationId", "ContextKey", "Model", "ProductVersion") VALUES
 ('201602171331045_ChatRoomEvents', 'Tallarel.Helpdesk.DataContext.RdbmsDataContext', @Model, '6.4.4'),
 ('201603171106339_CategoryLabels', 'Tallarel.Helpdesk.DataContext.RdbmsDataContext', @Model, '6.4.4'),
@@ -3785,4 +3790,5 @@ INSERT INTO "helpdesk"."__MigrationHistory" ("MigrationId", "ContextKey", "Model
 ('202605201610248_OrderInViewCondition', 'Tallarel.Helpdesk.DataContext.RdbmsDataContext', @Model, '6.4.4'),
 ('202606241616286_SearchPhrasesFields', 'Tallarel.Helpdesk.DataContext.RdbmsDataContext', @Model, '6.4.4'),
 ('202607171540468_ForceToRescheduleSlaJob', 'Tallarel.Helpdesk.DataContext.RdbmsDataContext', @Model, '6.4.4'),
-('202609031448417_FullTextSearchFix', 'Tallarel.Helpdesk.DataContext.RdbmsDataContext', @Model, '6.4.4');
+('202609031448417_FullTextSearchFix', 'Tallarel.Helpdesk.DataContext.RdbmsDataContext', @Model, '6.4.4'),
+('202612201200000_ApprovalPathPositionId', 'Tallarel.Helpdesk.DataContext.RdbmsDataContext', @Model, '6.4.4');
