@@ -32,8 +32,8 @@ namespace Tallarel.nVision.Web.Tests.Migrations
                 Assert.Contains(events, e => ((string)e["content"])?.Contains("Cleaned the roller.") == true && e.ToString().Contains("jam.log"));
 
                 Assert.Equal("Printer FAQ", (string)(await Get(admin, "articles/5"))["title"]);
-                Assert.Equal("Adam Agent", (string)(await Get(admin, "users/3"))["fullName"]);
-                var chat = (await Get(eve, "chat/users/3/messages"))["items"];
+                Assert.Equal("Adam Agent", (string)(await Get(admin, "users/5"))["fullName"]);
+                var chat = (await Get(eve, "chat/users/5/messages"))["items"];
                 Assert.Equal(new[] { "Hello", "Hi" }, chat.Select(m => (string)m["content"]).OrderBy(m => m));
             }
         }
