@@ -21,7 +21,16 @@ namespace Tallarel.Courier.Transport.WsSharp
         public event EventHandler<DisconnectedEventArgs>? Disconnected;
 
         /// <inheritdoc />
-        public IEnumerable<ITransportConnection> Connections => _connections;
+        public IEnumerable<ITransportConnection> Connections
+        {
+            get
+            {
+                lock (_connectionsLock)
+                {
+                    return _connections.ToArray();
+                }
+            }
+        }
 
         private readonly List<WsSharpConnection> _connections;
         private readonly object _connectionsLock = new object();
