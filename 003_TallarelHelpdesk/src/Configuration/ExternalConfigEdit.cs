@@ -34,7 +34,7 @@ namespace Tallarel.Helpdesk.Configuration
             configXml.AddOrUpdateSetting(settingName, settingValue);
             // Saves the whole document back; values already read through ConfigurationManager keep
             // their old value until its section is refreshed.
-            configXml.Save(configuration.AppSettings.File);
+            configXml.Save(Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetEntryAssembly().CodeBase).LocalPath), configuration.AppSettings.File));
         }
 
         public string Get(string settingName)
