@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
@@ -82,10 +83,14 @@ namespace Tallarel.Helpdesk.CourierApiHost
 
             // Only one agent is served at a time. Any connection beyond the first is closed right
             // after it connects.
+            var rejectedClients = new ConcurrentDictionary<RemoteClient, byte>();
             server.NewClientConnected += (s, args) =>
             {
                 if(server.Clients.Count() > 1)
+                {
+                    rejectedClients[args.RemoteClient] = 0;
                     args.RemoteClient.Close();
+                }
             };
 
             server.NewClientConnected += (sender, args) =>
@@ -93,6 +98,8 @@ namespace Tallarel.Helpdesk.CourierApiHost
                                                  // Each event gets its own scope so the bus and unit
                                                  // of work are fresh per connection. SaveChanges
                                                  // persists what the trigger produced.
+                                                 if (rejectedClients.TryRemove(args.RemoteClient, out _))
+                                                     return;
                                                  using (container.BeginScope())
                                                  {
                                                      var eventBus = container.Resolve<IEventBus>();
@@ -103,6 +110,8 @@ namespace Tallarel.Helpdesk.CourierApiHost
                                              };
             server.ClientDisconnected += (sender, args) =>
                                              {
+                                                 if (server.Clients.Any(c => c.State == ConnectionState.Connected))
+                                                     return;
                                                  using (container.BeginScope())
                                                  {
                                                      var eventBus = container.Resolve<IEventBus>();
