@@ -90,7 +90,6 @@ namespace Tallarel.Helpdesk.EventBus.Internals
                 var handler = _bootstrapper.ResolveHandler(handlerType);
 
                 var sw = new Stopwatch();
-                var handleMethod = handlerType.GetMethod("Handle");
                 IDomainEvent domainEvent;
 
                 sw.Start();
@@ -99,6 +98,7 @@ namespace Tallarel.Helpdesk.EventBus.Internals
                 domainEvent = _serializer.Deserialize(handlerEvent);
                 sw.Stop();
                 handlerEvent.DeserializationDuration = sw.Elapsed;
+                var handleMethod = typeof(IHandle<>).MakeGenericType(domainEvent.GetType()).GetMethod("Handle");
                 handlerEvent.StartTimestamp = DateTime.UtcNow;
                 sw.Restart();
 
