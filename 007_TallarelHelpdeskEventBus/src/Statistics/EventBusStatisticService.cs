@@ -106,7 +106,7 @@ namespace Tallarel.Helpdesk.EventBus.Statistics
             // as the date_trunc unit, so the enum names must be PostgreSQL units. The eventType
             // name is used as the table name. generate_series yields one row per step, and
             // coalesce turns steps without events into zero. pending counts events created at or
-            // before a step and handled after it.
+            // before a step and handled after it or not handled yet.
             var query = $@"
                 with timeline_series as (
                   select 
@@ -134,7 +134,7 @@ namespace Tallarel.Helpdesk.EventBus.Statistics
                   timeline_series.moment,
                   coalesce(created_events.creations, timeline_series.blank_count) as creations,
                   coalesce(handled_events.handles, timeline_series.blank_count) as handles,
-                  (select count(*) from helpdesk.""{eventType}"" as he where date_trunc('{interval.ToString().ToLower()}', ""CreationDate"") <= timeline_series.moment and date_trunc('{interval.ToString().ToLower()}', ""HandleTimestamp"") > timeline_series.moment) as pending
+                  (select count(*) from helpdesk.""{eventType}"" as he where date_trunc('{interval.ToString().ToLower()}', ""CreationDate"") <= timeline_series.moment and (not ""Handled"" or date_trunc('{interval.ToString().ToLower()}', ""HandleTimestamp"") > timeline_series.moment)) as pending
                 from timeline_series
                 left outer join created_events on created_events.moment = timeline_series.moment
                 left outer join handled_events on handled_events.moment = timeline_series.moment
