@@ -87,7 +87,7 @@ public sealed class ReportTemplateSeedService(
 
         var layoutData = PredefinedReportTemplateService.GetPredefinedXmlLayoutData(predefinedTemplate.Url, name).ToBytes();
         var canonicalFolder = await _predefinedReportTemplateFolderService.GetOrCreateAndAddFolderAsync(predefinedTemplate.Folder, cancellationToken);
-        var reportTemplateInDatabase = reportTemplatesInDatabase.FirstOrDefault(x => x.Url == predefinedTemplate.Url);
+        var reportTemplateInDatabase = reportTemplatesInDatabase.Where(x => x.Url == predefinedTemplate.Url).OrderByDescending(x => x.IsPredefined).FirstOrDefault();
         var predefinedSpaceType = predefinedTemplate.Folder.Space.ToEnum();
 
         if (reportTemplateInDatabase == null)
@@ -104,8 +104,9 @@ public sealed class ReportTemplateSeedService(
             return;
         }
 
-        // Only a template still marked predefined can count as unmodified. One that was already
-        // demoted keeps its state and gets another fresh built-in copy.
+        // Only a template still marked predefined can count as unmodified. A demoted one is found
+        // only when no predefined template has the url; it keeps its state and gets a fresh
+        // built-in copy.
         var folderIsUnmodified = reportTemplateInDatabase.IsPredefined && await IsFolderUnmodifiedAsync(reportTemplateInDatabase, canonicalFolder, predefinedTemplate, cancellationToken);
 
         // Soft-deleted templates are always restored, whichever folder they are in.
