@@ -13,7 +13,7 @@ namespace Tallarel.Helpdesk.SignalR.SignalREvents.Messages
 
 		public override EventType EventType => EventType.MessageTyping;
 		public int ReceiverId { get; }
-		public override string SubscriptionGroupName => $"{EventType}";
+		public override string SubscriptionGroupName => $"{EventType}{ReceiverId}";
 		public int UserId { get; }
 	}
 }
