@@ -72,7 +72,7 @@ namespace Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Description
                 }
                 case ContainsOperator.NotContainsAny:
                 {
-                    // A null phrase list has nothing that can be missing, so no target passes.
+                    // A null phrase list lets no target pass.
                     if (condition.Argument is null)
                     {
                         return _ => false;
@@ -82,20 +82,20 @@ namespace Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Description
 
                     var isTicket = Expression.TypeIs(target, typeof(Ticket));
 
-                    var anyMethod = typeof(Enumerable)
+                    var allMethod = typeof(Enumerable)
                         .GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static)
                         .Single(m =>
-                                m.Name == "Any" &&
+                                m.Name == "All" &&
                                 m.IsGenericMethodDefinition &&
                                 m.GetParameters().Length == 2)
                         .MakeGenericMethod(typeof(string));
 
                     var element = Expression.Parameter(typeof(string), "element");
 
-                    // The negation sits inside the Any lambda, so this means "at least one phrase
-                    // is absent", not "no phrase is present". For phrases ["a", "b"] and a
-                    // description containing only "a", the rule matches.
-                    var anyLambda = Expression.Lambda<Func<string, bool>>(
+                    // The negation sits inside the All lambda, so this means "no phrase is
+                    // present". For phrases ["a", "b"] and a description containing only "a",
+                    // the rule does not match.
+                    var allLambda = Expression.Lambda<Func<string, bool>>(
                         Expression.Not(
                             Expression.Call(
                                 Expression.Call(
@@ -108,14 +108,14 @@ namespace Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Description
                                     nameof(string.ToLower), Type.EmptyTypes))),
                         element);
 
-                    // An empty list makes Any false, so an empty "does not contain" rule matches
-                    // nothing, the same as the null case.
+                    // An empty list makes All true, so an empty "does not contain" rule matches
+                    // every Ticket, unlike the null case.
                     return Expression.Lambda<Func<TTarget, bool>>(
                         Expression.AndAlso(
                             isTicket,
-                            Expression.Call(null, anyMethod,
+                            Expression.Call(null, allMethod,
                                 Expression.Property(Expression.Constant(condition), nameof(DescriptionCondition.Argument)),
-                                anyLambda)),
+                                allLambda)),
                         target);
                 }
                 case ContainsOperator.ContainsAll:
