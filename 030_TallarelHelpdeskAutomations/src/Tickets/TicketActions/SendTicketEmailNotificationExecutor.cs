@@ -85,7 +85,9 @@ namespace Tallarel.Helpdesk.Automations.Tickets.TicketActions
                     }
                 }
                 
-                emailsToSend.AddRange(usersToSend.Select(u => u.Email).Distinct());
+                emailsToSend.AddRange(usersToSend
+                    .Where(u => !u.Deleted && u.Activated && !string.IsNullOrEmpty(u.Email))
+                    .Select(u => u.Email).Distinct());
             }
 
             if (ticketAction.Addresses.Any())
