@@ -59,8 +59,8 @@ namespace Tallarel.Helpdesk.Automations.Tickets.TicketCondititions
                     // sensitive.
                     return (TTarget t) => t is Ticket && Argument.Any(element => (t as Ticket).Description.IndexOf(element) >= 0);
                 case ContainsOperator.NotContainsAny:
-                    // True when at least one keyword is missing, not when all are missing.
-                    return (TTarget t) => t is Ticket && Argument.Any(element => (t as Ticket).Description.IndexOf(element) < 0);
+                    // True only when every keyword is missing.
+                    return (TTarget t) => t is Ticket && Argument.All(element => (t as Ticket).Description.IndexOf(element) < 0);
                 case ContainsOperator.ContainsAll:
                     return (TTarget t) => t is Ticket && Argument.All(element => (t as Ticket).Description.IndexOf(element) >= 0);
                 default:
