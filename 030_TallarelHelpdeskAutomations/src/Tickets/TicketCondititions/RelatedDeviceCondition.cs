@@ -20,9 +20,9 @@ namespace Tallarel.Helpdesk.Automations.Tickets.TicketCondititions
         {
             switch (trigger)
             {
-                case AutomationTrigger.TicketCreated:
+                case AutomationTrigger.OnTicketCreated:
                     return new RelatedDeviceCondition((FullOperatorIs)Enum.Parse(typeof(FullOperatorIs), @operator, true), argument);
-                case AutomationTrigger.TicketUpdated:
+                case AutomationTrigger.OnTicketUpdated:
                     return new RelatedDeviceChangedCondition((FullChangedWithSetOperator)Enum.Parse(typeof(FullChangedWithSetOperator), @operator, true), argument);
                 default:
                     throw new NotSupportedException();
