@@ -71,11 +71,11 @@ namespace Tallarel.Helpdesk.Automations.Tickets.TicketCondititions
                     // targets that are not events at all.
                     return t => !(t is TicketSubjectChangedEvent);
                 case SimpleChangedWithContainsOperator.ContainsAny:
-                    // With no terms, ContainsAny and NotContainsAny are false and ContainsAll is
+                    // With no terms, ContainsAny is false and NotContainsAny and ContainsAll are
                     // true. The match is culture-sensitive and case-sensitive.
                     return t => t is TicketEvent && Argument.Any(element => (t as TicketEvent).Ticket.Subject.IndexOf(element) >= 0);
                 case SimpleChangedWithContainsOperator.NotContainsAny:
-                    return t => t is TicketEvent && Argument.Any(element => (t as TicketEvent).Ticket.Subject.IndexOf(element) < 0);
+                    return t => t is TicketEvent && Argument.All(element => (t as TicketEvent).Ticket.Subject.IndexOf(element) < 0);
                 case SimpleChangedWithContainsOperator.ContainsAll:
                     return t => t is TicketEvent && Argument.All(element => (t as TicketEvent).Ticket.Subject.IndexOf(element) >= 0);
                 default:
