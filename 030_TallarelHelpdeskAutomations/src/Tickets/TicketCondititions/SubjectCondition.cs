@@ -73,8 +73,8 @@ namespace Tallarel.Helpdesk.Automations.Tickets.TicketCondititions
                     // case-sensitive, so "Printer" does not match "printer".
                     return t => t is Ticket && Argument.Any(element => (t as Ticket).Subject.IndexOf(element) >= 0);
                 case ContainsOperator.NotContainsAny:
-                    // This holds when at least one term is absent from the subject.
-                    return t => t is Ticket && Argument.Any(element => (t as Ticket).Subject.IndexOf(element) < 0);
+                    // This holds when every term is absent from the subject.
+                    return t => t is Ticket && Argument.All(element => (t as Ticket).Subject.IndexOf(element) < 0);
                 case ContainsOperator.ContainsAll:
                     return t => t is Ticket && Argument.All(element => (t as Ticket).Subject.IndexOf(element) >= 0);
                 default:
