@@ -33,9 +33,9 @@ namespace Tallarel.BusinessView.ActivitiesImporter
             _activityCleaner.CleanupBeforeImport(fromDate, days ?? 0);
             _logger.Info($"Starting [SingleImportDay] from {fromDate} to {toDate}");
 
-            // Only the date part is passed on, so fromDate's time of day can drop the first day:
-            // fromDate 1 March 10:00 stops the loop at 2 March 10:00.
-            for (var date = toDate; date >= fromDate; date = date.AddDays(-1))
+            // Only the date part is passed on, so the loop compares date parts too and fromDate's
+            // time of day cannot drop the first day.
+            for (var date = toDate; date.Date >= fromDate.Date; date = date.AddDays(-1))
                 _singleDayImporter.Import(date.Date);
 
             _logger.Info($"[SingleImportDay] done.");
