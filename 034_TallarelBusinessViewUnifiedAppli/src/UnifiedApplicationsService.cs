@@ -455,7 +455,7 @@ namespace Tallarel.BusinessView.UnifiedApplications
             var result = _applicationRepository.GetAll().Select(x => new UnifiedApplicationsForGroup()
             {
                 Id = x.Id,
-                Category = new SimpleCategory() { Id = x.Category.Id, Name = x.Category.Name },
+                Category = x.Category == null ? null : new SimpleCategory() { Id = x.Category.Id, Name = x.Category.Name },
                 Name = x.FriendlyName,
                 ApplicationType = UnifiedApplicationType.Application,
                 ProductivityLevel = x.Productivity,
@@ -464,7 +464,7 @@ namespace Tallarel.BusinessView.UnifiedApplications
             var websites = _websiteRepository.GetAll().Select(x => new UnifiedApplicationsForGroup()
             {
                 Id = x.Id,
-                Category = new SimpleCategory() { Id = x.Category.Id, Name = x.Category.Name },
+                Category = x.Category == null ? null : new SimpleCategory() { Id = x.Category.Id, Name = x.Category.Name },
                 Name = x.FriendlyName,
                 ApplicationType = UnifiedApplicationType.Website,
                 ProductivityLevel = x.Productivity,
