@@ -140,6 +140,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.CustomFieldForms
                     if (idx >= items.Length)
                     {
                         this._customFieldFormRepository.Delete(item);
+                        entity.Items.Remove(item);
                         updated = true;
                     }
                     else if (items[idx].Type == CustomFieldFormItemTypeEnum.Information)
