@@ -277,6 +277,10 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
                                 // removes old index 1, then A is compared with old index 0 and
                                 // matches it.
                                 oldPositions.RemoveAt(userPosIdx);
+                                if (userPosIdx < oldPosIdx)
+                                {
+                                    oldPosIdx--;
+                                }
                                 if (!changeOrderEvent)
                                 {
                                     ticketEvents.Add(new TicketApproverOrderChangedEvent(_originContext.Origin, ticket));
