@@ -95,7 +95,7 @@ namespace Tallarel.Helpdesk.DomainCore
 			// The wrapped select must yield exactly one integer row; First() takes that row as the
 			// count. The parameters are passed through unchanged, so their names must match those
 			// used in selectSql.
-			DbRawSqlQuery<int> queryable = _context.GetReader<int>("SELECT COUNT (*) FROM ( " + selectSql + " )", sqlParameters);
+			DbRawSqlQuery<int> queryable = _context.GetReader<int>("SELECT COUNT (*) FROM ( " + selectSql + " ) AS \"CountSource\"", sqlParameters);
 			rows.Add(new CountRowModel()
 			{
 				ModelRows = queryable.First()
