@@ -36,7 +36,7 @@ namespace Tallarel.nVision.Web.RestApiHost.Filter
 
             // When normal binding produced nothing, a fresh model is created; it is added to the
             // arguments only after the first value is set on it.
-            if (!actionContext.ActionArguments.TryGetValue(actionParams[0].ParameterName, out var model))
+            if (!actionContext.ActionArguments.TryGetValue(actionParams[0].ParameterName, out var model) || model == null)
             {
                 model = Activator.CreateInstance(type);
                 isNew = true;
@@ -58,8 +58,13 @@ namespace Tallarel.nVision.Web.RestApiHost.Filter
                 for (var i = 0; i < path.Length - 1; i++)
                 {
                     // Matching ignores case. Missing intermediate objects are created, which needs
-                    // a parameterless constructor. An unknown segment here gives a null prop.
+                    // a parameterless constructor. An unknown segment here skips the key.
                     var prop = currentType.GetProperty(path[i], BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                    if (prop == null)
+                    {
+                        currentType = null;
+                        break;
+                    }
                     var nextObj = prop.GetValue(currentObj);
                     if (nextObj == null)
                     {
@@ -69,6 +74,11 @@ namespace Tallarel.nVision.Web.RestApiHost.Filter
 
                     currentType = prop.PropertyType;
                     currentObj = nextObj;
+                }
+
+                if (currentType == null)
+                {
+                    continue;
                 }
 
                 var lastProp = currentType.GetProperty(path[path.Length - 1],
@@ -91,7 +101,7 @@ namespace Tallarel.nVision.Web.RestApiHost.Filter
                 
                 if (isNew)
                 {
-                    actionContext.ActionArguments.Add(actionParams[0].ParameterName, model);
+                    actionContext.ActionArguments[actionParams[0].ParameterName] = model;
                     isNew = false;
                 }
             }
