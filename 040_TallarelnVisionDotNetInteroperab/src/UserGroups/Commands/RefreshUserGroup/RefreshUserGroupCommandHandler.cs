@@ -36,7 +36,8 @@ public sealed class RefreshUserGroupCommandHandler(IMapper mapper, IUserGroupCon
                     // its parent groups.
                     userGroup = await userGroupRepository.AddAsync(UserGroup.Create(remoteGroup.Id, updateModel), cancellationToken);
 
-                    changed = await RestoreGroups(remoteGroup, userGroup, cancellationToken);
+                    await RestoreGroups(remoteGroup, userGroup, cancellationToken);
+                    changed = true;
                     break;
                 }
 
