@@ -182,8 +182,8 @@ public sealed class RefreshUserCommandHandler(
     private async Task ClearMergedUsersData(User localUser, CancellationToken cancellationToken)
     {
         // This is a breadth-first walk over the merge chain. Users merged into merged users are
-        // cleared too. The processed set keeps the user's direct merged users from being queued
-        // twice.
+        // cleared too. The processed set keeps every merged user from being queued twice, so a
+        // cycle or a user reached by two paths is cleared once.
         var queue     = new Queue<int>();
         var processed = new HashSet<int>();
 
@@ -212,7 +212,7 @@ public sealed class RefreshUserCommandHandler(
             x.ClearUserData();
 
             foreach (var y in x.UsersMerged)
-                if (!processed.Contains(y.UserMergedId))
+                if (processed.Add(y.UserMergedId))
                     queue.Enqueue(y.UserMergedId);
         }
     }
