@@ -127,8 +127,8 @@ public sealed class RefreshUsersCommandHandler(IMapper mapper,
         return;
 
         // This is a breadth-first walk over users merged into the deleted user, following nested
-        // merges through UsersMerged. The visited set keeps ids seeded from the top level from
-        // being queued twice.
+        // merges through UsersMerged. The visited set keeps every id from being queued twice, so
+        // a cycle or a user reached by two paths is cleared once.
         async Task UnMergeUserDataAsync(User localUser)
         {
             var queue = new Queue<int>();
@@ -159,6 +159,7 @@ public sealed class RefreshUsersCommandHandler(IMapper mapper,
                         if (!visited.Contains(userGroupUserMerged.UserMergedId))
                         {
                             queue.Enqueue(userGroupUserMerged.UserMergedId);
+                            visited.Add(userGroupUserMerged.UserMergedId);
                         }
                     }
                 }
