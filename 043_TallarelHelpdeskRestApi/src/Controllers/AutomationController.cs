@@ -88,6 +88,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         {
             // When the query string has no filter, an empty specification is used so that the
             // repository call still gets a filter set. An empty filter lists every automation.
+            queryParams = queryParams ?? new GetCollectionQueryParams<TicketAutomationSpecification>();
             var filter = queryParams.Filter ?? new TicketAutomationSpecification();
 
             // Automations are always ordered by subject before paging. Offset and limit then slice
