@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -15,7 +16,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
     {
         private readonly CustomFieldDataInitializer _initializer;
         private readonly RdbmsDataContext _dataContext;
-        private const string StaticToken = "STATIC_BEARER_TOKEN_PLACEHOLDER";
+        private static readonly string StaticToken = ConfigurationManager.AppSettings["DataInitializerToken"] ?? "STATIC_BEARER_TOKEN_PLACEHOLDER";
 
         public DataInitializerController(
             IEnumerable<IDataInitializer> initializers,
