@@ -69,6 +69,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
 
         [HttpGet]
         [Route("{id}/content")]
+        [TallarelAuthorize(UserRoleHd.Agent, UserRoleHd.Admin, UserRoleHd.EndUser)]
         [SwaggerResponse(System.Net.HttpStatusCode.OK, typeof(byte[]))]
         public IHttpActionResult GetFileContent([FromUri]GetFile requestModel)
         {
