@@ -51,7 +51,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [HttpPost]
         [Route("")]
         [TallarelAuthorize(UserRoleHd.Admin)]
-        [SwaggerResponse(HttpStatusCode.NoContent, typeof(FreeWorkDay))]
+        [SwaggerResponse(HttpStatusCode.Created, typeof(FreeWorkDay))]
         public IHttpActionResult AddNewFreeWorkDay([FromBody] NewFreeWorkDay newFreeWorkDayModel)
         {
             var freeWorkDay = _freeWorkDayConverter.Convert(newFreeWorkDayModel);
@@ -63,7 +63,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             _unitOfWork.SaveChanges();
 
             var resource = _presenter.Present<DomainModel.ServiceAgreementCalendar.FreeWorkDay, FreeWorkDay>(freeWorkDay);
-            // Returns 201 with the body even though the Swagger attribute declares 204.
+            // Returns 201 with the body, as the Swagger attribute declares.
             return Content(HttpStatusCode.Created, resource);
         }
 
