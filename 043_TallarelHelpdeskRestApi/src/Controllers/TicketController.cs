@@ -203,7 +203,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// Add comment for multiple tickets.
         /// </summary>
         /// <remarks>
-        /// User must has Helpdesk Agent role.
+        /// User must have Helpdesk Admin or Helpdesk Agent role.
         /// Operation is not atomic. If some internal operations finished with failure, the method will return a list
         /// of tickets with errors. Every failure will insert one entry. Comment may be added to some tickets
         /// (with errors for the remaining ones) or not added at all.
@@ -212,13 +212,13 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         /// <returns></returns>
         [HttpPost]
         [Route("events")]
-        [TallarelAuthorize()]
+        [TallarelAuthorize(UserRoleHd.Agent, UserRoleHd.Admin)]
         [SwaggerResponse(HttpStatusCode.NoContent, null, Description = "Operation succeed")]
         [SwaggerResponse(MultiStatus, typeof(TicketGroupProcessingErrors[]),
             Description = "Operation with processing errors")]
         public IHttpActionResult AddTicketsComment([FromBody] NewTicketsCommentByAgent newCommentRestModel)
         {
-            var identity = this.RequireAuthentication();
+            var identity = this.RequireUserRole(UserRoleHd.Agent, UserRoleHd.Admin);
             NewTicketsComment ticketsComment = identity.User.UserRoleHd switch
             {
                 UserRoleHd.Agent => newCommentRestModel,
