@@ -231,9 +231,9 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             UserIdentity user = this.RequireAuthentication();
 
             IList<View> views = _ticketViewService.GetViews();
-            // Only admins get a visibility limit applied to the counts; agents and other users
+            // Only agents get a visibility limit applied to the counts; admins and other users
             // pass null.
-            IFilter<Ticket> userTicketVisibilityFilter = user.User.UserRoleHd == UserRoleHd.Admin ?
+            IFilter<Ticket> userTicketVisibilityFilter = user.User.UserRoleHd == UserRoleHd.Agent ?
                 _ticketVisibilityLimitationFilterBuilder.BuildFilter(_userService.Get(user.User.Id)) :
                 null;
 
