@@ -60,6 +60,8 @@ namespace Tallarel.Helpdesk.RestApi.Modules {
             };
 
             Get["/{id}/content"] = _ => {
+                this.RequireAuthentication();
+
                 var requestModel = this.Bind<GetFile>();
                 File file = fileRepository.Get(requestModel.Id);
                 return PrepareResponse(file, requestModel.Size, requestModel.Format);
