@@ -48,6 +48,12 @@ namespace Tallarel.Helpdesk.RestApi.Modules
                     this.Bind<GetCollectionQueryParams<TicketFilters.TicketSpecification, TicketOrdering>>();
 
                 TicketFilters.TicketSpecification specification = queryParams.Filter ?? new TicketFilters.TicketSpecification();
+
+                if (user.User.UserRole == UserRole.EndUser)
+                {
+                    specification.RequesterId = new[] { user.User.Id };
+                }
+
                 TicketOrdering ordering = queryParams.Order ?? new TicketOrdering();
 
                 var orderedTickets = ticketQueryingService.Execute(specification, ordering);
@@ -164,6 +170,8 @@ namespace Tallarel.Helpdesk.RestApi.Modules
                 NewTicketComment newComment = user.User.UserRole == UserRole.EndUser ? (NewTicketComment)this.Bind<NewTicketCommentByEndUser>() : this.Bind<NewTicketCommentByAgent>();
 
                 DomainModel.TicketEvents.TicketCommentAddedEvent addedEvent = ticketCommentAddingService.AddTicketComment(newComment, ticket);
+
+                unitOfWork.SaveChanges();
 
                 RestModels.Resources.TicketEvent.TicketCommentAddedEvent evnt = presenter.Present<DomainModel.TicketEvents.TicketCommentAddedEvent, RestModels.Resources.TicketEvent.TicketCommentAddedEvent>(addedEvent);
 
