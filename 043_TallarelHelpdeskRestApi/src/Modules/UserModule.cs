@@ -84,7 +84,7 @@ namespace Tallarel.Helpdesk.RestApi.Modules
                                           userService.ResetPassword(resetPasswordModel.UserNameOrEmail);
 
                                           // The reset request is saved here; the set-new-password
-                                          // and activate routes make no SaveChanges call in this
+                                          // and activate routes also call SaveChanges in this
                                           // module.
                                           unitOfWork.SaveChanges();
 
@@ -98,6 +98,8 @@ namespace Tallarel.Helpdesk.RestApi.Modules
                                             // Replies 204 whatever the service does, unless it
                                             // throws.
                                             userService.SetNewPassword(setNewPasswordModel.Token, setNewPasswordModel.NewPassword);
+
+                                            unitOfWork.SaveChanges();
 
                                             return HttpStatusCode.NoContent;
                                         };
@@ -117,6 +119,8 @@ namespace Tallarel.Helpdesk.RestApi.Modules
                                     var activateUserModel = this.Bind<ActivateUserModel>();
 
                                     userService.ActivateUser(activateUserModel.ActivationToken);
+
+                                    unitOfWork.SaveChanges();
 
                                     return HttpStatusCode.NoContent;
                                 };
