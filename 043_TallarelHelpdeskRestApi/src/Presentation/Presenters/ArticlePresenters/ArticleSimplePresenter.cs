@@ -25,10 +25,10 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ArticlePresenters {
             Origin origin = _originContext.Origin;
             bool isVisible = true;
 
-            // Only user origins with the Admin role are checked, and such an origin must carry a
+            // Only user origins with the EndUser role are checked, and such an origin must carry a
             // User. For them, unpublished articles and articles in categories hidden from that
             // user are masked. All other origins see everything.
-            if (origin.Type == OriginType.User && origin.User.UserRoleHd == Core.Domain.Model.Users.Helpdesk.UserRoleHd.Admin) {
+            if (origin.Type == OriginType.User && origin.User.UserRoleHd == Core.Domain.Model.Users.Helpdesk.UserRoleHd.EndUser) {
                 if (presentable.Status != ArticleStatus.Published) {
                     isVisible = false;
                 }
