@@ -43,10 +43,10 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ServiceLevelAgreemen
                 dayIndexOffset = 1;
                 dayEndTime = endWorkHoursInLocalWithOffset.Add(new TimeSpan(1, 0, 0, 0).Negate());
             }
-            else if (endWorkHoursInLocalWithOffset.Hours < 0)
+            else if (endWorkHoursInLocalWithOffset < TimeSpan.Zero)
             {
                 dayIndexOffset = -1;
-                dayEndTime = endWorkHoursInLocalWithOffset.Add((TimeSpan.FromHours(24) - endWorkHoursInLocalWithOffset.Negate()).Negate());
+                dayEndTime = endWorkHoursInLocalWithOffset.Add(TimeSpan.FromHours(24));
             }
             else
             {
@@ -87,10 +87,10 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ServiceLevelAgreemen
                 dayIndexOffset = 1;
                 dayStartTime = startWorkHoursInLocalWithOffset.Add(new TimeSpan(1, 0, 0, 0).Negate());
             }
-            else if (startWorkHoursInLocalWithOffset.Hours < 0)
+            else if (startWorkHoursInLocalWithOffset < TimeSpan.Zero)
             {
                 dayIndexOffset = -1;
-                dayStartTime = startWorkHoursInLocalWithOffset.Add((TimeSpan.FromHours(24) - startWorkHoursInLocalWithOffset.Negate()).Negate());
+                dayStartTime = startWorkHoursInLocalWithOffset.Add(TimeSpan.FromHours(24));
             }
             else
             {
