@@ -174,6 +174,11 @@ namespace Tallarel.Helpdesk.RestApiHost
 
         private Response HandleError(NancyContext context, Exception exception)
         {
+            if (exception == null)
+            {
+                return null;
+            }
+
             // An AggregateException is unwrapped to its first inner exception so that the status
             // code comes from the real cause.
             if (exception is AggregateException)
