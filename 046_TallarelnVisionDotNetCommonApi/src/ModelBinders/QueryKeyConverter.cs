@@ -129,7 +129,9 @@ public static class QueryKeyConverter {
             if (property.PropertyType.IsArray)
                 currentType = property.PropertyType.GetElementType();
             else if (property.PropertyType.IsGenericType &&
-                     typeof(IEnumerable<>).IsAssignableFrom(property.PropertyType.GetGenericTypeDefinition()))
+                     (property.PropertyType.GetGenericTypeDefinition() == typeof(IEnumerable<>) ||
+                      Array.Exists(property.PropertyType.GetInterfaces(),
+                          i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>))))
                 currentType = property.PropertyType.GetGenericArguments()[0];
             else
                 currentType = property.PropertyType; // Otherwise, use the property type
