@@ -27,12 +27,16 @@ internal class DictionaryNestedValueProvider : IValueProvider {
 
         // Every dotted prefix is cached so that ContainsPrefix answers for parent objects. For
         // example, "filter.items[0].name" caches "filter", "filter.items" and "filter.items.name",
-        // but never "filter.items[0]".
+        // as well as the indexed paths "filter.items[0]" and "filter.items[0].name".
         foreach (var key in _dictionary.Keys) {
             var segments = key.Split('.');
             var currentPath = string.Empty;
+            var indexedPath = string.Empty;
 
             foreach (var segment in segments) {
+                // Keep the indexed path so that list element prefixes are found
+                indexedPath = string.IsNullOrEmpty(indexedPath) ? segment : $"{indexedPath}.{segment}";
+                _keyCache.Add(indexedPath);
                 // Append the segment to the path
                 currentPath = string.IsNullOrEmpty(currentPath) ? segment : $"{currentPath}.{segment}";
 
