@@ -41,7 +41,7 @@ internal sealed class ForbiddenResponsesOperationFilter : IOperationFilter
             return;
         }
 
-        ((Dictionary<string, IOpenApiResponse>)operation.Responses).Add(((int)HttpStatusCode.Forbidden).ToString(), new OpenApiResponse
+        ((Dictionary<string, IOpenApiResponse>)operation.Responses).TryAdd(((int)HttpStatusCode.Forbidden).ToString(), new OpenApiResponse
         {
             Description = "Forbidden request. Required policy: " + string.Join(", ", policies)
         });
