@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using System.Collections.Concurrent;
+using System.Runtime.CompilerServices;
 using Microsoft.AspNetCore.Mvc.ApiExplorer;
 using Swashbuckle.AspNetCore.SwaggerGen;
 using Microsoft.OpenApi;
@@ -29,11 +30,10 @@ namespace Tallarel.nVisionDotNet.Common.Api.Swagger.OperationFilters;
 internal class OperationIdFilter : IOperationFilter
 {
     /// <summary>
-    /// The registry is static and shared across every document and thread, so an id taken once
-    /// stays taken for the life of the process; regenerating the document within one process yields
-    /// suffixed ids.
+    /// One registry per document generation (each has its own schema repository), shared across
+    /// threads, so each generated document starts with all ids free.
     /// </summary>
-    private static readonly ConcurrentDictionary<string, int> _usedOperationIds = new(StringComparer.OrdinalIgnoreCase);
+    private static readonly ConditionalWeakTable<SchemaRepository, ConcurrentDictionary<string, int>> _usedOperationIdsByDocument = new();
 
     /// <summary>
     /// Applies the operation filter to set a unique operation id.
@@ -90,7 +90,8 @@ internal class OperationIdFilter : IOperationFilter
                 baseId += versionSuffix;
             }
 
-            var finalId = EnsureUniqueWithDistinguisher(baseId, operation, segments);
+            var usedOperationIds = _usedOperationIdsByDocument.GetValue(context.SchemaRepository, _ => new(StringComparer.OrdinalIgnoreCase));
+            var finalId = EnsureUniqueWithDistinguisher(usedOperationIds, baseId, operation, segments);
             operation.OperationId = finalId;
         }
         catch
@@ -99,11 +100,11 @@ internal class OperationIdFilter : IOperationFilter
         }
     }
 
-    private static string EnsureUniqueWithDistinguisher(string baseId, OpenApiOperation operation, List<string> segments)
+    private static string EnsureUniqueWithDistinguisher(ConcurrentDictionary<string, int> usedOperationIds, string baseId, OpenApiOperation operation, List<string> segments)
     {
         // The order of the fallbacks matters: an id settles at the first candidate still free, so
         // reordering them changes published ids.
-        if (TryReserve(baseId))
+        if (TryReserve(usedOperationIds, baseId))
         {
             return baseId;
         }
@@ -112,7 +113,7 @@ internal class OperationIdFilter : IOperationFilter
         if (queryParam is not null && !string.IsNullOrWhiteSpace(queryParam.Name))
         {
             var withParam = baseId + "By" + ToPascalCase(queryParam.Name);
-            if (TryReserve(withParam))
+            if (TryReserve(usedOperationIds, withParam))
             {
                 return withParam;
             }
@@ -127,7 +128,7 @@ internal class OperationIdFilter : IOperationFilter
                 if (!string.IsNullOrWhiteSpace(refId))
                 {
                     var bodyDistinguished = baseId + "With" + ToPascalCase(refId);
-                    if (TryReserve(bodyDistinguished))
+                    if (TryReserve(usedOperationIds, bodyDistinguished))
                     {
                         return bodyDistinguished;
                     }
@@ -136,7 +137,7 @@ internal class OperationIdFilter : IOperationFilter
                 if (!string.IsNullOrWhiteSpace(schema?.Title))
                 {
                     var bodyTitleDistinguished = baseId + "With" + ToPascalCase(schema.Title);
-                    if (TryReserve(bodyTitleDistinguished))
+                    if (TryReserve(usedOperationIds, bodyTitleDistinguished))
                     {
                         return bodyTitleDistinguished;
                     }
@@ -152,7 +153,7 @@ internal class OperationIdFilter : IOperationFilter
             if (!string.IsNullOrWhiteSpace(firstStatic))
             {
                 var pathDistinguished = baseId + ToPascalCase(firstStatic);
-                if (TryReserve(pathDistinguished))
+                if (TryReserve(usedOperationIds, pathDistinguished))
                 {
                     return pathDistinguished;
                 }
@@ -161,13 +162,13 @@ internal class OperationIdFilter : IOperationFilter
 
         // The counter kept under the base id numbers the fallbacks, so repeated clashes give "_2",
         // "_3" and onward, and the result is also reserved.
-        var newCount = _usedOperationIds.AddOrUpdate(baseId, 1, (_, existing) => existing + 1);
+        var newCount = usedOperationIds.AddOrUpdate(baseId, 1, (_, existing) => existing + 1);
         var fallback = $"{baseId}_{newCount}";
-        _ = _usedOperationIds.TryAdd(fallback, 0);
+        _ = usedOperationIds.TryAdd(fallback, 0);
         return fallback;
     }
 
-    private static bool TryReserve(string id) => _usedOperationIds.TryAdd(id, 0);
+    private static bool TryReserve(ConcurrentDictionary<string, int> usedOperationIds, string id) => usedOperationIds.TryAdd(id, 0);
 
     private static string? GetControllerName(OperationFilterContext context)
     {
