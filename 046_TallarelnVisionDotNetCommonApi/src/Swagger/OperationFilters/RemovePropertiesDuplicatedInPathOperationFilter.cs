@@ -160,8 +160,8 @@ internal sealed class RemovePropertiesDuplicatedInPathOperationFilter
     if (operation.RequestBody?.Content?.Any() is not true)
       return;
 
-    // A content schema that is not a reference fails this cast and throws.
-    var references = operation.RequestBody.Content.Values.Select(x => ((OpenApiSchemaReference?)x.Schema)?.Reference?.Id).Distinct();
+    // A content schema that is not a reference yields a null id and is skipped below.
+    var references = operation.RequestBody.Content.Values.Select(x => (x.Schema as OpenApiSchemaReference)?.Reference?.Id).Distinct();
 
     foreach (var schemaReferenceId in references)
     {
