@@ -58,6 +58,7 @@ namespace Tallarel.BusinessView.RestApi.Controllers.Diagnostics
             this.RequireUserRole(UserRoleSt.Admin);
             // Offset and limit page the failed events, so a large failure backlog is never
             // returned whole.
+            query = query ?? new GetCollectionQueryParams();
             var result = await _eventBusStatisticService.FailedHandlerEvents.ToPaginationResult(query.Offset, query.Limit);
             return Ok(result);
         }
