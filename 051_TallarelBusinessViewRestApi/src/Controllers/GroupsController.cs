@@ -154,6 +154,16 @@ namespace Tallarel.BusinessView.RestApi.Controllers
             var userIdentity = this.RequireAuthentication();
             if (_userProductivityAccessService.HasUserAccessToGroup(userIdentity.User, groupId))
             {
+                var belongsToGroup = _activityExceptionsService.GetGroupsExceptions(groupId,
+                        new BusinessView.ActivityExceptions.Filters.ActivityExceptionsSpecification().AsEnumerableFilters(),
+                        new BusinessView.ActivityExceptions.Ordering.ActivityExceptionsOrdering().AsOrder())
+                    .AsEnumerable()
+                    .Any(e => string.Equals(e.Id.ToString(), id, StringComparison.OrdinalIgnoreCase));
+                if (!belongsToGroup)
+                {
+                    return StatusCode(HttpStatusCode.Forbidden);
+                }
+
                 _activityExceptionsService.Delete(id);
                 _unitOfWork.SaveChanges();
                 return StatusCode(HttpStatusCode.NoContent);
