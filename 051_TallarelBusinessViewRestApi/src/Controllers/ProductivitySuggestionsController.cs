@@ -87,7 +87,17 @@ namespace Tallarel.BusinessView.RestApi.Controllers
 		[SwaggerResponse(System.Net.HttpStatusCode.OK, typeof(RestModels.Resources.ProductivitySuggestions.ProductivitySuggestion), Description = "ProductivitySuggestion")]
 		public IHttpActionResult GetById([FromUri] GetItem<Guid> getItem)
 		{
-			this.RequireAuthentication();
+			var userInfo = this.RequireAuthentication();
+
+			if (userInfo.User.UserRoleBv != Core.Domain.Model.Users.BusinessView.UserRoleSt.Admin)
+			{
+				var ownSpecification = new ProductivitySuggestionSpecification { RequesterId = userInfo.User.Id };
+				var ownSuggestions = _productivitySuggestionService.GetProductivitySuggestions(null, ownSpecification.AsEnumerableFilters(), new ProductivitySuggestionOrdering().AsOrder());
+				if (!ownSuggestions.Any(x => x.Id == getItem.Id))
+				{
+					return NotFound();
+				}
+			}
 
 			var savedSuggestion = _productivitySuggestionService.Get(getItem.Id);
 			return Ok(_productivitySuggestionsPresenter.Present(savedSuggestion));
