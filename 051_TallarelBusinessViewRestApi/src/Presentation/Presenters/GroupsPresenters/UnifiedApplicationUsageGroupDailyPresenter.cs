@@ -33,6 +33,7 @@ public class UnifiedApplicationUsageGroupDailyPresenter : IPresenter<UnifiedAppl
             Name = presentable.Application.FriendlyName,
             ApplicationType = presentable.Application.ApplicationType,
             ExceptionGroupId = presentable.Application.IsExceptionInGroup,
+            IsExceptionInGroup = presentable.Application.IsExceptionInGroup.HasValue,
             ActivityTime = presentable.Duration,
             ProductivityType = presentable.Application.Productivity,
             IsExceptionByOtherMembers = presentable.Application.IsExceptionByOtherMembers,
