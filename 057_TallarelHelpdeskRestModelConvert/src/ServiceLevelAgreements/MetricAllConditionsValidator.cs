@@ -48,10 +48,10 @@ namespace Tallarel.Helpdesk.RestModelConverters.ServiceLevelAgreements
 
 		private bool AreMultipleSameOperatorConditions<TArgument, TOperator>(IEnumerable<IMetricMultipleCondition<TArgument, TOperator>> conditions)
 		{
-			// Returns true only when every operator occurs more than once. For example, Equals,
-			// Equals, NotEquals gives false, because NotEquals occurs once. An empty sequence
-			// gives true.
-			return conditions.GroupBy(c => c.Operator).All(gr => gr.Count() > 1);
+			// Returns true when any operator occurs more than once. For example, Equals,
+			// Equals, NotEquals gives true, because Equals occurs twice. An empty sequence
+			// gives false.
+			return conditions.GroupBy(c => c.Operator).Any(gr => gr.Count() > 1);
 		}
 
 		private bool IsConditionGroupValid(IList<MetricCondition> conditionGroup)
@@ -85,7 +85,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.ServiceLevelAgreements
 					var sourceCondition = conditionGroup.Cast<SourceMetricCondition>();
 					// Source conditions are checked only for repeated operators, not for values
 					// that exclude each other.
-					return !sourceCondition.GroupBy(c => c.Operator).All(gr => gr.Count() > 1);
+					return !sourceCondition.GroupBy(c => c.Operator).Any(gr => gr.Count() > 1);
 
 				case MetricConditionType.TicketRequesterGroup:
 					var requestorGroupCondition = conditionGroup.Cast<RequestorGroupMetricCondition>();
