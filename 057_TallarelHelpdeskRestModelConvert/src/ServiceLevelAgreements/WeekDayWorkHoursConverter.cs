@@ -26,9 +26,9 @@ namespace Tallarel.Helpdesk.RestModelConverters.ServiceLevelAgreements
             // Day names parse ignoring case; numeric strings would also parse as an enum value.
             Require.IsTrue(Enum.TryParse(restModel.DayOfWeek, ignoreCase: true, out day), () => new ArgumentException<NewWeekDayWorkHours>("Rest model does not contain valid day of week"));
 
-            // Both times are cut down to hours, minutes and seconds, dropping days and fractions.
+            // Both times are cut down to hours, minutes and seconds, dropping fractions; the end keeps its days.
             var start = this.Parse(restModel.Start);
-            var end = this.Parse(restModel.End);
+            var end = this.Parse(restModel.End).Add(TimeSpan.FromDays(restModel.End.Days));
 
             // Equal times are rejected first so they get their own message; the next check then
             // only catches start after end.
@@ -38,8 +38,8 @@ namespace Tallarel.Helpdesk.RestModelConverters.ServiceLevelAgreements
 
             Require.IsTrue(start < end, () => new ArgumentException<TimeSpan>($"End time have to be grater than start"));
 
-            // The end bound is compared after truncation, so a time of a whole day or more loses
-            // its days.
+            // The end bound is compared with its whole days kept, so a time of a whole day or more
+            // is checked in full.
             Require.IsTrue(end <= this._config.MaxWorkDayTimeSpan, () => new ArgumentException<TimeSpan>($"Max working time is 24 hours"));
             return new WeekDayWorkHours(day, start, end);
         }
