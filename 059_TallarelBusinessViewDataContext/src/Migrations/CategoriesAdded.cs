@@ -40,8 +40,10 @@ namespace Tallarel.BusinessView.DataContext.Migrations
             DropIndex("businessview.Websites", "IDX_WebSite_CategoryId");
             DropIndex("businessview.Categories", new[] { "Name" });
             DropIndex("businessview.Applications", "IDX_Application_CategoryId");
-            AlterColumn("businessview.Websites", "CategoryId", c => c.Int(nullable: false));
-            AlterColumn("businessview.Applications", "CategoryId", c => c.Int(nullable: false));
+            DropColumn("businessview.Websites", "CategoryId");
+            DropColumn("businessview.Applications", "CategoryId");
+            AddColumn("businessview.Websites", "CategoryId", c => c.Int(nullable: false));
+            AddColumn("businessview.Applications", "CategoryId", c => c.Int(nullable: false));
             DropTable("businessview.Categories");
         }
     }
