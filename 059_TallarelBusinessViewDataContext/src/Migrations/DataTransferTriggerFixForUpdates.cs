@@ -198,6 +198,9 @@ namespace Tallarel.BusinessView.DataContext.Migrations {
 				        LEFT JOIN public.filedictionary fd ON fd.filedictionaryid  = f.filedictionaryid 
 				        LEFT JOIN public.companydictionary cd ON cd.companydictionaryid = fd.companydictionaryid  
 				        WHERE a.uniqueid=NEW.applicationstimelineuniqueid INTO _application_record;		        
+				        _originalfilename = LOWER(TRIM(COALESCE(_application_record.originalfilename,'')));
+				        _productname = LOWER(TRIM(COALESCE(_application_record.productname,'')));
+				        _companyname = LOWER(TRIM(COALESCE(_application_record.companyname,'')));
 
 			            IF NEW.length > OLD.length THEN 									
 				            INSERT INTO businessview.""RawWebsiteActivities""(
@@ -393,8 +396,7 @@ namespace Tallarel.BusinessView.DataContext.Migrations {
         ");
 
             // Down puts back the earlier website function. It also copies on every UPDATE
-            // regardless of whether length changed, and otherwise matches the function Up
-            // installs.
+            // regardless of whether length changed.
             Sql(@" 
              CREATE OR REPLACE FUNCTION public.func_trig_pagestimeline_synchronize_to_bv()
               RETURNS trigger AS
