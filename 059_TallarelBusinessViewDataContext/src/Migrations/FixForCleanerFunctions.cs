@@ -215,6 +215,7 @@ $BODY$
         END
         $$");
 
+            Sql("DROP FUNCTION businessview.cleanupactivityretention(timestamp without time zone)");
             // Retention by day is inclusive: olderThanDay 09-01 removes everything dated on or
             // before 09-01, including that whole day.
             Sql(@"CREATE OR REPLACE FUNCTION businessview.CleanupActivityRetention(olderThanDay DATE)
