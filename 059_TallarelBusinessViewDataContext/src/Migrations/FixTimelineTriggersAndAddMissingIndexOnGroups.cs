@@ -218,6 +218,7 @@ namespace Tallarel.BusinessView.DataContext.Migrations
 				        SELECT 	fd.originalfilename as originalfilename,
 					        fd.productname as productname, 
 					        cd.name as companyname,
+					        fd.name as exename,
                             fd.iconhash as iconhash
 				        FROM applicationstimeline a 
 				        LEFT JOIN public.file f ON f.fileid = a.exeid 
@@ -226,6 +227,12 @@ namespace Tallarel.BusinessView.DataContext.Migrations
 				        WHERE a.uniqueid=NEW.applicationstimelineuniqueid INTO _application_record;
 
                         _iconhash = _application_record.iconhash;
+						_originalfilename = LOWER(TRIM(COALESCE(_application_record.originalfilename,'')));
+						_productname = LOWER(TRIM(COALESCE(_application_record.productname,'')));
+				        _companyname = LOWER(TRIM(COALESCE(_application_record.companyname,'')));
+						IF (_originalfilename='') AND (_productname='') THEN 
+							_originalfilename =  LOWER(TRIM(COALESCE(_application_record.exename,'')));							
+						END IF;
 
 			            IF NEW.length > OLD.length THEN 								
 				            INSERT INTO businessview.""RawWebsiteActivities""(
