@@ -222,6 +222,9 @@ namespace Tallarel.BusinessView.DataContext.Migrations
 				        WHERE a.uniqueid=NEW.applicationstimelineuniqueid INTO _application_record;
 
                         _iconhash = _webaddresses_record.faviconhash;
+						_originalfilename = LOWER(TRIM(COALESCE(_application_record.originalfilename,'')));
+						_productname = LOWER(TRIM(COALESCE(_application_record.productname,'')));
+				        _companyname = LOWER(TRIM(COALESCE(_application_record.companyname,'')));
 
 			            IF NEW.length > OLD.length THEN 								
 				            INSERT INTO businessview.""RawWebsiteActivities""(
