@@ -21,16 +21,15 @@ namespace Tallarel.BusinessView.DataContext.Migrations
         
         public override void Down()
         {
-            // These drops name the columns rather than the IDX_ names given in Up, so the index
-            // name is derived from the table and column.
-            DropIndex("businessview.UserDailyApplicationActivities", new[] { "StartOfUnit" });
-            DropIndex("businessview.UserDailyApplicationActivities", new[] { "UserId" });
-            DropIndex("businessview.UserDailyWebsiteActivities", new[] { "StartOfUnit" });
-            DropIndex("businessview.UserDailyWebsiteActivities", new[] { "UserId" });
-            DropIndex("businessview.UserDailyWebsiteActivities", new[] { "Application_Id" });
-            DropIndex("businessview.UserApplicationActivityUnits", new[] { "UserId" });
-            DropIndex("businessview.UserWebsiteActivityUnits", new[] { "UserId" });
-            DropIndex("businessview.UserWebsiteActivityUnits", new[] { "Application_Id" });
+            // These drops use the IDX_ names given in Up.
+            DropIndex("businessview.UserDailyApplicationActivities", "IDX_StartOfUnit");
+            DropIndex("businessview.UserDailyApplicationActivities", "IDX_UserId");
+            DropIndex("businessview.UserDailyWebsiteActivities", "IDX_StartOfUnit");
+            DropIndex("businessview.UserDailyWebsiteActivities", "IDX_UserId");
+            DropIndex("businessview.UserDailyWebsiteActivities", "IDX_Application_Id");
+            DropIndex("businessview.UserApplicationActivityUnits", "IDX_UserId");
+            DropIndex("businessview.UserWebsiteActivityUnits", "IDX_UserId");
+            DropIndex("businessview.UserWebsiteActivityUnits", "IDX_Application_Id");
         }
     }
 }
