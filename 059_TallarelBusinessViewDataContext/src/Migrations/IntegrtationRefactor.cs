@@ -240,7 +240,7 @@ BEGIN
 			((NEW.date + NEW.time)::timestamp with time zone) at time zone 'utc',--""StartOf""
 			NEW.length* (INTERVAL '1 second' ),--""Length""
 			LOWER(TRIM(COALESCE(_webaddresses_record.address,''))),--""Host""
-			_webaddresses_record.address::TEXT, --""Title""				
+			COALESCE(NEW.title::TEXT,_webaddresses_record.address::TEXT,''), --""Title""				
 			_webaddresses_record.faviconhash,--""IconHash""
 			NEW.applicationstimelineuniqueid,--""ApplicationActivityId""
 			NEW.private,--""Private""
