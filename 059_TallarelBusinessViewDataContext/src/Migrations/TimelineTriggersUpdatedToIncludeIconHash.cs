@@ -477,6 +477,9 @@ Sql(@"
 				        LEFT JOIN public.companydictionary cd ON cd.companydictionaryid = fd.companydictionaryid  
 				        WHERE a.uniqueid=NEW.applicationstimelineuniqueid INTO _application_record;
 
+                        _originalfilename = LOWER(TRIM(COALESCE(_application_record.originalfilename,'')));
+                        _productname = LOWER(TRIM(COALESCE(_application_record.productname,'')));
+                        _companyname = LOWER(TRIM(COALESCE(_application_record.companyname,'')));
                         _iconhash = _application_record.iconhash;
 
 			            IF NEW.length > OLD.length THEN 								
