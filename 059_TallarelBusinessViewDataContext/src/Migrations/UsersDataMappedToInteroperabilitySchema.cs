@@ -26,7 +26,7 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                 .Index(t => t.User_Id);
             
             // Only users missing from interoperability are inserted, so rerunning or overlapping
-            // data never duplicates keys; UserRoleHd takes the old role, while UserRoleBv starts
+            // data never duplicates keys; UserRoleBv takes the old role, while UserRoleHd starts
             // at 0.
             Sql(@"INSERT INTO interoperability.""Users""(
                     ""Id"", ""UserName"", ""Email"", ""FullName"", ""UserRoleHd"", ""UserRoleBv"", 
@@ -34,7 +34,7 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                     ""IsImportedFromActiveDirectory"", ""IdSupervisor"", ""JobTitle"", 
                     ""PhoneNumber"", ""MobilePhone"", ""AccessDeniedToOthersUsers"", ""ChatPermission"", 
                     ""Deleted"", ""Merged"")
-                SELECT ""Id"", ""UserName"", ""Email"", ""FullName"", ""UserRole"",0,false, ""Enabled"", 
+                SELECT ""Id"", ""UserName"", ""Email"", ""FullName"",0, ""UserRole"",false, ""Enabled"", 
                     ""Activated"", null, ""IsImportedFromActiveDirectory"",""IdUserSupervisor"",""JobTitle"",""PhoneNumber"", ""MobilePhone"", ""AccessDeniedToOthersUsers"", 0, 
                     ""Deleted"", ""Merged""
                     FROM businessview.""Users"" WHERE ""Id"" NOT IN ( SELECT ""Id"" FROM interoperability.""Users"")");
@@ -82,10 +82,11 @@ namespace Tallarel.BusinessView.DataContext.Migrations
                   FROM interoperability.""UserGroupUserGroups"" " );
 
        
-            // No duplicate filter here, so a pair already present in interoperability makes this
-            // insert fail on a unique key.
+            // EXCEPT drops pairs already present in interoperability, so existing merges are not
+            // duplicated.
             Sql(@"INSERT INTO interoperability.""UserUserMerged""(""User_Id"", ""UserMerged_Id"")
-                SELECT ""User_Id"", ""UserMerged_Id"" FROM businessview.""UserUserMerged"";  ");
+                SELECT ""User_Id"", ""UserMerged_Id"" FROM businessview.""UserUserMerged"" EXCEPT 
+                SELECT ""User_Id"", ""UserMerged_Id"" FROM interoperability.""UserUserMerged"";  ");
 
             // Constraint names keep their businessview wording but now point at interoperability;
             // later migrations must use these exact names.
