@@ -67,6 +67,14 @@ namespace Tallarel.Helpdesk.CategoryFolders
 			{
 				var newParent = _categoryFolderRepository.Get( categoryFolderUpdater.ParentId.NewValue.Value );
 
+				for ( var ancestor = newParent; ancestor != null; ancestor = ancestor.Parent )
+				{
+					if ( ancestor.Id == categoryFolder.Id )
+					{
+						throw new nVision.Web.Exceptions.ArgumentException<DomainModel.CategoryFolder.CategoryFolder>( "category folder cannot be moved under itself or one of its descendants" );
+					}
+				}
+
 				// Checks the new parent's own ancestry first. Then it checks that the moved
 				// folder's subtree still fits under it.
 				_categoryFolderRepository.ValidateDepth( newParent );
