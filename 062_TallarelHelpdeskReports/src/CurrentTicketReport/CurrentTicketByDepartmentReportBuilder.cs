@@ -31,13 +31,13 @@ namespace Tallarel.Helpdesk.Reports.CurrentTicketReport
         public override ReportType ReportType => ReportType.CurrentTicketsDepartments;
 
         /// <summary>
-        /// The flag checked here is Unassigned, but the base query keeps tickets without a
+        /// The flag checked here is NoDepartments, because the base query keeps tickets without a
         /// department only when NoDepartments is set. This row only counts tickets the base query
         /// kept.
         /// </summary>
         protected override void ExtendResult(ExtendCurrentTicketResult result, List<CurrentTicket> tickets, Parameters parameters)
         {
-            if (parameters.Unassigned == false) return;
+            if (parameters.NoDepartments == false) return;
 
             result.Additionally.Add(
                 PrepareItem(tickets.Where(t => t.DepartmentId == null).ToList(), "unassigned"));
