@@ -37,7 +37,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricCourseRep
             var metricCount = ticketMetrics.Count(dto => dto.MetricEntred != null);
             var metricOverRunCount = ticketMetrics.Count(dto => dto.NewMetricOverRun != null);
             var closedMetricCount = ticketMetrics.Count(dto => dto.MetricClosed != null);
-            // Counts only tickets where both the close and the overrun fall inside the period.
+            // Counts tickets closed inside the period whose metric overran at any time.
             var closedMetricOverRunCount =
                 ticketMetrics.Count(dto => dto.MetricClosed != null && dto.MetricOverRun != null);
 
@@ -88,8 +88,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricCourseRep
                     NewMetricOverRun = IsDateInRange(c.c.c.overRunEvent?.CreationDate, startDateUtc, endDateUtc)
                             ? c.c.c.overRunEvent
                             : null,
-                    MetricOverRun = IsDateInRange(c.c.c.overRunEvent?.CreationDate, startDateUtc, endDateUtc) ?
-                            c.c.c.overRunEvent : null,
+                    MetricOverRun = c.c.c.overRunEvent,
                     MetricEntred = IsDateInRange(c.enteredEvent?.CreationDate, startDateUtc, endDateUtc)
                             ? c.enteredEvent
                             : null,
