@@ -79,7 +79,9 @@ internal class MetricOverRunByClosedMetricDateReportBuilder : MetricOverRunRepor
                 c.ticketMetricEvents,
                 ticketClosedEvent = c.ticket.Events
                     .OfType<TicketStatusChangedEvent>()
-                    .SingleOrDefault(e => e.NewStatus == TicketStatus.Closed)
+                    .Where(e => e.NewStatus == TicketStatus.Closed)
+                    .OrderByDescending(e => e.CreationDate)
+                    .FirstOrDefault()
             })
             //filter tickets close inside report date range
             .Where(c => c.ticketClosedEvent != null)
