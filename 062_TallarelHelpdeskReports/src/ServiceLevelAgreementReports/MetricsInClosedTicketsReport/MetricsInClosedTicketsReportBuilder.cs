@@ -240,7 +240,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricsInClosed
                     let canceledEvent = metricCanceledFilter(ticketMetricEvents)
                         ? ticket.MetricEvents.LastOrDefault(MetricCanceledEventPredicate(metricId))
                         : null
-                    let realClosed = closedEvent ?? ticket.MetricEvents.OrderByDescending(e => e.CreationDate).FirstOrDefault()
+                    let realClosed = closedEvent ?? ticketMetricEvents.OrderByDescending(e => e.CreationDate).FirstOrDefault()
                     select new MetricsInClosedTicketsReportDto
                     {
                         Ticket = ticket,
