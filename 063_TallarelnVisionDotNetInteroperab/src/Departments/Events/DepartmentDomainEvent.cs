@@ -8,6 +8,6 @@ namespace Tallarel.nVisionDotNet.Interoperability.Domain.Departments.Events
 	public abstract class DepartmentDomainEvent : DomainEvent<int>
     {
         protected DepartmentDomainEvent() { }
-        protected DepartmentDomainEvent(int entityId) : base(entityId, "Device") { }
+        protected DepartmentDomainEvent(int entityId) : base(entityId, "Department") { }
     }
 }
