@@ -635,6 +635,11 @@ public class User : AggregateRoot<int>, IVersionedEntity
             hasChanges = true;
         }
         
+        if (updateModel.ActivationToken != ActivationToken)
+        {
+            ActivationToken = updateModel.ActivationToken;
+        }
+        
         if (updateModel.IsImportedFromActiveDirectory != IsImportedFromActiveDirectory)
         {
             updatedIsImportedFromActiveDirectory = new PropertyUpdated<bool>(IsImportedFromActiveDirectory, updateModel.IsImportedFromActiveDirectory);
