@@ -177,8 +177,8 @@ namespace Tallarel.nVisionDotNet.Interoperability.Domain.Users
                 return;
             }
             Deleted = true;
-            // If MemberOf was never loaded, this clears the shared empty array and throws.
-            MemberOf.Clear();
+            // If MemberOf was never loaded, there is nothing in memory to clear.
+            _memberOf?.Clear();
             PublishEvent(new UserGroupDeletedEvent(Id));
         }
 
