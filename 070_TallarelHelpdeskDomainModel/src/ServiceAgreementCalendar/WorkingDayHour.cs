@@ -25,6 +25,11 @@ namespace Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar
                 return true;
             }
 
+            if (b is null)
+            {
+                return false;
+            }
+
             // Goes through CompareTo, so Type is ignored: a start and an end at the same day and
             // time are equal.
             return a.CompareTo(b) == 0;
