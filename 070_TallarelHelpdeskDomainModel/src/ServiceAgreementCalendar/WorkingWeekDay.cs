@@ -148,7 +148,7 @@ namespace Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar
             var dayOfWeek = day;
             var finalTime = hour.Add(offsetTime);
             // Example: Monday 01:00 with offset +2h gives -01:00, so the result is Sunday 23:00.
-            if (finalTime.Hours < 0)
+            if (finalTime < TimeSpan.Zero)
             {
                 dayOfWeek = dayOfWeek.Add(-1);
 
