@@ -44,7 +44,7 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Ordering.NetworkUsageRanking
 
             if (LanOut != OrderDirection.None)
             {
-                return new NetworkUsageRankingLanInOrder(asc: LanOut == OrderDirection.Asc);
+                return new NetworkUsageRankingLanOutOrder(asc: LanOut == OrderDirection.Asc);
             }
 
             // When every column is None, rows come back by device name, descending.
