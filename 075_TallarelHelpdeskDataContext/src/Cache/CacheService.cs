@@ -18,14 +18,14 @@ namespace Tallarel.Helpdesk.DataContext.Cache
         }
 
         /// <summary>
-        /// Throws if no entry exists for typeof(T).Name, because the null from Get is passed
+        /// Throws if no entry exists for T's key, because the null from Get is passed
         /// straight to the JSON deserializer.
         /// </summary>
         public T Get<T>()
         {
-            // The key is the simple type name without namespace or generic arguments, so List<A>
-            // and List<B> share the key "List`1".
-            var key = typeof(T).Name;
+            // The key is the simple type name for non-generic types; closed generic types also carry
+            // their namespace and type arguments, so List<A> and List<B> get distinct keys.
+            var key = KeyFor<T>();
             var value = Get(key);
             return JsonConvert.DeserializeObject<T>(value);
         }
@@ -41,12 +41,12 @@ namespace Tallarel.Helpdesk.DataContext.Cache
         }
 
         /// <summary>
-        /// Upserts the JSON for typeof(T).Name and saves at once, so any other pending changes in
+        /// Upserts the JSON under T's key and saves at once, so any other pending changes in
         /// the same unit of work are saved too.
         /// </summary>
         public void Set<T>(T value)
         {
-            var key = typeof (T).Name;
+            var key = KeyFor<T>();
             var serialized = JsonConvert.SerializeObject(value);
 
             var entry = _cacheContext.CacheEntries.SingleOrDefault(c => c.Id == key);
@@ -64,6 +64,12 @@ namespace Tallarel.Helpdesk.DataContext.Cache
             }
 
             _unitOfWork.SaveChanges();
+        }
+
+        private static string KeyFor<T>()
+        {
+            var type = typeof(T);
+            return type.IsGenericType ? type.ToString() : type.Name;
         }
     }
 }
