@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Tallarel.Helpdesk.DataContext.DataInitializer.CustomFields.Models;
 using Tallarel.Helpdesk.DomainModel.CustomFields;
@@ -81,13 +82,18 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer.CustomFields
             else
             {
                 var customField = new CustomSelectField(oldCustomField.Values,
-                   oldCustomField.DefaultValue?.FirstOrDefault(),
+                   FirstOrNull(oldCustomField.DefaultValue),
                    oldCustomField.Name.Trim() + suffixName,
                    oldCustomField.Placeholder?.Trim(),
                    CustomFieldVisibility.Public, creatorUser, creationDate);
                 customField.LegacyName = oldCustomField.Name;
                 return customField;
             }
+        }
+
+        private static T? FirstOrNull<T>(IEnumerable<T> values) where T : struct
+        {
+            return values?.Cast<T?>().FirstOrDefault();
         }
     }
 }
