@@ -155,7 +155,7 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
                     AutomationTrigger = AutomationTrigger.AfterUpdate,
                     Conditions = new List<AutomationCondition>
                     {
-                        new UserRoleOnUpdateCondition(OperatorIs.Is, UserRoleHd.EndUser),
+                        new UserRoleOnUpdateCondition(OperatorIs.IsNot, UserRoleHd.EndUser),
                         new InternalCommentAddedCondition(AddedOperator.NotAdded, null),
                         new StatusChangedCondition(FullChangedWithIsOperator.Is, TicketStatus.New)
                     },
