@@ -142,7 +142,7 @@ namespace Tallarel.Helpdesk.DataContext
 					Description = "When public comment was added by Admin or Agent and ticket status is Open then " +
 					              "change ticket status to Waiting for response",
 					IsActive = true,
-					Quantifier = Quantifier.AnyConditionMatched,
+					Quantifier = Quantifier.AllConditionsMatched,
 					AutomationTrigger = AutomationTrigger.OnUpdate,
 					Conditions = new List<Condition>
 					{
@@ -161,7 +161,7 @@ namespace Tallarel.Helpdesk.DataContext
 					Description = "When public comment was added by EndUser and ticket status is Waiting for response then " +
 					              "change ticket status to Open",
 					IsActive = true,
-					Quantifier = Quantifier.AnyConditionMatched,
+					Quantifier = Quantifier.AllConditionsMatched,
 					AutomationTrigger = AutomationTrigger.OnUpdate,
 					Conditions = new List<Condition>
 					{
@@ -181,7 +181,7 @@ namespace Tallarel.Helpdesk.DataContext
                         Subject = "[DEFAULT][onUpdate] Set status to OPEN",
                         Description = "When admin or agent edited ticket and ticket status is New then change status to Open",
                         IsActive = true,
-                        Quantifier = Quantifier.AnyConditionMatched,
+                        Quantifier = Quantifier.AllConditionsMatched,
                         AutomationTrigger = AutomationTrigger.OnUpdate,
                         Conditions = new List<Condition>
                         {
