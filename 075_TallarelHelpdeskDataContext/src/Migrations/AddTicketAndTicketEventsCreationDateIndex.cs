@@ -15,9 +15,9 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
 
         public override void Down()
         {
-            DropIndex("helpdesk.Tickets", "CreationDate");
+            DropIndex("helpdesk.Tickets", new[] { "CreationDate" });
 
-            DropIndex("helpdesk.TicketEvents", "CreationDate");
+            DropIndex("helpdesk.TicketEvents", new[] { "CreationDate" });
         }
     }
 }
