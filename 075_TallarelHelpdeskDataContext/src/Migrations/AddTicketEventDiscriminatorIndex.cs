@@ -13,7 +13,7 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
 
         public override void Down()
         {
-            DropIndex("helpdesk.TicketEvents", "Discriminator");
+            DropIndex("helpdesk.TicketEvents", new[] { "Discriminator" });
         }
     }
 }
