@@ -9,17 +9,19 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
         {
             // The index on Date is dropped first because Date itself is dropped at the end of Up.
             DropIndex("helpdesk.FreeWorkDays", new[] { "Date" });
-            // Existing rows need a value for these non-nullable columns. They get
-            // DateTime.MinValue for StartDate and EndDate and a zero offset.
+            // Existing rows need a value for these non-nullable columns. They start with
+            // DateTime.MinValue for StartDate and EndDate, later filled with the whole day of Date, and a zero offset.
             AddColumn("helpdesk.FreeWorkDays", "StartDate", c => c.DateTime(nullable: false, defaultValue: DateTime.MinValue));
             AddColumn("helpdesk.FreeWorkDays", "EndDate", c => c.DateTime(nullable: false, defaultValue: DateTime.MinValue));
             AddColumn("helpdesk.FreeWorkDays", "ToLocalTimeOffset", c => c.Time(nullable: false, precision: 6, defaultValue: TimeSpan.Zero));
-            // Existing work hour rows start with DayOfStart and DayOfEnd at 0 and a zero offset.
+            // Existing work hour rows start with DayOfStart and DayOfEnd at 0, later filled from Type, and a zero offset.
             AddColumn("helpdesk.WeekDayWorkHours", "DayOfStart", c => c.Int(nullable: false, defaultValue: 0));
             AddColumn("helpdesk.WeekDayWorkHours", "DayOfEnd", c => c.Int(nullable: false, defaultValue: 0));
             AddColumn("helpdesk.WeekDayWorkHours", "ToLocalTimeOffset", c => c.Time(nullable: false, precision: 6, defaultValue: TimeSpan.Zero));
             CreateIndex("helpdesk.FreeWorkDays", "StartDate", unique: false, name: "IX_SingleFreeWorkDayStart");
             CreateIndex("helpdesk.FreeWorkDays", "EndDate", unique: false, name: "IX_SingleFreeWorkDayEnd");
+            Sql(@"UPDATE helpdesk.""FreeWorkDays"" SET ""StartDate"" = ""Date"", ""EndDate"" = ""Date"" + interval '1 day'");
+            Sql(@"UPDATE helpdesk.""WeekDayWorkHours"" SET ""DayOfStart"" = ""Type"", ""DayOfEnd"" = ""Type""");
             DropColumn("helpdesk.FreeWorkDays", "Date");
             DropColumn("helpdesk.WeekDayWorkHours", "Type");
         }
