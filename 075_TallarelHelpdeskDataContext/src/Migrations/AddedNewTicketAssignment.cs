@@ -285,19 +285,19 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
 
             MigrateDown();
 
-            DropForeignKey("helpdesk.DepartmentDepartmentTicketAssignmentConditions", "DepartmentTicketAssignmentCondition_Id", "helpdesk.TicketAssignmentConditions");
-            DropForeignKey("helpdesk.DepartmentDepartmentTicketAssignmentConditions", "Department_Id", "helpdesk.Departments");
-            DropForeignKey("helpdesk.CategoryCategoryTicketAssignmentConditions", "CategoryTicketAssignmentCondition_Id", "helpdesk.TicketAssignmentConditions");
-            DropForeignKey("helpdesk.CategoryCategoryTicketAssignmentConditions", "Category_Id", "helpdesk.Categories");
+            DropForeignKey("helpdesk.DepartmentDepartmentTicketAssignmentConditions", "FKDTACID");
+            DropForeignKey("helpdesk.DepartmentDepartmentTicketAssignmentConditions", "FKDID");
+            DropForeignKey("helpdesk.CategoryCategoryTicketAssignmentConditions", "FKTACID");
+            DropForeignKey("helpdesk.CategoryCategoryTicketAssignmentConditions", "FKCID");
             DropForeignKey("helpdesk.TicketAssignmentConditions", "TicketAssignment_Id", "helpdesk.TicketAssignments");
-            DropForeignKey("helpdesk.RequesterUserGroupsTicketAssignmentConditionUserGroups", "UserGroup_Id", "helpdesk.UserGroups");
-            DropForeignKey("helpdesk.RequesterUserGroupsTicketAssignmentConditionUserGroups", "RequesterUserGroupsTicketAssignmentCondition_Id", "helpdesk.TicketAssignmentConditions");
-            DropIndex("helpdesk.DepartmentDepartmentTicketAssignmentConditions", new[] { "DepartmentTicketAssignmentCondition_Id" });
-            DropIndex("helpdesk.DepartmentDepartmentTicketAssignmentConditions", new[] { "Department_Id" });
-            DropIndex("helpdesk.CategoryCategoryTicketAssignmentConditions", new[] { "CategoryTicketAssignmentCondition_Id" });
-            DropIndex("helpdesk.CategoryCategoryTicketAssignmentConditions", new[] { "Category_Id" });
-            DropIndex("helpdesk.RequesterUserGroupsTicketAssignmentConditionUserGroups", new[] { "UserGroup_Id" });
-            DropIndex("helpdesk.RequesterUserGroupsTicketAssignmentConditionUserGroups", new[] { "RequesterUserGroupsTicketAssignmentCondition_Id" });
+            DropForeignKey("helpdesk.RequesterUserGroupsTicketAssignmentConditionUserGroups", "FKUGID");
+            DropForeignKey("helpdesk.RequesterUserGroupsTicketAssignmentConditionUserGroups", "FKRUGTACID");
+            DropIndex("helpdesk.DepartmentDepartmentTicketAssignmentConditions", "IDTACID");
+            DropIndex("helpdesk.DepartmentDepartmentTicketAssignmentConditions", "IDID");
+            DropIndex("helpdesk.CategoryCategoryTicketAssignmentConditions", "ITACID");
+            DropIndex("helpdesk.CategoryCategoryTicketAssignmentConditions", "ICID");
+            DropIndex("helpdesk.RequesterUserGroupsTicketAssignmentConditionUserGroups", "IUGID");
+            DropIndex("helpdesk.RequesterUserGroupsTicketAssignmentConditionUserGroups", "IRUGTACID");
             DropIndex("helpdesk.TicketAssignmentConditions", new[] { "TicketAssignment_Id" });
             DropColumn("helpdesk.TicketAssignments", "QuantifierTicketAssignment");
             DropTable("helpdesk.DepartmentDepartmentTicketAssignmentConditions");
