@@ -138,7 +138,8 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
         public override void Down()
         {
             Sql(@"
-                CREATE OR REPLACE VIEW helpdesk.""OngoingAbsences"" AS 
+                DROP VIEW helpdesk.""OngoingAbsences"";
+                CREATE VIEW helpdesk.""OngoingAbsences"" AS 
                  WITH RECURSIVE rec AS (
                          SELECT ab.""Id"",
                             ab.""StartDate"",
@@ -164,13 +165,13 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
                     rec.""ReplacementUser_Id""
                    FROM rec;");
 
-            DropIndex("helpdesk.Tickets", "LastUpdateDate");
+            DropIndex("helpdesk.Tickets", new[] { "LastUpdateDate" });
             DropForeignKey("helpdesk.TicketVisibilityConditions", "TicketVisibilitySettings_Id", "helpdesk.TicketVisibilitySettings");
             DropForeignKey("helpdesk.TicketVisibilitySettings", "User_Id", "helpdesk.Users");
-            DropForeignKey("helpdesk.TicketRequesterGroupVisibilityConditionUserGroups", "UserGroup_Id", "helpdesk.UserGroups");
-            DropForeignKey("helpdesk.TicketRequesterGroupVisibilityConditionUserGroups", "TicketRequesterGroupVisibilityCondition_Id", "helpdesk.TicketVisibilityConditions");
-            DropForeignKey("helpdesk.TicketCategoryVisibilityConditionCategories", "Category_Id", "helpdesk.Categories");
-            DropForeignKey("helpdesk.TicketCategoryVisibilityConditionCategories", "TicketCategoryVisibilityCondition_Id", "helpdesk.TicketVisibilityConditions");
+            DropForeignKey("helpdesk.TicketRequesterGroupVisibilityConditionUserGroups", "FK_helpdesk.TicketCategoryVisibilityConditionCategories_Ticke_2");
+            DropForeignKey("helpdesk.TicketRequesterGroupVisibilityConditionUserGroups", "FK_helpdesk.TicketCreatorGroupVisibilityConditionUserGroups_1");
+            DropForeignKey("helpdesk.TicketCategoryVisibilityConditionCategories", "TicketCategoryVisibilityConditionCategories_Ticke_2");
+            DropForeignKey("helpdesk.TicketCategoryVisibilityConditionCategories", "TicketCategoryVisibilityConditionCategories_Ticke_1");
             DropIndex("helpdesk.TicketRequesterGroupVisibilityConditionUserGroups", new[] { "UserGroup_Id" });
             DropIndex("helpdesk.TicketRequesterGroupVisibilityConditionUserGroups", new[] { "TicketRequesterGroupVisibilityCondition_Id" });
             DropIndex("helpdesk.TicketCategoryVisibilityConditionCategories", new[] { "Category_Id" });
