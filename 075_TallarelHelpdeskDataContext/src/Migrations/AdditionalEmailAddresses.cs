@@ -58,7 +58,6 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
             DropIndex("helpdesk.TicketMailReceivingAddresses", new[] {"TicketId"});
             AlterColumn("helpdesk.AutomationConditions", "TicketSourceCondition_Argument", c => c.Int(nullable: false));
             AlterColumn("helpdesk.AutomationConditions", "TicketSourceChangedCondition_Argument", c => c.Int(nullable: false));
-            DropColumn("interoperability.Users", "Emails");
             DropTable("helpdesk.TicketMailReceivingAddresses");
             AddForeignKey("helpdesk.EmailStamps", "TicketEvent_Id", "helpdesk.TicketEvents", "Id");
         }
