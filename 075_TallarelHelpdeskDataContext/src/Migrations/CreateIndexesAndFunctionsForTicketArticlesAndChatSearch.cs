@@ -150,7 +150,7 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
 
             Sql(@"DROP INDEX helpdesk.""RoomEvents_IX_Content_Normalized_Trgm""");
 
-            DropIndex("helpdesk.Tickets", "DisplayId");
+            DropIndex("helpdesk.Tickets", new[] { "DisplayId" });
 
             Sql(@"DROP INDEX helpdesk.""RoomEvents_IX_Content_Normalized""");
 
