@@ -99,7 +99,7 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
                       FROM helpdesk.""ViewConditions"" VC
                       JOIN helpdesk.""Views"" V
                       On VC.""View_Conditions_Id"" = V.""Id""
-                      WHERE V.""ViewType"" = 0
+                      WHERE V.""ViewType"" = 0 and VC.""TicketRelatedDeviceViewCondition_Argument_Id"" is not null
                       AND VC.""Discriminator"" = 'TicketRelatedDeviceViewCondition';");
 
             Sql(@"INSERT INTO helpdesk.""TicketCategoryViewCondition""
