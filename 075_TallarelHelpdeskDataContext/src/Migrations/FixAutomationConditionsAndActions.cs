@@ -38,12 +38,11 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
         {
             DropIndex("helpdesk.AutomationConditions", new[] { "Automation_Id" });
             DropIndex("helpdesk.AutomationActions", new[] { "Automation_Id" });
-            DropIndex("helpdesk.AutomationActionRuns", "AutomationAction_Id");
+            DropIndex("helpdesk.AutomationActionRuns", new[] { "AutomationAction_Id" });
             AlterColumn("helpdesk.AutomationConditions", "Automation_Id", c => c.Guid());
             AlterColumn("helpdesk.AutomationActions", "Automation_Id", c => c.Guid());
-            // The index is renamed before the column it covers so the later CreateIndex on
-            // Action_Id follows the old naming.
-            RenameIndex(table: "helpdesk.AutomationActionRuns", name: "ActionRuns_IX_AutomationAction_Id", newName: "ActionRuns_IX_Action_Id");
+            // The index on AutomationAction_Id was dropped above; the later CreateIndex on
+            // Action_Id recreates it for the renamed column.
             RenameColumn(table: "helpdesk.AutomationActionRuns", name: "AutomationAction_Id", newName: "Action_Id");
             CreateIndex("helpdesk.AutomationConditions", "Automation_Id");
             CreateIndex("helpdesk.AutomationActions", "Automation_Id");
