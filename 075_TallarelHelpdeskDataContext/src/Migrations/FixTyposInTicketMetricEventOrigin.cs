@@ -14,9 +14,9 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
         
         public override void Down()
         {
-            // Down renames only the indexes. The columns keep the Requester spelling.
-            RenameIndex(table: "helpdesk.TicketMetricEventOrigins", name: "IX_OldRequester_Id", newName: "IX_OldRequestor_Id");
-            RenameIndex(table: "helpdesk.TicketMetricEventOrigins", name: "IX_NewRequester_Id", newName: "IX_NewRequestor_Id");
+            // Down renames the columns back to the Requestor spelling. The indexes keep their names.
+            RenameColumn("helpdesk.TicketMetricEventOrigins", "OldRequester_Id", "OldRequestor_Id");
+            RenameColumn("helpdesk.TicketMetricEventOrigins", "NewRequester_Id", "NewRequestor_Id");
         }
     }
 }
