@@ -68,17 +68,28 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
             DropIndex("helpdesk.UserCustomFilterings", new[] { "Id" });
             DropIndex("helpdesk.FilterGroups", new[] { "UserCustomFiltering_Id" });
             DropPrimaryKey("helpdesk.UserCustomFilterings");
-            AlterColumn("helpdesk.Views", "UserCustomFiltering_Id", c => c.Guid(nullable: false));
-            AlterColumn("helpdesk.UserCustomFilterings", "Id", c => c.Guid(nullable: false));
-            AlterColumn("helpdesk.FilterGroups", "UserCustomFiltering_Id", c => c.Guid(nullable: false));
-            AddPrimaryKey("helpdesk.UserCustomFilterings", "Id");
             RenameColumn(table: "helpdesk.UserCustomFilterings", name: "Id", newName: "User_Id");
-            AddColumn("helpdesk.UserCustomFilterings", "Id", c => c.Guid(nullable: false));
+            AddColumn("helpdesk.UserCustomFilterings", "Id", c => c.Guid(nullable: false, identity: true));
+            RenameColumn(table: "helpdesk.Views", name: "UserCustomFiltering_Id", newName: "UserCustomFiltering_Id_Old");
+            AddColumn("helpdesk.Views", "UserCustomFiltering_Id", c => c.Guid(nullable: false, defaultValue: Guid.Empty));
+            RenameColumn(table: "helpdesk.FilterGroups", name: "UserCustomFiltering_Id", newName: "UserCustomFiltering_Id_Old");
+            AddColumn("helpdesk.FilterGroups", "UserCustomFiltering_Id", c => c.Guid(nullable: false, defaultValue: Guid.Empty));
+            Sql( @"
+                UPDATE helpdesk.""FilterGroups"" SET 
+                ""UserCustomFiltering_Id"" = (SELECT ""Id"" FROM helpdesk.""UserCustomFilterings"" WHERE ""User_Id"" = ""UserCustomFiltering_Id_Old"");
+            " );
+            Sql( @"
+                UPDATE helpdesk.""Views"" SET 
+                ""UserCustomFiltering_Id"" = (SELECT ""Id"" FROM helpdesk.""UserCustomFilterings"" WHERE ""User_Id"" = ""UserCustomFiltering_Id_Old"");
+            " );
+            AddPrimaryKey("helpdesk.UserCustomFilterings", "Id");
             CreateIndex("helpdesk.Views", "UserCustomFiltering_Id");
             CreateIndex("helpdesk.UserCustomFilterings", "User_Id");
             CreateIndex("helpdesk.FilterGroups", "UserCustomFiltering_Id");
             AddForeignKey("helpdesk.FilterGroups", "UserCustomFiltering_Id", "helpdesk.UserCustomFilterings", "Id");
             AddForeignKey("helpdesk.Views", "UserCustomFiltering_Id", "helpdesk.UserCustomFilterings", "Id");
+            DropColumn("helpdesk.FilterGroups", "UserCustomFiltering_Id_Old");
+            DropColumn("helpdesk.Views", "UserCustomFiltering_Id_Old");
         }
     }
 }
