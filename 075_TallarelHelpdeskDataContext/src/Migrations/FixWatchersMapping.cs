@@ -25,7 +25,8 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
                 .Index(t => t.AddTicketWatcherAction_Id)
                 .Index(t => t.User_Id);
             
-            // Existing links in this column are dropped without being copied into the new table.
+            // Existing links in this column are copied into the new table before it is dropped.
+            Sql(@"INSERT INTO helpdesk.""AddTicketWatcherActionUsers"" (""AddTicketWatcherAction_Id"", ""User_Id"") SELECT ""AddTicketWatcherAction_Id"", ""Id"" FROM helpdesk.""Users"" WHERE ""AddTicketWatcherAction_Id"" IS NOT NULL");
             DropColumn("helpdesk.Users", "AddTicketWatcherAction_Id");
         }
         
