@@ -193,8 +193,8 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
                 c => new
                     {
                         Id = c.Guid(nullable: false),
-                        User_Id = c.Int(nullable: false, defaultValue: 0),
-                        FavoriteUser_Id = c.Int(nullable: false, defaultValue: 0),
+                        User_Id = c.Guid(nullable: false),
+                        FavoriteUser_Id = c.Guid(nullable: false),
                     })
                 .PrimaryKey(t => t.Id, clustered: true)
                 .ForeignKey("helpdesk.Users", t => t.FavoriteUser_Id)
@@ -374,7 +374,7 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
                 c => new
                     {
                         ArticleId = c.Guid(nullable: false),
-                        CommentId = c.Int(nullable: false),
+                        CommentId = c.Guid(nullable: false),
                         Uri = c.String(maxLength: 128, defaultValue: null),
                     })
                 .PrimaryKey(t => new { t.ArticleId, t.CommentId }, clustered: true)
