@@ -37,6 +37,7 @@ public sealed partial class InitialCreation : DbMigration, IMigrationMetadata
         
         CreateTable("dbo.Automation", c => new
             {
+                GlobalId = c.Guid(nullable: false, defaultValue: Guid.Empty),
                 TicketOriginId = c.Int(nullable: false, defaultValue: 0),
                 AutomationName = c.String(),
                 AutomationDescription = c.String(),
@@ -45,7 +46,8 @@ public sealed partial class InitialCreation : DbMigration, IMigrationMetadata
                 AutomationEnabled = c.Boolean(nullable: false, defaultValue: false),
                 HasFilteringFromSelect = c.Boolean(nullable: false, defaultValue: false),
                 CreatedInSDK = c.Boolean(nullable: false, defaultValue: false),
-            });
+            })
+            .PrimaryKey(t => t.GlobalId);
         
         CreateTable("dbo.AutomationLog", c => new
             {
