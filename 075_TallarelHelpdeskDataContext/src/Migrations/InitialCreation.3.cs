@@ -22,7 +22,7 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
                     {
                         ID = c.Guid(nullable: false, defaultValue: Guid.Empty),
                         TicketID = c.Guid(nullable: false),
-                        FileRealName = c.DateTime(nullable: false, precision: 0),
+                        FileRealName = c.String(storeType: "nvarchar2"),
                         CommentID = c.Int(nullable: false, defaultValue: 0),
                         KbArticleID = c.Int(),
                         IsForWorker = c.Boolean(nullable: false, defaultValue: false),
