@@ -146,8 +146,13 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
             // The column is added back as nullable so that it can be created on a table that
             // already has rows.
             AddColumn("helpdesk.EmailStamps", "Absence_Id", c => c.Guid());
-            // This is dropped here so that it can be recreated with cascade at 197, which restores
-            // the earlier delete behavior.
+            Sql(@"
+                UPDATE helpdesk.""EmailStamps"" 
+                SET ""Absence_Id"" = ""AbsenceId""
+                WHERE ""Discriminator"" = 'AbsenceEmailStamp';
+            ");
+            // This is dropped here so that it can be recreated with cascade at the end of this
+            // method, which restores the earlier delete behavior.
             DropForeignKey("helpdesk.EmailStamps", "TicketEvent_Id", "helpdesk.TicketEvents");
             DropForeignKey("helpdesk.Notifications", "WatchedTicket_Id", "helpdesk.Tickets");
             DropForeignKey("helpdesk.Notifications", "OriginUser_Id2", "helpdesk.Users");
