@@ -102,13 +102,13 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
             AddColumn("helpdesk.TicketMetricEventOrigins", "TicketCommentAddedOrigin_TicketCommentAddedId", c => c.Guid());
             // New constraints and indexes must come off before their columns are dropped, the same
             // ordering rule as in Up.
-            DropForeignKey("helpdesk.TicketMetricEventOrigins", "TicketStatusChangedEvent_Id", "helpdesk.TicketEvents");
-            DropForeignKey("helpdesk.TicketMetricEventOrigins", "TicketRequesterChangedEvent_Id", "helpdesk.TicketEvents");
-            DropForeignKey("helpdesk.TicketMetricEventOrigins", "TicketPriorityChangedEvent_Id", "helpdesk.TicketEvents");
-            DropForeignKey("helpdesk.TicketMetricEventOrigins", "TicketCreatedEvent_Id", "helpdesk.TicketEvents");
-            DropForeignKey("helpdesk.TicketMetricEventOrigins", "TicketCommentAddedEvent_Id", "helpdesk.TicketEvents");
-            DropForeignKey("helpdesk.TicketMetricEventOrigins", "TicketCategoryChangedEvent_Id", "helpdesk.TicketEvents");
-            DropForeignKey("helpdesk.TicketMetricEventOrigins", "TicketAssigneeChangedEvent_Id", "helpdesk.TicketEvents");
+            DropForeignKey("helpdesk.TicketMetricEventOrigins", "TicketStatusChangedEvent_FK");
+            DropForeignKey("helpdesk.TicketMetricEventOrigins", "TicketRequesterChangedEvent_FK");
+            DropForeignKey("helpdesk.TicketMetricEventOrigins", "TicketPriorityChangedEvent_FK");
+            DropForeignKey("helpdesk.TicketMetricEventOrigins", "TicketCreatedEvent_FK");
+            DropForeignKey("helpdesk.TicketMetricEventOrigins", "TicketCommentAddedEvent_FK");
+            DropForeignKey("helpdesk.TicketMetricEventOrigins", "TicketCategoryChangedEvent_FK");
+            DropForeignKey("helpdesk.TicketMetricEventOrigins", "TicketAssigneeChangedEvent_FK");
             DropIndex("helpdesk.TicketMetricEventOrigins", new[] { "TicketStatusChangedEvent_Id" });
             DropIndex("helpdesk.TicketMetricEventOrigins", new[] { "TicketRequesterChangedEvent_Id" });
             DropIndex("helpdesk.TicketMetricEventOrigins", new[] { "TicketPriorityChangedEvent_Id" });
