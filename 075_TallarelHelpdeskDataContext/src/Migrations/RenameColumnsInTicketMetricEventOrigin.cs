@@ -15,10 +15,9 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
         
         public override void Down()
         {
-            // Index names follow the IX_<column> pattern, so each one is renamed back to match its
-            // earlier column name.
-            RenameIndex(table: "helpdesk.TicketMetricEventOrigins", name: "IX_FromUserGroup_Id", newName: "IX_UserGroupRemoved_Id");
-            RenameIndex(table: "helpdesk.TicketMetricEventOrigins", name: "IX_ToUserGroup_Id", newName: "IX_UserGroupAdded_Id");
+            // Only the columns were renamed; their indexes kept their names.
+            RenameColumn("helpdesk.TicketMetricEventOrigins", "FromUserGroup_Id", "UserGroupRemoved_Id");
+            RenameColumn("helpdesk.TicketMetricEventOrigins", "ToUserGroup_Id", "UserGroupAdded_Id");
         }
     }
 }
