@@ -7,10 +7,10 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
     {
         public override void Up()
         {
-            // This is an add and a drop, not a rename. Every row gets false in UseWorkingHours
-            // whatever UseWokringHours held.
-            AddColumn("helpdesk.Metrics", "UseWorkingHours", c => c.Boolean(nullable: false, defaultValue: false));
-            DropColumn("helpdesk.Metrics", "UseWokringHours");
+            // This is a rename. Every row keeps in UseWorkingHours whatever UseWokringHours held; the
+            // column defaults to false.
+            RenameColumn("helpdesk.Metrics", "UseWokringHours", "UseWorkingHours");
+            AlterColumn("helpdesk.Metrics", "UseWorkingHours", c => c.Boolean(nullable: false, defaultValue: false));
         }
         
         public override void Down()
