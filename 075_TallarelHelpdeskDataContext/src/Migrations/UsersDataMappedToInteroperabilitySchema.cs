@@ -69,6 +69,13 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
                 SELECT ""UserGroup_Id"", ""UserGroup_Id1""
                   FROM helpdesk.""UserGroupUserGroups"";");
 
+            // User-to-group memberships refer to both users and groups, so they are copied only
+            // after both have been copied.
+            Sql(@"INSERT INTO interoperability.""UserUserGroups""(
+                    ""User_Id"", ""UserGroup_Id"")
+                SELECT ""User_Id"", ""UserGroup_Id""
+                  FROM helpdesk.""UserUserGroups"";");
+
             // Departments are copied before devices because each device row carries a
             // Department_Id.
             Sql(@"INSERT INTO interoperability.""Departments""(
