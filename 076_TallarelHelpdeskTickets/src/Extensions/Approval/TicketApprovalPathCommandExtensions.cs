@@ -117,6 +117,7 @@ namespace Tallarel.Helpdesk.Tickets.Extensions.Approval
                     if (newPos.UserId != null && userPos.HasValue)
                     {
                         oldPositions.RemoveAt(userPosIdx);
+                        if (userPosIdx < oldPosIdx) oldPosIdx--;
                         // Only one order-changed event is written per edit, however many approvers
                         // move.
                         if(changeOrderEvent) continue;
