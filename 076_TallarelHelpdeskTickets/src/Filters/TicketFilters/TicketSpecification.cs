@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.nVision.Web.DomainCore;
@@ -36,9 +37,12 @@ namespace Tallarel.Helpdesk.Tickets.Filters.TicketFilters {
                 // field must both hold.
                 foreach (var cf in _ticketQueryModel.CustomFields) {
                     // The field definition is looked up once per entry, when the filters are
-                    // enumerated. An unknown id gives whatever Find returns, which is passed on
-                    // unchecked.
-                    yield return new TicketCustomFieldFilter(cf.Value, _ticketContext.CustomFields.Find(cf.CustomFieldId));
+                    // enumerated. An unknown id matches no ticket, as no ticket holds a value
+                    // for it.
+                    var customField = _ticketContext.CustomFields.Find(cf.CustomFieldId);
+                    yield return customField == null
+                        ? new IdFilter(new Guid[0])
+                        : (IFilter<Ticket>) new TicketCustomFieldFilter(cf.Value, customField);
                 }
             }
         }
