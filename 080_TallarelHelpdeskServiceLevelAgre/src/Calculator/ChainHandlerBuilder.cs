@@ -90,7 +90,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Calculator
                 ? _freeWorkDaysRepository
                 .GetAll()
                 .Where(fwd => DbFunctions.TruncateTime(fwd.StartDate) >= preStartDate
-                              && DbFunctions.TruncateTime(fwd.EndDate) <= endDate)
+                              && fwd.StartDate <= endDate)
                 .ToList()
                 : Enumerable.Empty<FreeWorkDay>();
 
@@ -207,10 +207,12 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Calculator
                         else
                         {
                             // Solving the ticket with no qualifying comment cancels the metric
-                            // instead of finishing it. SingleOrDefault throws if the ticket was
-                            // solved twice.
+                            // instead of finishing it. The earliest solve is used if the ticket
+                            // was solved more than once.
                             var ticketStatusChanged = ticket.Events.OfType<TicketStatusChangedEvent>()
-                                .SingleOrDefault(e => e.NewStatus == TicketStatus.Solved);
+                                .Where(e => e.NewStatus == TicketStatus.Solved)
+                                .OrderBy(e => e.CreationDate)
+                                .FirstOrDefault();
 
                             if (ticketStatusChanged != null)
                             {
@@ -249,7 +251,9 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Calculator
                         }
 
                         var endClosedEvent = ticket.Events.OfType<TicketStatusChangedEvent>()
-                            .SingleOrDefault(e => e.NewStatus == TicketStatus.Solved);
+                            .Where(e => e.NewStatus == TicketStatus.Solved)
+                            .OrderByDescending(e => e.CreationDate)
+                            .FirstOrDefault();
 
                         if (endClosedEvent != null)
                         {
