@@ -235,9 +235,9 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Extensions
         {
             var day = date.DayOfWeek;
             var time = searchBeforeTime == null ? TimeSpan.FromHours(24) : date.TimeOfDay;
-            // Matches a span starting on that day whose end is at or before the time, i.e. already
-            // finished.
-            if (workDay.DayOfStart == day && workDay.Start <= time && workDay.End <= time)
+            // Matches a span starting and ending on that day whose end is at or before the time,
+            // i.e. already finished.
+            if (workDay.DayOfStart == day && workDay.DayOfEnd == day && workDay.Start <= time && workDay.End <= time)
             {
                 weekDayWorkHours = workDay;
                 return true;
