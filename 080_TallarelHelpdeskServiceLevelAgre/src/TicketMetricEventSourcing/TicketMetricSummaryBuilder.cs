@@ -33,12 +33,12 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.TicketMetricEventSourcing
         {
             if (ticket.Status == TicketStatus.Closed)
             {
-                // A closed ticket is evaluated at its closing moment; Single throws if there is no
-                // closing status event or more than one.
+                // A closed ticket is evaluated at its latest closing moment; Max throws if there is no
+                // closing status event.
                 _lastTicketNotClosedDate = ticket.Events
                     .OfType<TicketStatusChangedEvent>()
-                    .Single(e => e.NewStatus == TicketStatus.Closed)
-                    .CreationDate;
+                    .Where(e => e.NewStatus == TicketStatus.Closed)
+                    .Max(e => e.CreationDate);
             }
             else
             {
