@@ -46,7 +46,7 @@ namespace Tallarel.Helpdesk.InitialMigration.Services
             
             // create default category if there wasn't found any
             var defaultCategory = categories
-                .FirstOrDefault(p => p.Name.Equals(_translationService.TargetLanguage.DefaultCategory, StringComparison.InvariantCultureIgnoreCase));
+                .FirstOrDefault(p => p.Name.Trim().Equals(_translationService.TargetLanguage.DefaultCategory, StringComparison.InvariantCultureIgnoreCase));
             // Guarantees exactly one default, which CreateEntities later requires through Single.
             if (defaultCategory == null)
             {
