@@ -62,6 +62,11 @@ public class PriorityMigrationService
                 defaultPriorityMatch.Name = _translationService.GetDefaultPriority();
             }
 
+            // A duplicate name maps to the first item with that name, so that item carries Default.
+            var fallbackName = defaultPriorityMatch.Name.Trim();
+            defaultPriorityMatch = sortedPriorities.First(p => p.Name != null &&
+                p.Name.Trim().Equals(fallbackName, StringComparison.InvariantCultureIgnoreCase));
+
             _logger.Trace($"Selected a fallback default priority [{defaultPriorityMatch.HdDictionaryItemId}] \"{defaultPriorityMatch.Name}\".");
         }
         else
