@@ -123,7 +123,7 @@ namespace Tallarel.Helpdesk.InitialMigration
 		/// </summary>
 		public static string ParseToHtml(string content)
 		{
-			return $"<p>{Regex.Replace(content, @"\r\n?|\n", "<br/>")}</p>";
+			return $"<p>{Regex.Replace(System.Net.WebUtility.HtmlEncode(content), @"\r\n?|\n", "<br/>")}</p>";
 		}
 	}
 }
