@@ -14,7 +14,7 @@ namespace Tallarel.nVision.Web.NSwag.Extensions
     {
         /// <summary>
         /// Shared static set that is never cleared, so a schema visited by one call is skipped by
-        /// every later call in the process, and concurrent calls share it without locking.
+        /// every later call in the process; concurrent calls take its lock to add to it.
         /// </summary>
         private static readonly HashSet<JsonSchema> _visitedSchemaList = new HashSet<JsonSchema>();
 
@@ -27,8 +27,9 @@ namespace Tallarel.nVision.Web.NSwag.Extensions
         private static void VisitJsonSchema(JsonSchema jsonSchema, Type type, bool useRequiredNullValueForSimpleType)
         {
             // The visited check stops infinite recursion on self-referencing or cyclic schemas.
-            if (jsonSchema == null ||
-                !_visitedSchemaList.Add(jsonSchema)) return;
+            if (jsonSchema == null) return;
+            lock (_visitedSchemaList)
+                if (!_visitedSchemaList.Add(jsonSchema)) return;
 
             // A reference schema carries no members of its own, so only its target is walked.
             if (jsonSchema.Reference != null)
@@ -52,12 +53,12 @@ namespace Tallarel.nVision.Web.NSwag.Extensions
                 VisitJsonSchema(sub, type, useRequiredNullValueForSimpleType);
 
             // Runs after all nested schemas, so inner models are adjusted before their parent.
-            AdjustToSelfRequirements(jsonSchema, type);
+            AdjustToSelfRequirements(jsonSchema, type, useRequiredNullValueForSimpleType);
         }
 
         /// <summary>
-        /// The flag has no effect on callers from VisitJsonSchema, which never pass it, so the
-        /// default true applies there.
+        /// VisitJsonSchema forwards the caller's flag; the default true applies only when it is
+        /// omitted.
         /// </summary>
         private static void AdjustToSelfRequirements(this JsonSchema jsonSchema, Type type,
             bool useRequiredNullValueForSimpleType = true)
