@@ -59,7 +59,7 @@ namespace Tallarel.nVision.Web.NSwag
                     var prop = processedSchema.ActualProperties.FirstOrDefault(x => string.Compare(x.Key, propertyUpdater.Name, StringComparison.InvariantCultureIgnoreCase) == 0);
                     // Matching is case-insensitive because the JSON name is camel-cased while the
                     // CLR name is not.
-                    if (prop.Value.ActualSchema.ActualProperties.TryGetValue("newValue", out var namePropertySchema))
+                    if (prop.Value != null && prop.Value.ActualSchema.ActualProperties.TryGetValue("newValue", out var namePropertySchema))
                     {
                         // newValue replaces the whole wrapper, and an update may omit it.
                         namePropertySchema.IsRequired = false;
@@ -92,7 +92,8 @@ namespace Tallarel.nVision.Web.NSwag
                     if (processedSchema != null)
                     {
                         var prop = processedSchema.ActualProperties.FirstOrDefault(x => string.Compare(x.Key, propertyUpdater.Name, StringComparison.InvariantCultureIgnoreCase) == 0);
-                        processedSchema.Properties.Remove(prop.Key);
+                        if (prop.Key != null)
+                            processedSchema.Properties.Remove(prop.Key);
                     }
                 }
             }
