@@ -264,8 +264,8 @@ namespace Tallarel.Interoperability.DataContext.Migrations
             DropForeignKey("interoperability.UserUserMerged", "User_Id", "interoperability.Users");
             DropForeignKey("interoperability.UserUserGroups", "UserGroup_Id", "interoperability.UserGroups");
             DropForeignKey("interoperability.UserUserGroups", "User_Id", "interoperability.Users");
-            DropForeignKey("interoperability.UserAllSubordinates", "User_Id", "interoperability.Users");
-            DropForeignKey("interoperability.UserAllGroups", "User_Id", "interoperability.Users");
+            Sql(@"DROP VIEW IF EXISTS interoperability.""UserAllSubordinates"";");
+            Sql(@"DROP VIEW IF EXISTS interoperability.""UserAllGroups"";");
             DropForeignKey("interoperability.UserGroupUserGroups", "UserGroup_Id1", "interoperability.UserGroups");
             DropForeignKey("interoperability.UserGroupUserGroups", "UserGroup_Id", "interoperability.UserGroups");
             DropForeignKey("interoperability.HandlerEvents", "BusEvent_Id", "interoperability.BusEvents");
@@ -274,15 +274,11 @@ namespace Tallarel.Interoperability.DataContext.Migrations
             DropIndex("interoperability.UserGroupUserGroups", new[] { "UserGroup_Id1" });
             DropIndex("interoperability.UserGroupUserGroups", new[] { "UserGroup_Id" });
             DropIndex("interoperability.UserUserMerged", new[] { "User_Id" });
-            DropIndex("interoperability.UserAllSubordinates", new[] { "User_Id" });
-            DropIndex("interoperability.UserAllGroups", new[] { "User_Id" });
             DropIndex("interoperability.UserGroups", "IDX_UserGroup_IdSupervisor");
             DropIndex("interoperability.HandlerEvents", new[] { "BusEvent_Id" });
             DropTable("interoperability.UserUserGroups");
             DropTable("interoperability.UserGroupUserGroups");
             DropTable("interoperability.UserUserMerged");
-            DropTable("interoperability.UserAllSubordinates");
-            DropTable("interoperability.UserAllGroups");
             DropTable("interoperability.Users");
             DropTable("interoperability.UserGroups");
             DropTable("interoperability.HandlerEvents");
