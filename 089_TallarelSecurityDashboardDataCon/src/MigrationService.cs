@@ -19,13 +19,12 @@ namespace Tallarel.SecurityDashboard.DataContext
         { }
 
         /// <summary>
-        /// Building the migrator is enough here; the base class is expected to apply migrations
-        /// when it is constructed.
+        /// Builds the migrator and applies all pending migrations to create the schema.
         /// </summary>
         public override void CreateInitialDatabaseSchema()
         {
             _logger.Info(_moduleName + ": Running initial migrations...");
-            GetDbMigrator();
+            GetDbMigrator().Update();
         }
 
         /// <summary>
