@@ -17,8 +17,8 @@ internal sealed class UserConfiguration : IEntityTypeConfiguration<User>
 		builder.Property(user => user.Id)
 			   .ValueGeneratedNever();
 
-		builder.Property(e => e.AccessToContactsPage).HasDefaultValue(true);
-		builder.Property(e => e.AllowDesktopPreview).HasDefaultValue(true);
+		builder.Property(e => e.AccessToContactsPage).HasDefaultValue(true).HasSentinel(true);
+		builder.Property(e => e.AllowDesktopPreview).HasDefaultValue(true).HasSentinel(true);
 		builder.Property(e => e.HasAccessToSecurityDashboard).HasDefaultValue(false);
 		builder.Property(e => e.Modules).HasDefaultValue(NVisionModules.None);
 		builder.Property(e => e.SmartTimePrivateTimeEnabled).HasDefaultValue(false);
@@ -33,7 +33,7 @@ internal sealed class UserConfiguration : IEntityTypeConfiguration<User>
 			.HasConversion<int>()
 			.HasSentinel(UserRoleScript.Reserved1);
 		builder.Property(e => e.UserRoleSd).HasDefaultValue(UserRoleSd.NoAccess);
-		builder.Property(e => e.VncEnabled).HasDefaultValue(true);
+		builder.Property(e => e.VncEnabled).HasDefaultValue(true).HasSentinel(true);
 
 		// Direct memberships live in UserUserGroups with composite key (User_Id, UserGroup_Id), so
 		// a user joins a given group at most once. Constraint and column names are fixed to match
