@@ -517,9 +517,13 @@ $BODY$;");
     /// <inheritdoc />
     protected override void Down(MigrationBuilder migrationBuilder)
     {
-        // Tables with foreign keys are dropped before Users and UserGroups. The views, the
-        // procedure, the history table, the extensions and the collations are left in place.
+        // Tables with foreign keys are dropped before Users and UserGroups. The views are dropped
+        // first, because they depend on the tables. The procedure, the history table, the
+        // extensions and the collations are left in place.
         // Dropping UserAllGroups this way assumes it is a table and not a view.
+        migrationBuilder.Sql(@"DROP VIEW IF EXISTS interoperability.""UserAllSubordinates"";");
+        migrationBuilder.Sql(@"DROP VIEW IF EXISTS interoperability.""UserAllGroupsView"";");
+
         migrationBuilder.DropTable(
             name: "Departments",
             schema: "interoperability");
