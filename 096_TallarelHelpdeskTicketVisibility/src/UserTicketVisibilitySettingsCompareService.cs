@@ -97,8 +97,13 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions {
 					}
 				}
 
-				// When only some conditions exist, the subset checks above decide; the quantifier
-				// only matters when both sides have both conditions.
+				// When only some conditions exist, the subset checks above decide, except that an Or
+				// over both of user1's conditions is not covered by a single condition on user2's side;
+				// the quantifier only matters when both sides have both conditions.
+				if ((user1CategoryCondition != null) && (user1RequesterGroupCondition != null) && ticketVisibilitySettings1.Quantifier == ConditionOperator.Or
+				    && ((user2CategoryCondition == null) != (user2RequesterGroupCondition == null))) {
+					return false;
+				}
 				if ((user1CategoryCondition != null) && (user1RequesterGroupCondition != null) && (user2CategoryCondition != null) && (user2RequesterGroupCondition != null)) {
 					// In other cases conditions must be subset, or equal, handled in the previous steps
 					if (ticketVisibilitySettings1.Quantifier == ConditionOperator.And) {
