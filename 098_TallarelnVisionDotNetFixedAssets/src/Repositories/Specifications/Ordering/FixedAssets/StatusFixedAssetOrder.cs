@@ -22,7 +22,7 @@ public readonly struct StatusFixedAssetOrder : IOrder<FixedAsset>
     /// </summary>
     public IOrderedQueryable<FixedAsset> ToOrderExpression(IQueryable<FixedAsset> list)
     {
-        if (!_asc)
+        if (_asc)
         {
             return list
                 .OrderBy(t => t.Status.Order)
