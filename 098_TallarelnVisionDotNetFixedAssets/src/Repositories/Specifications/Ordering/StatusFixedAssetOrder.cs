@@ -15,7 +15,7 @@ public readonly struct StatusFixedAssetOrder : IOrder<FixedAsset>
 	/// </summary>
 	public IOrderedQueryable<FixedAsset> ToOrderExpression(IQueryable<FixedAsset> list)
 	{
-		if(!_asc)
+		if(_asc)
 			return list.OrderBy(t => t.Status.Order).ThenBy(t => t.Name);
 
 		return list.OrderByDescending(t => t.Status.Order).ThenByDescending(t => t.Name);
