@@ -44,7 +44,14 @@ namespace Tallarel.Helpdesk.Application.Priorities
                 // Orders are rewritten densely from zero, e.g. moving the third of four after the
                 // first gives 0,1,2,3 in the new sequence.
                 for (int i = 0; i < priorities.Count; i++)
+                {
+                    if (priorities[i].Order == i)
+                        continue;
+
                     priorities[i].Order = i;
+
+                    _eventBus.Trigger(new PriorityUpdated(priorities[i].Id, _originContext.Origin));
+                }
                 
                 _unitOfWork.SaveChanges();
             }
