@@ -169,9 +169,9 @@ namespace Tallarel.Helpdesk.Application.Search
                 }
             };
             var ticketsCommentsSearch = _searchContext.Search(ticketsCommentsQuery, offset, limit);
-            // The same offset and limit are applied to both the comment search and the ticket
-            // lookup, so paging steps through comments rather than through distinct tickets.
-            var tickets = _searchContext.Search(GetQueryTicketsFor(ticketsCommentsSearch.Select(tc => tc.TicketId).Distinct()), offset, limit);
+            // The offset and limit page the comment search; the ticket lookup reads the matched ids
+            // from the start, so paging steps through comments rather than through distinct tickets.
+            var tickets = _searchContext.Search(GetQueryTicketsFor(ticketsCommentsSearch.Select(tc => tc.TicketId).Distinct()), 0, limit);
             return tickets;
         }
 
