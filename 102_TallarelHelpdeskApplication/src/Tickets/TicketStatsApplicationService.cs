@@ -101,10 +101,9 @@ namespace Tallarel.Helpdesk.Application.Tickets
 		private IEnumerable<object> GetNumberOfTickets(IEnumerable<IFilter<Ticket>> filters, DateTime from, DateTime to)
 		{
 			Func<int, DateTime> forDate = offset => from.AddDays(offset);
-			// Yields seven daily counts for the days from six days before "from" up to "from"
-			// itself. "to" only takes part in the range check. For example, with from = the 10th,
-			// the counts are for the 4th through the 10th.
-			for (var daysAgo = -6; daysAgo <= 0; daysAgo++)
+			// Yields one daily count for each day from "from" up to and including "to". For
+			// example, with from = the 4th and to = the 10th, the counts are for the 4th through the 10th.
+			for (var daysAgo = 0; daysAgo <= (to.Date - from.Date).Days; daysAgo++)
 			{
 				// The check runs on the first pass of the loop, before any query, and only when
 				// the sequence is enumerated. A range of 100 days passes and 101 throws.
