@@ -162,7 +162,7 @@ namespace Tallarel.Core.App.Service.EventBus.Stats
                   timeline_series.moment,
                   coalesce(created_events.creations, timeline_series.blank_count) as creations,
                   coalesce(handled_events.handles, timeline_series.blank_count) as handles,
-                  (select count(*) from {SchemaName}.""{eventType}"" as he where date_trunc('{interval.ToString().ToLower()}', ""CreationDate"") <= timeline_series.moment and date_trunc('{interval.ToString().ToLower()}', ""HandleTimestamp"") > timeline_series.moment) as pending
+                  (select count(*) from {SchemaName}.""{eventType}"" as he where date_trunc('{interval.ToString().ToLower()}', ""CreationDate"") <= timeline_series.moment and (not ""Handled"" or date_trunc('{interval.ToString().ToLower()}', ""HandleTimestamp"") > timeline_series.moment)) as pending
                 from timeline_series
                 left outer join created_events on created_events.moment = timeline_series.moment
                 left outer join handled_events on handled_events.moment = timeline_series.moment
