@@ -137,6 +137,12 @@ namespace Tallarel.nVision.Web.CourierApiHost
 
         private void ClientDisconnectedHandler(object sender, ClientDisconnectedEventArgs args)
         {
+            // A rejected second client closing leaves the live agent connected.
+            if (_server.Clients.Any(c => c.State == ConnectionState.Connected))
+            {
+                return;
+            }
+
             ClientDisconnected?.Invoke();
         }
 
@@ -146,6 +152,7 @@ namespace Tallarel.nVision.Web.CourierApiHost
             if (_server.Clients.Count() > 1)
             {
                 args.RemoteClient.Close();
+                return;
             }
 
             NewClientConnected?.Invoke();
