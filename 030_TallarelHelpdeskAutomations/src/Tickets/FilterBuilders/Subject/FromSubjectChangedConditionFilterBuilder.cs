@@ -13,7 +13,7 @@ namespace Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Subject
         /// <summary>
         /// Changed and NotChanged look at subject-change events only; the contains operators look
         /// for the phrases, ignoring letter case, in the current subject of a ticket or of an
-        /// event's ticket. NotContainsAny matches when at least one phrase is missing.
+        /// event's ticket. NotContainsAny matches when no phrase is present.
         /// </summary>
         protected override Expression<Func<TTarget, bool>> BuildFilter<TTarget>(SubjectChangedCondition condition)
         {
@@ -28,8 +28,8 @@ namespace Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.Subject
                     return t => (t is Ticket && phrases.Any(phrase => (t as Ticket).Subject.ToLower().Contains(phrase)))
                                 || (t is TicketEvent && phrases.Any(phrase => (t as TicketEvent).Ticket.Subject.ToLower().Contains(phrase)));
                 case SimpleChangedWithContainsOperator.NotContainsAny:
-                    return t => (t is Ticket && phrases.Any(phrase => !(t as Ticket).Subject.ToLower().Contains(phrase)))
-                                || (t is TicketEvent && phrases.Any(phrase => !(t as TicketEvent).Ticket.Subject.ToLower().Contains(phrase)));
+                    return t => (t is Ticket && !phrases.Any(phrase => (t as Ticket).Subject.ToLower().Contains(phrase)))
+                                || (t is TicketEvent && !phrases.Any(phrase => (t as TicketEvent).Ticket.Subject.ToLower().Contains(phrase)));
                 case SimpleChangedWithContainsOperator.ContainsAll:
                     return t => (t is Ticket && phrases.All(phrase => (t as Ticket).Subject.ToLower().Contains(phrase)))
                                 || (t is TicketEvent && phrases.All(phrase => (t as TicketEvent).Ticket.Subject.ToLower().Contains(phrase)));
