@@ -190,6 +190,10 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
 
             automation.Quantifier = Quantifier.Any;
             Assert.Equal(new[] { printer, mail }, provider.GetFilteredTargets(automation, tickets).ToArray());
+
+            // A ticket holding one of the phrases does not pass "contains none of them".
+            automation.Conditions = new List<AutomationCondition> { new DescriptionCondition(ContainsOperator.NotContainsAny, "printer, scanner") };
+            Assert.Equal(new[] { mail }, provider.GetFilteredTargets(automation, tickets).ToArray());
         }
 
         [Fact]
