@@ -167,7 +167,7 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer.CustomFields.Store
 
                     // For a single select only the first old default index counts; no default on
                     // both sides also matches.
-                    if ((oldSelect.DefaultValue?.FirstOrDefault() ?? null) != (newSingle.DefaultIntValue ?? null))
+                    if ((oldSelect.DefaultValue?.Cast<int?>().FirstOrDefault() ?? null) != (newSingle.DefaultIntValue ?? null))
                     {
                         return false;
                     }
