@@ -11,6 +11,7 @@ using Tallarel.Helpdesk.DataContext;
 using Tallarel.Helpdesk.DataContext.DataInitializer;
 using Tallarel.Helpdesk.DomainModel;
 using Tallarel.Helpdesk.DomainModel.CustomFieldForms;
+using Tallarel.Helpdesk.DomainModel.CustomFields;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.nVision.Web.DomainCore;
@@ -100,6 +101,32 @@ namespace Tallarel.nVision.Web.Tests.Migrations
                     var comment = context.TicketEvents.OfType<TicketCommentAddedEvent>().Single(e => e.Ticket.Id == ticketId);
                     Assert.True(comment.IsInternal);
                     Assert.Equal("Obsolete ticket custom fields:<br>Phone: &lt;1234&gt;", comment.Content);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheCustomFieldInitializerGivesALegacySelectWithAnEmptyDefaultListNoDefault()
+        {
+            using (var db = new Helpdesk.HelpdeskDatabase())
+            {
+                using (var context = db.Open())
+                {
+                    foreach (var name in new[] { "Hardware", "Software" })
+                    {
+                        var form = CustomFieldForm.Create(name, false, null, DateTime.UtcNow);
+                        form.LegacyCustomFields = @"[{""type"":""select"",""name"":""Floor"",""order"":1,""values"":[""1st"",""2nd""],""defaultValue"":[]}]";
+                        context.CustomFieldForms.Add(form);
+                    }
+                    context.SaveChanges();
+                }
+
+                using (var context = db.Open())
+                {
+                    new CustomFieldDataInitializer(context, MigrationDb.Logs, new TranslationServiceProvider(new Translations()))
+                        .Initialize(new List<string> { "202504080913073_CustomField" });
+
+                    Assert.Null(context.CustomFields.OfType<CustomSelectField>().Single().DefaultIntValue);
                 }
             }
         }

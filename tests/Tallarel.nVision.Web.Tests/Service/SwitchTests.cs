@@ -117,6 +117,19 @@ namespace Tallarel.nVision.Web.Tests.Service
         }
 
         [Fact]
+        public void DataTransferTrigger_CopiesAPageOfNVisionsTimelineWithItsOwnTitle()
+        {
+            Assert.Equal(0, _folder.Runner.Run("PreparePrerequisites"));
+
+            _folder.Scalar("insert into public.users (id, accounttype, fitemid) values (500, 1, 1) on conflict do nothing; " +
+                "insert into public.webaddresses (id, address) values (500, 'Docs.Example') on conflict do nothing; " +
+                "insert into public.pagestimeline (uniqueid, userid, addressid, date, time, length, count, title, private) " +
+                "values (uuid_generate_v4(), 500, 500, '2026-09-02', '10:00', 60, 1, 'Quarterly report', false); select 1");
+
+            Assert.Equal("Quarterly report", _folder.Scalar("select \"Title\" from businessview.\"RawWebsiteActivities\" where \"Host\" = 'docs.example'"));
+        }
+
+        [Fact]
         public void ActivitiesImport_CopiesTheDaysOfNVisionsTimelineIntoBusinessView_RefusesBadArguments()
         {
             AddTimeline("2026-12-02");
