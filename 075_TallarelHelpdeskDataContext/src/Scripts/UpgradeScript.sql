@@ -1518,6 +1518,8 @@ ALTER TABLE "helpdesk"."WeekDayWorkHours" ADD "DayOfEnd" int4 NOT NULL DEFAULT 0
 ALTER TABLE "helpdesk"."WeekDayWorkHours" ADD "ToLocalTimeOffset" interval NOT NULL DEFAULT CAST('0 microseconds' AS interval);
 CREATE INDEX "FreeWorkDays_IX_SingleFreeWorkDayStart" ON "helpdesk"."FreeWorkDays" ("StartDate");
 CREATE INDEX "FreeWorkDays_IX_SingleFreeWorkDayEnd" ON "helpdesk"."FreeWorkDays" ("EndDate");
+UPDATE helpdesk."FreeWorkDays" SET "StartDate" = "Date", "EndDate" = "Date" + interval '1 day';
+UPDATE helpdesk."WeekDayWorkHours" SET "DayOfStart" = "Type", "DayOfEnd" = "Type";
 ALTER TABLE "helpdesk"."FreeWorkDays" DROP COLUMN "Date";
 ALTER TABLE "helpdesk"."WeekDayWorkHours" DROP COLUMN "Type";
 -- 201708100801519_RenameTypoInMetricTable
