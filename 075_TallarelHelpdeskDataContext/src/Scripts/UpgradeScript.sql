@@ -1762,7 +1762,7 @@ INSERT INTO helpdesk."TicketRelatedDeviceViewCondition"
                       FROM helpdesk."ViewConditions" VC
                       JOIN helpdesk."Views" V
                       On VC."View_Conditions_Id" = V."Id"
-                      WHERE V."ViewType" = 0
+                      WHERE V."ViewType" = 0 and VC."TicketRelatedDeviceViewCondition_Argument_Id" is not null
                       AND VC."Discriminator" = 'TicketRelatedDeviceViewCondition';
 INSERT INTO helpdesk."TicketCategoryViewCondition"
                 SELECT VC."Id" as "ViewConditions.Id", 
