@@ -107,6 +107,7 @@ DROP INDEX IF EXISTS "helpdesk"."Users_IX_AddTicketWatcherAction_Id";
 CREATE TABLE "helpdesk"."AddTicketWatcherActionUsers" ("AddTicketWatcherAction_Id" uuid NOT NULL DEFAULT CAST('00000000-0000-0000-0000-000000000000' AS uuid), "User_Id" int4 NOT NULL DEFAULT 0, CONSTRAINT "PK_helpdesk.AddTicketWatcherActionUsers" PRIMARY KEY ("AddTicketWatcherAction_Id", "User_Id"));
 CREATE INDEX "AddTicketWatcherActionUsers_IX_AddTicketWatcherAction_Id" ON "helpdesk"."AddTicketWatcherActionUsers" ("AddTicketWatcherAction_Id");
 CREATE INDEX "AddTicketWatcherActionUsers_IX_User_Id" ON "helpdesk"."AddTicketWatcherActionUsers" ("User_Id");
+INSERT INTO helpdesk."AddTicketWatcherActionUsers" ("AddTicketWatcherAction_Id", "User_Id") SELECT "AddTicketWatcherAction_Id", "Id" FROM helpdesk."Users" WHERE "AddTicketWatcherAction_Id" IS NOT NULL;
 ALTER TABLE "helpdesk"."Users" DROP COLUMN "AddTicketWatcherAction_Id";
 ALTER TABLE "helpdesk"."AddTicketWatcherActionUsers" ADD CONSTRAINT "FK_helpdesk.AddTicketWatcherActionUsers_helpdesk.Actions_AddTic" FOREIGN KEY ("AddTicketWatcherAction_Id") REFERENCES "helpdesk"."Actions" ("Id");
 ALTER TABLE "helpdesk"."AddTicketWatcherActionUsers" ADD CONSTRAINT "FK_helpdesk.AddTicketWatcherActionUsers_helpdesk.Users_User_Id" FOREIGN KEY ("User_Id") REFERENCES "helpdesk"."Users" ("Id");
