@@ -1524,8 +1524,10 @@ UPDATE helpdesk."WeekDayWorkHours" SET "DayOfStart" = "Type", "DayOfEnd" = "Type
 ALTER TABLE "helpdesk"."FreeWorkDays" DROP COLUMN "Date";
 ALTER TABLE "helpdesk"."WeekDayWorkHours" DROP COLUMN "Type";
 -- 201708100801519_RenameTypoInMetricTable
-ALTER TABLE "helpdesk"."Metrics" ADD "UseWorkingHours" bool NOT NULL DEFAULT FALSE;
-ALTER TABLE "helpdesk"."Metrics" DROP COLUMN "UseWokringHours";
+ALTER TABLE "helpdesk"."Metrics" RENAME COLUMN "UseWokringHours" TO "UseWorkingHours";
+ALTER TABLE "helpdesk"."Metrics" ALTER COLUMN "UseWorkingHours" TYPE bool USING CAST("UseWorkingHours" AS bool);
+ALTER TABLE "helpdesk"."Metrics" ALTER COLUMN "UseWorkingHours" SET NOT NULL;
+ALTER TABLE "helpdesk"."Metrics" ALTER COLUMN "UseWorkingHours" SET DEFAULT FALSE;
 -- 201708240839262_ChangeUserGroupIdToCodeGeneration
 ALTER TABLE "helpdesk"."UserGroups" ALTER COLUMN "Id" TYPE int4 USING CAST("Id" AS int4);
 ALTER TABLE "helpdesk"."UserGroups" ALTER COLUMN "Id" SET NOT NULL;
