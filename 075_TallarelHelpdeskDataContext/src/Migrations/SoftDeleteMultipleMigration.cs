@@ -292,7 +292,7 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
             DropPrimaryKey("helpdesk.TicketAssignmentDepartments");
 
             // from character varying to integer
-            Sql(@"ALTER TABLE ""helpdesk"".""AutomationActions"" ALTER COLUMN ""RelatedDeviceId"" TYPE integer USING (trim(""RelatedDeviceId"")::integer)");
+            Sql(@"ALTER TABLE ""helpdesk"".""AutomationActions"" ALTER COLUMN ""RelatedDeviceId"" TYPE integer USING (CASE WHEN trim(""RelatedDeviceId"")~E'^\\d+$' THEN trim(""RelatedDeviceId"")::integer ELSE NULL END)");
             Sql(@"
             UPDATE ""helpdesk"".""AutomationConditions"" SET ""RelatedDeviceDepartmentCondition_Argument"" = NULL WHERE ""Id"" IN (
              SELECT ""Id"" FROM (
@@ -385,7 +385,7 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
             AddColumn("helpdesk.Departments", "Deleted", c => c.Boolean(nullable: false, defaultValue: false));
 
             // fixing TicketRelatedDeviceViewCondition_Argument
-            Sql(@"ALTER TABLE ""helpdesk"".""ViewConditions"" ALTER COLUMN ""TicketRelatedDeviceViewCondition_Argument"" TYPE integer USING (trim(""TicketRelatedDeviceViewCondition_Argument"")::integer)");
+            Sql(@"ALTER TABLE ""helpdesk"".""ViewConditions"" ALTER COLUMN ""TicketRelatedDeviceViewCondition_Argument"" TYPE integer USING (CASE WHEN trim(""TicketRelatedDeviceViewCondition_Argument"")~E'^\\d+$' THEN trim(""TicketRelatedDeviceViewCondition_Argument"")::integer ELSE NULL END)");
 
             // create referenced devices
             Sql(@"
