@@ -234,7 +234,7 @@ DO $$DECLARE c name; BEGIN FOR c IN SELECT conname FROM pg_constraint, (SELECT A
 DROP INDEX IF EXISTS "helpdesk"."TicketAssignmentDepartments_IX_Department_Id";
 ALTER TABLE "helpdesk"."Departments" DROP CONSTRAINT "PK_helpdesk.Departments";
 ALTER TABLE "helpdesk"."TicketAssignmentDepartments" DROP CONSTRAINT "PK_helpdesk.TicketAssignmentDepartments";
-ALTER TABLE "helpdesk"."AutomationActions" ALTER COLUMN "RelatedDeviceId" TYPE integer USING (trim("RelatedDeviceId")::integer);
+ALTER TABLE "helpdesk"."AutomationActions" ALTER COLUMN "RelatedDeviceId" TYPE integer USING (CASE WHEN trim("RelatedDeviceId")~E'^\\d+$' THEN trim("RelatedDeviceId")::integer ELSE NULL END);
 
             UPDATE "helpdesk"."AutomationConditions" SET "RelatedDeviceDepartmentCondition_Argument" = NULL WHERE "Id" IN (
              SELECT "Id" FROM (
@@ -310,7 +310,7 @@ ALTER TABLE "helpdesk"."TicketAssignmentDepartments" ADD CONSTRAINT "FK_helpdesk
 CREATE TABLE "helpdesk"."Devices" ("Id" int4 NOT NULL DEFAULT 0, "Name" text, "Deleted" bool NOT NULL DEFAULT FALSE, "AgentId" uuid, "IsVncEnabled" bool NOT NULL DEFAULT FALSE, "Department_Id" int4, CONSTRAINT "PK_helpdesk.Devices" PRIMARY KEY ("Id"));
 CREATE INDEX "Devices_IX_Department_Id" ON "helpdesk"."Devices" ("Department_Id");
 ALTER TABLE "helpdesk"."Departments" ADD "Deleted" bool NOT NULL DEFAULT FALSE;
-ALTER TABLE "helpdesk"."ViewConditions" ALTER COLUMN "TicketRelatedDeviceViewCondition_Argument" TYPE integer USING (trim("TicketRelatedDeviceViewCondition_Argument")::integer);
+ALTER TABLE "helpdesk"."ViewConditions" ALTER COLUMN "TicketRelatedDeviceViewCondition_Argument" TYPE integer USING (CASE WHEN trim("TicketRelatedDeviceViewCondition_Argument")~E'^\\d+$' THEN trim("TicketRelatedDeviceViewCondition_Argument")::integer ELSE NULL END);
 
             DO $$
             DECLARE devices CURSOR FOR
