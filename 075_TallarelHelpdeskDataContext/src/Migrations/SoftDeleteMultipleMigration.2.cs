@@ -93,7 +93,7 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
                         te.""TicketAutomationActionFailed_ActionType"" AS ""ActionType"",
                         te.""TicketAutomationActionFailed_AutomationSubject"" AS ""Subject""
                     FROM ""helpdesk"".""TicketEvents"" te 
-                    LEFT JOIN ""helpdesk"".""AutomationRuns"" ar ON ""AutomationRun_Id"" = ar.""Id""
+                    LEFT JOIN ""helpdesk"".""AutomationRuns"" ar ON te.""_automationRunId"" = ar.""Id""
                     WHERE 
                     te.""_automationRunId"" IS NOT NULL 
                     AND te.""TicketAutomationActionFailed_ActionId"" IS NOT NULL 
