@@ -2409,6 +2409,11 @@ INSERT INTO interoperability."UserGroupUserGroups"(
                 SELECT "UserGroup_Id", "UserGroup_Id1"
                   FROM helpdesk."UserGroupUserGroups"
                 ON CONFLICT DO NOTHING; -- a row the Web API filled from nVision stays
+INSERT INTO interoperability."UserUserGroups"(
+                    "User_Id", "UserGroup_Id")
+                SELECT "User_Id", "UserGroup_Id"
+                  FROM helpdesk."UserUserGroups"
+                ON CONFLICT DO NOTHING; -- a row the Web API filled from nVision stays
 INSERT INTO interoperability."Departments"(
                     "Id", "Name", "Deleted")
                 SELECT "Id", "Name", "Deleted"
