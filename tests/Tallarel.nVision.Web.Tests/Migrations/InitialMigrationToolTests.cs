@@ -34,7 +34,8 @@ namespace Tallarel.nVision.Web.Tests.Migrations
                 Assert.Equal("Printer FAQ", (string)(await Get(admin, "articles/5"))["title"]);
                 Assert.Equal("Adam Agent", (string)(await Get(admin, "users/5"))["fullName"]);
                 var chat = (await Get(eve, "chat/users/5/messages"))["items"];
-                Assert.Equal(new[] { "Hello", "Hi" }, chat.Select(m => (string)m["content"]).OrderBy(m => m));
+                // The emoticons become emoji, only where they stand apart from a word ("Oo" in "Oops" stays).
+                Assert.Equal(new[] { "Hi", "Oops, hello \U0001F642" }, chat.Select(m => (string)m["content"]).OrderBy(m => m));
             }
         }
 

@@ -55,5 +55,5 @@ CREATE TABLE hdchatmsg (hdchatmsgid int PRIMARY KEY, datetime timestamp, hdchatr
 CREATE TABLE hdfriend (hduserid int, friendhduserid int);
 INSERT INTO hdchatroom VALUES (1, false, 2);
 INSERT INTO hdchatroommembers VALUES (1, 1, 1, 5, 2), (2, 1, 1, 2, 1);
-INSERT INTO hdchatmsg VALUES (1, '2020-03-01 11:00', 1, 2, 'Hi', false), (2, '2020-03-01 11:01', 1, 5, 'Hello', false);
+INSERT INTO hdchatmsg VALUES (1, '2020-03-01 11:00', 1, 2, 'Hi', false), (2, '2020-03-01 11:01', 1, 5, 'Oops, hello :)', false);
 INSERT INTO hdfriend VALUES (2, 5);
