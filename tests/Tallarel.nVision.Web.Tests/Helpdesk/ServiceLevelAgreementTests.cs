@@ -36,8 +36,8 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             new TicketMetricCalculator(null, null, new DateHandlerFactory(null),
                 new TicketMetricEventsService(new NoEvents()));
 
-        private static Metric Metric(int limitMinutes, bool useWorkingHours) =>
-            new Metric(limitMinutes, TimeResolveType.FirstRespond, false, useWorkingHours,
+        private static Metric Metric(int limitMinutes, bool useWorkingHours, TimeResolveType type = TimeResolveType.FirstRespond) =>
+            new Metric(limitMinutes, type, false, useWorkingHours,
                 new Week(new[] { DayOfWeek.Monday, DayOfWeek.Tuesday, DayOfWeek.Wednesday, DayOfWeek.Thursday, DayOfWeek.Friday }
                     .Select(d => new WeekDayWorkHours(d, TimeSpan.FromHours(8), TimeSpan.FromHours(16)))),
                 new List<MetricCondition>());
@@ -91,6 +91,30 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
 
             Assert.Equal(TicketMetricStatus.Closed, metadata.Status);
             Assert.Equal(TimeSpan.FromMinutes(90), metadata.TransgressionTime);
+        }
+
+        [Fact]
+        public void ATicketSolvedTwice_CancelsItsFirstResponseAtTheFirstSolve_AndItsOpenTimeEndsAtTheLast()
+        {
+            var ticket = CreatedAt(new DateTime(2026, 12, 14, 9, 0, 0, DateTimeKind.Utc));
+            StatusAt(ticket, new DateTime(2026, 12, 14, 10, 0, 0, DateTimeKind.Utc), TicketStatus.Solved);
+            StatusAt(ticket, new DateTime(2026, 12, 14, 11, 0, 0, DateTimeKind.Utc), TicketStatus.Open);
+            StatusAt(ticket, new DateTime(2026, 12, 14, 12, 0, 0, DateTimeKind.Utc), TicketStatus.Solved);
+            var calculator = new TicketMetricCalculator(
+                new ChainHandlerBuilder(null, new TicketMetricEventOriginFactory(null, null)), null, null, null);
+            var now = new DateTime(2026, 12, 15, 12, 0, 0, DateTimeKind.Utc);
+
+            Assert.Equal(TicketMetricStatus.Canceled, calculator.CalculateActualTicketMetricMetaData(ticket, Metric(60, false), now).Status);
+            var openTime = calculator.CalculateActualTicketMetricMetaData(ticket, Metric(60, false, TimeResolveType.SummaryOpenTime), now);
+            Assert.Equal(TimeSpan.FromMinutes(60), openTime.TransgressionTime);
+        }
+
+        private static void StatusAt(Ticket ticket, DateTime date, TicketStatus status)
+        {
+            SystemTime.SetNowDateTime(date, true);
+            var oldStatus = ticket.Status;
+            ticket.Status = status;
+            ticket.Events.Add(new TicketStatusChangedEvent(new Origin(OriginType.User), ticket, oldStatus));
         }
 
         private static Ticket CreatedAt(DateTime date)
