@@ -69,6 +69,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers.Diagnostics
 			this.RequireUserRole(UserRoleHd.Admin);
 			// Offset and limit are passed straight through, so their defaults and bounds come from
 			// GetCollectionQueryParams.
+			query = query ?? new GetCollectionQueryParams();
 			var result = await _eventBusStatisticService.FailedHandlerEvents.ToPaginationResult(query.Offset, query.Limit);
 			return Ok(result);
 		}
