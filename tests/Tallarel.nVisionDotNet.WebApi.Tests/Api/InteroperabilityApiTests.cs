@@ -59,6 +59,13 @@ public sealed class InteroperabilityApiTests(RunningApp app)
     }
 
     [Fact]
+    public async Task ServesTheSameApiDocumentWhenItIsFetchedAgain()
+    {
+        var first = await app.Client.GetStringAsync("swagger/Interoperability/swagger.json");
+        Assert.Equal(first, await app.Client.GetStringAsync("swagger/Interoperability/swagger.json"));
+    }
+
+    [Fact]
     public async Task ChangesTheSignedInUsersPasswordGivenTheCurrentOne()
     {
         var wrong = await app.Client.PostAsJsonAsync("api/users/me/change-password", new { oldPassword = "nope", newPassword = "secret-2" });
