@@ -118,6 +118,14 @@ namespace Tallarel.nVision.Web.Tests.BusinessView
         }
 
         [Fact]
+        public void Diagnostics_FailedHandlerEventsWithoutAQuery_TheFirstPage()
+        {
+            var failed = Send(HttpMethod.Get, "diagnostics/event-bus/failed-handler-events");
+            Assert.Equal(HttpStatusCode.OK, failed.Status);
+            Assert.Equal(10, (int)failed.Body["limit"]);
+        }
+
+        [Fact]
         public void UserGroups_MembersAndProductivity_UnknownIsNotFound()
         {
             Assert.Equal("Sales", (string)Send(HttpMethod.Get, $"user-groups/{Group}").Body["name"]);

@@ -111,6 +111,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 Assert.Equal("Minute", (string)timeline["item1"]["interval"]);
                 Assert.True(timeline["item2"].Sum(s => (long)s["creations"]) > 0);
                 Assert.True((int)(await Send(admin, HttpMethod.Get, "diagnostics/email"))["unsent"] >= 0);
+                Assert.Equal(10, (int)(await Send(admin, HttpMethod.Get, "diagnostics/event-bus/failed-handler-events"))["limit"]);
 
                 await Send(eve, HttpMethod.Get, "diagnostics/event-bus", expected: HttpStatusCode.Forbidden);
             }
