@@ -22,9 +22,10 @@ namespace Tallarel.nVision.Web.Tests.Service
                 Assert.Equal(pending - 13, folder.Runner.Run("PendingMigrationsCount"));
 
                 // migration:initial: the Helpdesk schema of its first migrations (to ChatRooms) in
-                // one step; BusinessView and the SecurityDashboard only prepare their migrators.
+                // one step and the SecurityDashboard's whole schema; BusinessView only prepares its migrator.
                 Assert.Equal(0, folder.Runner.Run("PerformInitialMigration"));
                 Assert.Equal(16L, folder.Scalar("select count(*) from helpdesk.\"__MigrationHistory\""));
+                Assert.Equal(14L, folder.Scalar("select count(*) from securitydashboard.\"__MigrationHistory\""));
                 var rest = folder.Runner.Run("PendingMigrationsCount");
                 Assert.True(rest > 0 && rest < pending - 13, $"pending after migration:initial: {rest}");
 
