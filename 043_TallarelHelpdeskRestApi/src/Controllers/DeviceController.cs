@@ -47,6 +47,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         {
             // Paging is applied to the full repository result using the caller's Offset and Limit.
             // The device is mapped to its REST shape only after the page is cut.
+            param = param ?? new GetCollectionQueryParams();
             var resp = new PaginationResult<Helpdesk.DomainModel.DevicesAndDepartments.Device>(
                 _deviceRepository.GetAll(),
                 param.Offset, param.Limit);
