@@ -75,6 +75,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         {
             // The whole label collection is handed to PaginationResult, which applies Offset and
             // Limit to it.
+            param = param ?? new GetCollectionQueryParams();
             var paginationResult = new PaginationResult<DomainModel.Label>(_labelRepository.GetAll(), param.Offset, param.Limit);
 
             // Each label on the page is mapped to the REST model through the injected presenter.
