@@ -53,6 +53,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         [SwaggerResponse(HttpStatusCode.OK, typeof(AggregatedCurrentStatsServiceModel))]
         public IHttpActionResult GetCurrent([FromUri] GetTicketStatsQueryParams queryParams)
         {
+            queryParams = queryParams ?? new GetTicketStatsQueryParams();
             var filters = new TicketSpecification(queryParams.Filter ?? new TicketQueryModel(), _ticketContext)
                 .AsEnumerableFilters();
             
