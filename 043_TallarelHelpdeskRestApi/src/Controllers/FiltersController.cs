@@ -76,6 +76,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         public IHttpActionResult GetArticleStats([FromUri] FilterGroupStatsModel<ArticleSpecification> model)
         {
             var user = this.RequireAuthentication();
+            model = model ?? new FilterGroupStatsModel<ArticleSpecification>();
 
             // Operators and administrators get counts over all visible items; every other role
             // falls to the end-user branch, which counts only items scoped to that user's id.
@@ -97,6 +98,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
             // Checked again inside the action as well as by the attribute, so the role rule holds
             // even if the attribute is left off.
             this.RequireUserRole(UserRoleHd.Admin);
+            model = model ?? new FilterGroupStatsModel<TicketAutomationSpecification>();
 
             var stats = _filterStatsService.GetVisibleFilterStats<DomainModel.Automations.Automation>(viewId: null, filters: (model.Filter ?? new TicketAutomationSpecification()).AsEnumerableFilters());
 
@@ -144,6 +146,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         public IHttpActionResult GetNotificationStats([FromUri] FilterGroupStatsModel<NotificationSpecification> model)
         {
             var user = this.RequireAuthentication();
+            model = model ?? new FilterGroupStatsModel<NotificationSpecification>();
 
             var stats = user.User.UserRoleHd == UserRoleHd.Agent || user.User.UserRoleHd == UserRoleHd.Admin
                 ? _filterStatsService.GetVisibleFilterStats<DomainModel.Notifications.Notification>(viewId: null, filters: (model.Filter ?? new NotificationSpecification()).AsEnumerableFilters())
@@ -161,6 +164,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         public IHttpActionResult GetTicketAssignmentStats([FromUri] FilterGroupStatsModel<TicketAssignmentSpecification> model)
         {
             this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Agent);
+            model = model ?? new FilterGroupStatsModel<TicketAssignmentSpecification>();
 
             var stats = _filterStatsService.GetVisibleFilterStats<DomainModel.TicketAssignments.TicketAssignment>(viewId: null, filters: (model.Filter ?? new TicketAssignmentSpecification()).AsEnumerableFilters());
 
@@ -174,6 +178,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         public IHttpActionResult GetTicketAssignmentStats([FromUri] FilterGroupStatsModel<TicketEventSpecification> model)
         {
             this.RequireUserRole(UserRoleHd.Admin, UserRoleHd.Agent);
+            model = model ?? new FilterGroupStatsModel<TicketEventSpecification>();
 
             var stats = _filterStatsService.GetVisibleFilterStats<DomainModel.TicketEvents.TicketEvent>(viewId: null, filters: (model.Filter ?? new TicketEventSpecification()).AsEnumerableFilters());
 
@@ -187,6 +192,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         public IHttpActionResult GetTicketStats([FromUri] TicketFilterGroupStatsModel<TicketQueryModel> model)
         {
             var user = this.RequireAuthentication();
+            model = model ?? new TicketFilterGroupStatsModel<TicketQueryModel>();
 
             Dictionary<Guid, int> stats;
 
