@@ -145,6 +145,8 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 // The list holds the approval automation the fresh database was seeded with.
                 var all = await Send(admin, HttpMethod.Get, "automations?offset=0&limit=500");
                 Assert.Contains(all["items"], a => a["conditions"].Any(c => (string)c["type"] == "ApprovalPath"));
+                // A request with no query string lists them too.
+                Assert.NotEmpty((await Send(admin, HttpMethod.Get, "automations"))["items"]);
             }
         }
 
