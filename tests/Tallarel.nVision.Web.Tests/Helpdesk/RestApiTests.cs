@@ -181,6 +181,27 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         }
 
         [Fact]
+        public async Task Articles_ADraftLinkedInACommentIsNamedToTheAdmin_AndHiddenFromTheRequester()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            using (var eve = _service.Client(_service.SignIn("eve")))
+            {
+                var draft = await Send(admin, HttpMethod.Post, "articles", new JObject
+                {
+                    ["categoryId"] = _service.DefaultCategory, ["title"] = "Toner stock", ["content"] = "<p>Soon.</p>", ["status"] = "Draft",
+                }, HttpStatusCode.Created);
+                var id = (string)(await NewTicket(admin, "Toner", "Out of toner", _service.UserId("eve")))["id"];
+
+                var comment = await Send(admin, HttpMethod.Post, $"tickets/{id}/events",
+                    new JObject { ["content"] = "See the article", ["isInternal"] = false, ["articles"] = new JArray(draft["id"]) }, HttpStatusCode.Created);
+                Assert.Equal("Toner stock", (string)comment["articles"].Single()["title"]);
+
+                var events = await Send(eve, HttpMethod.Get, $"ticket-events?offset=0&limit=50&filter.ticketId={id}");
+                Assert.Equal("", (string)events["items"].Single(e => (string)e["type"] == "CommentAdded")["articles"].Single()["title"]);
+            }
+        }
+
+        [Fact]
         public async Task Reports_TheCurrentTicketsSummaryIsDemanded_AndReadWhenFinished()
         {
             using (var admin = _service.Client(_service.SignIn()))
