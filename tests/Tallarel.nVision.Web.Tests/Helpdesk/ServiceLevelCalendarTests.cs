@@ -1,12 +1,14 @@
 using System;
 using Tallarel.Core.Domain.Model.Utils.Time;
 using Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar;
+using Tallarel.Helpdesk.RestApi.Presentation.Presenters.ServiceLevelAgreements;
 using Xunit;
 
 namespace Tallarel.nVision.Web.Tests.Helpdesk
 {
     /// <summary>
-    /// Working hours of an SLA are kept as UTC weekday and time, and compared in calendar order.
+    /// Working hours of an SLA are kept as UTC weekday and time, shown back in local time, and
+    /// compared in calendar order.
     /// </summary>
     public class ServiceLevelCalendarTests : IDisposable
     {
@@ -23,6 +25,17 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             SystemTime.UtcOffSet = TimeSpan.FromHours(-3);
             var sunday = new WeekDayWorkHours(DayOfWeek.Sunday, TimeSpan.FromHours(22), TimeSpan.FromHours(23));
             Assert.Equal((DayOfWeek.Monday, TimeSpan.FromHours(1)), (sunday.DayOfStart, sunday.Start));
+        }
+
+        [Fact]
+        public void WorkingHours_AreShownInLocalTime_WhenTheirUtcEndFallsOnTheNextDay()
+        {
+            SystemTime.UtcOffSet = TimeSpan.FromHours(-3);
+            var monday = new WeekDayWorkHours(DayOfWeek.Monday, TimeSpan.FromHours(20), TimeSpan.Parse("23:30"));
+
+            var shown = new WeekDayWorksPresenter().Present(monday);
+
+            Assert.Equal(("Monday", TimeSpan.FromHours(20), TimeSpan.Parse("23:30")), (shown.DayOfWeek, shown.Start, shown.End));
         }
 
         [Fact]
