@@ -79,6 +79,17 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         }
 
         [Fact]
+        public async Task CategoryFolders_AFolderIsNotMovedUnderItself()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            {
+                var folder = await Send(admin, HttpMethod.Post, "category-folders", new JObject { ["name"] = "Hardware" }, HttpStatusCode.Created);
+
+                await Send(admin, HttpMethod.Put, "category-folders/" + folder["id"], new JObject { ["parentId"] = folder["id"] }, HttpStatusCode.BadRequest);
+            }
+        }
+
+        [Fact]
         public async Task Tickets_AnAgentOpensOneForARequester_CommentsAndUpdatesIt_TheRequesterReadsIt()
         {
             using (var admin = _service.Client(_service.SignIn()))
@@ -222,6 +233,28 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
 
                 Assert.Equal("Finished", (string)read["reportStatus"]);
                 Assert.Equal("sum", (string)JObject.Parse((string)read["result"])["items"][0]["identifier"]);
+            }
+        }
+
+        [Fact]
+        public async Task Reports_TheCurrentTicketsByDepartment_CountTheTicketsWithoutDepartmentInTheirOwnRow()
+        {
+            using (var admin = _service.Client(_service.SignIn()))
+            {
+                var read = await Send(admin, HttpMethod.Post, "reports/current-tickets", new JObject
+                {
+                    ["reportType"] = "CurrentTicketsDepartments",
+                    ["allAssignees"] = true, ["allCategories"] = true, ["allPriorities"] = true,
+                    ["allDepartments"] = true, ["noDepartments"] = true,
+                }, HttpStatusCode.Created);
+
+                for (var i = 0; i < 60 && read["finishDate"].Type == JTokenType.Null; i++)
+                {
+                    await Task.Delay(500);
+                    read = await Send(admin, HttpMethod.Get, "reports/" + read["id"]);
+                }
+
+                Assert.Contains(JObject.Parse((string)read["result"])["additionally"], row => (string)row["identifier"] == "unassigned");
             }
         }
 
