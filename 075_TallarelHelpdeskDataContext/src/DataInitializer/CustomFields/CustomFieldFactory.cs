@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Tallarel.Helpdesk.DataContext.DataInitializer.CustomFields.Models;
 using Tallarel.Helpdesk.DomainModel.CustomFields;
@@ -82,18 +81,13 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer.CustomFields
             else
             {
                 var customField = new CustomSelectField(oldCustomField.Values,
-                   FirstOrNull(oldCustomField.DefaultValue),
+                   oldCustomField.DefaultValue?.Cast<int?>().FirstOrDefault(),
                    oldCustomField.Name.Trim() + suffixName,
                    oldCustomField.Placeholder?.Trim(),
                    CustomFieldVisibility.Public, creatorUser, creationDate);
                 customField.LegacyName = oldCustomField.Name;
                 return customField;
             }
-        }
-
-        private static T? FirstOrNull<T>(IEnumerable<T> values) where T : struct
-        {
-            return values?.Cast<T?>().FirstOrDefault();
         }
     }
 }
