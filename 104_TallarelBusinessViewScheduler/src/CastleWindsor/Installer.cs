@@ -31,10 +31,10 @@ namespace Tallarel.BusinessView.Scheduler.CastleWindsor
             // Only executables already registered when this installer runs become jobs.
             var executableHandlers = container.Kernel.GetHandlers(typeof(IExecutable));
             var cronExecutableHandlers = container.Kernel.GetHandlers(typeof(ICronExecutable));
-            // A component exposing both interfaces appears twice here. It would then be registered
-            // twice under the same name, which Windsor rejects.
+            // A component exposing both interfaces appears twice here; Distinct registers its job
+            // once, as Windsor rejects a second one under the same name.
             var jobHandlers = executableHandlers.Concat(cronExecutableHandlers);
-            var executableTypes = jobHandlers.Select(h => h.ComponentModel.Implementation);
+            var executableTypes = jobHandlers.Select(h => h.ComponentModel.Implementation).Distinct();
             RegisterExecutablesAsJobs(container, executableTypes);
         }
 
