@@ -41,7 +41,7 @@ namespace Tallarel.BusinessView.Scheduler
             _scheduler.PauseJob(new Quartz.JobKey(key.JobType.ToString()))
                 .ContinueWith(t =>
                 {
-                    _scheduler.DeleteJob(new Quartz.JobKey(key.Identifier, "DEFAULT"));
+                    _scheduler.DeleteJob(new Quartz.JobKey(key.Identifier, "DEFAULT")).Wait();
                 })
                 .Wait();
         }
