@@ -18,9 +18,6 @@ namespace Tallarel.BusinessView.ActivityRetention.CleanupEngine
         public CleanupAll(RdbmsDataContext businessViewContext)
         {
             _businessViewContext = businessViewContext;
-            // Sets the timeout on the shared context, so the last strategy constructed in a scope
-            // decides the timeout for all of them.
-            PrepareForLongTermQuery();
         }
 
         public CleanupType CleanupType => CleanupType.All;
@@ -29,7 +26,17 @@ namespace Tallarel.BusinessView.ActivityRetention.CleanupEngine
         {
             Require.IsTrue<ArgumentException<CleanupType>>(cleanupParameter.CleanupType == CleanupType.All, () =>
                 new ArgumentException<CleanupType>("Type of clean parameter is not valid"));
-            return RunDeleteByDbFunction(cleanupParameter);
+            // Sets the timeout on the shared context only for this call and restores it afterwards.
+            var previousTimeout = _businessViewContext.Database.CommandTimeout;
+            PrepareForLongTermQuery();
+            try
+            {
+                return RunDeleteByDbFunction(cleanupParameter);
+            }
+            finally
+            {
+                _businessViewContext.Database.CommandTimeout = previousTimeout;
+            }
         }
 
         protected override void PrepareForLongTermQuery()
