@@ -122,9 +122,22 @@ namespace Tallarel.Core.Infra.EventBus.Internals
                 var stopwatch = new Stopwatch();
 
                 stopwatch.Start();
-                // An exception here escapes the method unsaved, leaving the item unhandled for the
-                // next attempt.
-                var eventDataObject = _serializer.Deserialize(evnt);
+                // An exception here is stored on the item, which is then marked handled so the group
+                // is not blocked.
+                object eventDataObject;
+                try
+                {
+                    eventDataObject = _serializer.Deserialize(evnt);
+                }
+                catch (Exception e)
+                {
+                    evnt.Exception = e.ToString();
+                    evnt.Handled = true;
+                    evnt.HandleTimestamp = DateTime.UtcNow;
+                    _logger.Error(e);
+                    context.SaveChanges();
+                    return true;
+                }
                 stopwatch.Stop();
 
                 evnt.DeserializationDuration = stopwatch.Elapsed;
@@ -139,7 +152,8 @@ namespace Tallarel.Core.Infra.EventBus.Internals
                     var handler = _bootstrapper.ResolveHandler(handlerType);
                     // Exceptions raised by Handle arrive wrapped in TargetInvocationException and
                     // are stored on the item.
-                    handlerType.GetMethod("Handle").Invoke(handler, new object[] {eventDataObject});
+                    typeof(IHandle<>).MakeGenericType(Type.GetType(evnt.DomainEventType, true)).GetMethod("Handle")
+                        .Invoke(handler, new object[] {eventDataObject});
                 }
                 catch (Exception e)
                 {
