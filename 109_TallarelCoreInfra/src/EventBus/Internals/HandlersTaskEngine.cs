@@ -134,9 +134,22 @@ namespace Tallarel.Core.Infra.EventBus.Internals
                 var stopwatch = new Stopwatch();
 
                 stopwatch.Start();
-                // Deserialization sits outside the try, so a failure here propagates, nothing is
-                // saved, and the same row is picked again next call.
-                var eventDataObject = _serializer.Deserialize(evnt);
+                // A deserialization failure is recorded and the item marked handled, so the next
+                // call moves on to the following item.
+                object eventDataObject;
+                try
+                {
+                    eventDataObject = _serializer.Deserialize(evnt);
+                }
+                catch (Exception e)
+                {
+                    evnt.Exception = e.ToString();
+                    evnt.Handled = true;
+                    evnt.HandleTimestamp = DateTime.UtcNow;
+                    _logger.Error(e);
+                    await context.SaveChangesAsync();
+                    return true;
+                }
                 stopwatch.Stop();
 
                 evnt.DeserializationDuration = stopwatch.Elapsed;
@@ -149,9 +162,10 @@ namespace Tallarel.Core.Infra.EventBus.Internals
                     if (handlerType == null)
                         throw new NullReferenceException($"Could not resolve handler type: {evnt.HandlerType}");
                     var handler = _bootstrapper.ResolveHandler(handlerType);
-                    // Handle is looked up by name on the concrete type and invoked by reflection;
+                    // Handle is looked up on IHandle of the stored event type and invoked by reflection;
                     // handler exceptions arrive wrapped in TargetInvocationException.
-                    handlerType.GetMethod("Handle").Invoke(handler, new object[] {eventDataObject});
+                    typeof(IHandle<>).MakeGenericType(Type.GetType(evnt.DomainEventType, true))
+                        .GetMethod("Handle").Invoke(handler, new object[] {eventDataObject});
                 }
                 catch (Exception e)
                 {
