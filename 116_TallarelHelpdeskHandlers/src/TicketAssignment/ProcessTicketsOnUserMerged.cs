@@ -82,9 +82,9 @@ namespace Tallarel.Helpdesk.Handlers.TicketAssignment
                         }
 
 
-                        // Ticket.Assignee null here means the merged account was the requester
-                        // only, so the remaining account also becomes the assignee.
-                        if (ticket.Assignee == null || ticket.Assignee.Id == domainEvent.MergedUserId)
+                        // Only a ticket assigned to the merged account gets the remaining account
+                        // as assignee; an unassigned ticket stays unassigned.
+                        if (ticket.Assignee != null && ticket.Assignee.Id == domainEvent.MergedUserId)
                         {
                             var assigneeTicketUpdater = new TicketUpdater
                             {
