@@ -41,21 +41,33 @@ namespace Tallarel.Helpdesk.CleanUp.Config
         }
 
         /// <summary>
-        /// Looks up by the string passed to BaseGet, though keys are ConfigType values.
+        /// Looks up by the name of the ConfigType value that keys the element.
         /// </summary>
         public new CleanUpConfig this[string responseString]
         {
-            get { return (CleanUpConfig)BaseGet(responseString); }
+            get { return (CleanUpConfig)BaseGet(FindKey(responseString)); }
             set
             {
                 // Replacing removes the existing element first so BaseAdd does not meet a
                 // duplicate key.
-                if (BaseGet(responseString) != null)
+                if (BaseGet(FindKey(responseString)) != null)
                 {
-                    BaseRemoveAt(BaseIndexOf(BaseGet(responseString)));
+                    BaseRemoveAt(BaseIndexOf(BaseGet(FindKey(responseString))));
                 }
                 BaseAdd(value);
             }
+        }
+
+        private object FindKey(string responseString)
+        {
+            foreach (object key in BaseGetAllKeys())
+            {
+                if (key != null && key.ToString() == responseString)
+                {
+                    return key;
+                }
+            }
+            return responseString;
         }
 
         protected override ConfigurationElement CreateNewElement()
