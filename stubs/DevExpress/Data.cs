@@ -97,7 +97,7 @@ namespace DevExpress.DataAccess.Sql
     public class SqlDataSource(string connectionName)
     {
         /// <summary>
-        /// Process-wide switch the module turns on; the stand-in runs only what the layout holds.
+        /// Process-wide switch the module sets; the stand-in runs only what the layout holds.
         /// </summary>
         public static bool DisableCustomQueryValidation { get; set; }
 

@@ -52,7 +52,7 @@ public static class ServiceCollectionExtensions
         Settings.Default.UserDesignerOptions.DataBindingMode = DataBindingMode.ExpressionsAdvanced;
 
         // datasource configurations
-        SqlDataSource.DisableCustomQueryValidation = true;
+        SqlDataSource.DisableCustomQueryValidation = false;
 
         // The viewer exception handler reads the caller's roles through ICallContextAccessor, so
         // the accessor must be registered for that handler to resolve.
