@@ -111,6 +111,7 @@ namespace DevExpress.XtraReports.UI
         public ReportUnit ReportUnit { get; set; }
         public string PaperKind { get; set; } = "A4";
         public int PageWidth { get; set; } = 827;
+        public int PageHeight { get; set; } = 1169;
         public bool Landscape { get; set; }
         public Margins Margins { get; set; } = new();
         public float RightF => PageWidth - Margins.Left - Margins.Right;

@@ -91,6 +91,7 @@ internal static class XtraReportExtensions
         report.ReportUnit = sourceReport.ReportUnit;
         report.PaperKind = sourceReport.PaperKind;
         report.PageWidth = sourceReport.PageWidth;
+        report.PageHeight = sourceReport.PageHeight;
         report.Landscape = sourceReport.Landscape;
         // The Margins object is assigned as is, not rebuilt from its values.
         report.Margins = sourceReport.Margins;
