@@ -113,7 +113,7 @@ internal class FormatTimeSpanFunction : ReportCustomFunctionOperatorBase
         }
 
         // Minutes always show when they are the last unit, as in "0h 0m", even when zero.
-        if (format.EndsWith("0m") || (format.Contains("0m") && minutes > 0))
+        if (format.EndsWith("0m") || (format.Contains("0m") && (minutes > 0 || parts.Count > 0)))
         {
             parts.Add(GetLocalizedTimePart(minutes, MinutesUnit, parts.Count == 0 ? 1 : 2, culture));
         }
