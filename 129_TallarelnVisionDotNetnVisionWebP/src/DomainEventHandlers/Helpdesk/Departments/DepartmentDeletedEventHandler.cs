@@ -29,6 +29,6 @@ public sealed class DepartmentDeletedEventHandler : IDomainEventHandler<Departme
         var department = await _departmentRepository.GetByIdAsync(notification.EntityId, cancellationToken);
         // The notification is triggered even when the lookup returns null. In that case it carries
         // the id with a null name, so receivers must accept a missing name.
-        _nVisionWebDomainEventBus.Trigger(new DepartmentAdded(notification.EntityId, department?.Name));
+        _nVisionWebDomainEventBus.Trigger(new DepartmentRemoved(notification.EntityId, department?.Name));
     }
 }
