@@ -86,9 +86,10 @@ namespace Tallarel.HelpDesk.App.Service.Tickets.Builder.TicketDescriptionBuilder
 				? textNode
 				: null;
 
-			// The parent element is returned instead of the text, so its wrapper is removed too. A
-			// text node directly under the document root is returned as it is.
-			if (result != null && result.ParentNode.Name != "#document") 
+			// When the text is the only child of its parent element, the parent is returned
+			// instead of the text, so its wrapper is removed too. Otherwise, or directly under
+			// the document root, the text node is returned as it is.
+			if (result != null && result.ParentNode.Name != "#document" && result.ParentNode.ChildNodes.Count == 1) 
 				result = result.ParentNode;
 
 			return result;
