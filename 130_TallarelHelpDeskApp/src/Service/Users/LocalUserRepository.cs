@@ -188,6 +188,7 @@ namespace Tallarel.HelpDesk.App.Service.Users
             oldUser.Activated = user.Activated;
             oldUser.Deleted = false;
             oldUser.IsImportedFromActiveDirectory = user.IsImportedFromActiveDirectory;
+            oldUser.ChatPermission = user.ChatPermission;
             oldUser.Merged = false;
         }
     }
