@@ -113,10 +113,12 @@ namespace Tallarel.Core.App.Helper.Utils
         public static Expression<Func<int>> SubtractAndTotalSeconds(Expression<Func<DateTime>> dt1, Expression<Func<DateTime>> dt2)
         {
             var diffSeconds = typeof(DbFunctions).GetMethod(nameof(DbFunctions.DiffSeconds),
-                  System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static)
+                  System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static,
+                  null, new[] { typeof(DateTime?), typeof(DateTime?) }, null)
               ?? throw new InvalidOperationException();
             
-            return Expression.Lambda<Func<int>>(Expression.Call(diffSeconds, dt1, dt2));
+            return Expression.Lambda<Func<int>>(Expression.Convert(Expression.Call(diffSeconds,
+                Expression.Convert(dt1.Body, typeof(DateTime?)), Expression.Convert(dt2.Body, typeof(DateTime?))), typeof(int)));
         }
     }
 }
