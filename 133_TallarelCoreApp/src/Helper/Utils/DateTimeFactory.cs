@@ -38,14 +38,18 @@ namespace Tallarel.Core.App.Helper.Utils
         /// <summary>
         /// Steps a day at a time until the weekday matches and the target time is still ahead;
         /// after the first step the time is midnight, so any later day with the right weekday
-        /// matches unless TimeOfDay is zero.
+        /// matches.
         /// </summary>
         public static DateTime FindNextDayMatchingCronData(CronData data, DateTime fromDate)
         {
             while (!IsTodayNextDate(data, fromDate))
             {
-                // Truncating to midnight lets the TimeOfDay check pass on every later day.
+                // Later days start at midnight, so only the weekday has to match.
                 fromDate = fromDate.Date.AddDays(1);
+                if (fromDate.DayOfWeek == data.DayOfWeek)
+                {
+                    break;
+                }
             }
 
             // The result is in the same clock as fromDate, UTC when called without a start date.
