@@ -14,9 +14,9 @@ namespace Tallarel.Core.App.Helper.Utils
         public static TimeSlice CurrentMonthUtc(TimeZoneInfo tz)
         {
             var startUtc = DateTimeFactory.MonthStartUtc(tz);
-            // The end is added in UTC, so a daylight-saving change inside the period shifts it
-            // from the local boundary by the offset difference.
-            var endUtc = startUtc.AddMonths(1);
+            // The end is the next local month start, converted back to UTC.
+            var endUtc = TimeZoneInfo.ConvertTimeToUtc(
+                TimeZoneInfo.ConvertTimeFromUtc(startUtc, tz).AddMonths(1), tz);
             return new TimeSlice(startUtc, endUtc);
         }
 
