@@ -50,14 +50,17 @@ namespace Tallarel.Core.App.Service.Utils.Email.PostProcessor
 
         /// <summary>
         /// Class must match exactly, so an element with extra classes is not matched.
-        /// SingleOrDefault throws if more than one element matches.
+        /// Every matching element is removed.
         /// </summary>
         private void TryRemoveParagraph(HtmlDocument doc, string tagName, string className)
         {
             string xQueryContent = ".//" + tagName + "[@class=\"" + className + "\"]";
             // SelectNodes returns null, not an empty list, when nothing matches.
-            HtmlNode htmlNode = doc.DocumentNode.SelectNodes(xQueryContent)?.SingleOrDefault();
-            htmlNode?.ParentNode.RemoveChild(htmlNode);
+            var htmlNodes = doc.DocumentNode.SelectNodes(xQueryContent);
+            if (htmlNodes == null)
+                return;
+            foreach (HtmlNode htmlNode in htmlNodes.ToList())
+                htmlNode.ParentNode.RemoveChild(htmlNode);
         }
     }
 }
