@@ -1,6 +1,7 @@
 using Tallarel.nVision.Web.DomainCore.Logging;
 using Castle.DynamicProxy;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 
 namespace Tallarel.Core.App.Service.Utils.Log
@@ -12,7 +13,7 @@ namespace Tallarel.Core.App.Service.Utils.Log
     internal class LoggerCache : IInterceptor
     {
         private readonly object _lock = new object();
-        private readonly IDictionary<string, ILogger> _loggers = new Dictionary<string, ILogger>();
+        private readonly IDictionary<string, ILogger> _loggers = new ConcurrentDictionary<string, ILogger>();
 
         public void Intercept(IInvocation invocation)
         {
