@@ -54,7 +54,7 @@ namespace Tallarel.Core.App.Service.Utils
 
                 bool isValid = true;
 
-                if (!cacheEntry.IsValid(DateTime.UtcNow))
+                if (!cacheEntry.HasValue || cacheEntry.InProgress || cacheEntry.IsExpired(DateTime.UtcNow))
                 {
                     isValid = false;
                 }
@@ -196,8 +196,12 @@ namespace Tallarel.Core.App.Service.Utils
             var now = DateTime.UtcNow;
             foreach (var key in _cache.Keys.ToArray())
             {
-                // The indexer throws if a key was removed after the snapshot was taken.
-                var value = _cache[key];
+                // A key may have been removed after the snapshot was taken.
+                CacheEntry value;
+                if (!_cache.TryGetValue(key, out value))
+                {
+                    continue;
+                }
                 if(value.IsExpired(now))
                 {
                     _cache.Remove(key);
@@ -207,7 +211,7 @@ namespace Tallarel.Core.App.Service.Utils
                     foreach(string groupKey in value.Groups)
                     {
                         DateTime clearDateTime;
-                        if (_groupsClear.TryGetValue(groupKey, out clearDateTime) && value.IsExpired(clearDateTime))
+                        if (_groupsClear.TryGetValue(groupKey, out clearDateTime) && !value.InProgress && !value.IsValid(clearDateTime))
                         {
                             _cache.Remove(key);
                             break;
@@ -291,6 +295,12 @@ namespace Tallarel.Core.App.Service.Utils
             {
                 var semaphore = new SemaphoreSlim(0);
                 _semaphores.Add(semaphore);
+                // A Set that finished before the add has signalled already, so the semaphore is
+                // released here.
+                if (!InProgress)
+                {
+                    SignalSemaphores();
+                }
                 return semaphore;
             }
 
