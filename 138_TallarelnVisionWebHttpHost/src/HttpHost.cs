@@ -128,7 +128,7 @@ namespace Tallarel.nVision.Web.HttpHost
                     }
 
                     // Branch the pipeline here for requests that start with "/signalr"
-                    app.MapSignalR(new HubConfiguration { EnableJSONP = true, EnableDetailedErrors = true });
+                    app.MapSignalR(new HubConfiguration { EnableJSONP = true, EnableDetailedErrors = _config.DevelopmentMode });
 
                     foreach (var map in _httpHostModulesConfig.Modules)
                     {
