@@ -145,8 +145,8 @@ namespace Tallarel.Helpdesk.Search
             // field names passed in.
             var allfields = string.Join("|", new[] {"_index", "_type", "_id", "_score", "_source"}.Union(fields));
             // Matches name:value or name:"value with spaces"; the value allows word characters,
-            // spaces and hyphens only.
-            var regex = new Regex($@"({allfields}):""{{0,1}}[ \w-]+""{{0,1}}");
+            // hyphens and, only when quoted, spaces.
+            var regex = new Regex($@"({allfields}):(""[ \w-]+""|[\w-]+)");
             var matches = regex.Matches(phrase);
 
             return matches.Cast<Match>().Select(x => x.Value);
