@@ -102,7 +102,7 @@ namespace Tallarel.BusinessView.Productivity
                                                                                                   NeutralTime = u.Sum(a => a.NeutralTime),
                                                                                                   ActivityTime = u.Sum(a => a.ActivityTime),
                                                                                                   AwayTime = u.Sum(a => a.AwayTime),
-                                                                                                  ProductivityIndex = (double) u.Sum(a => a.ProductiveTime) /  u.Sum(a => a.ActivityTime),
+                                                                                                  ProductivityIndex = u.Sum(a => a.ActivityTime) == 0 ? 0 : (double) u.Sum(a => a.ProductiveTime) /  u.Sum(a => a.ActivityTime),
                                                                                                   TotalWorkTime = u.Sum(a => a.TotalWorkTime) })
                                                    .First();
                 }
