@@ -12,12 +12,12 @@ namespace Tallarel.nVisionDotNet.RemoteAccess.App.Commands.StartSession;
 public class StartSessionCommandValidator : AbstractValidator<StartSessionCommand>
 {
     /// <summary>
-    /// DeviceId must be positive, so the 0 and -1 values described on the command are rejected
-    /// here. SessionId may be 0.
+    /// DeviceId must be positive or one of the 0 and -1 values described on the command.
+    /// SessionId may be 0.
     /// </summary>
     public StartSessionCommandValidator()
     {
-        RuleFor(x => x.DeviceId).GreaterThan(0);
+        RuleFor(x => x.DeviceId).GreaterThanOrEqualTo(-1);
         RuleFor(x => x.SessionId).GreaterThanOrEqualTo(0);
     }
 }
