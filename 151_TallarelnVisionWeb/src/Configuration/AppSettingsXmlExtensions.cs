@@ -18,9 +18,8 @@ namespace Tallarel.nVision.Web.Configuration
             var settingNode = cleanUpConfigNode.GetCleanUpDirectNode(cfgKey[1]);
             if (settingNode == null)
             {
-                // The new element is appended directly to CleanUpSection, not to
-                // CleanUpConfigsCollection, and all three attributes receive the full setting
-                // name.
+                // The new element is appended to CleanUpConfigsCollection; NumberOfDays and
+                // ToRun receive the full setting name and Type receives its second part.
                 settingNode = cleanUpConfigNode.AddCleanUpSetting(settingName);
             }
 
@@ -84,13 +83,15 @@ namespace Tallarel.nVision.Web.Configuration
             }
 
             var cleanupElement = appSettings.OwnerDocument.CreateElement("CleanUpConfig");
-            appSettings.AppendChild(cleanupElement);
+            var collectionNode = appSettings.SelectSingleNode("CleanUpConfigsCollection")
+                ?? appSettings.AppendChild(appSettings.OwnerDocument.CreateElement("CleanUpConfigsCollection"));
+            collectionNode.AppendChild(cleanupElement);
             var daysAttribute = appSettings.OwnerDocument.CreateAttribute("NumberOfDays");
             daysAttribute.Value = settingName;
             var torunAttribute = appSettings.OwnerDocument.CreateAttribute("ToRun");
             torunAttribute.Value = settingName;
             var typeAttribute = appSettings.OwnerDocument.CreateAttribute("Type");
-            typeAttribute.Value = settingName;
+            typeAttribute.Value = settingName.Split(new char[] { '_' })[1];
             cleanupElement.Attributes.Append(daysAttribute);
             cleanupElement.Attributes.Append(torunAttribute);
             cleanupElement.Attributes.Append(typeAttribute);
