@@ -95,7 +95,7 @@ namespace Tallarel.nVision.Web.Configuration.Helpdesk
                 // The result is rounded and cast to int, so a size of 2 GB or more cannot be
                 // represented as a positive int.
                 return (int)Math.Round(
-                    double.Parse(match.Groups["value"].Value) *
+                    double.Parse(match.Groups["value"].Value, System.Globalization.CultureInfo.InvariantCulture) *
                     (match.Groups["units"].Success ? Config.ConfigUtils.ParseUnits(match.Groups["units"].Value) : 1)
                 );
             }
