@@ -15,7 +15,7 @@ namespace Tallarel.nVision.Web.Configuration
             {
                 // Takes the logDir variable from NLog.config and expands ${basedir}. A missing
                 // element or attribute makes Single throw InvalidOperationException, which the
-                // catch below does not handle.
+                // catch below also handles.
                 return doc.Elements()
                           .Single(e => e.Name.LocalName == "nlog")
                           .Elements()
@@ -27,6 +27,11 @@ namespace Tallarel.nVision.Web.Configuration
                           .Replace("${basedir}", AppDomain.CurrentDomain.BaseDirectory);
             }
             catch (NullReferenceException)
+            {
+                // Falls back to the application base folder.
+                return AppDomain.CurrentDomain.BaseDirectory;
+            }
+            catch (InvalidOperationException)
             {
                 // Falls back to the application base folder.
                 return AppDomain.CurrentDomain.BaseDirectory;
