@@ -91,9 +91,8 @@ namespace Tallarel.nVision.Web
                 (_isBvActive ? "SmartTime" : "") + " " +
                 (_isSdActive ? "AdminCenter" : ""));
 
-            // Starts signalled, so the first WaitOne returns at once and the loop never runs until
-            // Reset is called; nothing here resets it.
-            var requestAdditionalTimeEvent = new EventWaitHandle(true, EventResetMode.AutoReset);
+            // Starts unsignalled, so the loop runs until Set is called near the end of Start.
+            var requestAdditionalTimeEvent = new EventWaitHandle(false, EventResetMode.AutoReset);
             var requestAdditionalTimeTask = Task.Run((Action)(() =>
             {
                 // Asks Topshelf for more start time every 10 seconds until Start signals the event
