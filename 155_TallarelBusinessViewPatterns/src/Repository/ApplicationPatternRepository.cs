@@ -51,9 +51,10 @@ namespace Tallarel.BusinessView.Patterns.Repository
             }
             else
             {
-                // Clearing the navigation property drops the category link when the new data has
-                // none.
+                // Clearing the foreign key and navigation property drops the category link when the
+                // new data has none.
                 existing.CategoryPattern = null;
+                existing.CategoryPatternId = null;
             }
 
             existing.DefaultProductivityLevel = entity.DefaultProductivityLevel;
