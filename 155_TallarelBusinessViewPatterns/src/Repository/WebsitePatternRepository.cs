@@ -45,8 +45,8 @@ namespace Tallarel.BusinessView.Patterns.Repository
             }
             else
             {
-                // Only the navigation is cleared here; CategoryPatternId on the stored row is left
-                // as it was.
+                // Both the navigation and CategoryPatternId on the stored row are cleared here.
+                websitePattern.CategoryPatternId = null;
                 websitePattern.CategoryPattern = null;
             }
             return websitePattern.Id;
