@@ -24,13 +24,13 @@ namespace Tallarel.BusinessView.ProductivitySuggestions.Filters
                 // A null or empty Name matches nothing at all, not everything.
                 if (!string.IsNullOrEmpty(_productivitySuggestionSpecification.Fields.Name))
                 {
-                    if (_productivitySuggestionSpecification.CaseSensitive)
+                    if (!_productivitySuggestionSpecification.CaseSensitive)
                     {
                         return suggestion => suggestion.Application.FriendlyName.ToLower().Contains(_productivitySuggestionSpecification.Fields.Name.ToLower())
                             || suggestion.Application.OriginalName.ToLower().Contains(_productivitySuggestionSpecification.Fields.Name.ToLower());
                     }
-                    return suggestion => suggestion.Application.FriendlyName.ToLower().Contains(_productivitySuggestionSpecification.Fields.Name)
-                        || suggestion.Application.OriginalName.ToLower().Contains(_productivitySuggestionSpecification.Fields.Name);
+                    return suggestion => suggestion.Application.FriendlyName.Contains(_productivitySuggestionSpecification.Fields.Name)
+                        || suggestion.Application.OriginalName.Contains(_productivitySuggestionSpecification.Fields.Name);
                 }
 
                 // Returns a predicate that is always false, so this filter then empties the whole
