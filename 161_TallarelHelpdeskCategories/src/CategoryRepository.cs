@@ -361,6 +361,7 @@ namespace Tallarel.Helpdesk.Categories
             // equals the old one.
             if (updater.Label.NeedsUpdate || updater.Name.NeedsUpdate || updater.Description.NeedsUpdate ||
                 updater.CustomFieldForm.NeedsUpdate || updater.CategoryFolder.NeedsUpdate ||
+                updater.ApprovalTemplate.NeedsUpdate ||
                 updater.RestrictedVisibilityForTickets.NeedsUpdate ||
                 updater.TicketCategoryVisibleForGroups.NeedsUpdate ||
                 updater.RestrictedVisibilityForArticles.NeedsUpdate ||
