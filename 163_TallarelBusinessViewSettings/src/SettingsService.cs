@@ -150,13 +150,14 @@ namespace Tallarel.BusinessView.Settings
                 if (JsonConvert.SerializeObject(value) != setting.Value)
                 {
                     // Only the tracked entity changes here; nothing is saved in this method.
+                    var oldValue = setting.Value;
                     setting.Value = JsonConvert.SerializeObject(value);
-                    // The event's old value is passed after assignment, so it holds the new JSON
-                    // string, not the previous one.
+                    // The event's old value is captured before assignment, so it holds the previous
+                    // JSON string.
                     _eventBus.Trigger(
                         new DomainEvents.SettingsValueChanged(
                             key,
-                            setting.Value,
+                            oldValue,
                             value,
                             _originContext.Origin));
                 }
