@@ -70,6 +70,9 @@ namespace Tallarel.Helpdesk.ImageManipulation.Resize
                 thumbnail.Save(resultImageStream, ImageFormat.Png);
             }
 
+            thumbnail.Dispose();
+            originalImage.Dispose();
+
             // The stream is returned positioned at its end; readers must seek back to zero first.
             return resultImageStream;
         }
