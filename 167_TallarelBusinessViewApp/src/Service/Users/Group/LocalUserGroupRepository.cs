@@ -193,7 +193,7 @@ namespace Tallarel.BusinessView.App.Service.Users.Group
 
             if (updater.IdSupervisor.NeedsUpdate)
             {
-                userGroup.IdSupervisor = updater.IdSupervisor;
+                userGroup.IdSupervisor = updater.IdSupervisor.NewValue;
             }
 
             if (updater.HasSupervisorAccessToProductivity.NeedsUpdate)
@@ -211,7 +211,7 @@ namespace Tallarel.BusinessView.App.Service.Users.Group
             oldUserGroup.Deleted = userGroup.Deleted;
             oldUserGroup.IsImportedFromActiveDirectory = userGroup.IsImportedFromActiveDirectory;
             oldUserGroup.IdSupervisor = userGroup.IdSupervisor;
-            oldUserGroup.HasSupervisorAccessToProductivity = false;
+            oldUserGroup.HasSupervisorAccessToProductivity = userGroup.HasSupervisorAccessToProductivity;
         }
     }
 }
