@@ -45,6 +45,8 @@ public sealed class GetScriptExecutionByIdQueryHandler : IQueryHandler<GetScript
             .Include(x => x.Device)
             .Include(x => x.CreatedByUser)
             .Include(x => x.ScriptVersion)
+                .ThenInclude(x => x.CreatedByUser)
+            .Include(x => x.ScriptVersion)
                 .ThenInclude(x => x.OwnerScript)
                     .ThenInclude(x => x.Category)
             .FirstOrDefaultAsync(x => x.Id == request.Id, cancellationToken);
