@@ -52,11 +52,11 @@ public sealed class GetScriptVersionByIdQueryHandler
             return script.MapToVersionDetailDto(version);
         }
 
-        // BuiltIn: load content using script's own PublishedVersionNumber
+        // BuiltIn: load content for the requested version number
         var content = script.PublishedVersionNumber.HasValue
             ? await _predefinedScriptService.GetScriptContentAsync(
                 script.Id,
-                script.PublishedVersionNumber.Value,
+                request.VersionNumber,
                 script.Source,
                 script.BuiltinScriptAuthor ?? string.Empty)
             : null;
