@@ -37,11 +37,9 @@ public class PredefinedScriptSeedService : IPredefinedScriptSeedService
         {
             string name = _predefinedScriptService.GetScriptName(scriptSeed.BuiltInGuid, scriptSeed.Version);
             string? description = _predefinedScriptService.GetScriptDescription(scriptSeed.BuiltInGuid, scriptSeed.Version);
-            // Only Predefined sources load a resource file. Other sources get empty content, so no
-            // resource lookup is attempted for them.
-            string content = scriptSeed.Source == ScriptSource.Predefined
-                ? await _predefinedScriptService.GetScriptContentAsync(scriptSeed.BuiltInGuid, scriptSeed.Version, scriptSeed.Source, scriptSeed.Author)
-                : string.Empty;
+            // Every source loads its resource file; the source and author are passed along for
+            // the content lookup.
+            string content = await _predefinedScriptService.GetScriptContentAsync(scriptSeed.BuiltInGuid, scriptSeed.Version, scriptSeed.Source, scriptSeed.Author);
 
             (Script? script, ScriptVersion? draftVersion) = await _scriptRepository
                 .GetByIdEvenIfDeletedAsync(scriptSeed.BuiltInGuid, scriptSeed.Version, cancellationToken);
