@@ -103,7 +103,7 @@ public abstract class LegacySchemaInitializerBase<TDbContext>(TDbContext dbConte
         var logger = _dbContext.GetService<IRelationalCommandDiagnosticsLogger>();
 
         await commandBuilder
-            .Build(historyRepository.GetCreateScript())
+            .Build(historyRepository.GetCreateIfNotExistsScript())
             .ExecuteNonQueryAsync(new RelationalCommandParameterObject(
             relationalConnection,
             null,
