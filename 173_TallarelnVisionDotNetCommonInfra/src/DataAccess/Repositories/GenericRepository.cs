@@ -175,9 +175,10 @@ public class GenericRepository<T, TKey, TDbContext>
         if (specification.Take.HasValue ||
             specification.Skip.HasValue)
         {
-            // This count runs on the filtered entity rows before the selector and Distinct are
-            // applied.
-            overallCount = await collection.CountAsync(cancellationToken);
+            // This count runs on the distinct projected values, matching what the list pages over.
+            overallCount = await collection.Select(specification.Selector)
+                                           .Distinct()
+                                           .CountAsync(cancellationToken);
         }
 
         // Ordering and paging come after Distinct here, so Skip and Take apply to the distinct
