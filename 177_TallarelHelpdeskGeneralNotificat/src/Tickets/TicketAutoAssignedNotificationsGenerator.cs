@@ -80,7 +80,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
                 Assignee = _userService.GetUsersWithDeleted()
                     .Single(u => u.Id == ticketAssignmentSuccessful.AssigneeId),
                 TicketAssigneeChangedEvent = ticket.Events.OfType<TicketAssigneeChangedEvent>()
-                    .OrderBy(te => te.CreationDate).First()
+                    .OrderByDescending(te => te.CreationDate).First()
             };
 
             // Single has already thrown if no user matched, so this check only matters if the user
