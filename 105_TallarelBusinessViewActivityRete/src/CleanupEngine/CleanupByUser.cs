@@ -21,7 +21,6 @@ namespace Tallarel.BusinessView.ActivityRetention.CleanupEngine
         {
             _businessViewContext = businessViewContext;
             _localUserRepository = localUserRepository;
-            PrepareForLongTermQuery();
         }
 
         public CleanupType CleanupType => CleanupType.ByUser;
@@ -38,7 +37,17 @@ namespace Tallarel.BusinessView.ActivityRetention.CleanupEngine
             Require.IsTrue<ArgumentException<int>>(CheckIfUserExist(cleanupParameter.UserId.Value), () =>
                 new ArgumentException<int>($"User with id {cleanupParameter.UserId.Value} is not valid"));
 
-            return RunDeleteByDbFunction(cleanupParameter);
+            // Sets the timeout on the shared context only for this call and restores it afterwards.
+            var previousTimeout = _businessViewContext.Database.CommandTimeout;
+            PrepareForLongTermQuery();
+            try
+            {
+                return RunDeleteByDbFunction(cleanupParameter);
+            }
+            finally
+            {
+                _businessViewContext.Database.CommandTimeout = previousTimeout;
+            }
         }
 
         protected override void PrepareForLongTermQuery()

@@ -19,7 +19,6 @@ namespace Tallarel.BusinessView.ActivityRetention.CleanupEngine
         public CleanupRetention(RdbmsDataContext businessViewContext)
         {
             _businessViewContext = businessViewContext;
-            PrepareForLongTermQuery();
         }
 
         public CleanupType CleanupType => CleanupType.Retention;
@@ -32,7 +31,17 @@ namespace Tallarel.BusinessView.ActivityRetention.CleanupEngine
             Require.IsTrue<ArgumentException<DateTime>>(cleanupParameter.StartDate.HasValue, () =>
                 new ArgumentException<DateTime>("Cleaning start date (for retention) is null"));
 
-            return RunDeleteByDbFunction(cleanupParameter);
+            // Sets the timeout on the shared context only for this call and restores it afterwards.
+            var previousTimeout = _businessViewContext.Database.CommandTimeout;
+            PrepareForLongTermQuery();
+            try
+            {
+                return RunDeleteByDbFunction(cleanupParameter);
+            }
+            finally
+            {
+                _businessViewContext.Database.CommandTimeout = previousTimeout;
+            }
         }
 
         protected override void PrepareForLongTermQuery()

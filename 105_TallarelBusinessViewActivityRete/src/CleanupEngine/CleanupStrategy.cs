@@ -1,8 +1,8 @@
 namespace Tallarel.BusinessView.ActivityRetention.CleanupEngine
 {
     /// <summary>
-    /// Base for strategies; the constructor sets the command timeout, and the override runs the
-    /// database function.
+    /// Base for strategies; PrepareForLongTermQuery sets the command timeout, and the override
+    /// runs the database function.
     /// </summary>
     public abstract class CleanupStrategy
     {
