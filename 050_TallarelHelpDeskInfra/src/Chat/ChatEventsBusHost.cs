@@ -83,7 +83,7 @@ namespace Tallarel.HelpDesk.Infra.Chat
                     using (_chatEventsBootstrapper.BeginScope())
                     {
                         var handler = _chatEventsBootstrapper.ResolveHandler(handlerType);
-                        var handleMethod = handlerType.GetMethod("Handle");
+                        var handleMethod = handlerInterfaceType.GetMethod("Handle");
                         // Invoke wraps a handler's exception in TargetInvocationException. The
                         // catch below logs it and moves on to the next handler.
                         handleMethod.Invoke(handler, new object[] {domainEvent});
