@@ -51,6 +51,29 @@ namespace Tallarel.nVision.Web.Tests.Core
         public void Handle(TicketClosed domainEvent) => throw new InvalidOperationException("mail server down");
     }
 
+    public class TicketReopened : IDomainEvent
+    {
+        public TicketReopened(int ticketId) => TicketId = ticketId;
+
+        public int TicketId { get; private set; }
+    }
+
+    public class TicketMerged : IDomainEvent
+    {
+        public TicketMerged(int ticketId) => TicketId = ticketId;
+
+        public int TicketId { get; private set; }
+    }
+
+    public class RecordReopenedAndMergedTickets : IHandle<TicketReopened>, IHandle<TicketMerged>
+    {
+        public static readonly BlockingCollection<int> Handled = new BlockingCollection<int>();
+
+        public void Handle(TicketReopened domainEvent) => Handled.Add(domainEvent.TicketId);
+
+        public void Handle(TicketMerged domainEvent) => Handled.Add(domainEvent.TicketId);
+    }
+
     /// <summary>
     /// A module context reduced to the event-bus tables, on PostgreSQL in a schema of its own.
     /// </summary>
@@ -108,7 +131,8 @@ namespace Tallarel.nVision.Web.Tests.Core
         public IEnumerable<HandlerRegistration<TestGroup>> HandlersRegistrations => new[]
         {
             new Registration(typeof(RecordClosedTickets), TestGroup.Default),
-            new Registration(typeof(FailOnClosedTickets), TestGroup.Mail)
+            new Registration(typeof(FailOnClosedTickets), TestGroup.Mail),
+            new Registration(typeof(RecordReopenedAndMergedTickets), TestGroup.Default)
         };
 
         public IDisposable BeginScope() => _container.BeginScope();
@@ -202,6 +226,26 @@ namespace Tallarel.nVision.Web.Tests.Core
                 Assert.Null(handled.Single(e => e.Group == TestGroup.Default).Exception);
                 Assert.Contains("mail server down", handled.Single(e => e.Group == TestGroup.Mail).Exception);
             }
+        }
+
+        [Fact]
+        public void AnUnreadablePayloadDoesNotBlockItsGroup_AndAHandlerOfTwoEventTypesHandlesEach()
+        {
+            using (var context = new EventsContext())
+            {
+                var bus = new TestEventBus(context);
+                bus.Trigger(new TicketReopened(1));
+                context.BusEvents.Local.Single().DomainEventPayload = "not json";
+                bus.Trigger(new TicketReopened(2));
+                bus.Trigger(new TicketMerged(3));
+                context.SaveChanges();
+            }
+
+            _host.StartEventProcessing();
+
+            Assert.True(RecordReopenedAndMergedTickets.Handled.TryTake(out var reopened, TimeSpan.FromSeconds(30)));
+            Assert.True(RecordReopenedAndMergedTickets.Handled.TryTake(out var merged, TimeSpan.FromSeconds(30)));
+            Assert.Equal(new[] { 2, 3 }, new[] { reopened, merged });
         }
 
         private class WaitConfig : IEventBusConfig
