@@ -161,6 +161,30 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             Assert.Single(bus.Events.OfType<TicketAssignementFailed>());
         }
 
+        [Fact]
+        public void UserMerged_HandsTheMergedAccountsRequestsAndAssignmentsOn_AndLeavesAnUnassignedTicketUnassigned()
+        {
+            var merged = Agent(1);
+            var remaining = Agent(2);
+            var unassigned = new Ticket(null, merged, "s", "d", null, null);
+            var assigned = new Ticket(null, merged, "s", "d", null, null, merged);
+            var updates = new List<TicketUpdater>();
+            var handler = new Tallarel.Helpdesk.Handlers.TicketAssignment.ProcessTicketsOnUserMerged(
+                Fake.Of<ITicketRepository>(
+                    ("GetAll", i => new[] { unassigned, assigned }.AsQueryable()),
+                    ("Update", i => { updates.Add((TicketUpdater)i.Arguments[0]); return null; })),
+                Fake.Of<IUserService>(("Get", i => remaining)),
+                Fake.Of<IWatcherService>(),
+                Fake.Of<IWatchedTicketsService>(("GetWatchedTickets", i => new Ticket[0].AsQueryable())),
+                Fake.Of<Tallarel.Core.Domain.IUnitOfWork>(),
+                new HelpDesk.Domain.OriginContext());
+
+            handler.Handle(new UserAccountMerged(remaining.Id, merged.Id, null));
+
+            Assert.Equal(new[] { unassigned.Id, assigned.Id }, updates.Where(u => u.Requester.NeedsUpdate).Select(u => u.Id));
+            Assert.Equal(assigned.Id, updates.Single(u => u.Assignee.NeedsUpdate).Id);
+        }
+
         private static Metric Metric(TimeResolveType type) =>
             new Metric(60, type, false, false, new Week(new WeekDayWorkHours[0]), new List<MetricCondition>());
 
