@@ -146,6 +146,21 @@ namespace Tallarel.nVision.Web.Tests.Email
         }
 
         [Fact]
+        public void ReplyWrittenBesideTheMarkerInOneElement_KeepsTheReply()
+        {
+            Receive(Mail("anna@example.test", "<m1@example.test>", "Printer is broken", "It prints nothing."));
+            var ticket = _context.Tickets.Single();
+
+            Receive(Mail("anna@example.test", "<m2@example.test>", "RE: Printer is broken", html:
+                "<html><body>Still broken after restart.<br>## Please respond above this line ##<br>Agent wrote: did you restart it?</body></html>",
+                inReplyTo: "<m1@example.test>"));
+
+            var comment = ticket.Events.OfType<TicketCommentAddedEvent>().Single();
+            Assert.Contains("Still broken after restart.", comment.Content);
+            Assert.DoesNotContain("did you restart it", comment.Content);
+        }
+
+        [Fact]
         public void ReplyToAClosedTicket_OpensAFollowUpTicketLinkedToIt()
         {
             Receive(Mail("anna@example.test", "<m1@example.test>", "Printer is broken", "It prints nothing."));
