@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
 using Tallarel.Core.Domain.Model.Utils.Time;
 using Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar;
+using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements;
+using Tallarel.Helpdesk.DomainModel.ServiceLevelAgreements.Condition;
 using Tallarel.Helpdesk.RestApi.Presentation.Presenters.ServiceLevelAgreements;
+using Tallarel.Helpdesk.Scheduler;
+using Tallarel.Helpdesk.ServiceLevelAgreements.Schedulers;
 using Xunit;
 
 namespace Tallarel.nVision.Web.Tests.Helpdesk
@@ -36,6 +41,21 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             var shown = new WeekDayWorksPresenter().Present(monday);
 
             Assert.Equal(("Monday", TimeSpan.FromHours(20), TimeSpan.Parse("23:30")), (shown.DayOfWeek, shown.Start, shown.End));
+        }
+
+        [Fact]
+        public void WorkingHoursStartingAtUtcMidnight_AreScheduledForTheirNextStart()
+        {
+            SystemTime.UtcOffSet = TimeSpan.Zero;
+            var planned = new List<DateTime>();
+            var scheduler = new WeekDayWorkHoursScheduler(HandlerTests.Fake.Of<IDBSchedulerService>(
+                ("ScheduleSimpleJob", call => { planned.Add((DateTime)call.Arguments[1]); return null; })));
+            var monday = new WeekDayWorkHours(DayOfWeek.Monday, TimeSpan.Zero, TimeSpan.FromHours(8));
+            var metric = new Metric(60, TimeResolveType.FirstRespond, false, true, new Week(new[] { monday }), new List<MetricCondition>());
+
+            scheduler.AddStartTrigger(metric, monday, new DateTime(2026, 12, 16, 10, 0, 0, DateTimeKind.Utc));
+
+            Assert.Equal(new[] { new DateTime(2026, 12, 21) }, planned);
         }
 
         [Fact]
