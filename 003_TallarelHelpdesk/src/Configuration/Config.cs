@@ -103,7 +103,7 @@ namespace Tallarel.Helpdesk.Configuration
                 {
                     throw new ConfigurationErrorsException($"Invalid {nameof(FileMaxSize)} format");
                 }
-                var mantissa = Double.Parse(match.Groups["value"].Value);
+                var mantissa = Double.Parse(match.Groups["value"].Value, System.Globalization.CultureInfo.InvariantCulture);
                 // With no unit the number is taken as bytes.
                 var exponent = match.Groups["units"].Success ? ConfigUtils.ParseUnits(match.Groups["units"].Value) : 1;
 
