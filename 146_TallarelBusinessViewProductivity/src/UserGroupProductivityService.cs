@@ -124,7 +124,7 @@ namespace Tallarel.BusinessView.Productivity
                         NeutralTime = u.NeutralTime ?? 0,
                         ActivityTime = u.ActivityTime ?? 0,
                         AwayTime = u.AwayTime ?? 0,
-                        ProductivityIndex = u.ProductiveTime == null ? 0 : (double)u.ProductiveTime / (double)u.ActivityTime,
+                        ProductivityIndex = u.ProductiveTime == null || u.ActivityTime == 0 ? 0 : (double)u.ProductiveTime / (double)u.ActivityTime,
                         TotalWorkTime = u.TotalWorkTime ?? 0,
                         AverageProductiveTime = (u.ProductiveTime ?? 0) / userIds.Count()
                     })
@@ -169,7 +169,7 @@ namespace Tallarel.BusinessView.Productivity
                     AwayTime = a.AwayTime,
                     NeutralTime = a.NeutralTime,
                     UnproductiveTime = a.UnproductiveTime,
-                    ProductivityIndex = (double)a.ProductiveTime / (double)a.ActivityTime,
+                    ProductivityIndex = a.ActivityTime == 0 ? 0 : (double)a.ProductiveTime / (double)a.ActivityTime,
                     AverageProductiveTime = (double)a.ProductiveTime / (double)userIds.Count()
                 })
                 .OrderBy(a => a.StartOfUnit)
