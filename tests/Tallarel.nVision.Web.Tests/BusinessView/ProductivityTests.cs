@@ -58,5 +58,18 @@ namespace Tallarel.nVision.Web.Tests.BusinessView
                 Assert.Equal(4800, after.ActivityTime);
             }
         }
+
+        [Fact]
+        public async Task AGroupWithoutActivityTimeHasAProductivityIndexOfZero()
+        {
+            using (var module = new BusinessViewModule(_database, groupId: 30, userIds: new[] { 301 }))
+            {
+                module.Use(Day, 301, module.Application("idle", ProductivityLevel.Productive, null), 0);
+
+                var summary = await module.GroupProductivity.GetUserGroupProductivitySummary(30, new List<int> { 301 }, Day, Day);
+
+                Assert.Equal((0, 0.0), (summary.ActivityTime, summary.ProductivityIndex));
+            }
+        }
     }
 }
