@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Tallarel.BusinessView.DomainModel;
+using Tallarel.BusinessView.DomainModel.Users;
+using Tallarel.BusinessView.Productivity;
 using Xunit;
 
 namespace Tallarel.nVision.Web.Tests.BusinessView
@@ -60,15 +62,18 @@ namespace Tallarel.nVision.Web.Tests.BusinessView
         }
 
         [Fact]
-        public async Task AGroupWithoutActivityTimeHasAProductivityIndexOfZero()
+        public async Task AGroupOrSubordinatesWithoutActivityTimeHaveAProductivityIndexOfZero()
         {
-            using (var module = new BusinessViewModule(_database, groupId: 30, userIds: new[] { 301 }))
+            using (var module = new BusinessViewModule(_database, groupId: 30, userIds: new[] { 301, 302 }))
             {
-                module.Use(Day, 301, module.Application("idle", ProductivityLevel.Productive, null), 0);
+                module.Context.Users.Find(301).AllSubordinates = new List<UserUserSubordinate> { new UserUserSubordinate { UserId = 301, SubordinateId = 302 } };
+                module.Use(Day, 302, module.Application("idle", ProductivityLevel.Productive, null), 0);
 
-                var summary = await module.GroupProductivity.GetUserGroupProductivitySummary(30, new List<int> { 301 }, Day, Day);
+                var group = await module.GroupProductivity.GetUserGroupProductivitySummary(30, new List<int> { 302 }, Day, Day);
+                var subordinates = await new UserSubordinatesProductivityService(module.Users, module.Core).GetSubordinatesProductivitySummary(301, Day, Day);
 
-                Assert.Equal((0, 0.0), (summary.ActivityTime, summary.ProductivityIndex));
+                Assert.Equal((0, 0.0), (group.ActivityTime, group.ProductivityIndex));
+                Assert.Equal((0, 0.0), (subordinates.ActivityTime, subordinates.ProductivityIndex));
             }
         }
     }
