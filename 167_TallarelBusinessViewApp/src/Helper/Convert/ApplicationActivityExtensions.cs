@@ -105,6 +105,15 @@ namespace Tallarel.BusinessView.App.Helper.Convert
                         // old length is applied again as private
                         yield return e.ToFull(oldLenPrivate, true);
                     }
+                    // the ones that are moved back to public
+                    else if (!e.Private && oldPrivate)
+                    {
+                        // old length need to be negative as private
+                        yield return e.ToFull(oldLenPrivate.Negate(), true);
+
+                        // old length is applied again as public
+                        yield return e.ToFull(oldLenPrivate, false);
+                    }
 
                     // final push that works with all combination
                     if (e.Length != e.OldLength)
