@@ -21,7 +21,7 @@ namespace Tallarel.nVision.Web.Tests.BusinessView
     [Collection("service")]
     public class ServiceTests
     {
-        private const int Worker = 1302, Player = 1303, Chatter = 1304, Group = 1310;
+        private const int Worker = 1302, Player = 1303, Chatter = 1304, Hider = 1305, Group = 1310;
         private static readonly DateTime Today = DateTime.UtcNow.Date;
         private readonly StartedService _service;
 
@@ -32,7 +32,8 @@ namespace Tallarel.nVision.Web.Tests.BusinessView
                     ""Enabled"", ""IsImportedFromActiveDirectory"", ""Merged"", ""ChatPermission"", ""AccessDeniedToOthersUsers"", ""HasAccessToSmartTime"")
                 values ({Worker}, 'walter', 'Walter Worker', null, 0, 0, false, true, true, false, false, 0, false, true),
                     ({Player}, 'olga', 'Olga Player', null, 0, 0, false, true, true, false, false, 0, false, true),
-                    ({Chatter}, 'chris', 'Chris Chatter', null, 0, 0, false, true, true, false, false, 0, false, true)
+                    ({Chatter}, 'chris', 'Chris Chatter', null, 0, 0, false, true, true, false, false, 0, false, true),
+                    ({Hider}, 'hanna', 'Hanna Hider', null, 0, 0, false, true, true, false, false, 0, false, true)
                 on conflict do nothing;
                 insert into interoperability.""UserGroups"" values ({Group}, 'Sales', null, false, false, false, null) on conflict do nothing;
                 insert into interoperability.""UserUserGroups"" values ({Worker}, {Group}) on conflict do nothing;
@@ -115,6 +116,37 @@ namespace Tallarel.nVision.Web.Tests.BusinessView
             Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "applications/999999").Status);
             Assert.Equal(0, (int)Courier("GetActivitiesProcessingStatus")["websiteAcitivityRecordsUnprocessedCount"]);
             Assert.Equal(0, (int)Send(HttpMethod.Get, "diagnostics/raw-activities/processing-status").Body["websiteActivityRecordsUnprocessedCount"]);
+        }
+
+        /// <summary>
+        /// Activity first kept private and then made public again, as nVision's timeline triggers
+        /// write the update, counts as the application's and the website's usage.
+        /// </summary>
+        [Fact]
+        public void RawActivity_MovedBackFromPrivate_CountsAsUsage()
+        {
+            var linked = Guid.NewGuid();
+            Sql($@"insert into public.companydictionary values ({Hider}, 'Tallarel') on conflict do nothing;
+                insert into public.filedictionary values ({Hider}, {Hider}, 'diary.exe', 'diary.exe', 'Diary', 'Diary', null) on conflict do nothing;
+                insert into public.file values ({Hider}, {Hider}) on conflict do nothing;
+                insert into public.applicationstimeline (uniqueid, userid, exeid, date, time, length, count, private)
+                    values ('{linked}', {Hider}, {Hider}, current_date, '11:00', 300, 1, true);");
+            Courier("AddNewRawApplicationActivity", Hider, Today.AddHours(11), 300, "diary", "diary.exe", "Diary", "Tallarel", "Diary", null, true);
+            Courier("AddNewRawWebsiteActivity", Hider, Today.AddHours(11).AddMinutes(1), 120, "notes.example", "Notes", "diary.exe", "Diary", "Tallarel", null, true);
+            Wait(() => Count($@"select count(*) from businessview.""RawApplicationActivities"" where ""UserId"" = {Hider}") == 0
+                && Count($@"select count(*) from businessview.""RawWebsiteActivities"" where ""UserId"" = {Hider}") == 0);
+
+            Sql($@"insert into businessview.""RawApplicationActivities"" (""UserId"", ""StartOf"", ""Length"", ""OriginalFileName"", ""ProductName"", ""Company"", ""Description"", ""Title"", ""Private"", ""Action"", ""OldLength"", ""OldPrivate"", ""ApplicationActivityId"")
+                    values ({Hider}, '{Today.AddHours(11):yyyy-MM-dd HH:mm:ss}', interval '300 seconds', 'diary.exe', 'Diary', 'Tallarel', 'Diary', 'diary', false, 'UPDATE', interval '300 seconds', true, '{linked}');
+                insert into businessview.""RawWebsiteActivities"" (""UserId"", ""StartOf"", ""Length"", ""Host"", ""Title"", ""ApplicationActivityId"", ""Private"", ""Action"", ""OldLength"", ""OldPrivate"")
+                    values ({Hider}, '{Today.AddHours(11).AddMinutes(1):yyyy-MM-dd HH:mm:ss}', interval '120 seconds', 'notes.example', 'Notes', '{linked}', false, 'UPDATE', interval '120 seconds', true);");
+            Wait(() => Count($@"select count(*) from businessview.""RawApplicationActivities"" where ""UserId"" = {Hider}") == 0
+                && Count($@"select count(*) from businessview.""RawWebsiteActivities"" where ""UserId"" = {Hider}") == 0);
+
+            var range = $"from={Today:yyyy-MM-dd}&to={Today.AddDays(1):yyyy-MM-dd}";
+            var used = Send(HttpMethod.Get, $"users/{Hider}/applications?{range}").Body["items"];
+            Assert.Equal(120, (int?)used.SingleOrDefault(a => (string)a["originalName"] == "notes.example")?["activity"]["totalTime"]);
+            Assert.Equal(300, (int)Send(HttpMethod.Get, $"users/{Hider}/productivity/timeline/period?{range}").Body.Single(d => (DateTime)d["startOfUnit"] == Today)["activityTime"]);
         }
 
         [Fact]
