@@ -109,6 +109,25 @@ namespace Tallarel.nVision.Web.Tests.SignalR
         }
 
         [Fact]
+        public async Task Taking_a_categorys_approval_template_away_reaches_the_clients_subscribed_to_the_category()
+        {
+            Assert.True(_service.Started);
+            var token = _service.SignIn();
+            using (var admin = _service.Client(token))
+            using (var browser = await SignalRClient.Connect(_address, "authenticationToken=" + token, nameof(SignalRHub)))
+            {
+                var added = await admin.PostAsync("categories", new StringContent(new JObject { ["name"] = "Purchases " + Guid.NewGuid() }.ToString(), Encoding.UTF8, "application/json"));
+                Assert.Equal(HttpStatusCode.Created, added.StatusCode);
+                var id = (string)JObject.Parse(await added.Content.ReadAsStringAsync())["id"];
+                await browser.Invoke(nameof(SignalRHub), nameof(SignalRHub.Subscribe), "CategoryUpdated" + id);
+
+                var update = new JObject { ["approvalTemplateId"] = null }.ToString();
+                Assert.Equal(HttpStatusCode.NoContent, (await admin.PutAsync("categories/" + id, new StringContent(update, Encoding.UTF8, "application/json"))).StatusCode);
+                await NextEvent(browser, "CategoryUpdated", "CategoryId", id);
+            }
+        }
+
+        [Fact]
         public async Task A_connection_without_a_session_is_refused()
         {
             Assert.True(_service.Started);
