@@ -34,6 +34,7 @@ public sealed class ScriptsApiTests(RunningApp app)
 
         var execution = await app.Client.GetAsync($"api/script-executions/{executionId}");
         Assert.Equal(HttpStatusCode.OK, execution.StatusCode);
+        Assert.Equal("Anna Admin", (string?)(await RunningApp.Json(execution))["scriptVersion"]!["createdBy"]!["name"]);
         Assert.Contains(executionId.ToString(), await app.Client.GetStringAsync($"api/script-executions?filter.scriptId={scriptId}&order.createdDate=Desc"));
     }
 }
