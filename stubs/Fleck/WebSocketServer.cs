@@ -103,9 +103,13 @@ namespace Fleck
                 return sent.Task;
             }
 
+            /// <summary>
+            /// Returns at once, as Fleck's Close does; the close handshake goes on in the background,
+            /// so the server drops the connection before its peer sees the close.
+            /// </summary>
             public void Close()
             {
-                Behavior.Context.WebSocket.Close();
+                Behavior.Context.WebSocket.CloseAsync();
             }
         }
 
