@@ -152,7 +152,7 @@ namespace Tallarel.Core.Infra.EventBus.Internals
                     var handler = _bootstrapper.ResolveHandler(handlerType);
                     // Exceptions raised by Handle arrive wrapped in TargetInvocationException and
                     // are stored on the item.
-                    typeof(IHandle<>).MakeGenericType(Type.GetType(evnt.DomainEventType, true)).GetMethod("Handle")
+                    typeof(IHandle<>).MakeGenericType(eventDataObject.GetType()).GetMethod("Handle")
                         .Invoke(handler, new object[] {eventDataObject});
                 }
                 catch (Exception e)

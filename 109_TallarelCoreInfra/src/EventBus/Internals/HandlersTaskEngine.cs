@@ -162,10 +162,10 @@ namespace Tallarel.Core.Infra.EventBus.Internals
                     if (handlerType == null)
                         throw new NullReferenceException($"Could not resolve handler type: {evnt.HandlerType}");
                     var handler = _bootstrapper.ResolveHandler(handlerType);
-                    // Handle is looked up on IHandle of the stored event type and invoked by reflection;
+                    // Handle is looked up on IHandle of the read event's type and invoked by reflection;
                     // handler exceptions arrive wrapped in TargetInvocationException.
-                    typeof(IHandle<>).MakeGenericType(Type.GetType(evnt.DomainEventType, true))
-                        .GetMethod("Handle").Invoke(handler, new object[] {eventDataObject});
+                    typeof(IHandle<>).MakeGenericType(eventDataObject.GetType()).GetMethod("Handle")
+                        .Invoke(handler, new object[] {eventDataObject});
                 }
                 catch (Exception e)
                 {
