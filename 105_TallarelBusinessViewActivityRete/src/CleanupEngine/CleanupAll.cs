@@ -26,17 +26,7 @@ namespace Tallarel.BusinessView.ActivityRetention.CleanupEngine
         {
             Require.IsTrue<ArgumentException<CleanupType>>(cleanupParameter.CleanupType == CleanupType.All, () =>
                 new ArgumentException<CleanupType>("Type of clean parameter is not valid"));
-            // Sets the timeout on the shared context only for this call and restores it afterwards.
-            var previousTimeout = _businessViewContext.Database.CommandTimeout;
-            PrepareForLongTermQuery();
-            try
-            {
-                return RunDeleteByDbFunction(cleanupParameter);
-            }
-            finally
-            {
-                _businessViewContext.Database.CommandTimeout = previousTimeout;
-            }
+            return RunDeleteWithOwnTimeout(_businessViewContext.Database, cleanupParameter);
         }
 
         protected override void PrepareForLongTermQuery()

@@ -31,17 +31,7 @@ namespace Tallarel.BusinessView.ActivityRetention.CleanupEngine
             Require.IsTrue<ArgumentException<DateTime>>(cleanupParameter.StartDate.HasValue, () =>
                 new ArgumentException<DateTime>("Cleaning start date (for retention) is null"));
 
-            // Sets the timeout on the shared context only for this call and restores it afterwards.
-            var previousTimeout = _businessViewContext.Database.CommandTimeout;
-            PrepareForLongTermQuery();
-            try
-            {
-                return RunDeleteByDbFunction(cleanupParameter);
-            }
-            finally
-            {
-                _businessViewContext.Database.CommandTimeout = previousTimeout;
-            }
+            return RunDeleteWithOwnTimeout(_businessViewContext.Database, cleanupParameter);
         }
 
         protected override void PrepareForLongTermQuery()

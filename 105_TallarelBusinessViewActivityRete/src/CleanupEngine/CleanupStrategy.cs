@@ -9,5 +9,22 @@ namespace Tallarel.BusinessView.ActivityRetention.CleanupEngine
         protected abstract void PrepareForLongTermQuery();
 
         protected abstract int RunDeleteByDbFunction(CleanupParameter cleanupParameter);
+
+        /// <summary>
+        /// Sets the timeout on the shared context only for this call and restores it afterwards.
+        /// </summary>
+        protected int RunDeleteWithOwnTimeout(System.Data.Entity.Database database, CleanupParameter cleanupParameter)
+        {
+            var previousTimeout = database.CommandTimeout;
+            PrepareForLongTermQuery();
+            try
+            {
+                return RunDeleteByDbFunction(cleanupParameter);
+            }
+            finally
+            {
+                database.CommandTimeout = previousTimeout;
+            }
+        }
     }
 }
