@@ -77,13 +77,13 @@ namespace Tallarel.Helpdesk.DomainModel.ServiceAgreementCalendar
             // times of year can hold different UTC values.
             ToLocalTimeOffset = SystemTime.GetOffsetToUtc();
 
-            var startDayDiginstiry = GetWorkingDayHour(type, start);
-            DayOfStart = startDayDiginstiry.Day;
-            Start = startDayDiginstiry.Time;
+            var startDayHour = GetWorkingDayHour(type, start);
+            DayOfStart = startDayHour.Day;
+            Start = startDayHour.Time;
 
-            var endDayDiginstiry = GetWorkingDayHour(type, end);
-            DayOfEnd = endDayDiginstiry.Day;
-            End = endDayDiginstiry.Time;
+            var endDayHour = GetWorkingDayHour(type, end);
+            DayOfEnd = endDayHour.Day;
+            End = endDayHour.Time;
         }
 
         protected WeekDayWorkHours()
