@@ -402,8 +402,8 @@ namespace Tallarel.BusinessView.RestApi.Controllers
                 model.Order = new UnifiedApplicationUsageDailyOrdering();
             }
             
-            var unifiedApplicationsUsageRanum = await _unifiedApplicationsService.Get(id, model.Filter, model.Order);
-            var result = _applicationService.GetStats(unifiedApplicationsUsageRanum);
+            var unifiedApplicationsUsage = await _unifiedApplicationsService.Get(id, model.Filter, model.Order);
+            var result = _applicationService.GetStats(unifiedApplicationsUsage);
             var response = _applicationStatisticsPresenter.Present(result);
             return Ok(response);
         }
