@@ -40,8 +40,8 @@ namespace Tallarel.Helpdesk.Reports
                 case Helpdesk.DomainModel.Reports.ReportType.ClosedTicketsDepartments:
                     // Each group deserializes the request into its own Parameters type; fields
                     // absent from that type are dropped before hashing.
-                    var parameters1 = _jsonObjectSerializer.Deserialize<Reports.ClosedTicketsReport.Parameters>(requestJson);
-                    obj = SpecifyParameters(parameters1);
+                    var closedTicketsParameters = _jsonObjectSerializer.Deserialize<Reports.ClosedTicketsReport.Parameters>(requestJson);
+                    obj = SpecifyParameters(closedTicketsParameters);
                     break;
 
                 case Helpdesk.DomainModel.Reports.ReportType.ActivitiesSummary:
@@ -50,8 +50,8 @@ namespace Tallarel.Helpdesk.Reports
                 case Helpdesk.DomainModel.Reports.ReportType.ReactionTimeWeeks:
                 case Helpdesk.DomainModel.Reports.ReportType.ReactionTimeMonths:
                 case Helpdesk.DomainModel.Reports.ReportType.UserReactionTime:
-                    var parameters2 = _jsonObjectSerializer.Deserialize<Reports.ActivitiesReport.Parameters>(requestJson);
-                    obj = SpecifyParameters(parameters2);
+                    var activitiesParameters = _jsonObjectSerializer.Deserialize<Reports.ActivitiesReport.Parameters>(requestJson);
+                    obj = SpecifyParameters(activitiesParameters);
                     break;
 
                 case Helpdesk.DomainModel.Reports.ReportType.CurrentTicketsSummary:
@@ -59,8 +59,8 @@ namespace Tallarel.Helpdesk.Reports
                 case Helpdesk.DomainModel.Reports.ReportType.CurrentTicketsCategories:
                 case Helpdesk.DomainModel.Reports.ReportType.CurrentTicketsPriorities:
                 case Helpdesk.DomainModel.Reports.ReportType.CurrentTicketsDepartments:
-                    var parameters3 = _jsonObjectSerializer.Deserialize<Reports.CurrentTicketReport.Parameters>(requestJson);
-                    obj = SpecifyParameters(parameters3);
+                    var currentTicketsParameters = _jsonObjectSerializer.Deserialize<Reports.CurrentTicketReport.Parameters>(requestJson);
+                    obj = SpecifyParameters(currentTicketsParameters);
                     break;
 
                 case Helpdesk.DomainModel.Reports.ReportType.SlaInClosedTicketsSummary:
@@ -77,8 +77,8 @@ namespace Tallarel.Helpdesk.Reports
                 case Helpdesk.DomainModel.Reports.ReportType.SlaCourseDepartments:
                 case Helpdesk.DomainModel.Reports.ReportType.SlaMetricOverRunByOverRunDate:
                 case Helpdesk.DomainModel.Reports.ReportType.SlaMetricOverRunByMetricClosedDate:
-                    var parameters4 = _jsonObjectSerializer.Deserialize<Reports.ServiceLevelAgreementReports.Parameters>(requestJson);
-                    obj = SpecifyParameters(parameters4);
+                    var serviceLevelAgreementParameters = _jsonObjectSerializer.Deserialize<Reports.ServiceLevelAgreementReports.Parameters>(requestJson);
+                    obj = SpecifyParameters(serviceLevelAgreementParameters);
                     break;
 
                 default:

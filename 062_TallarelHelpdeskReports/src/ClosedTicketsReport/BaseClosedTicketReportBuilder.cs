@@ -200,15 +200,15 @@ namespace Tallarel.Helpdesk.Reports.ClosedTicketsReport {
 
 		private ITicketTimeItem GetTimeForTicketsInState<T>(TicketStatus status, IEnumerable<IGrouping<Guid, TicketStatusChangedEvent>> statuses) where T : class, ITicketTimeItem, new() {
 
-			var sum = TimeSpan.FromSeconds(statuses.Sum(statuse => {
+			var sum = TimeSpan.FromSeconds(statuses.Sum(ticketStatusChanges => {
 				// Per ticket, the time in this status is the sum of the moments it left the status
 				// minus the sum of the moments it entered it, each counted in whole seconds since
 				// DateTime.MinValue. For example, entering Waiting at 10:00, leaving at 10:30,
 				// re-entering at 11:00 and leaving at 11:15 gives (10:30 + 11:15) - (10:00 +
 				// 11:00) = 45 minutes. This holds only if every entry has a matching exit among
 				// the ticket's status events.
-				return statuse.Where(s => s.OldStatus == status).OrderBy(e => e.CreationDate).Sum(e => (long)new TimeSpan(e.CreationDate.Ticks).TotalSeconds) -
-					statuse.Where(s => s.NewStatus == status).OrderBy(e => e.CreationDate).Sum(e => (long)new TimeSpan(e.CreationDate.Ticks).TotalSeconds);
+				return ticketStatusChanges.Where(s => s.OldStatus == status).OrderBy(e => e.CreationDate).Sum(e => (long)new TimeSpan(e.CreationDate.Ticks).TotalSeconds) -
+					ticketStatusChanges.Where(s => s.NewStatus == status).OrderBy(e => e.CreationDate).Sum(e => (long)new TimeSpan(e.CreationDate.Ticks).TotalSeconds);
 			}));
 
 			// The requested item type decides which of average and total are filled.
