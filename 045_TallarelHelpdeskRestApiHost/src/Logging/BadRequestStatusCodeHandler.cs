@@ -27,7 +27,7 @@ namespace Tallarel.Helpdesk.RestApiHost.Logging
         /// </summary>
         public void Handle(HttpStatusCode statusCode, NancyContext context)
         {
-            var gryllusLogger = LogManager.GetLogger("BadRequest");
+            var badRequestLogger = LogManager.GetLogger("BadRequest");
 
             var memoryStream = new MemoryStream();
             // The body is produced by invoking Contents again into memory, then rewound so the
@@ -51,7 +51,7 @@ namespace Tallarel.Helpdesk.RestApiHost.Logging
                                               ResponseBody = new StreamReader(memoryStream).ReadToEnd()
                                           };
 
-            gryllusLogger.Error(JsonConvert.SerializeObject(diagnosticsLogEntry));
+            badRequestLogger.Error(JsonConvert.SerializeObject(diagnosticsLogEntry));
         }
 
         public class BadRequestResponseLog
