@@ -15,7 +15,7 @@ public static class ModelBindersConfiguration {
         // The command provider is placed just before the BodyModelBinderProvider and receives both
         // that provider and the ComplexObjectModelBinderProvider instance to delegate to.
         options.InsertBefore<BodyModelBinderProvider, ComplexObjectModelBinderProvider>(
-            (provider, provider1) => new CommandModelBinderProvider(provider, provider1));
+            (bodyModelBinderProvider, complexObjectModelBinderProvider) => new CommandModelBinderProvider(bodyModelBinderProvider, complexObjectModelBinderProvider));
 
         // The query provider sits directly before the ComplexObjectModelBinderProvider, so query
         // model types reach it first and every other complex type falls through.
