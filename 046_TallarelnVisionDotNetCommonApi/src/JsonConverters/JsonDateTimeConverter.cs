@@ -49,7 +49,6 @@ public class JsonDateTimeConverter : JsonConverter<DateTime>
 
     public static string ToIsoStringAsUtc(DateTime dateTime)
     {
-        var result = ToIsoString(dateTime.ToUtc());
-        return result;
+        return ToIsoString(dateTime.ToUtc());
     }
 }

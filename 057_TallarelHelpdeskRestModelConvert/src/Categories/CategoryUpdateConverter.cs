@@ -75,8 +75,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Categories
                     }
                     else if (Guid.TryParse(update.LabelId, out var labelId))
                     {
-                        var value = _labelRepository.Get(labelId);
-                        categoryUpdater.Label = value;
+                        categoryUpdater.Label = _labelRepository.Get(labelId);
                     }
                     else
                     {

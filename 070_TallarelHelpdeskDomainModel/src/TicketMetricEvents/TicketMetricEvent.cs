@@ -20,8 +20,7 @@ namespace Tallarel.Helpdesk.DomainModel.TicketMetricEvents
         public TicketMetricEvent(TicketMetricEventType type, Ticket ticket, Metric metric, TimeSpan transgressionTime, DateTime? overRunDate, bool isRunning, TicketMetricEventOrigin eventOrigin, DateTime? creationDateTime = null)
         {
             Id = Guid.NewGuid();
-            var date = creationDateTime ?? SystemTime.UtcNow;
-            CreationDate = date;
+            CreationDate = creationDateTime ?? SystemTime.UtcNow;
             Type = type;
             Ticket = ticket;
             Metric = metric;

@@ -36,8 +36,7 @@ namespace Tallarel.Helpdesk.DomainModel.Automations.Tickets.Actions
             {
                 if (!string.IsNullOrEmpty(AddressesInDB))
                 {
-                    IEnumerable<string> result = AddressesInDB.Split(' ');
-                    return result;
+                    return AddressesInDB.Split(' ');
                 }
                 return Enumerable.Empty<string>();
             }
@@ -63,8 +62,7 @@ namespace Tallarel.Helpdesk.DomainModel.Automations.Tickets.Actions
             {
                 if (!string.IsNullOrEmpty(UserIdsInDB))
                 {
-                    IEnumerable<int> result = UserIdsInDB.Split(',').Select(v => int.Parse(v)).ToList();
-                    return result;
+                    return UserIdsInDB.Split(',').Select(v => int.Parse(v)).ToList();
                 }
                 return Enumerable.Empty<int>();
             }
