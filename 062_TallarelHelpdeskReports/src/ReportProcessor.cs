@@ -33,7 +33,7 @@ namespace Tallarel.Helpdesk.Reports
         }
 
         /// <summary>
-        /// Marks the report Processing, builds it, then stores Ready with the result or Failed;
+        /// Marks the report InProgress, builds it, then stores Finished with the result or Failed;
         /// clients get a ReportFinished event either way.
         /// </summary>
         public async Task Process(string reportCheckSum)
@@ -46,7 +46,7 @@ namespace Tallarel.Helpdesk.Reports
                 ReportStatus = ReportStatus.InProgress
             });
 
-            // Saved before building so the Processing status is persisted while the possibly long
+            // Saved before building so the InProgress status is persisted while the possibly long
             // build runs.
             await _unitOfWork.SaveChangesAsync();
 

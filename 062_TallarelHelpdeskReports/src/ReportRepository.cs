@@ -113,12 +113,12 @@ namespace Tallarel.Helpdesk.Reports
             {
                 if (updater.ReportStatus.NewValue == ReportStatus.ToDo)
                 {
-                    // Moving a report back to Waiting records it as added again, alongside newly
+                    // Moving a report back to ToDo records it as added again, alongside newly
                     // added reports.
                     _addedReports.Add(report.CheckSum);
                 }
                 report.ReportStatus = updater.ReportStatus.NewValue;
-                // FinishDate is set only for the terminal states Ready and Failed and reset to
+                // FinishDate is set only for the terminal states Finished and Failed and reset to
                 // null for any other, so a re-queued report loses its old finish time.
                 report.FinishDate = report.ReportStatus == ReportStatus.Finished || report.ReportStatus == ReportStatus.Failed
                     ? (DateTime?)SystemTime.UtcNow

@@ -39,7 +39,7 @@ namespace Tallarel.BusinessView.RestApi.Controllers
 				throw new ArgumentException<UnifiedApplicationType>("Cannot parse to application type");
 			}
 
-			// Any parsed value other than App is looked up as a website, so every other enum
+			// Any parsed value other than Application is looked up as a website, so every other enum
 			// member goes to the website service.
 			ApplicationIcon icon = filter == UnifiedApplicationType.Application ? _applicationService.GetIcon(applicationId): _websiteService.GetIcon(applicationId);
 

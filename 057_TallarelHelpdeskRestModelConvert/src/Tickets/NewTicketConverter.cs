@@ -117,7 +117,7 @@ namespace Tallarel.Helpdesk.RestModelConverters.Tickets
                 return CreateTicketAnonymously(model);
             }
 
-            // Only User, Owner and Administrator roles can create tickets here; any other role
+            // Only EndUser, Agent and Admin roles can create tickets here; any other role
             // throws ArgumentOutOfRangeException.
             return _originContext.CurrentUser().UserRoleHd switch
             {

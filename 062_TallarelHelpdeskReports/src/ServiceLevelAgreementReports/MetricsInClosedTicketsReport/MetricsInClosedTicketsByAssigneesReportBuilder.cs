@@ -56,7 +56,7 @@ namespace Tallarel.Helpdesk.Reports.ServiceLevelAgreementReports.MetricsInClosed
 
         private IEnumerable<int> GetAssigneIds(Parameters parameters)
         {
-            // With AllAssignees set, only users whose role is Technician or Admin get an empty
+            // With AllAssignees set, only users whose role is Agent or Admin get an empty
             // row. Other users appear only if they own filtered tickets.
             var assigneIds = parameters.AllAssignees
                 ? _userService.GetUsers()

@@ -53,22 +53,22 @@ namespace Tallarel.BusinessView.Domain.Model.Users.Rest
         }
         
         /// <summary>
-        /// Chat is possible when neither side is Disabled and the two sides have a common role:
-        /// both Advanced, or one side Limited while the other is a helpdesk Administrator or
-        /// HelpdeskTechnician.
+        /// Chat is possible when neither side is Denied and the two sides have a common role:
+        /// both Full, or one side OnlySupport while the other is a helpdesk Admin or
+        /// Agent.
         /// </summary>
         private static bool IsChatAvailable(
             this UserWithSupervisorDetails presentable, User loggedInUser)
         {
-            // A Disabled setting on either side always blocks chat, whatever the roles.
+            // A Denied setting on either side always blocks chat, whatever the roles.
             if (loggedInUser.ChatPermission == ChatPermission.Denied)
                 return false;
             if (presentable.ChatPermission == ChatPermission.Denied)
                 return false;
             bool haveCommonRole = loggedInUser.ChatPermission == ChatPermission.Full &&
                                   presentable.ChatPermission == ChatPermission.Full;
-            // A Limited user may chat only with helpdesk staff. Example: Limited talking to a
-            // Technician with Advanced is allowed; Limited talking to a non-staff Advanced user is
+            // An OnlySupport user may chat only with helpdesk staff. Example: OnlySupport talking to
+            // an Agent with Full is allowed; OnlySupport talking to a non-staff Full user is
             // not.
             if (!haveCommonRole && loggedInUser.ChatPermission == ChatPermission.OnlySupport)
                 haveCommonRole = presentable.UserRoleHd == UserRoleHd.Admin ||

@@ -7,7 +7,7 @@ using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
 namespace Tallarel.BusinessView.RestApi.Presentation.Presenters.Applications;
 
 /// <summary>
-/// Presents one classic application by id; the application type is always Win32 here.
+/// Presents one classic application by id; the application type is always Application here.
 /// </summary>
 public class GetByIdPresenter : IPresenter<DomainModel.Applications.Application, ApplicationModel>
 {

@@ -8,7 +8,7 @@ using System.Linq;
 namespace Tallarel.BusinessView.RestApi.Presentation.Presenters.Websites
 {
     /// <summary>
-    /// Builds the website detail response; every website is reported with the Browser application
+    /// Builds the website detail response; every website is reported with the Website application
     /// type.
     /// </summary>
     public class GetByIdPresenter : IPresenter<Website, WebsiteModel>
