@@ -29,7 +29,7 @@ namespace Tallarel.Helpdesk.DomainModel.NotificationSettings
         PriorityChanged,
         SubjectChanged,
         /// <summary>
-        /// The groups below are read by 075's data initializers: the combined approval group that
+        /// The groups below are read by the Helpdesk data initializers: the combined approval group that
         /// ApprovalFlowDataInitialize splits into the five after it, and the user group that
         /// NotificationSettingsDataInitialize extends by its three finer groups.
         /// </summary>
