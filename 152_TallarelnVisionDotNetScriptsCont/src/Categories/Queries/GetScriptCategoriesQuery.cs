@@ -1,19 +1,11 @@
-using Tallarel.nVisionDotNet.Common.Contracts.Queries;
+using Tallarel.nVisionDotNet.Common.Contracts.Queries.Pagination;
+using Tallarel.nVisionDotNet.Scripts.Contracts.Categories.Models;
 
 namespace Tallarel.nVisionDotNet.Scripts.Contracts.Categories.Queries;
 
-public class ScriptCategoryOrdering
-{
-    public OrderDirection? Name { get; init; }
-}
-
-public class ScriptCategoryFiltering
-{
-    public string? Name { get; init; }
-    
-    /// <summary>
-    /// Defaults to false instead of null, so without an explicit value the filter on Default still
-    /// applies.
-    /// </summary>
-    public bool? Default { get; init; } = false;
-}
+/// <summary>
+/// Filter and sort criteria travel with the page request; PageQueryV2 supplies the paging and the
+/// ScriptCategoryDto page type.
+/// </summary>
+public record GetScriptCategoriesQuery(ScriptCategoryFiltering Filter, ScriptCategoryOrdering Order)
+    : PageQueryV2<ScriptCategoryDto>;
