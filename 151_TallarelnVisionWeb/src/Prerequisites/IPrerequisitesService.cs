@@ -1,9 +1,9 @@
 namespace Tallarel.nVision.Web.Prerequisites
 {
-    public interface IPrerequisitesService
+    internal interface IPrerequisitesService
     {
         /// <summary>
-        /// True when the trigger set is enabled.
+        /// Reports whether the triggers used for data transfer are currently active.
         /// </summary>
         bool AreDataTransferTriggersEnabled();
         void SwitchDataTransferTrigger(bool isTriggerActive);

@@ -1,10 +1,11 @@
-namespace Tallarel.Core.Domain.Model.Utils.Settings
+namespace Tallarel.Core.Domain.Model.Utils.Settings;
+
+/// <summary>
+/// A null NVisionActiveModules means no active-modules value has been set.
+/// </summary>
+public interface IActiveModulesConfig
 {
-  /// <summary>
-  /// Null means the active modules are unknown, and every module check then returns false.
-  /// </summary>
-  public interface IActiveModulesConfig
-  {
     NVisionActiveModules? NVisionActiveModules { get; }
-  }
+    bool ChatIsEnabled { get; }
+    bool ConnectProMode { get; }
 }

@@ -1,9 +1,9 @@
 namespace Tallarel.nVision.Web.Prerequisites
 {
-    internal interface IPrerequisitesService
+    public interface IPrerequisitesService
     {
         /// <summary>
-        /// Reports whether the triggers used for data transfer are currently active.
+        /// True when the trigger set is enabled.
         /// </summary>
         bool AreDataTransferTriggersEnabled();
         void SwitchDataTransferTrigger(bool isTriggerActive);
