@@ -30,22 +30,22 @@ namespace Tallarel.BusinessView.ActivityExceptions
 
         public void Delete(Guid id)
         {
-            var obj = Get(id);
-            _activityExceptionsContext.ActivityExceptions.Remove(obj);
+            var activityException = Get(id);
+            _activityExceptionsContext.ActivityExceptions.Remove(activityException);
         }
 
         public ActivityException Get(Guid pkey)
         {
-            var query = _activityExceptionsContext.ActivityExceptions.FirstOrDefault(exc => exc.Id == pkey);
+            var activityException = _activityExceptionsContext.ActivityExceptions.FirstOrDefault(exc => exc.Id == pkey);
 
-            if (query == null)
+            if (activityException == null)
             {
                 // Missing ids throw rather than return null, so Delete also throws
                 // NotFoundException for an unknown id.
                 throw new NotFoundException<ActivityException>(pkey, ExceptionType.Undefined);
             }
 
-            return query;
+            return activityException;
         }
 
         public IOrderedQueryable<ActivityException> Get(
