@@ -77,7 +77,7 @@ public class WatcherAddedNotificationsGenerator : ANotificationsGenerator<Watche
     protected override void StoreNotification(User receiver, WatcherAddedTemplateData templateData,
         NotificationType notificationType)
     {
-        var wAdded = new WatcherAddedNotification(templateData.OriginUser, receiver, templateData.Ticket);
-        _notificationRepository.Add(wAdded);
+        var notification = new WatcherAddedNotification(templateData.OriginUser, receiver, templateData.Ticket);
+        _notificationRepository.Add(notification);
     }
 }

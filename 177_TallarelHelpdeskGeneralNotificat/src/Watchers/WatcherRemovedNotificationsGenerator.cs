@@ -69,7 +69,7 @@ public class WatcherRemovedNotificationsGenerator : ANotificationsGenerator<Watc
     protected override void StoreNotification(User receiver, WatcherRemovedTemplateData templateData,
         NotificationType notificationType)
     {
-        var wAdded = new WatcherRemovedNotification(templateData.OriginUser, receiver, templateData.Ticket);
-        _notificationRepository.Add(wAdded);
+        var notification = new WatcherRemovedNotification(templateData.OriginUser, receiver, templateData.Ticket);
+        _notificationRepository.Add(notification);
     }
 }
