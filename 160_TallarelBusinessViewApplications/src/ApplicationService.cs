@@ -227,10 +227,10 @@ namespace Tallarel.BusinessView.Applications
 
         public DomainModel.DTO.Applications.ApplicationStatisticsModel GetStats(IQueryable<ApplicationGridForGroupViewModel> appResult)
         {
-            var d = appResult.GroupBy(x => x.ProductivityType );
+            var productivityGroups = appResult.GroupBy(x => x.ProductivityType );
 
             // A level with no entries is absent from the dictionary and reported as 0 below.
-            var stats = d.Select(x =>
+            var stats = productivityGroups.Select(x =>
             new
             {
                 Key = x.Key,
@@ -250,9 +250,9 @@ namespace Tallarel.BusinessView.Applications
 
         public DomainModel.DTO.Applications.ApplicationStatisticsModel GetStats(IQueryable<UnifiedApplicationActivitySummary> appResult)
         {
-            var d = appResult.GroupBy(x => x.Application.Productivity);
+            var productivityGroups = appResult.GroupBy(x => x.Application.Productivity);
 
-            var stats = d.Select(x =>
+            var stats = productivityGroups.Select(x =>
             new
             {
                 Key = x.Key,
@@ -272,9 +272,9 @@ namespace Tallarel.BusinessView.Applications
 
         public DomainModel.DTO.Applications.ApplicationStatisticsModel GetStats(IQueryable<UnifiedApplicationUsageGroupDaily> unifiedApplicationUsageGroupQueryable)
         {
-            var d = unifiedApplicationUsageGroupQueryable.GroupBy(x => x.Application.Productivity);
+            var productivityGroups = unifiedApplicationUsageGroupQueryable.GroupBy(x => x.Application.Productivity);
 
-            var stats = d.Select(k =>
+            var stats = productivityGroups.Select(k =>
             new
             {
                 Key = k.Key,
@@ -294,9 +294,9 @@ namespace Tallarel.BusinessView.Applications
 
         public DomainModel.DTO.Applications.ApplicationStatisticsModel GetStats(IQueryable<UnifiedApplicationUsage> result)
         {
-            var d = result.GroupBy(x => x.Application.Productivity);
+            var productivityGroups = result.GroupBy(x => x.Application.Productivity);
 
-            var stats = d.Select(k =>
+            var stats = productivityGroups.Select(k =>
             new
             {
                 Key = k.Key,
