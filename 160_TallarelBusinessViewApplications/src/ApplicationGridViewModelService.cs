@@ -17,20 +17,17 @@ namespace Tallarel.BusinessView.Applications
          {
              // Each filter adds one Where clause, so order does not change the result; an empty
              // filter list returns mainQuery unchanged.
-             var query = filterAsEnumerableFilters.Aggregate(mainQuery, (current, filter) => current.Where(filter.Filter));
-             return query;
+             return filterAsEnumerableFilters.Aggregate(mainQuery, (current, filter) => current.Where(filter.Filter));
          }
 
         public IQueryable<UnifiedApplicationActivitySummary> Get(IQueryable<UnifiedApplicationActivitySummary> mainQuery, IEnumerable<IFilter<UnifiedApplicationActivitySummary>> filterAsEnumerableFilters)
         {
-            var query = filterAsEnumerableFilters.Aggregate(mainQuery, (current, filter) => current.Where(filter.Filter));
-            return query;
+            return filterAsEnumerableFilters.Aggregate(mainQuery, (current, filter) => current.Where(filter.Filter));
         }
 
         public IQueryable<ApplicationGridForGroupViewModel> GetApplicationsForGroup(IQueryable<ApplicationGridForGroupViewModel> mainQuery, IEnumerable<IFilter<ApplicationGridForGroupViewModel>> filterAsEnumerableFilters)
         {
-            var query = filterAsEnumerableFilters.Aggregate(mainQuery, (current, filter) => current.Where(filter.Filter));
-            return query;
+            return filterAsEnumerableFilters.Aggregate(mainQuery, (current, filter) => current.Where(filter.Filter));
         }
     }
 }
