@@ -5,10 +5,9 @@ using Castle.Windsor;
 namespace Tallarel.HelpDesk.Handle
 {
     /// <summary>
-    /// The installer of the Helpdesk handler part that the Helpdesk container runs. Its command and
-    /// query handlers (Tallarel.HelpDesk.CQHandle) are made known by the Helpdesk infrastructure
-    /// installers and its domain-event handlers by the handlers installer; the rest of the part
-    /// (its decorators) is in no file of this tree, so there is nothing left to register here.
+    /// The installer of the Helpdesk handlers that the Helpdesk container runs. It registers
+    /// nothing: the command and query handlers (Tallarel.HelpDesk.CQHandle) are made known by the
+    /// Helpdesk infrastructure installers and the domain-event handlers by the handlers installer.
     /// </summary>
     public class Installer : IWindsorInstaller
     {

@@ -10,7 +10,7 @@ namespace Tallarel.Core.DataContext.Configuration
     /// <summary>
     /// The Entity Framework configuration of every module's context: PostgreSQL through Npgsql, and
     /// no database initializer, since the schemas are made by the migrations alone. The Helpdesk
-    /// context's text sorts get the collation of the request's culture through 075's interceptors.
+    /// context's text sorts get the collation of the request's culture through its collation interceptors.
     /// </summary>
     public class RdbmsConfiguration : DbConfiguration
     {
