@@ -111,8 +111,8 @@ namespace Tallarel.nVision.Web.Configuration.Helpdesk
                     StringSplitOptions.RemoveEmptyEntries)
                 .Select(s =>
                 {
-                    var tmp = s.Split('x').Select(ushort.Parse).ToArray();
-                    return new ImageSize(tmp[0], tmp[1]);
+                    var widthAndHeight = s.Split('x').Select(ushort.Parse).ToArray();
+                    return new ImageSize(widthAndHeight[0], widthAndHeight[1]);
                 });
 
         public int ReportGeneratorWorkerThreadCount =>
