@@ -36,7 +36,7 @@ public sealed class GetScriptsQueryHandler
         // The role comes from the call context, not the request, so a caller cannot widen the
         // visible set. Limit and offset pass straight through as take and skip, so a limit of 20
         // with offset 40 returns items 41 to 60.
-        var s = new ScriptListDtoSpecification
+        var specification = new ScriptListDtoSpecification
         {
             UserRole = _callContext.GetUserRoleScript(),
             Take = request.Limit,
@@ -45,7 +45,7 @@ public sealed class GetScriptsQueryHandler
             Ordering = request.Order
         };
 
-        return await _repository.GetAsync(s, cancellationToken);
+        return await _repository.GetAsync(specification, cancellationToken);
     }
 
     #endregion
