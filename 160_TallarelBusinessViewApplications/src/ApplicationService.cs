@@ -175,9 +175,7 @@ namespace Tallarel.BusinessView.Applications
 
             // Uses the application's IconHash as is; an application without an icon has a null
             // hash here.
-            var result = _iconRepository.Get(application.IconHash);
-
-            return result;
+            return _iconRepository.Get(application.IconHash);
         }
 
         public ApplicationStatisticsModel GetStats(GetStats model)

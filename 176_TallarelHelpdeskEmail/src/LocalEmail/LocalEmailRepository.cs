@@ -38,9 +38,7 @@ namespace Tallarel.Helpdesk.Email.LocalEmail
                 return null;
             }
 
-            var msg = _emailSerializer.Deserialize(localMessage.OutgoingEmail);
-
-            return msg;
+            return _emailSerializer.Deserialize(localMessage.OutgoingEmail);
         }
 
         private LocalEmailMessage DequeueLocalEmailMessage(Action saveChanges)

@@ -33,11 +33,8 @@ internal sealed class ViewsManager : IViewsManager
 
     public async Task<bool> CurrentMigrationExistsAsync(CancellationToken cancellationToken = default)
     {
-        var result =
-            await _dbContext.ViewsMigrationsHistory.AnyAsync(x => x.Version == _reportingSettings.ViewsCurrentVersion,
-                cancellationToken);
-
-        return result;
+        return await _dbContext.ViewsMigrationsHistory.AnyAsync(x => x.Version == _reportingSettings.ViewsCurrentVersion,
+            cancellationToken);
     }
 
     /// <summary>
