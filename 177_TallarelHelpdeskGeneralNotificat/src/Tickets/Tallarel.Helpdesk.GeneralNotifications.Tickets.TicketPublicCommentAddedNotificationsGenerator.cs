@@ -91,8 +91,8 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			AutomationRun automationRun = null;
 			// These defaults apply to agent comments; the automation branch swaps both for the
 			// automation-activity types.
-			var notificationTypeForAgent = NotificationType.TicketPublicCommentAddedByUser_Requester;
-			var notificationTypeForAdminOrAgent = NotificationType.TicketPublicCommentAddedByUser_Watcher;
+			var notificationTypeForRequester = NotificationType.TicketPublicCommentAddedByUser_Requester;
+			var notificationTypeForWatchers = NotificationType.TicketPublicCommentAddedByUser_Watcher;
 			switch (ticketCommentAdded.Origin.Type)
 			{
 				case OriginType.User:
@@ -106,8 +106,8 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 					// An automation origin without a run id throws here instead of sending
 					// notifications without an automation name.
 					automationRun = _automationRunRepository.Get(ticketCommentAdded.Origin.AutomationRunId ?? throw new nVision.Web.Exceptions.NotSupportedException());
-					notificationTypeForAgent = NotificationType.TicketPublicCommentAddedByAutomation_Requester;
-					notificationTypeForAdminOrAgent = NotificationType.TicketPublicCommentAddedByAutomation_Watcher;
+					notificationTypeForRequester = NotificationType.TicketPublicCommentAddedByAutomation_Requester;
+					notificationTypeForWatchers = NotificationType.TicketPublicCommentAddedByAutomation_Watcher;
 					break;
 			}
 
@@ -133,14 +133,14 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			};
 
 			templateData.Watcher = ticket.Requester;
-			// The requester gets the agent-facing type, while the assignee, replacement and
-			// watchers get the admin-or-agent type.
-			ProcessUser<TicketPublicCommentAddedWatcherTemplate>(ticket.Requester, templateData, notificationTypeForAgent);
+			// The requester gets the requester type, while the assignee, replacement and
+			// watchers get the watcher type.
+			ProcessUser<TicketPublicCommentAddedWatcherTemplate>(ticket.Requester, templateData, notificationTypeForRequester);
 
 			if (ticket.Assignee != null)
 			{
 				templateData.Watcher = ticket.Assignee;
-				ProcessAdminOrAgent<TicketPublicCommentAddedWatcherTemplate>(ticket.Assignee, templateData, notificationTypeForAdminOrAgent);
+				ProcessAdminOrAgent<TicketPublicCommentAddedWatcherTemplate>(ticket.Assignee, templateData, notificationTypeForWatchers);
 
 				// The replacement is notified only when the unit of work reports that they can
 				// access this ticket. The task is waited on synchronously.
@@ -148,7 +148,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 				{
 					User assigneeReplacement = ticket.Assignee.OngoingAbsence.ReplacementUser;
 					templateData.Watcher = assigneeReplacement;
-					ProcessAdminOrAgent<TicketPublicCommentAddedWatcherTemplate>(assigneeReplacement, templateData, notificationTypeForAdminOrAgent);
+					ProcessAdminOrAgent<TicketPublicCommentAddedWatcherTemplate>(assigneeReplacement, templateData, notificationTypeForWatchers);
 				}
 			}
 
@@ -157,7 +157,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			foreach (User watcher in _watcherService.Get(ticket).ToArray())
 			{
 				templateData.Watcher = watcher;
-				ProcessUser<TicketPublicCommentAddedWatcherTemplate>(watcher, templateData, notificationTypeForAdminOrAgent);
+				ProcessUser<TicketPublicCommentAddedWatcherTemplate>(watcher, templateData, notificationTypeForWatchers);
 			}
 		}
 
