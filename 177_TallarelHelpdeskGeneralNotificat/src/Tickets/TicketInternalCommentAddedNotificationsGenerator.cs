@@ -94,8 +94,8 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			AutomationRun automationRun = null;
 			// These defaults apply to user-origin comments. The automation branch replaces both
 			// with the ByAutomation types.
-			var adminOrAgentType = NotificationType.TicketInternalCommentAddedByUser_Requester;
-			var notAdminOrAgentType = NotificationType.TicketInternalCommentAddedByUser_Watcher;
+			var requesterType = NotificationType.TicketInternalCommentAddedByUser_Requester;
+			var watcherType = NotificationType.TicketInternalCommentAddedByUser_Watcher;
 
 			TicketInternalCommentAddedTemplateData templateData;
 			User originUser;
@@ -113,8 +113,8 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 					// notification is produced.
 					automationRun = _automationRunRepository.Get(ticketCommentAdded.Origin.AutomationRunId ??
 						throw new NotSupportedException());
-					adminOrAgentType = NotificationType.TicketInternalCommentAddedByAutomation_Requester;
-					notAdminOrAgentType = NotificationType.TicketInternalCommentAddedByAutomation_Watcher;
+					requesterType = NotificationType.TicketInternalCommentAddedByAutomation_Requester;
+					watcherType = NotificationType.TicketInternalCommentAddedByAutomation_Watcher;
 					break;
 			}
 
@@ -131,14 +131,14 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			};
 
 			templateData.Watcher = ticket.Requester;
-			// The requester gets the admin-or-agent type, while the assignee, the replacement and
-			// the watchers get the watched type.
-			ProcessAdminOrAgent<TicketInternalCommentAddedWatcherTemplate>(ticket.Requester, templateData, adminOrAgentType);
+			// The requester gets the requester type, while the assignee, the replacement and
+			// the watchers get the watcher type.
+			ProcessAdminOrAgent<TicketInternalCommentAddedWatcherTemplate>(ticket.Requester, templateData, requesterType);
 
 			if (ticket.Assignee is not null)
 			{
 				templateData.Watcher = ticket.Assignee;
-				ProcessAdminOrAgent<TicketInternalCommentAddedWatcherTemplate>(ticket.Assignee, templateData, notAdminOrAgentType);
+				ProcessAdminOrAgent<TicketInternalCommentAddedWatcherTemplate>(ticket.Assignee, templateData, watcherType);
 
 				// The replacement is only read when the unit of work reports access.
 				// Assignee.OngoingAbsence is assumed to be non-null on that path. The call blocks
@@ -147,7 +147,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 				{
 					var replacementUser = ticket.Assignee.OngoingAbsence.ReplacementUser;
 					templateData.Watcher = replacementUser;
-					ProcessAdminOrAgent<TicketInternalCommentAddedWatcherTemplate>(replacementUser, templateData, notAdminOrAgentType);
+					ProcessAdminOrAgent<TicketInternalCommentAddedWatcherTemplate>(replacementUser, templateData, watcherType);
 				}
 			}
 
@@ -155,7 +155,7 @@ namespace Tallarel.Helpdesk.GeneralNotifications.Tickets
 			foreach (var watcher in _watcherService.Get(ticket).ToArray())
 			{
 				templateData.Watcher = watcher;
-				ProcessAdminOrAgent<TicketInternalCommentAddedWatcherTemplate>(watcher, templateData, notAdminOrAgentType);
+				ProcessAdminOrAgent<TicketInternalCommentAddedWatcherTemplate>(watcher, templateData, watcherType);
 			}
 		}
 
