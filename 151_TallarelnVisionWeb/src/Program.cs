@@ -265,17 +265,17 @@ namespace Tallarel.nVision.Web
 
             if (!isConnectProMode)
             {
-                Tallarel.BusinessView.DataContext.MigrationService resolvedMigrationService1;
+                Tallarel.BusinessView.DataContext.MigrationService businessViewMigrationService;
                 using (var windsorContainer = ContainerFactory.CreateBusinessViewContainer())
                 {
-                    resolvedMigrationService1 = windsorContainer.Resolve<Tallarel.BusinessView.DataContext.MigrationService>();
+                    businessViewMigrationService = windsorContainer.Resolve<Tallarel.BusinessView.DataContext.MigrationService>();
                     try
                     {
-                        resolvedMigrationService1.ApplyPendingMigrations();
+                        businessViewMigrationService.ApplyPendingMigrations();
                     }
                     finally
                     {
-                        windsorContainer.Release(resolvedMigrationService1);
+                        windsorContainer.Release(businessViewMigrationService);
                     }
                 }
 
@@ -283,14 +283,14 @@ namespace Tallarel.nVision.Web
                 {
                     using (var sdContainer = ContainerFactory.CreateSecurityDashboardContainer(courierContainer))
                     {
-                        var resolvedMigrationService2 = sdContainer.Resolve<Tallarel.SecurityDashboard.DataContext.MigrationService>();
+                        var securityDashboardMigrationService = sdContainer.Resolve<Tallarel.SecurityDashboard.DataContext.MigrationService>();
                         try
                         {
-                            resolvedMigrationService2.ApplyPendingMigrations();
+                            securityDashboardMigrationService.ApplyPendingMigrations();
                         }
                         finally
                         {
-                            sdContainer.Release(resolvedMigrationService2);
+                            sdContainer.Release(securityDashboardMigrationService);
                         }
                     }
                 }
