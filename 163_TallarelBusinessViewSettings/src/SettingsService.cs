@@ -103,20 +103,20 @@ namespace Tallarel.BusinessView.Settings
             switch (key)
             {
                 case SettingsKey.ProductivityAlertThreshold:
-                    var threshold = (int)value;
+                    var productivityThreshold = (int)value;
                     // Accepts 1 to 100, for example 85 passes and 0 fails.
                     Require.IsTrue<ArgumentNullException<object>>(
-                        threshold > 0 && threshold <= 100,
+                        productivityThreshold > 0 && productivityThreshold <= 100,
                         () => new ArgumentNullException<object>(
                             "New value is not in range (1, 100)"));
                     break;
 
                 case SettingsKey.UnProductiveAlertThreshold:
-                    var threshold2 = (int)value;
+                    var unproductiveThreshold = (int)value;
                     // Accepts 0 to 120, so 0 passes although the message says the range starts at
                     // 1.
                     Require.IsTrue<ArgumentNullException<object>>(
-                        threshold2 >= 0 && threshold2 <= 120,
+                        unproductiveThreshold >= 0 && unproductiveThreshold <= 120,
                         () => new ArgumentNullException<object>(
                             "New value is not in range (1, 120)"));
                     break;
