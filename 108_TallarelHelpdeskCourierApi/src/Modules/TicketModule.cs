@@ -79,7 +79,7 @@ namespace Tallarel.Helpdesk.CourierApi.Modules
             {
                 RequesterId = t.Key.RequesterId,
                 TicketDisplayId = t.Key.DisplayId,
-                TicketSubject = PrivateMessageHelper.Truncate(t.Key.Subject, 100),
+                TicketSubject = PrivateMessageHelper.Truncate(t.Key.Subject, PrivateMessageHelper.DefaultTruncateLength),
                 TicketNotificationIds = t.Select(s => s.NotificationId.ToString()).ToList()
             }).ToList();
         }

@@ -27,7 +27,7 @@ namespace Tallarel.Helpdesk.Chat.DomainEvents
             MessageType = message.MessageType;
             // Only the "Message" type carries text, cut to 1500 characters. That type must be a
             // ConversationMessage, or the cast throws. All other types send an empty string.
-            Content = message.MessageType == "Message" ? PrivateMessageHelper.Truncate(((ConversationMessage)message).Content, 1500) : string.Empty;
+            Content = message.MessageType == "Message" ? PrivateMessageHelper.Truncate(((ConversationMessage)message).Content, PrivateMessageHelper.ConversationContentTruncateLength) : string.Empty;
         }
 
         public string Content { get; private set; }
