@@ -60,19 +60,19 @@ namespace Tallarel.Helpdesk.Application.Tickets.Stats.DateRange.SourceOfNewTicke
 
 			// Any source other than Mail is counted as web. For example, 3 mail out of 12 gives
 			// Mail 25, Web 75, MailCount 3, WebCount 9.
-			var tmp = tickets.GroupBy(g => g.Source)
+			var countsBySource = tickets.GroupBy(g => g.Source)
 				.Select(x => new {x.Key, Count = x.Count()}).ToList();
 
-			var total = tmp.Sum(x => x.Count);
+			var total = countsBySource.Sum(x => x.Count);
 
-			var temp = tmp.Any(s => s.Key == TicketSource.Mail) ? tmp.First(s => s.Key == TicketSource.Mail).Count : 0;
+			var mailCount = countsBySource.Any(s => s.Key == TicketSource.Mail) ? countsBySource.First(s => s.Key == TicketSource.Mail).Count : 0;
 
 			return new SourceOfNewTicketsStatServiceModel
 			{
-				Web = 100 - ((((double) temp)/(double) total)*100),
-				Mail = ((((double) temp)/(double) total)*100),
-				MailCount = temp,
-				WebCount = total - temp,
+				Web = 100 - ((((double) mailCount)/(double) total)*100),
+				Mail = ((((double) mailCount)/(double) total)*100),
+				MailCount = mailCount,
+				WebCount = total - mailCount,
 			};
 		}
 	}
