@@ -31,13 +31,13 @@ namespace Tallarel.Helpdesk.Application.Tickets
             var ticket = this._ticketRepository.Get(ticketId);
             // A user who is both requester and assignee gets both read stamps. A user who is
             // neither changes nothing. Ticket is dereferenced without a null check.
-            if ((object)ticket.Requester != null &&
-                this._originContext.CurrentUser().Id == ((CoreUser)ticket.Requester).Id)
+            if (ticket.Requester != null &&
+                this._originContext.CurrentUser().Id == ticket.Requester.Id)
                 ticket.LastReadByRequester = DateTime.UtcNow;
             // Only the in-memory timestamps are set; saving depends on the surrounding unit of
             // work.
-            if ((object)ticket.Assignee != null &&
-                this._originContext.CurrentUser().Id == ((CoreUser)ticket.Assignee).Id)
+            if (ticket.Assignee != null &&
+                this._originContext.CurrentUser().Id == ticket.Assignee.Id)
                 ticket.LastReadByAssignee = DateTime.UtcNow;
         }
     }

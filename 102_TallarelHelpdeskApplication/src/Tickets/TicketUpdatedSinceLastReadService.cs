@@ -27,8 +27,8 @@ namespace Tallarel.Helpdesk.Application.Tickets
             DateTime lastUpdate = this.LastUpdate(ticket);
             // Requester takes precedence: if the current user is the requester, the assignee stamp
             // is never consulted. A user who is neither always gets false.
-            if ((object)ticket.Requester != null &&
-                this._originContext.CurrentUser().Id == ((CoreUser)ticket.Requester).Id)
+            if (ticket.Requester != null &&
+                this._originContext.CurrentUser().Id == ticket.Requester.Id)
             {
                 // A ticket this party has never opened always counts as updated.
                 if (!ticket.LastReadByRequester.HasValue)
@@ -36,7 +36,7 @@ namespace Tallarel.Helpdesk.Application.Tickets
                 return ticket.LastReadByRequester.Value < lastUpdate;
             }
 
-            if ((object)ticket.Assignee != null && this._originContext.CurrentUser().Id == ((CoreUser)ticket.Assignee).Id)
+            if (ticket.Assignee != null && this._originContext.CurrentUser().Id == ticket.Assignee.Id)
             {
                 if (!ticket.LastReadByAssignee.HasValue)
                     return true;

@@ -10,9 +10,6 @@ namespace Tallarel.BusinessView.DomainModel.Filters.UnifiedApplicationUsageDaily
         public TimeOfActivityOrder(bool asc = true) : base(asc) {
         }
 
-        /// <summary>
-        /// The cast gives the key the nullable long type that the base order expects.
-        /// </summary>
-        public override Expression<Func<UnifiedApplicationActivitySummary, long?>> OrderFunc => x => (long?) x.Duration;
+        public override Expression<Func<UnifiedApplicationActivitySummary, long?>> OrderFunc => x => x.Duration;
     }
 }

@@ -69,8 +69,8 @@ namespace Tallarel.Helpdesk.Application.Tickets.Stats.DateRange.SourceOfNewTicke
 
 			return new SourceOfNewTicketsStatServiceModel
 			{
-				Web = 100 - ((((double) mailCount)/(double) total)*100),
-				Mail = ((((double) mailCount)/(double) total)*100),
+				Web = 100 - ((((double) mailCount)/total)*100),
+				Mail = ((((double) mailCount)/total)*100),
 				MailCount = mailCount,
 				WebCount = total - mailCount,
 			};
