@@ -178,8 +178,8 @@ namespace Tallarel.nVision.Web.NSwag
 
             // Grouped by derived type so several keys mapping to one type yield a single oneOf
             // entry.
-            var ihg = propType.GetCustomAttributes(false).OfType<JsonInheritanceAttribute>().GroupBy(x => x.Type);
-            foreach (var jsonInheritanceAttribute in ihg)
+            var inheritanceAttributesByType = propType.GetCustomAttributes(false).OfType<JsonInheritanceAttribute>().GroupBy(x => x.Type);
+            foreach (var jsonInheritanceAttribute in inheritanceAttributesByType)
             {
                 // A type listing itself as its own derived type would make the oneOf refer to
                 // itself.

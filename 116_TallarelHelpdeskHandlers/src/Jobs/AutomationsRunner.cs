@@ -142,10 +142,10 @@ namespace Tallarel.Helpdesk.Handlers.Jobs
             public void ExecuteOnTarget(Guid automationRunId, Guid ticketId)
             {
                 // Single throws if the run is not found, so the run must already be saved.
-                var ar = _automationContext.AutomationRuns.Single(ar1 => ar1.Id == automationRunId);
+                var automationRun = _automationContext.AutomationRuns.Single(run => run.Id == automationRunId);
                 var ticket = _ticketRepository.Get(ticketId);
 
-                ExecuteOnTarget(ar, ticket);
+                ExecuteOnTarget(automationRun, ticket);
             }
 
             private void ExecuteOnTarget(AutomationRun automationRun, Ticket ticket)
@@ -158,9 +158,9 @@ namespace Tallarel.Helpdesk.Handlers.Jobs
                 var actionRunForTicket = _automationExecutor.ApplyForTicket<AutomationActionRun>(ticket, automation, automationRun,
                     TicketActionFailed, TicketAutomationRunAfter);
 
-                foreach (var arft in actionRunForTicket)
+                foreach (var actionRun in actionRunForTicket)
                 {
-                    automationRun.ActionRuns.Add(arft);
+                    automationRun.ActionRuns.Add(actionRun);
                 }
 
                 // One save per ticket commits the action runs and that ticket's history entries

@@ -82,12 +82,12 @@ namespace Tallarel.Helpdesk.Handlers.Rooms
                 _remoteModule.NotifyNewRoomMessage(recievers, newMessageEvent.Sender.Id, room.Title, domainEvent.RoomId, newMessageEvent.Id, content);
 
                 //remove users with no chat permission from the list
-                var youShallNotChat = notReadUsers
+                var usersWithoutChatPermission = notReadUsers
                     .Where(u => !u.Enabled || u.Deleted || u.ChatPermission != ChatPermission.Full).ToArray();
                 // Saves only when someone was actually removed, which avoids an empty save.
-                if (youShallNotChat.Any())
+                if (usersWithoutChatPermission.Any())
                 {
-                    foreach (User user in youShallNotChat)
+                    foreach (User user in usersWithoutChatPermission)
                     {
                         newMessageEvent.NotReadByUser.Remove(user);
                     }
