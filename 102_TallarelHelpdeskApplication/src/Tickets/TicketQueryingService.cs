@@ -118,11 +118,11 @@ namespace Tallarel.Helpdesk.Application.Tickets
 
             // Last-update ordering for end users sorts by the end-user last-update date, matching
             // the unread check in TicketUpdatedSinceLastReadService.
-            var order2 = order.AsOrder();
-            if (order2 is LastUpdateDateOrder lastUpdateDateOrder)
+            var ticketOrder = order.AsOrder();
+            if (ticketOrder is LastUpdateDateOrder lastUpdateDateOrder)
                 lastUpdateDateOrder.IsEndUser = currentUser.UserRoleHd == UserRoleHd.EndUser;
 
-            return this._ticketRepository.Get(filters, order2);
+            return this._ticketRepository.Get(filters, ticketOrder);
         }
     }
 }

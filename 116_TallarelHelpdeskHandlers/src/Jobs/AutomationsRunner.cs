@@ -184,21 +184,21 @@ namespace Tallarel.Helpdesk.Handlers.Jobs
 
                 // The ticket is reloaded through this scope's repository, so the event is added to
                 // an entity this unit of work tracks.
-                var ticket1 = _ticketRepository.Get(target.Id);
+                var trackedTicket = _ticketRepository.Get(target.Id);
 
                 // Error details are attached only for AutomationRunException; for any other
                 // exception the list is null.
                 var automationActionFailed = new TicketAutomationActionFailed(
                     _originContext.Origin,
-                    ticket1,
+                    trackedTicket,
                     action,
                     exception is AutomationRunException executeException
                         ? new AutomationActionExecuteExceptionConverter().Convert(executeException).ToList()
                         : null);
 
-                ticket1.Events.Add(automationActionFailed);
+                trackedTicket.Events.Add(automationActionFailed);
 
-                _eventBus.Trigger(new TicketUpdated(ticket1, automationActionFailed));
+                _eventBus.Trigger(new TicketUpdated(trackedTicket, automationActionFailed));
 
                 var automationActionRun = new AutomationActionRun(
                     false,
@@ -217,13 +217,13 @@ namespace Tallarel.Helpdesk.Handlers.Jobs
                 AutomationRun automationRun,
                 IEnumerable<AutomationActionRun> actionRuns)
             {
-                var ticket1 = _ticketRepository.Get(target.Id);
+                var trackedTicket = _ticketRepository.Get(target.Id);
 
-                var ticketEvent = new TicketAutomationRunEvent(_originContext.Origin, ticket1, automationRun, actionRuns);
+                var ticketEvent = new TicketAutomationRunEvent(_originContext.Origin, trackedTicket, automationRun, actionRuns);
 
-                ticket1.Events.Add(ticketEvent);
+                trackedTicket.Events.Add(ticketEvent);
 
-                _eventBus.Trigger(new TicketUpdated(ticket1, ticketEvent));
+                _eventBus.Trigger(new TicketUpdated(trackedTicket, ticketEvent));
             }
         }
 
