@@ -67,8 +67,7 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions {
 					usersToProceed.Enqueue(newReplacedUser);
 				}
 			}
-			var aggregatedFilter = new AggregatedUserTicketsFilter(allFilters);
-			return aggregatedFilter;
+			return new AggregatedUserTicketsFilter(allFilters);
 		}
 	}
 }

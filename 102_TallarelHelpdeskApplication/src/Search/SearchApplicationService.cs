@@ -171,8 +171,7 @@ namespace Tallarel.Helpdesk.Application.Search
             var ticketsCommentsSearch = _searchContext.Search(ticketsCommentsQuery, offset, limit);
             // The offset and limit page the comment search; the ticket lookup reads the matched ids
             // from the start, so paging steps through comments rather than through distinct tickets.
-            var tickets = _searchContext.Search(GetQueryTicketsFor(ticketsCommentsSearch.Select(tc => tc.TicketId).Distinct()), 0, limit);
-            return tickets;
+            return _searchContext.Search(GetQueryTicketsFor(ticketsCommentsSearch.Select(tc => tc.TicketId).Distinct()), 0, limit);
         }
 
         private static SearchQuery<Ticket> TicketQuery(string query, IDictionary<string, string> filters = null,
