@@ -187,8 +187,8 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                         // test instead of an IN list over one value.
                         if (prioritiesIds.Length == 1) //optimization for Linq2Entity
                         {
-                            var prioritiesId = prioritiesIds[0];
-                            return t => t.Priority.Id == prioritiesId;
+                            var priorityId = prioritiesIds[0];
+                            return t => t.Priority.Id == priorityId;
                         }
 
                         // An empty id array matches no ticket.
@@ -201,8 +201,8 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
 
                         if (prioritiesIds.Length == 1) //optimization for Linq2Entity
                         {
-                            var prioritiesId = prioritiesIds[0];
-                            return t => t.Priority.Id != prioritiesId;
+                            var priorityId = prioritiesIds[0];
+                            return t => t.Priority.Id != priorityId;
                         }
 
                         // An empty id array matches every ticket.
@@ -282,15 +282,15 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
 
                     return t => categoryIds.Contains(t.Category.Id);
                 case Operators.CategoryOperator.IsNot:
-                    var categoryIds2 = condition.Argument?.Select(category => category.Id).ToArray();
-                    if (categoryIds2 == null) return t => true;
+                    var excludedCategoryIds = condition.Argument?.Select(category => category.Id).ToArray();
+                    if (excludedCategoryIds == null) return t => true;
 
-                    if (categoryIds2.Length == 1)//optimization for Linq2Entity
+                    if (excludedCategoryIds.Length == 1)//optimization for Linq2Entity
                     {
-                        var categoryId = categoryIds2[0];
+                        var categoryId = excludedCategoryIds[0];
                         return t => t.Category.Id != categoryId;
                     }
-                    return t => !categoryIds2.Contains(t.Category.Id);
+                    return t => !excludedCategoryIds.Contains(t.Category.Id);
                 case Operators.CategoryOperator.IsDefault:
                     return t => t.Category.Default;
                 case Operators.CategoryOperator.IsNotDefault:

@@ -27,8 +27,8 @@ namespace Tallarel.Helpdesk.Chat.Filters.PrivateMessageFilters
                 // the array. An empty list falls through and matches nothing.
                 if (_senderIds.Length == 1)
                 {
-                    var senderIds = _senderIds[0];
-                    return m => m.Sender.Id == senderIds;
+                    var senderId = _senderIds[0];
+                    return m => m.Sender.Id == senderId;
                 }
                 return m => _senderIds.Contains(m.Sender.Id);
             }
