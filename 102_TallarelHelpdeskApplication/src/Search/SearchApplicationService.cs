@@ -10,7 +10,7 @@ using ArticleStatus = Tallarel.Helpdesk.DomainModel.Articles.ArticleStatus;
 namespace Tallarel.Helpdesk.Application.Search
 {
     /// <summary>
-    /// Searches articles and tickets, narrowing results for the User role to public articles, their
+    /// Searches articles and tickets, narrowing results for the EndUser role to public articles, their
     /// own tickets and non-internal comments.
     /// </summary>
     public class SearchApplicationService : ISearchApplicationService
@@ -40,7 +40,7 @@ namespace Tallarel.Helpdesk.Application.Search
                 article => article.Title, article => article.Content, article => article.CategoryId
             };
 
-            // Only roles other than User may search by article status; users are pinned to public
+            // Only roles other than EndUser may search by article status; users are pinned to public
             // articles by the filters anyway.
             if (_currentUserContext.CurrentUser.UserRoleHd != UserRoleHd.EndUser)
                 fields.Add(article => article.Status);
@@ -97,7 +97,7 @@ namespace Tallarel.Helpdesk.Application.Search
             // One OR clause per ticket id. An empty id list produces an empty query string.
             var queryString = string.Join(" OR ", tickets.Select(t => $"_id:\"{t}\""));
             // The Filters reapply the requester restriction, so comment matches on other users'
-            // tickets are dropped for the User role.
+            // tickets are dropped for the EndUser role.
             return new SearchQuery<Ticket>(queryString, true)
             {
                 Filters = CreateSimpleTicketFilters(),
@@ -125,7 +125,7 @@ namespace Tallarel.Helpdesk.Application.Search
         }
 
         /// <summary>
-        /// Writes into the caller's dictionary when one is given; for the User role any requesterId
+        /// Writes into the caller's dictionary when one is given; for the EndUser role any requesterId
         /// the caller supplied is overwritten with the current user's id.
         /// </summary>
         private IDictionary<string, string> CreateSimpleTicketFilters(IDictionary<string, string> filters = null)
@@ -137,7 +137,7 @@ namespace Tallarel.Helpdesk.Application.Search
         }
 
         /// <summary>
-        /// For the User role any status the caller supplied is overwritten with Published.
+        /// For the EndUser role any status the caller supplied is overwritten with Published.
         /// </summary>
         private IDictionary<string, string> CreateSimpleArticleFilters(IDictionary<string, string> filters = null)
         {

@@ -8,7 +8,7 @@ using Tallarel.Helpdesk.Users.DomainEvents;
 namespace Tallarel.Helpdesk.Handlers.CustomFiltering.GlobalViews;
 
 /// <summary>
-/// Gives all global views to a user promoted from the plain User role to staff.
+/// Gives all global views to a user promoted from the EndUser role to staff.
 /// </summary>
 public class AddGlobalViewsOnUserPromoted : GlobalViewsHandler, IHandle<UserRoleChanged>
 {
