@@ -307,7 +307,7 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions
                                    destination.Conditions.Count() != source.Conditions.Count();
 
             // With no conditions on either side, mode and quantifier decide alone. Example:
-            // AllTickets/AND against AllTickets/AND with zero conditions publishes no event.
+            // All/And against All/And with zero conditions publishes no event.
             if (!needsToBeUpdated && destination.Conditions.Any())
             {                
                 // Sorting by concrete type name puts the category and requester-group conditions

@@ -327,7 +327,7 @@ namespace Tallarel.BusinessView.Application.ProductivitySuggestions
         /// </summary>
         public void SetStatus(Guid[] ids, ProductivitySuggestionStatus status, string comment, bool rejectConflicted)
         {
-            // Pending is the start state only, so nothing can be moved back to it.
+            // Waiting is the start state only, so nothing can be moved back to it.
             Require.IsTrue<ArgumentException<ProductivitySuggestion>>(
                 status != ProductivitySuggestionStatus.Waiting,
                 () => new ArgumentException<ProductivitySuggestion>(

@@ -8,11 +8,11 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions.Ordering
         public OrderDirection FullName { get; set; }
 
         /// <summary>
-        /// Only one sort key exists; any direction other than Ascending gives descending order.
+        /// Only one sort key exists; any direction other than Asc gives descending order.
         /// </summary>
         public IOrder<UserTicketVisibilitySettings> AsOrder()
         {
-            // NotSet falls through to the default, so the list is always ordered by full name
+            // None falls through to the default, so the list is always ordered by full name
             // ascending.
             if (FullName != OrderDirection.None)
                 return new UserTicketVisibilitySettingsUserNameOrder(FullName == OrderDirection.Asc);

@@ -15,7 +15,7 @@ namespace Tallarel.BusinessView.DomainModel.Filters
 
         /// <summary>
         /// Priority is Name, then TimeOfActivity, then CategoryName; ActivityException is ignored
-        /// here, and with all NONE the result sorts by time of activity ascending.
+        /// here, and with all None the result sorts by time of activity ascending.
         /// </summary>
         public IOrder<UnifiedApplicationActivitySummary> AsOrder()
         {
@@ -58,7 +58,7 @@ namespace Tallarel.BusinessView.DomainModel.Filters
         }
         /// <summary>
         /// The only method that honours ActivityException, and only when Name, TimeOfActivity and
-        /// CategoryName are all NONE.
+        /// CategoryName are all None.
         /// </summary>
         public IOrder<UnifiedApplicationUsageWithExceptionsDetails> GetUnifiedApplicationUsageOrder()
         {

@@ -23,9 +23,9 @@ namespace Tallarel.Helpdesk.Chat.Filters.FavoriteFilters
         {
             get
             {
-                // Three cases are allowed. Both sides ChatToAll. The owner ChatToAll with a
-                // non-zero helpdesk role, and the contact ChatToHelpdeskOnly. The owner
-                // ChatToHelpdeskOnly, and the contact with a non-zero helpdesk role.
+                // Three cases are allowed. Both sides Full. The owner Full with a
+                // non-zero helpdesk role, and the contact OnlySupport. The owner
+                // OnlySupport, and the contact with a non-zero helpdesk role.
                 return f => f.User.Id == _userId
                             && !f.FavoriteUser.Deleted && !f.FavoriteUser.Merged
                             && (
