@@ -4,6 +4,7 @@ using Tallarel.Helpdesk.DomainModel.Chat;
 using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.nVision.Web.DomainCore;
 using Tallarel.Core.Domain.Model.Users;
+using Tallarel.Core.Domain.Model.Users.Helpdesk;
 
 namespace Tallarel.Helpdesk.Chat.Filters.FavoriteFilters
 {
@@ -24,8 +25,8 @@ namespace Tallarel.Helpdesk.Chat.Filters.FavoriteFilters
             get
             {
                 // Three cases are allowed. Both sides Full. The owner Full with a
-                // non-zero helpdesk role, and the contact OnlySupport. The owner
-                // OnlySupport, and the contact with a non-zero helpdesk role.
+                // helpdesk role above EndUser, and the contact OnlySupport. The owner
+                // OnlySupport, and the contact with a helpdesk role above EndUser.
                 return f => f.User.Id == _userId
                             && !f.FavoriteUser.Deleted && !f.FavoriteUser.Merged
                             && (
@@ -34,10 +35,10 @@ namespace Tallarel.Helpdesk.Chat.Filters.FavoriteFilters
 
                                 || (f.User.ChatPermission == ChatPermission.Full
                                     && f.FavoriteUser.ChatPermission == ChatPermission.OnlySupport
-                                    && f.User.UserRoleHd != 0)
+                                    && f.User.UserRoleHd != UserRoleHd.EndUser)
 
                                 || (f.User.ChatPermission == ChatPermission.OnlySupport
-                                    && f.FavoriteUser.UserRoleHd != 0));
+                                    && f.FavoriteUser.UserRoleHd != UserRoleHd.EndUser));
             }
         }
     }
