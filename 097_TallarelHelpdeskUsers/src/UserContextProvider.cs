@@ -15,7 +15,7 @@ namespace Tallarel.Helpdesk.Users
         }
 
         /// <summary>
-        /// Replaces any earlier origin with a Web origin for this user.
+        /// Replaces any earlier origin with a User origin for this user.
         /// </summary>
         public void SetOriginContext(int userId)
         {

@@ -16,7 +16,7 @@ using System.Linq;
 namespace Tallarel.Helpdesk.Handlers.Tickets
 {
     /// <summary>
-    /// On a ticket update, links the ticket to the one it was merged into, as a Parent link with
+    /// On a ticket update, links the ticket to the one it was merged into, as a Duplication link with
     /// the other ticket as source and this ticket as target.
     /// </summary>
     public class AddLinkOnTicketMerged : IHandle<TicketUpdated>

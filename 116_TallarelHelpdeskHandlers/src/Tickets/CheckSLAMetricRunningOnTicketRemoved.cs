@@ -11,7 +11,7 @@ using Tallarel.Helpdesk.Tickets.DomainEvents;
 namespace Tallarel.Helpdesk.Handlers.Tickets
 {
     /// <summary>
-    /// Recomputes metrics for a removed ticket, with its Removed event as origin.
+    /// Recomputes metrics for a removed ticket, with its TicketDeleted event as origin.
     /// </summary>
     public class CheckSLAMetricRunningOnTicketRemoved : IHandle<TicketRemoved>
     {

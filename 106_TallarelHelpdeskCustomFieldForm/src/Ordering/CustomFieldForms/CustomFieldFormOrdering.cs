@@ -23,7 +23,7 @@ namespace Tallarel.Helpdesk.CustomFieldForm.Ordering.CustomFieldForms
             if (LastUpdate != OrderDirection.None)
                 return new LastUpdateOrder(LastUpdate == OrderDirection.Asc);
 
-            // With all flags Unknown, Name is Unknown here, so this sorts by name descending.
+            // With all flags None, Name is None here, so this sorts by name descending.
             return new NameOrder(Name == OrderDirection.Asc);
         }
     }

@@ -22,7 +22,7 @@ namespace Tallarel.Helpdesk.CustomFieldForm.Ordering.CustomFields
             if (LastUpdate != OrderDirection.None)
                 return new LastUpdateOrder(LastUpdate == OrderDirection.Asc);
 
-            // Reached only when every flag is Unknown, so the result is a name sort, descending.
+            // Reached only when every flag is None, so the result is a name sort, descending.
             return new NameOrder(Name == OrderDirection.Asc);
         }
     }
