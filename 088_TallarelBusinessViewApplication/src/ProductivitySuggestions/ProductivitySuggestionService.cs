@@ -57,7 +57,7 @@ namespace Tallarel.BusinessView.Application.ProductivitySuggestions
         /// </summary>
         public void Add(DomainModel.ProductivitySuggestions.ProductivitySuggestion productivitySuggestion)
         {
-            // Adding is only allowed while the PlaygroundModeEnabled setting is on. The setting
+            // Adding is only allowed while the ProductivitySuggestingEnabled setting is on. The setting
             // value is unboxed directly, so it must hold a bool.
             Require.IsTrue<ForbiddenException>((bool) _settingsService.Get(SettingsKey.ProductivitySuggestingEnabled).Value,
                 () => new ForbiddenException("Functionality is disabled!", ExceptionType.Undefined));

@@ -43,7 +43,7 @@ namespace Tallarel.BusinessView.RestModelConverters.ProductivitySuggestions
         }
 
         /// <summary>
-        /// Each call produces a fresh record: a new id, the current UTC time, the "Suggested"
+        /// Each call produces a fresh record: a new id, the current UTC time, the "Waiting"
         /// status and the calling user as requester.
         /// </summary>
         public ProductivitySuggestion Convert(NewProductivitySuggestion restModel)

@@ -20,7 +20,7 @@ namespace Tallarel.Helpdesk.Chat.Filters
             if (Complainant.HasValue)
                 yield return new MyComplaintRoomFilter(Complainant.Value);
 
-            // False selects every room not in the Opened status, not only closed ones.
+            // False selects every room not in the IssueOpen status, not only closed ones.
             if (IssueOpen.HasValue)
                 yield return new ComplaintRoomStatusFilter(IssueOpen.Value);
         }

@@ -30,7 +30,7 @@ namespace Tallarel.Helpdesk.Chat.Services
             var user = originContext?.Origin?.User;
             if (user != null)
             {
-                // Every role other than CustomUser is treated as admin and must have a
+                // Every role other than EndUser is treated as admin and must have a
                 // conversation record before a message counts as read.
                 _adminOrigin = user.UserRoleHd != UserRoleHd.EndUser;
                 _currentUserId = user.Id;

@@ -26,7 +26,7 @@ using Tallarel.nVision.Web.DomainCore.Logging;
 namespace Tallarel.Helpdesk.Handlers.Tickets
 {
     /// <summary>
-    /// Runs every active automation with the Added trigger against a newly created ticket, oldest
+    /// Runs every active automation with the AfterCreation trigger against a newly created ticket, oldest
     /// automation first, and saves one run per automation in a single unit of work.
     /// </summary>
     public class RunAutomationOnTicketAdded : IHandle<TicketAdded>

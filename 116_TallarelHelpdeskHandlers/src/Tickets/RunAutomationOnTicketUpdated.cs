@@ -25,7 +25,7 @@ using Tallarel.nVision.Web.DomainCore.Logging;
 namespace Tallarel.Helpdesk.Handlers.Tickets
 {
     /// <summary>
-    /// Runs every active automation with the Updated trigger against the ticket events named in a
+    /// Runs every active automation with the AfterUpdate trigger against the ticket events named in a
     /// TicketUpdated event, oldest automation first.
     /// </summary>
     public class RunAutomationOnTicketUpdated : IHandle<TicketUpdated>
