@@ -94,13 +94,13 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions
         {
             // Hides settings of deleted users and of users who are not agents, whatever filters
             // the caller passes.
-            var userTicketVisibilitySettingses =
+            var agentVisibilitySettings =
                 _ticketVisibilitySettingsRepository.Get(filters, order)
                                                    .Where(u => !u.User.Deleted && u.User.UserRoleHd == UserRoleHd.Agent);
 
             // Order is applied again after the extra Where so the result keeps the requested
             // ordering.
-            return order.Order(userTicketVisibilitySettingses);
+            return order.Order(agentVisibilitySettings);
         }
 
         public DefaultTicketVisibilitySettings GetDefaultTicketVisibilitySettings()
