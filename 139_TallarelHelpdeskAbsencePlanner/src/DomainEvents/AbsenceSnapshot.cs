@@ -1,6 +1,5 @@
 using System;
 using Tallarel.Helpdesk.DomainModel.Absences;
-using Tallarel.nVision.Web.DomainCore.CoreModels;
 
 namespace Tallarel.Helpdesk.AbsencePlanner.DomainEvents
 {
@@ -19,9 +18,8 @@ namespace Tallarel.Helpdesk.AbsencePlanner.DomainEvents
         private AbsenceSnapshot(Absence absence)
         {
             AbsenceId = absence.Id;
-            // The casts to CoreUser read Id through that type.
-            AbsentUserId = ((CoreUser)absence.AbsentUser).Id;
-            ReplacementUserId = ((CoreUser)absence.ReplacementUser).Id;
+            AbsentUserId = absence.AbsentUser.Id;
+            ReplacementUserId = absence.ReplacementUser.Id;
             StartDate = absence.StartDate;
             EndDate = absence.EndDate;
         }

@@ -15,7 +15,6 @@ using Tallarel.Helpdesk.DomainModel.CustomFiltering.Filters.Tickets;
 using Tallarel.Helpdesk.DomainModel.CustomFiltering.FilterTypes;
 using Tallarel.Helpdesk.DomainModel.DevicesAndDepartments;
 using Tallarel.Helpdesk.DomainModel.Users;
-using Tallarel.nVision.Web.DomainCore.CoreModels;
 using Tallarel.nVision.Web.Exceptions;
 
 namespace Tallarel.Helpdesk.CustomFiltering.Filters
@@ -35,7 +34,7 @@ namespace Tallarel.Helpdesk.CustomFiltering.Filters
 				Require.IsFalse(((TicketCategoryFilter) filter).Category.Deleted, () => new ArgumentException<Category>("Category deleted", default(ExceptionType)));
 
 			if (filter is TicketAssigneeFilter)
-				Require.IsFalse(((CoreUser) ((TicketAssigneeFilter) filter).Assignee).Deleted, () => new ArgumentException<User>("Assignee deleted", default(ExceptionType)));
+				Require.IsFalse(((TicketAssigneeFilter) filter).Assignee.Deleted, () => new ArgumentException<User>("Assignee deleted", default(ExceptionType)));
 
 			if (filter is ArticleCategoryFilter)
 				Require.IsFalse(((ArticleCategoryFilter)filter).Category.Deleted, () => new ArgumentException<Category>("Category deleted", default(ExceptionType)));

@@ -5,7 +5,6 @@ using Tallarel.Core.App.Helper.Email;
 using Tallarel.HelpDesk.Domain.Interface.Utils.Emails;
 using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.Users;
-using Tallarel.nVision.Web.DomainCore.CoreModels;
 using Tallarel.nVision.Web.DomainCore.Filtering;
 
 namespace Tallarel.HelpDesk.App.Service.Utils.Email {
@@ -63,7 +62,7 @@ namespace Tallarel.HelpDesk.App.Service.Utils.Email {
                     MailAddressHelper.RemoveDotsFromEmail(user.Email.ToLower()) == emailAddress
                 ).ToList().AsReadOnly();
                 return exactUser.Any() ? exactUser : userList.Where(user =>
-                    ((CoreUser)user).ListToLowerAllEmails().Any(x => MailAddressHelper.RemoveDotsFromEmail(x) == emailAddress)
+                    user.ListToLowerAllEmails().Any(x => MailAddressHelper.RemoveDotsFromEmail(x) == emailAddress)
                 ).ToList().AsReadOnly();
             }
 
@@ -72,7 +71,7 @@ namespace Tallarel.HelpDesk.App.Service.Utils.Email {
                 .ToList().AsReadOnly();
             return exactMatchUser.Any() ? exactMatchUser : _userService.GetUsers()
                 .Where(user => !string.IsNullOrEmpty(user.Emails) && user.Emails.ToLower().Contains(emailAddress))
-                .ToList().AsReadOnly().Where(user => ((CoreUser)user).ListToLowerAllEmails().Contains(emailAddress)).ToList().AsReadOnly();
+                .ToList().AsReadOnly().Where(user => user.ListToLowerAllEmails().Contains(emailAddress)).ToList().AsReadOnly();
         }
 
         /// <summary>
