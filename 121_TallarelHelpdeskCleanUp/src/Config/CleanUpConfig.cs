@@ -15,7 +15,7 @@ namespace Tallarel.Helpdesk.CleanUp.Config
             {
                 // Parsed from the string form, so a non-numeric value throws when read, not on
                 // load.
-                return int.Parse((string)(this["NumberOfDays"].ToString()));
+                return int.Parse(this["NumberOfDays"].ToString());
             }
         }
 
@@ -25,7 +25,7 @@ namespace Tallarel.Helpdesk.CleanUp.Config
             get
             {
                 // Accepts only values bool.Parse understands, such as true or false in any case.
-                return bool.Parse((string)(this["ToRun"].ToString()));
+                return bool.Parse(this["ToRun"].ToString());
             }
         }
 

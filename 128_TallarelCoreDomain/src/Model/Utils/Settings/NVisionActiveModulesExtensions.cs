@@ -40,7 +40,7 @@ namespace Tallarel.Core.Domain.Model.Utils.Settings
       try
       {
         NVisionActiveModules? modules = (NVisionActiveModules)int.Parse(activeModulesParam);
-        return modules.IsExistEnumValue() ? modules : (NVisionActiveModules?)null;
+        return modules.IsExistEnumValue() ? modules : null;
       }
       catch (Exception)
       {

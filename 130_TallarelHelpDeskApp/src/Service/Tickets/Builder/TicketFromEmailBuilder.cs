@@ -220,9 +220,7 @@ namespace Tallarel.HelpDesk.App.Service.Tickets.Builder
         {
             return TryAddFile(fileName, idx, () =>
             {
-                // The cast throws InvalidCastException if the file repository does not also
-                // implement ILimitlessFileRepository.
-                return ((ILimitlessFileRepository)_fileRepository).Add(fileName, content, bypassSizeLimit);
+                return _fileRepository.Add(fileName, content, bypassSizeLimit);
             });
         }
 
