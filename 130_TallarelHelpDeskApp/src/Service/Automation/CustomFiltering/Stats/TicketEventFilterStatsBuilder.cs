@@ -64,7 +64,7 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
                                                                     typeof(Tallarel.Helpdesk.Tickets.Filters.TicketEventFilters.TicketEventInitiatorFilter),
                                                                     typeof(OriginUserFilter),
                                                                     typeof(OriginTypeFilter))
-                                         .Where(x => (int)x._originType == 0)
+                                         .Where(x => x._originType == Helpdesk.DomainModel.OriginType.User)
                                          .Select(x => x.User.Id)
                                          .GroupBy(u => u)
                                          .Select(grouping => new {grouping.Key, Count = grouping.Count()})
@@ -98,7 +98,7 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
                                                                                                        Tallarel.Helpdesk.Tickets.Filters.TicketEventFilters.TicketEventInitiatorFilter),
                                                                                                    typeof(
                                                                                                        OriginUserFilter))
-                                                                       .Where(x => (int)x._originType != 0)
+                                                                       .Where(x => x._originType != Helpdesk.DomainModel.OriginType.User)
                                                                        .Select(x => x.Id)
                                                                        .Count();
                     return initiatorFiltersStats;
