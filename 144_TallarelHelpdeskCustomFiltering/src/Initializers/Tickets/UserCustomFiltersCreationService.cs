@@ -31,10 +31,9 @@ namespace Tallarel.Helpdesk.CustomFiltering.Initializers.Tickets
 
     public void Initialize()
     {
-      // Only users whose UserRoleHd casts to 1 or 2 get personal filter settings; other roles are
-      // left out.
+      // Only admins and agents get personal filter settings; other roles are left out.
       var allUserIds = _userService.GetUsers()
-        .Where(user => (int) user.UserRoleHd == 2 || (int) user.UserRoleHd == 1)
+        .Where(user => user.UserRoleHd == Core.Domain.Model.Users.Helpdesk.UserRoleHd.Admin || user.UserRoleHd == Core.Domain.Model.Users.Helpdesk.UserRoleHd.Agent)
         .Select(u => u.Id)
         .ToList();
 
