@@ -26,8 +26,7 @@ namespace Tallarel.Core.App.Helper.Utils
             DateTime dtTz)
         {
             var todayTz = dtTz.Date;
-            var todayUtc = TzToUtc(tz, todayTz);
-            return todayUtc;
+            return TzToUtc(tz, todayTz);
         }
 
         public static DateTime FindNextDayMatchingCronData(CronData data)
@@ -69,8 +68,7 @@ namespace Tallarel.Core.App.Helper.Utils
         {
             // The day-1 value has Kind Unspecified, which ConvertTimeToUtc reads as a time in tz.
             var monthStartTz = new DateTime(timeInTz.Year, timeInTz.Month, 1);
-            var todayUtc = TzToUtc(tz, monthStartTz);
-            return todayUtc;
+            return TzToUtc(tz, monthStartTz);
         }
 
         public static DateTime WeekStartUtc(
@@ -97,8 +95,7 @@ namespace Tallarel.Core.App.Helper.Utils
             }
             var todayTz = timeInTz.Date;
             var weekStarTz = todayTz.AddDays(-1 * daysOffset);
-            var weekStartUtc = TzToUtc(tz, weekStarTz);
-            return weekStartUtc;
+            return TzToUtc(tz, weekStarTz);
         }
 
         public static DateTime YearStartUtc(
@@ -113,8 +110,7 @@ namespace Tallarel.Core.App.Helper.Utils
             DateTime timeInTz)
         {
             var yearStart = new DateTime(timeInTz.Year, 1, 1);
-            var yearStarUtc = TzToUtc(tz, yearStart);
-            return yearStarUtc;
+            return TzToUtc(tz, yearStart);
         }
 
         /// <summary>
