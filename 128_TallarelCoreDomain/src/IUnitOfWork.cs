@@ -11,7 +11,7 @@ public interface IUnitOfWork
     Task<bool> ExecuteCommand<TCommand>(TCommand cmd)
         where TCommand : ICommand;
 
-    Task<TResult> GetQueryResult<TQuery, TResult>(TQuery cmd)
+    Task<TResult> GetQueryResult<TQuery, TResult>(TQuery query)
         where TQuery : IQuery<TResult>;
 
     ICoreEventBus EventBus { get; }

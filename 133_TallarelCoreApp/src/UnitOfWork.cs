@@ -36,7 +36,7 @@ namespace Tallarel.Core.App
             }
         }
 
-        public async Task<TResult> GetQueryResult<TQuery, TResult>(TQuery cmd)
+        public async Task<TResult> GetQueryResult<TQuery, TResult>(TQuery query)
             where TQuery : IQuery<TResult>
         {
             await _container.Resolve<HandlerContainer>().Register<TQuery, TResult>(_container);
@@ -44,7 +44,7 @@ namespace Tallarel.Core.App
             var handler = _container.Resolve<IQueryHandler<TQuery, TResult>>();
             try
             {
-                return await handler.HandleQuery(cmd);
+                return await handler.HandleQuery(query);
             }
             finally
             {

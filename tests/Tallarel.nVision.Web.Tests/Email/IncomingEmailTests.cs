@@ -251,7 +251,7 @@ namespace Tallarel.nVision.Web.Tests.Email
         {
             public ICoreEventBus EventBus => null;
             public Task<bool> ExecuteCommand<TCommand>(TCommand cmd) where TCommand : ICommand => throw new NotSupportedException();
-            public Task<TResult> GetQueryResult<TQuery, TResult>(TQuery cmd) where TQuery : IQuery<TResult> => throw new NotSupportedException();
+            public Task<TResult> GetQueryResult<TQuery, TResult>(TQuery query) where TQuery : IQuery<TResult> => throw new NotSupportedException();
             public void SaveChanges() { }
             public Task SaveChangesAsync() => Task.CompletedTask;
         }
