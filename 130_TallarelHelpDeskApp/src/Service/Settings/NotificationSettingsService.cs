@@ -57,17 +57,17 @@ namespace Tallarel.HelpDesk.App.Service.Settings
         /// </summary>
         public bool CanSendThisNotification(NotificationType nType)
         {
-            var g = GetGroup(nType);
+            var typeGroup = GetGroup(nType);
 
-            if (g == null)
+            if (typeGroup == null)
             {
                 return true;
             }
 
-            var g2 = g.Value;
+            var typeGroupValue = typeGroup.Value;
 
             // This queries the store on every call. Nothing is cached.
-            return !_ignoreNotificationSettingsContext.IgnoreNotificationSettings.Any(x => x.TypeGroup == g2);
+            return !_ignoreNotificationSettingsContext.IgnoreNotificationSettings.Any(x => x.TypeGroup == typeGroupValue);
         }
 
         /// <summary>
