@@ -228,9 +228,9 @@ namespace Tallarel.HelpDesk.App.Extensions.Tickets.Approval
                 }
 
                 // At most 20 positions; 21 fails even if all other rules pass.
-                if (positions.Length > 20)
+                if (positions.Length > TicketApprovalPathPosition.MAX_PATH_POSITION_COUNT)
                 {
-                    throw new ArgumentException<ApprovalTemplate>($"Max position count is {20}");
+                    throw new ArgumentException<ApprovalTemplate>($"Max position count is {TicketApprovalPathPosition.MAX_PATH_POSITION_COUNT}");
                 }
             }
         }
