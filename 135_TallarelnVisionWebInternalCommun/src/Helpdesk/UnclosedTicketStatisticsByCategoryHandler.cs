@@ -53,7 +53,7 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk
                 })
                 .OrderByDescending(x => x.count)
                 .Take(10);
-            var query2 = from left in grouping
+            var countsWithCategories = from left in grouping
                          join right in categories on left.categoryId equals right.Id into temp
                          select new
                          {
@@ -63,11 +63,11 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk
                          };
             // DefaultIfEmpty keeps a group whose category id has no row in categories, with a null
             // Category.
-            var sc = query2.SelectMany(temp => temp.categories.DefaultIfEmpty(), (temp, category) => new { Category = category, Count = temp.count })
+            var categoryCounts = countsWithCategories.SelectMany(temp => temp.categories.DefaultIfEmpty(), (temp, category) => new { Category = category, Count = temp.count })
                 .OrderByDescending(c => c.Count).ToList();
             return new ResponseModels.UnclosedTicketStatisticsByCategory
             {
-                Data = sc.Select(x => new ResponseModels.UnclosedTicketStatisticsByCategoryModel
+                Data = categoryCounts.Select(x => new ResponseModels.UnclosedTicketStatisticsByCategoryModel
                 {
                     Count = x.Count,
                     CategoryName = x.Category.Name ?? string.Empty

@@ -32,7 +32,7 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk
             DateTime toDateTime = DateTime.UtcNow.AddDays(-1);
             // Take(10) has no sort, so with more than ten priorities holding tickets, which ten
             // are kept is not set; the rest show 0.
-            var query = _ticketRepository.GetAll().Where(x => x.CreationDate > toDateTime && x.Status != TicketStatus.Closed && x.Deleted != true)
+            var ticketCountsByPriorityId = _ticketRepository.GetAll().Where(x => x.CreationDate > toDateTime && x.Status != TicketStatus.Closed && x.Deleted != true)
                         .GroupBy(x => new
                         {
                             priorityId = x.Priority.Id
@@ -44,12 +44,12 @@ namespace Tallarel.nVision.Web.InternalCommunication.Handlers.Helpdesk
                         })
                         .Take(10).ToDictionary(x => x.priorityId);
             // Priorities with no matching tickets are still listed, with a count of 0.
-            var sc = _priorityRepository.GetAll().Where(x => x.Deleted != true).OrderBy(x => x.Order).ToList();
+            var priorities = _priorityRepository.GetAll().Where(x => x.Deleted != true).OrderBy(x => x.Order).ToList();
             return new ResponseModels.UnclosedTicketStatisticsByPriority
             {
-                Data = sc.Select(x => new ResponseModels.UnclosedTicketStatisticsByPriorityModel
+                Data = priorities.Select(x => new ResponseModels.UnclosedTicketStatisticsByPriorityModel
                 {
-                    Count = query.ContainsKey(x.Id) ? query[x.Id].count : 0,
+                    Count = ticketCountsByPriorityId.ContainsKey(x.Id) ? ticketCountsByPriorityId[x.Id].count : 0,
                     PriorityName = x.Name ?? string.Empty
                 }).ToList()
             };
