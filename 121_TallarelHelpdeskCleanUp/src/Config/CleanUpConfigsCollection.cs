@@ -43,31 +43,31 @@ namespace Tallarel.Helpdesk.CleanUp.Config
         /// <summary>
         /// Looks up by the name of the ConfigType value that keys the element.
         /// </summary>
-        public new CleanUpConfig this[string responseString]
+        public new CleanUpConfig this[string typeName]
         {
-            get { return (CleanUpConfig)BaseGet(FindKey(responseString)); }
+            get { return (CleanUpConfig)BaseGet(FindKey(typeName)); }
             set
             {
                 // Replacing removes the existing element first so BaseAdd does not meet a
                 // duplicate key.
-                if (BaseGet(FindKey(responseString)) != null)
+                if (BaseGet(FindKey(typeName)) != null)
                 {
-                    BaseRemoveAt(BaseIndexOf(BaseGet(FindKey(responseString))));
+                    BaseRemoveAt(BaseIndexOf(BaseGet(FindKey(typeName))));
                 }
                 BaseAdd(value);
             }
         }
 
-        private object FindKey(string responseString)
+        private object FindKey(string typeName)
         {
             foreach (object key in BaseGetAllKeys())
             {
-                if (key != null && key.ToString() == responseString)
+                if (key != null && key.ToString() == typeName)
                 {
                     return key;
                 }
             }
-            return responseString;
+            return typeName;
         }
 
         protected override ConfigurationElement CreateNewElement()
