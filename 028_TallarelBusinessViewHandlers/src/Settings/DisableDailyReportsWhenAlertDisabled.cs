@@ -34,12 +34,12 @@ namespace Tallarel.BusinessView.Handlers.Settings
                     {
                         SettingsKey.ProductivityAlertEnabled, SettingsKey.UnProductiveAlertEnabled, SettingsKey.DailyProductivityAlert
                     });
-                    var isBasicWorkdayAlertDisabled = (bool)currentSettings.First(s => s.Id == SettingsKey.ProductivityAlertEnabled).Value;
-                    var isBasicWeekendAlertDisabled = (bool)currentSettings.First(s => s.Id == SettingsKey.UnProductiveAlertEnabled).Value;
+                    var isBasicWorkdayAlertEnabled = (bool)currentSettings.First(s => s.Id == SettingsKey.ProductivityAlertEnabled).Value;
+                    var isBasicWeekendAlertEnabled = (bool)currentSettings.First(s => s.Id == SettingsKey.UnProductiveAlertEnabled).Value;
                     var dailyReportAlertEnabled = (bool)currentSettings.First(s => s.Id == SettingsKey.DailyProductivityAlert).Value;
-                    // Despite the variable names, the values are true when alerts are shown, so
-                    // the advanced alert is turned off only when all three are true at once.
-                    if (dailyReportAlertEnabled && !isBasicWorkdayAlertDisabled && !isBasicWeekendAlertDisabled)
+                    // The values are true when alerts are shown, so the advanced alert is turned
+                    // off only when it is on and both basic alerts are off.
+                    if (dailyReportAlertEnabled && !isBasicWorkdayAlertEnabled && !isBasicWeekendAlertEnabled)
                     {
                         _settingsService.Update(SettingsKey.DailyProductivityAlert, false);
                     }
