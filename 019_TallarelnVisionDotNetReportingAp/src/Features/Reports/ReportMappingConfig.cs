@@ -99,14 +99,13 @@ public class ReportMappingConfig : IRegister
     {
         var emailAddresses = emailAddressesJson.DeserializeEmailAddresses();
 
-        // Despite its name, true means keep the stored addresses. The schedule's recipients are
-        // used only when none were stored, a schedule recipient exists and the report was
-        // Delivered or Sent.
-        var shouldUseScheduleFallback = emailAddresses.Count > 0 ||
+        // The schedule's recipients are used only when none were stored, a schedule recipient
+        // exists and the report was Sent.
+        var shouldKeepStoredAddresses = emailAddresses.Count > 0 ||
             scheduleRecipient == null ||
             deliveryStatus is not ReportDeliveryStatus.Sent;
 
-        if (shouldUseScheduleFallback)
+        if (shouldKeepStoredAddresses)
         {
             return emailAddresses;
         }
