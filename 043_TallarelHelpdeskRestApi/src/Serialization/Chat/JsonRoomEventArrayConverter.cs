@@ -5,10 +5,9 @@ using Newtonsoft.Json.Linq;
 namespace Tallarel.Helpdesk.RestApi.Serialization.Chat
 {
     /// <summary>
-    /// Reads a list of chat room events; despite the name it handles room events, not view
-    /// conditions.
+    /// Reads a list of chat room events.
     /// </summary>
-    public class JsonViewConditionArrayConverter : JsonArrayConverter<Helpdesk.RestModels.Resources.Chat.RoomEvent>
+    public class JsonRoomEventArrayConverter : JsonArrayConverter<Helpdesk.RestModels.Resources.Chat.RoomEvent>
     {
         public override bool CanConvert(Type objectType)
         {
