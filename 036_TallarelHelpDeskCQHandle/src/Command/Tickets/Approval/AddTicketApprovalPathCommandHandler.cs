@@ -38,10 +38,10 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
                     throw new ArgumentException<ApprovalTemplate>("The specified users must be unique");
                 }
                 // Checked only when a list is supplied; at most 20 positions are allowed.
-                if (positions.Length > 20)
+                if (positions.Length > DomainModel.Approvals.TicketApprovalPathPosition.MAX_PATH_POSITION_COUNT)
                 {
                     throw new ArgumentException<ApprovalTemplate>(
-                        string.Format("Max position count is {0}", 20));
+                        string.Format("Max position count is {0}", DomainModel.Approvals.TicketApprovalPathPosition.MAX_PATH_POSITION_COUNT));
                 }
             }
             return Task.CompletedTask;

@@ -65,8 +65,8 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
 
             // The check runs before the add and uses a strict greater-than, so a path of exactly
             // 20 still accepts one more and ends at 21.
-            if (ticket.Approvers?.Count > 20)
-                throw new ArgumentException<ApprovalTemplate>($"Max position count is {20}");
+            if (ticket.Approvers?.Count > TicketApprovalPathPosition.MAX_PATH_POSITION_COUNT)
+                throw new ArgumentException<ApprovalTemplate>($"Max position count is {TicketApprovalPathPosition.MAX_PATH_POSITION_COUNT}");
 
             if (ticket.Approvers == null)
                 ticket.Approvers = new List<TicketApprovalPathPosition>();
