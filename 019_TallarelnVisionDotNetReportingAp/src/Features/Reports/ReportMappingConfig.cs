@@ -46,35 +46,35 @@ public class ReportMappingConfig : IRegister
             return null;
         }
 
-        if (deliveryErrorMessage == "Outgoing notifications disabled")
+        if (deliveryErrorMessage == ReportDeliveryErrorMessages.OutgoingNotificationsDisabled)
         {
             return ReportDeliveryErrorCode.OutgoingNotificationsDisabled;
         }
 
-        if (deliveryErrorMessage == "Mailbox is configured to not send e-mails.")
+        if (deliveryErrorMessage == ReportDeliveryErrorMessages.MailboxSendingDisabled)
         {
             return ReportDeliveryErrorCode.MailboxSendingDisabled;
         }
 
-        if (deliveryErrorMessage == "E-mail sending configuration is incomplete.")
+        if (deliveryErrorMessage == ReportDeliveryErrorMessages.MailerNotConfigured)
         {
             return ReportDeliveryErrorCode.MailerNotConfigured;
         }
 
-        if (deliveryErrorMessage == "No recipient address could be read from the To field.")
+        if (deliveryErrorMessage == ReportDeliveryErrorMessages.NoRecipients)
         {
             return ReportDeliveryErrorCode.NoRecipients;
         }
 
-        if (deliveryErrorMessage == "E-mail sending failed.")
+        if (deliveryErrorMessage == ReportDeliveryErrorMessages.SendFailed)
         {
             return ReportDeliveryErrorCode.SendFailed;
         }
 
         // A result lost on restart and one never received within 24 hours both leave the outcome
         // unknown, so they share one code.
-        if (deliveryErrorMessage == "E-mail delivery result was lost when the nVision service restarted." ||
-            deliveryErrorMessage == "No e-mail delivery result was received within 24 hours.")
+        if (deliveryErrorMessage == ReportDeliveryErrorMessages.DeliveryResultLost ||
+            deliveryErrorMessage == ReportDeliveryErrorMessages.NoDeliveryResult)
         {
             return ReportDeliveryErrorCode.DeliveryResultLost;
         }

@@ -1,6 +1,7 @@
 using Tallarel.nVisionDotNet.Common.App.Commands;
 using Tallarel.nVisionDotNet.Common.Contracts.Commands;
 using Tallarel.nVisionDotNet.Common.Contracts.Messaging.Partitioning;
+using Tallarel.nVisionDotNet.Domain.Reports;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
@@ -59,6 +60,6 @@ public sealed class ApplyEmailResultAsyncCommandHandler(
         {
             logger.LogWarning("E-mail {EmailId} delivery failed: {Error} (errorCode: {ErrorCode})", request.EmailId, request.Error, request.ErrorCode);
         }
-        report.FailDelivery(now, "E-mail sending failed.", report.EmailAddressesJson);
+        report.FailDelivery(now, ReportDeliveryErrorMessages.SendFailed, report.EmailAddressesJson);
     }
 }

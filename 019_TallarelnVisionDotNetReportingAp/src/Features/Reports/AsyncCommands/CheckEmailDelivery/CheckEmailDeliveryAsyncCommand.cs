@@ -2,6 +2,7 @@ using Tallarel.nVisionDotNet.Common.App.Commands;
 using Tallarel.nVisionDotNet.Common.App.Messaging;
 using Tallarel.nVisionDotNet.Common.Contracts.Commands;
 using Tallarel.nVisionDotNet.Common.Contracts.Messaging.Partitioning;
+using Tallarel.nVisionDotNet.Domain.Reports;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
 using Tallarel.nVisionDotNet.Reporting.nVisionProxy.Abstractions;
 using Microsoft.EntityFrameworkCore;
@@ -87,12 +88,12 @@ public sealed class CheckEmailDeliveryAsyncCommandHandler(
                 {
                     logger.LogWarning("E-mail {EmailId} delivery failed: {Error}", request.EmailId, error);
                 }
-                report.FailDelivery(now, "E-mail sending failed.", report.EmailAddressesJson);
+                report.FailDelivery(now, ReportDeliveryErrorMessages.SendFailed, report.EmailAddressesJson);
                 break;
             // Unknown is final: the service no longer holds a result, so waiting longer would not
             // produce one.
             case EmailDeliveryStatus.Unknown:
-                report.FailDelivery(now, "E-mail delivery result was lost when the nVision service restarted.", report.EmailAddressesJson);
+                report.FailDelivery(now, ReportDeliveryErrorMessages.DeliveryResultLost, report.EmailAddressesJson);
                 break;
             default:
                 await RetryOrTimeoutAsync(report, request.EmailId, now);
@@ -110,7 +111,7 @@ public sealed class CheckEmailDeliveryAsyncCommandHandler(
         // report stays Sending.
         if (report.DeliveryQueuedDate.HasValue && now - report.DeliveryQueuedDate.Value >= ResultTimeout)
         {
-            report.FailDelivery(now, "No e-mail delivery result was received within 24 hours.", report.EmailAddressesJson);
+            report.FailDelivery(now, ReportDeliveryErrorMessages.NoDeliveryResult, report.EmailAddressesJson);
             return;
         }
 

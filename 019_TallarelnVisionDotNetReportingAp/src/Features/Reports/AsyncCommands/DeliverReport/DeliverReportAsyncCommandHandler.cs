@@ -61,7 +61,7 @@ public sealed class DeliverReportAsyncCommandHandler(
         {
             logger.LogWarning("Report {ReportId} has no recipients; failing delivery.",
                 report.Id);
-            report.FailDelivery(DateTime.UtcNow, "No recipient address could be read from the To field.", null);
+            report.FailDelivery(DateTime.UtcNow, ReportDeliveryErrorMessages.NoRecipients, null);
             return;
         }
 
@@ -72,7 +72,7 @@ public sealed class DeliverReportAsyncCommandHandler(
         {
             logger.LogWarning("Report {ReportId} has no recipient email addresses; failing delivery.",
                 report.Id);
-            report.FailDelivery(DateTime.UtcNow, "No recipient address could be read from the To field.", null);
+            report.FailDelivery(DateTime.UtcNow, ReportDeliveryErrorMessages.NoRecipients, null);
             return;
         }
 
@@ -84,7 +84,7 @@ public sealed class DeliverReportAsyncCommandHandler(
         {
             logger.LogWarning("Report {ReportId} has no generated file; failing delivery.",
                 report.Id);
-            report.FailDelivery(DateTime.UtcNow, "Report file is missing.", null);
+            report.FailDelivery(DateTime.UtcNow, ReportDeliveryErrorMessages.ReportFileMissing, null);
             return;
         }
 
@@ -198,11 +198,11 @@ public sealed class DeliverReportAsyncCommandHandler(
         // with a generic message when that is empty.
         return response.ErrorCode switch
         {
-            "NotificationsDisabled" => "Mailbox is configured to not send e-mails.",
-            "MailerNotConfigured" => "E-mail sending configuration is incomplete.",
-            "NoRecipients" => "No recipient address could be read from the To field.",
+            MailSendErrorCodes.NotificationsDisabled => ReportDeliveryErrorMessages.MailboxSendingDisabled,
+            MailSendErrorCodes.MailerNotConfigured => ReportDeliveryErrorMessages.MailerNotConfigured,
+            MailSendErrorCodes.NoRecipients => ReportDeliveryErrorMessages.NoRecipients,
             _ when !string.IsNullOrEmpty(response.Error) => response.Error,
-            _ => "E-mail sending failed."
+            _ => ReportDeliveryErrorMessages.SendFailed
         };
     }
 }

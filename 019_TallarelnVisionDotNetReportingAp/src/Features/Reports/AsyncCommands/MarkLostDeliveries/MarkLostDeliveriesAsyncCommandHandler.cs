@@ -36,7 +36,7 @@ public sealed class MarkLostDeliveriesAsyncCommandHandler(
             // The stored address list is kept so the failure still records who the mail was meant
             // for.
             report.FailDelivery(deliveryCompletedDate,
-                "E-mail delivery result was lost when the nVision service restarted.",
+                ReportDeliveryErrorMessages.DeliveryResultLost,
                 report.EmailAddressesJson);
         }
 

@@ -87,12 +87,12 @@ public sealed class RunReportAsyncCommandHandler(
 
         if (exceptions.Any(x => x is StreamSizeLimitExceededException))
         {
-            return "Generated report exceeded the maximum allowed size.";
+            return ReportGenerationErrorMessages.SizeLimitExceeded;
         }
 
         if (exceptions.Any(x => x is OutOfMemoryException))
         {
-            return "Report generation exceeded the memory limit.";
+            return ReportGenerationErrorMessages.MemoryLimitExceeded;
         }
 
         return null;

@@ -98,7 +98,7 @@ public sealed class GenerateDueReportOccurrenceCommandHandler(
             logger.LogWarning("Report schedule {ScheduleId} has parameter schema version {ScheduleSchemaVersion} but template {TemplateId} has parameter schema version {TemplateSchemaVersion}; marking the report as failed.",
                 schedule.Id, schedule.ParametersSchemaVersion, schedule.Template.Id, schedule.Template.ParametersSchemaVersion);
 
-            report.FailGeneration(now, "Parameter schema version mismatch.");
+            report.FailGeneration(now, ReportGenerationErrorMessages.ParameterSchemaVersionMismatch);
             return false;
         }
 
@@ -127,7 +127,7 @@ public sealed class GenerateDueReportOccurrenceCommandHandler(
         catch (Exception ex) when (ex is System.Text.Json.JsonException or ArgumentException or NotSupportedException or FormatException)
         {
             logger.LogError(ex, "Report schedule {ScheduleId} has parameters that cannot be resolved; marking the report as failed.", schedule.Id);
-            report.FailGeneration(now, "Report parameters could not be resolved.");
+            report.FailGeneration(now, ReportGenerationErrorMessages.InvalidParameters);
             return false;
         }
 
