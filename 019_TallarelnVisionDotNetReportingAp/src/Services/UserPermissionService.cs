@@ -1,3 +1,4 @@
+using Tallarel.nVisionDotNet.Common.App;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
 using Tallarel.nVisionDotNet.Domain.ReportTemplateSpaces;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
@@ -46,7 +47,7 @@ public class UserPermissionService : IUserPermissionService
         }
 
         // admins not limited by groups
-        if (_callContext.HasRole("ReportAdmin"))
+        if (_callContext.HasRole(NVisionRoles.ReportAdmin))
         {
             return true;
         }
@@ -92,7 +93,7 @@ public class UserPermissionService : IUserPermissionService
 
     public ReportTemplateSpaceSimpleDto FillPermissions(ReportTemplateSpaceSimpleDto spaceDto)
     {
-        var isReportAdmin = _callContext.HasRole("ReportAdmin");
+        var isReportAdmin = _callContext.HasRole(NVisionRoles.ReportAdmin);
 
         // Predefined spaces stay read-only even for admins. Access editing is blocked only for
         // EventLog spaces, so admins can still edit access on other predefined spaces.
@@ -106,7 +107,7 @@ public class UserPermissionService : IUserPermissionService
 
     public ReportTemplateSpaceDto FillPermissions(ReportTemplateSpaceDto spaceDto)
     {
-        var isReportAdmin = _callContext.HasRole("ReportAdmin");
+        var isReportAdmin = _callContext.HasRole(NVisionRoles.ReportAdmin);
 
         spaceDto.CanEdit = isReportAdmin && !spaceDto.IsPredefined;
         spaceDto.CanDelete = isReportAdmin && !spaceDto.IsPredefined;
@@ -127,7 +128,7 @@ public class UserPermissionService : IUserPermissionService
         ReportTemplateSpaceDto spaceDto
     )
     {
-        var isReportAdmin = _callContext.HasRole("ReportAdmin");
+        var isReportAdmin = _callContext.HasRole(NVisionRoles.ReportAdmin);
 
         // Folder flags can only be narrowed here. A true that comes in survives only for admins,
         // and a false is never raised.
@@ -164,7 +165,7 @@ public class UserPermissionService : IUserPermissionService
 
     public ReportTemplateFolderDto FillPermissions(ReportTemplateFolderDto folderDto)
     {
-        var isReportAdmin = _callContext.HasRole("ReportAdmin");
+        var isReportAdmin = _callContext.HasRole(NVisionRoles.ReportAdmin);
 
         folderDto.CanEdit = isReportAdmin && folderDto.CanEdit;
         folderDto.CanMove = isReportAdmin && folderDto.CanMove;
@@ -176,7 +177,7 @@ public class UserPermissionService : IUserPermissionService
     public TReportTemplateDto FillPermissions<TReportTemplateDto>(TReportTemplateDto templateDto)
         where TReportTemplateDto : IReportTemplateDto
     {
-        var isReportAdmin = _callContext.HasRole("ReportAdmin");
+        var isReportAdmin = _callContext.HasRole(NVisionRoles.ReportAdmin);
 
         templateDto.CanEdit =
             (

@@ -1,6 +1,7 @@
 namespace Tallarel.nVisionDotNet.Reporting.App.Features.ReportParameterSets.Commands.DeleteReportParameterSet;
 using System.Linq;
 using Tallarel.nVisionDotNet.Common.App.Commands;
+using Tallarel.nVisionDotNet.Common.App;
 using Tallarel.nVisionDotNet.Common.Contracts.Commands;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
@@ -34,7 +35,7 @@ public sealed class DeleteReportParameterSetCommandHandler :
 
         // Without the ReportAdmin role the query is limited to the caller's own sets, so deleting
         // another user's set reports not found.
-        if (!this.callContext.HasRole("ReportAdmin"))
+        if (!this.callContext.HasRole(NVisionRoles.ReportAdmin))
         {
             query = query.Where(x => x.CreatedBy == this.callContext.GetUserId());
         }

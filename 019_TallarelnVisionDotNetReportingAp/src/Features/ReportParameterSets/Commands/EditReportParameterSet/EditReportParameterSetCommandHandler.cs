@@ -2,6 +2,7 @@ namespace Tallarel.nVisionDotNet.Reporting.App.Features.ReportParameterSets.Comm
 
 using System.Linq;
 using Tallarel.nVisionDotNet.Common.App.Commands;
+using Tallarel.nVisionDotNet.Common.App;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
 using Tallarel.nVisionDotNet.Reporting.App.Common.Exceptions;
@@ -41,7 +42,7 @@ public sealed class EditReportParameterSetCommandHandler :
 
         // Non-admins only see sets they created, so someone else's set reads as not found rather
         // than forbidden.
-        if (!this.callContext.HasRole("ReportAdmin"))
+        if (!this.callContext.HasRole(NVisionRoles.ReportAdmin))
         {
             query = query.Where(x => x.CreatedBy == this.callContext.GetUserId());
         }

@@ -1,4 +1,5 @@
 using Tallarel.nVisionDotNet.Common.App.Queries;
+using Tallarel.nVisionDotNet.Common.App;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
 using Tallarel.nVisionDotNet.Reporting.App.Common.Exceptions;
 using Tallarel.nVisionDotNet.Reporting.App.Extensions;
@@ -33,7 +34,7 @@ public sealed class GetReportParameterSetByIdQueryHandler(
         
         // Users without the ReportAdmin role see only their own sets, so another user's set
         // surfaces as not found rather than forbidden.
-        if (!callContext.HasRole("ReportAdmin"))
+        if (!callContext.HasRole(NVisionRoles.ReportAdmin))
             query = query.Where(x => x.CreatedBy == callContext.GetUserId());
 
         // The ownership filter is applied before the id match, so a missing set and a foreign set

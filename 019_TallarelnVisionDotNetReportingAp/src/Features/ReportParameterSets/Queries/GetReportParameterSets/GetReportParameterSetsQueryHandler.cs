@@ -1,4 +1,5 @@
 using Tallarel.nVisionDotNet.Common.App.Queries;
+using Tallarel.nVisionDotNet.Common.App;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
 using Tallarel.nVisionDotNet.Reporting.Contracts.ReportParameterSets;
@@ -28,7 +29,7 @@ public sealed class GetReportParameterSetsQueryHandler(
 
         // Users without the ReportAdmin role see only the sets they created; admins see every set
         // of the template.
-        if (!callContext.HasRole("ReportAdmin"))
+        if (!callContext.HasRole(NVisionRoles.ReportAdmin))
             query = query.Where(x => x.CreatedBy == callContext.GetUserId());
 
         // Projection runs in the database query, so only the fields of the simple DTO are read; no

@@ -1,4 +1,5 @@
 using Tallarel.nVisionDotNet.Common.App.Queries;
+using Tallarel.nVisionDotNet.Common.App;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
 using Tallarel.nVisionDotNet.Domain.ReportTemplateFolders;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
@@ -70,7 +71,7 @@ public class GetReportTemplateFoldersQueryHandler(INVisionDbContext dbContext, C
     {
         // Computed before the query so it enters the SQL as a constant parameter rather than per
         // row.
-        var isAdmin = callContext.HasRole("ReportAdmin");
+        var isAdmin = callContext.HasRole(NVisionRoles.ReportAdmin);
 
         // Ordered by name so callers get a stable alphabetical listing; an empty match yields an
         // empty list.

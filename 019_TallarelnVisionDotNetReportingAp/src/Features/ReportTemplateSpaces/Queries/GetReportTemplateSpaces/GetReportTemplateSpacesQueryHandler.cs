@@ -1,4 +1,5 @@
 using Tallarel.nVisionDotNet.Common.App.Queries;
+using Tallarel.nVisionDotNet.Common.App;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
 using Tallarel.nVisionDotNet.Reporting.App.Services;
@@ -35,7 +36,7 @@ public sealed class GetReportTemplateSpacesQueryHandler : IQueryHandler<GetRepor
     {
         // Groups are loaded once up front so the query can test membership with a plain list in
         // the filter.
-        var isAdmin = callContext.HasRole("ReportAdmin");
+        var isAdmin = callContext.HasRole(NVisionRoles.ReportAdmin);
         var operatorGroupIds = isAdmin ? [] : await userPermissionService.GetOperatorGroupsIds(callContext.UserId!.Value, cancellationToken);
         
         var spaces = await dbContext.ReportTemplateSpaces

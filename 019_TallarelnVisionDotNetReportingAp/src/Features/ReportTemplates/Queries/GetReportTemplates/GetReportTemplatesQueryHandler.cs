@@ -1,5 +1,6 @@
 using System.Collections.Immutable;
 using Tallarel.nVisionDotNet.Common.App.Queries;
+using Tallarel.nVisionDotNet.Common.App;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
 using Tallarel.nVisionDotNet.Reporting.App.Common;
 using Tallarel.nVisionDotNet.Reporting.App.Services;
@@ -43,7 +44,7 @@ public sealed class GetReportTemplatesQueryHandler(INVisionDbContext dbContext, 
             })
             .ToListAsync(cancellationToken);
 
-        var isAdmin = callContext.HasRole("ReportAdmin");
+        var isAdmin = callContext.HasRole(NVisionRoles.ReportAdmin);
         var userGroupIds = new List<int>();
         if (isAdmin == false)
         {

@@ -2,6 +2,7 @@ namespace Tallarel.nVisionDotNet.Reporting.App.Features.Reports.Queries.GetRepor
 
 using Tallarel.nVisionDotNet.Common.App.Extensions;
 using Tallarel.nVisionDotNet.Common.App.Queries;
+using Tallarel.nVisionDotNet.Common.App;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
 using Tallarel.nVisionDotNet.Common.Contracts.Queries.Pagination;
 using Tallarel.nVisionDotNet.Domain.Reports;
@@ -32,7 +33,7 @@ public sealed class GetReportsQueryHandler(
 {
     public async Task<PageResult<ReportListItemDto>> Handle(GetReportsQuery request, CancellationToken cancellationToken)
     {
-        bool isAdmin = callContext.HasRole("ReportAdmin");
+        bool isAdmin = callContext.HasRole(NVisionRoles.ReportAdmin);
         // Stays null for administrators, which leaves the specification without a group
         // restriction.
         int[]? groupIds = null;
