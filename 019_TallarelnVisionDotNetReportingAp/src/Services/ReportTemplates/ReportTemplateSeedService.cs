@@ -1,5 +1,6 @@
 using Tallarel.nVisionDotNet.Reporting.App.Common;
 using Tallarel.nVisionDotNet.Reporting.App.Extensions;
+using Tallarel.nVisionDotNet.Reporting.App.Features.ReportTemplates.CommonRules;
 using Tallarel.nVisionDotNet.Reporting.App.Services.ReportTemplates.PredefinedReportTemplates;
 using Tallarel.nVisionDotNet.Reporting.App.Services.ReportTemplates.Seeds;
 using Tallarel.nVisionDotNet.Domain.ReportTemplates;
@@ -358,9 +359,9 @@ public sealed class ReportTemplateSeedService(
         var charsReservedForSuffix = suffix.Length + 5; // " (", ")" and up to two digits.
 
         // Keeps the renamed copy within 100 characters, including the suffix and any number.
-        if (baseName.Length + charsReservedForSuffix > 100)
+        if (baseName.Length + charsReservedForSuffix > ReportTemplateRules.NameMaxLength)
         {
-            baseName = baseName[..(100 - charsReservedForSuffix)];
+            baseName = baseName[..(ReportTemplateRules.NameMaxLength - charsReservedForSuffix)];
         }
 
         var newName = string.Empty;
