@@ -195,7 +195,7 @@ namespace Tallarel.Helpdesk.TicketAssignments
                 // Keeping the same user is allowed. A different user must not already own a
                 // non-deleted rule. Soft-deleted rules are ignored, so a deleted user's rule does
                 // not block reuse.
-                Require.IsTrue<ArgumentException<TicketAssignment>>(((CoreUser)ticketAssignment.User).Id == updater.UserId.NewValue || !GetAll().Any(ta => ta.User.Id == updater.UserId.NewValue),() => new ArgumentException<TicketAssignment>($"Ticket assignment rule already exists for user ({updater.UserId.NewValue})."));
+                Require.IsTrue<ArgumentException<TicketAssignment>>(ticketAssignment.User.Id == updater.UserId.NewValue || !GetAll().Any(ta => ta.User.Id == updater.UserId.NewValue),() => new ArgumentException<TicketAssignment>($"Ticket assignment rule already exists for user ({updater.UserId.NewValue})."));
 
                 User user = _userService.Get(updater.UserId.NewValue);
 

@@ -29,7 +29,7 @@ namespace Tallarel.Helpdesk.RestApi.Controllers
         public IHttpActionResult MarkAsRead([FromUri] GetItem<int> ticketDisplayId)
         {
             var identity = this.RequireAuthentication();
-            _notificationRepository.UserTicketNotificationsMarkAsRead(ticketDisplayId.Id, ((CoreUser)identity.User).Id);
+            _notificationRepository.UserTicketNotificationsMarkAsRead(ticketDisplayId.Id, identity.User.Id);
 
             _unitOfWork.SaveChanges();
 

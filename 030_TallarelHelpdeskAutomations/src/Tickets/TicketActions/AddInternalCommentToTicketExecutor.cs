@@ -53,7 +53,7 @@ namespace Tallarel.Helpdesk.Automations.Tickets.TicketActions
 
             // The final true marks the comment as internal; the public executor passes false.
             var internalComment = new TicketCommentAddedEvent(
-                ((IOriginContext<Origin, User>)_originContext).Origin,
+                _originContext.Origin,
                 ticket,
                 action.CommentSubject,
                 action.CommentSubject.ExtractSearchPhrases(),

@@ -51,7 +51,7 @@ namespace Tallarel.Helpdesk.Automations.Tickets.TicketActions
 
             // The final false marks this comment as public, unlike the internal variant.
             var publicComment = new TicketCommentAddedEvent(
-                ((IOriginContext<Origin, User>)_originContext).Origin,
+                _originContext.Origin,
                 ticket,
                 action.CommentSubject,
                 action.CommentSubject.ExtractSearchPhrases(),

@@ -42,7 +42,7 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Categories
 				// on one object. Only ids missing from the current list are queried from the
 				// store.
 				var category = currentList.FirstOrDefault(c => c.Id == id)
-					?? await ((IReadingAllRepository<Guid, Category>)_categoryRepository).GetAll().FirstOrDefaultAsync(c => c.Id == id);
+					?? await _categoryRepository.GetAll().FirstOrDefaultAsync(c => c.Id == id);
 
 				if (category == null)
 				{
