@@ -19,11 +19,10 @@ namespace Tallarel.Helpdesk.Automations.Tickets.FilterBuilders.TicketSource
             switch (condition.Operator)
             {
                 case TicketFromMailSourceOperator.Is:
-                    // Compares the raw integer value of Source, so a source stored as any other
-                    // number matches neither this branch nor IsNot.
-                    return t => t is Ticket && (int)(t as Ticket).Source == 1;
+                    // A source stored as any other number matches neither this branch nor IsNot.
+                    return t => t is Ticket && (t as Ticket).Source == DomainModel.Tickets.TicketSource.Mail;
                 case TicketFromMailSourceOperator.IsNot:
-                    return t => t is Ticket && (int)(t as Ticket).Source == 0;
+                    return t => t is Ticket && (t as Ticket).Source == DomainModel.Tickets.TicketSource.Web;
                 case TicketFromMailSourceOperator.IsToAddress:
                     var arrayAsArgument = condition.GetArgumentAsArray();
 
