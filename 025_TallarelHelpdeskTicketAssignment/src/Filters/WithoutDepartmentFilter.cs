@@ -18,11 +18,11 @@ namespace Tallarel.Helpdesk.TicketAssignments.Filters
         {
             get
             {
-                // A quantifier of 0 passes every rule; 1 passes only when a department condition
+                // All passes every rule; Selected passes only when a department condition
                 // allows no department or any, or when no department condition exists.
                 return x =>
-                x.QuantifierTicketAssignment == 0 ||
-                ((int)x.QuantifierTicketAssignment == 1 &&
+                x.QuantifierTicketAssignment == QuantifierTicketAssignment.All ||
+                (x.QuantifierTicketAssignment == QuantifierTicketAssignment.Selected &&
                     (x.TicketAssignmentConditions
                      .OfType<DepartmentTicketAssignmentCondition>()
                          .Any(c => (c.AssignmentDepartmentCondition == TicketAssignmentDepartmentCondition.IsNotSet ||
