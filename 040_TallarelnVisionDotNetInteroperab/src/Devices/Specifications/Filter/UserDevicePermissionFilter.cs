@@ -23,5 +23,5 @@ public class UserDevicePermissionFilter : IFilter<Device>
         (device) =>
             _dbContext.UserDevicePermissions.Any(p => p.UserId == _userId && p.HostId == device.Id)
             ||
-            _dbContext.Users.Any(u => u.Id == _userId && u.UserRemoteAccessDeviceId == (int?)device.Id);
+            _dbContext.Users.Any(u => u.Id == _userId && u.UserRemoteAccessDeviceId == device.Id);
 }

@@ -19,7 +19,7 @@ public sealed class IgnoreReportCommandHandler(
     {
         var report = await reportRepository.GetByIdAsync(request.Id, includes:
             [
-                ((ThenIncludeSingle<Report, ReportTemplate, Report>)new IncludeSingle<Report, ReportTemplate>(x => x.Template))
+                new IncludeSingle<Report, ReportTemplate>(x => x.Template)
                     .ThenInclude(x => x.Folder)
                     .ThenInclude(x => x.Space),
             ], cancellationToken: cancellationToken);

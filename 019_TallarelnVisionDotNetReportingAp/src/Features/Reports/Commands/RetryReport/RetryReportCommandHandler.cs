@@ -25,7 +25,7 @@ public sealed class RetryReportCommandHandler(
     {
         var report = await reportRepository.GetByIdAsync(request.Id, includes:
             [
-                ((ThenIncludeSingle<Report, ReportTemplate, Report>)new IncludeSingle<Report, ReportTemplate>(x => x.Template))
+                new IncludeSingle<Report, ReportTemplate>(x => x.Template)
                     .ThenInclude(x => x.Folder)
                     .ThenInclude(x => x.Space),
             ], cancellationToken: cancellationToken);
