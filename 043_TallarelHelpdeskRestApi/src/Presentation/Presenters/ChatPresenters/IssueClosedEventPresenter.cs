@@ -1,14 +1,14 @@
 using Tallarel.Helpdesk.DomainModel.Chat.RoomEvents;
 using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
-using RestSettingsNS = Tallarel.Helpdesk.RestModels.Resources.Chat.RoomEvents;
+using RestRoomEvents = Tallarel.Helpdesk.RestModels.Resources.Chat.RoomEvents;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
 {
     /// <summary>
     /// Presents a ticket-closed chat event with its sender and the ticket's display id.
     /// </summary>
-    public sealed class IssueClosedEventPresenter : IPresenter<IssueClosedEvent, RestSettingsNS.IssueClosedEvent>
+    public sealed class IssueClosedEventPresenter : IPresenter<IssueClosedEvent, RestRoomEvents.IssueClosedEvent>
     {
         private readonly IPresenter<User, Tallarel.HelpDesk.Domain.Model.Users.Rest.User> _userPresenter;
 
@@ -17,7 +17,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
             _userPresenter = userPresenter;
         }
 
-        public RestSettingsNS.IssueClosedEvent Present(IssueClosedEvent presentable)
+        public RestRoomEvents.IssueClosedEvent Present(IssueClosedEvent presentable)
         {
             if (presentable == null)
             {
@@ -26,8 +26,8 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
 
             // The shared room-event fields are copied first, and the sender and ticket number are
             // added on top.
-            RestSettingsNS.IssueClosedEvent operation =
-                RoomEventPresenter.Present<IssueClosedEvent, RestSettingsNS.IssueClosedEvent>(presentable);
+            RestRoomEvents.IssueClosedEvent operation =
+                RoomEventPresenter.Present<IssueClosedEvent, RestRoomEvents.IssueClosedEvent>(presentable);
 
             operation.User = _userPresenter.Present(presentable.Sender);
             // Ticket is dereferenced without a check, so an event without a ticket throws.

@@ -6,7 +6,7 @@ using Tallarel.Helpdesk.DomainModel.Files;
 using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
 using RestFileNS = Tallarel.Helpdesk.RestModels.Resources.Files;
-using RestSettingsNS = Tallarel.Helpdesk.RestModels.Resources.Chat.RoomEvents;
+using RestRoomEvents = Tallarel.Helpdesk.RestModels.Resources.Chat.RoomEvents;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
 {
@@ -14,12 +14,12 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
     /// Presents a ticket-created chat event with content, read status, attachments and any linked
     /// resolution and closing events.
     /// </summary>
-    public sealed class IssueCreatedEventPresenter : IPresenter<IssueCreatedEvent, RestSettingsNS.IssueCreatedEvent>
+    public sealed class IssueCreatedEventPresenter : IPresenter<IssueCreatedEvent, RestRoomEvents.IssueCreatedEvent>
     {
         private readonly IPresenter<User, Tallarel.HelpDesk.Domain.Model.Users.Rest.User> _userPresenter;
         private readonly IPresenter<File, RestFileNS.File> _filePresenter;
-        private readonly IPresenter<IssueClosedEvent, RestSettingsNS.IssueClosedEvent> _issueClosedEventPresenter;
-        private readonly IPresenter<IssueResolvedEvent, RestSettingsNS.IssueResolvedEvent> _issueResolvedEventPresenter;
+        private readonly IPresenter<IssueClosedEvent, RestRoomEvents.IssueClosedEvent> _issueClosedEventPresenter;
+        private readonly IPresenter<IssueResolvedEvent, RestRoomEvents.IssueResolvedEvent> _issueResolvedEventPresenter;
         private readonly IRoomEventRepository _roomEventRepository;
         private readonly IRoomEventReadStatusService _roomEventReadStatusService;
 
@@ -27,8 +27,8 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
             IRoomEventReadStatusService roomEventReadStatusService, 
             IPresenter<User, Tallarel.HelpDesk.Domain.Model.Users.Rest.User> userPresenter,
             IPresenter<File, RestFileNS.File> filePresenter,
-            IPresenter<IssueClosedEvent, RestSettingsNS.IssueClosedEvent> issueClosedEventPresenter,
-            IPresenter<IssueResolvedEvent, RestSettingsNS.IssueResolvedEvent> issueResolvedEventPresenter,
+            IPresenter<IssueClosedEvent, RestRoomEvents.IssueClosedEvent> issueClosedEventPresenter,
+            IPresenter<IssueResolvedEvent, RestRoomEvents.IssueResolvedEvent> issueResolvedEventPresenter,
             IRoomEventRepository roomEventRepository)
         {
             _roomEventReadStatusService = roomEventReadStatusService;
@@ -39,7 +39,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
             _roomEventRepository = roomEventRepository;
         }
 
-        public RestSettingsNS.IssueCreatedEvent Present(IssueCreatedEvent presentable)
+        public RestRoomEvents.IssueCreatedEvent Present(IssueCreatedEvent presentable)
         {
             if (presentable == null)
             {
@@ -53,8 +53,8 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
             // never reports ClosedBy and skips the repository call.
             IssueClosedEvent closedEvent = resolvedEvent == null ? null : _roomEventRepository.GetIssueClosedEvent(presentable.Ticket);
 
-            RestSettingsNS.IssueCreatedEvent operation =
-                RoomEventPresenter.Present<IssueCreatedEvent, RestSettingsNS.IssueCreatedEvent>(presentable);
+            RestRoomEvents.IssueCreatedEvent operation =
+                RoomEventPresenter.Present<IssueCreatedEvent, RestRoomEvents.IssueCreatedEvent>(presentable);
 
             operation.User = _userPresenter.Present(presentable.Sender);
             operation.Content = presentable.Content;

@@ -3,7 +3,7 @@ using Tallarel.Helpdesk.DomainModel.Chat.RoomEvents;
 using Tallarel.Helpdesk.Chat.Rooms;
 using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.nVision.Web.RestApi.Presentation.Presenters;
-using RestSettingsNS = Tallarel.Helpdesk.RestModels.Resources.Chat.RoomEvents;
+using RestRoomEvents = Tallarel.Helpdesk.RestModels.Resources.Chat.RoomEvents;
 
 namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
 {
@@ -11,10 +11,10 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
     /// Presents a ticket-reopened chat event with the ticket's creation event, any resolution event
     /// and read status.
     /// </summary>
-    public sealed class IssueReopenEventPresenter : IPresenter<IssueReopenEvent, RestSettingsNS.IssueReopenEvent>
+    public sealed class IssueReopenEventPresenter : IPresenter<IssueReopenEvent, RestRoomEvents.IssueReopenEvent>
     {
-        private readonly IPresenter<IssueCreatedEvent, RestSettingsNS.IssueCreatedEvent> _issueCreatedEventPresenter;
-        private readonly IPresenter<IssueResolvedEvent, RestSettingsNS.IssueResolvedEvent> _issueResolvedEventPresenter;
+        private readonly IPresenter<IssueCreatedEvent, RestRoomEvents.IssueCreatedEvent> _issueCreatedEventPresenter;
+        private readonly IPresenter<IssueResolvedEvent, RestRoomEvents.IssueResolvedEvent> _issueResolvedEventPresenter;
         private readonly IPresenter<User, Tallarel.HelpDesk.Domain.Model.Users.Rest.User> _userPresenter;
         private readonly IRoomEventRepository _roomEventRepository;
         private readonly IRoomEventReadStatusService _roomEventReadStatusService;
@@ -23,8 +23,8 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
             IRoomEventReadStatusService roomEventReadStatusService,
             IPresenter<User, Tallarel.HelpDesk.Domain.Model.Users.Rest.User> userPresenter,
             IRoomEventRepository roomEventRepository,
-            IPresenter<IssueCreatedEvent, RestSettingsNS.IssueCreatedEvent> issueCreatedEventPresenter,
-            IPresenter<IssueResolvedEvent, RestSettingsNS.IssueResolvedEvent> issueResolvedEventPresenter)
+            IPresenter<IssueCreatedEvent, RestRoomEvents.IssueCreatedEvent> issueCreatedEventPresenter,
+            IPresenter<IssueResolvedEvent, RestRoomEvents.IssueResolvedEvent> issueResolvedEventPresenter)
         {
             _roomEventReadStatusService = roomEventReadStatusService;
             _userPresenter = userPresenter;
@@ -33,7 +33,7 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
             _issueResolvedEventPresenter = issueResolvedEventPresenter;
         }
 
-        public RestSettingsNS.IssueReopenEvent Present(IssueReopenEvent presentable)
+        public RestRoomEvents.IssueReopenEvent Present(IssueReopenEvent presentable)
         {
             if (presentable == null)
             {
@@ -46,8 +46,8 @@ namespace Tallarel.Helpdesk.RestApi.Presentation.Presenters.ChatPresenters
             // Only an IssueResolvedEvent is presented as ResolvedBy; any other type gives null.
             IssueResolvedEvent resolvedEvent = presentable.ResolvedBy as IssueResolvedEvent;
 
-            RestSettingsNS.IssueReopenEvent operation =
-                RoomEventPresenter.Present<IssueReopenEvent, RestSettingsNS.IssueReopenEvent>(presentable);
+            RestRoomEvents.IssueReopenEvent operation =
+                RoomEventPresenter.Present<IssueReopenEvent, RestRoomEvents.IssueReopenEvent>(presentable);
 
             operation.User = _userPresenter.Present(presentable.Sender);
             // Presenting the creation event also runs its own lookups, including a closing-event
