@@ -56,15 +56,15 @@ namespace Tallarel.SecurityDashboard.DomainModel.Filters.Devices
         /// <summary>
         /// Plugs the property selector into the text test to give a single predicate on Device.
         /// </summary>
-        private Expression<Func<Device, bool>> BuildExpression(Expression<Func<Device, string>> exp1, string filterString, bool caseSensitive)
+        private Expression<Func<Device, bool>> BuildExpression(Expression<Func<Device, string>> selector, string filterString, bool caseSensitive)
         {
             // The case-insensitive branch lowercases both sides. For example, "ROUTER" matches
             // "Router1".
-            Expression<Func<string, bool>> exp2 = caseSensitive
+            Expression<Func<string, bool>> textTest = caseSensitive
                     ? s => s.Contains(filterString)
                     : (Expression<Func<string, bool>>)(s => s.ToLower().Contains(filterString.ToLower()));
             
-            return new ExpressionInjector<Device, string, bool>(exp1, exp2)
+            return new ExpressionInjector<Device, string, bool>(selector, textTest)
                 .InjectExpression();
         }
     }
