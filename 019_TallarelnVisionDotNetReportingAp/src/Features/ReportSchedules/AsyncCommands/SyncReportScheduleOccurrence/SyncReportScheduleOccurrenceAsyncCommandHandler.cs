@@ -77,9 +77,9 @@ public sealed class SyncReportScheduleOccurrenceAsyncCommandHandler(
         {
             dbContext.Reports.Add(Report.CreateScheduled(schedule.Template, schedule, scheduleTime, now));
         }
-        else if (existingReport is not null && nextTime is DateTime scheduleTime2)
+        else if (existingReport is not null && nextTime is DateTime rescheduledTime)
         {
-            existingReport.Reschedule(schedule, scheduleTime2);
+            existingReport.Reschedule(schedule, rescheduledTime);
         }
         else if (existingReport is not null)
         {
