@@ -202,16 +202,16 @@ public sealed class RefreshUserCommandHandler(
 
             // UsersMerged must be included here, or the walk cannot reach the next level of the
             // chain.
-            var x = await userRepository.GetByIdAsync(mergedUserId, [new IncludeMany<User, UserUserMerged>(x => x.UsersMerged)], cancellationToken: cancellationToken);
-            if (x == null)
+            var mergedUser = await userRepository.GetByIdAsync(mergedUserId, [new IncludeMany<User, UserUserMerged>(x => x.UsersMerged)], cancellationToken: cancellationToken);
+            if (mergedUser == null)
                 continue;
 
 			// initialize access to departments
-			await InitializeAccessToDepartments(x, cancellationToken);
+			await InitializeAccessToDepartments(mergedUser, cancellationToken);
 
-            x.ClearUserData();
+            mergedUser.ClearUserData();
 
-            foreach (var y in x.UsersMerged)
+            foreach (var y in mergedUser.UsersMerged)
                 if (processed.Add(y.UserMergedId))
                     queue.Enqueue(y.UserMergedId);
         }
