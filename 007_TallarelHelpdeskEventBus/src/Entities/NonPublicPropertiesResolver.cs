@@ -10,13 +10,13 @@ namespace Tallarel.Helpdesk.EventBus.Entities
         {
             JsonProperty property = base.CreateProperty(member, memberSerialization);
 
-            var property1 = member as PropertyInfo;
-            if (property1 != null)
+            var propertyInfo = member as PropertyInfo;
+            if (propertyInfo != null)
             {
                 // Any getter or setter counts, including non-public ones, so properties with
                 // protected or internal setters are still read and filled.
-                property.Readable = property1.GetMethod != null;
-                property.Writable = property1.SetMethod != null;
+                property.Readable = propertyInfo.GetMethod != null;
+                property.Writable = propertyInfo.SetMethod != null;
             }
 
             return property;
