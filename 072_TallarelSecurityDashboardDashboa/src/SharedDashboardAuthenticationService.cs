@@ -97,8 +97,7 @@ namespace Tallarel.SecurityDashboard.Dashboard
         /// </summary>
         public SharedDashboardSession GetCurrentSession(string sessionId)
         {
-            var session = _dashboardRepository.GetSession(SessionIdHelper.ParseSessionId(sessionId));
-            return session;
+            return _dashboardRepository.GetSession(SessionIdHelper.ParseSessionId(sessionId));
         }
 
         public void LogOut(string sessionId)

@@ -51,8 +51,7 @@ public class TicketCommentAddedEventRepository : ITicketCommentAddedEventReposit
     /// </summary>
     public IOrderedQueryable<TicketCommentAddedEvent> Get(IEnumerable<IFilter<TicketCommentAddedEvent>>? filters, IOrder<TicketCommentAddedEvent> ordering) {
         var result = Get(filters?.Select(f => f.Filter));
-        var ordered = ordering.Order(result);
-        return ordered;
+        return ordering.Order(result);
     }
 
     IQueryable<TicketCommentAddedEvent> IReadingAllRepository<Guid, TicketCommentAddedEvent>.GetAll() {

@@ -42,8 +42,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
             var eventIndex = Array.IndexOf(ticketMetricEvents, startTicketMetricEvent);
             // Only the span from the overrun onward counts toward closed overrun time.
             var events = ticketMetricEvents.Skip(eventIndex);
-            var resultTime = CalculateMetricActiveTime(events);
-            return resultTime;
+            return CalculateMetricActiveTime(events);
         }
 
         public TimeSpan CalculateTicketMetricClosedTime(Ticket ticket, Metric metric)
@@ -62,8 +61,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
                 return TimeSpan.Zero;
             }
 
-            var resultTime = CalculateMetricActiveTime(ticketMetricEvents);
-            return resultTime;
+            return CalculateMetricActiveTime(ticketMetricEvents);
         }
 
         public TimeSpan CalculateTicketMetricOveRunTime(Ticket ticket, Metric metric)

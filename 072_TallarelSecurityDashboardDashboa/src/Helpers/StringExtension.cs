@@ -28,8 +28,7 @@ namespace Tallarel.SecurityDashboard.Dashboard.Helpers
                 stringChars[i] = except[NextIndex(except.Count)];
             }
 
-            var finalString = new string(stringChars);
-            return finalString;
+            return new string(stringChars);
         }
 
         /// <summary>

@@ -12,15 +12,13 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
         {
             // The hub reply is cast directly. A reply of another type throws InvalidCastException
             // instead of yielding null.
-            var categories = ((Categories)HubProvider.Get(new CategoryById(categoryIds))).Data;
-            return categories;
+            return ((Categories)HubProvider.Get(new CategoryById(categoryIds))).Data;
         }
 
         public CategoriesTree GetCategoriesTree()
         {
             // Same direct cast as for categories, so an unexpected reply type throws.
-            var tree = (CategoriesTree)HubProvider.Get(new CategoriesTreeModel());
-            return tree;
+            return (CategoriesTree)HubProvider.Get(new CategoriesTreeModel());
         }
     }
 }

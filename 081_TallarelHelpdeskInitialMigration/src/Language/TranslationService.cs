@@ -32,8 +32,7 @@ namespace Tallarel.Helpdesk.InitialMigration.Language
 
         public string TranslateAutomationProperty(string key)
         {
-            var t = TargetLanguage.AutomationDictionary[key];
-            return t;
+            return TargetLanguage.AutomationDictionary[key];
         }
 
         // Returns a category's translation, if it is a built-in default category label.

@@ -37,8 +37,7 @@ namespace Tallarel.Helpdesk.DataContext.Collation.Interceptors
 
             // The tree is rebuilt from the visited expression because a command tree cannot be
             // changed in place.
-            var queryCommand = new DbQueryCommandTree(originalCommand.MetadataWorkspace, originalCommand.DataSpace, expression);
-            return queryCommand;
+            return new DbQueryCommandTree(originalCommand.MetadataWorkspace, originalCommand.DataSpace, expression);
         }
     }
 }

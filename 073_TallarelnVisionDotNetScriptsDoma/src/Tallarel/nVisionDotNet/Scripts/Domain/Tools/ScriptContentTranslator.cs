@@ -21,7 +21,6 @@ public partial class ScriptContentTranslator
     {
         // The lookup gets the bare key such as "comment12", and a null result becomes empty text.
         var commentTranslatedScriptContent = CommentRegex().Replace(content, m => translatePhrase(m.Groups["key"].Value) ?? "");
-        var outputTranslatedScriptContent = OutputRegex().Replace(commentTranslatedScriptContent, m => translatePhrase(m.Groups["key"].Value) ?? "");
-        return outputTranslatedScriptContent;
+        return OutputRegex().Replace(commentTranslatedScriptContent, m => translatePhrase(m.Groups["key"].Value) ?? "");
     }
 }
