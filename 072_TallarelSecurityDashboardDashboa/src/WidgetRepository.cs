@@ -116,10 +116,10 @@ namespace Tallarel.SecurityDashboard.Dashboard
 
             // The moving tile is left out of the occupancy list, so it never collides with its own
             // old position.
-            var cp = new WidgetPositionValidator(dashboard.GridColumns, dashboard.GridRows, dashboard.Widgets.Where(w => w.Id != widget.Id).ToList());
+            var positionValidator = new WidgetPositionValidator(dashboard.GridColumns, dashboard.GridRows, dashboard.Widgets.Where(w => w.Id != widget.Id).ToList());
 
             Require.IsTrue(
-                cp.IsEmpty(widget.Column, widget.Row, widget.Width, widget.Height),
+                positionValidator.IsEmpty(widget.Column, widget.Row, widget.Width, widget.Height),
                 () => new ArgumentException<Widget>("Can't add widget to taken cell  dashboard!"));
 
             // The timestamp is set only after every check has passed.
