@@ -135,12 +135,12 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
 
 			// Date and Time are ordered separately, newest first, and the limit of ten is applied
 			// in the database before the related devices are loaded.
-			var query2 = query.OrderByDescending(d => d.Date).ThenByDescending(d => d.Time)
+			var latestOperations = query.OrderByDescending(d => d.Date).ThenByDescending(d => d.Time)
 				.Take(10).Include(d => d.Device).Include(d => d.DgDevice);
 
 			// The model is built after ToArray, in memory, since ParseEnum and the constructors
 			// cannot be translated to SQL.
-			return query2.ToArray().Select(
+			return latestOperations.ToArray().Select(
 					d =>
 					{
 						// A null user on a user-originated action is reported as a deleted user;

@@ -101,12 +101,12 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
 
 			// Ordering by Date then Time, newest first, then taking ten happens in the database;
 			// Include loads both devices for the mapping below.
-			var query2 = query.OrderByDescending(d => d.Date).ThenByDescending(d => d.Time)
+			var latestConnections = query.OrderByDescending(d => d.Date).ThenByDescending(d => d.Time)
 				.Take(10).Include(d => d.Device).Include(d => d.DgDevice);
 
 			// Mapping runs in memory. A missing user on a user-originated event becomes a
 			// deleted-user marker; other missing users stay null.
-			return query2.ToArray().Select(
+			return latestConnections.ToArray().Select(
 					d => new RecentlyConnectedDevicesModel
 					{
 						User = d.User == null ? (d.UserOriginated ? new UserModel() {Deleted = true} : null) : new UserModel(d.User),
