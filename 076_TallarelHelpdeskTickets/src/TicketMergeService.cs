@@ -43,18 +43,18 @@ public class TicketMergeService : ITicketMergeService {
         
         // Expects exactly one status change event from the update; Single throws if the update
         // produced none or several.
-        var event1 = new TicketMergedWithAnotherEvent(_originContext.Origin, firstTicket, secondTicket, firstTicketUpdateTicketEvents.OfType<TicketStatusChangedEvent>().Single().Id, mergeReasonDescription);
-        firstTicket.Events.Add(event1);
+        var mergedWithAnotherEvent = new TicketMergedWithAnotherEvent(_originContext.Origin, firstTicket, secondTicket, firstTicketUpdateTicketEvents.OfType<TicketStatusChangedEvent>().Single().Id, mergeReasonDescription);
+        firstTicket.Events.Add(mergedWithAnotherEvent);
         firstTicket.UpdateLastUpdateDate();
-        _eventBus.Trigger(new DomainEvents.TicketUpdated(firstTicket, event1));
+        _eventBus.Trigger(new DomainEvents.TicketUpdated(firstTicket, mergedWithAnotherEvent));
         
-        var event2 = new TicketMergedWithThisEvent(_originContext.Origin, secondTicket, firstTicket, mergeReasonDescription);
-        secondTicket.Events.Add(event2);
+        var mergedWithThisEvent = new TicketMergedWithThisEvent(_originContext.Origin, secondTicket, firstTicket, mergeReasonDescription);
+        secondTicket.Events.Add(mergedWithThisEvent);
         secondTicket.UpdateLastUpdateDate();
         // One TicketUpdated is raised per ticket, each carrying its own merge event.
-        _eventBus.Trigger(new DomainEvents.TicketUpdated(secondTicket, event2));
+        _eventBus.Trigger(new DomainEvents.TicketUpdated(secondTicket, mergedWithThisEvent));
         
         // The second ticket's merge event is not part of the returned sequence.
-        return firstTicketUpdateTicketEvents.Union(new[] { event1 });
+        return firstTicketUpdateTicketEvents.Union(new[] { mergedWithAnotherEvent });
     }
 }
