@@ -67,8 +67,8 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
             // SaveChanges.
             var save = false;
 
-            var allView = await _customFilteringContext.UserCustomFilterings.ToArrayAsync();
-            foreach (var userCustomFiltering in allView)
+            var userCustomFilterings = await _customFilteringContext.UserCustomFilterings.ToArrayAsync();
+            foreach (var userCustomFiltering in userCustomFilterings)
             {
                 var containsApprovalView = await _customFilteringContext.Views.AnyAsync(
                     v => v.UserCustomFiltering.Id == userCustomFiltering.Id &&
@@ -87,7 +87,7 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
                     ++view.Order;
                 }
 
-                var view1 = new View(ViewType.NeedsMyApproval)
+                var approvalView = new View(ViewType.NeedsMyApproval)
                 {
                     UserCustomFiltering = userCustomFiltering,
                     Order = 3,
@@ -102,7 +102,7 @@ namespace Tallarel.Helpdesk.DataContext.DataInitializer
                         }
                     }
                 };
-                _customFilteringContext.Views.Add(view1);
+                _customFilteringContext.Views.Add(approvalView);
 
                 save = true;
             }
