@@ -40,7 +40,7 @@ namespace Tallarel.Core.RazorTemplate
         public static string translateAndSplit(this object obj, int idx, string key, params object[] args)
         {
             // Blocks on the asynchronous lookup and throws if the object was never registered.
-            var tmp = Regex.Replace(
+            var translated = Regex.Replace(
                 _modelDictionary[obj].GetTranslation(key).Result,
                 @"\{(?'prop'\w[\w\.0-9]+?)\}",
                 m =>
@@ -67,9 +67,9 @@ namespace Tallarel.Core.RazorTemplate
             );
             if (idx < 0)
             {
-                return string.Format(tmp, args);
+                return string.Format(translated, args);
             }
-            var parts = tmp.Split(KEY_HTML_SEPARATOR, System.StringSplitOptions.None);
+            var parts = translated.Split(KEY_HTML_SEPARATOR, System.StringSplitOptions.None);
             // With no separator in the text, idx 1 gets an empty string.
             if (parts.Length > idx)
             {
