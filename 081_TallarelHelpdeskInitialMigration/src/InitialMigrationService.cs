@@ -265,10 +265,10 @@ namespace Tallarel.Helpdesk.InitialMigration
 		/// </summary>
 		static string GetAppName()
 		{
-			var v = Assembly.GetEntryAssembly()?.GetName();
+			var entryAssemblyName = Assembly.GetEntryAssembly()?.GetName();
 			// The entry assembly can be null, so its name and version may be blank; the PID is
 			// always present.
-			return string.Format("{0} v{1} PID:{2}", v?.Name, v?.Version, Process.GetCurrentProcess().Id);
+			return string.Format("{0} v{1} PID:{2}", entryAssemblyName?.Name, entryAssemblyName?.Version, Process.GetCurrentProcess().Id);
 		}
 	}
 }

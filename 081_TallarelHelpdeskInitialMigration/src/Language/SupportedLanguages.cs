@@ -18,9 +18,9 @@ namespace Tallarel.Helpdesk.InitialMigration.Language
             var dataProvider = new TranslationDataProvider(TranslationConfig);
             var list = new List<LanguageData>();
             // Every enum value is loaded, so each LanguageName must have translation data.
-            foreach (var l in System.Enum.GetValues(typeof(LanguageName)))
+            foreach (var languageName in System.Enum.GetValues(typeof(LanguageName)))
             {
-                list.Add(dataProvider.GetLanguageData((LanguageName)l));
+                list.Add(dataProvider.GetLanguageData((LanguageName)languageName));
             }
 
             return list;
