@@ -60,8 +60,8 @@ namespace Tallarel.SecurityDashboard.Dashboard
 
         public void Delete(Guid pkey)
         {
-            var w = Get(pkey);
-            _widgetContext.Widgets.Remove(w);
+            var widget = Get(pkey);
+            _widgetContext.Widgets.Remove(widget);
         }
 
         public Widget Get(Guid pkey)
