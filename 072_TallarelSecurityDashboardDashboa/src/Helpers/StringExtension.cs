@@ -14,18 +14,18 @@ namespace Tallarel.SecurityDashboard.Dashboard.Helpers
         }
 
         /// <summary>
-        /// Characters in replaceOldValues are removed from the alphanumeric set before picking; if
+        /// Characters in excludedChars are removed from the alphanumeric set before picking; if
         /// all 62 are removed, NextIndex returns 0 and indexing the empty list throws.
         /// </summary>
-        public static string GenerateRandomString(char[] replaceOldValues, int maxLength)
+        public static string GenerateRandomString(char[] excludedChars, int maxLength)
         {
             var chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789".ToList();
-            var except = chars.Except(replaceOldValues).ToList();
+            var allowedChars = chars.Except(excludedChars).ToList();
             var stringChars = new char[maxLength];
 
             for (var i = 0; i < stringChars.Length; i++)
             {
-                stringChars[i] = except[NextIndex(except.Count)];
+                stringChars[i] = allowedChars[NextIndex(allowedChars.Count)];
             }
 
             return new string(stringChars);
