@@ -35,20 +35,20 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
             // Null text fields become empty strings, and other values are copied as returned.
             // ToArray runs the projection once, here.
             return antyvirusTable
-                .Select(d2 =>
+                .Select(row =>
                     new AntivirusData
                     {
-                        DeviceName = d2.DeviceName ?? string.Empty,
-                        DeviceIp = d2.DeviceIp ?? string.Empty,
-                        DeviceInfo = d2.DeviceInfo ?? string.Empty,
-                        SignatureVersion = d2.SignatureVersion,
-                        LastScan = d2.LastScan,
-                        TamperProtection = d2.TamperProtection,
-                        RealTimeProtection = d2.RealTimeProtection,
-                        AutomaticSampleSub = d2.AutomaticSampleSub,
-                        AvName = d2.AvName,
-                        SignatureDate = d2.SignatureDate,
-                        CloudProtection = d2.CloutProtection,
+                        DeviceName = row.DeviceName ?? string.Empty,
+                        DeviceIp = row.DeviceIp ?? string.Empty,
+                        DeviceInfo = row.DeviceInfo ?? string.Empty,
+                        SignatureVersion = row.SignatureVersion,
+                        LastScan = row.LastScan,
+                        TamperProtection = row.TamperProtection,
+                        RealTimeProtection = row.RealTimeProtection,
+                        AutomaticSampleSub = row.AutomaticSampleSub,
+                        AvName = row.AvName,
+                        SignatureDate = row.SignatureDate,
+                        CloudProtection = row.CloutProtection,
                     })
                 .ToArray();
         }
