@@ -75,10 +75,10 @@ namespace Tallarel.Helpdesk.Tickets
             // event.
             if (newTicket.ApprovalDecisionResult.HasValue)
             {
-                var ev = new DomainModel.TicketEvents.TicketApprovalPathAddedEvent(_originContext.Origin, newTicket);
-                newTicket.Events.Add(ev);
+                var approvalPathAddedEvent = new DomainModel.TicketEvents.TicketApprovalPathAddedEvent(_originContext.Origin, newTicket);
+                newTicket.Events.Add(approvalPathAddedEvent);
 
-                _eventBus.Trigger(new TicketApprovePathEvent(ev.Id, TicketApprovePathEventTypeEnum.Added, finalDecisionTicketEventId: null, origin: _originContext.Origin));
+                _eventBus.Trigger(new TicketApprovePathEvent(approvalPathAddedEvent.Id, TicketApprovePathEventTypeEnum.Added, finalDecisionTicketEventId: null, origin: _originContext.Origin));
             }
         }
 
@@ -425,20 +425,20 @@ namespace Tallarel.Helpdesk.Tickets
                 // together.
                 var now = SystemTime.UtcNow;
 
-                foreach (var a in newAssets.Where(a => !oldAssetIds.Contains(a.Id)).ToList())
+                foreach (var addedAsset in newAssets.Where(a => !oldAssetIds.Contains(a.Id)).ToList())
                 {
                     // The third argument is the collection count before adding, so new assets get
                     // 0, 1, 2... after the existing ones; removals below do not renumber the rest.
-                    var ticketAsset = new DomainModel.Tickets.TicketAsset(existing, a, existing.TicketAssets.Count);
+                    var ticketAsset = new DomainModel.Tickets.TicketAsset(existing, addedAsset, existing.TicketAssets.Count);
                     existing.TicketAssets.Add(ticketAsset);
-                    updatedEvents.Add(new DomainModel.TicketEvents.TicketAssets.TicketAssetAddedEvent(this._originContext.Origin, existing, a.Id, now));
+                    updatedEvents.Add(new DomainModel.TicketEvents.TicketAssets.TicketAssetAddedEvent(this._originContext.Origin, existing, addedAsset.Id, now));
                 }
 
                 // Assets not in the new list are removed, so an empty new list clears all assets.
-                foreach (var a in oldTicketAssets.Where(a => !newAssetIds.Contains(a.FixedAssetId)).ToList())
+                foreach (var removedTicketAsset in oldTicketAssets.Where(a => !newAssetIds.Contains(a.FixedAssetId)).ToList())
                 {
-                    existing.TicketAssets.Remove(a);
-                    updatedEvents.Add(new DomainModel.TicketEvents.TicketAssets.TicketAssetDeletedEvent(_originContext.Origin, existing, a.FixedAssetId, now));
+                    existing.TicketAssets.Remove(removedTicketAsset);
+                    updatedEvents.Add(new DomainModel.TicketEvents.TicketAssets.TicketAssetDeletedEvent(_originContext.Origin, existing, removedTicketAsset.FixedAssetId, now));
                 }
             }
 
@@ -463,8 +463,8 @@ namespace Tallarel.Helpdesk.Tickets
                 // other change by a web user makes them one.
                 if (!updater.Status.NeedsUpdate || updater.Status.NewValue != TicketStatus.Closed)
                 {
-                    var u = _userService.Get(_originContext.Origin.User.Id);
-                    _watcherService.Add(existing, u, false);
+                    var originUser = _userService.Get(_originContext.Origin.User.Id);
+                    _watcherService.Add(existing, originUser, false);
                 }
             }
             // The TicketUpdated event carries the ids of every collected history entry except
