@@ -188,14 +188,14 @@ namespace Tallarel.Helpdesk.Tickets.Extensions.Approval
             var newApprovers = new List<TicketApprovalPathPosition>(positions.Count);
             var idx = 0;
             var ratherSpecifiedApproversCount = 0;
-            foreach (var a in positions) {
-                var user = a.User;
+            foreach (var templatePosition in positions) {
+                var user = templatePosition.User;
                 
                 if (chosenApprovers != null) {
                     // With no matching entry FirstOrDefault gives the default tuple (0, null). A
                     // chosen approver at template order 0 is therefore seen only if its user is
                     // not null.
-                    var (order, customizedSpecifiedApprover) = chosenApprovers.FirstOrDefault(u => u.Item1 == a.Order);
+                    var (order, customizedSpecifiedApprover) = chosenApprovers.FirstOrDefault(u => u.Item1 == templatePosition.Order);
                     if (order != 0 || customizedSpecifiedApprover != null) {
                         // A template position that already names a user accepts a chosen approver
                         // only if it is that same user.
@@ -210,7 +210,7 @@ namespace Tallarel.Helpdesk.Tickets.Extensions.Approval
 
                 // Positions whose empty-user type is Support must stay without a user. This
                 // covers users set by the template as well as chosen ones.
-                if (user != null && a.EmptyUserType == PositionEmptyUserTypeEnum.Support) {
+                if (user != null && templatePosition.EmptyUserType == PositionEmptyUserTypeEnum.Support) {
                     throw new ArgumentException<TicketApprovalPathPosition>("The approving user cannot be specified by end user.");
                 }
 
@@ -220,8 +220,8 @@ namespace Tallarel.Helpdesk.Tickets.Extensions.Approval
                     throw new ArgumentException<TicketApprovalPathPosition>("The approving user specified more than once: " + user.UserName);
                 }
 
-                var newApprover = new TicketApprovalPathPosition { Hint = a.Hint, 
-                    Ticket = ticket, Order = idx, EmptyUserType = a.EmptyUserType, User = user, MessageHasBeenSent = false, Result = ApprovalResultType.Pending };
+                var newApprover = new TicketApprovalPathPosition { Hint = templatePosition.Hint, 
+                    Ticket = ticket, Order = idx, EmptyUserType = templatePosition.EmptyUserType, User = user, MessageHasBeenSent = false, Result = ApprovalResultType.Pending };
                 newApprovers.Add(newApprover);
                 idx += 1;
             }
