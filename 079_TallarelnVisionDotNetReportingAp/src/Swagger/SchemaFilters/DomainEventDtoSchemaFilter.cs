@@ -41,7 +41,7 @@ public class DomainEventDtoSchemaFilter : ISchemaFilter
                     var unionSchema = new OpenApiSchema
                     {
                         Type = JsonSchemaType.Object,
-                        OneOf = (IList<IOpenApiSchema>)dataObjectSchemas,
+                        OneOf = dataObjectSchemas,
                     };
                     
                     // Removing and then adding the entry replaces the schema under the same key;
