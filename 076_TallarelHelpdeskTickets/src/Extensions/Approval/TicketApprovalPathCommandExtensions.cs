@@ -187,7 +187,7 @@ namespace Tallarel.Helpdesk.Tickets.Extensions.Approval
             }
             var newApprovers = new List<TicketApprovalPathPosition>(positions.Count);
             var idx = 0;
-            var ratherSpecifiedApproversCount = 0;
+            var matchedChosenApproversCount = 0;
             foreach (var templatePosition in positions) {
                 var user = templatePosition.User;
                 
@@ -204,7 +204,7 @@ namespace Tallarel.Helpdesk.Tickets.Extensions.Approval
                         }
 
                         user = user ?? customizedSpecifiedApprover;
-                        ratherSpecifiedApproversCount++;
+                        matchedChosenApproversCount++;
                     }
                 }
 
@@ -227,13 +227,13 @@ namespace Tallarel.Helpdesk.Tickets.Extensions.Approval
             }
             // Only positions that were filled from the chosen approvers are counted here, not the
             // total number of positions.
-            if (ratherSpecifiedApproversCount > 20) {
+            if (matchedChosenApproversCount > 20) {
                 throw new ArgumentException<ApprovalTemplate>($"Max position count is {20}");
             }
 
             // Every chosen approver has to match a template position. For example, three chosen
             // approvers of which only two match give a count of 2, not 3, and the call throws.
-            if (chosenApprovers != null && chosenApprovers.Length != ratherSpecifiedApproversCount) {
+            if (chosenApprovers != null && chosenApprovers.Length != matchedChosenApproversCount) {
                 throw new ArgumentException<TicketApprovalPathPosition>("The specified approving user cannot be set in the creating ticket.");
             }
 
