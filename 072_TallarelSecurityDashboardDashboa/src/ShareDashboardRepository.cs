@@ -21,12 +21,12 @@ namespace Tallarel.SecurityDashboard.Dashboard
             IDashboardContext dashboardContext,
             IEventBus eventBus,
             ITokenService tokenService,
-            IOriginContext originContex)
+            IOriginContext originContext)
         {
             _dashboardContext = dashboardContext;
             _tokenService = tokenService;
             _eventBus = eventBus;
-            _originContext = originContex;
+            _originContext = originContext;
         }
 
         /// <summary>

@@ -24,6 +24,6 @@ namespace Tallarel.Helpdesk.Tickets
         /// <summary>
         /// The returned events describe the changes the updater applied.
         /// </summary>
-        IEnumerable<TicketEvent> Update(TicketUpdater udpater);
+        IEnumerable<TicketEvent> Update(TicketUpdater updater);
     }
 }
