@@ -61,13 +61,13 @@ public class TicketApprovalService : ITicketApprovalService {
         var approversCount = 0;
         foreach (var templatePosition in positions) {
             User? user;
-            var hasTicketRequesterrSupervisor = false;
+            var hasTicketRequesterSupervisor = false;
             if (templatePosition.EmptyUserType == PositionEmptyUserTypeEnum.AutoAssignSupervisor) {
                 // Requester must be loaded for supervisor positions; without a supervisor the
                 // template's fixed user, if any, is used instead.
                 var supervisorId = ticket.Requester!.IdSupervisor;
                 user = supervisorId.HasValue ? _userService.Get(supervisorId.Value) : templatePosition.User;
-                hasTicketRequesterrSupervisor = supervisorId.HasValue;
+                hasTicketRequesterSupervisor = supervisorId.HasValue;
             } else {
                 user = templatePosition.User;
             }
@@ -81,7 +81,7 @@ public class TicketApprovalService : ITicketApprovalService {
                     // A template-fixed user must equal the chosen one, but a resolved requester
                     // supervisor may be overridden by the choice, which is then ignored because
                     // the supervisor is kept.
-                    if (user != null && !hasTicketRequesterrSupervisor && user.Id != chosenApprover.User.Id) {
+                    if (user != null && !hasTicketRequesterSupervisor && user.Id != chosenApprover.User.Id) {
                         throw new ArgumentException<TicketApprovalPathPosition>($"The approving user is mismatched with the category template.");
                     }
                     

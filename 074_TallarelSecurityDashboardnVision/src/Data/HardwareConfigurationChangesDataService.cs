@@ -32,7 +32,7 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
             // MapNotFoundException instead of an empty list.
             TestLicense(widget);
             Require.IsTrue(_devicesAtlasTreeService.CheckIfMapExists(widget.MapId), () => new MapNotFoundException(widget.MapId));
-            var resouceChangeTypes = widget.HardwareResourcesChangeGroupIds.Select(x => (int) x).ToArray();
+            var resourceChangeTypes = widget.HardwareResourcesChangeGroupIds.Select(x => (int) x).ToArray();
             HardwareConfigurationChangesOrdering config;
             // With no ordering the default ordering object is used; a non-null ordering of another
             // type throws InvalidCastException.
@@ -46,7 +46,7 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
             }
 
 
-            var result = _hardwareChangesContext.GetHardwareChanges(widget.MapId, resouceChangeTypes);
+            var result = _hardwareChangesContext.GetHardwareChanges(widget.MapId, resourceChangeTypes);
             result = config.AsOrder().Order(result);
 
             // Ordering must be applied before Take, otherwise the ten rows would be an arbitrary

@@ -54,17 +54,17 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Jobs
         public void Execute()
         {
             var sw = Stopwatch.StartNew();
-            var metricNotCompleated = false;
+            var metricNotCompleted = false;
             try
             {
-                metricNotCompleated = AddMetricEvents();
+                metricNotCompleted = AddMetricEvents();
                 // On success a rescheduling failure is rethrown; on failure it is only logged so
                 // the original exception surfaces.
-                RescheduleJob(metricNotCompleated, true);
+                RescheduleJob(metricNotCompleted, true);
             }
             catch (Exception)
             {
-                RescheduleJob(metricNotCompleated, false);
+                RescheduleJob(metricNotCompleted, false);
                 throw;
             }
             finally

@@ -132,11 +132,11 @@ namespace Tallarel.Helpdesk.InitialMigration.Services.TicketEventMigration
                     {
                         //Create note on the new ticket
                         var destinationTicket = ticketMappings.MapTicket(statusChange.MergeToHdTicketId);
-                        var mergeToTicketMesssage = string.Format("<p>{0}</p>", string.Format(
+                        var mergeToTicketMessage = string.Format("<p>{0}</p>", string.Format(
                             _translationService.TargetLanguage.TicketMergedTo,
                             statusChange.MergeToHdTicketId,
                             WebUtility.HtmlEncode(destinationTicket.Subject)));
-                        var mergeToTicketComment = ticketEventFactory.CreateTicketCommentAddedEvent(mergeToTicketMesssage);
+                        var mergeToTicketComment = ticketEventFactory.CreateTicketCommentAddedEvent(mergeToTicketMessage);
 
                         //This is to counteract the status change event - historically, nVision added this comment before the status change was registered.
                         //We don't want the import order to be guesswork - make sure the order of the activity logs 
