@@ -15,10 +15,10 @@ namespace Tallarel.SecurityDashboard.Dashboard
         {
             // Any other Guid layout, including the hyphenated one, is rejected with an argument
             // error.
-            Require.IsTrue(Guid.TryParseExact(sessionId, SessionIdFormat, out var res),
+            Require.IsTrue(Guid.TryParseExact(sessionId, SessionIdFormat, out var sessionGuid),
                 () => new ArgumentException<string>(nameof(sessionId)));
 
-            return res;
+            return sessionGuid;
         }
 
         public static string ToSessionString(Guid id) => id.ToString(SessionIdFormat);

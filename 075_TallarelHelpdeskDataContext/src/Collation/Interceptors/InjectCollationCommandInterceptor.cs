@@ -19,14 +19,14 @@ namespace Tallarel.Helpdesk.DataContext.Collation.Interceptors
 
             // Falls back to the default culture when there is no context or no culture set.
             var culture = context?.CultureContext?.Culture ?? Config.DefaultCulture;
-            var coll = GetCollation(culture);
+            var collation = GetCollation(culture);
 
             // Without a context the whole "COLLATE ___COLLATION___" clause is removed so the SQL
             // still parses.
             if (context == null)
                 command.CommandText = command.CommandText.Replace($"COLLATE {"___COLLATION___"}", string.Empty);
             else
-                command.CommandText = command.CommandText.Replace("___COLLATION___", coll);
+                command.CommandText = command.CommandText.Replace("___COLLATION___", collation);
 
             base.ReaderExecuting(command, interceptionContext);
         }
