@@ -53,21 +53,21 @@ public class AlertsGeneratedWidgetDataService : IWidgetDataService<EventsViewerW
         // Converts the chosen importances to their stored strings so the filter can run in the
         // database. An importance missing from the mapping throws KeyNotFoundException.
         var includedEventImportances = widget.IncludedEventImportances.Select(x => ImportanceMappingHelper.EventImportanceMapping[x]).ToArray();
-        var alertsGenerateds = _nVisionEventsContext.NVisionEvents.Where(a => includedEventImportances.Contains(a.Importance));
+        var alerts = _nVisionEventsContext.NVisionEvents.Where(a => includedEventImportances.Contains(a.Importance));
 
         if (widget.MapId != null)
         {
             // Keeps only events whose device sits on the chosen map. A null map id means events
             // from all maps.
-            alertsGenerateds = alertsGenerateds.Where(d => d.Device.Maps.Any(m => m.MapId == widget.MapId.Value));
+            alerts = alerts.Where(d => d.Device.Maps.Any(m => m.MapId == widget.MapId.Value));
         }
 
         // Ordering must come before Take, or the top 10 would be taken from unsorted rows.
-        alertsGenerateds = alertsGeneratedOrdering.AsOrder().Order(alertsGenerateds);
+        alerts = alertsGeneratedOrdering.AsOrder().Order(alerts);
         // Include loads Device in the same query. ToList then ends the database query, so
         // ParseEnum and the DeviceModel build run in memory. Only the first 10 ordered rows are
         // returned.
-        return alertsGenerateds.Take(10).Include(x => x.Device).ToList().Select(x => new AlertsGeneratedWidgetItem
+        return alerts.Take(10).Include(x => x.Device).ToList().Select(x => new AlertsGeneratedWidgetItem
         {
             Id = x.Id,
             Importance = x.Importance.ParseEnum<EventImportance>(),
