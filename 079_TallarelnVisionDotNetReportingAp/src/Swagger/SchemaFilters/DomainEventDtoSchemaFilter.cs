@@ -26,8 +26,8 @@ public class DomainEventDtoSchemaFilter : ISchemaFilter
             if (dataPropertyEntry.Value != null)
             {
                 var dataObjectSchemas = new List<IOpenApiSchema>();
-                var objects = GetDomainEventTypes();
-                foreach (var type in objects)
+                var domainEventTypes = GetDomainEventTypes();
+                foreach (var type in domainEventTypes)
                 {
                     var generatedSchema = context.SchemaGenerator.GenerateSchema(type, context.SchemaRepository);
                     if (generatedSchema != null)
