@@ -7,11 +7,11 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
 {
     public class BitLockerDataService : IWidgetDataService<BitLockerWidget>
     {
-        private readonly IDataGuardRemoteModule _dataGuardlRemoteModule;
+        private readonly IDataGuardRemoteModule _dataGuardRemoteModule;
 
         public BitLockerDataService(IDataGuardRemoteModule dataGuardRemoteModule)
         {
-            _dataGuardlRemoteModule = dataGuardRemoteModule;
+            _dataGuardRemoteModule = dataGuardRemoteModule;
         }
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data
             Require.IsFalse(widget.Dashboard.Locked, () => new DashboardLockedException());
             // The cast keeps the numeric value, so SortField must line up with
             // GetBitLockerTableSortField.
-            return _dataGuardlRemoteModule.GetBitLockerTable(widget.MapId,
+            return _dataGuardRemoteModule.GetBitLockerTable(widget.MapId,
                     (SecurityDashboard.Shared.DataGuard.GetBitLockerTableSortField) widget.SortField);
         }
     }

@@ -8,11 +8,11 @@ namespace Tallarel.SecurityDashboard.nVision.Proxy.Data;
 
 public class FirewallDataService : IWidgetDataService<FirewallWidget>
 {
-    private readonly IDataGuardRemoteModule _dataGuardlRemoteModule;
+    private readonly IDataGuardRemoteModule _dataGuardRemoteModule;
 
     public FirewallDataService(IDataGuardRemoteModule dataGuardRemoteModule)
     {
-        _dataGuardlRemoteModule = dataGuardRemoteModule;
+        _dataGuardRemoteModule = dataGuardRemoteModule;
     }
 
     /// <summary>
@@ -26,6 +26,6 @@ public class FirewallDataService : IWidgetDataService<FirewallWidget>
 
         // This cast assumes the widget's SortField holds a value defined in
         // GetFirewallTableSortField. The numeric value passes through unchecked.
-        return _dataGuardlRemoteModule.GetFirewallTable(widget.MapId, (GetFirewallTableSortField)widget.SortField);
+        return _dataGuardRemoteModule.GetFirewallTable(widget.MapId, (GetFirewallTableSortField)widget.SortField);
     }
 }
