@@ -109,7 +109,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Extensions
             {
                 if (!calcHoursToStart)
                     return GetAmountFromRangeWithStartHour(workingDay.Start, workingDay.End, startHour);
-                return GetAmountFromRangToStartHour(workingDay.Start, workingDay.End, startHour);
+                return GetAmountFromRangeToStartHour(workingDay.Start, workingDay.End, startHour);
             }
             if (workingDay.DayOfStart == date.DayOfWeek)
             {
@@ -117,13 +117,13 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Extensions
                 // gives 2 hours.
                 if (!calcHoursToStart)
                     return GetAmountFromRangeWithStartHour(workingDay.Start, TimeSpan.FromHours(24), startHour);
-                return GetAmountFromRangToStartHour(workingDay.Start, TimeSpan.FromHours(24), startHour);
+                return GetAmountFromRangeToStartHour(workingDay.Start, TimeSpan.FromHours(24), startHour);
             }
             if (workingDay.DayOfEnd == date.DayOfWeek)
             {
                 if (!calcHoursToStart)
                     return GetAmountFromRangeWithStartHour(TimeSpan.FromHours(0), workingDay.End, startHour);
-                return GetAmountFromRangToStartHour(TimeSpan.FromHours(0), workingDay.End, startHour);
+                return GetAmountFromRangeToStartHour(TimeSpan.FromHours(0), workingDay.End, startHour);
             }
 
             return null;
@@ -158,7 +158,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements.Extensions
         /// Time already worked from the start to startHour; a startHour past the range counts the
         /// whole range, e.g. 09:00–17:00 to 13:00 gives 4 hours, and to 08:00 gives null.
         /// </summary>
-        private static TimeSpan? GetAmountFromRangToStartHour(TimeSpan start, TimeSpan end, TimeSpan? startHour)
+        private static TimeSpan? GetAmountFromRangeToStartHour(TimeSpan start, TimeSpan end, TimeSpan? startHour)
         {
             if (startHour != null && startHour.Value < start)
             {
