@@ -83,7 +83,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
 
             if (domainEvent is UserRemovedFromUserGroup userRemovedFromUserGroup)
             {
-                return CreateUserRemovedFromUserGroup(userRemovedFromUserGroup);
+                return CreateUserRemovedFromUserGroupOrigin(userRemovedFromUserGroup);
             }
 
             throw new ArgumentOutOfRangeException("Not suported domin event");
@@ -153,7 +153,7 @@ namespace Tallarel.Helpdesk.ServiceLevelAgreements
             return new UserAddedToUserGroupOrigin(user, userGroup);
         }
 
-        private TicketMetricEventOrigin CreateUserRemovedFromUserGroup(
+        private TicketMetricEventOrigin CreateUserRemovedFromUserGroupOrigin(
             UserRemovedFromUserGroup domainEvent)
         {
             // Same lookup as for the added case, so both origin kinds hold the user and group
