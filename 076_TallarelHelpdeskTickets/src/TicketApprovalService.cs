@@ -117,8 +117,8 @@ public class TicketApprovalService : ITicketApprovalService {
 
         // The limit applies after duplicates and empty positions are dropped; a template with 25
         // positions and 6 repeats passes with 19.
-        if (result.Count > 20) {
-            throw new ArgumentException<ApprovalTemplate>($"Max position count is {20}");
+        if (result.Count > TicketApprovalPathPosition.MAX_PATH_POSITION_COUNT) {
+            throw new ArgumentException<ApprovalTemplate>($"Max position count is {TicketApprovalPathPosition.MAX_PATH_POSITION_COUNT}");
         }
 
         // Catches chosen approvers whose Order matches no template position, and duplicate Orders,

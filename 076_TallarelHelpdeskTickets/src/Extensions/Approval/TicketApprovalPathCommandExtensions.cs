@@ -227,8 +227,8 @@ namespace Tallarel.Helpdesk.Tickets.Extensions.Approval
             }
             // Only positions that were filled from the chosen approvers are counted here, not the
             // total number of positions.
-            if (matchedChosenApproversCount > 20) {
-                throw new ArgumentException<ApprovalTemplate>($"Max position count is {20}");
+            if (matchedChosenApproversCount > TicketApprovalPathPosition.MAX_PATH_POSITION_COUNT) {
+                throw new ArgumentException<ApprovalTemplate>($"Max position count is {TicketApprovalPathPosition.MAX_PATH_POSITION_COUNT}");
             }
 
             // Every chosen approver has to match a template position. For example, three chosen
@@ -260,9 +260,9 @@ namespace Tallarel.Helpdesk.Tickets.Extensions.Approval
 
             var placedUsersCount = positions.Length;
             // The limit is on all positions, empty or not. Twenty passes and twenty-one throws.
-            if (placedUsersCount > 20)
+            if (placedUsersCount > TicketApprovalPathPosition.MAX_PATH_POSITION_COUNT)
             {
-                throw new ArgumentException<ApprovalTemplate>($"Max position count is {20}");
+                throw new ArgumentException<ApprovalTemplate>($"Max position count is {TicketApprovalPathPosition.MAX_PATH_POSITION_COUNT}");
             }
         }
     }
