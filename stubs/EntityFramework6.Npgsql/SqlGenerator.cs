@@ -407,7 +407,7 @@ namespace Npgsql
                     var alias = NewAlias("Function");
                     var args = string.Join(", ", f.Arguments.Select(x => (string)Scalar(x, env)));
                     var element = ((CollectionType)f.ResultType.EdmType).TypeUsage.EdmType;
-                    var shape = element is StructuralType row ? RowShape(row, n => Column(alias, n)) : (object)(alias + "." + Quote("C1"));
+                    var shape = element is StructuralType row ? RowShape(row, n => Column(alias, n)) : alias + "." + Quote("C1");
                     var from = FunctionName(f.Function) + "(" + args + ") AS " + alias + (element is StructuralType ? "" : "(" + Quote("C1") + ")");
                     return new Stmt { From = from, Shape = shape };
                 }

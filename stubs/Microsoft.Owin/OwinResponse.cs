@@ -59,7 +59,7 @@ namespace Microsoft.Owin
 
         public long? ContentLength
         {
-            get => long.TryParse(Headers["Content-Length"], out var length) ? length : (long?)null;
+            get => long.TryParse(Headers["Content-Length"], out var length) ? length : null;
             set => Headers["Content-Length"] = value?.ToString();
         }
 
