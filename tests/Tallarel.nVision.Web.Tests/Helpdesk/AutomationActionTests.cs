@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Tallarel.Helpdesk.DomainModel.Articles;
-using Tallarel.Helpdesk.DomainModel.Automations;
 using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Actions;
 using Xunit;
 using File = Tallarel.Helpdesk.DomainModel.Files.File;
@@ -20,18 +19,18 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             var b = new File("b", new byte[0], "text/plain");
             var comment = new AddPublicCommentToTicketAction("Thanks", new List<File> { a, b }, new List<Article>());
 
-            Assert.True(comment.Equals((AutomationAction)new AddPublicCommentToTicketAction("Thanks", new List<File> { b, a }, new List<Article>())));
-            Assert.False(comment.Equals((AutomationAction)new AddPublicCommentToTicketAction("Thanks", new List<File> { a, new File("c", new byte[0], "text/plain") }, new List<Article>())));
-            Assert.False(comment.Equals((AutomationAction)new AddInternalCommentToTicketAction("Thanks", new List<File> { a, b }, new List<Article>())));
+            Assert.True(comment.Equals(new AddPublicCommentToTicketAction("Thanks", new List<File> { b, a }, new List<Article>())));
+            Assert.False(comment.Equals(new AddPublicCommentToTicketAction("Thanks", new List<File> { a, new File("c", new byte[0], "text/plain") }, new List<Article>())));
+            Assert.False(comment.Equals(new AddInternalCommentToTicketAction("Thanks", new List<File> { a, b }, new List<Article>())));
             Assert.True(new AddPublicCommentToTicketAction(null, new List<File>(), new List<Article>()).Equals(
-                (AutomationAction)new AddPublicCommentToTicketAction("", new List<File>(), new List<Article>())));
+                new AddPublicCommentToTicketAction("", new List<File>(), new List<Article>())));
         }
 
         [Fact]
         public void SubjectExtension_IsEqualOnlyToTheSameText()
         {
-            Assert.True(new ExtendTicketSubjectAction("[VIP]").Equals((AutomationAction)new ExtendTicketSubjectAction("[VIP]")));
-            Assert.False(new ExtendTicketSubjectAction("[VIP]").Equals((AutomationAction)new ExtendTicketSubjectAction("[vip]")));
+            Assert.True(new ExtendTicketSubjectAction("[VIP]").Equals(new ExtendTicketSubjectAction("[VIP]")));
+            Assert.False(new ExtendTicketSubjectAction("[VIP]").Equals(new ExtendTicketSubjectAction("[vip]")));
         }
     }
 }

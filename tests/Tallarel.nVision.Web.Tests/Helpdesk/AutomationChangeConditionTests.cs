@@ -137,8 +137,8 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 updates.Add((TicketUpdater)i.Arguments[0]);
                 return new TicketEvent[] { new TicketStatusChangedEvent(new Origin(OriginType.Automation), new Ticket(), TicketStatus.InApproval) };
             }));
-            var matching = new Ticket((Guid?)null) { Status = TicketStatus.InApproval, ApprovalDecisionResult = ApprovalResultType.Pending };
-            var noPath = new Ticket((Guid?)null) { Status = TicketStatus.InApproval };
+            var matching = new Ticket(null) { Status = TicketStatus.InApproval, ApprovalDecisionResult = ApprovalResultType.Pending };
+            var noPath = new Ticket(null) { Status = TicketStatus.InApproval };
             var plain = new Automation
             {
                 Quantifier = Quantifier.All,

@@ -163,7 +163,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         {
             var agent = new User { Id = 1, UserRoleHd = UserRoleHd.Agent };
 
-            var ticket = (Ticket)NewTicketConverter(agent, visibleCategory: true).Convert(new NewTicketByAgent
+            var ticket = NewTicketConverter(agent, visibleCategory: true).Convert(new NewTicketByAgent
             {
                 Subject = "Printer", Description = "jammed", CategoryId = Hardware.Id.ToString(), RequesterId = 5, AssigneeId = 6
             });

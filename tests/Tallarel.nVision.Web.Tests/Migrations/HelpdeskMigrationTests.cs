@@ -33,14 +33,14 @@ namespace Tallarel.nVision.Web.Tests.Migrations
                 db.Container.Register(
                     Component.For<IRdbmsConfig>().Instance(db),
                     Component.For<ILoggerFactory>().Instance(MigrationDb.Logs),
-                    Component.For<RdbmsDataContext>().UsingFactoryMethod(() => new RdbmsDataContext((ICultureContext)null, db, ConnectionOriginType.System)).LifestyleScoped());
+                    Component.For<RdbmsDataContext>().UsingFactoryMethod(() => new RdbmsDataContext(null, db, ConnectionOriginType.System)).LifestyleScoped());
                 db.Container.RegisterDataInitializer<HelpdeskDbInitializer>();
                 var migrations = new MigrationService(MigrationDb.Logs, db.Container, db);
 
                 migrations.ApplyPendingMigrations();
 
                 Assert.Equal(0, migrations.PendingMigrationsCount());
-                using (var context = new RdbmsDataContext((ICultureContext)null, db, ConnectionOriginType.System))
+                using (var context = new RdbmsDataContext(null, db, ConnectionOriginType.System))
                 {
                     Assert.Equal("Normal", context.Priorities.Single(p => p.Default).Name);
                     Assert.Equal(5, context.Priorities.Count());
