@@ -6,6 +6,7 @@ using System.Net.Http;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json.Linq;
+using Tallarel.Helpdesk.DomainModel.Articles;
 using Tallarel.nVision.Web.Tests.Service;
 using Xunit;
 
@@ -30,14 +31,14 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         public void AnyPublishedArticleExist_AnswersFromTheDatabase_TrueOnceAnArticleIsPublished()
         {
             Assert.True(_service.Started);
-            var published = (long)_service.Scalar("select count(*) from helpdesk.\"Articles\" where \"Status\" = 1 and not \"Deleted\"");
+            var published = (long)_service.Scalar($"select count(*) from helpdesk.\"Articles\" where \"Status\" = {(int)ArticleStatus.Published} and not \"Deleted\"");
             Assert.Equal(published > 0, (bool)Call("IArticleModule.AnyPublishedArticleExist"));
 
             using (var admin = _service.Client(_service.SignIn()))
             {
                 var article = new JObject
                 {
-                    ["title"] = "Restart the printer", ["content"] = "<p>Switch it off and on.</p>", ["status"] = 1,
+                    ["title"] = "Restart the printer", ["content"] = "<p>Switch it off and on.</p>", ["status"] = (int)ArticleStatus.Published,
                     ["categoryId"] = _service.DefaultCategory
                 };
                 Assert.Equal(HttpStatusCode.Created, Post(admin, "articles", article).StatusCode);

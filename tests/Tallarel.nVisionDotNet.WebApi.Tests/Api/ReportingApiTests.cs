@@ -2,6 +2,7 @@ using System.Net;
 using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json.Nodes;
+using Tallarel.nVisionDotNet.Domain.Reports;
 using Xunit;
 
 namespace Tallarel.nVisionDotNet.WebApi.Tests.Api;
@@ -13,8 +14,8 @@ namespace Tallarel.nVisionDotNet.WebApi.Tests.Api;
 [Collection(nameof(RunningApp))]
 public sealed class ReportingApiTests(RunningApp app)
 {
-    private const int Succeeded = 3;
-    private const int Sent = 3;
+    private const int Succeeded = (int)ReportStatus.Succeeded;
+    private const int Sent = (int)ReportDeliveryStatus.Sent;
 
     [Fact]
     public async Task KeepsSpacesFoldersParameterSetsAndFavoritesAndLogsEachChangeOnce()
