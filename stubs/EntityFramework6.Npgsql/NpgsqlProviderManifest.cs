@@ -145,14 +145,14 @@ namespace Npgsql
             throw new System.Data.Entity.Core.ProviderIncompatibleException("PostgreSQL provider offers no " + informationType);
         }
 
-        private const string Fn = "<Function Name=\"{0}\" BuiltIn=\"true\"><ReturnType Type=\"{1}\" />{2}</Function>";
+        private const string FunctionElement = "<Function Name=\"{0}\" BuiltIn=\"true\"><ReturnType Type=\"{1}\" />{2}</Function>";
 
-        private static string F(string name, string returns, params string[] parameters)
+        private static string BuiltInFunction(string name, string returns, params string[] parameters)
         {
-            var p = new StringBuilder();
+            var parameterElements = new StringBuilder();
             for (var i = 0; i < parameters.Length; i++)
-                p.AppendFormat("<Parameter Name=\"p{0}\" Type=\"{1}\" Mode=\"In\" />", i, parameters[i]);
-            return string.Format(Fn, name, returns, p);
+                parameterElements.AppendFormat("<Parameter Name=\"p{0}\" Type=\"{1}\" Mode=\"In\" />", i, parameters[i]);
+            return string.Format(FunctionElement, name, returns, parameterElements);
         }
 
         private const string Precision = "<FacetDescriptions><Precision Minimum=\"0\" Maximum=\"6\" DefaultValue=\"6\" Constant=\"false\" /></FacetDescriptions></Type>";
@@ -186,17 +186,17 @@ namespace Npgsql
             "<MaxLength DefaultValue=\"2147483647\" Constant=\"true\" /><FixedLength DefaultValue=\"false\" Constant=\"true\" />" +
             "</FacetDescriptions></Type>" +
             "</Types><Functions>" +
-            F("to_tsvector", "String", "String", "String") +
-            F("to_tsvector", "String", "String") +
-            F("to_tsquery", "String", "String", "String") +
-            F("to_tsquery", "String", "String") +
-            F("plainto_tsquery", "String", "String", "String") +
-            F("plainto_tsquery", "String", "String") +
-            F("as_tsquery", "String", "String") +
-            F("as_tsvector", "String", "String") +
-            F("match", "Boolean", "String", "String") +
-            F("numnode", "Int32", "String") +
-            F("cast", "String", "String", "String") +
+            BuiltInFunction("to_tsvector", "String", "String", "String") +
+            BuiltInFunction("to_tsvector", "String", "String") +
+            BuiltInFunction("to_tsquery", "String", "String", "String") +
+            BuiltInFunction("to_tsquery", "String", "String") +
+            BuiltInFunction("plainto_tsquery", "String", "String", "String") +
+            BuiltInFunction("plainto_tsquery", "String", "String") +
+            BuiltInFunction("as_tsquery", "String", "String") +
+            BuiltInFunction("as_tsvector", "String", "String") +
+            BuiltInFunction("match", "Boolean", "String", "String") +
+            BuiltInFunction("numnode", "Int32", "String") +
+            BuiltInFunction("cast", "String", "String", "String") +
             "</Functions></ProviderManifest>";
     }
 }
