@@ -64,7 +64,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             var tickets = Convert.ToInt32(_service.Scalar("select count(*) from helpdesk.\"Tickets\""));
 
             _service.FireHelpdeskJob("StatisticsRunner");
-            int? Counted() => (int?)G(G(G(Call("IStatisticsModule.GetStatisticsData"), "db"), "count"), "Tickets");
+            int? Counted() => (int?)Property(Property(Property(Call("IStatisticsModule.GetStatisticsData"), "db"), "count"), "Tickets");
             for (var i = 0; i < 30 && Counted() != tickets; i++)
             {
                 Thread.Sleep(1000);
@@ -89,20 +89,20 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             for (var i = 0; i < 30 && unread == null; i++)
             {
                 Thread.Sleep(i == 0 ? 0 : 1000);
-                unread = Call("ITicketModule.GetUnreadTicketCommentNotificationForUser", 2).SingleOrDefault(n => (int)G(n, "ticketDisplayId") == displayId);
+                unread = Call("ITicketModule.GetUnreadTicketCommentNotificationForUser", 2).SingleOrDefault(n => (int)Property(n, "ticketDisplayId") == displayId);
             }
 
             Assert.NotNull(unread);
-            Assert.Equal("Monitor flickers", (string)G(unread, "ticketSubject"));
-            Assert.Equal(2, (int)G(unread, "requesterId"));
+            Assert.Equal("Monitor flickers", (string)Property(unread, "ticketSubject"));
+            Assert.Equal(2, (int)Property(unread, "requesterId"));
 
-            foreach (var id in G(unread, "ticketNotificationIds"))
+            foreach (var id in Property(unread, "ticketNotificationIds"))
             {
                 Call("ITicketModule.MarkTicketCommentNotificationAsRead", 2, (string)id);
             }
 
             Assert.DoesNotContain(((JArray)Call("ITicketModule.GetUnreadTicketCommentNotificationForUser", 2)),
-                n => (int)G(n, "ticketDisplayId") == displayId);
+                n => (int)Property(n, "ticketDisplayId") == displayId);
         }
 
         /// <summary>
@@ -199,7 +199,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         }
 
         /// <summary>The value of the name in the object, whatever the case of the name; null if none.</summary>
-        private static JToken G(JToken token, string name) => (token as JObject)?.GetValue(name, StringComparison.OrdinalIgnoreCase);
+        private static JToken Property(JToken token, string name) => (token as JObject)?.GetValue(name, StringComparison.OrdinalIgnoreCase);
 
         private static HttpResponseMessage Post(HttpClient client, string route, JObject body) =>
             client.PostAsync(route, new StringContent(body.ToString(), Encoding.UTF8, "application/json")).Result;
