@@ -90,7 +90,7 @@ namespace Tallarel.nVision.Web.Tests.Email
                 Component.For<IUserService>().Instance(new Users(_anna, _bob)),
                 Component.For<IFileConfiguration>().Instance(new FileConfiguration()),
                 Component.For<HelpDesk.Domain.IOriginContext, IOriginCoreContext>().ImplementedBy<HelpDesk.Domain.OriginContext>().LifestyleScoped(),
-                Component.For<IUnitOfWork>().Instance(new Saves()),
+                Component.For<IUnitOfWork>().Instance(new InMemoryUnitOfWork()),
                 Component.For<IEmailRepository>().ImplementedBy<EmailRepository>().LifestyleScoped(),
                 Component.For<IHDModuleConfig, ICoreModuleConfig>().ImplementedBy<HDModuleConfig>(),
                 Component.For<IUserEmailService>().ImplementedBy<UserEmailService>().LifestyleScoped());
@@ -247,7 +247,7 @@ namespace Tallarel.nVision.Web.Tests.Email
         }
 
         /// <summary>The test keeps everything in memory, so there is nothing to save.</summary>
-        private class Saves : IUnitOfWork
+        private class InMemoryUnitOfWork : IUnitOfWork
         {
             public ICoreEventBus EventBus => null;
             public Task<bool> ExecuteCommand<TCommand>(TCommand cmd) where TCommand : ICommand => throw new NotSupportedException();
