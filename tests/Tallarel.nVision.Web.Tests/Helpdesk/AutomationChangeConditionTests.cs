@@ -219,10 +219,10 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             {
                 var ticket = context.Tickets.Find(ticketId);
                 user = context.Users.Find(userId);
-                var e = change(context, ticket, new Origin(OriginType.User) { User = user });
-                ticket.Events.Add(e);
+                var ticketEvent = change(context, ticket, new Origin(OriginType.User) { User = user });
+                ticket.Events.Add(ticketEvent);
                 context.SaveChanges();
-                updated = new TicketUpdated(ticket, e);
+                updated = new TicketUpdated(ticket, ticketEvent);
             }
 
             _database.Run<RunAutomationOnTicketUpdated, bool>(user, h => { h.Handle(updated); return true; },
