@@ -46,7 +46,7 @@ fi
 for db in nvision nvision_test; do
   as_postgres "psql -tAc \"SELECT 1 FROM pg_database WHERE datname='$db'\" | grep -q 1 || createdb -O $PGUSER_NAME $db"
 done
-# The Helpdesk initial migration tool (081) connects to 127.0.0.1 as the role that the nVision
+# The Helpdesk initial migration tool (Tallarel.Helpdesk.InitialMigration) connects to 127.0.0.1 as the role that the nVision
 # installation creates, with the password its code names.
 as_postgres "psql -q -v ON_ERROR_STOP=1" <<'SQL'
 DO $$ BEGIN

@@ -3,7 +3,7 @@
 -- UpgradeScript.sql carries it on. The first migrations as they stand build other versions' tables
 -- (InitialCreation, ChatRooms, UpdateEmail, AddLocalEmailAddCache and AddActionRun name columns that
 -- no later migration knows), so this is the schema that the later migrations and the initial
--- migration tool (081 WriteModelContext) continue from: users of the Helpdesk's own, device ids as
+-- migration tool (Tallarel.Helpdesk.InitialMigration WriteModelContext) continue from: users of the Helpdesk's own, device ids as
 -- text, the names before SoftDeleteMultipleMigration renamed them.
 CREATE SCHEMA IF NOT EXISTS "helpdesk";
 CREATE TABLE "helpdesk"."Users" ("Id" int4 NOT NULL, "UserName" text, "FullName" text, "Email" text, "UserRole" int4 NOT NULL, "Deleted" bool NOT NULL, "Activated" bool NOT NULL, "Enabled" bool NOT NULL, CONSTRAINT "PK_helpdesk.Users" PRIMARY KEY ("Id"));

@@ -1,5 +1,5 @@
 -- nVision's own public objects that the SecurityDashboard (AdminCenter) module of nVision Web
--- maps or calls (089 RdbmsDataContext and its store functions), in plainest form, for the nVision
+-- maps or calls (Tallarel.SecurityDashboard.DataContext RdbmsDataContext and its store functions), in plainest form, for the nVision
 -- server stand-in. The nVision server owns them: the view_sd_* views are plain tables here, and
 -- each sd_* function reads a plain table of rows and applies the filters its arguments name.
 

@@ -50,7 +50,7 @@ namespace Tallarel.nVision.Web.Tests.Courier
     }
 
     /// <summary>
-    /// The service's Courier host (156) in a Windsor container, with a remote module registered as
+    /// The service's Courier host (Tallarel.nVision.Web.CourierApiHost) in a Windsor container, with a remote module registered as
     /// the service registers them, and a Courier client on the WebSocketSharp transport connected to
     /// it over loopback.
     /// </summary>

@@ -25,7 +25,7 @@ using CourierApiHostInstaller = Tallarel.nVision.Web.CourierApiHost.Installer;
 namespace Tallarel.nVision.Web.Tests.Courier
 {
     /// <summary>
-    /// The service's Courier host (156) on loopback with the remote modules the service calls, and
+    /// The service's Courier host (Tallarel.nVision.Web.CourierApiHost) on loopback with the remote modules the service calls, and
     /// the nVision stand-in (stubs/nVisionServer, built with the solution) connected to it as the
     /// service's only Courier client, answering from its sample data file.
     /// </summary>

@@ -52,7 +52,7 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         };
 
         /// <summary>
-        /// Runs the stored automations as the service does: 116's scheduled runner over the database,
+        /// Runs the stored automations as the service does: Tallarel.Helpdesk.Handlers's scheduled runner over the database,
         /// or, given ticket updates, its handler of each update. Then switches the prefixing
         /// automation off and names the tickets it acted on.
         /// </summary>

@@ -34,7 +34,7 @@ using TicketAssignment = Tallarel.Helpdesk.DomainModel.TicketAssignments.TicketA
 namespace Tallarel.nVision.Web.Tests.Helpdesk
 {
     /// <summary>
-    /// The Helpdesk domain-event handlers (116) on their rules: absences of a degraded user, SLA
+    /// The Helpdesk domain-event handlers (Tallarel.Helpdesk.Handlers) on their rules: absences of a degraded user, SLA
     /// recomputation and main overrun events, and automatic ticket assignment.
     /// </summary>
     public class HandlerTests : IDisposable

@@ -34,7 +34,7 @@ using HelpdeskHandlerEventConfiguration = Tallarel.Helpdesk.DataContext.Configur
 namespace Tallarel.nVision.Web.Tests.Helpdesk
 {
     /// <summary>
-    /// A Helpdesk domain event goes through the event bus to the 116 handlers as 050's handlers host
+    /// A Helpdesk domain event goes through the event bus to the Tallarel.Helpdesk.Handlers handlers as Tallarel.HelpDesk.Infra's handlers host
     /// registers them, on PostgreSQL.
     /// </summary>
     public class HandlersHostTests : IDisposable

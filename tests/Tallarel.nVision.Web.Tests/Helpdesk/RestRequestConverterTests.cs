@@ -53,7 +53,7 @@ using User = Tallarel.Helpdesk.DomainModel.Users.User;
 namespace Tallarel.nVision.Web.Tests.Helpdesk
 {
     /// <summary>
-    /// Requests as the REST controllers hand them to 057's converters: automation actions read
+    /// Requests as the REST controllers hand them to Tallarel.Helpdesk.RestModelConverters's converters: automation actions read
     /// from JSON, report parameters and new views.
     /// </summary>
     public class RestRequestConverterTests

@@ -193,7 +193,7 @@ namespace Tallarel.nVision.Web.Tests.Migrations
                 return context.Priorities.OrderBy(p => p.Name).Select(p => p.Name).ToArray();
         }
 
-        /// <summary>The Helpdesk translations the service ships (130's helpdesk.json), in English.</summary>
+        /// <summary>The Helpdesk translations the service ships (Tallarel.HelpDesk.App's helpdesk.json), in English.</summary>
         private class Translations : Tallarel.Core.App.ICoreModuleConfig
         {
             public string EmailTemplatesPath => null;

@@ -12,7 +12,7 @@ using Xunit;
 namespace Tallarel.nVision.Web.Tests.Migrations
 {
     /// <summary>
-    /// The Helpdesk initial migration tool (081, built) in the order README "Start" gives:
+    /// The Helpdesk initial migration tool (Tallarel.Helpdesk.InitialMigration, built) in the order README "Start" gives:
     /// migration:interoperability (the Web API fills the users), migration:initial, the tool on
     /// nVision's old help desk tables, migration:apply; then the started service serves what it migrated.
     /// </summary>

@@ -1,4 +1,4 @@
--- The old help desk tables of nVision's database, in the shapes 081 ReadModelContext reads, with a
+-- The old help desk tables of nVision's database, in the shapes Tallarel.Helpdesk.InitialMigration ReadModelContext reads, with a
 -- few rows: nVision's users as the stand-in knows them (admin, eve) and an agent it does not hold (fa* items with
 -- JSON field values), categories and priorities, an article, a department (nVision's companies),
 -- eve's ticket with the agent's comment carrying an attachment, a status change and an agent

@@ -12,7 +12,7 @@ using Xunit;
 namespace Tallarel.nVision.Web.Tests.SecurityDashboard
 {
     /// <summary>
-    /// The SecurityDashboard (AdminCenter) jobs of the started service: its REST API (169) at
+    /// The SecurityDashboard (AdminCenter) jobs of the started service: its REST API (Tallarel.SecurityDashboard.RestApi) at
     /// /api/ac for the admin signed in against the nVision stand-in, whose licence answer refuses;
     /// its Courier module called by nVision; its event-bus host.
     /// </summary>

@@ -9,7 +9,7 @@ namespace Tallarel.nVision.Web.Tests.Service
 
         public ScheduledRunnerTests(StartedService service) => _service = service;
 
-        /// <summary>Each of the Helpdesk's cron runners, in the in-memory scheduler the service starts (044), runs through when fired.</summary>
+        /// <summary>Each of the Helpdesk's cron runners, in the in-memory scheduler the service starts (Tallarel.nVision.Web.Scheduler), runs through when fired.</summary>
         [Fact]
         public void HelpdeskCronRunners_EachRunsThroughWhenFired()
         {

@@ -14,7 +14,7 @@ namespace Tallarel.nVision.Web.Tests.SignalR
 {
     /// <summary>
     /// Clients of the started service's /signalr endpoint, signed in with a session of the nVision
-    /// stand-in and admitted by 138's SignalRAuthorizationAttribute.
+    /// stand-in and admitted by Tallarel.nVision.Web.HttpHost's SignalRAuthorizationAttribute.
     /// </summary>
     [Collection("service")]
     public class ServiceSignalRTests

@@ -18,7 +18,7 @@ namespace Tallarel.nVision.Web.Tests.SignalR
 {
     /// <summary>
     /// The service's SignalR setup, once per test run (GlobalHost is process-wide): the hubs' connections
-    /// logger, the hub pipeline's AuthorizeModule with 138's AuthorizeHubMethodInvocation, and
+    /// logger, the hub pipeline's AuthorizeModule with Tallarel.nVision.Web.HttpHost's AuthorizeHubMethodInvocation, and
     /// MapSignalR on the OWIN host. Connections sign in with the query string (authenticationToken,
     /// role, smartTime) in place of the session lookup that SignalRAuthorizationAttribute makes.
     /// </summary>
@@ -43,7 +43,7 @@ namespace Tallarel.nVision.Web.Tests.SignalR
 
         public string Address { get; }
 
-        /// <summary>The connections logger both hubs report to, as 137's installer registers it.</summary>
+        /// <summary>The connections logger both hubs report to, as Tallarel.nVision.Web.Diagnostics's installer registers it.</summary>
         internal ISignalRConnectionsLogger Logger { get; } = new MetricsSignalRConnectionsLogger();
 
         public void Dispose() => _host.Dispose();
