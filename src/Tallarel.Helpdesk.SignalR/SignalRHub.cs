@@ -1,6 +1,8 @@
+using System.Linq;
 using System.Threading.Tasks;
 using Tallarel.Core.Domain.Model.Users.Helpdesk;
 using Tallarel.Helpdesk.SignalR.Extensions;
+using Tallarel.nVision.Web.Exceptions;
 using Tallarel.nVision.Web.SignalR;
 using Microsoft.AspNet.SignalR;
 
@@ -9,6 +11,14 @@ namespace Tallarel.Helpdesk.SignalR
 	public class SignalRHub : Hub
 	{
 		public static ISignalRConnectionsLogger SignalRConnectionsLogger;
+
+		// Groups named after the user their events are for, such as NotificationAdded<user id>.
+		private static readonly EventType[] UserGroups =
+		{
+			EventType.NotificationAdded, EventType.NotificationRead, EventType.NotificationNotRead, EventType.NewMessageReceived,
+			EventType.NewMessageSent, EventType.MessageTyping, EventType.FileStreamUpdated, EventType.RoomAdded,
+			EventType.RoomMemberAdded, EventType.RoomMemberRemoved, EventType.TicketCommentAdded, EventType.TicketUserRelationUpdated
+		};
 
 		public override Task OnConnected()
 		{
@@ -25,6 +35,11 @@ namespace Tallarel.Helpdesk.SignalR
 
 		public void Subscribe(string subscriptionGroupName)
 		{
+			if (!MaySubscribe(subscriptionGroupName, Context.Request.GetUserId()))
+			{
+				throw new ForbiddenException();
+			}
+
 			var groupName = MapContextSubscriptionGroupName(subscriptionGroupName, Context.Request.GetUserRole());
 			Groups.Add(Context.ConnectionId, groupName);
 			SignalRConnectionsLogger.Subscribed(Context.ConnectionId, groupName);
@@ -35,6 +50,13 @@ namespace Tallarel.Helpdesk.SignalR
 			var groupName = MapContextSubscriptionGroupName(subscriptionGroupName, Context.Request.GetUserRole());
 			Groups.Remove(Context.ConnectionId, groupName);
 			SignalRConnectionsLogger.Unsubscribed(Context.ConnectionId, groupName);
+		}
+
+		public static bool MaySubscribe(string subscriptionGroupName, int? userId)
+		{
+			var userGroup = UserGroups.Select(e => e.ToString())
+				.FirstOrDefault(e => subscriptionGroupName.StartsWith(e) && int.TryParse(subscriptionGroupName.Substring(e.Length), out _));
+			return userGroup == null || subscriptionGroupName == userGroup + userId;
 		}
 
 		public static string MapContextSubscriptionGroupName(string subscriptionGroupName, UserRoleHd userRole)

@@ -57,6 +57,7 @@ namespace Tallarel.nVision.Web.HttpHost
                     var businessViewUser = loginRepository == null ? _container.Resolve<Tallarel.BusinessView.Domain.Interface.Users.ILocalUserRepository>().Get(userId.Value) : null;
                     bool accessToSmartTime = (userEntity?.HasAccessToSmartTime ?? businessViewUser.HasAccessToSmartTime) && showSmartTimeTab;
                     request.SetAccessToSmartTime(accessToSmartTime);
+                    request.SetUserId(userId.Value);
                     request.SetUserRole(userEntity?.UserRoleHd ?? businessViewUser.UserRoleHd);
 
                     return showSmartTimeTab || showHelpdesk || connectProMode;

@@ -6,6 +6,7 @@ namespace Tallarel.Helpdesk.SignalR.Extensions
     public static class IRequestExtensions
     {
         public const string AccessToSmartTime = nameof(AccessToSmartTime);
+        public const string UserId = nameof(UserId);
 
         public static void SetUserRole(this IRequest request, UserRoleHd userRole)
         {
@@ -23,6 +24,16 @@ namespace Tallarel.Helpdesk.SignalR.Extensions
 
             // When no role was stored, this returns the enum's default value rather than throwing.
             return default;
+        }
+
+        public static void SetUserId(this IRequest request, int userId)
+        {
+            request.Environment.Add(UserId, userId);
+        }
+
+        public static int? GetUserId(this IRequest request)
+        {
+            return request.Environment.TryGetValue(UserId, out object userId) ? userId as int? : null;
         }
 
         public static void SetAccessToSmartTime(this IRequest request, bool accessToSmartTime)

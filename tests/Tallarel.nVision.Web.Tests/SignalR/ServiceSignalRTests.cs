@@ -109,6 +109,17 @@ namespace Tallarel.nVision.Web.Tests.SignalR
         }
 
         [Fact]
+        public async Task A_user_may_subscribe_to_her_own_notifications_but_not_to_another_users()
+        {
+            Assert.True(_service.Started);
+            using (var browser = await SignalRClient.Connect(_address, "authenticationToken=" + _service.SignIn("eve"), nameof(SignalRHub)))
+            {
+                Assert.NotNull((await browser.Invoke(nameof(SignalRHub), nameof(SignalRHub.Subscribe), "NotificationAdded" + _service.UserId("admin")))["E"]);
+                Assert.Null((await browser.Invoke(nameof(SignalRHub), nameof(SignalRHub.Subscribe), "NotificationAdded" + _service.UserId("eve")))["E"]);
+            }
+        }
+
+        [Fact]
         public async Task Taking_a_categorys_approval_template_away_reaches_the_clients_subscribed_to_the_category()
         {
             Assert.True(_service.Started);
