@@ -149,11 +149,11 @@ namespace Tallarel.Helpdesk.Application.Chat
 
 		private DateTime UserAddedToRoomTimestamp(Guid roomId, int userId)
 		{
-			// Events are listed newest first, so the match is the latest time this user was added;
+			// Events are listed oldest first, so the match is the first time this user was added;
 			// the list is materialized before matching on UserAdded.
 			UserAddedEvent addedEvent =
 				_repository.Get(new[] { new RoomFilter(roomId) },
-						new CreationDateOrder(asc: false))
+						new CreationDateOrder())
 					.OfType<UserAddedEvent>()
 					.ToList()
 					.FirstOrDefault(x => x.UserAdded.Id == userId);

@@ -62,6 +62,22 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
         }
 
         [Fact]
+        public void RoomMessage_OfEvesFirstMembership_StaysVisibleToHer_AfterSheIsRemovedAndAddedAgain()
+        {
+            Assert.True(_service.Started);
+            using (var admin = _service.Client(_service.SignIn()))
+            using (var eve = _service.Client(_service.SignIn("eve")))
+            {
+                var room = (string)Json(Send(admin, HttpMethod.Post, "chat/rooms", new JObject { ["title"] = "Shifts", ["membersToAdd"] = new JArray(2) }, HttpStatusCode.Created))["id"];
+                var early = (string)Json(Send(admin, HttpMethod.Post, $"chat/rooms/{room}/send-message", new JObject { ["content"] = "Rota is out" }, HttpStatusCode.Created))["id"];
+                Send(admin, HttpMethod.Put, $"chat/rooms/{room}", new JObject { ["membersToRemove"] = new JArray(2) }, HttpStatusCode.NoContent);
+                Send(admin, HttpMethod.Put, $"chat/rooms/{room}", new JObject { ["membersToAdd"] = new JArray(2) }, HttpStatusCode.NoContent);
+
+                Assert.Equal("Rota is out", (string)Json(Send(eve, HttpMethod.Get, $"chat/room-events/{early}", null, HttpStatusCode.OK))["content"]);
+            }
+        }
+
+        [Fact]
         public void File_UploadedAsBase64_IsServedBack_AndDeleted()
         {
             Assert.True(_service.Started);
