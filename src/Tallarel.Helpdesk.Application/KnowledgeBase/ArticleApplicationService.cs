@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
+using Tallarel.Core.Domain;
 using Tallarel.Helpdesk.DomainModel;
 using Tallarel.Helpdesk.DomainModel.Users;
 using Tallarel.Helpdesk.KnowledgeBase;
@@ -12,10 +13,12 @@ namespace Tallarel.Helpdesk.Application.KnowledgeBase
     public class ArticleApplicationService : IArticleApplicationService
     {
         private readonly IArticleRepository _articleRepository;
+        private readonly IUnitOfWork _unitOfWork;
 
-        public ArticleApplicationService(IArticleRepository articleRepository)
+        public ArticleApplicationService(IArticleRepository articleRepository, IUnitOfWork unitOfWork)
         {
             _articleRepository = articleRepository;
+            _unitOfWork = unitOfWork;
         }
 
         public void IncrementViewCountAndSaveChanges(Guid articleGuid, User userContext)
@@ -43,8 +46,9 @@ namespace Tallarel.Helpdesk.Application.KnowledgeBase
                     }
                 }
                 
-                // The count is changed on the loaded entity only; nothing here saves it.
+                // Saved inside the lock, so a concurrent view of the same article reads this count.
                 ++article.ViewCount;
+                _unitOfWork.SaveChanges();
             }
         }
         
