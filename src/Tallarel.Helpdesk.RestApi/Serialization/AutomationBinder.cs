@@ -80,7 +80,12 @@ namespace Tallarel.Helpdesk.RestApi.Serialization
     {
         protected override object Create(JObject jsonObject)
         {
-            // Every condition becomes a NewCondition, whatever its JSON content.
+            // A TicketSource condition carries an array of sources; every other one is a NewCondition.
+            if (jsonObject["type"].ToString() == "TicketSource")
+            {
+                return new NewCondition<string[]>();
+            }
+
             return new NewCondition();
         }
 

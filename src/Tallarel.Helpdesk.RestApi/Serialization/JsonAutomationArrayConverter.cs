@@ -50,6 +50,11 @@ namespace Tallarel.Helpdesk.RestApi.Serialization
     {
         protected override object Create(JToken jsonObject)
         {
+            if (jsonObject["type"].ToString() == "TicketSource")
+            {
+                return new NewCondition<string[]>();
+            }
+
             return new NewCondition();
         }
 
