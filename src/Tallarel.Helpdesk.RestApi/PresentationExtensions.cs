@@ -219,9 +219,11 @@ namespace Tallarel.Helpdesk.RestApi
                         return presenter.Present<ApprovalPathChangedCondition, ApprovalPathChangedConditionRest>(condition as ApprovalPathChangedCondition);
                     case TicketConditionType.TicketAssigneeGroup:
                         return presenter.Present<AssigneeGroupChangedCondition, AssigneeGroupChangedConditionRest>(condition as AssigneeGroupChangedCondition);
-                    // Description and LastUpdatedCondition have no update-time form here; an
-                    // automation triggered by update that carries one of them cannot be presented.
+                    // Description, related device department and LastUpdatedCondition have no
+                    // update-time form here; an automation triggered by update that carries one of
+                    // them cannot be presented.
                     case TicketConditionType.TicketDescription:
+                    case TicketConditionType.TicketRelatedDeviceDepartment:
                     case TicketConditionType.LastTicketUpdated:
                         throw new NotSupportedException();
                     default:
