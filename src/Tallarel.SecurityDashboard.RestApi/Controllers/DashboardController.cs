@@ -5,6 +5,7 @@ using System.Web.Http;
 using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Model.Rest;
 using Tallarel.Core.Domain.Model.Users.SecurityDashboard;
+using Tallarel.nVision.Web.Exceptions;
 using Tallarel.nVision.Web.Exceptions.RestModel;
 using Tallarel.nVision.Web.NSwag.DefaultValue;
 using Tallarel.nVision.Web.RestApi.Binders;
@@ -176,10 +177,14 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
 		public IHttpActionResult GetDashboard([FromUri] Guid id)
 		{
 			// A shared-dashboard token is accepted here as well as a signed-in user, so this is
-			// the only dashboard endpoint open to share links.
-			this.RequireSharedDashboardOrUserAuthentication();
+			// the only dashboard endpoint open to share links; a share link's session opens only
+			// its own dashboard.
+			var authentication = this.RequireSharedDashboardOrUserAuthentication();
 
 			DomainModel.Dashboard.Dashboard dashboard = _dashboardService.Get(id);
+			Require.IsTrue<UnauthorizedException>(authentication.UserIdentity != null ||
+				_sharedDashboardAuthenticationService.GetCurrentSession(authentication.SharedDashboardIdentity.SessionId).Dashboard?.Id == id,
+				() => new UnauthorizedException());
 
 			// The lock check runs after loading, so a locked dashboard is refused to every caller,
 			// including administrators.

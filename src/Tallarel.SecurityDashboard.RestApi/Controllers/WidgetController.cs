@@ -5,6 +5,7 @@ using System.Net;
 using System.Web.Http;
 using Tallarel.Core.Domain;
 using Tallarel.Core.Domain.Model.Rest;
+using Tallarel.nVision.Web.Exceptions;
 using Tallarel.nVision.Web.InternalCommunication.EventHub.Model.Response;
 using Tallarel.nVision.Web.InternalCommunication.EventHub.Model.Response.BusinessView;
 using Tallarel.nVision.Web.InternalCommunication.EventHub.Model.Response.Helpdesk;
@@ -171,10 +172,14 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
         public IHttpActionResult Get([FromUri] Guid id)
         {
             // Reading a widget accepts either a user bearer token or a shared dashboard password,
-            // unlike the editing endpoints, which need a signed-in user.
-            this.RequireSharedDashboardOrUserAuthentication();
+            // unlike the editing endpoints, which need a signed-in user; a share link's session
+            // reads only the widgets of its own dashboard.
+            var authentication = this.RequireSharedDashboardOrUserAuthentication();
 
             var widget = _widgetService.Get(id);
+            Require.IsTrue<UnauthorizedException>(authentication.UserIdentity != null ||
+                widget.Dashboard.Id == ((SharedDashboardIdentity)authentication.SharedDashboardIdentity).Session.Dashboard?.Id,
+                () => new UnauthorizedException());
 
             var widgetModel = _presenterFacade.Present<Widget, WidgetModel>(widget);
 
@@ -254,9 +259,12 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
         {
             // Widget data is also readable from a shared dashboard, so this uses the looser check
             // shared with Get.
-            this.RequireSharedDashboardOrUserAuthentication();
+            var authentication = this.RequireSharedDashboardOrUserAuthentication();
 
             var widget = _widgetService.Get(id);
+            Require.IsTrue<UnauthorizedException>(authentication.UserIdentity != null ||
+                widget.Dashboard.Id == ((SharedDashboardIdentity)authentication.SharedDashboardIdentity).Session.Dashboard?.Id,
+                () => new UnauthorizedException());
 
             // The raw order string from the query is passed with the widget so the converter can
             // pick orderings that fit this widget's type; a missing order arrives as null.
@@ -276,9 +284,12 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
         [SwaggerResponse(HttpStatusCode.Unauthorized, typeof(ServerError), Description = "Required user bearer token or dashboard password authentication")]
         public IHttpActionResult GetMapWidgetData([FromUri] Guid id, int minMapWidth, int minMapHeight, int maxMapWidth, int maxMapHeight)
         {
-            this.RequireSharedDashboardOrUserAuthentication();
+            var authentication = this.RequireSharedDashboardOrUserAuthentication();
 
             var widget = _widgetService.Get(id);
+            Require.IsTrue<UnauthorizedException>(authentication.UserIdentity != null ||
+                widget.Dashboard.Id == ((SharedDashboardIdentity)authentication.SharedDashboardIdentity).Session.Dashboard?.Id,
+                () => new UnauthorizedException());
 
             // Map data takes its bounds from four required query values instead of an order
             // string; they are passed through as given, with no check that min is below max or

@@ -127,6 +127,20 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
         }
 
         [Fact]
+        public async Task SharedDashboard_ItsSessionOpensNoOtherDashboard()
+        {
+            var id = await NewDashboard();
+            var other = await NewDashboard();
+            var widget = await NewWidget(new JObject { ["type"] = "EventsViewerWidget", ["importance"] = new JArray("Low") }, other);
+            var share = await Json(new HttpMethod("PATCH"), $"dashboards/{id}/share", new JObject { ["activate"] = true });
+            var session = (string)JObject.Parse(await (await Shared($"dashboards/{share["link"]}/authenticate", HttpMethod.Post, (string)share["token"], null)).Content.ReadAsStringAsync())["sessionId"];
+
+            Assert.Equal(HttpStatusCode.OK, (await Shared("dashboards/" + id, HttpMethod.Get, null, session)).StatusCode);
+            Assert.Equal(HttpStatusCode.Unauthorized, (await Shared("dashboards/" + other, HttpMethod.Get, null, session)).StatusCode);
+            Assert.Equal(HttpStatusCode.Unauthorized, (await Shared($"widgets/{widget}/data", HttpMethod.Get, null, session)).StatusCode);
+        }
+
+        [Fact]
         public async Task ErrorPaths_Unauthorized_NotFound_Validation()
         {
             using (var anonymous = new HttpClient { BaseAddress = _client.BaseAddress })
