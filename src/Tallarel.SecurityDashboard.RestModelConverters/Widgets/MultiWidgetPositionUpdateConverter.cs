@@ -28,15 +28,15 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets
             var widgetIds = restModel.Select(w => w.Id).ToArray();
 
             // Widgets whose ids are not found are skipped, so unknown ids do not count toward
-            // either check below.
+            // the dashboard check below.
             var widgets = _widgetRepository.GetAll().Where(w => widgetIds.Contains(w.Id));
 
             // All widgets found must share one dashboard; an empty match gives zero distinct ids
             // and is rejected.
             Require.IsTrue<ArgumentException<MultiWidgetPositionUpdate>>(widgets.Select(w => w.Dashboard.Id).Distinct().Count() == 1, () => new ArgumentException<MultiWidgetPositionUpdate>("Only one dashboard allowed to update!", ExceptionType.Undefined));
-            // Compares the widgets' stored Column and Row as they are now, not the positions in
-            // the request; any two widgets at the same stored cell make the batch fail.
-            Require.IsTrue<ArgumentException<MultiWidgetPositionUpdate>>(widgets.Select(w => new WidgetPosition { Column = w.Column, Row = w.Row }).Distinct().Count() == widgets.Count(), () => new ArgumentException<MultiWidgetPositionUpdate>("Widget positions must be unique!", ExceptionType.Undefined));
+            // Compares the positions in the request; any two entries naming the same cell make the
+            // batch fail.
+            Require.IsTrue<ArgumentException<MultiWidgetPositionUpdate>>(restModel.Select(w => new WidgetPosition { Column = w.Column, Row = w.Row }).Distinct().Count() == restModel.Length, () => new ArgumentException<MultiWidgetPositionUpdate>("Widget positions must be unique!", ExceptionType.Undefined));
 
             // Output order and length follow the request array, including entries whose ids
             // matched no widget.

@@ -6,6 +6,8 @@ using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.Vision.Web.PropertyUpdater;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.Network;
+using Tallarel.SecurityDashboard.RestModelConverters.Widgets;
+using Tallarel.SecurityDashboard.RestModels.Widget;
 using Tallarel.SecurityDashboard.Shared.Network;
 using Xunit;
 using Dashboard = Tallarel.SecurityDashboard.DomainModel.Dashboard.Dashboard;
@@ -61,6 +63,24 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
                 var position = module.Context.Widgets.AsNoTracking().Where(w => w.Id == moved.Id).Select(w => new { w.Column, w.Row }).Single();
                 Assert.Equal(new { Column = 1, Row = 2 }, position);
                 Assert.Throws<ArgumentException<Widget>>(() => module.Widgets.Update(new WidgetPositionUpdater(moved.Id) { Row = PropertyUpdater<int>.Update(1) }));
+            }
+        }
+
+        [Fact]
+        public void ABatchOfMovesPutsNoTwoWidgetsIntoOneCell()
+        {
+            using (var module = new SecurityDashboardModule(_database))
+            {
+                var dashboard = module.NewDashboard("batch", columns: 4, rows: 4);
+                var first = AddWidget(module, dashboard, column: 0);
+                var second = AddWidget(module, dashboard, column: 1);
+                var converter = new MultiWidgetPositionUpdateConverter(module.Widgets, new WidgetPositionUpdateConverter(module.Widgets));
+
+                Assert.Equal(2, converter.Convert(new[] { new WidgetPositionUpdate { Id = first.Id, Column = 2, Row = 2 }, new WidgetPositionUpdate { Id = second.Id, Column = 3, Row = 2 } }).Count);
+                Assert.Throws<ArgumentException<MultiWidgetPositionUpdate>>(() => converter.Convert(new[]
+                {
+                    new WidgetPositionUpdate { Id = first.Id, Column = 2, Row = 2 }, new WidgetPositionUpdate { Id = second.Id, Column = 2, Row = 2 }
+                }));
             }
         }
 
