@@ -6,11 +6,15 @@ using Tallarel.SecurityDashboard.Dashboard;
 using Tallarel.Vision.Web.PropertyUpdater;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard;
 using Tallarel.SecurityDashboard.DomainModel.Dashboard.Network;
+using Tallarel.SecurityDashboard.DomainModel.Dashboard.SmartTime;
 using Tallarel.SecurityDashboard.RestModelConverters.Widgets;
+using Tallarel.SecurityDashboard.RestModelConverters.Widgets.SmartTime;
 using Tallarel.SecurityDashboard.RestModels.Widget;
+using Tallarel.SecurityDashboard.RestModels.Widget.SmartTime;
 using Tallarel.SecurityDashboard.Shared.Network;
 using Xunit;
 using Dashboard = Tallarel.SecurityDashboard.DomainModel.Dashboard.Dashboard;
+using ProductivityRankingWidget = Tallarel.SecurityDashboard.DomainModel.Dashboard.SmartTime.ProductivityRankingWidget;
 
 namespace Tallarel.nVision.Web.Tests.SecurityDashboard
 {
@@ -81,6 +85,24 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
                 {
                     new WidgetPositionUpdate { Id = first.Id, Column = 2, Row = 2 }, new WidgetPositionUpdate { Id = second.Id, Column = 2, Row = 2 }
                 }));
+            }
+        }
+
+        [Fact]
+        public void ARankingUpdateWithoutAGroupKeepsTheStoredGroup()
+        {
+            using (var module = new SecurityDashboardModule(_database))
+            {
+                var widget = new ProductivityRankingWidget { Dashboard = module.NewDashboard("ranking"), GroupId = 7 };
+                module.Widgets.Add(widget);
+                module.Context.SaveChanges();
+
+                module.Widgets.Update(new ProductivityRankingWidgetUpdateConverter(module.Widgets).Convert(widget.Id,
+                    new UpdateProductivityRankingWidget { Label = "renamed", ProductivitySorting = ProductivitySortingOrder.Desc }));
+                module.Context.SaveChanges();
+
+                var stored = module.Context.Widgets.AsNoTracking().OfType<ProductivityRankingWidget>().Single(w => w.Id == widget.Id);
+                Assert.Equal(("renamed", 7, ProductivitySortingOrder.Desc), (stored.Label, stored.GroupId, stored.ProductivitySorting));
             }
         }
 

@@ -36,9 +36,9 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.SmartTime
                 widget.ProductivitySorting = PropertyUpdater<ProductivitySortingOrder>.Update(restModel.ProductivitySorting);
             }
 
-            // GroupId is compared as given, so a null in the request against a stored id counts as
-            // a change.
-            if (widgetFromDb.GroupId != restModel.GroupId)
+            // GroupId is set only when it is given and differs; a null in the request leaves the
+            // stored group as it is.
+            if (restModel.GroupId.HasValue && widgetFromDb.GroupId != restModel.GroupId)
             {
                 widget.GroupId = PropertyUpdater<int?>.Update(restModel.GroupId);
             }

@@ -28,8 +28,9 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.SmartTime
 
             var widget = new UnproductiveTimeRankingWidgetUpdater(pkey, restModel.Label, widgetFromDb.Label);
 
-            // Only a differing GroupId is recorded; an equal one leaves the property unset.
-            if (widgetFromDb.GroupId != restModel.GroupId)
+            // Only a given, differing GroupId is recorded; an equal or missing one leaves the
+            // property unset.
+            if (restModel.GroupId.HasValue && widgetFromDb.GroupId != restModel.GroupId)
             {
                 widget.GroupId = PropertyUpdater<int?>.Update(restModel.GroupId);
             }
