@@ -7,8 +7,8 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
     {
         public override void Up()
         {
-            // A non-nullable Guid column, so every article must reference a file.
-            AddColumn("helpdesk.Articles", "OriginalCover_Id", c => c.Guid(nullable: false));
+            // A nullable Guid column, as the cover is: an article without a cover has no original either.
+            AddColumn("helpdesk.Articles", "OriginalCover_Id", c => c.Guid());
             CreateIndex("helpdesk.Articles", "OriginalCover_Id");
             // cascadeDelete means deleting the referenced file also deletes the article.
             AddForeignKey("helpdesk.Articles", "OriginalCover_Id", "helpdesk.Files", "Id", cascadeDelete: true);
