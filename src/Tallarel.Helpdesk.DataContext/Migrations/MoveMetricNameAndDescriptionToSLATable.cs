@@ -7,11 +7,11 @@ namespace Tallarel.Helpdesk.DataContext.Migrations
     {
         public override void Up()
         {
-            // The new columns are nullable strings, so existing agreements start with null Name
-            // and Description.
+            // The new columns are nullable strings; each agreement takes the name and description
+            // of its metric before the metric columns are dropped.
             AddColumn("helpdesk.ServiceLevelAgreements", "Name", c => c.String());
             AddColumn("helpdesk.ServiceLevelAgreements", "Description", c => c.String());
-            // Metric names and descriptions are dropped without being copied to the agreements.
+            Sql(@"UPDATE helpdesk.""ServiceLevelAgreements"" AS s SET ""Name"" = m.""Name"", ""Description"" = m.""Description"" FROM helpdesk.""Metrics"" AS m WHERE m.""ServiceLevelAgreement_Id"" = s.""Id""");
             DropColumn("helpdesk.Metrics", "Name");
             DropColumn("helpdesk.Metrics", "Description");
         }

@@ -1535,6 +1535,7 @@ ALTER TABLE "helpdesk"."UserGroups" ALTER COLUMN "Id" DROP DEFAULT;
 -- 201708241353248_MoveMetricNameAndDescriptionToSLATable
 ALTER TABLE "helpdesk"."ServiceLevelAgreements" ADD "Name" text;
 ALTER TABLE "helpdesk"."ServiceLevelAgreements" ADD "Description" text;
+UPDATE helpdesk."ServiceLevelAgreements" AS s SET "Name" = m."Name", "Description" = m."Description" FROM helpdesk."Metrics" AS m WHERE m."ServiceLevelAgreement_Id" = s."Id";
 ALTER TABLE "helpdesk"."Metrics" DROP COLUMN "Name";
 ALTER TABLE "helpdesk"."Metrics" DROP COLUMN "Description";
 -- 201708301251115_RemoveOldAbsencesView
