@@ -74,16 +74,15 @@ namespace Tallarel.Helpdesk.InitialMigration.Services
         }
         
         /// <summary>
-        /// The last editor wins over the author, and -1 in either id means "none". If both are -1
-        /// the mapping's default user is used. These ids are returned without being passed through
-        /// the user mapping.
+        /// The last editor wins over the author; an id the user mapping does not hold (-1 means
+        /// "none") is passed over. If neither is mapped the mapping's default user is used.
         /// </summary>
         private int SelectLastUpdateUser(int authorId, int lastEditorId, UserMappings userMappings)
         {
-            if (lastEditorId != -1)
-                return lastEditorId;
-            if (authorId != -1)
-                return authorId;
+            if (userMappings.IsMapped(lastEditorId))
+                return userMappings.MapUser(lastEditorId);
+            if (userMappings.IsMapped(authorId))
+                return userMappings.MapUser(authorId);
             return userMappings.GetDefaultUser();
         }
     }

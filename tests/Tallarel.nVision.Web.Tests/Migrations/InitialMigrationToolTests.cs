@@ -62,6 +62,8 @@ namespace Tallarel.nVision.Web.Tests.Migrations
                 }
 
                 Assert.Equal("0", RunTool(folder.ConnectionString));
+                // An article last edited by a user the old tables no longer hold is its author's.
+                Assert.Equal(5, folder.Scalar("select \"LastUpdateUser_Id\" from helpdesk.\"Articles\" where \"DisplayId\" = 6"));
                 // A second run finds the schema filled: it refuses and writes nothing.
                 Assert.StartsWith("1", RunTool(folder.ConnectionString));
                 Assert.Equal(3L, folder.Scalar("select count(*) from helpdesk.\"Users\""));

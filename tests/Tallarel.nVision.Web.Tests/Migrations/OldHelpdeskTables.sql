@@ -1,6 +1,6 @@
 -- The old help desk tables of nVision's database, in the shapes Tallarel.Helpdesk.InitialMigration ReadModelContext reads, with a
 -- few rows: nVision's users as the stand-in knows them (admin, eve) and an agent it does not hold (fa* items with
--- JSON field values), categories and priorities, an article, a department (nVision's companies),
+-- JSON field values), categories and priorities, two articles (one last edited by a user no longer held), a department (nVision's companies),
 -- eve's ticket with the agent's comment carrying an attachment, a status change and an agent
 -- change, a chat room of eve and the agent with two messages and a chat friend.
 CREATE TABLE fatypes (id int PRIMARY KEY, buildin text);
@@ -22,7 +22,7 @@ INSERT INTO hddictionary VALUES (1, 0, 'Printers'), (2, 0, 'printers'), (3, 1, '
 
 CREATE TABLE hdarticle (hdarticleid int PRIMARY KEY, articlestatus int, authorhduserid int, categoryid int,
   content text, lastmodificationhduserid int, topic text, version int, visitscount int);
-INSERT INTO hdarticle VALUES (5, 1, 5, 1, E'Turn it off\r\nand on', -1, 'Printer FAQ', 1, 12);
+INSERT INTO hdarticle VALUES (5, 1, 5, 1, E'Turn it off\r\nand on', -1, 'Printer FAQ', 1, 12), (6, 1, 5, 1, 'Scan to mail', 9, 'Scanner FAQ', 2, 3);
 
 CREATE TABLE IF NOT EXISTS companies (companyid int PRIMARY KEY, description text, guid text, mapid int, name text, parentcompanyid int);
 INSERT INTO companies VALUES (7, '', '{9F5A0C33-2E1B-4A3B-9C0D-1E2F3A4B5C6D}', NULL, 'Accounting', NULL);
