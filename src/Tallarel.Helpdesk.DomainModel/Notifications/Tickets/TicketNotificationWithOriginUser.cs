@@ -6,7 +6,7 @@ namespace Tallarel.Helpdesk.DomainModel.Notifications.Tickets
     public abstract class TicketNotificationWithOriginUser : TicketNotification
     {
         protected TicketNotificationWithOriginUser(NotificationType type, ImportanceType importanceType, User recipient, Ticket ticket, User originUser)
-            : base(type, importanceType, recipient, ticket)
+            : base(type, importanceType, recipient, ticket, originUser: originUser)
         {
             OriginUser = originUser;
         }
