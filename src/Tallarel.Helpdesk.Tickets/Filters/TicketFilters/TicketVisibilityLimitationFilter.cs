@@ -14,8 +14,8 @@ using TicketModel = Tallarel.Helpdesk.DomainModel.Tickets.Ticket;
 namespace Tallarel.Helpdesk.Tickets.Filters.TicketFilters
 {
     /// <summary>
-    /// Narrows the tickets an admin may see according to that admin's ticket visibility settings;
-    /// only admins are accepted.
+    /// Narrows the tickets an agent or admin may see according to that user's ticket visibility
+    /// settings; end users are not accepted.
     /// </summary>
     public class TicketVisibilityLimitationFilter : IFilter<TicketModel>
     {
@@ -26,8 +26,8 @@ namespace Tallarel.Helpdesk.Tickets.Filters.TicketFilters
         public TicketVisibilityLimitationFilter(User currentUser, IUserService userService,
             ILocalUserGroupRepository localUserGroupRepository)
         {
-            // Any other role is rejected here, so Filter can assume an admin's settings apply.
-            if (currentUser.UserRoleHd != UserRoleHd.Admin) throw new ArgumentException();
+            // End users are rejected here, so Filter can assume a support user's settings apply.
+            if (currentUser.UserRoleHd == UserRoleHd.EndUser) throw new ArgumentException();
 
             _userService = userService;
             _currentUser = currentUser;
