@@ -58,7 +58,7 @@ namespace Tallarel.Helpdesk.TicketVisibilityConditions {
 				// One replaced admin or all-tickets agent makes the whole result unrestricted, so
 				// the remaining queue is abandoned.
 				if (replacedUser.UserRoleHd == UserRoleHd.Admin ||
-				    (replacedUser.UserRoleHd == UserRoleHd.Agent && replacedUser.TicketVisibilitySettings.Mode == TicketVisibilityMode.All)) {
+				    (replacedUser.UserRoleHd == UserRoleHd.Agent && replacedUser.TicketVisibilitySettings?.Mode == TicketVisibilityMode.All)) {
 					return new AllTicketsFilter();
 				}
 				allFilters.Add(new TicketVisibilityLimitationFilter(replacedUser, _userService, _localUserGroupRepository));
