@@ -21,7 +21,7 @@ internal class UserDailyWebsiteActivityUnitsProcessingService
     protected override System.Linq.Expressions.Expression<System.Func<UserDailyWebsiteActivity, int>> PrimaryKeySelector => (x => x.Id);
 
     /// <summary>
-    /// Same paging merge for daily website rows; matching still uses StartOfUnit and
+    /// Same paging merge for daily website rows, matched on StartOfUnit, Website_Id and
     /// Application_Id.
     /// </summary>
     public void MergeActivity(int mergeUserToId, int mergedUserId)
@@ -33,7 +33,7 @@ internal class UserDailyWebsiteActivityUnitsProcessingService
         {
             foreach (var activityToMerge in activitiesToProcess ?? Enumerable.Empty<UserDailyWebsiteActivity>())
             {
-                var activityToExpand = GetActivitiesToMerge(mergeUserToId, a => a.StartOfUnit == activityToMerge.StartOfUnit && a.Application_Id == activityToMerge.Application_Id)
+                var activityToExpand = GetActivitiesToMerge(mergeUserToId, a => a.StartOfUnit == activityToMerge.StartOfUnit && a.Website_Id == activityToMerge.Website_Id && a.Application_Id == activityToMerge.Application_Id)
                     .FirstOrDefault();
 
                 lastProcessedId = activityToMerge.Id;

@@ -21,8 +21,8 @@ internal class UserWebsiteActivityUnitsProcessingService
     protected override System.Linq.Expressions.Expression<System.Func<UserWebsiteActivityUnit, int>> PrimaryKeySelector => (x => x.Id);
 
     /// <summary>
-    /// Same paging merge for per-unit website rows, matched on StartOfUnit and Application_Id;
-    /// matched rows only sum Duration.
+    /// Same paging merge for per-unit website rows, matched on StartOfUnit, Website_Id and
+    /// Application_Id; matched rows only sum Duration.
     /// </summary>
     public void MergeActivity(int mergeUserToId, int mergedUserId)
     {
@@ -34,7 +34,7 @@ internal class UserWebsiteActivityUnitsProcessingService
             foreach (var activityToMerge in activitiesToProcess ?? Enumerable.Empty<UserWebsiteActivityUnit>())
             {
                 var activityToExpand = GetActivitiesToMerge(mergeUserToId, 
-                    a => a.StartOfUnit == activityToMerge.StartOfUnit && a.Application_Id == activityToMerge.Application_Id)
+                    a => a.StartOfUnit == activityToMerge.StartOfUnit && a.Website_Id == activityToMerge.Website_Id && a.Application_Id == activityToMerge.Application_Id)
                     .FirstOrDefault();
 
                 lastProcessedId = activityToMerge.Id;
