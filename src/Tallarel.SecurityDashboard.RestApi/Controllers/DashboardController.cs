@@ -183,7 +183,7 @@ namespace Tallarel.SecurityDashboard.RestApi.Controllers
 
 			DomainModel.Dashboard.Dashboard dashboard = _dashboardService.Get(id);
 			Require.IsTrue<UnauthorizedException>(authentication.UserIdentity != null ||
-				_sharedDashboardAuthenticationService.GetCurrentSession(authentication.SharedDashboardIdentity.SessionId).Dashboard?.Id == id,
+				((SharedDashboardIdentity)authentication.SharedDashboardIdentity).Session.Dashboard?.Id == id,
 				() => new UnauthorizedException());
 
 			// The lock check runs after loading, so a locked dashboard is refused to every caller,
