@@ -22,6 +22,7 @@ using Tallarel.Helpdesk.DomainModel;
 using Tallarel.Helpdesk.DomainModel.Chat;
 using Tallarel.Helpdesk.DomainModel.Chat.PrivateMessages;
 using Tallarel.Helpdesk.DomainModel.Chat.RoomEvents;
+using Tallarel.Helpdesk.DomainModel.CustomFields;
 using Tallarel.Helpdesk.DomainModel.Files;
 using Tallarel.Helpdesk.DomainModel.Tickets;
 using Tallarel.Helpdesk.DomainModel.Users;
@@ -62,6 +63,25 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             Assert.Equal(new[] { network.Id }, Search<ITicketSearchService, Ticket>(admin, s => s.SearchForTickets("gw-m*", 0, 10)).Items.Select(t => t.Id));
             Assert.Empty(Search<ITicketSearchService, Ticket>(admin, s => s.SearchForTickets("printer missing", 0, 10)).Items);
             Assert.Equal(new[] { network.Id }, Search<ITicketSearchService, Ticket>(endUser, s => s.SearchForTickets("lodz", 0, 10)).Items.Select(t => t.Id));
+        }
+
+        [Fact]
+        public void AdvancedTicketSearch_MatchesATextCustomFieldOnlyInThatField()
+        {
+            var (admin, _, printer, network) = _database.Tickets;
+            var room = new CustomTextField(null, "Room", null, CustomFieldVisibility.Public, null, DateTime.UtcNow);
+            using (var context = _database.Open())
+            {
+                context.TicketCustomFields.Add(new TicketCustomField(context.Tickets.Find(printer.Id), room) { TextValue = "attic" });
+                context.TicketCustomFields.Add(new TicketCustomField(context.Tickets.Find(network.Id),
+                    new CustomTextField(null, "Cable", null, CustomFieldVisibility.Public, null, DateTime.UtcNow)) { TextValue = "attic" });
+                context.SaveChanges();
+            }
+
+            var found = Search<ITicketSearchService, Ticket>(admin, s => s.AdvancedSearchForTickets(
+                new TicketSearchModel { CustomFields = new[] { new CustomFieldSearchModel { CustomFieldId = room.Id, Value = "attic" } } }, 0, 10));
+
+            Assert.Equal(new[] { printer.Id }, found.Items.Select(t => t.Id));
         }
 
         [Fact]

@@ -100,15 +100,15 @@ namespace Tallarel.Helpdesk.Search.Filters.Tickets
         }
 
         /// <summary>
-        /// Keeps the filter as a subquery of ticket ids drawn from the supplied custom field query.
-        /// customFieldId is not used in the shown code.
+        /// Keeps the filter as a subquery of ticket ids drawn from the supplied custom field query,
+        /// limited to the values of the given custom field.
         /// </summary>
         public static Expression<Func<Ticket, bool>> GetCustomTextFieldLikeExpression(string p, Guid customFieldId,
             IQueryable<TicketCustomField> ticketCustomFieldsQuery)
         {
             Expression<Func<TicketCustomField, bool>> expression = GetDirectCustomTextFieldExpression(p);
             // Deferred query; it runs only as part of the returned predicate's SQL.
-            var q = ticketCustomFieldsQuery.Where(expression).Select(x => x.Ticket.Id);
+            var q = ticketCustomFieldsQuery.Where(x => x.CustomFieldId == customFieldId).Where(expression).Select(x => x.Ticket.Id);
             return t => q.Contains(t.Id);
         }
 
