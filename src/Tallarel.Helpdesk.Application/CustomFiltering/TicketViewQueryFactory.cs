@@ -197,7 +197,7 @@ namespace Tallarel.Helpdesk.Application.CustomFiltering
                 case Operators.PriorityOperator.IsNot:
                     {
                         var prioritiesIds = condition.Argument?.Select(priority => priority.Id).ToArray();
-                        if (prioritiesIds == null) return t => false;
+                        if (prioritiesIds == null) return t => true;
 
                         if (prioritiesIds.Length == 1) //optimization for Linq2Entity
                         {

@@ -49,5 +49,14 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             Assert.Equal(new[] { rejected }, Select(tickets, ApprovalPathOperator.IsAcceptedOrRejected));
             Assert.Equal(new[] { noPath }, Select(tickets, ApprovalPathOperator.IsNotSet));
         }
+
+        [Fact]
+        public void PriorityIsNotWithNoPriorities_MatchesEveryTicket()
+        {
+            var tickets = new[] { TicketInApproval(TicketStatus.Open, null) };
+            var factory = new TicketViewQueryFactory(new OriginContext { Origin = new Origin(OriginType.User) { User = Approver } });
+
+            Assert.Equal(tickets, tickets.Where(factory.GetFilterFunc(new TicketPriorityViewCondition { Operator = PriorityOperator.IsNot }).Compile()));
+        }
     }
 }
