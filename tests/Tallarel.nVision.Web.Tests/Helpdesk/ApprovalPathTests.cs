@@ -1,9 +1,17 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Tallarel.Helpdesk.DomainModel;
 using Tallarel.Helpdesk.DomainModel.Approvals;
 using Tallarel.Helpdesk.DomainModel.CustomFiltering.Filters.Tickets;
 using Tallarel.Helpdesk.DomainModel.TicketEvents;
 using Tallarel.Helpdesk.DomainModel.Tickets;
+using Tallarel.Helpdesk.Tickets.DomainEvents;
 using Tallarel.HelpDesk.App.Extensions.Tickets.Approval;
+using Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval;
+using Tallarel.HelpDesk.Domain;
+using Tallarel.HelpDesk.Domain.Command.Tickets;
+using Tallarel.HelpDesk.Domain.Command.Tickets.Approval;
 using Xunit;
 
 namespace Tallarel.nVision.Web.Tests.Helpdesk
@@ -55,6 +63,23 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             second.Result = ApprovalResultType.Rejected;
             Assert.Equal(ApprovalResultType.Rejected, ticket.GetRecalculatedApprovalPathResult());
             Assert.Equal(ApprovalResultType.Pending, new Ticket { ApprovalPathType = ApprovalPathTypeEnum.All }.GetRecalculatedApprovalPathResult());
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task EditingThePathFromAllToSpecified_RecordsAndPublishesATypeChange()
+        {
+            var origin = new OriginContext { Origin = new Origin(OriginType.User) { User = new Tallarel.Helpdesk.DomainModel.Users.User { Id = 5 } } };
+            var ticket = new Ticket { ApprovalPathType = ApprovalPathTypeEnum.All };
+            var ticketEvents = new List<TicketEvent>();
+            var domainEvents = new List<TicketApprovePathEvent>();
+            var cmd = new BaseTicketCommand<AddTicketApprovalPathCommandInput> { Input = new AddTicketApprovalPathCommandInput { ApprovalPathType = ApprovalPathTypeEnum.Specified } };
+
+            await new AddTicketApprovalPathCommandHandler(null, null, null, null, origin).FillEntity(cmd, ticket, new TicketApprovalPathPosition[0], ticketEvents, domainEvents);
+
+            var changed = Assert.IsType<ChangedApprovalTypeEvent>(ticketEvents.Single());
+            Assert.Equal(ApprovalPathTypeEnum.All, changed.OldApprovalPathType);
+            Assert.Equal(ApprovalPathTypeEnum.Specified, changed.NewApprovalPathType);
+            Assert.Equal(TicketApprovePathEventTypeEnum.ChangedApprovalType, domainEvents.Single().Type);
         }
     }
 }

@@ -33,8 +33,8 @@ namespace Tallarel.Helpdesk.Tickets.Extensions.Approval
                 // the type for the first time writes no event.
                 if (ticket.ApprovalPathType.HasValue)
                 {
-                    ticketEvents.Add(new ChangedApprovalTypeEvent(origin, ticket, ticket.ApprovalPathType.Value, cmd.Input.ApprovalPathType.Value));
-                    domainEvents.Add(new TicketApprovePathEvent(default, TicketApprovePathEventTypeEnum.TicketApproverAdded, null, origin));
+                    ticketEvents.Add(new ChangedApprovalTypeEvent(origin, ticket, cmd.Input.ApprovalPathType.Value, ticket.ApprovalPathType.Value));
+                    domainEvents.Add(new TicketApprovePathEvent(default, TicketApprovePathEventTypeEnum.ChangedApprovalType, null, origin));
                 }
 
                 ticket.ApprovalPathType = cmd.Input.ApprovalPathType;

@@ -150,11 +150,9 @@ namespace Tallarel.HelpDesk.CQHandle.Command.Tickets.Approval
                     if (ticket.ApprovalPathType != null)
                     {
                         ticketEvents.Add(new ChangedApprovalTypeEvent(_originContext.Origin, ticket,
-                            ticket.ApprovalPathType.Value, cmd.Input.ApprovalPathType.Value));
-                        // A change of path type is published with the ApproverAdded type, as the
-                        // code stands.
+                            cmd.Input.ApprovalPathType.Value, ticket.ApprovalPathType.Value));
                         domainEvents.Add(new TicketApprovePathEvent(System.Guid.Empty
-                            , TicketApprovePathEventTypeEnum.TicketApproverAdded
+                            , TicketApprovePathEventTypeEnum.ChangedApprovalType
                             , null
                             , _originContext.Origin));
                     }
