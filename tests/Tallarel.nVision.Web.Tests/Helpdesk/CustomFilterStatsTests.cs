@@ -1,7 +1,13 @@
+using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
+using System.Linq.Expressions;
+using Tallarel.Helpdesk.Automations;
+using Tallarel.Helpdesk.DomainModel.Automations;
+using Tallarel.Helpdesk.DomainModel.Automations.Tickets.Actions;
 using Tallarel.Helpdesk.DomainModel.CustomFiltering;
+using Tallarel.Helpdesk.DomainModel.CustomFiltering.Filters.Automations;
 using Tallarel.Helpdesk.DomainModel.CustomFiltering.Filters.TicketAssignments;
 using Tallarel.Helpdesk.DomainModel.CustomFiltering.FilterTypes;
 using Tallarel.Helpdesk.DomainModel.DevicesAndDepartments;
@@ -16,12 +22,18 @@ using Department = Tallarel.Helpdesk.DomainModel.DevicesAndDepartments.Departmen
 namespace Tallarel.nVision.Web.Tests.Helpdesk
 {
     /// <summary>
-    /// The counts shown beside the department filters of the assignment-rule list.
+    /// The counts shown beside the department filters of the assignment-rule list and the action
+    /// filters of the automation list.
     /// </summary>
-    public class CustomFilterStatsTests : ITicketAssignmentContext
+    public class CustomFilterStatsTests : ITicketAssignmentContext, IAutomationContext
     {
         public IDbSet<TicketAssignment> TicketAssignments { get; } = new InMemoryDbSet<TicketAssignment>();
         public IDbSet<TicketAssignmentCondition> TicketAssignmentConditions { get; } = new InMemoryDbSet<TicketAssignmentCondition>();
+        public IDbSet<Automation> Automations { get; set; } = new InMemoryDbSet<Automation>();
+        public IDbSet<AutomationAction> AutomationActions => null;
+        public IDbSet<AutomationCondition> AutomationConditions => null;
+        public IDbSet<AutomationRun> AutomationRuns { get; set; }
+        public IDbSet<AutomationActionRun> AutomationActionRuns { get; set; }
 
         private void AddRule(QuantifierTicketAssignment quantifier, TicketAssignmentDepartmentCondition? op = null, params Department[] departments)
         {
@@ -53,6 +65,21 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
             Assert.Equal(1, stats[supportFilter.Id]);
             Assert.Equal(2, stats[withoutDepartment.Id]);
             Assert.Equal(1, stats[noDepartmentCondition.Id]);
+        }
+
+        [Fact]
+        public void ActionCounts_CountOnlyTheAutomationsOfTheSuppliedConditions()
+        {
+            Automations.Add(new Automation { IsActive = true, Actions = new List<AutomationAction> { new ExtendTicketSubjectAction("[VIP] ") } });
+            Automations.Add(new Automation { IsActive = false, Actions = new List<AutomationAction> { new ExtendTicketSubjectAction("[Old] ") } });
+            var extendSubject = new AutomationActionFilter(TicketActionType.ExtendTicketSubject);
+            var group = new KeyValuePair<FilterType, List<Filter>>(new FilterType(AutomationFilterType.Action), new List<Filter> { extendSubject });
+
+            var stats = new AutomationFilterStatsBuilder(new AutomationRepository(this, null, null),
+                new Expression<Func<Automation, bool>>[] { a => a.IsActive },
+                Enumerable.Empty<IFilter<Automation>>(), group).BuildStats().ToDictionary(s => s.Key, s => s.Value);
+
+            Assert.Equal(1, stats[extendSubject.Id]);
         }
     }
 }

@@ -68,14 +68,12 @@ namespace Tallarel.HelpDesk.App.Service.Automation.CustomFiltering.Stats
                     return _filterGroup.Value
                         .OfType<AutomationTriggerFilter>()
                         .ToDictionary(f => f.Id, f => statsOfAutomationTriggers.ContainsKey(f.Trigger) ? statsOfAutomationTriggers[f.Trigger] : 0);
-                // Unlike the other cases, the supplied conditions are ignored here and an empty
-                // set is passed instead.
                 case AutomationFilterType.Action:
                     // Distinct per automation makes each count the number of automations using an
                     // action type, not the number of actions: a rule with two actions of one type
                     // adds 1 to that type.
                     var statsOfAutomationActionRuns = new FilteringItemsForStatsService<Tallarel.Helpdesk.DomainModel.Automations.Automation>(_automationRepository)
-                        .GetItems(Enumerable.Empty<Expression<Func<Tallarel.Helpdesk.DomainModel.Automations.Automation, bool>>>(), _filters, AutomationFilterType.Action)
+                        .GetItems(_conditions, _filters, AutomationFilterType.Action)
                         .ToList()
                         .SelectMany(x => x.Actions.Select(action => action.Type).Distinct())
                         .ToList()
