@@ -1,3 +1,5 @@
+using System;
+
 namespace Tallarel.Helpdesk.RestModels.Search
 {
     public class BaseSearchModel
@@ -18,11 +20,11 @@ namespace Tallarel.Helpdesk.RestModels.Search
 
         /// <summary>
         /// Limit defaults to 10 when omitted from JSON; only an explicit null falls back to 10000,
-        /// e.g. Limit null gives 10000. Values above 10000 are returned unchanged.
+        /// e.g. Limit null gives 10000. Values above 10000 are capped at 10000.
         /// </summary>
         public int GetLimit()
         {
-            return Limit.GetValueOrDefault(SearchResultMaxLimit);
+            return Math.Min(Limit.GetValueOrDefault(SearchResultMaxLimit), SearchResultMaxLimit);
         }
     }
 }
