@@ -32,8 +32,10 @@ namespace Tallarel.Helpdesk.DomainCore.OriginContext
                 case OriginType.TicketAssignment:
                     return TicketAssignmentId.Value.ToString();
                 case OriginType.NVision:
-                    // No identifier is stored for NVision, so the enum name is returned.
+                    // No identifier is stored for NVision or a job, so the enum name is returned.
                     return OriginType.NVision.ToString();
+                case OriginType.Job:
+                    return OriginType.Job.ToString();
                 default:
                     throw new ArgumentOutOfRangeException();
             }
