@@ -111,7 +111,7 @@ public class TicketAssigneeRemovedNotificationsGenerator :
                 NotificationType.TicketAssigneeRemoved_Watcher);
         }
 
-        // Only root admin and agent watchers are notified, each with Watcher set to that receiver
+        // Only admin and agent watchers are notified, each with Watcher set to that receiver
         // first.
         var watchers = _watcherService.Get(ticket)
             .Where(u => u.UserRoleHd == UserRoleHd.Admin || u.UserRoleHd == UserRoleHd.Agent).ToArray();
