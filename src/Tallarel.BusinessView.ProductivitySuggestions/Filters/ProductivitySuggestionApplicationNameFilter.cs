@@ -21,7 +21,7 @@ namespace Tallarel.BusinessView.ProductivitySuggestions.Filters
         {
             get
             {
-                // A null or empty Name matches nothing at all, not everything.
+                // A null or empty Name matches every suggestion, as no search does.
                 if (!string.IsNullOrEmpty(_productivitySuggestionSpecification.Fields.Name))
                 {
                     if (!_productivitySuggestionSpecification.CaseSensitive)
@@ -33,9 +33,9 @@ namespace Tallarel.BusinessView.ProductivitySuggestions.Filters
                         || suggestion.Application.OriginalName.Contains(_productivitySuggestionSpecification.Fields.Name);
                 }
 
-                // Returns a predicate that is always false, so this filter then empties the whole
+                // Returns a predicate that is always true, so this filter then keeps the whole
                 // result.
-                return suggestion => false;
+                return suggestion => true;
             }
         }
 

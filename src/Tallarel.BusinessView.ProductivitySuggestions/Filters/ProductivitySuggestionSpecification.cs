@@ -38,7 +38,7 @@ namespace Tallarel.BusinessView.ProductivitySuggestions.Filters
                 yield return new ProductivitySuggestionRequesterFilter(RequesterId.Value);
             }
             // A Search with an empty Name still adds a filter, and that filter then matches
-            // nothing.
+            // everything.
             if (Search != null)
             {
                 yield return new ProductivitySuggestionApplicationNameFilter(Search);

@@ -25,8 +25,8 @@ namespace Tallarel.BusinessView.UnifiedApplications.Filters
         {
             get
             {
-                // An empty or null search name matches nothing, not everything.
-                Expression<Func<UnifiedApplication, bool>> expression = u => false;
+                // An empty or null search name matches everything, as no search does.
+                Expression<Func<UnifiedApplication, bool>> expression = u => true;
                 if (!string.IsNullOrEmpty(_activityExceptionsSearchSpecification.Fields.Name))
                 {
                     // Without case sensitivity, both sides are lower-cased before the Contains

@@ -205,6 +205,9 @@ namespace Tallarel.nVision.Web.Tests.BusinessView
                 new { applicationId = website, applicationType = "Website", comment = "work", productivity = "Productive" }).Status);
             var listed = Send(HttpMethod.Get, "productivity-suggestions").Body["items"];
             Assert.Contains(listed, s => (int)s["application"]["id"] == website && (string)s["suggestedProductivity"] == "Productive");
+            var blankSearch = "?filter=" + Uri.EscapeDataString("{\"search\":{\"caseSensitive\":false,\"fields\":{\"name\":\"\"}}}");
+            Assert.Contains(Send(HttpMethod.Get, "productivity-suggestions" + blankSearch).Body["items"], s => (int)s["application"]["id"] == website);
+            Assert.NotEmpty(Send(HttpMethod.Get, "applications" + blankSearch).Body["items"]);
             Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "productivity-suggestions/" + Guid.NewGuid()).Status);
         }
 
