@@ -1,4 +1,5 @@
 using System;
+using System.Data.Entity.Migrations;
 using System.Linq;
 using Tallarel.BusinessView.Categories.DomainEvents;
 using Tallarel.BusinessView.DomainModel.Categories;
@@ -48,8 +49,9 @@ namespace Tallarel.BusinessView.Categories
 				}
 			}
 
-			// The entity is always added, even when its id was found.
-			return _categoriesContext.Categories.Add(entity).Id;
+			// A stored row with the same id takes the entity's values; otherwise the entity is added.
+			_categoriesContext.Categories.AddOrUpdate(entity);
+			return entity.Id;
 		}
 
 		public void Delete(Guid pkey)
