@@ -39,18 +39,13 @@ namespace Tallarel.BusinessView.Productivity
                     LastActivity = a.LastActivity,
                     Sum = a.Active
                 }).ToArray();
-            // Each unit row is built twice: once flagged by the web-exception check and once by
-            // the app-exception check. Union drops items the row type considers equal. Each
-            // .Result blocks on one lookup per row.
+            // Each unit row is built once, flagged by the web-exception check for a website and by
+            // the app-exception check otherwise. Each .Result blocks on one lookup per row.
             return productivityByUnit.Select(a => new UserProductivityInTimeUnit(
                     a.Key, a.UserId, a.StartOfUnit, a.FirstActivity, a.LastActivity, a.Sum,
-                    a.Productivity, isException: helper.IsWebException(a.UserId, a.Key.Id).Result))
-                .Union(productivityByUnit.Select(a =>
-                    new UserProductivityInTimeUnit(
-                        a.Key, a.UserId, a.StartOfUnit, a.FirstActivity, a.LastActivity, a.Sum,
-                        a.Productivity,
-                        isException: helper.IsAppException(a.UserId, a.Key.Id).Result))
-                )
+                    a.Productivity, isException: a.Key.ApplicationType == UnifiedApplicationType.Website
+                        ? helper.IsWebException(a.UserId, a.Key.Id).Result
+                        : helper.IsAppException(a.UserId, a.Key.Id).Result))
                 .ToList();
         }
 
