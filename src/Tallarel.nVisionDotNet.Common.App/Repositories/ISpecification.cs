@@ -24,7 +24,8 @@ public interface ISpecification<TEntity, TDto> : ISpecification<TEntity>
 }
 
 /// <summary>
-/// Groups by key and projects each group, so Skip and Take count groups.
+/// Groups by key and projects each group; ordering, Skip and Take apply to the entity rows before
+/// they are grouped.
 /// </summary>
 public interface ISpecification<TEntity, TDto, TGroupKey> : ISpecification<TEntity>
     where TEntity : class, IEntity

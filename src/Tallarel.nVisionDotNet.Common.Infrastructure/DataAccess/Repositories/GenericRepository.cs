@@ -208,6 +208,8 @@ public class GenericRepository<T, TKey, TDbContext>
             overallCount = await collection.CountAsync(cancellationToken);
         }
 
+        // Ordering and paging run on the entity rows, as the count does, before they are grouped.
+        collection = collection.ApplyOrderingAndPaging(specification);
         var list = await collection.GroupBy(specification.GroupBy)
                                    .Select(specification.Selector)
                                    .ToListAsync(cancellationToken);

@@ -1,9 +1,15 @@
+using System.Linq.Expressions;
 using FluentValidation;
+using MapsterMapper;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Tallarel.nVisionDotNet.Common.App.Extensions;
+using Tallarel.nVisionDotNet.Common.App.Repositories;
+using Tallarel.nVisionDotNet.Common.App.Repositories.Filter;
+using Tallarel.nVisionDotNet.Common.App.Repositories.Order;
 using Tallarel.nVisionDotNet.Common.Contracts.Context;
+using Tallarel.nVisionDotNet.Common.Infrastructure.DataAccess.Repositories;
 using Tallarel.nVisionDotNet.Common.Infrastructure.Messaging;
 using Tallarel.nVisionDotNet.Common.Infrastructure.Messaging.Commands;
 using Xunit;
@@ -60,5 +66,41 @@ public class CommandPipelineTests(NotesHost host) : IClassFixture<NotesHost>
         Assert.EndsWith(nameof(ProcessNoteAsyncCommand), row!.CommandType);
         Assert.Equal(7, row.UserId);
         Assert.Equal(7, processedBy);
+    }
+
+    [Fact]
+    public async Task Grouped_query_of_the_generic_repository_orders_and_pages_the_rows_it_groups()
+    {
+        foreach (var text in new[] { "group a", "group b", "group a" })
+            await SendAsync(new AddNoteCommand(text));
+
+        await using var scope = host.App.Services.CreateAsyncScope();
+        var repository = new GenericRepository<Note, Guid, NotesDbContext>(new Mapper(),
+            scope.ServiceProvider.GetRequiredService<NotesDbContext>());
+        var page = await repository.GetAsync(new GroupedNotes { Take = 2 }, CancellationToken.None);
+
+        Assert.Equal(new NoteGroup("group a", 2), Assert.Single(page.Items));
+    }
+
+    private sealed record NoteGroup(string Text, int Count);
+
+    private sealed class GroupedNotes : ISpecification<Note, NoteGroup, string>
+    {
+        public int? Skip { get; set; }
+        public int? Take { get; set; }
+        public Expression<Func<Note, string>> GroupBy => x => x.Text;
+        public Expression<Func<IGrouping<string, Note>, NoteGroup>> Selector => g => new NoteGroup(g.Key, g.Count());
+        public IEnumerable<IFilter<Note>> AsEnumerableFilters() => [new TextFilter()];
+        public IOrder<Note> OrderBy() => new TextOrder();
+
+        private sealed class TextFilter : IFilter<Note>
+        {
+            public Expression<Func<Note, bool>> Filter => x => x.Text.StartsWith("group ");
+        }
+
+        private sealed class TextOrder() : AOrder<Note, string>(true)
+        {
+            public override Expression<Func<Note, string>> OrderFunc => x => x.Text;
+        }
     }
 }
