@@ -80,6 +80,8 @@ public class CommandProcessor : ICommandProcessor
                     await Task.Delay(commandTask.DispatchingSettings.RetryDelay, cancellationToken);
                 }
 
+                // The retry gets a timeout of its own; the fired one would cancel it at once.
+                commandTask.SetTimeout();
                 continue;
             }
 

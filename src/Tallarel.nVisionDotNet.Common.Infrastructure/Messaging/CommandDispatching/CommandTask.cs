@@ -11,8 +11,8 @@ namespace Tallarel.nVisionDotNet.Common.Infrastructure.Messaging.CommandDispatch
 public class CommandTask
 {
     private readonly IModuleCommandManager _moduleCommandManager;
-    private readonly CancellationTokenSource _timeoutCancellationTokenSource = new();
-    private readonly TaskCompletionSource _timeoutTaskCompletionSource = new();
+    private CancellationTokenSource _timeoutCancellationTokenSource = new();
+    private TaskCompletionSource _timeoutTaskCompletionSource = new();
     /// <summary>
     /// Starts at zero and is released only when an outcome arrives after the timeout has already
     /// fired.
@@ -87,8 +87,11 @@ public class CommandTask
         _moduleCommandManager.NotifyProcessingCompleted(this);
     }
 
-    private void SetTimeout()
+    internal void SetTimeout()
     {
+        // Each attempt arms fresh sources: once a timeout has fired, the old ones stay cancelled.
+        _timeoutCancellationTokenSource = new();
+        _timeoutTaskCompletionSource = new();
         _timeoutCancellationTokenSource.CancelAfter(_moduleCommandManager.DispatchingSettings.CommandTimeout);
 
         // The callback runs when CommandTimeout elapses and then waits the graceful period before

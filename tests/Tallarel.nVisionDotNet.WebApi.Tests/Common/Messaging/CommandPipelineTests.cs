@@ -69,6 +69,23 @@ public class CommandPipelineTests(NotesHost host) : IClassFixture<NotesHost>
     }
 
     [Fact]
+    public async Task Async_command_whose_first_attempt_times_out_completes_on_its_retry_in_the_same_row()
+    {
+        var id = await SendAsync(new AddNoteCommand("stuck once"));
+
+        List<CommandRow> rows = [];
+        for (var i = 0; i < 200 && !rows.Any(x => x.CommandStatus == MessageStatus.Completed); i++)
+        {
+            await Task.Delay(100);
+            await using var scope = host.App.Services.CreateAsyncScope();
+            rows = await scope.ServiceProvider.GetRequiredService<NotesDbContext>().Set<CommandRow>().AsNoTracking()
+                .Where(x => x.Payload.Contains(id.ToString())).ToListAsync();
+        }
+
+        Assert.Equal(MessageStatus.Completed, Assert.Single(rows).CommandStatus);
+    }
+
+    [Fact]
     public async Task Grouped_query_of_the_generic_repository_orders_and_pages_the_rows_it_groups()
     {
         foreach (var text in new[] { "group a", "group b", "group a" })

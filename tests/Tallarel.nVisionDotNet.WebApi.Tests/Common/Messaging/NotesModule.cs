@@ -80,9 +80,14 @@ public sealed record ProcessNoteAsyncCommand(Guid NoteId) : IAsyncCommand;
 public sealed class ProcessNoteAsyncCommandHandler(NotesDbContext dbContext, CallContext callContext)
     : ICommandHandler<ProcessNoteAsyncCommand>
 {
+    private static int _stuck;
+
     public async Task Handle(ProcessNoteAsyncCommand command, CancellationToken cancellationToken)
     {
         var note = await dbContext.Notes.SingleAsync(x => x.Id == command.NoteId, cancellationToken);
+        // This note's first attempt outlasts the command timeout and its grace, as a stuck handler does.
+        if (note.Text == "stuck once" && Interlocked.Exchange(ref _stuck, 1) == 0)
+            await Task.Delay(TimeSpan.FromSeconds(5));
         note.MarkProcessed(callContext.GetUserId());
     }
 }
@@ -123,6 +128,8 @@ public sealed class NotesHost : IAsyncLifetime
             ["CommandDispatchingSettings:CommandManagerSettings:StartupPullDelay"] = "00:00:00",
             ["CommandDispatchingSettings:CommandManagerSettings:PullInterval"] = "00:00:00.500",
             ["CommandDispatchingSettings:CommandManagerSettings:BackoffPullDelay"] = "00:00:00.100",
+            ["CommandDispatchingSettings:DispatchingSettings:CommandTimeout"] = "00:00:01",
+            ["CommandDispatchingSettings:DispatchingSettings:GracefulCommandTimeout"] = "00:00:01",
         });
         builder.Logging.AddProvider(new ListLoggerProvider(Logs));
         builder.Services.AddCommonApplicationServices(builder.Configuration)
