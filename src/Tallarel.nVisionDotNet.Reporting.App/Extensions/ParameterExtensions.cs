@@ -250,10 +250,16 @@ public static class ParameterExtensions
 
         // ToDictionary throws if the template defines the same key twice.
         var definitions = layoutParameters.ToDictionary(x => x.Key);
+        // A template parameter that does not allow null must be supplied, as with an empty array.
+        var missing = layoutParameters.FirstOrDefault(x => !x.AllowNull && parameterValues.All(p => p.Key != x.Key));
+        if (missing is not null)
+        {
+            throw new ApplicationException(ErrorCode.ParameterValuesInvalid, $"Parameter '{missing.Key}' is required.");
+        }
+
         foreach (var parameter in parameterValues)
         {
-            // Supplied parameters are checked one by one. Template parameters that are not
-            // supplied are not reported, even when they do not allow null.
+            // Supplied parameters are checked one by one.
             if (!definitions.TryGetValue(parameter.Key, out var definition))
             {
                 throw new ApplicationException(ErrorCode.ParameterValuesInvalid, $"Parameter '{parameter.Key}' not found in the template.");

@@ -47,6 +47,21 @@ public sealed class ReportingApiTests(RunningApp app)
     }
 
     [Fact]
+    public async Task RejectsParameterValuesThatLeaveOutARequiredTemplateParameter()
+    {
+        await AgentInformationTemplateId();
+        var templateId = await app.Scalar<Guid>("""select "Id" from dotnet."ReportTemplates" where not "SoftDeleted" and "Url" not in ('DevicesAgentInformationAndInventoryData', 'ClosedTicketsByDays')""");
+        const string layout = """<XtraReportsLayoutSerializer Name="Sites"><Parameters><Parameter Name="Site" /><Parameter Name="Owner" /></Parameters></XtraReportsLayoutSerializer>""";
+        await app.Scalar<int>("""update dotnet."ReportTemplates" set "LayoutData" = convert_to($1, 'UTF8') where "Id" = $2""", layout, templateId);
+        object Value(string key) => new { mode = "Single", key, data = new { type = "String", value = "HQ" } };
+
+        var partial = await app.Client.PostAsJsonAsync($"api/report-templates/{templateId}/parameter-sets", new { templateId, name = "Site only", parameters = new[] { Value("Site") } });
+        Assert.Equal(HttpStatusCode.UnprocessableEntity, partial.StatusCode);
+        var full = await app.Client.PostAsJsonAsync($"api/report-templates/{templateId}/parameter-sets", new { templateId, name = "Site and owner", parameters = new[] { Value("Site"), Value("Owner") } });
+        Assert.Equal(HttpStatusCode.Created, full.StatusCode);
+    }
+
+    [Fact]
     public async Task RunsAReportThroughItsLayoutAndServesTheFileWithTheRowsItsDataSourceReturned()
     {
         var run = await app.Client.PostAsJsonAsync("api/reports", new { templateId = await AgentInformationTemplateId(), fileFormat = "Csv", parameters = Array.Empty<object>() });
