@@ -9,6 +9,7 @@ using Tallarel.nVisionDotNet.Domain.ReportTemplateSpaces;
 using Tallarel.nVisionDotNet.Domain.Users;
 using Tallarel.nVisionDotNet.Reporting.App.Services.Seeds.Common;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 
 namespace Tallarel.nVisionDotNet.Reporting.App.Common
@@ -52,6 +53,8 @@ namespace Tallarel.nVisionDotNet.Reporting.App.Common
         DbSet<UserAllGroup> UserAllGroups { get; }
 
         DatabaseFacade Database { get; }
+
+        ChangeTracker ChangeTracker { get; }
 
         /// <summary>
         /// Persists pending changes across all sets; returns the number of state entries written.

@@ -74,6 +74,10 @@ public sealed class ReportTemplateSeedService(
             catch (Exception ex)
             {
                 _logger.LogError(ex, "An exception occurred while seeding predefined report template with url {Url}", predefinedTemplate.Url);
+                // The failed template's changes are dropped, so the later saves of this run do not
+                // retry them.
+                foreach (var entry in _dbContext.ChangeTracker.Entries().Where(x => x.State != EntityState.Unchanged).ToList())
+                    entry.State = EntityState.Detached;
             }
         }
     }
