@@ -155,6 +155,9 @@ namespace Tallarel.nVision.Web.Tests.SecurityDashboard
             Assert.Equal(HttpStatusCode.BadRequest, (await Send(HttpMethod.Post, "dashboards", new JObject())).StatusCode);
             var id = await NewDashboard();
             Assert.Equal(HttpStatusCode.BadRequest, (await Send(HttpMethod.Post, "widgets", new JObject { ["type"] = "EventsViewerWidget", ["dashboardId"] = id })).StatusCode);
+            // A statistics widget onto the second cell of a wide widget.
+            await NewWidget(new JObject { ["type"] = "EventsViewerWidget", ["importance"] = new JArray("Low") }, id);
+            Assert.Equal(HttpStatusCode.BadRequest, (await Send(HttpMethod.Post, "widgets", new JObject { ["type"] = "UnclosedTicketsStatisticsWidget", ["dashboardId"] = id, ["column"] = 1 })).StatusCode);
         }
 
         private async Task<string> NewDashboard()

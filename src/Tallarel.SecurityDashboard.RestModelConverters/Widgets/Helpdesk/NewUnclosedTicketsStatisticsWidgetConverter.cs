@@ -22,6 +22,8 @@ namespace Tallarel.SecurityDashboard.RestModelConverters.Widgets.Helpdesk
 
         public UnclosedTicketsStatisticsWidget Convert(NewUnclosedTicketsStatisticsWidget restModel)
         {
+            ValidateGeneralData(restModel);
+
             // Category limits apply only to the by-category type; other types skip both checks and
             // get no category settings.
             if (restModel.StatisticType == UnclosedTicketsStatisticType.Category) {
