@@ -13,9 +13,6 @@ namespace Tallarel.Courier.Internals
     /// </summary>
     internal class JsonMessageSerializer
     {
-        //static variable being cached
-        private static readonly JsonSerializer Serializer = JsonSerializer.Create(Settings);
-
         private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
         {
             ContractResolver = new CamelCasePropertyNamesContractResolver(),
@@ -28,6 +25,9 @@ namespace Tallarel.Courier.Internals
                 new MessageConverter()
             }
         };
+
+        //static variable being cached
+        private static readonly JsonSerializer Serializer = JsonSerializer.Create(Settings);
 
         /// <summary>
         /// Message is abstract on the wire; MessageConverter chooses the concrete type from the
