@@ -25,7 +25,7 @@ namespace Tallarel.BusinessView.Productivity
             ApplicationProductivityService productivityService)
         {
             var helper = new ProductivityQueryHelper();
-            // ToArray materialises the grouped results once, so both projections below reuse them
+            // ToArray materialises the grouped results once, so the projection below reads them
             // instead of recalculating productivity.
             var productivityByUnit = productivityService
                 .CalculateUserProductivityGroupedByUnitType(applicationsData.Select(x => new
