@@ -40,9 +40,21 @@ namespace Tallarel.Helpdesk.EventBus.Internals
                 return false;
             }
 
-            // Throws if the stored type name no longer resolves. Nothing is saved then, and the
-            // same event is picked again on the next call.
-            var eventType = Type.GetType(evnt.DomainEventType, throwOnError: true);
+            Type eventType;
+            try
+            {
+                eventType = Type.GetType(evnt.DomainEventType, throwOnError: true);
+            }
+            catch (Exception ex)
+            {
+                // A stored type name that no longer resolves is logged and the event marked
+                // handled with no handler events, so it does not block the events after it.
+                _logger.Error(ex, $"Bus event {evnt.Id} of unknown type {evnt.DomainEventType} is skipped.");
+                evnt.Handled = true;
+                evnt.HandleTimestamp = DateTime.UtcNow;
+                context.SaveChanges();
+                return true;
+            }
 
             var handlerInterfaceType = typeof(IHandle<>).MakeGenericType(eventType);
 
@@ -93,9 +105,21 @@ namespace Tallarel.Helpdesk.EventBus.Internals
                 IDomainEvent domainEvent;
 
                 sw.Start();
-                // Deserialization runs outside the try. If it throws, the handler event stays
-                // unhandled and is picked again.
-                domainEvent = _serializer.Deserialize(handlerEvent);
+                // A failed deserialization, such as of a type name that no longer resolves, is
+                // stored on the handler event, which is marked handled so it does not block the rest.
+                try
+                {
+                    domainEvent = _serializer.Deserialize(handlerEvent);
+                }
+                catch (Exception ex)
+                {
+                    handlerEvent.Exception = ex.ToString();
+                    handlerEvent.Handled = true;
+                    handlerEvent.HandleTimestamp = DateTime.UtcNow;
+                    _logger.Error(ex);
+                    context.SaveChanges();
+                    return true;
+                }
                 sw.Stop();
                 handlerEvent.DeserializationDuration = sw.Elapsed;
                 var handleMethod = typeof(IHandle<>).MakeGenericType(domainEvent.GetType()).GetMethod("Handle");
