@@ -44,13 +44,13 @@ namespace Tallarel.Helpdesk.Automations.Tickets.TicketCondititions
         }
 
         /// <summary>
-        /// The subject must not be null. A comma-separated list such as " a, ,b " becomes the terms
-        /// "a" and "b", with blank pieces dropped and each piece trimmed.
+        /// A comma-separated list such as " a, ,b " becomes the terms "a" and "b", with blank pieces
+        /// dropped and each piece trimmed; a null subject gives no terms.
         /// </summary>
         public SubjectCondition(ContainsOperator @operator, string subject)
         {
             Operator = @operator;
-            var subjectSplitted = subject.Split(',');
+            var subjectSplitted = (subject ?? string.Empty).Split(',');
             Argument = subjectSplitted.Where(x => !string.IsNullOrWhiteSpace(x)).Select(x => x.TrimStart().TrimEnd());
         }
 
