@@ -62,16 +62,16 @@ public sealed class ExecuteScriptOnDeviceAsyncCommandHandler : ICommandHandler<E
             return;
         }
 
-        byte[] scriptBytes = await ResolveScriptBytesAsync(
-            executionResult.ScriptId,
-            executionResult.ScriptVersionNumber,
-            request.DeviceId,
-            cancellationToken);
-
         ExecuteScriptOnDeviceResponse response;
 
         try
         {
+            byte[] scriptBytes = await ResolveScriptBytesAsync(
+                executionResult.ScriptId,
+                executionResult.ScriptVersionNumber,
+                request.DeviceId,
+                cancellationToken);
+
             response = await _connector.ExecuteScriptOnDeviceAsync(new ExecuteScriptOnDeviceRequest
             {
                 DeviceId = request.DeviceId,
