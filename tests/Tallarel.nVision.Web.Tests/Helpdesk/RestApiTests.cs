@@ -153,6 +153,15 @@ namespace Tallarel.nVision.Web.Tests.Helpdesk
                 Assert.Equal("ContainsAny", (string)rule["conditions"].Single()["operator"]);
                 Assert.Equal("Critical", (string)rule["actions"].Single()["argument"]["name"]);
 
+                // A subject condition with no argument has no terms, on creation as on update.
+                rule = await Send(admin, HttpMethod.Post, "automations", new JObject
+                {
+                    ["subject"] = "No subject terms", ["isActive"] = false, ["quantifier"] = "All", ["automationTrigger"] = "AfterCreation",
+                    ["conditions"] = new JArray(new JObject { ["type"] = "TicketSubject", ["operator"] = "ContainsAll", ["argument"] = null }),
+                    ["actions"] = new JArray(new JObject { ["type"] = "SetTicketPriority", ["argument"] = critical }),
+                }, HttpStatusCode.Created);
+                Assert.Equal("", (string)rule["conditions"].Single()["argument"]);
+
                 // The list holds the approval automation the fresh database was seeded with.
                 var all = await Send(admin, HttpMethod.Get, "automations?offset=0&limit=500");
                 Assert.Contains(all["items"], a => a["conditions"].Any(c => (string)c["type"] == "ApprovalPath"));

@@ -8,15 +8,12 @@ namespace Tallarel.Helpdesk.DomainModel.Automations.Tickets.Conditions
 {
     public class SubjectCondition : AutomationCondition, ITicketConditionType
     {
-        /// <summary>
-        /// Unlike SubjectChangedCondition, this constructor has no null guard.
-        /// </summary>
         public SubjectCondition( ContainsOperator @operator, string subject )
         {
             Operator = @operator;
-            // Splits on commas, drops blank entries and trims each one. A null subject throws
-            // here.
-            Argument = subject.Split(',').Where(x => !String.IsNullOrWhiteSpace(x)).Select(x => x.TrimStart().TrimEnd());
+            // Splits on commas, drops blank entries and trims each one. A null or empty subject
+            // gives no terms, as in SubjectChangedCondition.
+            Argument = string.IsNullOrEmpty(subject) ? Enumerable.Empty<string>() : subject.Split(',').Where(x => !String.IsNullOrWhiteSpace(x)).Select(x => x.TrimStart().TrimEnd());
         }
 
         protected SubjectCondition()
