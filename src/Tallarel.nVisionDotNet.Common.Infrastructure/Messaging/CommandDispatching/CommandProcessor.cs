@@ -48,12 +48,19 @@ public class CommandProcessor : ICommandProcessor
                 linkedCancellationTokenSource.Cancel();
             }
 
-            if (winner == sendTask)
+            // A send that stopped on the fired timeout token has timed out, so it takes the timeout path.
+            if (winner == sendTask && !(sendTask.IsCanceled && commandTask.TimeoutCancellationToken.IsCancellationRequested))
             {
                 object? result;
                 try
                 {
                     result = await sendTask;
+                }
+                catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested)
+                {
+                    // The host is shutting down, so the command is handed back to be processed again.
+                    await commandTask.CancelDueToShutdownAsync();
+                    return;
                 }
                 catch (Exception exception)
                 {
@@ -73,6 +80,12 @@ public class CommandProcessor : ICommandProcessor
             // its late completion is logged in the background.
             if (attempt <= commandTask.DispatchingSettings.MaxRetryCount)
             {
+                // A send that stopped on the timeout token leaves the timeout callback waiting out
+                // the grace period; it is released before the retry arms fresh sources.
+                if (!commandTask.TimeoutTask.IsCompleted)
+                {
+                    commandTask.ResetTimeout();
+                }
                 AttachLoggingToAbandonedTask(sendTask, commandTask, attempt);
 
                 if (commandTask.DispatchingSettings.RetryDelay > TimeSpan.Zero)

@@ -99,7 +99,7 @@ public class CommandTask
         _timeoutCancellationTokenRegistration = _timeoutCancellationTokenSource.Token.Register(TimeoutCancellationCallback);
     }
 
-    private void ResetTimeout()
+    internal void ResetTimeout()
     {
         // TryReset or Unregister fails when the timeout has already fired, so the running callback
         // is signalled to stand down.

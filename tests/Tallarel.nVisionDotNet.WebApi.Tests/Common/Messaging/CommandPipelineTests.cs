@@ -68,10 +68,12 @@ public class CommandPipelineTests(NotesHost host) : IClassFixture<NotesHost>
         Assert.Equal(7, processedBy);
     }
 
-    [Fact]
-    public async Task Async_command_whose_first_attempt_times_out_completes_on_its_retry_in_the_same_row()
+    [Theory]
+    [InlineData("stuck once")]
+    [InlineData("cancelled once")]
+    public async Task Async_command_whose_first_attempt_times_out_completes_on_its_retry_in_the_same_row(string text)
     {
-        var id = await SendAsync(new AddNoteCommand("stuck once"));
+        var id = await SendAsync(new AddNoteCommand(text));
 
         List<CommandRow> rows = [];
         for (var i = 0; i < 200 && !rows.Any(x => x.CommandStatus == MessageStatus.Completed); i++)

@@ -81,6 +81,7 @@ public sealed class ProcessNoteAsyncCommandHandler(NotesDbContext dbContext, Cal
     : ICommandHandler<ProcessNoteAsyncCommand>
 {
     private static int _stuck;
+    private static int _cancelled;
 
     public async Task Handle(ProcessNoteAsyncCommand command, CancellationToken cancellationToken)
     {
@@ -88,6 +89,9 @@ public sealed class ProcessNoteAsyncCommandHandler(NotesDbContext dbContext, Cal
         // This note's first attempt outlasts the command timeout and its grace, as a stuck handler does.
         if (note.Text == "stuck once" && Interlocked.Exchange(ref _stuck, 1) == 0)
             await Task.Delay(TimeSpan.FromSeconds(5));
+        // This note's first attempt stops when the command timeout cancels its token, as a handler that honours it does.
+        if (note.Text == "cancelled once" && Interlocked.Exchange(ref _cancelled, 1) == 0)
+            await Task.Delay(TimeSpan.FromSeconds(5), cancellationToken);
         note.MarkProcessed(callContext.GetUserId());
     }
 }
