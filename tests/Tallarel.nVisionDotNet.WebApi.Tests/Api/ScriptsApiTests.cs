@@ -35,6 +35,7 @@ public sealed class ScriptsApiTests(RunningApp app)
         var execution = await app.Client.GetAsync($"api/script-executions/{executionId}");
         Assert.Equal(HttpStatusCode.OK, execution.StatusCode);
         Assert.Equal("Anna Admin", (string?)(await RunningApp.Json(execution))["scriptVersion"]!["createdBy"]!["name"]);
-        Assert.Contains(executionId.ToString(), await app.Client.GetStringAsync($"api/script-executions?filter.scriptId={scriptId}&order.createdDate=Desc"));
+        var listed = (await RunningApp.Json(await app.Client.GetAsync($"api/script-executions?filter.scriptId={scriptId}&order.createdDate=Desc")))["items"]![0]!;
+        Assert.Equal((executionId.ToString(), scriptId.ToString(), "Clean temp"), ((string?)listed["id"], (string?)listed["script"]!["id"], (string?)listed["script"]!["name"]));
     }
 }
