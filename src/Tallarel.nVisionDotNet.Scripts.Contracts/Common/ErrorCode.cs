@@ -21,7 +21,6 @@ public enum ErrorCode
     CategoryHasActiveScripts,
     CannotUnsetDefaultFlagOnDefaultCategory,
     Conflict,
-    scriptExecutionNotFound,
     NotFound,
     ScriptVersionIsNotDraft,
     ScriptVersionConflict,

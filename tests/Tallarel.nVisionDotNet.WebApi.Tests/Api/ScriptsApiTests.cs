@@ -1,5 +1,6 @@
 using System.Net;
 using System.Net.Http.Json;
+using Tallarel.nVisionDotNet.Scripts.Contracts.Common;
 using Xunit;
 
 namespace Tallarel.nVisionDotNet.WebApi.Tests.Api;
@@ -35,6 +36,8 @@ public sealed class ScriptsApiTests(RunningApp app)
         var execution = await app.Client.GetAsync($"api/script-executions/{executionId}");
         Assert.Equal(HttpStatusCode.OK, execution.StatusCode);
         Assert.Equal("Anna Admin", (string?)(await RunningApp.Json(execution))["scriptVersion"]!["createdBy"]!["name"]);
+        var missing = await app.Client.GetAsync($"api/script-executions/{Guid.NewGuid()}");
+        Assert.Equal((HttpStatusCode.NotFound, nameof(ErrorCode.ScriptExecutionNotFound)), (missing.StatusCode, (string?)(await RunningApp.Json(missing))["code"]));
         var listed = (await RunningApp.Json(await app.Client.GetAsync($"api/script-executions?filter.scriptId={scriptId}&order.createdDate=Desc")))["items"]![0]!;
         Assert.Equal((executionId.ToString(), scriptId.ToString(), "Clean temp"), ((string?)listed["id"], (string?)listed["script"]!["id"], (string?)listed["script"]!["name"]));
     }

@@ -55,7 +55,7 @@ public sealed class GetScriptExecutionByIdQueryHandler : IQueryHandler<GetScript
         // whether an id exists on another device.
         if (result == null)
         {
-            throw new NotFoundException<ErrorCode>(request.Id, ErrorCode.scriptExecutionNotFound, "Script execution not found.");
+            throw new NotFoundException<ErrorCode>(request.Id, ErrorCode.ScriptExecutionNotFound, "Script execution not found.");
         }
 
         // Optional text is normalised to "" rather than null, and a missing user is reported as

@@ -51,7 +51,7 @@ public sealed class GetScriptExecutionGroupByIdQueryHandler : IQueryHandler<GetS
         // from the user.
         if (!results.Any())
         {
-            throw new NotFoundException<ErrorCode>(request.Id, ErrorCode.scriptExecutionNotFound, "Script execution not found.");
+            throw new NotFoundException<ErrorCode>(request.Id, ErrorCode.ScriptExecutionNotFound, "Script execution not found.");
         }
 
         // Script, starter and start date are taken from the first loaded row with no ordering, on
